@@ -1,0 +1,27 @@
+using Elravan.Locale;
+using Rambo.Gui.Controllers.Dialogs;
+using Rambo.Gui.Controllers.Player;
+using SharedLogic;
+using UnityEngine;
+using UnityEngine.UI;
+using Elravan.Unity;
+using Rambo.Log;
+using Rambo.Utils;
+using Rambo.Gui;
+using Elravan.Rambo.Gui.LobbyStates;
+
+/// <summary>
+/// Placeholder item that only shows a localized "coming soon" label.
+/// </summary>
+public class ComingSoonItem : MonoBehaviour
+{
+  [SerializeField]
+  private Text _soonLabel;
+
+  public void Init()
+  {
+    _soonLabel.text = Locale.TryGet("coming_soon_label");
+  }
+
+
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+
+using Rambo.Utils;
+using Rambo.Views;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
+using Rambo.Views.Behaviours;
+
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Rambo.GlobalMap
+{
+	/// <summary>
+	/// Builds the equipment popup from the "Gui/GlobalMap/EquipGlobalItemPopup" prefab.
+	/// CreateObject must be called first.
+	/// </summary>
+	public class EquipMapItemPopupInitializer : GlobalMapItemPopupInitializerBase
+	{
+		public EquipMapItemPopupInitializer(GlobalMapItem item, DataCenter dataCenter, Vector2 canvasSize) : base(item, dataCenter, canvasSize)
+		{
+		}
+		
+		protected override string PrefabId 
+		{ 
+			get
+			{
+				return "Gui/GlobalMap/EquipGlobalItemPopup";
+			}
+		}
+
+		public override IGlobalItemPopup Init(Vector3 followPoint, Vector3 topAnchor, Vector3 bottomAnchor, Dictionary<CanvasButtonType, UnityAction> entries)
+		{
+			if (_popupObject == null)
+			{
+				throw new Exception("Create popup object first");
+			}
+
+			var component = _popupObject.GetComponent<EquipGlobalItemPopup>();
+			component.Init(followPoint, topAnchor, bottomAnchor);
+			component.Init(_item, _dataCenter, entries);
+			return component;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using Rambo.Mellano;
+
+namespace Rambo.Mellano.Events
+{
+	/// <summary>
+	/// Carries no fields of its own; everything comes from BaseClanEvent.
+	/// </summary>
+	[TalbenoEventType(MellanoEventType.ClanLeft)]
+	public class ClanLeftEvent : BaseClanEvent
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using JsonFx.Json;
+
+namespace Rambo.Mellano.Events
+{
+	/// <summary>
+	/// Sent when a map cell is lost; same fields as the occupied event except the defence value.
+	/// </summary>
+	[TalbenoEventType(MellanoEventType.GlobalMapCellLost)]
+	public class GlobalMapCellLostEvent : TrackEventRequest
+	{
+		[JsonName("object_level")]
+		public int ObjectLevel { get; set; }
+
+		[JsonName("resource_name")]
+		public string ResourceName { get; set; }
+
+		[JsonName("resource_per_hour")]
+		public int ResourcePerHour { get; set; }
+
+		[JsonName("object_type")]
+		public string ObjectType { get; set; }
+
+		[JsonName("loss_num")]
+		public int LossNum { get; set; }
+	}
+}

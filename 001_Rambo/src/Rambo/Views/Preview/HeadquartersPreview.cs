@@ -1,0 +1,15 @@
+using UnityEngine;
+using Fx;
+using Rambo.Battle.Visualization;
+using Rambo.Models;
+using Rambo.Utils;
+using Elravan.Logger;
+using Rambo.Battle.View;
+using Rambo.Cards;
+using Rambo.Views.Behaviours;
+using Rambo.Common;
+using Rambo.Views.Common;
+
+namespace Rambo.Views.Preview
+{
+}

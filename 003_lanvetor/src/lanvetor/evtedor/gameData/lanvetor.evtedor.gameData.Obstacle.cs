@@ -1,0 +1,12 @@
+namespace lanvetor.evtedor.gameData {
+	/// <summary>
+	/// Adds nothing to MapItem. All parsing and dispatch come from the base class.
+	/// </summary>
+	public class Obstacle : global::lanvetor.evtedor.gameData.MapItem, global::elravan.clientapi.IDispatcher {
+		public Obstacle(object @value) : base(@value) {
+			unchecked {
+			}
+		}
+		
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace lanvetor.rambo.clanData
+{
+	/// <summary>
+	/// Key function for the hero dictionary built in the constructor. It returns the key unchanged.
+	/// </summary>
+	public class ClanDataBase_new_692__Fun_2 : haxe.lang.Function
+	{
+		public static lanvetor.rambo.clanData.ClanDataBase_new_692__Fun_2 __hx_current;
+		
+		public ClanDataBase_new_692__Fun_2() : base(1, 0)
+		{
+		}
+		
+		
+		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1)
+		{
+			// A numeric key arrives as a double with the dynamic slot undefined, so it is
+			// converted to a string.
+			string k = ( (__fn_dyn1 == haxe.lang.Runtime.undefined) ? (haxe.lang.Runtime.toString(((object) (__fn_float1) ))) : (haxe.lang.Runtime.toString(__fn_dyn1)) );
+			return k;
+		}
+		
+		
+		public string Delegate(string k)
+		{
+			return k;
+		}
+		
+		
+	}
+}

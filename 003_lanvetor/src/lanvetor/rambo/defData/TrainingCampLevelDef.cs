@@ -1,0 +1,9 @@
+namespace lanvetor.rambo.defData {
+    /// <summary>
+    /// Adds no fields of its own.
+    /// </summary>
+    public class TrainingCampLevelDef : MapItemLevelDef {
+        public TrainingCampLevelDef(object value) : base(value) {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using elravan.clientapi;
+using lanvetor.rambo.signals;
+using lanvetor.rambo.util;
+
+namespace lanvetor.rambo.gameData
+{
+	/// <summary>
+	/// Adds nothing to MapItem; all parsing and change dispatch come from the base class.
+	/// </summary>
+	public class ClanHeadquarters : MapItem, IDispatcher
+	{
+		public ClanHeadquarters(object value) : 
+				base(value)
+		{
+		}
+	}
+}

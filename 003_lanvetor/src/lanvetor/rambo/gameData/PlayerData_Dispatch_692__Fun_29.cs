@@ -1,0 +1,27 @@
+using System;
+
+using haxe.lang;
+
+namespace lanvetor.rambo.gameData {
+    /// <summary>
+    /// Value converter with one argument that wraps one raw entry in a Hero. The shared instance is
+    /// kept in __hx_current.
+    /// </summary>
+    public class PlayerData_Dispatch_692__Fun_29 : global::haxe.lang.Function {
+                    public    static PlayerData_Dispatch_692__Fun_29 __hx_current;
+
+                    public    PlayerData_Dispatch_692__Fun_29() : base(1, 0) {
+                    }
+
+                    public    override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
+                                    // When the object slot is undefined, the value was passed as a
+                                    // number, so the double is boxed and used instead.
+                                    object v15 = ( ( __fn_dyn1 == global::haxe.lang.Runtime.undefined ) ? ((object)(__fn_float1)) : __fn_dyn1 );
+                                    return this.Delegate(v15);
+                    }
+
+                    public    global::lanvetor.rambo.gameData.Hero Delegate(object v15) {
+                                    return new global::lanvetor.rambo.gameData.Hero(((object)(v15)));
+                    }
+    }
+}

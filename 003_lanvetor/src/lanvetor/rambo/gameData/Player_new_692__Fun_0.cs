@@ -1,0 +1,25 @@
+using System;
+
+namespace lanvetor.rambo.gameData {
+	/// <summary>
+	/// Identity key converter for resources built in the constructor; the argument becomes a string
+	/// and is returned unchanged.
+	/// </summary>
+	public class Player_new_692__Fun_0 : global::haxe.lang.Function {
+		public static Player_new_692__Fun_0 __hx_current;
+		public Player_new_692__Fun_0() : base(1, 0) {}
+		
+		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
+			// An undefined dynamic argument means the key came as a number and is turned into
+			// text.
+			string k = __fn_dyn1 == global::haxe.lang.Runtime.undefined ? ((string) (global::haxe.lang.Runtime.toString(__fn_float1))) : global::haxe.lang.Runtime.toString(__fn_dyn1);
+			return this.Delegate(k);
+		}
+		
+		
+		public string Delegate(string k) {
+			return k;
+		}
+		
+	}
+}
