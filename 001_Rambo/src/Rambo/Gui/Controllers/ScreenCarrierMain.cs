@@ -5,7 +5,6 @@ using System.Linq;
 using Elravan.Gui;
 using Elravan.Locale;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using Rambo.Models;
 using Rambo.Clan;

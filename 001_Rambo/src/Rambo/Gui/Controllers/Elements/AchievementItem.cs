@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Elravan.Locale;
 using Rambo.Common;
-using UnityEngine.Serialization;
 using Rambo.SharedLogic;
 using Rambo.Models;
 using Rambo.Utils;

@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.EventSystems.IScrollHandler.
+namespace UnityEngine.EventSystems
+{
+	public interface IScrollHandler : IEventSystemHandler
+	{
+		void OnScroll(PointerEventData eventData);
+	}
+}

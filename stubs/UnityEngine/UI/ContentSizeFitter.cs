@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.UI.ContentSizeFitter.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class ContentSizeFitter : UIBehaviour
+	{
+		public enum FitMode
+		{
+			Unconstrained,
+			MinSize,
+			PreferredSize
+		}
+
+		public FitMode horizontalFit { get; set; }
+		public FitMode verticalFit { get; set; }
+	}
+}

@@ -1,0 +1,120 @@
+// Stand-in for Unity's UnityEngine.UI.InputField: text set by code (there is no keyboard), with the change and end-edit events.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class InputField : Selectable, IPointerClickHandler
+	{
+		public enum LineType
+		{
+			SingleLine,
+			MultiLineSubmit,
+			MultiLineNewline
+		}
+
+		public enum ContentType
+		{
+			Standard,
+			Autocorrected,
+			IntegerNumber,
+			DecimalNumber,
+			Alphanumeric,
+			Name,
+			EmailAddress,
+			Password,
+			Pin,
+			Custom
+		}
+
+		[Serializable]
+		public class OnChangeEvent : UnityEvent<string>
+		{
+		}
+
+		[Serializable]
+		public class SubmitEvent : UnityEvent<string>
+		{
+		}
+
+		private string _text = "";
+		private bool _focused;
+
+		public OnChangeEvent onValueChange { get; set; } = new OnChangeEvent();
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+		public Text textComponent { get; set; }
+		public Graphic placeholder { get; set; }
+		public int characterLimit { get; set; }
+		public LineType lineType { get; set; }
+		public ContentType contentType { get; set; }
+		public bool readOnly { get; set; }
+		public int caretPosition { get; set; }
+
+		public bool isFocused
+		{
+			get { return _focused; }
+		}
+
+		public bool multiLine
+		{
+			get { return lineType != LineType.SingleLine; }
+		}
+
+		public string text
+		{
+			get { return _text; }
+			set
+			{
+				string newText = value ?? "";
+				if (characterLimit > 0 && newText.Length > characterLimit)
+				{
+					newText = newText.Substring(0, characterLimit);
+				}
+				if (_text == newText)
+				{
+					return;
+				}
+				_text = newText;
+				if (textComponent != null)
+				{
+					textComponent.text = _text;
+				}
+				onValueChange.Invoke(_text);
+			}
+		}
+
+		public void ActivateInputField()
+		{
+			_focused = true;
+		}
+
+		public void DeactivateInputField()
+		{
+			if (_focused)
+			{
+				_focused = false;
+				onEndEdit.Invoke(_text);
+			}
+		}
+
+		public void MoveTextEnd(bool shift)
+		{
+			caretPosition = _text.Length;
+		}
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button == PointerEventData.InputButton.Left && IsInteractable())
+			{
+				ActivateInputField();
+			}
+		}
+
+		public override void OnDeselect(BaseEventData eventData)
+		{
+			DeactivateInputField();
+			base.OnDeselect(eventData);
+		}
+	}
+}

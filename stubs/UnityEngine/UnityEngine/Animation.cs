@@ -1,0 +1,107 @@
+// Stand-in for Unity's UnityEngine.Animation: legacy clips by name, played against game time; nothing moves.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animation : Behaviour, IEnumerable
+	{
+		/// <summary>The state of one clip (Unity's AnimationState; named apart from the project's own AnimationState enum).</summary>
+		public class ClipState
+		{
+			public string name { get; internal set; }
+			public float speed { get; set; } = 1f;
+			public float length { get; set; } = 1f;
+			public float time { get; set; }
+			public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
+			public float weight { get; set; }
+			public bool enabled { get; set; }
+			public WrapMode wrapMode { get; set; }
+		}
+
+		private readonly Dictionary<string, ClipState> _states = new Dictionary<string, ClipState>();
+		private ClipState _playing;
+		private float _playStart;
+
+		public WrapMode wrapMode { get; set; }
+		public bool playAutomatically { get; set; } = true;
+		public string clip { get; set; }
+
+		public ClipState this[string name]
+		{
+			get
+			{
+				if (!_states.TryGetValue(name, out ClipState state))
+				{
+					state = new ClipState { name = name, wrapMode = wrapMode };
+					_states[name] = state;
+				}
+				return state;
+			}
+		}
+
+		/// <summary>True while a clip plays; a clip played Once stops after its length.</summary>
+		public bool isPlaying
+		{
+			get
+			{
+				if (_playing == null)
+				{
+					return false;
+				}
+				WrapMode mode = _playing.wrapMode != WrapMode.Default ? _playing.wrapMode : wrapMode;
+				if ((mode == WrapMode.Once || mode == WrapMode.Default) && (Time.time - _playStart) * _playing.speed >= _playing.length)
+				{
+					_playing = null;
+					return false;
+				}
+				return true;
+			}
+		}
+
+		public bool IsPlaying(string name)
+		{
+			return isPlaying && _playing.name == name;
+		}
+
+		public bool Play()
+		{
+			return clip != null && Play(clip);
+		}
+
+		public bool Play(string animation)
+		{
+			_playing = this[animation];
+			_playing.enabled = true;
+			_playStart = Time.time;
+			return true;
+		}
+
+		public void CrossFade(string animation, float fadeLength = 0.3f)
+		{
+			Play(animation);
+		}
+
+		public void Stop()
+		{
+			_playing = null;
+		}
+
+		public void Stop(string name)
+		{
+			if (_playing != null && _playing.name == name)
+			{
+				_playing = null;
+			}
+		}
+
+		public void Sample()
+		{
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return _states.Values.GetEnumerator();
+		}
+	}
+}

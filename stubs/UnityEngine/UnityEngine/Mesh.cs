@@ -1,0 +1,48 @@
+// Stand-in for Unity's UnityEngine.Mesh: vertex data kept in memory.
+namespace UnityEngine
+{
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; } = new Vector3[0];
+		public Vector3[] normals { get; set; } = new Vector3[0];
+		public Vector2[] uv { get; set; } = new Vector2[0];
+		public Color[] colors { get; set; } = new Color[0];
+		public Color32[] colors32 { get; set; } = new Color32[0];
+		public int[] triangles { get; set; } = new int[0];
+		public Bounds bounds { get; set; }
+
+		public int vertexCount
+		{
+			get { return vertices.Length; }
+		}
+
+		public void Clear()
+		{
+			vertices = new Vector3[0];
+			normals = new Vector3[0];
+			uv = new Vector2[0];
+			colors = new Color[0];
+			colors32 = new Color32[0];
+			triangles = new int[0];
+		}
+
+		public void RecalculateBounds()
+		{
+			if (vertices.Length == 0)
+			{
+				bounds = new Bounds();
+				return;
+			}
+			var b = new Bounds(vertices[0], Vector3.zero);
+			foreach (Vector3 v in vertices)
+			{
+				b.Encapsulate(v);
+			}
+			bounds = b;
+		}
+
+		public void RecalculateNormals()
+		{
+		}
+	}
+}

@@ -1,0 +1,26 @@
+// Stand-in for Unity's UnityEngine.Sprite: a region of a texture.
+namespace UnityEngine
+{
+	public sealed class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public Rect textureRect { get { return rect; } }
+
+		public Bounds bounds
+		{
+			get { return new Bounds(Vector3.zero, new Vector3(rect.width, rect.height, 0f)); }
+		}
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name };
+		}
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		{
+			return Create(texture, rect, pivot);
+		}
+	}
+}
