@@ -8,6 +8,15 @@ namespace UnityEngine.UI
 		public RectOffset padding { get; set; } = new RectOffset();
 		public TextAnchor childAlignment { get; set; }
 
+		/// <summary>Nothing to prepare: the sizes are measured when read.</summary>
+		public virtual void CalculateLayoutInputHorizontal()
+		{
+		}
+
+		public virtual void CalculateLayoutInputVertical()
+		{
+		}
+
 		/// <summary>The children's preferred heights stacked, with the padding (and spacing, for a vertical group).</summary>
 		public virtual float preferredHeight
 		{

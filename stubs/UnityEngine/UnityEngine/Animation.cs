@@ -20,6 +20,8 @@ namespace UnityEngine
 		}
 
 		private readonly Dictionary<string, ClipState> _states = new Dictionary<string, ClipState>();
+		private readonly Dictionary<string, AnimationClip> _clips = new Dictionary<string, AnimationClip>();
+
 		private ClipState _playing;
 		private float _playStart;
 
@@ -57,6 +59,18 @@ namespace UnityEngine
 				}
 				return true;
 			}
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			AnimationClip clip;
+			return _clips.TryGetValue(name, out clip) ? clip : null;
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			_clips[newName] = clip;
+			this[newName].length = clip == null ? 0f : clip.length;
 		}
 
 		public bool IsPlaying(string name)

@@ -5,6 +5,8 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
+		private static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
+
 		private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 		private string _state = "";
 		private float _stateStart;
@@ -20,6 +22,24 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float transitionDuration, int layer = -1)
 		{
 			Play(stateName, layer);
+		}
+
+		public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1)
+		{
+			string name;
+			Play(Names.TryGetValue(stateNameHash, out name) ? name : "", layer);
+		}
+
+		/// <summary>A stable hash of a state name; the name can be had back from it.</summary>
+		public static int StringToHash(string name)
+		{
+			int hash = 0;
+			foreach (char c in name ?? "")
+			{
+				hash = hash * 31 + c;
+			}
+			Names[hash] = name;
+			return hash;
 		}
 
 		public void SetTrigger(string name)

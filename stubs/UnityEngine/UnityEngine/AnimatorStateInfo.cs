@@ -14,6 +14,11 @@ namespace UnityEngine
 		public float normalizedTime { get; private set; }
 		public float length { get { return 1f; } }
 
+		public int nameHash
+		{
+			get { return Animator.StringToHash(_name); }
+		}
+
 		public bool IsName(string name)
 		{
 			return _name == name;

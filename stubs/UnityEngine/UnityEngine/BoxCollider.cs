@@ -6,8 +6,22 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
+		public override Bounds bounds
+		{
+			get
+			{
+				var b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+				{
+					var corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
+					b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(corner, size)));
+				}
+				return b;
+			}
+		}
+
 		/// <summary>Slab test of a ray against the box, in the collider's own space.</summary>
-		internal bool Intersect(Ray ray, out float distance)
+		internal override bool Intersect(Ray ray, out float distance)
 		{
 			Vector3 origin = transform.InverseTransformPoint(ray.origin);
 			Vector3 direction = transform.InverseTransformPoint(ray.origin + ray.direction) - origin;

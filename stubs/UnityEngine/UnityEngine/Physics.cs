@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Physics: rays against the BoxColliders of the scene.
+// Stand-in for Unity's UnityEngine.Physics: rays against the colliders of the scene.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,12 +9,12 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Ray ray)
 		{
 			var hits = new List<RaycastHit>();
-			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+			foreach (Collider collider in Object.FindObjectsOfType<Collider>())
 			{
-				float distance;
-				if (box.enabled && box.Intersect(ray, out distance))
+				RaycastHit hit;
+				if (collider.Raycast(ray, out hit, Mathf.Infinity))
 				{
-					hits.Add(new RaycastHit { collider = box, distance = distance, point = ray.GetPoint(distance) });
+					hits.Add(hit);
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
