@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Utils.Files;
-using LocalNotifications;
 using Elravan.Auth;
 using Elravan.Common;
 using Elravan.Gui;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Rambo.Gui.Data;
-using GleyMobileAds;
 using JsonFx.Json;
 using Elravan.Gui;
 using Elravan.Locale;

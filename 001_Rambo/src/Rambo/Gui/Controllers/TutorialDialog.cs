@@ -9,7 +9,6 @@ using Elravan.Gui;
 using Rambo.Gui.Controllers.Elements;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using ArabicSupport;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ArabicSupport;
 using Elravan.Common;
 using Rambo.Configuration;
 using Elravan.Native.DeviceInfo;

@@ -9,7 +9,6 @@ using Rambo.Fx;
 using Rambo.Models;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
-using SimpleJson;
 using lanvetor.rambo.defData;
 using Rambo.Views.Common;
 

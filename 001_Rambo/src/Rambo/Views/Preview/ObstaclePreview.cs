@@ -10,7 +10,6 @@ using Rambo.Fx;
 using Rambo.Models;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
-using SimpleJson;
 using UnityEngine.EventSystems;
 using Assets.Scripts.Rambo.Views;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RuntimeEx;
 using Elravan.Auth;
 using Elravan.ClientAPI;
 using Elravan.Locale;

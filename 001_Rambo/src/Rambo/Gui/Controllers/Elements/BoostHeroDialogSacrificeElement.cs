@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Messaging;
 using Elravan.Resources;
 using Elravan.Social;
 using Elravan.Utils;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArabicSupport;
 using Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens;
 using Elravan.Locale;
 using Elravan.Resources;
