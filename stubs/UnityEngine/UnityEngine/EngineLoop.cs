@@ -129,6 +129,18 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Moves the mouse (screen pixels, origin at the bottom left).</summary>
+		public static void SetMousePosition(Vector3 position)
+		{
+			Input.mousePosition = position;
+		}
+
+		/// <summary>Presses or releases a mouse button; the next frame sees it as pressed or released this frame.</summary>
+		public static void SetMouseButton(int button, bool held)
+		{
+			Input.SetButton(button, held);
+		}
+
 		/// <summary>Destroys every scene object, including those kept across loads (for a fresh start in tests).</summary>
 		public static void Clear()
 		{

@@ -1,0 +1,77 @@
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rambo.Tests.Unity
+{
+    /// <summary>
+    /// First-commit components that run on their own once they are in the scene, driven by frames of the stand-in's loop.
+    /// </summary>
+    [Collection("Engine")]
+    public class SelfRunningComponentTests
+    {
+        public SelfRunningComponentTests()
+        {
+            EngineLoop.Clear();
+        }
+
+        [Fact]
+        public void GuiAlphaFadesTheGraphicsBelowIt()
+        {
+            var root = new GameObject("Panel", typeof(RectTransform));
+            var icon = new GameObject("Icon", typeof(Image));
+            icon.transform.SetParent(root.transform, false);
+            icon.GetComponent<Image>().color = Color.red;
+            var fader = root.AddComponent<GUIAlpha>();
+
+            fader._alpha = 0.25f;
+            EngineLoop.RunFrame();
+
+            Assert.Equal(new Color(1f, 0f, 0f, 0.25f), icon.GetComponent<Image>().color);
+        }
+
+        [Fact]
+        public void CameraDisablerListsTheCamerasAndTogglesTheOneClicked()
+        {
+            var camera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
+            new GameObject("Debug").AddComponent<CameraDisabler>();
+
+            // "Get Cameras" at (250, 250, 200, 150) in GUI space, whose y runs down from the top.
+            Click(new Vector3(300f, Screen.height - 300f));
+            // The first camera's button at (100, 460, 200, 150).
+            Click(new Vector3(150f, Screen.height - 500f));
+
+            Assert.False(camera.enabled);
+        }
+
+        [Fact]
+        public void LevitationBobsBetweenItsMarginAndAmplitudeAndRestoresTheHeightWhenDestroyed()
+        {
+            var boat = new GameObject("Boat");
+            boat.transform.localPosition = new Vector3(0f, 5f, 0f);
+            boat.AddComponent<Levitation>();
+
+            EngineLoop.RunFrame();
+            float lowest = boat.transform.localPosition.y;
+            // Half of the 1.2 s period later it is at its top.
+            EngineLoop.RunFrames(Mathf.RoundToInt(0.6f / EngineLoop.FrameLength));
+            float highest = boat.transform.localPosition.y;
+            Object.Destroy(boat);
+            EngineLoop.RunFrame();
+
+            Assert.Equal(0.1f, lowest, 3);
+            Assert.Equal(0.3f, highest, 3);
+            Assert.Equal(5f, boat.transform.localPosition.y);
+        }
+
+        private static void Click(Vector3 position)
+        {
+            EngineLoop.SetMousePosition(position);
+            EngineLoop.SetMouseButton(0, true);
+            EngineLoop.RunFrame();
+            EngineLoop.SetMouseButton(0, false);
+            EngineLoop.RunFrame();
+        }
+    }
+}
