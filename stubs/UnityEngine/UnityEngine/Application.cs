@@ -22,10 +22,9 @@ namespace UnityEngine
 					_dataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
 					for (string dir = AppContext.BaseDirectory; _dataPath == null && dir != null; dir = Path.GetDirectoryName(dir))
 					{
-						string candidate = Path.Combine(dir, "001_Rambo", "Assets");
-						if (Directory.Exists(candidate))
+						if (Directory.Exists(Path.Combine(dir, "001_Rambo", "src")))
 						{
-							_dataPath = candidate;
+							_dataPath = Path.Combine(dir, "001_Rambo", "Assets");
 						}
 					}
 					_dataPath = _dataPath ?? Path.GetFullPath(Path.Combine("001_Rambo", "Assets"));
