@@ -1,7 +1,6 @@
 using SharedLogic;
 using Elravan.Gui;
 using Elravan.Locale;
-using Elravan.Logger;
 using Elravan.Network;
 using Elravan.SharedLogic;
 using Elravan.Utils;

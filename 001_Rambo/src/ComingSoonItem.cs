@@ -4,11 +4,9 @@ using Rambo.Gui.Controllers.Player;
 using SharedLogic;
 using UnityEngine;
 using UnityEngine.UI;
-using Elravan.Unity;
 using Rambo.Log;
 using Rambo.Utils;
 using Rambo.Gui;
-using Elravan.Rambo.Gui.LobbyStates;
 
 /// <summary>
 /// Placeholder item that only shows a localized "coming soon" label.

@@ -34,6 +34,7 @@ namespace Elravan.Audio
 		Jingle_start,
 		Jingle_win,
 		Jingle_loose,
-		Sound_firework
+		Sound_firework,
+		Unknown = None
 	}
 }

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Elravan.Locale;
 using Elravan.Gui;
-using Elravan.Logger;
 using Elravan.Server;
 using Elravan.SharedLogic;
 using Elravan.Utils;

@@ -10,7 +10,6 @@ using System.Linq;
 using Elravan.Common;
 using Rambo.SharedLogic;
 using Rambo.Gui.Data;
-using Elravan.Logger;
 using rambo.battle.skills;
 using rambo.battle;
 using Rambo.Mellano;

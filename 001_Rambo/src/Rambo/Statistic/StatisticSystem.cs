@@ -1,7 +1,6 @@
 using GameAnalyticsSDK;
 using Elravan.Common;
 using Elravan.Log;
-using Elravan.Login;
 using Elravan.Network;
 using Elravan.Network.WebRequestBridge;
 using Rambo.Configuration;

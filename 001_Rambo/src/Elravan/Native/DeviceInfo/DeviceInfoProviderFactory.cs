@@ -4,7 +4,6 @@ using System.Text;
 using JsonFx.Json;
 using System.Security.Cryptography;
 using Elravan.Auth;
-using Elravan.Logger;
 
 namespace Elravan.Native.DeviceInfo
 {

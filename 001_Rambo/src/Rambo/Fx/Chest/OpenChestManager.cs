@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Boards.Enums;
 using elravan.ui;
-using Elravan.UI;
 using Elravan.SharedLogic;
 using Rambo.Gui.Controllers;
 using Rambo.Mellano;

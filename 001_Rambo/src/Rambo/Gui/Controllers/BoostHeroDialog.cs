@@ -8,7 +8,6 @@ namespace Rambo.Gui.Controllers {
 	using Elravan.Common;
 	using Elravan.Gui;
 	using Elravan.Locale;
-	using Elravan.Logger;
 	using Elravan.SharedLogic;
 	using Elravan.Server;
 	using Utils;

@@ -4,7 +4,6 @@ using Elravan.SharedLogic;
 using Elravan.Locale;
 using Elravan.Rambo.Resources;
 using Elravan.Resources;
-using Elravan.Resources.Bundling;
 using Rambo.Common;
 using Rambo.Gui.Data;
 using Rambo.Gui.Pages;

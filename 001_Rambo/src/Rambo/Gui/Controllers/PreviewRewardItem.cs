@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SharedLogic;
 using Elravan.Locale;
-using Elravan.Rambo.World;
 
 namespace Rambo.Gui.Controllers
 {

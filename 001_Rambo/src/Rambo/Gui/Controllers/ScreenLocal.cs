@@ -3,7 +3,6 @@ using Elravan.Common;
 using Elravan.Gui;
 using Elravan.Resources;
 using Elravan.Utils;
-using Elravan.Logger;
 using Elravan.Server;
 using Rambo.Models;
 using Rambo.Social;

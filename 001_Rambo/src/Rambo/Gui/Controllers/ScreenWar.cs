@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens;
-using Elravan.Game;
 using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.SharedLogic;

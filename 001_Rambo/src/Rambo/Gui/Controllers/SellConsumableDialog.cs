@@ -17,7 +17,6 @@ using lanvetor.rambo.gameData;
 
 using System.Linq;
 using Elravan.Social;
-using Elravan.Logger;
 using Rambo.Gui.Data;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Social.SocialButtonClickHandlers;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Rambo.Tools;
-using Elravan.Common.Extentions.Unity;
-using Elravan.Common.Extentions.System;
 using Rambo.Models;
 using lanvetor.rambo.gameData;
 

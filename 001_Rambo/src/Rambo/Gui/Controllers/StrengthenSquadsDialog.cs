@@ -8,7 +8,6 @@ using Rambo.Tools;
 using lanvetor.rambo.gameData;
 
 using Rambo.Models;
-using Elravan.Common.Extentions.Unity;
 using Elravan.Gui;
 using Rambo.Gui.Data;
 

@@ -15,7 +15,6 @@ using Rambo.Net;
 using Rambo.SharedLogic;
 using Rambo.Tools;
 using Rambo.Utils;
-using Elravan.Logger;
 using Elravan.Resources;
 using Rambo.Fx.Pools;
 using Elravan.Locale;

@@ -1,6 +1,5 @@
 using System;
 using Elravan.Common;
-using Elravan.Gui.Controllers;
 using Rambo.Gui;
 using Rambo.Gui.Data;
 using Rambo.Tools;

@@ -4,7 +4,6 @@ using System.Reflection;
 using Elravan.Common;
 using Elravan.Locale;
 using Elravan.Resources;
-using Elravan.Rambo.Gui;
 using Elravan.Rambo.Resources;
 using Elravan.Rambo.Resources.CDN;
 using Rambo.Configuration;

@@ -8,7 +8,6 @@ using Elravan.Auth;
 using Elravan.Common;
 using Elravan.Locale;
 using Elravan.Resources;
-using Elravan.Rambo.Gui;
 using Elravan.Rambo.Resources;
 using Elravan.Rambo.Resources.CDN;
 using Elravan.Server;

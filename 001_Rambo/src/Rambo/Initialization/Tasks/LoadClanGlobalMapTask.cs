@@ -1,5 +1,4 @@
 using Elravan.Common;
-using Elravan.Rambo.Gui;
 using Rambo.Clans;
 
 namespace Rambo.Initialization.Tasks

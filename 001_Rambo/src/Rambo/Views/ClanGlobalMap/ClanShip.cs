@@ -8,7 +8,6 @@ using Rambo.Input;
 using UnityEngine;
 using UnityEngine.Events;
 using Rambo.Common;
-using Elravan.Logger;
 using Rambo.Gui.Controllers.Elements;
 using EventType = UnityEngine.EventSystems.EventTriggerType;
 using Elravan.Locale;

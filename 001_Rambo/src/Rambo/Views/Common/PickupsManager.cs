@@ -3,7 +3,6 @@ using System.Linq;
 using Assets.Scripts.Rambo.Data;
 using Rambo.Networking;
 using Elravan.Common;
-using Elravan.Locale.Data;
 using Rambo.Models;
 using Rambo.Myths;
 using Rambo.Views.Behaviours;

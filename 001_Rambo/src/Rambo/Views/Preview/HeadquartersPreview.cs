@@ -3,7 +3,6 @@ using Fx;
 using Rambo.Battle.Visualization;
 using Rambo.Models;
 using Rambo.Utils;
-using Elravan.Logger;
 using Rambo.Battle.View;
 using Rambo.Cards;
 using Rambo.Views.Behaviours;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Elravan.Common;
 using Elravan.Common.Resources;
 using Elravan.Resources;
-using Elravan.Logger;
 using Rambo.Common;
 using Rambo.Fx;
 using Rambo.Gui;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Fx;
 using Rambo.Battle.View;
 using Elravan.Common;
-using Elravan.Logger;
 using Rambo.Battle.Visualization;
 using Rambo.Common;
 using Rambo.Fx;

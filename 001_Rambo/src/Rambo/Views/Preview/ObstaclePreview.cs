@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Fx;
 using Elravan.Common;
-using Elravan.Logger;
 using Rambo.Common;
 using Rambo.Fx;
 using Rambo.Models;

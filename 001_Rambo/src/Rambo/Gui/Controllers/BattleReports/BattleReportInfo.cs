@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Elravan.Authorization;
 using Elravan.Locale;
 using Elravan.Resources;
 using Elravan.Server;

@@ -1,7 +1,6 @@
 using Elravan.Resources;
 using UnityEngine;
 using UnityEngine.UI;
-using Elravan.Authorization;
 using Rambo.Gui;
 using Rambo.Mellano.Events;
 using Rambo.Social;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Elravan.Common;
 using Elravan.Gui;
-using Elravan.Gui.EventSystems;
 using Elravan.Locale;
 using Elravan.Resources;
 using Elravan.Utils;

@@ -1,5 +1,4 @@
 using Elravan.Common;
-using Elravan.Utils.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

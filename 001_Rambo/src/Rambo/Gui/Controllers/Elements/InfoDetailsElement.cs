@@ -2,7 +2,6 @@ using Elravan.Locale;
 using Rambo.Gui.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using LocaleTerms = Elravan.Locale.LocaleTerms;
 
 namespace Rambo.Gui.Controllers.Elements
 {

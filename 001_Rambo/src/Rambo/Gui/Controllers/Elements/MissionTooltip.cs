@@ -13,7 +13,6 @@ using Rambo.Battle;
 using lanvetor.rambo.defData;
 using Vector3 = UnityEngine.Vector3;
 using Elravan.SharedLogic;
-using Logger = Elravan.Logger.Logger;
 using elravan.clientapi;
 using Elravan.Configuration;
 using Rambo.GlobalMap;

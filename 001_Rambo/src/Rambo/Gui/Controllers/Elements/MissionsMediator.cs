@@ -8,7 +8,6 @@ using Rambo.SharedLogic;
 using Rambo.Views.Common;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using Logger = Elravan.Logger.Logger;
 using Rambo.Fx.Chest;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using Elravan.Common.Resources;
 using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Payments;
-using Elravan.Rambo.Resources.Common;
 using Elravan.Resources;
 using Rambo.Gui.Dialogs;
 using Rambo.Models;

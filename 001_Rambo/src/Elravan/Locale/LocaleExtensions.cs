@@ -1,0 +1,13 @@
+namespace Elravan.Locale
+{
+    /// <summary>
+    /// Lets a key be looked up as "key".TryGet().
+    /// </summary>
+    public static class LocaleExtensions
+    {
+        public static string TryGet(this string key, params object[] args)
+        {
+            return Locale.TryGet(key, args);
+        }
+    }
+}
