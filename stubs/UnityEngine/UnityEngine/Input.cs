@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public static class Input
+	public static partial class Input
 	{
 		private static readonly bool[] Held = new bool[3];
 		private static readonly bool[] WasHeld = new bool[3];

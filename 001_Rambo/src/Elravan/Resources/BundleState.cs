@@ -1,0 +1,10 @@
+namespace Elravan.Resources
+{
+    public enum BundleState
+    {
+        NotLoaded,
+        Loading,
+        Loaded,
+        Error
+    }
+}

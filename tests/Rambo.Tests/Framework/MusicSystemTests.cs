@@ -1,0 +1,47 @@
+using Elravan.Audio;
+using UnityEngine;
+using Xunit;
+
+namespace Rambo.Tests.Framework
+{
+    /// <summary>
+    /// MusicSystem over AudioSystem as the game drives it: the location's music, a jingle over it.
+    /// </summary>
+    [Collection("Framework globals")]
+    public class MusicSystemTests
+    {
+        private static void RunFrames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame();
+            }
+        }
+
+        [Fact]
+        public void JingleReplacesTheLocationMusicWhichThenComesBack()
+        {
+            var audio = AudioSystem.Instance;
+            MusicSystem.Instance.PlayMusic(AudioLibrary.Music_base);
+            Assert.True(audio.IsSoundPlaying("Audio/music_base"));
+
+            MusicSystem.Instance.PlayJingle(AudioLibrary.Jingle_win);
+            // The music fades out before the jingle; a track asked for meanwhile waits for it.
+            MusicSystem.Instance.PlayMusic(AudioLibrary.Music_battle);
+            Assert.False(audio.IsSoundPlaying("Audio/music_battle"));
+            RunFrames(Mathf.CeilToInt(0.5f / EngineLoop.FrameLength) + 1);
+            Assert.False(audio.IsSoundPlaying("Audio/music_base"));
+
+            RunFrames(2);
+            Assert.True(audio.IsSoundPlaying("Audio/music_battle"));
+            Assert.False(audio.IsSoundPlaying("Audio/jingle_win"));
+
+            // After the battle's jingle no music is asked for, so none comes back.
+            MusicSystem.Instance.PlayJingle(AudioLibrary.Jingle_loose);
+            MusicSystem.Instance.PlayMusic(null);
+            RunFrames(Mathf.CeilToInt(0.5f / EngineLoop.FrameLength) + 3);
+            Assert.False(audio.IsSoundPlaying("Audio/music_battle"));
+            Assert.False(audio.IsSoundPlaying("Audio/jingle_loose"));
+        }
+    }
+}
