@@ -1,3 +1,4 @@
+using Rambo.Utils;
 using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,6 +64,45 @@ namespace Rambo.Tests.Unity
             Assert.Equal(0.1f, lowest, 3);
             Assert.Equal(0.3f, highest, 3);
             Assert.Equal(5f, boat.transform.localPosition.y);
+        }
+
+        [Fact]
+        public void FpsMeterMeasuresTheFrameRateOverHalfSecondWindows()
+        {
+            var meter = new GameObject("Fps").AddComponent<FpsMeter>();
+
+            // A little over two half-second windows of frames.
+            EngineLoop.RunFrames(Mathf.CeilToInt(1.1f / EngineLoop.FrameLength));
+
+            int rate = Mathf.RoundToInt(1f / EngineLoop.FrameLength);
+            Assert.Equal(rate, meter.CurFps);
+            Assert.Equal(rate, meter.MinFps);
+            Assert.Equal(rate, meter.MaxFps);
+            Assert.Equal(rate, meter.AverageFps);
+        }
+
+        [Fact]
+        public void MeshParticlesAnimatorRaisesTheSpawnValueThenFadesOutAndReportsDone()
+        {
+            var effect = new GameObject("Sparks");
+            var meshRenderer = effect.AddComponent<MeshRenderer>();
+            meshRenderer.sharedMaterial = new Material((Shader)null);
+            meshRenderer.sharedMaterial.SetFloat("_ParticleSpawn", 0f);
+            var animator = effect.AddComponent<MeshParticlesAnimator>();
+            bool done = false;
+            animator.OnDone += () => done = true;
+
+            animator.BeginAnimation();
+            // Half of the 1 s fade-in.
+            EngineLoop.RunFrames(Mathf.RoundToInt(0.5f / EngineLoop.FrameLength));
+            float rising = meshRenderer.material.GetFloat("_ParticleSpawn");
+            // Past the 1 s of emitting and the 1 s fade-out.
+            EngineLoop.RunFrames(Mathf.RoundToInt(2f / EngineLoop.FrameLength));
+
+            Assert.InRange(rising, 0.4f, 0.6f);
+            Assert.Equal(0f, meshRenderer.material.GetFloat("_ParticleSpawn"));
+            Assert.False(meshRenderer.enabled);
+            Assert.True(done);
         }
 
         private static void Click(Vector3 position)
