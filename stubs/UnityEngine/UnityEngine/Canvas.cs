@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Canvas: the root of a UI; nothing is drawn.
 namespace UnityEngine
 {
+	[RequireComponent(typeof(RectTransform))]
 	public sealed class Canvas : Behaviour
 	{
 		public RenderMode renderMode { get; set; }
