@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			Debug.Log("Application.Quit");
+			EngineLoop.Quit();
 		}
 
 		public static void RegisterLogCallback(LogCallback handler)

@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Runs frames: Start once, Update, Invoke calls, coroutines, LateUpdate, OnGUI, end-of-frame coroutines and then the
+	/// Runs frames: Start once, FixedUpdate at its fixed step, Update, Invoke calls, coroutines, LateUpdate, OnGUI, end-of-frame coroutines and then the
 	/// pending Destroy calls, with Time advancing by the frame's length.
 	/// </summary>
 	public static class EngineLoop
@@ -32,6 +32,7 @@ namespace UnityEngine
 		private static readonly List<PendingDestroy> Destroys = new List<PendingDestroy>();
 		private static readonly Dictionary<(Type, string), MethodInfo> Messages = new Dictionary<(Type, string), MethodInfo>();
 		private static int? _pendingLevel;
+		private static float _fixedTime;
 
 		/// <summary>While true, new GameObjects are assets (prefabs), outside the scene.</summary>
 		internal static bool CreatingAsset;
@@ -55,6 +56,20 @@ namespace UnityEngine
 			Input.BeginFrame();
 
 			MonoBehaviour[] live = Behaviours.Where(b => b._live).ToArray();
+			_fixedTime += Time.deltaTime;
+			float frameDelta = Time.deltaTime;
+			Time.deltaTime = Time.fixedDeltaTime;
+			for (; _fixedTime >= Time.fixedDeltaTime; _fixedTime -= Time.fixedDeltaTime)
+			{
+				foreach (MonoBehaviour b in live)
+				{
+					if (b._live && b._started)
+					{
+						SendMessage(b, "FixedUpdate");
+					}
+				}
+			}
+			Time.deltaTime = frameDelta;
 			foreach (MonoBehaviour b in live)
 			{
 				if (!b._started && b._live)
@@ -141,6 +156,40 @@ namespace UnityEngine
 			Input.SetButton(button, held);
 		}
 
+		/// <summary>Set once Application.Quit was called: the host stops running frames.</summary>
+		public static bool QuitRequested { get; private set; }
+
+		/// <summary>Tells the scripts the application was paused or resumed (OnApplicationPause).</summary>
+		public static void SetPaused(bool paused)
+		{
+			SendToLive("OnApplicationPause", paused);
+		}
+
+		internal static void Quit()
+		{
+			SendToLive("OnApplicationQuit", null);
+			QuitRequested = true;
+		}
+
+		private static void SendToLive(string message, object argument)
+		{
+			foreach (MonoBehaviour b in Behaviours.Where(b => b._live).ToArray())
+			{
+				MethodInfo m = FindMessage(b.GetType(), message);
+				if (m != null)
+				{
+					try
+					{
+						m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { argument });
+					}
+					catch (TargetInvocationException e)
+					{
+						Debug.LogException(e.InnerException);
+					}
+				}
+			}
+		}
+
 		/// <summary>Destroys every scene object, including those kept across loads (for a fresh start in tests).</summary>
 		public static void Clear()
 		{
@@ -152,6 +201,7 @@ namespace UnityEngine
 			Coroutines.Clear();
 			Invokes.Clear();
 			_pendingLevel = null;
+			QuitRequested = false;
 		}
 
 		private static void StepCoroutines(bool endOfFrame)
