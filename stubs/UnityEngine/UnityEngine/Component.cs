@@ -1,6 +1,8 @@
 // Stand-in for Unity's UnityEngine.Component: a part attached to a GameObject.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -130,12 +132,95 @@ namespace UnityEngine
 			_gameObject.BroadcastMessage(methodName, parameter, options);
 		}
 
-		/// <summary>A copy of this component for a cloned GameObject.</summary>
+		/// <summary>
+		/// A copy of this component for a cloned GameObject. Script classes are constructed anew (their field
+		/// initializers run) and get the values of their serialized fields, as Unity's copy does; the engine's own
+		/// classes keep all their state.
+		/// </summary>
 		internal virtual Component CloneFor(GameObject owner)
 		{
-			var copy = (Component)MemberwiseClone();
+			Component copy;
+			if (GetType().Assembly == typeof(Component).Assembly || GetType().GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			{
+				copy = (Component)MemberwiseClone();
+			}
+			else
+			{
+				copy = (Component)Activator.CreateInstance(GetType(), true);
+				CopyFields(this, copy, GetType(), 0);
+			}
 			copy._gameObject = owner;
 			return copy;
+		}
+
+		/// <summary>Copies the fields Unity would: all of the engine's own, and a script's public or [SerializeField] ones.</summary>
+		private static void CopyFields(object from, object to, Type type, int depth)
+		{
+			for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			{
+				bool engineType = t.Assembly == typeof(Component).Assembly;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (engineType)
+					{
+						f.SetValue(to, f.GetValue(from));
+					}
+					else if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+					{
+						object value;
+						if (CopyValue(f.GetValue(from), f.FieldType, depth, out value))
+						{
+							f.SetValue(to, value);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>A serialized value's copy: arrays, lists and [Serializable] classes are copied, engine objects are shared.</summary>
+		private static bool CopyValue(object value, Type type, int depth, out object copy)
+		{
+			copy = value;
+			if (value == null || value is Object || value is string || type.IsValueType || value.GetType().IsValueType)
+			{
+				return true;
+			}
+			if (depth > 7)
+			{
+				return false;
+			}
+			if (value is Array array)
+			{
+				Array arrayCopy = (Array)array.Clone();
+				for (int i = 0; i < arrayCopy.Length; i++)
+				{
+					object element;
+					CopyValue(array.GetValue(i), type.GetElementType(), depth + 1, out element);
+					arrayCopy.SetValue(element, i);
+				}
+				copy = arrayCopy;
+				return true;
+			}
+			Type valueType = value.GetType();
+			if (valueType.IsGenericType && valueType.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (IList)Activator.CreateInstance(valueType);
+				foreach (object item in (IList)value)
+				{
+					object element;
+					CopyValue(item, valueType.GetGenericArguments()[0], depth + 1, out element);
+					list.Add(element);
+				}
+				copy = list;
+				return true;
+			}
+			if (valueType.IsDefined(typeof(SerializableAttribute), false) && valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				copy = Activator.CreateInstance(valueType, true);
+				CopyFields(value, copy, valueType, depth + 1);
+				return true;
+			}
+			return false;
 		}
 
 		/// <summary>Called when the object first becomes active in the scene.</summary>
