@@ -39,5 +39,13 @@ namespace Elravan.Server
         /// Used by ServerCommandRequest for single commands.
         /// </summary>
         ServerCommand,
+
+        // The names 001 uses for the same endpoints.
+        AppState = Status,
+        Locales = Locale,
+        JsonDefs = Definitions,
+        getClans = GetClans,
+        clanInfo = ClanInfo,
+        clanTop = GetClansTop,
 	}
 }

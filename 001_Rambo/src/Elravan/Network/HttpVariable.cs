@@ -1,0 +1,18 @@
+namespace Elravan.Network
+{
+	/// <summary>
+	/// A plain name=value form field.
+	/// </summary>
+	public class HttpVariable : IHttpField
+	{
+		public HttpVariable(string name, string value)
+		{
+			Name = name;
+			Value = value;
+		}
+
+		public string Name { get; private set; }
+
+		public string Value { get; private set; }
+	}
+}
