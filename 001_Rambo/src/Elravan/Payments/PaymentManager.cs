@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using lanvetor.rambo.defData;
+using GooglePlayBilling;
 using Elravan.Server;
 
 namespace Elravan.Payments
 {
 	/// <summary>
-	/// The shop's in-app purchases. Init lists the products with their prices in US dollars from
-	/// the definitions; Purchase runs one payment at a time and reports it through
+	/// The shop's in-app purchases. Init lists the products with the prices the store gives;
+	/// Purchase runs one payment at a time and reports it through
 	/// PurchaseSucceeded or PurchaseFailed. Payments the store took but the server did not credit
 	/// are kept and sent again by ValidateUnused.
 	/// </summary>
@@ -39,31 +38,29 @@ namespace Elravan.Payments
 			return new PaymentManager();
 		}
 
-		public void Init(DefData defs, List<string> productIds, ProcessingQueue processingQueue, string sessionId, IAdditionalParamsProvider paramsProvider)
+		/// <summary>
+		/// The definitions are not read here: the products and their prices come from the store.
+		/// </summary>
+		public void Init(object defs, List<string> productIds, ProcessingQueue processingQueue, string sessionId, IAdditionalParamsProvider paramsProvider)
 		{
 			_processingQueue = processingQueue;
 			_sessionId = sessionId;
 			_paramsProvider = paramsProvider;
 
-			InAppItems = new List<InAppItem>();
-			foreach (var productId in productIds)
+			BillingClient.QueryProducts(productIds, products =>
 			{
-				ProductValue value;
-				decimal price;
-				string valueId;
-				if (!defs.products.TryGetValue(productId, out valueId) || !defs.productValues.TryGetValue(valueId, out value)
-					|| !decimal.TryParse(value.usdPrice, NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+				InAppItems = new List<InAppItem>();
+				foreach (var product in products)
 				{
-					continue;
+					InAppItems.Add(new InAppItem(product.ProductId, product.Price, product.Currency, product.PriceLabel));
 				}
-				InAppItems.Add(new InAppItem(productId, price, "USD", "$" + price.ToString("0.00", CultureInfo.InvariantCulture)));
-			}
 
-			Inited = true;
-			if (InitComplete != null)
-			{
-				InitComplete();
-			}
+				Inited = true;
+				if (InitComplete != null)
+				{
+					InitComplete();
+				}
+			});
 		}
 
 		/// <summary>

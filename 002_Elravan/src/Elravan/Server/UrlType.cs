@@ -40,12 +40,12 @@ namespace Elravan.Server
         /// </summary>
         ServerCommand,
 
-        // The names 001 uses for the same endpoints.
-        AppState = Status,
-        Locales = Locale,
-        JsonDefs = Definitions,
-        getClans = GetClans,
-        clanInfo = ClanInfo,
-        clanTop = GetClansTop,
+        // The names 001 uses for the status, locale, definitions and clan endpoints.
+        AppState,
+        Locales,
+        JsonDefs,
+        getClans,
+        clanInfo,
+        clanTop,
 	}
 }

@@ -1,0 +1,584 @@
+// Stand-in for the game's server (not rebuilt): plain HTTP on 127.0.0.1 only. It answers the
+// client's requests from its own in-memory players and serves the client's data files (the
+// definitions 001_Rambo/Assets/Defs/defs.json, the locales, the manifests). Errors come back as
+// {"error": name, "message": text}.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+namespace GameServer
+{
+    public class GameServerHost : IDisposable
+    {
+        private readonly object _sync = new object();
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly string _root;
+        private readonly Dictionary<string, ServerPlayer> _players = new Dictionary<string, ServerPlayer>();
+        private readonly Dictionary<string, ServerPlayer> _sessions = new Dictionary<string, ServerPlayer>();
+        private Thread _thread;
+        private int _nextUserId = 1;
+
+        public GameServerHost(int port, string root)
+        {
+            Port = port;
+            _root = root;
+            BaseUrl = "http://127.0.0.1:" + port;
+            _listener.Prefixes.Add(BaseUrl + "/");
+        }
+
+        public int Port { get; }
+
+        public string BaseUrl { get; }
+
+        /// <summary>The folder holding Rambo.sln at or above the given one, or null.</summary>
+        public static string FindRoot(string from)
+        {
+            for (var dir = new DirectoryInfo(from); dir != null; dir = dir.Parent)
+            {
+                if (File.Exists(Path.Combine(dir.FullName, "Rambo.sln")))
+                {
+                    return dir.FullName;
+                }
+            }
+            return null;
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            _thread = new Thread(Listen) { IsBackground = true, Name = "GameServer" };
+            _thread.Start();
+        }
+
+        public void Stop()
+        {
+            if (_listener.IsListening)
+            {
+                _listener.Stop();
+            }
+        }
+
+        public void Dispose()
+        {
+            Stop();
+            _listener.Close();
+        }
+
+        public ServerPlayer GetPlayer(string userId)
+        {
+            lock (_sync)
+            {
+                ServerPlayer player;
+                return _players.TryGetValue(userId, out player) ? player : null;
+            }
+        }
+
+        /// <summary>
+        /// Another member's operation holds the player's clan: the player's next server commands
+        /// (as many as given) find it locked.
+        /// </summary>
+        public void HoldClanLock(string userId, int commands)
+        {
+            lock (_sync)
+            {
+                _players[userId].ClanLockedFor = commands;
+            }
+        }
+
+        /// <summary>A dialog the server sends with its next reply to the player's session.</summary>
+        public void QueueDialog(string userId, string dialogJson)
+        {
+            lock (_sync)
+            {
+                _players[userId].Dialogs.Enqueue(JsonNode.Parse(dialogJson).AsObject());
+            }
+        }
+
+        private void Listen()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(_ => Serve(context));
+            }
+        }
+
+        private void Serve(HttpListenerContext context)
+        {
+            byte[] body;
+            string contentType = "application/json";
+            int status = 200;
+            try
+            {
+                var path = context.Request.Url.AbsolutePath.Trim('/');
+                var fields = ReadFields(context.Request);
+                byte[] file;
+                if (TryServeFile(path, out file))
+                {
+                    body = file;
+                    if (file == null)
+                    {
+                        status = 404;
+                        body = Encoding.UTF8.GetBytes(Error("commonError", "no such file: " + path).ToJsonString());
+                    }
+                }
+                else
+                {
+                    JsonNode reply;
+                    lock (_sync)
+                    {
+                        reply = Answer(path, fields);
+                    }
+                    if (reply == null)
+                    {
+                        status = 404;
+                        reply = Error("commonError", "unknown request: " + path);
+                    }
+                    body = Encoding.UTF8.GetBytes(reply.ToJsonString());
+                }
+            }
+            catch (Exception e)
+            {
+                status = 500;
+                contentType = "text/plain";
+                body = Encoding.UTF8.GetBytes(e.ToString());
+            }
+
+            try
+            {
+                context.Response.StatusCode = status;
+                context.Response.ContentType = contentType;
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The client went away.
+            }
+        }
+
+        private static Dictionary<string, string> ReadFields(HttpListenerRequest request)
+        {
+            var fields = new Dictionary<string, string>();
+            ParseForm(request.Url.Query.TrimStart('?'), fields);
+            if (request.HasEntityBody)
+            {
+                using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                {
+                    ParseForm(reader.ReadToEnd(), fields);
+                }
+            }
+            return fields;
+        }
+
+        private static void ParseForm(string form, Dictionary<string, string> fields)
+        {
+            foreach (var pair in form.Split('&', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var at = pair.IndexOf('=');
+                var name = Uri.UnescapeDataString((at < 0 ? pair : pair.Substring(0, at)).Replace('+', ' '));
+                var value = at < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(at + 1).Replace('+', ' '));
+                fields[name] = value;
+            }
+        }
+
+        /// <summary>
+        /// The static files: defs.&lt;version&gt;.json, locale/&lt;lang&gt;.json, manifest and assetsManifest.
+        /// Returns false for other paths; a known file that is not there gives null.
+        /// </summary>
+        private bool TryServeFile(string path, out byte[] file)
+        {
+            string source = null;
+            if (path.StartsWith("defs.") && path.EndsWith(".json"))
+            {
+                source = DefsPath;
+            }
+            else if (path.StartsWith("locale/"))
+            {
+                var lang = Path.GetFileNameWithoutExtension(path);
+                source = new[]
+                {
+                    Path.Combine(_root, "001_Rambo", "Assets", "Resources", "Locales", lang + ".json"),
+                    Path.Combine(_root, "001_Rambo", "Assets", "Resources", "Locales", lang + ".txt"),
+                    Path.Combine(_root, "001_Rambo", "Assets", "Locales", lang + ".json")
+                }.FirstOrDefault(File.Exists);
+            }
+            else if (path == "manifest" || path == "assetsManifest")
+            {
+                source = Path.Combine(_root, "stubs", "GameServer", "Data", path + ".json");
+            }
+            else
+            {
+                file = null;
+                return false;
+            }
+            file = source != null && File.Exists(source) ? File.ReadAllBytes(source) : null;
+            return true;
+        }
+
+        private string DefsPath
+        {
+            get { return Path.Combine(_root, "001_Rambo", "Assets", "Defs", "defs.json"); }
+        }
+
+        private JsonNode Answer(string path, Dictionary<string, string> f)
+        {
+            switch (path)
+            {
+                case "status": return Status();
+                case "register": return Register(f);
+                case "init": return Init(f);
+                case "batch": return WithSession(f, p => Batch(p, f));
+                case "switchRoom": return WithSession(f, p => Switch(p, f));
+                case "serverCommand": return WithSession(f, p => ServerCommand(p, f));
+                case "payment": return WithSession(f, p => Error("paymentError", "the receipt is not signed by the store"));
+                case "rating": return new JsonArray(RatingOrder().Select(Info).ToArray());
+                case "tournamentRating": return WithSession(f, p => new JsonArray(RatingOrder().Select(q => (JsonNode)q.UserId).ToArray()));
+                case "getClans":
+                case "getClansTop":
+                case "clanTop": return new JsonArray();
+                case "clanInfo": return Error("commonError", "no clan " + Field(f, "clanId"));
+                case "playerInfo": return PlayerInfo(f);
+                case "privateInfo": return WithCredentials(f, p => PrivateInfo(p));
+                case "linkUsers": return LinkUsers(f);
+                case "checkLink": return CheckLink(f);
+                case "createLink": return WithCredentials(f, p => CreateLink(p, f));
+                case "getLinks": return WithCredentials(f, p => Links(p));
+                case "getReplay": return Error("commonError", "no replay " + Field(f, "battleId"));
+                default: return null;
+            }
+        }
+
+        private JsonNode Status()
+        {
+            var routes = new JsonObject();
+            foreach (var name in new[] { "batch", "init", "register", "createLink", "checkLink", "getLinks", "playerInfo", "privateInfo",
+                "rating", "manifest", "assetsManifest", "status", "switchRoom", "payment", "linkUsers", "getReplay", "tournamentRating",
+                "getClans", "getClansTop", "clanInfo", "clanTop", "serverCommand" })
+            {
+                routes[name + "Url"] = BaseUrl + "/" + name;
+            }
+            var version = File.Exists(DefsPath) ? Convert.ToHexString(SHA1.HashData(File.ReadAllBytes(DefsPath))).Substring(0, 8).ToLowerInvariant() : "none";
+            routes["defsUrl"] = BaseUrl + "/defs." + version + ".json";
+            routes["localeUrl"] = BaseUrl + "/locale/{0}.json";
+            return new JsonObject
+            {
+                ["version"] = "standin-1",
+                ["params"] = new JsonObject(),
+                ["routes"] = routes,
+                ["strings"] = new JsonObject()
+            };
+        }
+
+        private JsonNode Register(Dictionary<string, string> f)
+        {
+            var key = Field(f, "key");
+            if (string.IsNullOrEmpty(key) || Field(f, "sig") != Sha1(key))
+            {
+                return Error("authError", "bad signature");
+            }
+            var userId = (_nextUserId++).ToString();
+            var player = new ServerPlayer(userId, Guid.NewGuid().ToString("N"), key, NewState(userId));
+            _players[userId] = player;
+            return new JsonObject { ["userId"] = userId, ["authKey"] = player.AuthKey };
+        }
+
+        private JsonNode Init(Dictionary<string, string> f)
+        {
+            return WithCredentials(f, player =>
+            {
+                if (player.SessionId != null)
+                {
+                    _sessions.Remove(player.SessionId);
+                }
+                player.SessionId = Guid.NewGuid().ToString("N");
+                _sessions[player.SessionId] = player;
+                return Reply(player, new JsonObject
+                {
+                    ["sessionId"] = player.SessionId,
+                    ["state"] = player.State.DeepClone(),
+                    ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                    ["abGroup"] = new JsonArray()
+                });
+            });
+        }
+
+        /// <summary>
+        /// Takes the commands the client ran, in order. A command whose id does not follow the last
+        /// one taken was run on a state the server no longer has: the batch is refused with
+        /// hashMismatch unless it is forced, which makes the server take it as it is.
+        /// </summary>
+        private JsonNode Batch(ServerPlayer player, Dictionary<string, string> f)
+        {
+            var batch = JsonNode.Parse(Field(f, "batch") ?? "[]").AsArray();
+            var force = Field(f, "force") == "true";
+            var expected = player.LastCommandId + 1;
+            foreach (var item in batch)
+            {
+                var id = (int)item["id"];
+                if (id != expected && !force)
+                {
+                    return Error("hashMismatch", string.Format("command {0} ({1}) was run after command {2}, the server's last is {3}",
+                        id, (string)item["name"], id - 1, player.LastCommandId));
+                }
+                expected = id + 1;
+            }
+            foreach (var item in batch)
+            {
+                player.LastCommandId = (int)item["id"];
+                player.Commands.Add((string)item["name"]);
+            }
+            if (batch.Count > 0)
+            {
+                var self = player.State["self"].AsObject();
+                var options = self["options"] as JsonObject;
+                if (options == null)
+                {
+                    self["options"] = options = new JsonObject();
+                }
+                options["lastCommandId"] = player.LastCommandId;
+            }
+            return Reply(player, new JsonObject { ["commands"] = batch.Count });
+        }
+
+        private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)
+        {
+            JsonNode map;
+            var npcId = Field(f, "npcId");
+            if (npcId != null)
+            {
+                map = new JsonObject { ["id"] = npcId, ["owner"] = -1 };
+            }
+            else
+            {
+                var mapId = Field(f, "mapId");
+                ServerPlayer owner;
+                if (mapId == null || !_players.TryGetValue(mapId, out owner))
+                {
+                    return Error("commonError", "no map " + mapId);
+                }
+                map = owner.State["map"].DeepClone();
+            }
+            return Reply(player, new JsonObject
+            {
+                ["state"] = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map }
+            });
+        }
+
+        private JsonNode ServerCommand(ServerPlayer player, Dictionary<string, string> f)
+        {
+            if (player.ClanLockedFor > 0)
+            {
+                player.ClanLockedFor--;
+                return Error("clanLocked", "the clan is busy with another member's operation");
+            }
+            var command = JsonNode.Parse(Field(f, "command") ?? "{}");
+            player.Commands.Add((string)command["name"]);
+            return Reply(player, new JsonObject { ["changes"] = new JsonArray() });
+        }
+
+        private JsonNode PlayerInfo(Dictionary<string, string> f)
+        {
+            var reply = new JsonObject();
+            foreach (var id in JsonNode.Parse(Field(f, "users") ?? "[]").AsArray())
+            {
+                ServerPlayer player;
+                if (_players.TryGetValue((string)id, out player))
+                {
+                    reply[player.UserId] = Info(player);
+                }
+            }
+            return reply;
+        }
+
+        private JsonNode PrivateInfo(ServerPlayer player)
+        {
+            var info = Info(player).AsObject();
+            var self = player.State["self"] as JsonObject;
+            var resources = self != null ? self["resources"] as JsonObject : null;
+            info["real"] = resources != null && resources["real"] != null ? resources["real"].DeepClone() : 0;
+            return info;
+        }
+
+        private JsonNode LinkUsers(Dictionary<string, string> f)
+        {
+            var reply = new JsonObject();
+            foreach (var code in JsonNode.Parse(Field(f, "users") ?? "{}").AsObject())
+            {
+                var ids = new JsonObject();
+                foreach (var socialId in code.Value.AsArray())
+                {
+                    var player = _players.Values.FirstOrDefault(p => p.Links.TryGetValue(code.Key, out var linked) && linked == (string)socialId);
+                    if (player != null)
+                    {
+                        ids[(string)socialId] = player.UserId;
+                    }
+                }
+                reply[code.Key] = ids;
+            }
+            return reply;
+        }
+
+        private JsonNode CheckLink(Dictionary<string, string> f)
+        {
+            var player = LinkedPlayer(Field(f, "code"), Field(f, "socialId"));
+            return player == null ? new JsonObject() : new JsonObject { ["userId"] = player.UserId, ["authKey"] = player.AuthKey };
+        }
+
+        private JsonNode CreateLink(ServerPlayer player, Dictionary<string, string> f)
+        {
+            var code = Field(f, "code");
+            var socialId = Field(f, "socialId");
+            var linked = LinkedPlayer(code, socialId);
+            if (linked != null && linked != player)
+            {
+                if (Field(f, "force") != "true")
+                {
+                    return Error("commonError", "the account is linked to another player");
+                }
+                linked.Links.Remove(code);
+            }
+            player.Links[code] = socialId;
+            return Links(player);
+        }
+
+        private JsonNode Links(ServerPlayer player)
+        {
+            var links = new JsonObject();
+            foreach (var kvp in player.Links)
+            {
+                links[kvp.Key] = kvp.Value;
+            }
+            return new JsonObject { ["links"] = links };
+        }
+
+        private ServerPlayer LinkedPlayer(string code, string socialId)
+        {
+            return _players.Values.FirstOrDefault(p => code != null && p.Links.TryGetValue(code, out var id) && id == socialId);
+        }
+
+        private IEnumerable<ServerPlayer> RatingOrder()
+        {
+            return _players.Values.OrderByDescending(p => p.Rating).ThenBy(p => int.Parse(p.UserId));
+        }
+
+        private static JsonNode Info(ServerPlayer player)
+        {
+            var links = new JsonObject();
+            foreach (var kvp in player.Links)
+            {
+                links[kvp.Key] = kvp.Value;
+            }
+            return new JsonObject
+            {
+                ["name"] = player.Name,
+                ["rating"] = player.Rating,
+                ["xp"] = player.Experience,
+                ["mapId"] = player.UserId,
+                ["links"] = links,
+                ["league"] = 0,
+                ["clanDonateExp"] = 0
+            };
+        }
+
+        private JsonNode WithSession(Dictionary<string, string> f, Func<ServerPlayer, JsonNode> answer)
+        {
+            ServerPlayer player;
+            var sessionId = Field(f, "sessionId");
+            if (sessionId == null || !_sessions.TryGetValue(sessionId, out player))
+            {
+                return Error("authError", "no such session");
+            }
+            player.LastSeen = DateTime.UtcNow;
+            return answer(player);
+        }
+
+        private JsonNode WithCredentials(Dictionary<string, string> f, Func<ServerPlayer, JsonNode> answer)
+        {
+            ServerPlayer player;
+            var userId = Field(f, "userId");
+            if (userId == null || !_players.TryGetValue(userId, out player))
+            {
+                return Error("unknownUser", "no user " + userId);
+            }
+            if (player.AuthKey != Field(f, "authKey"))
+            {
+                return Error("passwordMismatch", "wrong auth key");
+            }
+            return answer(player);
+        }
+
+        /// <summary>Adds the player's next waiting dialog to a reply.</summary>
+        private static JsonNode Reply(ServerPlayer player, JsonObject reply)
+        {
+            if (player.Dialogs.Count > 0)
+            {
+                reply["dialog"] = player.Dialogs.Dequeue();
+            }
+            return reply;
+        }
+
+        /// <summary>
+        /// A new player's state: the client's local state file (data and the first of its maps)
+        /// owned by the player, or an empty base when there is none.
+        /// </summary>
+        private JsonObject NewState(string userId)
+        {
+            var id = int.Parse(userId);
+            var path = Path.Combine(_root, "001_Rambo", "Assets", "States", "state", "state.json");
+            JsonObject self = null;
+            JsonObject map = null;
+            if (File.Exists(path))
+            {
+                var saved = JsonNode.Parse(File.ReadAllText(path), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
+                self = saved["data"]?.DeepClone() as JsonObject;
+                var maps = saved["maps"] as JsonArray;
+                map = maps != null && maps.Count > 0 ? maps[0].DeepClone() as JsonObject : null;
+            }
+            self = self ?? new JsonObject();
+            map = map ?? new JsonObject();
+            self["userId"] = id;
+            self["primaryMap"] = id;
+            if (!(self["options"] is JsonObject))
+            {
+                self["options"] = new JsonObject();
+            }
+            self["options"]["lastCommandId"] = 0;
+            map["id"] = id;
+            map["owner"] = id;
+            return new JsonObject { ["self"] = self, ["map"] = map };
+        }
+
+        private static string Field(Dictionary<string, string> f, string name)
+        {
+            string value;
+            return f.TryGetValue(name, out value) ? value : null;
+        }
+
+        private static JsonObject Error(string error, string message)
+        {
+            return new JsonObject { ["error"] = error, ["message"] = message };
+        }
+
+        private static string Sha1(string text)
+        {
+            return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
+        }
+    }
+}

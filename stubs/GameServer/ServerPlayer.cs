@@ -1,0 +1,54 @@
+// Part of the stand-in for the game's server: one player as the server keeps it, in memory.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public class ServerPlayer
+    {
+        public ServerPlayer(string userId, string authKey, string key, JsonObject state)
+        {
+            UserId = userId;
+            AuthKey = authKey;
+            Key = key;
+            State = state;
+            Name = "Player " + userId;
+        }
+
+        public string UserId { get; }
+
+        public string AuthKey { get; }
+
+        /// <summary>The device key the player registered with.</summary>
+        public string Key { get; }
+
+        public string Name { get; set; }
+
+        public int Rating { get; set; }
+
+        public int Experience { get; set; }
+
+        public string SessionId { get; set; }
+
+        /// <summary>When the player's session last reached the server.</summary>
+        public DateTime LastSeen { get; set; }
+
+        /// <summary>The player's state: "self" (the player's data) and "map" (the base).</summary>
+        public JsonObject State { get; }
+
+        /// <summary>Link code to social id.</summary>
+        public Dictionary<string, string> Links { get; } = new Dictionary<string, string>();
+
+        /// <summary>Every command the server took from the player, in order: batch commands and server commands.</summary>
+        public List<string> Commands { get; } = new List<string>();
+
+        public int LastCommandId { get; set; }
+
+        /// <summary>How many more server commands find the player's clan locked by another member's operation.</summary>
+        public int ClanLockedFor { get; set; }
+
+        /// <summary>Dialogs to show the player with the next reply to the player's session.</summary>
+        public Queue<JsonObject> Dialogs { get; } = new Queue<JsonObject>();
+    }
+}
