@@ -161,6 +161,8 @@ namespace GameServer
 
             try
             {
+                // One request a connection: the listener does not take a second one reliably.
+                context.Response.KeepAlive = false;
                 context.Response.StatusCode = status;
                 context.Response.ContentType = contentType;
                 context.Response.ContentLength64 = body.Length;

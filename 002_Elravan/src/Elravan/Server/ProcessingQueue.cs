@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Elravan.SharedLogic;
 using UnityEngine;
 
@@ -86,7 +87,8 @@ namespace Elravan.Server
 		public void AddBatchItem(BatchItem item)
 		{
 			_batchStorage.Add(item);
-			if (_autoSending && _waitingBatch == null)
+			// A batch still waiting in the queue will take this command too.
+			if (_autoSending && (_waitingBatch == null || !_queue.Any(e => e.Task == _waitingBatch)))
 			{
 				_waitingBatch = SendBatch();
 			}
@@ -176,10 +178,6 @@ namespace Elravan.Server
 				return;
 			}
 			_current = _queue.Dequeue();
-			if (_current.Task == _waitingBatch)
-			{
-				_waitingBatch = null;
-			}
 			_current.Task.Start();
 		}
 
