@@ -3,7 +3,7 @@
 
 #pragma warning disable CA2211
 
-namespace evtedor {
+namespace rambo {
 	namespace modules {
 		public class RandomModule : global::haxe.lang.HxObject {
 			
@@ -13,16 +13,16 @@ namespace evtedor {
 			public RandomModule(global::haxe.lang.EmptyObject empty) {
 			}
 			
-			public RandomModule(global::evtedor.Context context) {
-				global::evtedor.modules.RandomModule.__hx_ctor_evtedor_modules_RandomModule(this, context);
+			public RandomModule(global::rambo.Context context) {
+				global::rambo.modules.RandomModule.__hx_ctor_rambo_modules_RandomModule(this, context);
 			}
 			
-			public static void __hx_ctor_evtedor_modules_RandomModule(global::evtedor.modules.RandomModule __hx_this, global::evtedor.Context context) {
+			public static void __hx_ctor_rambo_modules_RandomModule(global::rambo.modules.RandomModule __hx_this, global::rambo.Context context) {
 				__hx_this.context = context;
 			}
 			
 			
-			public global::evtedor.Context context;
+			public global::rambo.Context context;
 			
 			public virtual double random() {
 				global::haxe.root.Array<object> a = new global::haxe.root.Array<object>(new object[]{ ((string) ("self") ), ((string) ("randomSeed") )});
@@ -96,7 +96,7 @@ namespace evtedor {
 				switch (hash) {
 					case 427267567:
 					{
-						this.context = ((global::evtedor.Context) (value) );
+						this.context = ((global::rambo.Context) (value) );
 						return value;
 					}
 					

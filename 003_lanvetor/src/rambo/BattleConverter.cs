@@ -16,7 +16,7 @@ namespace rambo
 		/// Builds every definition the simulation needs for one location. The player's action and
 		/// unit storage must exist, or this throws.
 		/// </summary>
-		public static global::rambo.battle.Defs doConvertDefs(global::Context context, object mapItems, global::haxe.lang.Function getHeroes, string location, object squads)
+		public static global::rambo.battle.Defs doConvertDefs(global::rambo.Context context, object mapItems, global::haxe.lang.Function getHeroes, string location, object squads)
 		{
 			global::rambo.battle.Defs ret = new global::rambo.battle.Defs();
 			
@@ -80,7 +80,7 @@ namespace rambo
 		/// Builds the starting state. The seed is fixed at 0, which makes runs built from the same
 		/// inputs repeat.
 		/// </summary>
-		public static global::rambo.battle.InitState doConvertState(global::Context context, object mapItems, global::haxe.lang.Function getHeroes, string location, object squads, bool applyDamageState)
+		public static global::rambo.battle.InitState doConvertState(global::rambo.Context context, object mapItems, global::haxe.lang.Function getHeroes, string location, object squads, bool applyDamageState)
 		{
 			global::rambo.battle.InitState ret = new global::rambo.battle.InitState();
 			
@@ -149,7 +149,7 @@ namespace rambo
 		/// Calls cb once for each owner hero placed on the current map, in orderedKeys order. A
 		/// hero needs both mapId and mapItemId, and its mapId must equal map.id.
 		/// </summary>
-		public static void getStateHeroes(global::Context context, object mapItems, global::haxe.lang.Function cb)
+		public static void getStateHeroes(global::rambo.Context context, object mapItems, global::haxe.lang.Function cb)
 		{
 			string mapId = global::haxe.lang.Runtime.toString(context.storage._get(new global::haxe.root.Array(new object[]{"map", "id"})));
 
@@ -223,7 +223,7 @@ namespace rambo
 		/// Storage is read twice, once for defs and once for state, and each pass builds its own
 		/// hero callback.
 		/// </summary>
-		public static string convertBattleReplay(global::Context context, global::haxe.root.Array actions, int duration)
+		public static string convertBattleReplay(global::rambo.Context context, global::haxe.root.Array actions, int duration)
 		{
 			object mapItems = context.storage._get(new global::haxe.root.Array(new object[]{"map", "items"}));
 
@@ -307,7 +307,7 @@ namespace rambo
 		/// Returns the location id of the battle. The player's primary location is required even
 		/// when a cell battle overrides it.
 		/// </summary>
-		public static string getCurrentLocation(global::Context context)
+		public static string getCurrentLocation(global::rambo.Context context)
 		{
 			string _g = global::haxe.lang.Runtime.toString(context.storage._get(new global::haxe.root.Array(new object[]{"self", "primaryLocation"})));
 			
@@ -496,7 +496,7 @@ namespace rambo
 		}
 		
 		
-		public static global::haxe.ds.StringMap convertMapDefs(global::Context context, string location)
+		public static global::haxe.ds.StringMap convertMapDefs(global::rambo.Context context, string location)
 		{
 			object mapDef = context.defs._get(new global::haxe.root.Array(new object[]{"locations", location}));
 
@@ -1311,7 +1311,7 @@ namespace rambo
 		}
 		
 		
-		public static global::haxe.root.Array convertHeroesState(global::haxe.lang.Function getHeroes, global::Context context)
+		public static global::haxe.root.Array convertHeroesState(global::haxe.lang.Function getHeroes, global::rambo.Context context)
 		{
 			global::haxe.root.Array ret = new global::haxe.root.Array();
 
@@ -1329,7 +1329,7 @@ namespace rambo
 		/// Squads are read in orderedKeys order so the output order is stable. A squad is emitted
 		/// only if it has units with count &gt; 0, or if the hero callback clears its remove flag.
 		/// </summary>
-		public static global::haxe.root.Array convertSquadsState(object squads, object heroes, global::Context context)
+		public static global::haxe.root.Array convertSquadsState(object squads, object heroes, global::rambo.Context context)
 		{
 			object defs = context.defs._get(new global::haxe.root.Array(new object[]{"heroes"}));
 
@@ -1419,7 +1419,7 @@ namespace rambo
 		}
 		
 		
-		public static global::rambo.battle.HeroSkillState convertHeroSkill(object hero, global::Context context)
+		public static global::rambo.battle.HeroSkillState convertHeroSkill(object hero, global::rambo.Context context)
 		{
 			string skillId = global::haxe.lang.Runtime.toString(context.defs._get(new global::haxe.root.Array(new object[]{"heroes", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(hero, "defId", 1461859584, true)), "skillId"})));
 
@@ -2005,7 +2005,7 @@ namespace rambo
 		/// Builds a map from perk key to total strength in hundredths, counting only the allowed
 		/// perk types.
 		/// </summary>
-		public static global::haxe.ds.StringMap convertPerks(global::Context context, object perks, global::haxe.root.Array allowedPerkTypes)
+		public static global::haxe.ds.StringMap convertPerks(global::rambo.Context context, object perks, global::haxe.root.Array allowedPerkTypes)
 		{
 			global::haxe.ds.StringMap defPerks = new global::haxe.ds.StringMap();
 
@@ -2084,7 +2084,7 @@ namespace rambo
 		}
 		
 		
-		public static global::haxe.ds.StringMap convertAttackerPerksState(global::Context context)
+		public static global::haxe.ds.StringMap convertAttackerPerksState(global::rambo.Context context)
 		{
 			object perks = context.storage._get(new global::haxe.root.Array(new object[]{"self", "perks"}));
 
@@ -2099,7 +2099,7 @@ namespace rambo
 		}
 		
 		
-		public static global::haxe.ds.StringMap convertDefenderPerksState(global::Context context)
+		public static global::haxe.ds.StringMap convertDefenderPerksState(global::rambo.Context context)
 		{
 			object perks = context.storage._get(new global::haxe.root.Array(new object[]{"owner", "perks"}));
 
@@ -2114,7 +2114,7 @@ namespace rambo
 		}
 		
 		
-		public static int convertEnegryState(global::Context context)
+		public static int convertEnegryState(global::rambo.Context context)
 		{
 			object _g = context.storage._get(new global::haxe.root.Array(new object[]{"self", "player", "energy"}));
 			

@@ -1,7 +1,7 @@
 using System;
 using haxe.lang;
 
-namespace evtedor.battle {
+namespace rambo.battle {
     /// <summary>
     /// A squad of units of one def, optionally with a hero, deployed as a group; it counts
     /// deployments, deaths and retreats and reports to State once all deployed units are gone.
@@ -32,8 +32,8 @@ namespace evtedor.battle {
         public bool selfdeployed;
         public Flare flare;
         public int targetsUpdatedAt;
-        public evtedor.battle.entities.Entity[] targets;
-        public evtedor.battle.entities.Unit leader;
+        public rambo.battle.entities.Entity[] targets;
+        public rambo.battle.entities.Unit leader;
 
         /// <summary>
         /// Empty constructor used by the Haxe runtime to create the object without running field
@@ -71,18 +71,18 @@ namespace evtedor.battle {
                     this.squadStats = stats;
                     // A null def passes this check; only a def name that is set but unknown is
                     // rejected.
-                    if (( ! object.Equals(state.def, default(object)) && ! ((bool) (evtedor.battle.State.instance.defs.units.exists(state.def)) ) )) {
+                    if (( ! object.Equals(state.def, default(object)) && ! ((bool) (rambo.battle.State.instance.defs.units.exists(state.def)) ) )) {
                         throw haxe.lang.HaxeException.wrap("invalid squad unit def");
                     }
 
-                    this.unitsDef = ((evtedor.battle.UnitDef) (evtedor.battle.State.instance.defs.units.get(state.def)) );
+                    this.unitsDef = ((rambo.battle.UnitDef) (rambo.battle.State.instance.defs.units.get(state.def)) );
                     this.totalCount = this.unitsCount = state.count;
                     this.hero = state.hero;
                     this.heroTaken = false;
                     // A hero with zero or negative health is not counted and is not validated, so
                     // a dead hero never adds to totalCount.
-                    if (( ( this.hero != default(evtedor.battle.HeroState) ) && ( this.hero.health > 0 ) )) {
-                        if (( ! ((bool) (evtedor.battle.State.instance.defs.heroes.exists(this.hero.def)) ) )) {
+                    if (( ( this.hero != default(rambo.battle.HeroState) ) && ( this.hero.health > 0 ) )) {
+                        if (( ! ((bool) (rambo.battle.State.instance.defs.heroes.exists(this.hero.def)) ) )) {
                             throw haxe.lang.HaxeException.wrap("invalid squad hero def");
                         }
 
@@ -109,20 +109,20 @@ namespace evtedor.battle {
         /// </summary>
         public virtual void deploy( int posX, int posY, int spread, int delay ) {
             unchecked {
-                evtedor.battle.Squad self = this;
+                rambo.battle.Squad self = this;
                 if (this.deployed) {
                     throw haxe.lang.HaxeException.wrap("squad is already deployed");
                 }
 
-                evtedor.battle.MapDef map = ((evtedor.battle.MapDef) (evtedor.battle.State.instance.defs.maps.get(evtedor.battle.State.instance.mapId)) );
-                int i = evtedor.battle.State.instance.getDeployCountour(((double) (((int) (posX) )) ) / 8, ((double) (((int) (posY) )) ) / 8);
+                rambo.battle.MapDef map = ((rambo.battle.MapDef) (rambo.battle.State.instance.defs.maps.get(rambo.battle.State.instance.mapId)) );
+                int i = rambo.battle.State.instance.getDeployCountour(((double) (((int) (posX) )) ) / 8, ((double) (((int) (posY) )) ) / 8);
                 if (( i < 0 )) {
                     throw haxe.lang.HaxeException.wrap("invalid deploy position");
                 }
 
-                evtedor.battle.ContourDef contour = ((evtedor.battle.ContourDef) (map.deploy[i]) );
-                int dx = ( ((evtedor.battle.Vec2) (contour.verts.__get(1)) ).x - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x );
-                int dy = ( ((evtedor.battle.Vec2) (contour.verts.__get(1)) ).y - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y );
+                rambo.battle.ContourDef contour = ((rambo.battle.ContourDef) (map.deploy[i]) );
+                int dx = ( ((rambo.battle.Vec2) (contour.verts.__get(1)) ).x - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x );
+                int dy = ( ((rambo.battle.Vec2) (contour.verts.__get(1)) ).y - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y );
                 // Length is the edge length rounded down, times 2.5 cells, times 8 sub-units; for
                 // example an edge of length 10 gives 200. It is the half-width kept clear around
                 // each deployed squad.
@@ -133,13 +133,13 @@ namespace evtedor.battle {
                 haxe.root.Array obstacles = new haxe.root.Array(new object[]{length, ( ( ( dx * dx ) + ( dy * dy ) ) - length )});
                 {
                     int index = 0;
-                    haxe.root.Array squads = evtedor.battle.State.instance.squads;
+                    haxe.root.Array squads = rambo.battle.State.instance.squads;
                     while ((index < squads.length)) {
-                        evtedor.battle.Squad s = ((evtedor.battle.Squad) (squads.__get(index)) );
+                        rambo.battle.Squad s = ((rambo.battle.Squad) (squads.__get(index)) );
                         index = (index + 1);
                         bool skip;
                         if (s.deployed) {
-                            skip = ( s.deployPos == default(evtedor.battle.Vec2) );
+                            skip = ( s.deployPos == default(rambo.battle.Vec2) );
                         }
                         else {
                             skip = true;
@@ -152,7 +152,7 @@ namespace evtedor.battle {
                         // Projection of the other squad onto the edge, minus a margin; the margin
                         // is 2*length in projected units, which is scaled by the edge length and
                         // is not a plain distance.
-                        int otherDist = ( ( ( dx * ( s.deployPos.x - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( s.deployPos.y - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y ) ) ) - ( 2 * length ) );
+                        int otherDist = ( ( ( dx * ( s.deployPos.x - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( s.deployPos.y - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y ) ) ) - ( 2 * length ) );
                         int l = 0;
                         while ((l < obstacles.length)) {
                             if (( otherDist < global::haxe.lang.Runtime.toInt(obstacles.__get(l)) )) {
@@ -162,7 +162,7 @@ namespace evtedor.battle {
                             l = (l + 1);
                         }
 
-                        int otherDist1 = ( ( ( dx * ( s.deployPos.x - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( s.deployPos.y - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y ) ) ) + ( 2 * length ) );
+                        int otherDist1 = ( ( ( dx * ( s.deployPos.x - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( s.deployPos.y - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y ) ) ) + ( 2 * length ) );
                         int l1 = l;
                         while ((l1 < obstacles.length)) {
                             if (( otherDist1 <= global::haxe.lang.Runtime.toInt(obstacles.__get(l1)) )) {
@@ -195,19 +195,19 @@ namespace evtedor.battle {
                     }
                 }
 
-                this.deployDir = new evtedor.battle.Vec2(( ((evtedor.battle.Vec2) (contour.verts.__get(1)) ).x - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x ), ( ((evtedor.battle.Vec2) (contour.verts.__get(1)) ).y - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y ));
+                this.deployDir = new rambo.battle.Vec2(( ((rambo.battle.Vec2) (contour.verts.__get(1)) ).x - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x ), ( ((rambo.battle.Vec2) (contour.verts.__get(1)) ).y - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y ));
                 // Rotating the edge vector by 90 degrees gives the deploy direction; its sign
                 // depends on the order of the contour's vertices.
-                this.deployDir = new evtedor.battle.Vec2(this.deployDir.y, -this.deployDir.x);
-                evtedor.battle.Vec2 p1 = ((evtedor.battle.Vec2) (contour.verts.__get(0)) );
-                evtedor.battle.Vec2 p2 = ((evtedor.battle.Vec2) (contour.verts.__get(1)) );
+                this.deployDir = new rambo.battle.Vec2(this.deployDir.y, -this.deployDir.x);
+                rambo.battle.Vec2 p1 = ((rambo.battle.Vec2) (contour.verts.__get(0)) );
+                rambo.battle.Vec2 p2 = ((rambo.battle.Vec2) (contour.verts.__get(1)) );
                 int lx = ( p2.x - p1.x );
                 int ly = ( p2.y - p1.y );
                 // Clamps the requested point to the edge segment: a dot product at or below 0
                 // snaps to p1, one at or past lenSqr snaps to p2, and anything between is linear
                 // interpolation with integer division.
                 int dot = ( ( lx * ( posX - p1.x ) ) + ( ly * ( posY - p1.y ) ) );
-                evtedor.battle.Vec2 borderPt = default(evtedor.battle.Vec2);
+                rambo.battle.Vec2 borderPt = default(rambo.battle.Vec2);
                 if (( dot <= 0 )) {
                     borderPt = p1;
                 }
@@ -217,13 +217,13 @@ namespace evtedor.battle {
                         borderPt = p2;
                     }
                     else {
-                        borderPt = new evtedor.battle.Vec2(( ( ( p1.x * ( lenSqr - dot ) ) + ( p2.x * dot ) ) / lenSqr ), ( ( ( p1.y * ( lenSqr - dot ) ) + ( p2.y * dot ) ) / lenSqr ));
+                        borderPt = new rambo.battle.Vec2(( ( ( p1.x * ( lenSqr - dot ) ) + ( p2.x * dot ) ) / lenSqr ), ( ( ( p1.y * ( lenSqr - dot ) ) + ( p2.y * dot ) ) / lenSqr ));
                     }
                 }
 
                 if (( obstacles.length > 0 )) {
                     int seg = 0;
-                    int p = ( ( dx * ( borderPt.x - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( borderPt.y - ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y ) ) );
+                    int p = ( ( dx * ( borderPt.x - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x ) ) + ( dy * ( borderPt.y - ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y ) ) );
                     while ((seg < obstacles.length)) {
                         if (( p <= global::haxe.lang.Runtime.toInt(obstacles.__get(seg)) )) {
                             break;
@@ -250,24 +250,24 @@ namespace evtedor.battle {
                             p = global::haxe.lang.Runtime.toInt(obstacles.__get(seg));
                         }
 
-                        evtedor.battle.Vec2 offset = new evtedor.battle.Vec2(dx, dy);
+                        rambo.battle.Vec2 offset = new rambo.battle.Vec2(dx, dy);
                         offset.x = ( offset.x * p );
                         offset.y = ( offset.y * p );
                         // Turns the projected value back into a point on the edge: edge vector
                         // times p over the squared length, with integer division.
                         offset.x = ( offset.x / ( ( dx * dx ) + ( dy * dy ) ) );
                         offset.y = ( offset.y / ( ( dx * dx ) + ( dy * dy ) ) );
-                        borderPt = new evtedor.battle.Vec2(( ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).x + offset.x ), ( ((evtedor.battle.Vec2) (contour.verts.__get(0)) ).y + offset.y ));
+                        borderPt = new rambo.battle.Vec2(( ((rambo.battle.Vec2) (contour.verts.__get(0)) ).x + offset.x ), ( ((rambo.battle.Vec2) (contour.verts.__get(0)) ).y + offset.y ));
                     }
                 }
 
                 // Self-deployed unit types start one deploy-action range behind the border, along
                 // the negative of deployDir, and get no start delay.
                 this.selfdeployed = ! (( map.selfdeployed.indexOf(this.unitsDef.name, default(object)) == -1 ));
-                evtedor.battle.Vec2[] startPoint = new evtedor.battle.Vec2[]{borderPt};
+                rambo.battle.Vec2[] startPoint = new rambo.battle.Vec2[]{borderPt};
                 if (this.selfdeployed) {
-                    evtedor.battle.Vec2 normal = new evtedor.battle.Vec2(this.deployDir.x, this.deployDir.y);
-                    int range = ((evtedor.battle.ActionDef) (evtedor.battle.State.instance.defs.actions.get("deploy")) ).range;
+                    rambo.battle.Vec2 normal = new rambo.battle.Vec2(this.deployDir.x, this.deployDir.y);
+                    int range = ((rambo.battle.ActionDef) (rambo.battle.State.instance.defs.actions.get("deploy")) ).range;
                     normal.x = ( normal.x * range );
                     normal.y = ( normal.y * range );
                     // The length is truncated to an integer; a zero-length edge would divide by
@@ -275,28 +275,28 @@ namespace evtedor.battle {
                     int dirLength = ((int) (Math.Sqrt(((double) (( ( this.deployDir.x * this.deployDir.x ) + ( this.deployDir.y * this.deployDir.y ) )) ))) );
                     normal.x = ( normal.x / dirLength );
                     normal.y = ( normal.y / dirLength );
-                    startPoint[0] = new evtedor.battle.Vec2(( borderPt.x - normal.x ), ( borderPt.y - normal.y ));
+                    startPoint[0] = new rambo.battle.Vec2(( borderPt.x - normal.x ), ( borderPt.y - normal.y ));
                 }
 
-                evtedor.battle.UnitDef[] squadUnitDef = new evtedor.battle.UnitDef[]{this.unitsDef};
+                rambo.battle.UnitDef[] squadUnitDef = new rambo.battle.UnitDef[]{this.unitsDef};
                 int[] squadUnitLevel = new int[]{this.unitsLevel};
-                evtedor.battle.UnitLevelDef[] squadUnitLevelDef = new evtedor.battle.UnitLevelDef[]{default(evtedor.battle.UnitLevelDef)};
+                rambo.battle.UnitLevelDef[] squadUnitLevelDef = new rambo.battle.UnitLevelDef[]{default(rambo.battle.UnitLevelDef)};
                 // The mark flare is only started when the squad has none; start is called with no
                 // result, so this.flare stays null within this method.
-                if (( this.flare == default(evtedor.battle.Flare) )) {
-                    evtedor.battle.Flare.start(posX, posY, this.id, spread, -1, "deployMark");
+                if (( this.flare == default(rambo.battle.Flare) )) {
+                    rambo.battle.Flare.start(posX, posY, this.id, spread, -1, "deployMark");
                 }
 
-                evtedor.battle.UnitDef unitDef = squadUnitDef[0];
+                rambo.battle.UnitDef unitDef = squadUnitDef[0];
                 int unitLevel = squadUnitLevel[0];
-                evtedor.battle.UnitLevelDef unitLevelDef = squadUnitLevelDef[0];
-                evtedor.battle.Vec2 nextStartPoint = startPoint[0];
+                rambo.battle.UnitLevelDef unitLevelDef = squadUnitLevelDef[0];
+                rambo.battle.Vec2 nextStartPoint = startPoint[0];
                 int unitsLeftToDrop = -1;
                 // -1 means no hero. With a hero: squadSpeed below 100 leaves totalCount-1 units to
                 // drop, exactly 100 leaves half of totalCount, and above 100 leaves 0.
-                if (( ( this.hero != default(evtedor.battle.HeroState) ) && ( this.hero.health > 0 ) )) {
+                if (( ( this.hero != default(rambo.battle.HeroState) ) && ( this.hero.health > 0 ) )) {
                     unitsLeftToDrop = 0;
-                    evtedor.battle.UnitDef def = ((evtedor.battle.UnitDef) (evtedor.battle.State.instance.defs.heroes.get(this.hero.def)) );
+                    rambo.battle.UnitDef def = ((rambo.battle.UnitDef) (rambo.battle.State.instance.defs.heroes.get(this.hero.def)) );
                     if (( def.squadSpeed < 100 )) {
                         unitsLeftToDrop = ( this.totalCount - 1 );
                     }
@@ -310,41 +310,41 @@ namespace evtedor.battle {
                 // A one-element array lets the closure refer to itself so that it can reschedule
                 // itself.
                 haxe.lang.Function[] doDeploy = new haxe.lang.Function[]{default(haxe.lang.Function)};
-                doDeploy[0] = new evtedor.battle.Squad_deploy_156__Fun(squadUnitLevelDef, squadUnitLevel, squadUnitDef, unitLevelDef, unitLevel, unitDef, nextStartPoint, unitsLeftToDrop, startPoint, doDeploy, delay, borderPt, self);
+                doDeploy[0] = new rambo.battle.Squad_deploy_156__Fun(squadUnitLevelDef, squadUnitLevel, squadUnitDef, unitLevelDef, unitLevel, unitDef, nextStartPoint, unitsLeftToDrop, startPoint, doDeploy, delay, borderPt, self);
                 haxe.lang.Function fn = doDeploy[0];
-                evtedor.battle.State state = evtedor.battle.State.instance;
-                int time = ( evtedor.battle.State.instance.time + (( this.selfdeployed ) ? (0) : (delay)) );
+                rambo.battle.State state = rambo.battle.State.instance;
+                int time = ( rambo.battle.State.instance.time + (( this.selfdeployed ) ? (0) : (delay)) );
                 int timerId = state.nextTimeoutId;
                 state.nextTimeoutId = ( timerId + 1 );
                 // The timeout array doubles when full; the event is appended unordered, and the id
                 // is kept so cancelDeploy can find it.
                 if (( state.timeoutCount >= state.timeout.Length )) {
-                    state.timeout = evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(state.timeout);
+                    state.timeout = rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(state.timeout);
                 }
 
                 int idx = state.timeoutCount;
                 state.timeoutCount = ( idx + 1 );
-                state.timeout[idx] = new evtedor.battle.TimeoutEvent(time, fn, timerId);
+                state.timeout[idx] = new rambo.battle.TimeoutEvent(time, fn, timerId);
                 this.deployTimer = timerId;
                 // The cost counts only the regular units; the hero is free. The energy check comes
                 // after the timer is queued, so a throw here still leaves that timer scheduled.
                 int cost = ( this.unitsDef.deployCost * this.unitsCount );
-                if (( ! ((bool) (evtedor.battle.State.instance.isEnoughEnergy(cost)) ) )) {
+                if (( ! ((bool) (rambo.battle.State.instance.isEnoughEnergy(cost)) ) )) {
                     throw haxe.lang.HaxeException.wrap("not enough energy for deploy!");
                 }
 
-                evtedor.battle.State.instance.addEnergy(-cost);
+                rambo.battle.State.instance.addEnergy(-cost);
                 this.deployPos = borderPt;
                 this.startPos = startPoint[0];
-                if (( evtedor.battle.State.instance.eventHandler != default(evtedor.battle.IEventHandler) )) {
-                    object target = new evtedor.battle.Vec2f(( ((double) (borderPt.x) ) / 8 ), ( ((double) (borderPt.y) ) / 8 ));
-                    evtedor.battle.IEventHandler eventHandler = evtedor.battle.State.instance.eventHandler;
+                if (( rambo.battle.State.instance.eventHandler != default(rambo.battle.IEventHandler) )) {
+                    object target = new rambo.battle.Vec2f(( ((double) (borderPt.x) ) / 8 ), ( ((double) (borderPt.y) ) / 8 ));
+                    rambo.battle.IEventHandler eventHandler = rambo.battle.State.instance.eventHandler;
                     string kind = "deploy";
-                    evtedor.battle.State fxState = evtedor.battle.State.instance;
+                    rambo.battle.State fxState = rambo.battle.State.instance;
                     int fxId = fxState.nextFxId;
                     fxState.nextFxId = ( fxId + 1 );
-                    evtedor.battle.Vec2f position = new evtedor.battle.Vec2f(( ((double) (posX) ) / 8 ), ( ((double) (posY) ) / 8 ));
-                    haxe.root.Array fxArgs = new haxe.root.Array(new object[]{this.unitsDef.name, target, this.deployDir, this.id, evtedor.battle.State.instance.attackFlagIcon});
+                    rambo.battle.Vec2f position = new rambo.battle.Vec2f(( ((double) (posX) ) / 8 ), ( ((double) (posY) ) / 8 ));
+                    haxe.root.Array fxArgs = new haxe.root.Array(new object[]{this.unitsDef.name, target, this.deployDir, this.id, rambo.battle.State.instance.attackFlagIcon});
                     eventHandler.StartFX(kind, fxId, position, fxArgs);
                 }
 
@@ -358,10 +358,10 @@ namespace evtedor.battle {
         /// so the placement is deterministic, registers it as an attacker and schedules its arrival
         /// after delay.
         /// </summary>
-        public virtual void dropUnit( int posX, int posY, int spread, int delay, evtedor.battle.UnitDef def, int level, evtedor.battle.UnitLevelDef levelDef ) {
+        public virtual void dropUnit( int posX, int posY, int spread, int delay, rambo.battle.UnitDef def, int level, rambo.battle.UnitLevelDef levelDef ) {
             unchecked {
-                evtedor.battle.Squad self = this;
-                evtedor.battle.State state = evtedor.battle.State.instance;
+                rambo.battle.Squad self = this;
+                rambo.battle.State state = rambo.battle.State.instance;
                 // LCG step: the seed stays in [0, 233280). Each call advances the shared seed
                 // twice, so the order of calls affects every later random value.
                 state.seed = ( ( ( ( ( state.seed * 9301 ) + 49297 ) ) & 134217727 ) % 233280 );
@@ -376,10 +376,10 @@ namespace evtedor.battle {
                 int dirX;
                 if (( angleX > 180 )) {
                     angleX = ( 360 - angleX );
-                    dirX = -evtedor.battle.MathUtils.sinTable[angleX];
+                    dirX = -rambo.battle.MathUtils.sinTable[angleX];
                 }
                 else {
-                    dirX = evtedor.battle.MathUtils.sinTable[angleX];
+                    dirX = rambo.battle.MathUtils.sinTable[angleX];
                 }
 
                 int angleY = ( angle + 90 );
@@ -387,38 +387,38 @@ namespace evtedor.battle {
                 int dirY;
                 if (( angleY > 180 )) {
                     angleY = ( 360 - angleY );
-                    dirY = -evtedor.battle.MathUtils.sinTable[angleY];
+                    dirY = -rambo.battle.MathUtils.sinTable[angleY];
                 }
                 else {
-                    dirY = evtedor.battle.MathUtils.sinTable[angleY];
+                    dirY = rambo.battle.MathUtils.sinTable[angleY];
                 }
 
                 // Table values are fixed point scaled by 2^20 (1048576).
-                evtedor.battle.Vec2 pos = new evtedor.battle.Vec2(( posX + ( ( radius * dirX ) / 1048576 ) ), ( posY + ( ( radius * dirY ) / 1048576 ) ));
+                rambo.battle.Vec2 pos = new rambo.battle.Vec2(( posX + ( ( radius * dirX ) / 1048576 ) ), ( posY + ( ( radius * dirY ) / 1048576 ) ));
                 // If the random spot is occupied, the occupancy grid picks a free spot near it.
-                pos = evtedor.battle.State.instance.occupancy.findSpaceAt(posX, posY, -spread, pos.x, pos.y);
-                evtedor.battle.entities.Unit newUnit = ((evtedor.battle.entities.Unit) (def.ctor.__hx_invokeDynamic(new haxe.root.Array(new object[]{def, level, pos.x, pos.y, this.id, evtedor.battle.State.instance.nextUnitId, levelDef}))) );
-                if (( evtedor.battle.State.instance.attackersCount >= evtedor.battle.State.instance.attackers.Length )) {
-                    evtedor.battle.State.instance.attackers = evtedor.battle.State.doubleVector_evtedor_battle_entities_Unit(evtedor.battle.State.instance.attackers);
+                pos = rambo.battle.State.instance.occupancy.findSpaceAt(posX, posY, -spread, pos.x, pos.y);
+                rambo.battle.entities.Unit newUnit = ((rambo.battle.entities.Unit) (def.ctor.__hx_invokeDynamic(new haxe.root.Array(new object[]{def, level, pos.x, pos.y, this.id, rambo.battle.State.instance.nextUnitId, levelDef}))) );
+                if (( rambo.battle.State.instance.attackersCount >= rambo.battle.State.instance.attackers.Length )) {
+                    rambo.battle.State.instance.attackers = rambo.battle.State.doubleVector_rambo_battle_entities_Unit(rambo.battle.State.instance.attackers);
                 }
 
-                evtedor.battle.entities.Unit[] attackers = evtedor.battle.State.instance.attackers;
-                evtedor.battle.State attackerState = evtedor.battle.State.instance;
+                rambo.battle.entities.Unit[] attackers = rambo.battle.State.instance.attackers;
+                rambo.battle.State attackerState = rambo.battle.State.instance;
                 int idx = attackerState.attackersCount;
                 attackerState.attackersCount = ( idx + 1 );
                 attackers[idx] = newUnit;
-                evtedor.battle.State.instance.nextUnitId = ( evtedor.battle.State.instance.nextUnitId + 1 );
-                evtedor.battle.State timers = evtedor.battle.State.instance;
-                int time = ( evtedor.battle.State.instance.time + delay );
+                rambo.battle.State.instance.nextUnitId = ( rambo.battle.State.instance.nextUnitId + 1 );
+                rambo.battle.State timers = rambo.battle.State.instance;
+                int time = ( rambo.battle.State.instance.time + delay );
                 int timerId = timers.nextTimeoutId;
                 timers.nextTimeoutId = ( timerId + 1 );
                 if (( timers.timeoutCount >= timers.timeout.Length )) {
-                    timers.timeout = evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(timers.timeout);
+                    timers.timeout = rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(timers.timeout);
                 }
 
                 int slot = timers.timeoutCount;
                 timers.timeoutCount = ( slot + 1 );
-                evtedor.battle.TimeoutEvent entry = new evtedor.battle.TimeoutEvent(time, new evtedor.battle.Squad_dropUnit_259__Fun(newUnit, pos, self), timerId);
+                rambo.battle.TimeoutEvent entry = new rambo.battle.TimeoutEvent(time, new rambo.battle.Squad_dropUnit_259__Fun(newUnit, pos, self), timerId);
                 timers.timeout[slot] = entry;
                 this.deployedCount = ( this.deployedCount + 1 );
             }
@@ -430,22 +430,22 @@ namespace evtedor.battle {
         /// second deploy or drop throws even before the first drop fires.
         /// </summary>
         public virtual void drop( int posX, int posY, int spread, int period, int delay, int duration ) {
-            evtedor.battle.Squad self = this;
+            rambo.battle.Squad self = this;
             if (this.deployed) {
                 throw haxe.lang.HaxeException.wrap("squad is already deployed");
             }
 
-            evtedor.battle.State timers = evtedor.battle.State.instance;
-            int time = ( evtedor.battle.State.instance.time + delay );
+            rambo.battle.State timers = rambo.battle.State.instance;
+            int time = ( rambo.battle.State.instance.time + delay );
             int timerId = timers.nextTimeoutId;
             timers.nextTimeoutId = ( timerId + 1 );
             if (( timers.timeoutCount >= timers.timeout.Length )) {
-                timers.timeout = evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(timers.timeout);
+                timers.timeout = rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(timers.timeout);
             }
 
             int idx = timers.timeoutCount;
             timers.timeoutCount = ( idx + 1 );
-            evtedor.battle.TimeoutEvent entry = new evtedor.battle.TimeoutEvent(time, new evtedor.battle.Squad_drop_283__Fun(spread, posY, posX, period, duration, self), timerId);
+            rambo.battle.TimeoutEvent entry = new rambo.battle.TimeoutEvent(time, new rambo.battle.Squad_drop_283__Fun(spread, posY, posX, period, duration, self), timerId);
             timers.timeout[idx] = entry;
             this.deployed = true;
         }
@@ -458,7 +458,7 @@ namespace evtedor.battle {
         /// </summary>
         public virtual void cancelDeploy() {
             if (( this.deployTimer >= 0 )) {
-                evtedor.battle.State timers = evtedor.battle.State.instance;
+                rambo.battle.State timers = rambo.battle.State.instance;
                 int deployTimer = this.deployTimer;
                 int index = 0;
                 int count = timers.timeoutCount;
@@ -488,12 +488,12 @@ namespace evtedor.battle {
         }
 
 
-        public virtual void unitDestroyed( evtedor.battle.entities.Unit unit ) {
+        public virtual void unitDestroyed( rambo.battle.entities.Unit unit ) {
             this.deadCount = ( this.deadCount + 1 );
             // A hero death records its cell position, and deadUnitsCount counts only regular
             // units.
-            if (((evtedor.battle.UnitDef) (unit._def) ).isHero) {
-                this.heroDiedAt = new evtedor.battle.Vec2(( unit.posX / 8 ), ( unit.posY / 8 ));
+            if (((rambo.battle.UnitDef) (unit._def) ).isHero) {
+                this.heroDiedAt = new rambo.battle.Vec2(( unit.posX / 8 ), ( unit.posY / 8 ));
             }
             else {
                 this.deadUnitsCount = ( this.deadUnitsCount + 1 );
@@ -503,60 +503,60 @@ namespace evtedor.battle {
         }
 
 
-        public virtual void unitRetreated( evtedor.battle.entities.Unit unit ) {
+        public virtual void unitRetreated( rambo.battle.entities.Unit unit ) {
             unchecked {
                 this.retreatedCount = ( this.retreatedCount + 1 );
                 if (this.selfdeployed) {
                     // Self-deployed units walk back over the retreat action's delay; a hero goes
                     // to a point behind deployPos by the distance speed*delay/1000, and the others
                     // go to startPos.
-                    int time = ((evtedor.battle.ActionDef) (evtedor.battle.State.instance.defs.actions.get("retreat")) ).delay;
-                    evtedor.battle.Vec2 point = this.startPos;
-                    if (((evtedor.battle.UnitDef) (unit._def) ).isHero) {
-                        evtedor.battle.Vec2 normal = new evtedor.battle.Vec2(this.deployDir.x, this.deployDir.y);
-                        int distance = ( ( ((evtedor.battle.UnitDef) (unit._def) ).speed * time ) / 1000 );
+                    int time = ((rambo.battle.ActionDef) (rambo.battle.State.instance.defs.actions.get("retreat")) ).delay;
+                    rambo.battle.Vec2 point = this.startPos;
+                    if (((rambo.battle.UnitDef) (unit._def) ).isHero) {
+                        rambo.battle.Vec2 normal = new rambo.battle.Vec2(this.deployDir.x, this.deployDir.y);
+                        int distance = ( ( ((rambo.battle.UnitDef) (unit._def) ).speed * time ) / 1000 );
                         normal.x = ( normal.x * distance );
                         normal.y = ( normal.y * distance );
                         int dirLength = ((int) (Math.Sqrt(((double) (( ( this.deployDir.x * this.deployDir.x ) + ( this.deployDir.y * this.deployDir.y ) )) ))) );
                         normal.x = ( normal.x / dirLength );
                         normal.y = ( normal.y / dirLength );
-                        evtedor.battle.Vec2 origin = this.deployPos;
-                        point = new evtedor.battle.Vec2(( origin.x - normal.x ), ( origin.y - normal.y ));
+                        rambo.battle.Vec2 origin = this.deployPos;
+                        point = new rambo.battle.Vec2(( origin.x - normal.x ), ( origin.y - normal.y ));
                     }
 
-                    if (( evtedor.battle.State.instance.eventHandler != default(evtedor.battle.IEventHandler) )) {
-                        evtedor.battle.Vec2f from = new evtedor.battle.Vec2f(( ((double) (unit.posX) ) / 8 ), ( ((double) (unit.posY) ) / 8 ));
-                        evtedor.battle.Vec2f to = new evtedor.battle.Vec2f(( ((double) (point.x) ) / 8 ), ( ((double) (point.y) ) / 8 ));
-                        evtedor.battle.State.instance.eventHandler.UnitMove(unit.id, from, evtedor.battle.State.instance.time, to, ( evtedor.battle.State.instance.time + time ));
+                    if (( rambo.battle.State.instance.eventHandler != default(rambo.battle.IEventHandler) )) {
+                        rambo.battle.Vec2f from = new rambo.battle.Vec2f(( ((double) (unit.posX) ) / 8 ), ( ((double) (unit.posY) ) / 8 ));
+                        rambo.battle.Vec2f to = new rambo.battle.Vec2f(( ((double) (point.x) ) / 8 ), ( ((double) (point.y) ) / 8 ));
+                        rambo.battle.State.instance.eventHandler.UnitMove(unit.id, from, rambo.battle.State.instance.time, to, ( rambo.battle.State.instance.time + time ));
                     }
 
-                    evtedor.battle.State timers = evtedor.battle.State.instance;
-                    int fireAt = ( evtedor.battle.State.instance.time + time );
+                    rambo.battle.State timers = rambo.battle.State.instance;
+                    int fireAt = ( rambo.battle.State.instance.time + time );
                     int timerId = timers.nextTimeoutId;
                     timers.nextTimeoutId = ( timerId + 1 );
                     if (( timers.timeoutCount >= timers.timeout.Length )) {
-                        timers.timeout = evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(timers.timeout);
+                        timers.timeout = rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(timers.timeout);
                     }
 
                     int idx = timers.timeoutCount;
                     timers.timeoutCount = ( idx + 1 );
-                    evtedor.battle.TimeoutEvent entry = new evtedor.battle.TimeoutEvent(fireAt, new evtedor.battle.Squad_unitRetreated_332__Fun(unit), timerId);
+                    rambo.battle.TimeoutEvent entry = new rambo.battle.TimeoutEvent(fireAt, new rambo.battle.Squad_unitRetreated_332__Fun(unit), timerId);
                     timers.timeout[idx] = entry;
                 }
                 else {
-                    if (( evtedor.battle.State.instance.eventHandler != default(evtedor.battle.IEventHandler) )) {
-                        evtedor.battle.State.instance.eventHandler.UnitRetreat(unit.id);
+                    if (( rambo.battle.State.instance.eventHandler != default(rambo.battle.IEventHandler) )) {
+                        rambo.battle.State.instance.eventHandler.UnitRetreat(unit.id);
                     }
                 }
 
                 this.checkDone();
                 // The retreat effect fires only on the call that finishes the squad. deployPos is
                 // read here, so this needs a squad that went through deploy.
-                if (( this.done && ( evtedor.battle.State.instance.eventHandler != default(evtedor.battle.IEventHandler) ) )) {
-                    evtedor.battle.Vec2f fxPos = new evtedor.battle.Vec2f(( ((double) (this.deployPos.x) ) / 8 ), ( ((double) (this.deployPos.y) ) / 8 ));
-                    evtedor.battle.IEventHandler eventHandler = evtedor.battle.State.instance.eventHandler;
+                if (( this.done && ( rambo.battle.State.instance.eventHandler != default(rambo.battle.IEventHandler) ) )) {
+                    rambo.battle.Vec2f fxPos = new rambo.battle.Vec2f(( ((double) (this.deployPos.x) ) / 8 ), ( ((double) (this.deployPos.y) ) / 8 ));
+                    rambo.battle.IEventHandler eventHandler = rambo.battle.State.instance.eventHandler;
                     string kind = "retreat";
-                    evtedor.battle.State fxState = evtedor.battle.State.instance;
+                    rambo.battle.State fxState = rambo.battle.State.instance;
                     int fxId = fxState.nextFxId;
                     fxState.nextFxId = ( fxId + 1 );
                     haxe.root.Array fxArgs = new haxe.root.Array(new object[]{this.id});
@@ -574,7 +574,7 @@ namespace evtedor.battle {
             }
 
             this.done = true;
-            evtedor.battle.State.instance.removeSquad();
+            rambo.battle.State.instance.removeSquad();
         }
 
 
@@ -582,27 +582,27 @@ namespace evtedor.battle {
         /// Up to 4 nearest targets around the leader, cached for one tick; returns null when none
         /// are found, and a null return is not cached.
         /// </summary>
-        public virtual evtedor.battle.entities.Entity[] getTargets() {
+        public virtual rambo.battle.entities.Entity[] getTargets() {
             unchecked {
-                evtedor.battle.Squad self = this;
-                if (( this.targetsUpdatedAt == evtedor.battle.State.instance.time )) {
+                rambo.battle.Squad self = this;
+                if (( this.targetsUpdatedAt == rambo.battle.State.instance.time )) {
                     return this.targets;
                 }
 
                 // When the leader is missing or dead, the squad's living unit with the most health
                 // becomes the leader; if none remain, leader stays null or dead and the query
                 // below still reads it.
-                if (( ( this.leader == default(evtedor.battle.entities.Unit) ) || ( this.leader.health <= 0 ) )) {
+                if (( ( this.leader == default(rambo.battle.entities.Unit) ) || ( this.leader.health <= 0 ) )) {
                     int index = 0;
-                    int count = evtedor.battle.State.instance.attackersCount;
+                    int count = rambo.battle.State.instance.attackersCount;
                     while ((index < count)) {
-                        evtedor.battle.entities.Unit unit = evtedor.battle.State.instance.attackers[index];
+                        rambo.battle.entities.Unit unit = rambo.battle.State.instance.attackers[index];
                         index = (index + 1);
                         if (( ( unit.squadId != this.id ) || ( unit.health <= 0 ) )) {
                             continue;
                         }
 
-                        if (( ( this.leader == default(evtedor.battle.entities.Unit) ) || ( unit.health > this.leader.health ) )) {
+                        if (( ( this.leader == default(rambo.battle.entities.Unit) ) || ( unit.health > this.leader.health ) )) {
                             this.leader = unit;
                         }
                     }
@@ -612,32 +612,32 @@ namespace evtedor.battle {
                 // closures shrink bestScore as the results fill up.
                 int[] bestScore = new int[]{64000000};
                 int maxResults = 4;
-                evtedor.battle.entities.Entity[] res = new evtedor.battle.entities.Entity[maxResults];
+                rambo.battle.entities.Entity[] res = new rambo.battle.entities.Entity[maxResults];
                 int[] scores = new int[maxResults];
                 {
                     int index = 0;
                     while ((index < maxResults)) {
                         int i = index++;
-                        res[i] = default(evtedor.battle.entities.Entity);
+                        res[i] = default(rambo.battle.entities.Entity);
                         scores[i] = bestScore[0];
                     }
                 }
 
                 int[] found = new int[1];
-                evtedor.battle.State.instance.objBVH.query(this.leader.posX, this.leader.posY, bestScore[0], new evtedor.battle.Squad_getTargets_385__Fun(bestScore, found, scores, res, self));
-                evtedor.battle.State.instance.defendersBVH.query(this.leader.posX, this.leader.posY, bestScore[0], new evtedor.battle.Squad_getTargets_409__Fun(bestScore, found, scores, res, self));
+                rambo.battle.State.instance.objBVH.query(this.leader.posX, this.leader.posY, bestScore[0], new rambo.battle.Squad_getTargets_385__Fun(bestScore, found, scores, res, self));
+                rambo.battle.State.instance.defendersBVH.query(this.leader.posX, this.leader.posY, bestScore[0], new rambo.battle.Squad_getTargets_409__Fun(bestScore, found, scores, res, self));
                 // found counts every hit, so it is capped at the number of kept slots.
                 if (( maxResults < found[0] )) {
                     found[0] = maxResults;
                 }
 
                 if (( found[0] <= 0 )) {
-                    return default(evtedor.battle.entities.Entity[]);
+                    return default(rambo.battle.entities.Entity[]);
                 }
 
-                this.targets = new evtedor.battle.entities.Entity[found[0]];
+                this.targets = new rambo.battle.entities.Entity[found[0]];
                 global::System.Array.Copy(((global::System.Array) (res) ), 0, ((global::System.Array) (this.targets) ), 0, found[0]);
-                this.targetsUpdatedAt = evtedor.battle.State.instance.time;
+                this.targetsUpdatedAt = rambo.battle.State.instance.time;
                 return this.targets;
             }
         }
@@ -645,14 +645,14 @@ namespace evtedor.battle {
 }
 
 
-namespace evtedor.battle {
+namespace rambo.battle {
     /// <summary>
     /// Timer callback that lands a dropped unit at the border point, unless it has already
     /// retreated.
     /// </summary>
     public class Squad_deploy_185__Fun : haxe.lang.Function {
 
-        public Squad_deploy_185__Fun( evtedor.battle.entities.Unit newUnit, evtedor.battle.Vec2 borderPt, evtedor.battle.Squad squad ) : base(0, 0) {
+        public Squad_deploy_185__Fun( rambo.battle.entities.Unit newUnit, rambo.battle.Vec2 borderPt, rambo.battle.Squad squad ) : base(0, 0) {
             unchecked {
                 this.newUnit = newUnit;
                 this.borderPt = borderPt;
@@ -661,20 +661,20 @@ namespace evtedor.battle {
         }
 
 
-        public evtedor.battle.entities.Unit newUnit;
+        public rambo.battle.entities.Unit newUnit;
 
-        public evtedor.battle.Vec2 borderPt;
+        public rambo.battle.Vec2 borderPt;
 
-        public evtedor.battle.Squad squad;
+        public rambo.battle.Squad squad;
 
         public override object __hx_invoke0_o() {
             unchecked {
-                if (object.ReferenceEquals(this.newUnit.state, evtedor.battle.entities.UnitState.RETREATED)) {
+                if (object.ReferenceEquals(this.newUnit.state, rambo.battle.entities.UnitState.RETREATED)) {
                     return default(object);
                 }
 
                 this.newUnit.deployAt(this.borderPt);
-                if (( this.squad.flare == default(evtedor.battle.Flare) )) {
+                if (( this.squad.flare == default(rambo.battle.Flare) )) {
                     // With no flare, the unit moves to the border point itself; otherwise the
                     // flare takes it over.
                     this.newUnit.orderTargetPos(this.borderPt.x, this.borderPt.y, 1);
@@ -685,9 +685,9 @@ namespace evtedor.battle {
 
                 this.squad.deployedDone = ( this.squad.deployedDone + 1 );
                 // Once all totalCount units have landed, the squad's flare reference is released.
-                if (( ( this.squad.deployedDone == this.squad.totalCount ) && ( this.squad.flare != default(evtedor.battle.Flare) ) )) {
+                if (( ( this.squad.deployedDone == this.squad.totalCount ) && ( this.squad.flare != default(rambo.battle.Flare) ) )) {
                     this.squad.flare.remRef();
-                    this.squad.flare = default(evtedor.battle.Flare);
+                    this.squad.flare = default(rambo.battle.Flare);
                 }
 
                 return default(object);

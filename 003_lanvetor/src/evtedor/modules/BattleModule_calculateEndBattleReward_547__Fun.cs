@@ -1,4 +1,4 @@
-namespace evtedor.modules {
+namespace rambo.modules {
 	public class BattleModule_calculateEndBattleReward_547__Fun : global::haxe.lang.Function {
 		
 		public BattleModule_calculateEndBattleReward_547__Fun() : base(1, 1) {
@@ -7,7 +7,7 @@ namespace evtedor.modules {
 			
 		}
 		
-		public static global::evtedor.modules.BattleModule_calculateEndBattleReward_547__Fun __hx_current;
+		public static global::rambo.modules.BattleModule_calculateEndBattleReward_547__Fun __hx_current;
 		
 		public override double __hx_invoke1_f(double __fn_float1, object __fn_dyn1) {
 			unchecked {

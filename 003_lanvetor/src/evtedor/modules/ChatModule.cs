@@ -1,6 +1,6 @@
 using System;
 using haxe.lang;
-namespace evtedor.modules
+namespace rambo.modules
 {
 	
 	public class ChatModule : haxe.lang.HxObject
@@ -16,11 +16,11 @@ namespace evtedor.modules
 		
 		
 		public ChatModule(Context context) {
-			global::evtedor.modules.ChatModule.__hx_ctor_evtedor_modules_ChatModule(this, context);
+			global::rambo.modules.ChatModule.__hx_ctor_rambo_modules_ChatModule(this, context);
 		}
 		
 		
-		public static   void __hx_ctor_evtedor_modules_ChatModule(global::evtedor.modules.ChatModule __hx_this, global::evtedor.Context context){
+		public static   void __hx_ctor_rambo_modules_ChatModule(global::rambo.modules.ChatModule __hx_this, global::rambo.Context context){
 			__hx_this.context = context;
 		}
 		
@@ -33,7 +33,7 @@ namespace evtedor.modules
 				{
 					// A value that is not a Context throws InvalidCastException here rather than
 					// being stored.
-					this.context = ((global::evtedor.Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				

@@ -1,7 +1,7 @@
 using haxe.io;
 using haxe.lang;
 
-namespace evtedor.modules {
+namespace rambo.modules {
     public class ContractsModule_chooseContractRewardCategory_421__Fun : haxe.lang.Function {
         
         public static ContractsModule_chooseContractRewardCategory_421__Fun __hx_current;

@@ -2,9 +2,9 @@ using haxe.format;
 using haxe.ds;
 using haxe.io;
 using haxe.lang;
-namespace evtedor.modules{
+namespace rambo.modules{
 	public class GlobalMapModule_selectCohort_132__Fun : haxe.lang.Function {
-		public static evtedor.modules.GlobalMapModule_selectCohort_132__Fun __hx_current;
+		public static rambo.modules.GlobalMapModule_selectCohort_132__Fun __hx_current;
 		public GlobalMapModule_selectCohort_132__Fun() : base(1, 1) {
 		}
 		

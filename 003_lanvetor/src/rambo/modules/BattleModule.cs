@@ -18,7 +18,7 @@ namespace rambo.modules
 		}
 		
 		
-		public BattleModule(global::rambo.modules.Context context)
+		public BattleModule(global::rambo.Context context)
 		{
 			global::rambo.modules.BattleModule.__hx_ctor_rambo_modules_BattleModule(this, context);
 		}
@@ -27,7 +27,7 @@ namespace rambo.modules
 		/// <summary>
 		/// Every battle end reports to the same changeHandler created here.
 		/// </summary>
-		public static   void __hx_ctor_rambo_modules_BattleModule(global::rambo.modules.BattleModule __hx_this, global::rambo.modules.Context context)
+		public static   void __hx_ctor_rambo_modules_BattleModule(global::rambo.modules.BattleModule __hx_this, global::rambo.Context context)
 		{
 			unchecked 
 			{
@@ -38,7 +38,7 @@ namespace rambo.modules
 		}
 		
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		public global::rambo.modules.BattleResultChangeHandler changeHandler;
 		
@@ -56,7 +56,7 @@ namespace rambo.modules
 				global::haxe.root.Array<object> playerLevelsTable = ((global::haxe.root.Array<object>) (this.context.defs._get(new global::haxe.root.Array<object>(new object[]{"playerLevelsTable"}))) );
 				// The player's level indexes the level table, clamped to its last row. The
 				// attackCost of that row is charged in bucks.
-				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("bucks", ((object) (((int) (global::haxe.lang.Runtime.getField_f(playerLevelsTable.__get(((playerLevel < playerLevelsTable.length) ? playerLevel : (playerLevelsTable.length - 1))), "attackCost", 2079025717, true)) )) )), global::rambo.modules.ResourceChangeReason.BattleStart, spendReal);
+				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("bucks", ((object) (((int) (global::haxe.lang.Runtime.getField_f(playerLevelsTable.__get(((playerLevel < playerLevelsTable.length) ? playerLevel : (playerLevelsTable.length - 1))), "attackCost", 2079025717, true)) )) )), global::rambo.ResourceChangeReason.BattleStart, spendReal);
 				this.context.modules.tutorial.battleStart();
 			}
 			#line default
@@ -271,7 +271,7 @@ namespace rambo.modules
 				object report = this.createBattleReport("clanWarBattleBase", result, "playerBase", 0, time, false, "", global::haxe.lang.Runtime.getField(clanBattleData, "squads", 1492251769, true));
 				// The replay is rebuilt from the serialized defs and initial state stored with the
 				// clan battle data, not from the local map.
-				global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.modules.BattleConverter.convertBattleReplayBase(actions, duration, ((global::rambo.battle.Defs) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(clanBattleData, "defs", 1114002190, true))))), ((global::rambo.battle.InitState) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(clanBattleData, "state", 67859985, true))))))) ));
+				global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.BattleConverter.convertBattleReplayBase(actions, duration, ((global::rambo.battle.Defs) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(clanBattleData, "defs", 1114002190, true))))), ((global::rambo.battle.InitState) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(clanBattleData, "state", 67859985, true))))))) ));
 				string victimName = global::haxe.lang.Runtime.toString(this.context.storage._get(new global::haxe.root.Array<object>(new object[]{"owner", "player", "name"})));
 				global::haxe.lang.Runtime.setField(report, "victimName", 261226483, ((object) (((victimName != null) ? victimName : "")) ));
 				this.setSquadsDeployed(((int) (global::haxe.lang.Runtime.getField_f(clanBattleData, "attackIdx", 1078545749, true)) ), result);
@@ -295,7 +295,7 @@ namespace rambo.modules
 			{
 				object endBattleReward = this.calculateEndBattleReward();
 				object report = this.createBattleReport("clanWarBattleCarrier", result, "clanBase", 0, time, false, "", global::haxe.lang.Runtime.getField(carrierBattleData, "squads", 1492251769, true));
-				global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.modules.BattleConverter.convertBattleReplayBase(actions, duration, ((global::rambo.battle.Defs) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(carrierBattleData, "defs", 1114002190, true))))), ((global::rambo.battle.InitState) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(carrierBattleData, "state", 67859985, true))))))) ));
+				global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.BattleConverter.convertBattleReplayBase(actions, duration, ((global::rambo.battle.Defs) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(carrierBattleData, "defs", 1114002190, true))))), ((global::rambo.battle.InitState) (global::haxe.Unserializer.run(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(carrierBattleData, "state", 67859985, true))))))) ));
 				this.setSquadsDeployed(((int) (global::haxe.lang.Runtime.getField_f(carrierBattleData, "attackIdx", 1078545749, true)) ), result);
 				this.context.serverCommands.changes.push(global::elravan.core.Change.ExecuteServerCommand("endClanCarrierBattle", new global::haxe.root.Array<object>(new object[]{carrierBattleData, endBattleReward, result.victory, this.getDamage(result), (result.damageDealt / 100), result.defenderHeroLosses, report, time})));
 				return endBattleReward;
@@ -523,7 +523,7 @@ namespace rambo.modules
 				{
 					// A replay exists only when the battle produced a damage map. Without one, no
 					// result is sent to anyone.
-					replay = global::rambo.modules.BattleConverter.convertBattleReplay(this.context, actions, duration);
+					replay = global::rambo.BattleConverter.convertBattleReplay(this.context, actions, duration);
 				}
 				
 				object endBattleReward = ((object) (new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{998913053}, new double[]{((double) (0) )})) );
@@ -549,12 +549,12 @@ namespace rambo.modules
 					if (global::haxe.root.Reflect.hasField(endBattleReward, "resources"))
 					{
 						object earnedResources = global::haxe.lang.Runtime.getField(endBattleReward, "resources", 967890917, true);
-						global::rambo.modules.BattleVictoryType victoryType = null;
+						global::rambo.BattleVictoryType victoryType = null;
 						switch (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(cell, "type", 1292432058, true)))
 						{
 							case "clanBase":
 							{
-								victoryType = global::rambo.modules.BattleVictoryType.ClanBase;
+								victoryType = global::rambo.BattleVictoryType.ClanBase;
 								break;
 							}
 							
@@ -567,35 +567,35 @@ namespace rambo.modules
 							
 							case "equip":
 							{
-								victoryType = global::rambo.modules.BattleVictoryType.Equip;
+								victoryType = global::rambo.BattleVictoryType.Equip;
 								break;
 							}
 							
 							
 							case "mine":
 							{
-								victoryType = global::rambo.modules.BattleVictoryType.Mine;
+								victoryType = global::rambo.BattleVictoryType.Mine;
 								break;
 							}
 							
 							
 							case "story":
 							{
-								victoryType = global::rambo.modules.BattleVictoryType.Story;
+								victoryType = global::rambo.BattleVictoryType.Story;
 								break;
 							}
 							
 							
 							case "mission":case "playerBase":case "zone":
 							{
-								victoryType = global::rambo.modules.BattleVictoryType.Zone;
+								victoryType = global::rambo.BattleVictoryType.Zone;
 								break;
 							}
 							
 							
 						}
 						
-						_gthis.context.modules.player.addResources(earnedResources, global::rambo.modules.ResourceChangeReason.BattleVictory(playerMapId != null, victoryType));
+						_gthis.context.modules.player.addResources(earnedResources, global::rambo.ResourceChangeReason.BattleVictory(playerMapId != null, victoryType));
 					}
 					
 					if (global::haxe.root.Reflect.hasField(endBattleReward, "reputation"))
@@ -713,10 +713,10 @@ namespace rambo.modules
 					// A missing takenCount counts as 0, so the first capture stores 1.
 					this.context.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "globalMap", "openCells", cellId, "takenCount"}), ((object) ((takenCount + 1)) ));
 					bool isCaptured = playerMapId != null;
-					this.context.commandEvents.events.push(global::rambo.modules.Event.CaptureCell(result, cellId, isCaptured));
-					global::rambo.modules.CommandEvents commandEvents = this.context.commandEvents;
+					this.context.commandEvents.events.push(global::rambo.Event.CaptureCell(result, cellId, isCaptured));
+					global::rambo.CommandEvents commandEvents = this.context.commandEvents;
 					int cellLevel = ((global::haxe.root.Reflect.hasField(cellState, "level")) ? (global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(cellState, "level", 1919096196, true))) : (0));
-					commandEvents.events.push(global::rambo.modules.Event.BattleEnd(result, isCaptured, cellLevel));
+					commandEvents.events.push(global::rambo.Event.BattleEnd(result, isCaptured, cellLevel));
 					this.changeHandler.cellCaptured(cellId);
 				}
 				
@@ -783,7 +783,7 @@ namespace rambo.modules
 					endBattleReward = this.calculateEndBattleReward();
 					if (global::haxe.root.Reflect.hasField(endBattleReward, "resources"))
 					{
-						this.context.modules.player.addResources(global::haxe.lang.Runtime.getField(endBattleReward, "resources", 967890917, true), global::rambo.modules.ResourceChangeReason.BattleVictory(true, global::rambo.modules.BattleVictoryType.Revenge));
+						this.context.modules.player.addResources(global::haxe.lang.Runtime.getField(endBattleReward, "resources", 967890917, true), global::rambo.ResourceChangeReason.BattleVictory(true, global::rambo.BattleVictoryType.Revenge));
 					}
 					
 					// A null cell makes getWinRating return 1, so a won revenge always adds 1
@@ -807,7 +807,7 @@ namespace rambo.modules
 					object playerSquads = this.context.storage._get(new global::haxe.root.Array<object>(new object[]{"self", "squads"}));
 					if ((playerSquads) == null) throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/BattleModule.hx:384: characters 16-55)");
 					object report = this.createBattleReport("player", result, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(battleReport, "targetType", 658083499, true)), ((int) (global::haxe.lang.Runtime.getField_f(battleReport, "targetLevel", 45804659, true)) ), time, false, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(battleReport, "aggressorMapId", 796387232, true)), playerSquads);
-					global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.modules.BattleConverter.convertBattleReplay(this.context, actions, duration)) ));
+					global::haxe.lang.Runtime.setField(report, "replay", 109176615, ((object) (global::rambo.BattleConverter.convertBattleReplay(this.context, actions, duration)) ));
 					string battleFieldOwner = global::haxe.lang.Runtime.toString(this.context.storage._get(new global::haxe.root.Array<object>(new object[]{"map", "owner"})));
 					if ((battleFieldOwner) == null) throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/BattleModule.hx:387: characters 29-66)");
 					this.sendBattleResult(battleFieldOwner, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(battleReport, "aggressorMapId", 796387232, true)), time, result.damage, !(result.victory), report, ((object) (new global::haxe.lang.DynamicObject(new int[]{868125447}, new object[]{battleReportId}, new int[]{}, new double[]{})) ));
@@ -819,7 +819,7 @@ namespace rambo.modules
 				this.context.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "battleReports", global::haxe.root.Std.@string(((object) (battleReportId) )), "canRevenge"}), ((object) (false) ));
 				object t = ((object) (result.victory) );
 				this.context.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "battleReports", global::haxe.root.Std.@string(((object) (battleReportId) )), "successfullRevenge"}), t);
-				this.context.commandEvents.events.push(global::rambo.modules.Event.BattleEnd(result, true, ((int) (global::haxe.lang.Runtime.getField_f(battleReport, "aggressorLevel", 515560333, true)) )));
+				this.context.commandEvents.events.push(global::rambo.Event.BattleEnd(result, true, ((int) (global::haxe.lang.Runtime.getField_f(battleReport, "aggressorLevel", 515560333, true)) )));
 				return endBattleReward;
 			}
 			#line default
@@ -1101,7 +1101,7 @@ namespace rambo.modules
 								// Chests are granted here, at the moment the reward is calculated.
 								// Other parts of the reward are only described in the returned
 								// object and are applied by the caller.
-								_gthis.context.modules.chests.addChests(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(chest, "id", 23515, true)), ((int) (global::haxe.lang.Runtime.getField_f(chest, "count", 1248019663, true)) ), global::rambo.modules.ChestAddReason.BattleEnd);
+								_gthis.context.modules.chests.addChests(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(chest, "id", 23515, true)), ((int) (global::haxe.lang.Runtime.getField_f(chest, "count", 1248019663, true)) ), global::rambo.ChestAddReason.BattleEnd);
 								break;
 							}
 							
@@ -1229,7 +1229,7 @@ namespace rambo.modules
 				
 				// Only the single largest hero bonus applies, not the sum. A bonus of 0.3 scales
 				// 100 of a resource to 130.
-				return global::rambo.modules.ResourceTools.mul(initialRes, (1 + bonus));
+				return global::rambo.ResourceTools.mul(initialRes, (1 + bonus));
 			}
 			#line default
 		}
@@ -1367,7 +1367,7 @@ namespace rambo.modules
 			{
 				// The result is reward + reward * (2 * spread * roll - spread), so each resource
 				// moves by up to ±spread. With spread 0.1 and a roll of 0.25, 100 becomes 95.
-				return global::rambo.modules.ResourceTools.add(reward, global::rambo.modules.ResourceTools.mul(reward, ((2 * spread) * this.context.modules.random.random()) - spread));
+				return global::rambo.ResourceTools.add(reward, global::rambo.ResourceTools.mul(reward, ((2 * spread) * this.context.modules.random.random()) - spread));
 			}
 			#line default
 		}
@@ -1629,7 +1629,7 @@ namespace rambo.modules
 					{
 						object cell = this.context.defs._get(new global::haxe.root.Array<object>(new object[]{"globalMap", "cells", cellId}));
 						if ((cell) == null) throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/BattleModule.hx:863: characters 18-66)");
-						object mineDef = global::rambo.modules.CastTools.to_GlobalMapCellMineDef(cell);
+						object mineDef = global::rambo.CastTools.to_GlobalMapCellMineDef(cell);
 						double spread = global::haxe.lang.Runtime.toDouble(this.context.defs._get(new global::haxe.root.Array<object>(new object[]{"commonVariables", "mineRewardRandomSpread"})));
 						if (setRes)
 						{
@@ -1718,19 +1718,19 @@ namespace rambo.modules
 			unchecked 
 			{
 				object resourcesReward = ((object) (new global::haxe.lang.DynamicObject(new int[]{}, new object[]{}, new int[]{}, new double[]{})) );
-				object resourcesFromTable = global::rambo.modules.ResourceTools.toFloat(this.getRewardResourcesFromTable(this.context.defs._get(new global::haxe.root.Array<object>(new object[]{"captureRewards", "npcZone"})), targetLevel));
+				object resourcesFromTable = global::rambo.ResourceTools.toFloat(this.getRewardResourcesFromTable(this.context.defs._get(new global::haxe.root.Array<object>(new object[]{"captureRewards", "npcZone"})), targetLevel));
 				if (baseOnly)
 				{
 					// With baseOnly the table value is multiplied by 2.5, the same as a target
 					// whose store is half full in the branch below.
-					resourcesReward = global::rambo.modules.ResourceToolsFloat.mul(resourcesFromTable, 2.5);
+					resourcesReward = global::rambo.ResourceToolsFloat.mul(resourcesFromTable, 2.5);
 				}
 				else
 				{
 					// This reads the root "owner" entry, which is the target's data, not "self".
 					object owner = this.context.storage._get(new global::haxe.root.Array<object>(new object[]{"owner"}));
 					if ((owner) == null) throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/BattleModule.hx:899: characters 48-81)");
-					object ownerResources = global::rambo.modules.ResourceTools.toFloat(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(owner, "player", 934865761, true), "resources", 967890917, true));
+					object ownerResources = global::rambo.ResourceTools.toFloat(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(owner, "player", 934865761, true), "resources", 967890917, true));
 					object resourceLimits = null;
 					if (global::haxe.root.Reflect.hasField(owner, "resourceLimits"))
 					{
@@ -1744,10 +1744,10 @@ namespace rambo.modules
 					// Each table resource is multiplied by (target amount / target limit + 2), so
 					// a fuller store pays more. With 100 in the table, 500 held and a limit of
 					// 1000, the reward is 100 * 2.5 = 250.
-					resourcesReward = global::rambo.modules.ResourceToolsFloat.mulMap(resourcesFromTable, global::rambo.modules.ResourceToolsFloat.sum(global::rambo.modules.ResourceToolsFloat.div(ownerResources, global::rambo.modules.ResourceTools.toFloat(resourceLimits)), ((double) (2) )));
+					resourcesReward = global::rambo.ResourceToolsFloat.mulMap(resourcesFromTable, global::rambo.ResourceToolsFloat.sum(global::rambo.ResourceToolsFloat.div(ownerResources, global::rambo.ResourceTools.toFloat(resourceLimits)), ((double) (2) )));
 				}
 				
-				return global::rambo.modules.ResourceToolsFloat.roundToInt(resourcesReward);
+				return global::rambo.ResourceToolsFloat.roundToInt(resourcesReward);
 			}
 			#line default
 		}
@@ -2012,7 +2012,7 @@ namespace rambo.modules
 					
 					case 427267567:
 					{
-						this.context = ((global::rambo.modules.Context) (value) );
+						this.context = ((global::rambo.Context) (value) );
 						return value;
 					}
 					

@@ -8,7 +8,7 @@ namespace rambo.modules
 {
 	public class ChestsModule : global::haxe.lang.HxObject
 	{
-		public static void __hx_ctor_rambo_modules_ChestsModule(global::rambo.modules.ChestsModule __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_ChestsModule(global::rambo.modules.ChestsModule __hx_this, global::rambo.Context context)
 		{
 			__hx_this.context = context;
 		}
@@ -17,13 +17,13 @@ namespace rambo.modules
 		{
 		}
 		
-		public ChestsModule(global::rambo.modules.Context context)
+		public ChestsModule(global::rambo.Context context)
 		{
 			global::rambo.modules.ChestsModule.__hx_ctor_rambo_modules_ChestsModule(this, context);
 		}
 		
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		public virtual void buyChest(string defId, double time)
 		{
@@ -82,8 +82,8 @@ namespace rambo.modules
 			}
 			
 			// Resources are spent before chests are added, so a failed spend grants nothing.
-			this.context.modules.player.spendResources(cost, global::rambo.modules.ResourceChangeReason.ChestBuy(defId), null);
-			this.addChests(defId, amount, global::rambo.modules.ChestAddReason.Buy);
+			this.context.modules.player.spendResources(cost, global::rambo.ResourceChangeReason.ChestBuy(defId), null);
+			this.addChests(defId, amount, global::rambo.ChestAddReason.Buy);
 		}
 		
 		
@@ -141,12 +141,12 @@ namespace rambo.modules
 		/// A missing key counts as 0. A negative count is not checked, so it lowers the stored
 		/// amount.
 		/// </summary>
-		public virtual void addChests(string chestId, int count, global::rambo.modules.ChestAddReason reason)
+		public virtual void addChests(string chestId, int count, global::rambo.ChestAddReason reason)
 		{
 			global::haxe.root.Array storageArray = new global::haxe.root.Array(new object[]{"self", "chests", chestId});
 			object itemCount = this.context.storage._get(((global::haxe.root.Array) (storageArray) ));
 			this.context.storage._set(((global::haxe.root.Array) (storageArray) ), ((object) (( itemCount != null ? ((int) (global::haxe.lang.Runtime.toInt(itemCount)) ) : 0 ) + count) ));
-			this.context.storage.changes.push(global::elravan.core.Change.ClientEvent(global::rambo.modules.ClientEvent.ChestAdded(chestId, count, reason)));
+			this.context.storage.changes.push(global::elravan.core.Change.ClientEvent(global::rambo.ClientEvent.ChestAdded(chestId, count, reason)));
 		}
 		
 		
@@ -154,7 +154,7 @@ namespace rambo.modules
 		/// The count is taken before the reward is rolled. If the reward throws, the whole command
 		/// is expected to fail as a unit.
 		/// </summary>
-		public virtual global::haxe.root.Array openChest(string chestId, global::rambo.modules.ChestOpenReason reason)
+		public virtual global::haxe.root.Array openChest(string chestId, global::rambo.ChestOpenReason reason)
 		{
 			global::haxe.root.Array storageArray = new global::haxe.root.Array(new object[]{"self", "chests", chestId});
 			object itemCount = this.context.storage._get(((global::haxe.root.Array) (storageArray) ));
@@ -178,7 +178,7 @@ namespace rambo.modules
 			}
 			
 			global::haxe.root.Array result = this.receiveChestReward(chestId);
-			this.context.commandEvents.events.push(global::rambo.modules.Event.OpenChest(chestId));
+			this.context.commandEvents.events.push(global::rambo.Event.OpenChest(chestId));
 			return result;
 		}
 		
@@ -781,7 +781,7 @@ namespace rambo.modules
 			string chestId = ((string) (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(currReward, "chest", 1169598145, true))) );
 			// The chest is granted only after the state is written. An exception in the switch
 			// above therefore grants nothing.
-			this.context.modules.chests.addChests(chestId, 1, global::rambo.modules.ChestAddReason.FreeChest);
+			this.context.modules.chests.addChests(chestId, 1, global::rambo.ChestAddReason.FreeChest);
 		}
 		
 		
@@ -916,7 +916,7 @@ namespace rambo.modules
 			
 			string chestName = ((string) (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.root.Reflect.field(freeChestSettings, global::haxe.root.Std.@string(((object) (id) ))), "chest", 1169598145, true))) );
 			claimed.push(((object) (id) ));
-			this.context.modules.chests.addChests(chestName, 1, global::rambo.modules.ChestAddReason.FreeChest);
+			this.context.modules.chests.addChests(chestName, 1, global::rambo.ChestAddReason.FreeChest);
 			// This rewrites "unique" with only the claimed list.
 			this.context.storage._set(((global::haxe.root.Array) (new global::haxe.root.Array(new object[]{"self", "freeChest", "unique"})) ), ((object) (new global::haxe.lang.DynamicObject(new int[]{1659936475}, new object[]{((object) (claimed) )}, new int[]{}, new double[]{})) ));
 		}
@@ -979,7 +979,7 @@ namespace rambo.modules
 			{
 				case 427267567:
 				{
-					this.context = ((global::rambo.modules.Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				
@@ -1146,13 +1146,13 @@ namespace rambo.modules
 				
 				case 953947799:
 				{
-					return this.openChest(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((global::rambo.modules.ChestOpenReason) (dynargs.__get(1)) ));
+					return this.openChest(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((global::rambo.ChestOpenReason) (dynargs.__get(1)) ));
 				}
 				
 				
 				case 1916762003:
 				{
-					this.addChests(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((global::rambo.modules.ChestAddReason) (dynargs.__get(2)) ));
+					this.addChests(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((global::rambo.ChestAddReason) (dynargs.__get(2)) ));
 					break;
 				}
 				

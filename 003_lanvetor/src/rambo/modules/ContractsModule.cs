@@ -11,13 +11,13 @@ namespace rambo.modules
 		}
 		
 		
-		public ContractsModule(global::rambo.modules.Context context, global::rambo.modules.ConditionProcessor conditions) 
+		public ContractsModule(global::rambo.Context context, global::rambo.modules.ConditionProcessor conditions) 
 		{
 			global::rambo.modules.ContractsModule.__hx_ctor_rambo_modules_ContractsModule(this, context, conditions);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_ContractsModule(global::rambo.modules.ContractsModule __hx_this, global::rambo.modules.Context context, global::rambo.modules.ConditionProcessor conditions)
+		public static void __hx_ctor_rambo_modules_ContractsModule(global::rambo.modules.ContractsModule __hx_this, global::rambo.Context context, global::rambo.modules.ConditionProcessor conditions)
 		{
 			__hx_this.context = context;
 			__hx_this.conditions = conditions;
@@ -29,7 +29,7 @@ namespace rambo.modules
 		#pragma warning restore 109
 		
 		#pragma warning disable 109
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		#pragma warning restore 109
 		
 		/// <summary>
@@ -387,7 +387,7 @@ namespace rambo.modules
 				// startTime), both cut to int. The payment is in "real" and is taken before the
 				// slot changes.
 				int exchangedRealResources = this.context.modules.resourceExchange.exchangeTime(((int) (( global::haxe.lang.Runtime.getField_f(state, "endTime", 790726024, true) - time )) ), ((int) (( global::haxe.lang.Runtime.getField_f(state, "endTime", 790726024, true) - global::haxe.lang.Runtime.getField_f(state, "startTime", 99632527, true) )) ));
-				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((object) (exchangedRealResources) )), global::rambo.modules.ResourceChangeReason.ContractReplaceSpeedUp, default(object));
+				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((object) (exchangedRealResources) )), global::rambo.ResourceChangeReason.ContractReplaceSpeedUp, default(object));
 			}
 			double startTime = global::haxe.lang.Runtime.getField_f(state, "startTime", 99632527, true);
 			int tzOffset;
@@ -477,7 +477,7 @@ namespace rambo.modules
 			{
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/ContractsModule.hx:214: characters 27-102)");
 			}
-			this.context.modules.player.spendResources(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(contractData, "levelInfo", 2072677394, true), "cost", 1103412813, true), global::rambo.modules.ResourceChangeReason.StartContract(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))), ((object) (spendReal) ));
+			this.context.modules.player.spendResources(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(contractData, "levelInfo", 2072677394, true), "cost", 1103412813, true), global::rambo.ResourceChangeReason.StartContract(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))), ((object) (spendReal) ));
 			object contractDuration = this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "airport", "contractSlots", contractSlotId, "data", "levelInfo", "duration"}));
 			int contractDurationInt = default(int);
 			if (( contractDuration != default(object) ))
@@ -514,7 +514,7 @@ namespace rambo.modules
 				// has no airport and this throws.
 				throw global::haxe.lang.HaxeException.wrap("Чтобы выполнять контракты, нужен аэропорт");
 			}
-			global::rambo.modules.StateMapStorage _this = this.context.mapStorage;
+			global::rambo.StateMapStorage _this = this.context.mapStorage;
 			object contractDuration1 = this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "airport", "contractSlots", contractSlotId, "data", "levelInfo", "duration"}));
 			int contractDurationInt1 = default(int);
 			if (( contractDuration1 != default(object) ))
@@ -551,7 +551,7 @@ namespace rambo.modules
 				// Here the span is levelInfo.duration, not endTime - startTime as in
 				// updateContract.
 				int exchangedRealResources = this.context.modules.resourceExchange.exchangeTime(((int) (( global::haxe.lang.Runtime.getField_f(contractSlotState, "endTime", 790726024, true) - time )) ), ((int) (global::haxe.lang.Runtime.getField_f(global::haxe.lang.Runtime.getField(contractData, "levelInfo", 2072677394, true), "duration", 344854356, true)) ));
-				global::rambo.modules.ResourceChangeReason reason = global::rambo.modules.ResourceChangeReason.ContractSpeedUp(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true)));
+				global::rambo.ResourceChangeReason reason = global::rambo.ResourceChangeReason.ContractSpeedUp(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true)));
 				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((object) (exchangedRealResources) )), reason, default(object));
 			}
 			this.setContractState(contractSlotId, "Finished", global::haxe.lang.Runtime.getField_f(contractSlotState, "startTime", 99632527, true), global::haxe.lang.Runtime.getField_f(contractSlotState, "endTime", 790726024, true));
@@ -600,7 +600,7 @@ namespace rambo.modules
 			// gives 62,000,000. The value is cut to int.
 			int elapsedHoursFromDayStart = ((int) (( ( ( global::System.Math.Floor(( ( ( time + tzOffset ) - ( ( time + tzOffset ) % 8.64E+07 ) ) - tzOffset ) + 0.5) + 8.64E+07 ) + global::haxe.lang.Runtime.toDouble(_this.context.defs._get(new global::haxe.root.Array(new object[]{"commonVariables", "globalUpdateTimeOffset"}))) ) - time )) );
 			int exchangedRealResources = this.context.modules.resourceExchange.exchangeTime(elapsedHoursFromDayStart, elapsedHoursFromDayStart);
-			this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((object) (exchangedRealResources) )), global::rambo.modules.ResourceChangeReason.CompletedContractsCountReset, default(object));
+			this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((object) (exchangedRealResources) )), global::rambo.ResourceChangeReason.CompletedContractsCountReset, default(object));
 			// This does not move nextContractsAddTime, so the usual reset still happens at the
 			// scheduled boundary.
 			this.context.storage._set(new global::haxe.root.Array(new object[]{"self", "airport", "completedContractsCount"}), ((object) (0) ));
@@ -964,7 +964,7 @@ namespace rambo.modules
 						string resourceType = global::haxe.lang.Runtime.toString(_g1.__get(_g));
 						 ++ _g;
 						int amount = global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(airportResources, resourceType));
-						int added = _gthis.context.modules.player.addOneResource(resourceType, amount, global::rambo.modules.ResourceChangeReason.CollectContractReward("Overhead"));
+						int added = _gthis.context.modules.player.addOneResource(resourceType, amount, global::rambo.ResourceChangeReason.CollectContractReward("Overhead"));
 						if (( added > 0 ))
 						{
 							_gthis.context.storage._set(new global::haxe.root.Array(new object[]{"self", "airport", "overheadResources", resourceType}), ((object) (added) ));
@@ -1205,7 +1205,7 @@ namespace rambo.modules
 					object result = global::haxe.lang.Runtime.getField(baseReward, "resource", 312499406, true);
 					// The return value is the part that did not fit. For example, a reward of 100
 					// with 30 returned gives the player 70, keeps 30 as overhead, and reports 70.
-					int newAmount = this.context.modules.player.addOneResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(result, "type", 1292432058, true)), ((int) (global::haxe.lang.Runtime.getField_f(result, "amount", 1426264536, true)) ), global::rambo.modules.ResourceChangeReason.CollectContractReward(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))));
+					int newAmount = this.context.modules.player.addOneResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(result, "type", 1292432058, true)), ((int) (global::haxe.lang.Runtime.getField_f(result, "amount", 1426264536, true)) ), global::rambo.ResourceChangeReason.CollectContractReward(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))));
 					if (( newAmount > 0 ))
 					{
 						this.context.storage._set(new global::haxe.root.Array(new object[]{"self", "airport", "overheadResources", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(result, "type", 1292432058, true))}), ((object) (newAmount) ));
@@ -1264,7 +1264,7 @@ namespace rambo.modules
 						case "resource":
 						{
 							object result = global::haxe.lang.Runtime.getField(reward, "resource", 312499406, true);
-							int newAmount = this.context.modules.player.addOneResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(result, "type", 1292432058, true)), ((int) (global::haxe.lang.Runtime.getField_f(result, "amount", 1426264536, true)) ), global::rambo.modules.ResourceChangeReason.CollectContractReward(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))));
+							int newAmount = this.context.modules.player.addOneResource(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(result, "type", 1292432058, true)), ((int) (global::haxe.lang.Runtime.getField_f(result, "amount", 1426264536, true)) ), global::rambo.ResourceChangeReason.CollectContractReward(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(contractData, "contractType", 1420160748, true))));
 							if (( newAmount > 0 ))
 							{
 								// This overwrites overhead from the base reward if both use the
@@ -1330,7 +1330,7 @@ namespace rambo.modules
 				this.updateContract(contractSlotId, true, false, time);
 			}
 			// The collect event is queued only after the reward is paid and the slot is updated.
-			this.context.commandEvents.events.push(global::rambo.modules.Event.CollectContractReward);
+			this.context.commandEvents.events.push(global::rambo.Event.CollectContractReward);
 			return overheadResources;
 		}
 		
@@ -1341,7 +1341,7 @@ namespace rambo.modules
 			{
 				case 427267567:
 				{
-					this.context = ((global::rambo.modules.Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				

@@ -180,9 +180,9 @@ namespace rambo.modules
 			if (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(@defCell, "type", 1292432058, true)), "mine"))
 			{
 				global::haxe.lang.Runtime.setField(@payload, "type", 1292432058, ((object) ("mine") ));
-				object @mineDef = global::rambo.modules.CastTools.to_GlobalMapCellMineDef(@defCell);
+				object @mineDef = global::rambo.CastTools.to_GlobalMapCellMineDef(@defCell);
 				global::haxe.lang.Runtime.setField(@payload, "selfMine", 910212159, ((object) (((global::haxe.root.Reflect.hasField(@mineDef, "isSelfMine") && global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(@mineDef, "isSelfMine", 821022281, true)))) )));
-				global::haxe.lang.Runtime.setField(@payload, "minePreset", 1135814226, ((object) (((int) (global::haxe.lang.Runtime.getField_f(global::rambo.modules.CastTools.to_GlobalMapCellMineDef(@defCell), "mineLevel", 206537201, true)) )) ));
+				global::haxe.lang.Runtime.setField(@payload, "minePreset", 1135814226, ((object) (((int) (global::haxe.lang.Runtime.getField_f(global::rambo.CastTools.to_GlobalMapCellMineDef(@defCell), "mineLevel", 206537201, true)) )) ));
 				global::haxe.lang.Runtime.setField(@payload, "excludes", 557072473, ((object) (@mineExcludes) ));
 				// When no new spawn is asked for, the mine's current playerMapId is sent as
 				// prevMapId. This lets the service know which opponent is being replaced.
@@ -627,7 +627,7 @@ namespace rambo.modules
 						global::haxe.Log.trace.__hx_invoke2_o(0.0, global::haxe.lang.Runtime.concat("spawn npc on ", @mapId), 0.0, new haxe.lang.DynamicObject(new int[]{302979532, 1547539107, 1648581351}, new object[]{"spawnBases", "rambo.modules.GlobalMapModule", "GlobalMapModule.hx"}, new int[]{1981972957}, new double[]{((double) (308) )}));
 						this.spawnNpcBase(time, npcSpawnIntervalStartTime, @mapId, true, ((object) (-1) ), null);
 						this.context.modules.player.changeRating(-1);
-						this.context.commandEvents.events.push(global::rambo.modules.Event.LoseCell(@mapId));
+						this.context.commandEvents.events.push(global::rambo.Event.LoseCell(@mapId));
 						 ++ npcCount;
 					}
 
@@ -796,7 +796,7 @@ namespace rambo.modules
 
 			// The stored cell is copied before playerId and mineLevel are set. The copy is written
 			// back whole, and its name is removed afterwards by path.
-			object cellCopy = global::elravan.core.CopyObject.copyObjectDynamic(global::rambo.modules.CastTools.as_MineMapCell(cell));
+			object cellCopy = global::elravan.core.CopyObject.copyObjectDynamic(global::rambo.CastTools.as_MineMapCell(cell));
 			string userId = global::haxe.lang.Runtime.toString(this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "userId"})));
 			if (!string.Equals(userId, (string) null))
 			{
@@ -846,7 +846,7 @@ namespace rambo.modules
 						throw haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/GlobalMapModule.hx:406: characters 30-78)");
 					}
 
-					return ((int) (((int) (global::haxe.lang.Runtime.getField_f(global::rambo.modules.CastTools.to_GlobalMapCellMineDef(defCell), "heroLimit", 827600097, true)) )) );
+					return ((int) (((int) (global::haxe.lang.Runtime.getField_f(global::rambo.CastTools.to_GlobalMapCellMineDef(defCell), "heroLimit", 827600097, true)) )) );
 				}
 
 			}
@@ -954,7 +954,7 @@ namespace rambo.modules
 							throw haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/GlobalMapModule.hx:438: characters 34-82)");
 						}
 
-						if (global::rambo.modules.CastTools.as_GlobalMapCellPlayerBaseDef(def) != null)
+						if (global::rambo.CastTools.as_GlobalMapCellPlayerBaseDef(def) != null)
 						{
 							self.context.storage._set(new global::haxe.root.Array(new object[]{"self", "globalMap", "openCells", cID, "level"}), ((object) (level) ));
 							isChanged = true;
@@ -1225,7 +1225,7 @@ namespace rambo.modules
 
 			if (global::haxe.root.Reflect.hasField(defCell, "cost"))
 			{
-				self.context.modules.player.spendResources(global::haxe.lang.Runtime.getField(defCell, "cost", 1103412813, true), global::rambo.modules.ResourceChangeReason.CellOpen(cellId), ((object) (spendReal) ));
+				self.context.modules.player.spendResources(global::haxe.lang.Runtime.getField(defCell, "cost", 1103412813, true), global::rambo.ResourceChangeReason.CellOpen(cellId), ((object) (spendReal) ));
 			}
 
 			this.setOpenCell(commandTime, cellId);
@@ -1250,7 +1250,7 @@ namespace rambo.modules
 			}
 
 			this.context.storage._set(new global::haxe.root.Array(new object[]{"self", "globalMap", "lastOpenedCell"}), ((object) (cellId) ));
-			this.context.commandEvents.events.push(global::rambo.modules.Event.OpenCell(cellId));
+			this.context.commandEvents.events.push(global::rambo.Event.OpenCell(cellId));
 		}
 
 
@@ -1276,7 +1276,7 @@ namespace rambo.modules
 			{
 				case "mine":
 				{
-					object mineLevel = global::haxe.lang.Runtime.getField_f(global::rambo.modules.CastTools.to_GlobalMapCellMineDef(defCell), "mineLevel", 206537201, true);
+					object mineLevel = global::haxe.lang.Runtime.getField_f(global::rambo.CastTools.to_GlobalMapCellMineDef(defCell), "mineLevel", 206537201, true);
 					cell = new haxe.lang.DynamicObject(new int[]{75664925, 206537201}, new object[]{cellId, mineLevel}, new int[]{}, new double[]{});
 					break;
 				}
@@ -1580,7 +1580,7 @@ namespace rambo.modules
 				{
 					int i = markIndex++;
 					double timeFromMark = global::haxe.lang.Runtime.toDouble(zonesTakeoverTime.__get(i)) - global::haxe.lang.Runtime.toDouble(zonesTakeoverTime.__get(i - 1));
-					zonesTribute = global::rambo.modules.ResourceTools.add(zonesTribute, global::rambo.modules.ResourceTools.mul(this.getZonesTributeRate(i), timeFromMark / 3600000));
+					zonesTribute = global::rambo.ResourceTools.add(zonesTribute, global::rambo.ResourceTools.mul(this.getZonesTributeRate(i), timeFromMark / 3600000));
 				}
 
 			}
@@ -1608,7 +1608,7 @@ namespace rambo.modules
 
 			}
 
-			this.context.modules.player.addResources(zonesTribute, global::rambo.modules.ResourceChangeReason.TributeCollect);
+			this.context.modules.player.addResources(zonesTribute, global::rambo.ResourceChangeReason.TributeCollect);
 		}
 
 
@@ -1623,7 +1623,7 @@ namespace rambo.modules
 			int[] minesTribute = new int[]{((int) (0) )};
 			int @storageRemainingCapacity = this.context.modules.player.getRemainStorageCapacity(resType);
 			this.doForOwnCells(openCells, new global::rambo.modules.GlobalMapModule_collectMinesTribute_710__Fun(minesTribute, resType, @storageRemainingCapacity, commandTime, self));
-			this.context.modules.player.addOneResource(resType, ((int) (minesTribute[0]) ), global::rambo.modules.ResourceChangeReason.TributeCollect);
+			this.context.modules.player.addOneResource(resType, ((int) (minesTribute[0]) ), global::rambo.ResourceChangeReason.TributeCollect);
 		}
 
 
@@ -2144,7 +2144,7 @@ namespace rambo.modules
             {
                 case 427267567:
                     {
-                        this.context = ((global::rambo.modules.Context)(value));
+                        this.context = ((global::rambo.Context)(value));
                         return value;
                     }
                 default:

@@ -8,7 +8,7 @@ namespace rambo.modules
 	public class TimeZoneModule : global::haxe.lang.HxObject
 	{
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		
 		public TimeZoneModule(global::haxe.lang.EmptyObject empty)
@@ -16,13 +16,13 @@ namespace rambo.modules
 		}
 		
 		
-		public TimeZoneModule(global::rambo.modules.Context context)
+		public TimeZoneModule(global::rambo.Context context)
 		{
 			global::rambo.modules.TimeZoneModule.__hx_ctor_rambo_modules_TimeZoneModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_TimeZoneModule(global::rambo.modules.TimeZoneModule __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_TimeZoneModule(global::rambo.modules.TimeZoneModule __hx_this, global::rambo.Context context)
 		{
 			__hx_this.context = context;
 		}
@@ -80,7 +80,7 @@ namespace rambo.modules
 					
 					case 427267567:
 					{
-						this.context = ((global::rambo.modules.Context) (value) );
+						this.context = ((global::rambo.Context) (value) );
 						return value;
 					}
 					

@@ -9,7 +9,7 @@ namespace rambo.modules
 	public class TournamentModule : global::haxe.lang.HxObject
 	{
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		
 		public TournamentModule(global::haxe.lang.EmptyObject empty)
@@ -17,13 +17,13 @@ namespace rambo.modules
 		}
 		
 		
-		public TournamentModule(global::rambo.modules.Context context)
+		public TournamentModule(global::rambo.Context context)
 		{
 			global::rambo.modules.TournamentModule.__hx_ctor_rambo_modules_TournamentModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_TournamentModule(global::rambo.modules.TournamentModule __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_TournamentModule(global::rambo.modules.TournamentModule __hx_this, global::rambo.Context context)
 		{
 			__hx_this.context = context;
 		}
@@ -263,7 +263,7 @@ namespace rambo.modules
 					
 					case 427267567:
 					{
-						this.context = ((global::rambo.modules.Context) (value) );
+						this.context = ((global::rambo.Context) (value) );
 						return value;
 					}
 					

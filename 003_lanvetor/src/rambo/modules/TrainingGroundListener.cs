@@ -9,23 +9,23 @@ namespace rambo.modules {
         {
         }
         
-        public TrainingGroundListener(rambo.modules.Context ctx)
+        public TrainingGroundListener(rambo.Context ctx)
         {
             rambo.modules.TrainingGroundListener.__hx_ctor_rambo_modules_TrainingGroundListener(this, ctx);
         }
         
         
-        public static   void __hx_ctor_rambo_modules_TrainingGroundListener(rambo.modules.TrainingGroundListener __hx_this, rambo.modules.Context ctx)
+        public static   void __hx_ctor_rambo_modules_TrainingGroundListener(rambo.modules.TrainingGroundListener __hx_this, rambo.Context ctx)
         {
             __hx_this.context = ctx;
         }
         
         
-        public  rambo.modules.Context context;
+        public  rambo.Context context;
         
         public  virtual   void itemAdded(object item)
         {
-            if (( ! string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(haxe.lang.Runtime.getField(item, "state", 67859985, true), "stateId", 912399436, true)), "building") ) && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.modules.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
+            if (( ! string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(haxe.lang.Runtime.getField(item, "state", 67859985, true), "stateId", 912399436, true)), "building") ) && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
             {
                 this.createSquad(item);
             }
@@ -34,7 +34,7 @@ namespace rambo.modules {
         
         public  virtual   void itemRemoved(object item)
         {
-            if (( ! string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(haxe.lang.Runtime.getField(item, "state", 67859985, true), "stateId", 912399436, true)), "building") ) && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.modules.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
+            if (( ! string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(haxe.lang.Runtime.getField(item, "state", 67859985, true), "stateId", 912399436, true)), "building") ) && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
             {
                 this.context.storage._delete(new haxe.root.Array(new object[]{"self", "squads", haxe.root.Std.@string(((object) (((int) (haxe.lang.Runtime.getField_f(item, "itemId", 151629774, true)) )) ))}));
             }
@@ -43,7 +43,7 @@ namespace rambo.modules {
         
         public  virtual   void itemStateChanged(object item, object oldState)
         {
-            if (string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(oldState, "stateId", 912399436, true)), "building") && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.modules.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
+            if (string.Equals(haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(oldState, "stateId", 912399436, true)), "building") && string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
             {
                 this.createSquad(item);
             }
@@ -52,7 +52,7 @@ namespace rambo.modules {
         
         public  virtual   void itemLevelChanged(object item, int a)
         {
-            if (string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.modules.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
+            if (string.Equals(haxe.lang.Runtime.toString(haxe.root.Reflect.@field(rambo.CastTools.defTypeRegistry, haxe.lang.Runtime.concat("MapItemDef.", haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(item, "defId", 1461859584, true))))), "TrainingGroundDef") )
             {
                 this.context.storage._set(new haxe.root.Array(new object[]{"self", "squads", haxe.root.Std.@string(((object) (((int) (haxe.lang.Runtime.getField_f(item, "itemId", 151629774, true)) )) )), "trainingGroundLevel"}), ((object) (haxe.lang.Runtime.getField_f(item, "level", 1919096196, true)) ));
             }
@@ -94,7 +94,7 @@ namespace rambo.modules {
             {
                 case 427267567:
                 {
-                    this.context = ((rambo.modules.Context) (value) );
+                    this.context = ((rambo.Context) (value) );
                     return value;
                 }
                 

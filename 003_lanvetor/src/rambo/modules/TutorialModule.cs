@@ -7,12 +7,12 @@ namespace rambo.modules {
 		}
 		
 		
-		public TutorialModule(global::rambo.modules.Context context) {
+		public TutorialModule(global::rambo.Context context) {
 			global::rambo.modules.TutorialModule.__hx_ctor_rambo_modules_TutorialModule(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_TutorialModule(global::rambo.modules.TutorialModule __hx_this, global::rambo.modules.Context context) {
+		public static void __hx_ctor_rambo_modules_TutorialModule(global::rambo.modules.TutorialModule __hx_this, global::rambo.Context context) {
 			__hx_this.context = context;
 			context.mapStorage.addChangeListener(new global::rambo.modules._TutorialModule.TutorialListener(context));
 			context.modules.battle.changeHandler.addListener(new global::rambo.modules._TutorialModule.TutorialBattleListener(context));
@@ -20,7 +20,7 @@ namespace rambo.modules {
 		}
 		
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		public double commandTime;
 		
@@ -229,7 +229,7 @@ namespace rambo.modules {
 				while (( i < itemsOrderedKeys.length )) {
 					string key = global::haxe.lang.Runtime.toString(itemsOrderedKeys.__get(i));
 					++i;
-					object localTrainingGround = global::rambo.modules.CastTools.as_TrainingGround(global::haxe.root.Reflect.field(items, key));
+					object localTrainingGround = global::rambo.CastTools.as_TrainingGround(global::haxe.root.Reflect.field(items, key));
 					if (localTrainingGround != null) {
 						object squad = this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "squads", key, "units"}));
 						if (squad != null) {
@@ -237,7 +237,7 @@ namespace rambo.modules {
 						else {
 							throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/TutorialModule.hx:154: characters 36-87)");
 						}
-						resourceNeeded = global::rambo.modules.ResourceTools.add(resourceNeeded, global::haxe.lang.Runtime.getField(this.context.modules.units.calculateUnitRecruit(localTrainingGround, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squad, "defId", 1461859584, true)), false), "cost", 1103412813, true));
+						resourceNeeded = global::rambo.ResourceTools.add(resourceNeeded, global::haxe.lang.Runtime.getField(this.context.modules.units.calculateUnitRecruit(localTrainingGround, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squad, "defId", 1461859584, true)), false), "cost", 1103412813, true));
 					}
 				}
 			}
@@ -247,8 +247,8 @@ namespace rambo.modules {
 			else {
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/TutorialModule.hx:160: characters 30-79)");
 			}
-			resourceNeeded = global::rambo.modules.ResourceTools.sub(resourceNeeded, resourceAvailable);
-			this.context.modules.player.addResources(resourceNeeded, global::rambo.modules.ResourceChangeReason.Tutorial);
+			resourceNeeded = global::rambo.ResourceTools.sub(resourceNeeded, resourceAvailable);
+			this.context.modules.player.addResources(resourceNeeded, global::rambo.ResourceChangeReason.Tutorial);
 		}
 		
 		
@@ -267,7 +267,7 @@ namespace rambo.modules {
 				while (( i < itemsOrderedKeys.length )) {
 					string key = global::haxe.lang.Runtime.toString(itemsOrderedKeys.__get(i));
 					++i;
-					object localTrainingGround = global::rambo.modules.CastTools.as_TrainingGround(global::haxe.root.Reflect.field(items, key));
+					object localTrainingGround = global::rambo.CastTools.as_TrainingGround(global::haxe.root.Reflect.field(items, key));
 					if (localTrainingGround != null) {
 						if (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(localTrainingGround, "state", 67859985, true), "stateId", 912399436, true)), "training")) {
 							object squad = this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "squads", key, "units"}));
@@ -493,21 +493,21 @@ namespace rambo.modules {
 		
 		
 		public virtual global::haxe.root.Array openTutorChest(string defId) {
-			this.context.modules.chests.addChests("tutorChestFirst", 1, global::rambo.modules.ChestAddReason.Tutorial);
+			this.context.modules.chests.addChests("tutorChestFirst", 1, global::rambo.ChestAddReason.Tutorial);
 			this.context.storage._delete(new global::haxe.root.Array(new object[]{"self", "chests", defId}));
-			return this.context.modules.chests.openChest("tutorChestFirst", global::rambo.modules.ChestOpenReason.Tutorial);
+			return this.context.modules.chests.openChest("tutorChestFirst", global::rambo.ChestOpenReason.Tutorial);
 		}
 		
 		
 		public virtual global::haxe.root.Array openTutorDefenseChest(string defId) {
-			this.context.modules.chests.addChests(defId, 1, global::rambo.modules.ChestAddReason.Tutorial);
-			return this.context.modules.chests.openChest(defId, global::rambo.modules.ChestOpenReason.Tutorial);
+			this.context.modules.chests.addChests(defId, 1, global::rambo.ChestAddReason.Tutorial);
+			return this.context.modules.chests.openChest(defId, global::rambo.ChestOpenReason.Tutorial);
 		}
 		
 		
 		public virtual global::haxe.root.Array openTutorBoostChest(string defId) {
-			this.context.modules.chests.addChests(defId, 1, global::rambo.modules.ChestAddReason.Tutorial);
-			global::haxe.root.Array result = this.context.modules.chests.openChest(defId, global::rambo.modules.ChestOpenReason.Tutorial);
+			this.context.modules.chests.addChests(defId, 1, global::rambo.ChestAddReason.Tutorial);
+			global::haxe.root.Array result = this.context.modules.chests.openChest(defId, global::rambo.ChestOpenReason.Tutorial);
 			object reward = result.__get(0);
 			switch (global::haxe.lang.Runtime.toString(global::haxe.root.Reflect.fields(reward).__get(0))) {
 				case "hero":
@@ -541,7 +541,7 @@ namespace rambo.modules {
 							}
 						}
 					}
-					this.context.modules.player.addOneResource("bucks", maxBoostCost, global::rambo.modules.ResourceChangeReason.Tutorial);
+					this.context.modules.player.addOneResource("bucks", maxBoostCost, global::rambo.ResourceChangeReason.Tutorial);
 					break;
 				}
 				
@@ -574,7 +574,7 @@ namespace rambo.modules {
 				int level = player.getLevel(( (expObj != default(object)) ? (((int) (global::haxe.lang.Runtime.toInt(expObj)) )) : (((int) (0) )) ));
 				global::haxe.root.Array arr = ( (global::haxe.root.Array) (self.context.defs._get(new global::haxe.root.Array(new object[]{"playerLevelsTable"}))) );
 				int idx = ( (level < arr.length) ? (level) : (( arr.length - 1 )) );
-				self.context.modules.player.addOneResource("bucks", ((int) (global::haxe.lang.Runtime.getField_f(arr.__get(idx), "attackCost", 2079025717, true)) ), global::rambo.modules.ResourceChangeReason.Tutorial);
+				self.context.modules.player.addOneResource("bucks", ((int) (global::haxe.lang.Runtime.getField_f(arr.__get(idx), "attackCost", 2079025717, true)) ), global::rambo.ResourceChangeReason.Tutorial);
 			}
 		}
 		
@@ -604,7 +604,7 @@ namespace rambo.modules {
 						else {
 							throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/TutorialModule.hx:406: characters 29-78)");
 						}
-						object overCost = global::rambo.modules.ResourceTools.sub(cellCost, available);
+						object overCost = global::rambo.ResourceTools.sub(cellCost, available);
 						{
 							int i = 0;
 							global::haxe.root.Array resNames = global::haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(overCost);
@@ -612,7 +612,7 @@ namespace rambo.modules {
 								string resName = global::haxe.lang.Runtime.toString(resNames.__get(i));
 								++i;
 								if (( global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(overCost, resName)) > 0 )) {
-									self.context.modules.player.addOneResource(resName, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(overCost, resName)), global::rambo.modules.ResourceChangeReason.Tutorial);
+									self.context.modules.player.addOneResource(resName, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(overCost, resName)), global::rambo.ResourceChangeReason.Tutorial);
 								}
 							}
 						}
@@ -882,7 +882,7 @@ namespace rambo.modules {
 		
 		
 		public virtual void reportTutorialEndResources() {
-			object resourceReport = this.context.createResourceChangeStat(global::rambo.modules.ResourceChangeType.Receive, global::rambo.modules.ResourceChangeReason.Tutorial);
+			object resourceReport = this.context.createResourceChangeStat(global::rambo.modules.ResourceChangeType.Receive, global::rambo.ResourceChangeReason.Tutorial);
 			if (resourceReport == null) {
 				return;
 			}
@@ -1217,7 +1217,7 @@ namespace rambo.modules {
 				
 				case 427267567:
 				{
-					this.context = ((global::rambo.modules.Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				

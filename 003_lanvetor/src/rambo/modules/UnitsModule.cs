@@ -12,19 +12,19 @@ namespace rambo.modules
 		{
 		}
 		
-		public UnitsModule(global::rambo.modules.Context context)
+		public UnitsModule(global::rambo.Context context)
 		{
 			global::rambo.modules.UnitsModule.__hx_ctor_rambo_modules_UnitsModule(this, context);
 		}
 		
-		public static void __hx_ctor_rambo_modules_UnitsModule(global::rambo.modules.UnitsModule __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_UnitsModule(global::rambo.modules.UnitsModule __hx_this, global::rambo.Context context)
 		{
 			__hx_this.context = context;
 			// Every module instance registers its own training ground listener on the map storage.
 			context.mapStorage.addChangeListener(new global::rambo.modules.TrainingGroundListener(context));
 		}
 		
-		public global::rambo.modules.Context context;
+		public global::rambo.Context context;
 		
 		/// <summary>
 		/// levels must have an entry at groundLevel.
@@ -44,7 +44,7 @@ namespace rambo.modules
 			// requiredSpace and truncated toward zero. For example, capacity 20 plus perk 4 gives
 			// 24; with requiredSpace 5 that is 4.8, so 4 units. The ground level is used directly
 			// as an index into levels.
-			return (int) ((double) ((int) (((int) (global::haxe.lang.Runtime.getField_f(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(global::rambo.modules.CastTools.to_TrainingGroundDef(groundDef), "levels", 609205871, true))).__get(groundLevel), "capacity", 1136329018, true))) + ((int) (this.context.modules.perks.getPerksValue("TrainingGroundCapacity", null))))) / global::haxe.lang.Runtime.toDouble(((int) (global::haxe.lang.Runtime.getField_f(unitDef, "requiredSpace", 975901415, true)))));
+			return (int) ((double) ((int) (((int) (global::haxe.lang.Runtime.getField_f(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(global::rambo.CastTools.to_TrainingGroundDef(groundDef), "levels", 609205871, true))).__get(groundLevel), "capacity", 1136329018, true))) + ((int) (this.context.modules.perks.getPerksValue("TrainingGroundCapacity", null))))) / global::haxe.lang.Runtime.toDouble(((int) (global::haxe.lang.Runtime.getField_f(unitDef, "requiredSpace", 975901415, true)))));
 		}
 		
 		
@@ -97,12 +97,12 @@ namespace rambo.modules
 				// For a switch, Change carries the value of the whole current squad (count plus
 				// trainingCount). It is priced at the old unit type's buyCost for that unit's own
 				// research level, not the new one's.
-				type = global::rambo.modules._UnitsModule.RecruitType.Change(global::rambo.modules.ResourceTools.mul(global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(currentUnitDef, "levels", 609205871, true))).__get(this.context.modules.research.getUnitLevel(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(existingSquad, "defId", 1461859584, true)))), "buyCost", 185780403, true), unitsToRecruit + existingSquadUnits));
+				type = global::rambo.modules._UnitsModule.RecruitType.Change(global::rambo.ResourceTools.mul(global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(currentUnitDef, "levels", 609205871, true))).__get(this.context.modules.research.getUnitLevel(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(existingSquad, "defId", 1461859584, true)))), "buyCost", 185780403, true), unitsToRecruit + existingSquadUnits));
 			}
 			
 			// The cost always covers the full realCapacity. For a refill that means only the free
 			// room, not the whole ground.
-			object totalCost = global::rambo.modules.ResourceTools.mul(global::haxe.lang.Runtime.getField(unitDefLevel, "buyCost", 185780403, true), realCapacity);
+			object totalCost = global::rambo.ResourceTools.mul(global::haxe.lang.Runtime.getField(unitDefLevel, "buyCost", 185780403, true), realCapacity);
 			int instantCost = 0;
 			if (instant)
 			{
@@ -135,7 +135,7 @@ namespace rambo.modules
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:80: characters 21-68)");
 			}
 			
-			object ground = global::rambo.modules.CastTools.to_TrainingGround(groundItem);
+			object ground = global::rambo.CastTools.to_TrainingGround(groundItem);
 			object state = this.calculateUnitRecruit(ground, unitDefId, instant);
 			// A count of zero or less means the ground has no free room. This throws before any
 			// state or storage is written.
@@ -182,8 +182,8 @@ namespace rambo.modules
 					object refund = recruitType.@params[0];
 					// The resources to spend and the refunded amount are both derived from the
 					// same cost/refund pair, with the operands in opposite order.
-					resources = global::rambo.modules.ResourceTools.sub(resources, refund);
-					refundedResources = global::rambo.modules.ResourceTools.sub(refund, global::haxe.lang.Runtime.getField(state, "cost", 1103412813, true));
+					resources = global::rambo.ResourceTools.sub(resources, refund);
+					refundedResources = global::rambo.ResourceTools.sub(refund, global::haxe.lang.Runtime.getField(state, "cost", 1103412813, true));
 					object squad1 = default(object);
 					int count1 = ((int) (global::haxe.lang.Runtime.getField_f(state, "count", 1248019663, true)));
 					// The squad of the old type is replaced outright. Only the new type's trainees
@@ -202,18 +202,18 @@ namespace rambo.modules
 			if (instant)
 			{
 				this.finishTraining(groundId, time);
-				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((int) (global::haxe.lang.Runtime.getField_f(state, "instantCost", 1552172494, true)))), global::rambo.modules.ResourceChangeReason.UnitRecruitInstant(unitDefId), null);
+				this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((int) (global::haxe.lang.Runtime.getField_f(state, "instantCost", 1552172494, true)))), global::rambo.ResourceChangeReason.UnitRecruitInstant(unitDefId), null);
 			}
 			else
 			{
-				this.context.modules.player.spendResources(resources, global::rambo.modules.ResourceChangeReason.UnitRecruitStart(unitDefId), ((object) (spendReal)));
+				this.context.modules.player.spendResources(resources, global::rambo.ResourceChangeReason.UnitRecruitStart(unitDefId), ((object) (spendReal)));
 			}
 			
 			// refundedResources is set only for a switch, and it is added after the spend on
 			// either path.
 			if (refundedResources != null)
 			{
-				this.context.modules.player.addResources(refundedResources, global::rambo.modules.ResourceChangeReason.UnitRecruitStart(unitDefId));
+				this.context.modules.player.addResources(refundedResources, global::rambo.ResourceChangeReason.UnitRecruitStart(unitDefId));
 			}
 		}
 		
@@ -269,7 +269,7 @@ namespace rambo.modules
 					throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:147: characters 25-71)");
 				}
 				
-				object squadGround = global::rambo.modules.CastTools.to_TrainingGround(squadItem);
+				object squadGround = global::rambo.CastTools.to_TrainingGround(squadItem);
 				// Only idle grounds are topped up. A ground that is already training is left
 				// alone.
 				if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(squadGround, "state", 67859985, true), "stateId", 912399436, true)), "idle")))
@@ -286,7 +286,7 @@ namespace rambo.modules
 					throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:151: characters 28-75)");
 				}
 				
-				object groundDefTG = global::rambo.modules.CastTools.to_TrainingGroundDef(groundDef);
+				object groundDefTG = global::rambo.CastTools.to_TrainingGroundDef(groundDef);
 				object squadData = global::haxe.root.Reflect.@field(groundItems, key);
 				object squad = default(object);
 				if (global::haxe.root.Reflect.hasField(squadData, "units"))
@@ -343,7 +343,7 @@ namespace rambo.modules
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:167: characters 21-68)");
 			}
 			
-			object ground = global::rambo.modules.CastTools.to_TrainingGround(groundItem);
+			object ground = global::rambo.CastTools.to_TrainingGround(groundItem);
 			if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "stateId", 912399436, true)), "training")))
 			{
 				throw global::haxe.lang.HaxeException.wrap("Плац должен быть в состоянии тренировки");
@@ -376,7 +376,7 @@ namespace rambo.modules
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:176: characters 21-68)");
 			}
 			
-			object ground = global::rambo.modules.CastTools.to_TrainingGround(groundItem);
+			object ground = global::rambo.CastTools.to_TrainingGround(groundItem);
 			if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "stateId", 912399436, true)), "training")))
 			{
 				throw global::haxe.lang.HaxeException.wrap("Плац должен быть в состоянии тренировки");
@@ -414,7 +414,7 @@ namespace rambo.modules
 			// trainDuration for the remaining count. The training duration comes from the stored
 			// research level, which defaults to 0 when there is no unit entry.
 			int cost = this.context.modules.resourceExchange.exchangeTime(((int) (global::haxe.lang.Runtime.getField_f(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "endTime", 790726024, true) - time)), ((int) (global::haxe.lang.Runtime.getField_f(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(unitDef, "levels", 609205871, true))).__get(reasearchLevel), "trainDuration", 658794300, true))) * recruitCount);
-			global::rambo.modules.ResourceChangeReason changeReason = global::rambo.modules.ResourceChangeReason.UnitRecruitSpeedup(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true)));
+			global::rambo.ResourceChangeReason changeReason = global::rambo.ResourceChangeReason.UnitRecruitSpeedup(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true)));
 			this.context.modules.player.spendResources(global::haxe.root._DynamicObject.DynamicObject_Impl_.make("real", ((int) (cost))), changeReason, null);
 			// finishTraining runs after the charge, so a failed spend leaves the ground still in
 			// training.
@@ -433,7 +433,7 @@ namespace rambo.modules
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:195: characters 21-68)");
 			}
 			
-			object ground = global::rambo.modules.CastTools.to_TrainingGround(groundItem);
+			object ground = global::rambo.CastTools.to_TrainingGround(groundItem);
 			if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "stateId", 912399436, true)), "training")))
 			{
 				throw global::haxe.lang.HaxeException.wrap("Плац должен быть в состоянии тренировки");
@@ -482,7 +482,7 @@ namespace rambo.modules
 				throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:214: characters 21-68)");
 			}
 			
-			object ground = global::rambo.modules.CastTools.to_TrainingGround(groundItem);
+			object ground = global::rambo.CastTools.to_TrainingGround(groundItem);
 			if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "stateId", 912399436, true)), "training")))
 			{
 				throw global::haxe.lang.HaxeException.wrap("Плац должен быть в состоянии тренировки");
@@ -512,8 +512,8 @@ namespace rambo.modules
 					throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:221: characters 26-69)");
 				}
 				
-				object resources = global::rambo.modules.ResourceTools.mul(global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(unitDef, "levels", 609205871, true))).__get(this.context.modules.research.getUnitLevel(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true)))), "buyCost", 185780403, true), trainingCount);
-				this.context.modules.player.addResources(resources, global::rambo.modules.ResourceChangeReason.UnitRecruitAbort(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true))));
+				object resources = global::rambo.ResourceTools.mul(global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(unitDef, "levels", 609205871, true))).__get(this.context.modules.research.getUnitLevel(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true)))), "buyCost", 185780403, true), trainingCount);
+				this.context.modules.player.addResources(resources, global::rambo.ResourceChangeReason.UnitRecruitAbort(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(squadData, "defId", 1461859584, true))));
 			}
 			
 		}
@@ -599,7 +599,7 @@ namespace rambo.modules
 						throw global::haxe.lang.HaxeException.wrap("Value is null! (at src/rambo/modules/UnitsModule.hx:259: characters 29-76)");
 					}
 					
-					object squadGround = global::rambo.modules.CastTools.to_TrainingGround(squadItem);
+					object squadGround = global::rambo.CastTools.to_TrainingGround(squadItem);
 					// Only grounds in training are advanced. Idle ones are skipped.
 					if (! (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(global::haxe.lang.Runtime.getField(squadGround, "state", 67859985, true), "stateId", 912399436, true)), "training")))
 					{
@@ -636,7 +636,7 @@ namespace rambo.modules
 			{
 				case 427267567:
 				{
-					this.context = ((global::rambo.modules.Context) (value));
+					this.context = ((global::rambo.Context) (value));
 					return value;
 				}
 				

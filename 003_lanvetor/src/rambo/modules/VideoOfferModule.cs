@@ -9,19 +9,19 @@ namespace rambo.modules {
         {
         }
         
-        public VideoOfferModule(rambo.modules.Context context)
+        public VideoOfferModule(rambo.Context context)
         {
             rambo.modules.VideoOfferModule.__hx_ctor_rambo_modules_VideoOfferModule(this, context);
         }
         
         
-        public static   void __hx_ctor_rambo_modules_VideoOfferModule(rambo.modules.VideoOfferModule __hx_this, rambo.modules.Context context)
+        public static   void __hx_ctor_rambo_modules_VideoOfferModule(rambo.modules.VideoOfferModule __hx_this, rambo.Context context)
         {
             __hx_this.context = context;
         }
         
         
-        public  rambo.modules.Context context;
+        public  rambo.Context context;
         
         private static System.Collections.Generic.Dictionary<string, int> cz;
         
@@ -244,7 +244,7 @@ namespace rambo.modules {
                 throw haxe.lang.HaxeException.wrap("Field \"rewardResource\" is missing");
             }
             
-            playerModule.addOneResource(resource, ((int) (count) ), rambo.modules.ResourceChangeReason.VideoOfferReward);
+            playerModule.addOneResource(resource, ((int) (count) ), rambo.ResourceChangeReason.VideoOfferReward);
         }
         
         
@@ -433,7 +433,7 @@ namespace rambo.modules {
             {
                 case 427267567:
                 {
-                    this.context = ((rambo.modules.Context) (value) );
+                    this.context = ((rambo.Context) (value) );
                     return value;
                 }
                 

@@ -12,12 +12,12 @@ namespace rambo.services {
 		}
 		
 		
-		public ClearHeroServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public ClearHeroServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.ClearHeroServiceHandler.__hx_ctor_rambo_services_ClearHeroServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_ClearHeroServiceHandler(global::rambo.services.ClearHeroServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_ClearHeroServiceHandler(global::rambo.services.ClearHeroServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		
@@ -30,8 +30,8 @@ namespace rambo.services {
 		public virtual void applyResult(double time, object data) {
 			global::rambo.services.ClearHeroServiceHandler _gthis = this;
 			if (this.context.mapStorage._get(new global::haxe.root.Array<object>(new object[]{((string) (@"items") ), global::haxe.root.Std.@string(((object) (((int) (global::haxe.lang.Runtime.getField_f(data, @"mapItemToDelId", 2069636348, true))) )))})) != null) {
-				global::rambo.services.Context tmp = this.context;
-				global::rambo.services.Context tmp1 = tmp;
+				global::rambo.Context tmp = this.context;
+				global::rambo.Context tmp1 = tmp;
 				// Validation is turned off only for this deletion; the finally block turns it back
 				// on even when deleteItem throws, so later writes are never left unvalidated.
 				tmp.validateStorageModification = false;

@@ -13,12 +13,12 @@ namespace rambo.services {
 		}
 		
 		
-		public CreateClanServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public CreateClanServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.CreateClanServiceHandler.__hx_ctor_rambo_services_CreateClanServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_CreateClanServiceHandler(global::rambo.services.CreateClanServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_CreateClanServiceHandler(global::rambo.services.CreateClanServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		
@@ -31,7 +31,7 @@ namespace rambo.services {
 				{
 					// A failed creation changes no state; it only queues a client event carrying
 					// the error text.
-					this.context.storage.changes.push(global::elravan.core.Change.ClientEvent(elravan.core.ClientEvent.ClanCreateError(((string) (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(data, @"error", 1932118984, true))) ))));
+					this.context.storage.changes.push(global::elravan.core.Change.ClientEvent(rambo.ClientEvent.ClanCreateError(((string) (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(data, @"error", 1932118984, true))) ))));
 					break;
 				}
 				
@@ -54,7 +54,7 @@ namespace rambo.services {
 					
 					// The creation cost from defs is spent before any clan fields are written, so
 					// clanId and clanRole are only set once the spend call has returned.
-					this.context.modules.player.spendResources(((object) (this.context.defs._get(new global::haxe.root.Array<object>(new object[]{@"clan", @"creationCost"}))) ), global::elravan.core.ResourceChangeReason.ClanCreate, global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(res, @"spendReal", 1984962012, true)));
+					this.context.modules.player.spendResources(((object) (this.context.defs._get(new global::haxe.root.Array<object>(new object[]{@"clan", @"creationCost"}))) ), global::rambo.ResourceChangeReason.ClanCreate, global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(res, @"spendReal", 1984962012, true)));
 					this.context.storage._set(new global::haxe.root.Array<object>(new object[]{@"self", @"clanId"}), ((object) (clanId) ));
 					this.context.storage._set(new global::haxe.root.Array<object>(new object[]{@"self", @"clanRole"}), ((object) (@"leader") ));
 					// The false flag separates this path from the join path in

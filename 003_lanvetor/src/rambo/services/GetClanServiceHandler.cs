@@ -12,12 +12,12 @@ namespace rambo.services {
 		}
 		
 		
-		public GetClanServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public GetClanServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.GetClanServiceHandler.__hx_ctor_rambo_services_GetClanServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_GetClanServiceHandler(global::rambo.services.GetClanServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_GetClanServiceHandler(global::rambo.services.GetClanServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		

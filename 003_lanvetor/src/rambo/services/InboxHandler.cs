@@ -12,12 +12,12 @@ namespace rambo.services {
 		}
 		
 		
-		public InboxHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public InboxHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.InboxHandler.__hx_ctor_rambo_services_InboxHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_InboxHandler(global::rambo.services.InboxHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_InboxHandler(global::rambo.services.InboxHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		

@@ -13,12 +13,12 @@ namespace rambo.services {
 		}
 		
 		
-		public InviteLevelRewardServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public InviteLevelRewardServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.InviteLevelRewardServiceHandler.__hx_ctor_rambo_services_InviteLevelRewardServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_InviteLevelRewardServiceHandler(global::rambo.services.InviteLevelRewardServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_InviteLevelRewardServiceHandler(global::rambo.services.InviteLevelRewardServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		

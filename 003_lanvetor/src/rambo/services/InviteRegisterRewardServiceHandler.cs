@@ -14,12 +14,12 @@ namespace rambo.services {
 		}
 		
 		
-		public InviteRegisterRewardServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public InviteRegisterRewardServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.InviteRegisterRewardServiceHandler.__hx_ctor_rambo_services_InviteRegisterRewardServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_InviteRegisterRewardServiceHandler(global::rambo.services.InviteRegisterRewardServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_InviteRegisterRewardServiceHandler(global::rambo.services.InviteRegisterRewardServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		

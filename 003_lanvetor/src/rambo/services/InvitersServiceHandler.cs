@@ -12,12 +12,12 @@ namespace rambo.services {
 		}
 		
 		
-		public InvitersServiceHandler(global::rambo.services.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
+		public InvitersServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY) {
 			global::rambo.services.InvitersServiceHandler.__hx_ctor_rambo_services_InvitersServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_InvitersServiceHandler(global::rambo.services.InvitersServiceHandler __hx_this, global::rambo.services.Context context) {
+		public static void __hx_ctor_rambo_services_InvitersServiceHandler(global::rambo.services.InvitersServiceHandler __hx_this, global::rambo.Context context) {
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}
 		

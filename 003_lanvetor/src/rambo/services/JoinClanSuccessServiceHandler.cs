@@ -8,7 +8,7 @@ namespace rambo.services{
 	/// different clan, the reply is not applied; a leave command for the clan in the reply is
 	/// queued instead, so the player ends up in at most one clan.
 	/// </summary>
-	public class JoinClanSuccessServiceHandler : global::rambo.RamboServiceHandler, HaxeObject{
+	public class JoinClanSuccessServiceHandler : global::rambo.RamboServiceHandler, global::haxe.lang.IHxObject{
 		public    JoinClanSuccessServiceHandler(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY){
 		}
 		

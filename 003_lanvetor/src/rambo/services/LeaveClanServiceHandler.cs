@@ -7,7 +7,7 @@ namespace rambo.services{
 	/// Applies a leave-clan reply. Membership is cleared only when the reply names the clan the
 	/// player is in now. A pending join request to that clan is cleared either way.
 	/// </summary>
-	public class LeaveClanServiceHandler : global::rambo.RamboServiceHandler, HaxeObject{
+	public class LeaveClanServiceHandler : global::rambo.RamboServiceHandler, global::haxe.lang.IHxObject{
 		public    LeaveClanServiceHandler(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY){
 		}
 		

@@ -7,7 +7,7 @@ namespace rambo.services{
 	/// Handles a map lock reply. Only storing and checking the result is done here; no state is
 	/// changed once the data passes the check.
 	/// </summary>
-	public class LockMapServiceHandler : global::rambo.RamboServiceHandler, HaxeObject{
+	public class LockMapServiceHandler : global::rambo.RamboServiceHandler, global::haxe.lang.IHxObject{
 		public    LockMapServiceHandler(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY){
 		}
 		

@@ -8,7 +8,7 @@ namespace rambo.services{
 	/// cell to another player the user already meets on a zone, or rewrites the cell with the new
 	/// opponent, updating rating and battle reports.
 	/// </summary>
-	public class MatchmakingServiceHandler : global::rambo.RamboServiceHandler, HaxeObject{
+	public class MatchmakingServiceHandler : global::rambo.RamboServiceHandler, global::haxe.lang.IHxObject{
 		public    MatchmakingServiceHandler(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY){
 		}
 		

@@ -17,13 +17,13 @@ namespace rambo.services
 		/// Passes EMPTY to the base so no base constructor logic runs; the real setup happens in
 		/// the static ctor helper below.
 		/// </summary>
-		public TournamentEndServiceHandler(global::Context context) : base(haxe.lang.EmptyObject.EMPTY)
+		public TournamentEndServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.services.TournamentEndServiceHandler.__hx_ctor_rambo_services_TournamentEndServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_TournamentEndServiceHandler(global::rambo.services.TournamentEndServiceHandler __hx_this, global::Context context)
+		public static void __hx_ctor_rambo_services_TournamentEndServiceHandler(global::rambo.services.TournamentEndServiceHandler __hx_this, global::rambo.Context context)
 		{
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}

@@ -16,13 +16,13 @@ namespace rambo.services
 		/// <summary>
 		/// Passes EMPTY to the base so initialization is done once, by the static ctor helper.
 		/// </summary>
-		public TournamentStartServiceHandler(global::Context context) : base(haxe.lang.EmptyObject.EMPTY)
+		public TournamentStartServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.services.TournamentStartServiceHandler.__hx_ctor_rambo_services_TournamentStartServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_TournamentStartServiceHandler(global::rambo.services.TournamentStartServiceHandler __hx_this, global::Context context)
+		public static void __hx_ctor_rambo_services_TournamentStartServiceHandler(global::rambo.services.TournamentStartServiceHandler __hx_this, global::rambo.Context context)
 		{
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}

@@ -12,13 +12,13 @@ namespace rambo.services
 		}
 		
 		
-		public UnlockMapServiceHandler(global::Context context) : base(haxe.lang.EmptyObject.EMPTY)
+		public UnlockMapServiceHandler(global::rambo.Context context) : base(haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.services.UnlockMapServiceHandler.__hx_ctor_rambo_services_UnlockMapServiceHandler(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_services_UnlockMapServiceHandler(global::rambo.services.UnlockMapServiceHandler __hx_this, global::Context context)
+		public static void __hx_ctor_rambo_services_UnlockMapServiceHandler(global::rambo.services.UnlockMapServiceHandler __hx_this, global::rambo.Context context)
 		{
 			global::rambo.RamboServiceHandler.__hx_ctor_rambo_RamboServiceHandler(__hx_this, context);
 		}

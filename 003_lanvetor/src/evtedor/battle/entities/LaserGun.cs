@@ -3,41 +3,41 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Turret whose shot is a straight beam from the gun out to damageDist. It damages every live
 	/// attacker close enough to that segment.
 	/// </summary>
-	public class LaserGun : global::evtedor.battle.entities.Turret
+	public class LaserGun : global::rambo.battle.entities.Turret
 	{
 		public LaserGun(global::haxe.lang.EmptyObject empty)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 		}
 		
 		
-		public LaserGun(global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public LaserGun(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
-			global::evtedor.battle.entities.LaserGun.__hx_ctor_evtedor_battle_entities_LaserGun(this, def, desc, id);
+			global::rambo.battle.entities.LaserGun.__hx_ctor_rambo_battle_entities_LaserGun(this, def, desc, id);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_LaserGun(global::evtedor.battle.entities.LaserGun __hx_this, global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)
+		public static void __hx_ctor_rambo_battle_entities_LaserGun(global::rambo.battle.entities.LaserGun __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)
 		{
-			global::evtedor.battle.entities.Turret.__hx_ctor_evtedor_battle_entities_Turret(__hx_this, def, desc, id);
+			global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
 		}
 		
 		
 		public override void makeShot()
 		{
-			global::evtedor.battle.entities.LaserGun self = this;
+			global::rambo.battle.entities.LaserGun self = this;
 			int posX = this.posX;
 			int posY = this.posY;
 			// Precondition: the target must not sit exactly on the gun's position. Otherwise dist
 			// below is 0 and the integer divisions throw DivideByZeroException.
-			global::evtedor.utils.Vec2<int> dir = new global::evtedor.utils.Vec2<int>(( this.target.posX - posX ), ( this.target.posY - posY ));
+			global::rambo.utils.Vec2<int> dir = new global::rambo.utils.Vec2<int>(( this.target.posX - posX ), ( this.target.posY - posY ));
 			int dist = ((int) (global::System.Math.Sqrt((((double) (( ( dir.x * dir.x ) + ( dir.y * dir.y ) )) )))) );
-			int scale = ((int) (( (global::evtedor.battle.MapObjectDef) (this._def) ).damageDist) );
+			int scale = ((int) (( (global::rambo.battle.MapObjectDef) (this._def) ).damageDist) );
 			// Scale before dividing so integer division keeps precision. With dir (3,4), dist 5
 			// and damageDist 100 this gives (300,400)/5 = (60,80); dividing first would give 3/5 =
 			// 0.
@@ -47,19 +47,19 @@ namespace evtedor.battle.entities
 			dir.y = ( dir.y / dist );
 			// end lies damageDist map units from the gun along the aim, so the beam runs past the
 			// target.
-			global::evtedor.utils.Vec2<int> end = new global::evtedor.utils.Vec2<int>(( dir.x + posX ), ( dir.y + posY ));
-			int damage = ( (global::evtedor.battle.MapObjectStats) (this.stats) ).damage;
-			if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+			global::rambo.utils.Vec2<int> end = new global::rambo.utils.Vec2<int>(( dir.x + posX ), ( dir.y + posY ));
+			int damage = ( (global::rambo.battle.MapObjectStats) (this.stats) ).damage;
+			if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
 				// Coordinates go to the display divided by 8 because MapObject places tiles 8 map
 				// units apart. Travel time is 0 because the beam is instant.
-				global::evtedor.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::evtedor.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), 0);
+				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), 0);
 			}
 			
-			int damageRangeSq = ( (global::evtedor.battle.MapObjectDef) (this._def) ).damageRangeSq;
+			int damageRangeSq = ( (global::rambo.battle.MapObjectDef) (this._def) ).damageRangeSq;
 			// The shot is reported before any damage is applied. Each raycast candidate is then
 			// tested by the callback.
-			global::evtedor.battle.State.instance.attackersBVH.raycast(posX, posY, end.x, end.y, ( (global::evtedor.battle.MapObjectDef) (this._def) ).damageRange, ((global::haxe.lang.Function) (new global::evtedor.battle.entities.LaserGun_makeShot_23__Fun(end, damageRangeSq, damage, self)) ));
+			global::rambo.battle.State.instance.attackersBVH.raycast(posX, posY, end.x, end.y, ( (global::rambo.battle.MapObjectDef) (this._def) ).damageRange, ((global::haxe.lang.Function) (new global::rambo.battle.entities.LaserGun_makeShot_23__Fun(end, damageRangeSq, damage, self)) ));
 		}
 		
 		

@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Raycast callback for one attacker index. It damages the attacker if the nearest point on the
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class LaserGun_makeShot_23__Fun : global::haxe.lang.Function
 	{
-		public LaserGun_makeShot_23__Fun(global::evtedor.utils.Vec2<int> hitPos, int damageRangeSq, int damage, global::evtedor.battle.entities.LaserGun _gthis) : base(1, 0)
+		public LaserGun_makeShot_23__Fun(global::rambo.utils.Vec2<int> hitPos, int damageRangeSq, int damage, global::rambo.battle.entities.LaserGun _gthis) : base(1, 0)
 		{
 			this.hitPos = hitPos;
 			this.damageRangeSq = damageRangeSq;
@@ -22,21 +22,21 @@ namespace evtedor.battle.entities
 		public override object __hx_invoke1_o(double ___fn_float1, object ___fn_dyn1)
 		{
 			int ___fn_dyn1_ = ((int) (( ( ___fn_dyn1 == global::haxe.lang.Runtime.undefined ) ? (( (int) (( ___fn_float1 )) )) : (global::haxe.lang.Runtime.toInt(___fn_dyn1)) )) );
-			global::evtedor.battle.entities.Unit attacker = global::evtedor.battle.State.instance.attackers[___fn_dyn1_];
+			global::rambo.battle.entities.Unit attacker = global::rambo.battle.State.instance.attackers[___fn_dyn1_];
 			// Dead or inactive attackers are skipped and take no damage.
-			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::evtedor.battle.entities.UnitState.INACTIVE)) ) )) 
+			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) )) 
 			{
 				return false;
 			}
 			
-			global::evtedor.utils.Vec2<int> line0 = new global::evtedor.utils.Vec2<int>(this._gthis.posX, this._gthis.posY);
+			global::rambo.utils.Vec2<int> line0 = new global::rambo.utils.Vec2<int>(this._gthis.posX, this._gthis.posY);
 			int dx = ( line0.x - this.hitPos.x );
 			int dy = ( line0.y - this.hitPos.y );
 			// t projects the attacker onto the segment, measured from hitPos toward the gun and
 			// scaled by len2. If t <= 0 the nearest point clamps to hitPos; if t >= len2 it clamps
 			// to the gun.
 			int t = ( ( dx * ( attacker.posX - this.hitPos.x ) ) + ( dy * ( attacker.posY - this.hitPos.y ) ) );
-			global::evtedor.utils.Vec2<int> hit;
+			global::rambo.utils.Vec2<int> hit;
 			if (( t <= 0 )) 
 			{
 				hit = this.hitPos;
@@ -52,7 +52,7 @@ namespace evtedor.battle.entities
 				{
 					// Interpolates between the ends. With hitPos (0,0), gun (10,0) and attacker
 					// (4,3): t = 40, len2 = 100, hit = (4,0), squared distance 9.
-					hit = new global::evtedor.utils.Vec2<int>(( ( ( ( len2 - t ) * this.hitPos.x ) + ( t * line0.x ) ) / len2 ), ( ( ( ( len2 - t ) * this.hitPos.y ) + ( t * line0.y ) ) / len2 ));
+					hit = new global::rambo.utils.Vec2<int>(( ( ( ( len2 - t ) * this.hitPos.x ) + ( t * line0.x ) ) / len2 ), ( ( ( ( len2 - t ) * this.hitPos.y ) + ( t * line0.y ) ) / len2 ));
 				}
 				
 			}
@@ -68,13 +68,13 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public global::evtedor.utils.Vec2<int> hitPos;
+		public global::rambo.utils.Vec2<int> hitPos;
 		
 		public int damageRangeSq;
 		
 		public int damage;
 		
-		public global::evtedor.battle.entities.LaserGun _gthis;
+		public global::rambo.battle.entities.LaserGun _gthis;
 		
 	}
 }

@@ -3,41 +3,41 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Turret that fires a projectile at the target with seeded spread. The victim is chosen at
 	/// fire time, and damage lands after the travel time through a timeout.
 	/// </summary>
-	public class MachineGun : global::evtedor.battle.entities.Turret
+	public class MachineGun : global::rambo.battle.entities.Turret
 	{
 		public MachineGun(global::haxe.lang.EmptyObject empty)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 		}
 		
 		
-		public MachineGun(global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public MachineGun(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
-			global::evtedor.battle.entities.MachineGun.__hx_ctor_evtedor_battle_entities_MachineGun(this, def, desc, id);
+			global::rambo.battle.entities.MachineGun.__hx_ctor_rambo_battle_entities_MachineGun(this, def, desc, id);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_MachineGun(global::evtedor.battle.entities.MachineGun __hx_this, global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)
+		public static void __hx_ctor_rambo_battle_entities_MachineGun(global::rambo.battle.entities.MachineGun __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)
 		{
-			global::evtedor.battle.entities.Turret.__hx_ctor_evtedor_battle_entities_Turret(__hx_this, def, desc, id);
+			global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
 		}
 		
 		
 		public override void makeShot()
 		{
-			global::evtedor.battle.entities.MachineGun self = this;
-			int time = global::evtedor.battle.State.instance.time;
+			global::rambo.battle.entities.MachineGun self = this;
+			int time = global::rambo.battle.State.instance.time;
 			int dx = ( this.posX - this.target.posX );
 			int dy = ( this.posY - this.target.posY );
 			// Spread grows linearly with distance and reaches def.spread at rangeMax. For example
 			// spread 40 at distance 200 with rangeMax 400 gives 20. rangeMax must be nonzero.
-			int spread = ( ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).spread * ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) ) / ( (global::evtedor.battle.MapObjectDef) (this._def) ).rangeMax );
-			global::evtedor.battle.State r = global::evtedor.battle.State.instance;
+			int spread = ( ( ( (global::rambo.battle.MapObjectDef) (this._def) ).spread * ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) ) / ( (global::rambo.battle.MapObjectDef) (this._def) ).rangeMax );
+			global::rambo.battle.State r = global::rambo.battle.State.instance;
 			// Advances the shared seed. Every shot draws twice, so adding or removing a draw
 			// shifts every later shot in the battle. The product can leave int range, but the mask
 			// keeps only the low 27 bits, which unchecked wraparound preserves. The result stays
@@ -58,11 +58,11 @@ namespace evtedor.battle.entities
 			if (( in31 > 180 )) 
 			{
 				in31 = ( 360 - in31 );
-				in32 = - (global::evtedor.battle.MathUtils.sinTable[in31]);
+				in32 = - (global::rambo.battle.MathUtils.sinTable[in31]);
 			}
 			else 
 			{
-				in32 = global::evtedor.battle.MathUtils.sinTable[in31];
+				in32 = global::rambo.battle.MathUtils.sinTable[in31];
 			}
 			
 			int value = in32;
@@ -73,51 +73,51 @@ namespace evtedor.battle.entities
 			if (( in33 > 180 )) 
 			{
 				in33 = ( 360 - in33 );
-				in34 = - (global::evtedor.battle.MathUtils.sinTable[in33]);
+				in34 = - (global::rambo.battle.MathUtils.sinTable[in33]);
 			}
 			else 
 			{
-				in34 = global::evtedor.battle.MathUtils.sinTable[in33];
+				in34 = global::rambo.battle.MathUtils.sinTable[in33];
 			}
 			
 			int value1 = in34;
 			// Multiply before dividing by 2^20 so small dist values are not truncated to zero.
-			global::evtedor.utils.Vec2<int> end = new global::evtedor.utils.Vec2<int>(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
+			global::rambo.utils.Vec2<int> end = new global::rambo.utils.Vec2<int>(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
 			int dx1 = ( this.posX - end.x );
 			int dy1 = ( this.posY - end.y );
 			// Travel time scales with the actual distance to the spread point. Distance 200 at
 			// projectileSpeed 400 gives 500.
-			int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx1 * dx1 ) + ( dy1 * dy1 ) )) ))) ) * 1000 ) / ( (global::evtedor.battle.MapObjectDef) (this._def) ).projectileSpeed );
-			int damage = ( (global::evtedor.battle.MapObjectStats) (this.stats) ).damage;
-			int damageRangeSq = ( (global::evtedor.battle.MapObjectDef) (this._def) ).damageRangeSq;
+			int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx1 * dx1 ) + ( dy1 * dy1 ) )) ))) ) * 1000 ) / ( (global::rambo.battle.MapObjectDef) (this._def) ).projectileSpeed );
+			int damage = ( (global::rambo.battle.MapObjectStats) (this.stats) ).damage;
+			int damageRangeSq = ( (global::rambo.battle.MapObjectDef) (this._def) ).damageRangeSq;
 			// One-element array so the query callback can write the hit back into this method and
 			// the delayed impact.
-			global::evtedor.battle.entities.Unit[] unitHit = new global::evtedor.battle.entities.Unit[]{default(global::evtedor.battle.entities.Unit)};
-			global::evtedor.battle.State.instance.attackersBVH.query(end.x, end.y, damageRangeSq, ((global::haxe.lang.Function) (new global::evtedor.battle.entities.MachineGun_makeShot_20__Fun(unitHit, end.y, end.x, damageRangeSq)) ));
-			if (( unitHit[0] != default(global::evtedor.battle.entities.Unit) )) 
+			global::rambo.battle.entities.Unit[] unitHit = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
+			global::rambo.battle.State.instance.attackersBVH.query(end.x, end.y, damageRangeSq, ((global::haxe.lang.Function) (new global::rambo.battle.entities.MachineGun_makeShot_20__Fun(unitHit, end.y, end.x, damageRangeSq)) ));
+			if (( unitHit[0] != default(global::rambo.battle.entities.Unit) )) 
 			{
-				if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+				if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 				{
-					global::evtedor.battle.State.instance.eventHandler.ObjectShotOn(this.id, unitHit[0].id, time1);
+					global::rambo.battle.State.instance.eventHandler.ObjectShotOn(this.id, unitHit[0].id, time1);
 				}
 				
 			}
-			else if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::evtedor.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::evtedor.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
+				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
 			}
 			
-			global::evtedor.battle.State s = global::evtedor.battle.State.instance;
+			global::rambo.battle.State s = global::rambo.battle.State.instance;
 			int r4 = s.nextTimeoutId++;
 			// The timeout buffer doubles when full. The id is taken before the slot, so ids follow
 			// scheduling order.
 			if (( s.timeoutCount >= s.timeout.Length )) 
 			{
-				s.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(s.timeout);
+				s.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(s.timeout);
 			}
 			
 			int i = s.timeoutCount++;
-			s.timeout[i] = new global::evtedor.battle.TimeoutEvent(( time + time1 ), ((global::haxe.lang.Function) (new global::evtedor.battle.entities.MachineGun_makeShot_41__Fun(unitHit, end.y, end.x, damage, self)) ), r4);
+			s.timeout[i] = new global::rambo.battle.TimeoutEvent(( time + time1 ), ((global::haxe.lang.Function) (new global::rambo.battle.entities.MachineGun_makeShot_41__Fun(unitHit, end.y, end.x, damage, self)) ), r4);
 		}
 		
 		

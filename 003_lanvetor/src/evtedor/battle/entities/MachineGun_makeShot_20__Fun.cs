@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Point query callback. It records the first live, active attacker within damageRangeSq of the
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class MachineGun_makeShot_20__Fun : global::haxe.lang.Function
 	{
-		public MachineGun_makeShot_20__Fun(global::evtedor.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damageRangeSq) : base(1, 1)
+		public MachineGun_makeShot_20__Fun(global::rambo.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damageRangeSq) : base(1, 1)
 		{
 			this.unitHit = unitHit;
 			this.hitPos_y = hitPos_y;
@@ -22,9 +22,9 @@ namespace evtedor.battle.entities
 		public override double __hx_invoke1_f(double ___fn_float1, object ___fn_dyn1)
 		{
 			int ___fn_dyn1_ = ((int) (( ( ___fn_dyn1 == global::haxe.lang.Runtime.undefined ) ? (( (int) (( ___fn_float1 )) )) : (global::haxe.lang.Runtime.toInt(___fn_dyn1)) )) );
-			global::evtedor.battle.entities.Unit attacker = global::evtedor.battle.State.instance.attackers[___fn_dyn1_];
+			global::rambo.battle.entities.Unit attacker = global::rambo.battle.State.instance.attackers[___fn_dyn1_];
 			// Dead or inactive attackers are never chosen.
-			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::evtedor.battle.entities.UnitState.INACTIVE)) ) )) 
+			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) )) 
 			{
 				return ((double) (this.damageRangeSq) );
 			}
@@ -41,7 +41,7 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public global::evtedor.battle.entities.Unit[] unitHit;
+		public global::rambo.battle.entities.Unit[] unitHit;
 		
 		public int hitPos_y;
 		

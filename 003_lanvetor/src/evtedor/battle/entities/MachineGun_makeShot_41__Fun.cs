@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Delayed impact, run at fire time plus travel time. It damages the unit chosen at fire time
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class MachineGun_makeShot_41__Fun : global::haxe.lang.Function
 	{
-		public MachineGun_makeShot_41__Fun(global::evtedor.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damage, global::evtedor.battle.entities.MachineGun _gthis) : base(0, 0)
+		public MachineGun_makeShot_41__Fun(global::rambo.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damage, global::rambo.battle.entities.MachineGun _gthis) : base(0, 0)
 		{
 			this.unitHit = unitHit;
 			this.hitPos_y = hitPos_y;
@@ -22,20 +22,20 @@ namespace evtedor.battle.entities
 		
 		public override object __hx_invoke0_o()
 		{
-			if (( this.unitHit[0] != default(global::evtedor.battle.entities.Unit) )) 
+			if (( this.unitHit[0] != default(global::rambo.battle.entities.Unit) )) 
 			{
 				this.unitHit[0].changeHealth(- (this.damage), default(object));
 			}
-			else if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::evtedor.battle.State.instance.eventHandler.ObjectMiss(this._gthis.id, new global::evtedor.utils.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.ObjectMiss(this._gthis.id, new global::rambo.utils.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
 			}
 			
 			return default(object);
 		}
 		
 		
-		public global::evtedor.battle.entities.Unit[] unitHit;
+		public global::rambo.battle.entities.Unit[] unitHit;
 		
 		public int hitPos_y;
 		
@@ -43,7 +43,7 @@ namespace evtedor.battle.entities
 		
 		public int damage;
 		
-		public global::evtedor.battle.entities.MachineGun _gthis;
+		public global::rambo.battle.entities.MachineGun _gthis;
 		
 	}
 }

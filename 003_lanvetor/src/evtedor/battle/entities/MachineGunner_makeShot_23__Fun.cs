@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Point query callback shared by both sides. It reads units by the BVH index, records the
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class MachineGunner_makeShot_23__Fun : global::haxe.lang.Function
 	{
-		public MachineGunner_makeShot_23__Fun(global::evtedor.battle.entities.Unit[] units, global::evtedor.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damageRangeUnitSq) : base(1, 1)
+		public MachineGunner_makeShot_23__Fun(global::rambo.battle.entities.Unit[] units, global::rambo.battle.entities.Unit[] unitHit, int hitPos_y, int hitPos_x, int damageRangeUnitSq) : base(1, 1)
 		{
 			this.units = units;
 			this.unitHit = unitHit;
@@ -24,8 +24,8 @@ namespace evtedor.battle.entities
 		{
 			int ___fn_dyn1_ = ((int) (( ( ___fn_dyn1 == global::haxe.lang.Runtime.undefined ) ? (( (int) (( ___fn_float1 )) )) : (global::haxe.lang.Runtime.toInt(___fn_dyn1)) )) );
 			// The index must belong to the array that matches the BVH being queried.
-			global::evtedor.battle.entities.Unit attacker = this.units[___fn_dyn1_];
-			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::evtedor.battle.entities.UnitState.INACTIVE)) ) )) 
+			global::rambo.battle.entities.Unit attacker = this.units[___fn_dyn1_];
+			if (( ( attacker.health <= 0 ) || ( ((object) (attacker.state) ) == ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) )) 
 			{
 				return ((double) (this.damageRangeUnitSq) );
 			}
@@ -42,9 +42,9 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public global::evtedor.battle.entities.Unit[] units;
+		public global::rambo.battle.entities.Unit[] units;
 		
-		public global::evtedor.battle.entities.Unit[] unitHit;
+		public global::rambo.battle.entities.Unit[] unitHit;
 		
 		public int hitPos_y;
 		

@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Building query callback. It records the first building whose footprint comes within
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class MachineGunner_makeShot_38__Fun : global::haxe.lang.Function
 	{
-		public MachineGunner_makeShot_38__Fun(global::evtedor.battle.entities.Building[] objHit, int hitPos_y, int hitPos_x, int damageRangeSq) : base(1, 1)
+		public MachineGunner_makeShot_38__Fun(global::rambo.battle.entities.Building[] objHit, int hitPos_y, int hitPos_x, int damageRangeSq) : base(1, 1)
 		{
 			this.objHit = objHit;
 			this.hitPos_y = hitPos_y;
@@ -22,10 +22,10 @@ namespace evtedor.battle.entities
 		public override double __hx_invoke1_f(double ___fn_float1, object ___fn_dyn1)
 		{
 			int ___fn_dyn1_ = ((int) (( ( ___fn_dyn1 == global::haxe.lang.Runtime.undefined ) ? (( (int) (( ___fn_float1 )) )) : (global::haxe.lang.Runtime.toInt(___fn_dyn1)) )) );
-			global::evtedor.battle.entities.MapObject t = global::evtedor.battle.State.instance.objects[___fn_dyn1_];
-			global::evtedor.battle.entities.Building building = ( (( t as global::evtedor.battle.entities.Building )) );
+			global::rambo.battle.entities.MapObject t = global::rambo.battle.State.instance.objects[___fn_dyn1_];
+			global::rambo.battle.entities.Building building = ( (( t as global::rambo.battle.entities.Building )) );
 			// Objects that are not Buildings, or have no health left, are skipped.
-			if (( ( building == default(global::evtedor.battle.entities.Building) ) || ( building.health <= 0 ) )) 
+			if (( ( building == default(global::rambo.battle.entities.Building) ) || ( building.health <= 0 ) )) 
 			{
 				return ((double) (this.damageRangeSq) );
 			}
@@ -72,7 +72,7 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public global::evtedor.battle.entities.Building[] objHit;
+		public global::rambo.battle.entities.Building[] objHit;
 		
 		public int hitPos_y;
 		

@@ -2,7 +2,7 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Delayed impact for MachineGunner. It checks unit, then building, then miss, the same order
@@ -10,7 +10,7 @@ namespace evtedor.battle.entities
 	/// </summary>
 	public class MachineGunner_makeShot_64__Fun : global::haxe.lang.Function
 	{
-		public MachineGunner_makeShot_64__Fun(global::evtedor.battle.entities.Unit[] unitHit, global::evtedor.battle.entities.Building[] objHit, int hitPos_y, int hitPos_x, int damage, global::evtedor.battle.entities.MachineGunner _gthis) : base(0, 0)
+		public MachineGunner_makeShot_64__Fun(global::rambo.battle.entities.Unit[] unitHit, global::rambo.battle.entities.Building[] objHit, int hitPos_y, int hitPos_x, int damage, global::rambo.battle.entities.MachineGunner _gthis) : base(0, 0)
 		{
 			this.unitHit = unitHit;
 			this.objHit = objHit;
@@ -23,27 +23,27 @@ namespace evtedor.battle.entities
 		
 		public override object __hx_invoke0_o()
 		{
-			if (( this.unitHit[0] != default(global::evtedor.battle.entities.Unit) )) 
+			if (( this.unitHit[0] != default(global::rambo.battle.entities.Unit) )) 
 			{
 				// The unit chosen at fire time is damaged even if it has moved or died since.
 				this.unitHit[0].changeHealth(- (this.damage), default(object));
 			}
-			else if (( this.objHit[0] != default(global::evtedor.battle.entities.Building) )) 
+			else if (( this.objHit[0] != default(global::rambo.battle.entities.Building) )) 
 			{
 				this.objHit[0].changeHealth(- (this.damage), default(object));
 			}
-			else if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::evtedor.battle.State.instance.eventHandler.UnitMiss(this._gthis.id, new global::evtedor.utils.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.UnitMiss(this._gthis.id, new global::rambo.utils.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
 			}
 			
 			return default(object);
 		}
 		
 		
-		public global::evtedor.battle.entities.Unit[] unitHit;
+		public global::rambo.battle.entities.Unit[] unitHit;
 		
-		public global::evtedor.battle.entities.Building[] objHit;
+		public global::rambo.battle.entities.Building[] objHit;
 		
 		public int hitPos_y;
 		
@@ -51,7 +51,7 @@ namespace evtedor.battle.entities
 		
 		public int damage;
 		
-		public global::evtedor.battle.entities.MachineGunner _gthis;
+		public global::rambo.battle.entities.MachineGunner _gthis;
 		
 	}
 }

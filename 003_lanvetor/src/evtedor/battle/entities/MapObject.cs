@@ -3,28 +3,28 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Base class for placed map objects. It converts tile coordinates to map units, 8 per tile,
 	/// and fixes the footprint bounds.
 	/// </summary>
-	public class MapObject : global::evtedor.battle.entities.Entity
+	public class MapObject : global::rambo.battle.entities.Entity
 	{
 		public MapObject(global::haxe.lang.EmptyObject empty)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 		}
 		
 		
-		public MapObject(global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState state, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public MapObject(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
-			global::evtedor.battle.entities.MapObject.__hx_ctor_evtedor_battle_entities_MapObject(this, def, state, id);
+			global::rambo.battle.entities.MapObject.__hx_ctor_rambo_battle_entities_MapObject(this, def, state, id);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_MapObject(global::evtedor.battle.entities.MapObject __hx_this, global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState state, int id)
+		public static void __hx_ctor_rambo_battle_entities_MapObject(global::rambo.battle.entities.MapObject __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id)
 		{
-			global::evtedor.battle.entities.Entity.__hx_ctor_evtedor_battle_entities_Entity(__hx_this, def, id);
+			global::rambo.battle.entities.Entity.__hx_ctor_rambo_battle_entities_Entity(__hx_this, def, id);
 			// size is half of def.size, and the position is the footprint centre. With tile x 3
 			// and def.size 16: size 8, posX 32, extMinX 24, extMaxX 40. An odd def.size truncates,
 			// so 15 gives 7.
@@ -45,11 +45,11 @@ namespace evtedor.battle.entities
 			__hx_this.maxX = ( __hx_this.extMaxX - 4 );
 			__hx_this.maxY = ( __hx_this.extMaxY - 4 );
 			// Values placed in stats before init are read there as percentage modifiers.
-			__hx_this.stats = new global::evtedor.battle.MapObjectStats();
-			if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+			__hx_this.stats = new global::rambo.battle.MapObjectStats();
+			if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
 				// Reports the top-left corner of the footprint in tile units.
-				global::evtedor.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::evtedor.utils.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::rambo.utils.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
 			}
 			
 		}
@@ -62,19 +62,19 @@ namespace evtedor.battle.entities
 		public override void init()
 		{
 			base.init();
-			if (( ( (global::evtedor.battle.MapObjectDef) (this._def) ).levels != default(global::haxe.ds.IntMap) )) 
+			if (( ( (global::rambo.battle.MapObjectDef) (this._def) ).levels != default(global::haxe.ds.IntMap) )) 
 			{
 				// Precondition: level must be a key in levels. Health is base plus base*pct/100,
 				// computed in floating point and truncated. Base 1000 with 10 gives 1100.
-				int baseHealth = ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
-				int random_ = ((int) (( ( ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
+				int baseHealth = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
+				int random_ = ((int) (( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
 				this.stats.health = ( baseHealth + random_ );
-				int baseDamage = ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
+				int baseDamage = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
 				// Integer math truncates the bonus: base damage 45 with 10 gives 45 + 4 = 49.
-				int random_1 = ( ( ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
+				int random_1 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
 				this.stats.damage = ( baseDamage + random_1 );
-				int baseDuration = ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
-				int random_2 = ( ( ( (global::evtedor.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::evtedor.battle.MapObjectLevelDef>) (( (global::evtedor.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
+				int baseDuration = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
+				int random_2 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
 				this.stats.duration = ( baseDuration + random_2 );
 			}
 			else 
@@ -86,9 +86,9 @@ namespace evtedor.battle.entities
 			
 			// Timing stats shorten the def value by a percentage: shotDelay 1000 with 20 gives
 			// 800. At 100 the result is 0; above 100 it goes negative.
-			this.stats.shotDelay = ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).shotDelay - ( ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).shotDelay * this.stats.shotDelay ) / 100 ) );
-			this.stats.period = ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).period - ( ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).period * this.stats.period ) / 100 ) );
-			this.stats.burstReload = ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).burstReload - ( ( ( (global::evtedor.battle.MapObjectDef) (this._def) ).burstReload * this.stats.burstReload ) / 100 ) );
+			this.stats.shotDelay = ( ( (global::rambo.battle.MapObjectDef) (this._def) ).shotDelay - ( ( ( (global::rambo.battle.MapObjectDef) (this._def) ).shotDelay * this.stats.shotDelay ) / 100 ) );
+			this.stats.period = ( ( (global::rambo.battle.MapObjectDef) (this._def) ).period - ( ( ( (global::rambo.battle.MapObjectDef) (this._def) ).period * this.stats.period ) / 100 ) );
+			this.stats.burstReload = ( ( (global::rambo.battle.MapObjectDef) (this._def) ).burstReload - ( ( ( (global::rambo.battle.MapObjectDef) (this._def) ).burstReload * this.stats.burstReload ) / 100 ) );
 		}
 		
 		
@@ -188,7 +188,7 @@ namespace evtedor.battle.entities
 				case 67859999:
 				{
 					// The cast throws InvalidCastException if the value is not a MapObjectStats.
-					this.stats = ((global::evtedor.battle.MapObjectStats) (value) );
+					this.stats = ((global::rambo.battle.MapObjectStats) (value) );
 					return value;
 				}
 				
@@ -488,7 +488,7 @@ namespace evtedor.battle.entities
 		
 		public int extMaxY;
 		
-		public global::evtedor.battle.MapObjectStats stats;
+		public global::rambo.battle.MapObjectStats stats;
 		
 	}
 }

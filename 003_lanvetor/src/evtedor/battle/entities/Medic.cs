@@ -3,29 +3,29 @@ using global::System;
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// Unit that prefers healing a wounded unit on its own side and falls back to normal targeting
 	/// when none is found. Two units are on the same side when both squadIds are negative or both
 	/// are non-negative.
 	/// </summary>
-	public class Medic : global::evtedor.battle.entities.Unit
+	public class Medic : global::rambo.battle.entities.Unit
 	{
 		public Medic(global::haxe.lang.EmptyObject empty)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 		}
 		
 		
-		public Medic(global::evtedor.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::evtedor.battle.entities.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public Medic(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
-			global::evtedor.battle.entities.Medic.__hx_ctor_evtedor_battle_entities_Medic(this, def, level, posX, posY, squadId, id, levelDef);
+			global::rambo.battle.entities.Medic.__hx_ctor_rambo_battle_entities_Medic(this, def, level, posX, posY, squadId, id, levelDef);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_Medic(global::evtedor.battle.entities.Medic __hx_this, global::evtedor.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::evtedor.battle.entities.UnitLevelDef levelDef)
+		public static void __hx_ctor_rambo_battle_entities_Medic(global::rambo.battle.entities.Medic __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)
 		{
-			global::evtedor.battle.entities.Unit.__hx_ctor_evtedor_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
+			global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
 		}
 		
 		
@@ -39,16 +39,16 @@ namespace evtedor.battle.entities
 				return ;
 			}
 			
-			if (( ( ( ( this.target == default(global::evtedor.battle.entities.Entity) ) || ( ((object) (this.state) ) == ((object) (global::evtedor.battle.entities.UnitState.INACTIVE)) ) ) || ( ((object) (this.state) ) == ((object) (global::evtedor.battle.entities.UnitState.IDLE)) ) ) || ( ((object) (this.state) ) == ((object) (global::evtedor.battle.entities.UnitState.RETREATED)) ) )) 
+			if (( ( ( ( this.target == default(global::rambo.battle.entities.Entity) ) || ( ((object) (this.state) ) == ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) ) || ( ((object) (this.state) ) == ((object) (global::rambo.battle.entities.UnitState.IDLE)) ) ) || ( ((object) (this.state) ) == ((object) (global::rambo.battle.entities.UnitState.RETREATED)) ) )) 
 			{
 				return ;
 			}
 			
-			global::evtedor.battle.entities.Entity _g = this.target;
-			global::evtedor.battle.entities.Unit other = ( (( _g as global::evtedor.battle.entities.Unit )) );
+			global::rambo.battle.entities.Entity _g = this.target;
+			global::rambo.battle.entities.Unit other = ( (( _g as global::rambo.battle.entities.Unit )) );
 			// Once a same-side target is at or above its maximum health, the medic re-enters
 			// approach instead of keeping it as a heal target.
-			if (( ( ( ( ( ( ( other != default(global::evtedor.battle.entities.Unit) ) && ( ( ( ( ( other.squadId < 0 ) ) ? (true) : (false) ) ? (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) )) : (( ( ( ! (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) ))) ? (true) : (false) ) )) )) ) ) && ( other.health >= ( (global::evtedor.battle.entities.UnitStats) (other.stats) ).health ) ) && ( ((object) (this.state) ) != ((object) (global::evtedor.battle.entities.UnitState.INACTIVE)) ) ) && ( ((object) (this.state) ) != ((object) (global::evtedor.battle.entities.UnitState.IDLE)) ) ) && ( ((object) (this.state) ) != ((object) (global::evtedor.battle.entities.UnitState.RETREATED)) ) )) 
+			if (( ( ( ( ( ( ( other != default(global::rambo.battle.entities.Unit) ) && ( ( ( ( ( other.squadId < 0 ) ) ? (true) : (false) ) ? (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) )) : (( ( ( ! (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) ))) ? (true) : (false) ) )) )) ) ) && ( other.health >= ( (global::rambo.battle.entities.UnitStats) (other.stats) ).health ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.IDLE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.RETREATED)) ) )) 
 			{
 				this.enterApproach(default(object));
 			}
@@ -56,11 +56,11 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public override global::evtedor.battle.entities.Entity refreshTarget()
+		public override global::rambo.battle.entities.Entity refreshTarget()
 		{
 			// A heal target takes priority over the base targeting.
-			global::evtedor.battle.entities.Entity res = this.selectHealTarget();
-			if (( res != default(global::evtedor.battle.entities.Entity) )) 
+			global::rambo.battle.entities.Entity res = this.selectHealTarget();
+			if (( res != default(global::rambo.battle.entities.Entity) )) 
 			{
 				return res;
 			}
@@ -69,29 +69,29 @@ namespace evtedor.battle.entities
 		}
 		
 		
-		public virtual global::evtedor.battle.entities.Entity selectHealTarget()
+		public virtual global::rambo.battle.entities.Entity selectHealTarget()
 		{
-			global::evtedor.battle.entities.Medic self = this;
+			global::rambo.battle.entities.Medic self = this;
 			// Each call pushes the next scan out by targetUpdatePeriod. Both refreshTarget and
 			// selectAttackerTarget call this method.
-			this.nextScan = ( global::evtedor.battle.State.instance.time + ( (global::evtedor.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
-			global::evtedor.battle.entities.Unit[] target = new global::evtedor.battle.entities.Unit[]{default(global::evtedor.battle.entities.Unit)};
+			this.nextScan = ( global::rambo.battle.State.instance.time + ( (global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+			global::rambo.battle.entities.Unit[] target = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
 			// One-element arrays let the callback write back the best target, its score and the
 			// search range. The score starts at -1.
 			int[] score = new int[]{-1};
-			int[] aggroRangeSq = new int[]{( (global::evtedor.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
-			int rangeSq = ( (global::evtedor.battle.entities.UnitDef) (this._def) ).rangeMaxSq;
+			int[] aggroRangeSq = new int[]{( (global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
+			int rangeSq = ( (global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq;
 			// The search covers attackersBVH only, within aggroRangeSq of the medic.
-			global::evtedor.battle.State.instance.attackersBVH.query(this.posX, this.posY, aggroRangeSq[0], ((global::haxe.lang.Function) (new global::evtedor.battle.entities.Medic_selectHealTarget_36__Fun(aggroRangeSq, score, target, rangeSq, self)) ));
+			global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, aggroRangeSq[0], ((global::haxe.lang.Function) (new global::rambo.battle.entities.Medic_selectHealTarget_36__Fun(aggroRangeSq, score, target, rangeSq, self)) ));
 			// Null when nothing qualified, in which case callers fall back to base targeting.
 			return target[0];
 		}
 		
 		
-		public override global::evtedor.battle.entities.Entity selectAttackerTarget()
+		public override global::rambo.battle.entities.Entity selectAttackerTarget()
 		{
-			global::evtedor.battle.entities.Entity healTarget = this.selectHealTarget();
-			if (( healTarget != default(global::evtedor.battle.entities.Entity) )) 
+			global::rambo.battle.entities.Entity healTarget = this.selectHealTarget();
+			if (( healTarget != default(global::rambo.battle.entities.Entity) )) 
 			{
 				return healTarget;
 			}
@@ -102,38 +102,38 @@ namespace evtedor.battle.entities
 		
 		public override void makeShotAtUnit()
 		{
-			global::evtedor.battle.entities.Medic self = this;
+			global::rambo.battle.entities.Medic self = this;
 			// Precondition: target is a Unit. The cast yields null otherwise, and the side check
 			// below would throw.
-			global::evtedor.battle.entities.Unit target = ( (( this.target as global::evtedor.battle.entities.Unit )) );
+			global::rambo.battle.entities.Unit target = ( (( this.target as global::rambo.battle.entities.Unit )) );
 			if (( ( ( target.squadId < 0 ) ) ? (( ( this.squadId < 0 ) ) ) : (( ( ! (( this.squadId < 0 ))) ) ) )) 
 			{
 				// Position and heal amount are captured now, so the delayed callback uses the
 				// target's position at the moment of the shot.
 				int targetX = target.posX;
 				int targetY = target.posY;
-				int time = global::evtedor.battle.State.instance.time;
+				int time = global::rambo.battle.State.instance.time;
 				int dx = ( this.posX - targetX );
 				int dy = ( this.posY - targetY );
-				int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) * 1000 ) / ( (global::evtedor.battle.entities.UnitDef) (this._def) ).projectileSpeed );
-				int heal = ( (global::evtedor.battle.entities.UnitStats) (this.stats) ).heal;
-				if (( global::evtedor.battle.State.instance.eventHandler != default(global::evtedor.battle.IBattleEvents) )) 
+				int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) * 1000 ) / ( (global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed );
+				int heal = ( (global::rambo.battle.entities.UnitStats) (this.stats) ).heal;
+				if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 				{
 					// A heal is reported as a shot at the target's position, not as a shot on its
 					// id.
-					global::evtedor.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::evtedor.utils.Vec2f(( ((double) (targetX) )/ ((double) (8) ) ), ( ((double) (targetY) )/ ((double) (8) ) )), time1);
+					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (targetX) )/ ((double) (8) ) ), ( ((double) (targetY) )/ ((double) (8) ) )), time1);
 				}
 				
 				global::haxe.root.Array<object> events = new global::haxe.root.Array<object>(new object[]{});
-				global::evtedor.battle.State s = global::evtedor.battle.State.instance;
+				global::rambo.battle.State s = global::rambo.battle.State.instance;
 				int r = s.nextTimeoutId++;
 				if (( s.timeoutCount >= s.timeout.Length )) 
 				{
-					s.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(s.timeout);
+					s.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(s.timeout);
 				}
 				
 				int i = s.timeoutCount++;
-				s.timeout[i] = new global::evtedor.battle.TimeoutEvent(( time + time1 ), ((global::haxe.lang.Function) (new global::evtedor.battle.entities.Medic_makeShotAtUnit_93__Fun(targetY, targetX, heal, events, self)) ), r);
+				s.timeout[i] = new global::rambo.battle.TimeoutEvent(( time + time1 ), ((global::haxe.lang.Function) (new global::rambo.battle.entities.Medic_makeShotAtUnit_93__Fun(targetY, targetX, heal, events, self)) ), r);
 			}
 			else 
 			{

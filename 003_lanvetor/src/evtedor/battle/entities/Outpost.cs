@@ -1,36 +1,36 @@
 using haxe.root;
 
 
-namespace evtedor.battle.entities
+namespace rambo.battle.entities
 {
 	/// <summary>
 	/// The headquarters building. Constructing one registers it on the shared State, and losing all
 	/// its health wins the battle.
 	/// </summary>
-	public class Outpost : global::evtedor.battle.entities.Building
+	public class Outpost : global::rambo.battle.entities.Building
 	{
 		public Outpost(global::haxe.lang.EmptyObject empty)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 		}
 		
 		
-		public Outpost(global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public Outpost(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
-			global::evtedor.battle.entities.Outpost.__hx_ctor_evtedor_battle_entities_Outpost(this, def, desc, id);
+			global::rambo.battle.entities.Outpost.__hx_ctor_rambo_battle_entities_Outpost(this, def, desc, id);
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_Outpost(global::evtedor.battle.entities.Outpost __hx_this, global::evtedor.battle.MapObjectDef def, global::evtedor.battle.ObjectState desc, int id)
+		public static void __hx_ctor_rambo_battle_entities_Outpost(global::rambo.battle.entities.Outpost __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id)
 		{
-			global::evtedor.battle.entities.Building.__hx_ctor_evtedor_battle_entities_Building(__hx_this, def, desc, id);
+			global::rambo.battle.entities.Building.__hx_ctor_rambo_battle_entities_Building(__hx_this, def, desc, id);
 			// Only one HQ may exist per State. A second Outpost throws here, before the existing
 			// registration can be overwritten.
-			if (( global::evtedor.battle.State.instance.hq != default(global::evtedor.battle.entities.Building) )) 
+			if (( global::rambo.battle.State.instance.hq != default(global::rambo.battle.entities.Building) )) 
 			{
 				throw ((global::haxe.lang.HaxeException) (global::haxe.lang.HaxeException.wrap("HQ is already set!")) );
 			}
 			
-			global::evtedor.battle.State.instance.hq = __hx_this;
+			global::rambo.battle.State.instance.hq = __hx_this;
 		}
 		
 		
@@ -43,7 +43,7 @@ namespace evtedor.battle.entities
 			base.changeHealth(change, ((object) (false) ));
 			if (( hadHealth && ( this.health <= 0 ) )) 
 			{
-				global::evtedor.battle.State.instance.winBattle();
+				global::rambo.battle.State.instance.winBattle();
 			}
 			
 		}

@@ -1,23 +1,23 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Tank fires rockets that land near the target with random spread and splash damage.
 	/// </summary>
-	public class Tank : evtedor.battle.entities.Unit {
+	public class Tank : rambo.battle.entities.Unit {
 		public Tank(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public Tank(evtedor.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, evtedor.battle.def.UnitLevelDef levelDef) : base(haxe.lang.EmptyObject.EMPTY) {
+		public Tank(rambo.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, rambo.battle.def.UnitLevelDef levelDef) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
-				global::evtedor.battle.entities.Tank.__hx_ctor_evtedor_battle_entities_Tank(this, def, level, posX, posY, squadId, id, levelDef);
+				global::rambo.battle.entities.Tank.__hx_ctor_rambo_battle_entities_Tank(this, def, level, posX, posY, squadId, id, levelDef);
 			}
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_Tank(global::evtedor.battle.entities.Tank __hx_this, global::evtedor.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, global::evtedor.battle.def.UnitLevelDef levelDef) {
+		public static void __hx_ctor_rambo_battle_entities_Tank(global::rambo.battle.entities.Tank __hx_this, global::rambo.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.def.UnitLevelDef levelDef) {
 			unchecked {
-				global::evtedor.battle.entities.Unit.__hx_ctor_evtedor_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
+				global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
 			}
 		}
 		
@@ -28,10 +28,10 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void launchRocket() {
 			unchecked {
-				global::evtedor.battle.entities.Tank __hx_this = this;
-				int currentTime = global::evtedor.battle.State.instance.time;
-				int spread = ((global::evtedor.battle.def.UnitDef) (((object) (this._def) )) ).spread;
-				global::evtedor.battle.State gs = global::evtedor.battle.State.instance;
+				global::rambo.battle.entities.Tank __hx_this = this;
+				int currentTime = global::rambo.battle.State.instance.time;
+				int spread = ((global::rambo.battle.def.UnitDef) (((object) (this._def) )) ).spread;
+				global::rambo.battle.State gs = global::rambo.battle.State.instance;
 				// Linear congruential step; the seed always stays in 0..233279 after the mask and
 				// modulo.
 				gs.seed = (((( (gs.seed * 9301) + 49297 ) & 134217727) % 233280));
@@ -47,10 +47,10 @@ namespace evtedor.battle.entities {
 				int x1 = 0;
 				if ((x > 180)) {
 					x = (360 - x);
-					x1 = -(global::evtedor.battle.utils.MathUtils.sinTable[x]);
+					x1 = -(global::rambo.battle.utils.MathUtils.sinTable[x]);
 				}
 				else {
-					x1 = global::evtedor.battle.utils.MathUtils.sinTable[x];
+					x1 = global::rambo.battle.utils.MathUtils.sinTable[x];
 				}
 				
 				// Adding 90 degrees turns the sine lookup into a cosine for the Y offset.
@@ -59,10 +59,10 @@ namespace evtedor.battle.entities {
 				int x2 = 0;
 				if ((angle1 > 180)) {
 					angle1 = (360 - angle1);
-					x2 = -(global::evtedor.battle.utils.MathUtils.sinTable[angle1]);
+					x2 = -(global::rambo.battle.utils.MathUtils.sinTable[angle1]);
 				}
 				else {
-					x2 = global::evtedor.battle.utils.MathUtils.sinTable[angle1];
+					x2 = global::rambo.battle.utils.MathUtils.sinTable[angle1];
 				}
 				
 				// The table values are scaled so that dividing by 1048576 gives whole map units.
@@ -75,26 +75,26 @@ namespace evtedor.battle.entities {
 				// time moves in steps.
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
 				// A zero projectileSpeed in the def would divide by zero here.
-				int flightTime = ((int) (( dist / ((global::evtedor.battle.def.UnitDef) (((object) (this._def) )) ).projectileSpeed )) );
+				int flightTime = ((int) (( dist / ((global::rambo.battle.def.UnitDef) (((object) (this._def) )) ).projectileSpeed )) );
 				int damage = this.stats.damage;
-				if ((global::evtedor.battle.State.instance.eventHandler != null)) {
+				if ((global::rambo.battle.State.instance.eventHandler != null)) {
 					// Map coordinates are divided by 8 to give the position reported to the event
 					// handler.
-					global::evtedor.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::evtedor.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
+					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
 				}
 				
-				global::evtedor.battle.State gstate = global::evtedor.battle.State.instance;
+				global::rambo.battle.State gstate = global::rambo.battle.State.instance;
 				// The id is taken before the queue can grow, so ids always increase in call order.
 				int timeoutId = gstate.nextTimeoutId++;
 				// Doubles the timeout array when it is full, before the new slot is claimed.
 				if ((gstate.timeoutCount >= gstate.timeout.Length)) {
-					gstate.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(gstate.timeout);
+					gstate.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gstate.timeout);
 				}
 				
 				int timeoutCount = gstate.timeoutCount++;
 				// Damage and hit point are captured now. Damage lands at currentTime + flightTime
 				// even if the tank has died by then.
-				global::evtedor.battle.TimeoutEvent tmp = new global::evtedor.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::evtedor.battle.entities.Tank_launchRocket_20__Fun(hitPosY, hitPosX, damage, __hx_this)) ), ((int) (( timeoutId )) ));
+				global::rambo.battle.TimeoutEvent tmp = new global::rambo.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::rambo.battle.entities.Tank_launchRocket_20__Fun(hitPosY, hitPosX, damage, __hx_this)) ), ((int) (( timeoutId )) ));
 				gstate.timeout[timeoutCount] = tmp;
 			}
 		}

@@ -1,9 +1,9 @@
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Runs when the rocket lands. Splash uses the tank's def and the damage captured at launch.
 	/// </summary>
 	public class Tank_launchRocket_20__Fun : haxe.lang.Function {
-		public Tank_launchRocket_20__Fun(int hitPos_y, int hitPos_x, int damage, global::evtedor.battle.entities.Tank _gthis) : base(0, 0) {
+		public Tank_launchRocket_20__Fun(int hitPos_y, int hitPos_x, int damage, global::rambo.battle.entities.Tank _gthis) : base(0, 0) {
 			unchecked {
 				this.hitPos_y = hitPos_y;
 				this.hitPos_x = hitPos_x;
@@ -19,24 +19,24 @@ namespace evtedor.battle.entities {
 		
 		public int damage;
 		
-		public evtedor.battle.entities.Tank _gthis;
+		public rambo.battle.entities.Tank _gthis;
 		
 		public override object __hx_invoke0_o() {
 			unchecked {
-				global::evtedor.battle.utils.KDTree_evtedor_battle_entities_Unit board = global::evtedor.battle.State.instance.attackersBVH;
-				evtedor.battle.entities.Unit[] units = global::evtedor.battle.State.instance.attackers;
+				global::rambo.battle.utils.KDTree_rambo_battle_entities_Unit board = global::rambo.battle.State.instance.attackersBVH;
+				rambo.battle.entities.Unit[] units = global::rambo.battle.State.instance.attackers;
 				// A squadId of 0 or more means an attacking tank, which also hits buildings and
 				// then switches to the defender unit lists.
 				if ((this._gthis.squadId >= 0)) {
-					int damageRangeSq = ((global::evtedor.battle.def.UnitDef) (((object) (this._gthis._def) )) ).damageRangeSq;
-					global::evtedor.battle.State.instance.objBVH.query(hitPos_x, hitPos_y, damageRangeSq, ((haxe.lang.Function) (new global::evtedor.battle.entities.Tank_launchRocket_25__Fun(hitPos_y, hitPos_x, damageRangeSq, damage)) ));
-					board = global::evtedor.battle.State.instance.defendersBVH;
-					units = global::evtedor.battle.State.instance.defenders;
+					int damageRangeSq = ((global::rambo.battle.def.UnitDef) (((object) (this._gthis._def) )) ).damageRangeSq;
+					global::rambo.battle.State.instance.objBVH.query(hitPos_x, hitPos_y, damageRangeSq, ((haxe.lang.Function) (new global::rambo.battle.entities.Tank_launchRocket_25__Fun(hitPos_y, hitPos_x, damageRangeSq, damage)) ));
+					board = global::rambo.battle.State.instance.defendersBVH;
+					units = global::rambo.battle.State.instance.defenders;
 				}
 				
 				// Unit splash uses a separate range, damageRangeUnitSq, from building splash.
-				int damageRangeUnitSq = ((global::evtedor.battle.def.UnitDef) (((object) (this._gthis._def) )) ).damageRangeUnitSq;
-				board.query(hitPos_x, hitPos_y, damageRangeUnitSq, ((haxe.lang.Function) (new global::evtedor.battle.entities.Tank_launchRocket_38__Fun(units, hitPos_y, hitPos_x, damageRangeUnitSq, damage)) ));
+				int damageRangeUnitSq = ((global::rambo.battle.def.UnitDef) (((object) (this._gthis._def) )) ).damageRangeUnitSq;
+				board.query(hitPos_x, hitPos_y, damageRangeUnitSq, ((haxe.lang.Function) (new global::rambo.battle.entities.Tank_launchRocket_38__Fun(units, hitPos_y, hitPos_x, damageRangeUnitSq, damage)) ));
 				return null;
 			}
 		}

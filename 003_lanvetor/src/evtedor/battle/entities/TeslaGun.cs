@@ -1,23 +1,23 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Tesla turret that shocks and damages every live attacker near the target's position.
 	/// </summary>
-	public class TeslaGun : global::evtedor.battle.entities.Turret {
+	public class TeslaGun : global::rambo.battle.entities.Turret {
 		public TeslaGun(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public TeslaGun(evtedor.battle.def.MapObjectDef def, evtedor.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
+		public TeslaGun(rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
-				global::evtedor.battle.entities.TeslaGun.__hx_ctor_evtedor_battle_entities_TeslaGun(this, def, desc, id);
+				global::rambo.battle.entities.TeslaGun.__hx_ctor_rambo_battle_entities_TeslaGun(this, def, desc, id);
 			}
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_TeslaGun(global::evtedor.battle.entities.TeslaGun __hx_this, evtedor.battle.def.MapObjectDef def, evtedor.battle.entities.ObjectState desc, int id) {
+		public static void __hx_ctor_rambo_battle_entities_TeslaGun(global::rambo.battle.entities.TeslaGun __hx_this, rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) {
 			unchecked {
-				global::evtedor.battle.entities.Turret.__hx_ctor_evtedor_battle_entities_Turret(__hx_this, def, desc, id);
+				global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
 			}
 		}
 		
@@ -28,9 +28,9 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public override void makeShot() {
 			unchecked {
-				global::evtedor.battle.entities.TeslaGun gunhit = this;
-				int currentTime = global::evtedor.battle.State.instance.time;
-				evtedor.battle.entities.Unit t = this.target;
+				global::rambo.battle.entities.TeslaGun gunhit = this;
+				int currentTime = global::rambo.battle.State.instance.time;
+				rambo.battle.entities.Unit t = this.target;
 				int hitPosX = ((int) (( t.posX )) );
 				int hitPosY = ((int) (( t.posY )) );
 				int dx = (this.posX - hitPosX);
@@ -38,21 +38,21 @@ namespace evtedor.battle.entities {
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
 				// Flight time uses truncated whole-unit distance times 1000 divided by
 				// projectileSpeed, as in the other shots.
-				int flightTime = ((int) (( dist / ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
-				if ((global::evtedor.battle.State.instance.eventHandler != null)) {
-					global::evtedor.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::evtedor.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
+				int flightTime = ((int) (( dist / ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
+				if ((global::rambo.battle.State.instance.eventHandler != null)) {
+					global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
 				}
 				
-				global::evtedor.battle.State gs = global::evtedor.battle.State.instance;
+				global::rambo.battle.State gs = global::rambo.battle.State.instance;
 				int timeoutId = gs.nextTimeoutId++;
 				if ((gs.timeoutCount >= gs.timeout.Length)) {
-					gs.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(gs.timeout);
+					gs.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gs.timeout);
 				}
 				
 				int timeoutCount = gs.timeoutCount++;
 				// Holds the gun itself so stats and def are read when the shot lands, not when it
 				// is fired.
-				global::evtedor.battle.TimeoutEvent tmp = new global::evtedor.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::evtedor.battle.entities.TeslaGun_makeShot_19__Fun(hitPosY, hitPosX, gunhit)) ), ((int) (( timeoutId )) ));
+				global::rambo.battle.TimeoutEvent tmp = new global::rambo.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::rambo.battle.entities.TeslaGun_makeShot_19__Fun(hitPosY, hitPosX, gunhit)) ), ((int) (( timeoutId )) ));
 				gs.timeout[timeoutCount] = tmp;
 			}
 		}

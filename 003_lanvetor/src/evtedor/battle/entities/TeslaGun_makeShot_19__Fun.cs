@@ -1,11 +1,11 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Impact handler: gathers nearby attackers first, then shocks and damages them.
 	/// </summary>
 	public class TeslaGun_makeShot_19__Fun : haxe.lang.Function {
-		public TeslaGun_makeShot_19__Fun(int hitPos_y, int hitPos_x, global::evtedor.battle.entities.TeslaGun _gthis) : base(0, 0) {
+		public TeslaGun_makeShot_19__Fun(int hitPos_y, int hitPos_x, global::rambo.battle.entities.TeslaGun _gthis) : base(0, 0) {
 			unchecked {
 				this.hitPos_y = hitPos_y;
 				this.hitPos_x = hitPos_x;
@@ -18,21 +18,21 @@ namespace evtedor.battle.entities {
 		
 		public int hitPos_x;
 		
-		public global::evtedor.battle.entities.TeslaGun _gthis;
+		public global::rambo.battle.entities.TeslaGun _gthis;
 		
 		public override object __hx_invoke0_o() {
 			unchecked {
-				int damageRangeSq = ((global::evtedor.battle.def.MapObjectDef) (((object) (this._gthis._def) )) ).damageRangeSq;
+				int damageRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._gthis._def) )) ).damageRangeSq;
 				// Units are collected before any damage so health changes during the query cannot
 				// affect which units are found.
 				global::haxe.root.Array units2 = new global::haxe.root.Array(new object[]{});
-				global::evtedor.battle.State.instance.attackersBVH.query(hitPos_x, hitPos_y, damageRangeSq, ((haxe.lang.Function) (new global::evtedor.battle.entities.TeslaGun_makeShot_22__Fun(units2, hitPos_y, hitPos_x, damageRangeSq)) ));
+				global::rambo.battle.State.instance.attackersBVH.query(hitPos_x, hitPos_y, damageRangeSq, ((haxe.lang.Function) (new global::rambo.battle.entities.TeslaGun_makeShot_22__Fun(units2, hitPos_y, hitPos_x, damageRangeSq)) ));
 				// The release timer is queued only when something was hit.
 				if ((units2.length > 0)) {
 					{
 						int i = 0;
 						while (( i < units2.length )) {
-							global::evtedor.battle.entities.Unit unit = ((global::evtedor.battle.entities.Unit) (units2.__get(i)) );
+							global::rambo.battle.entities.Unit unit = ((global::rambo.battle.entities.Unit) (units2.__get(i)) );
 							++i;
 							// Shock is applied before damage, so a unit killed here has still been
 							// shocked.
@@ -42,16 +42,16 @@ namespace evtedor.battle.entities {
 						
 					}
 					
-					global::evtedor.battle.State gstate = global::evtedor.battle.State.instance;
+					global::rambo.battle.State gstate = global::rambo.battle.State.instance;
 					// Release time is impact time plus the gun's current duration stat.
-					int tick = (global::evtedor.battle.State.instance.time + this._gthis.stats.duration);
+					int tick = (global::rambo.battle.State.instance.time + this._gthis.stats.duration);
 					int timeoutId = gstate.nextTimeoutId++;
 					if ((gstate.timeoutCount >= gstate.timeout.Length)) {
-						gstate.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(gstate.timeout);
+						gstate.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gstate.timeout);
 					}
 					
 					int timeoutCount = gstate.timeoutCount++;
-					global::evtedor.battle.TimeoutEvent tmp = new global::evtedor.battle.TimeoutEvent(tick, ((haxe.lang.Function) (new global::evtedor.battle.entities.TeslaGun_makeShot_36__Fun(units2)) ), ((int) (( timeoutId )) ));
+					global::rambo.battle.TimeoutEvent tmp = new global::rambo.battle.TimeoutEvent(tick, ((haxe.lang.Function) (new global::rambo.battle.entities.TeslaGun_makeShot_36__Fun(units2)) ), ((int) (( timeoutId )) ));
 					gstate.timeout[timeoutCount] = tmp;
 				}
 				

@@ -1,6 +1,6 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Collects attackers strictly inside the tesla range into the shared list. It never shrinks
 	/// the query radius.
@@ -27,8 +27,8 @@ namespace evtedor.battle.entities {
 		public override double __hx_invoke1_f(double __fn_float1, object __fn_dyn1) {
 			unchecked {
 				int unitIdx1 = ((__fn_dyn1 == haxe.lang.Runtime.undefined) ? (((int) (__fn_float1) )) : (haxe.lang.Runtime.toInt(__fn_dyn1)));
-				global::evtedor.battle.entities.Unit u = global::evtedor.battle.State.instance.attackers[unitIdx1];
-				if (((u.health > 0) && ((object) (u.state) != (object) (global::evtedor.battle.entities.UnitState.INACTIVE)))) {
+				global::rambo.battle.entities.Unit u = global::rambo.battle.State.instance.attackers[unitIdx1];
+				if (((u.health > 0) && ((object) (u.state) != (object) (global::rambo.battle.entities.UnitState.INACTIVE)))) {
 					int dx = (u.posX - this.hitPos_x);
 					int dy = (u.posY - this.hitPos_y);
 					int dist = ((dx * dx) + (dy * dy));

@@ -1,6 +1,6 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Ends the shock on units hit earlier, after the duration timer.
 	/// </summary>
@@ -19,7 +19,7 @@ namespace evtedor.battle.entities {
 				{
 					int i = 0;
 					while (( i < this.units.length )) {
-						global::evtedor.battle.entities.Unit unit = ((global::evtedor.battle.entities.Unit) (this.units.__get(i)) );
+						global::rambo.battle.entities.Unit unit = ((global::rambo.battle.entities.Unit) (this.units.__get(i)) );
 						++i;
 						// Dead units are skipped so the shock is not touched after death.
 						if ((unit.health > 0)) {

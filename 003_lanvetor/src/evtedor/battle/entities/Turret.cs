@@ -1,35 +1,35 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Defensive building that scans for attackers, tracks one target and fires on a period.
 	/// </summary>
-	public class Turret : global::evtedor.battle.entities.Building {
+	public class Turret : global::rambo.battle.entities.Building {
 		public Turret(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public Turret(evtedor.battle.def.MapObjectDef def, evtedor.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
+		public Turret(rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
-				global::evtedor.battle.entities.Turret.__hx_ctor_evtedor_battle_entities_Turret(this, def, desc, id);
+				global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(this, def, desc, id);
 			}
 		}
 		
 		
-		public static void __hx_ctor_evtedor_battle_entities_Turret(global::evtedor.battle.entities.Turret __hx_this, evtedor.battle.def.MapObjectDef def, evtedor.battle.entities.ObjectState desc, int id) {
+		public static void __hx_ctor_rambo_battle_entities_Turret(global::rambo.battle.entities.Turret __hx_this, rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) {
 			unchecked {
 				// Set before the base constructor runs, which may read it.
 				__hx_this.nextScan = 0;
-				global::evtedor.battle.entities.Building.__hx_ctor_evtedor_battle_entities_Building(__hx_this, def, desc, id);
-				__hx_this.state = global::evtedor.battle.entities.TurretState.IDLE;
+				global::rambo.battle.entities.Building.__hx_ctor_rambo_battle_entities_Building(__hx_this, def, desc, id);
+				__hx_this.state = global::rambo.battle.entities.TurretState.IDLE;
 				// Any starting state other than "idle" keeps the turret permanently passive.
 				__hx_this.forceIdle = ( ! (global::System.String.Equals(__hx_this.stateId, "idle")) );
 				__hx_this.target = null;
 				__hx_this.nextShot = 0;
-				global::evtedor.battle.State gstate = global::evtedor.battle.State.instance;
+				global::rambo.battle.State gstate = global::rambo.battle.State.instance;
 				// A random first scan within one search period spreads turret scans across ticks.
 				// This also advances the shared seed once per turret built.
 				gstate.seed = (((( (gstate.seed * 9301) + 49297 ) & 134217727) % 233280));
-				__hx_this.nextScan = ( global::evtedor.battle.State.instance.time + ((int) (( (gstate.seed * def.targetSearchPeriod) / 233280 )) ) );
+				__hx_this.nextScan = ( global::rambo.battle.State.instance.time + ((int) (( (gstate.seed * def.targetSearchPeriod) / 233280 )) ) );
 			}
 		}
 		
@@ -84,13 +84,13 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void enterIdle() {
 			unchecked {
-				this.state = global::evtedor.battle.entities.TurretState.IDLE;
-				if (((this.target != null) && (global::evtedor.battle.State.instance.eventHandler != null))) {
-					global::evtedor.battle.State.instance.eventHandler.ObjectTarget(this.id, -1);
+				this.state = global::rambo.battle.entities.TurretState.IDLE;
+				if (((this.target != null) && (global::rambo.battle.State.instance.eventHandler != null))) {
+					global::rambo.battle.State.instance.eventHandler.ObjectTarget(this.id, -1);
 				}
 				
 				this.target = null;
-				this.nextScan = global::evtedor.battle.State.instance.time;
+				this.nextScan = global::rambo.battle.State.instance.time;
 			}
 		}
 		
@@ -99,15 +99,15 @@ namespace evtedor.battle.entities {
 		/// Picks the lowest-cost attacker in range. The callback tightens the query radius while it
 		/// searches.
 		/// </summary>
-		public virtual evtedor.battle.entities.Unit closestTarget() {
+		public virtual rambo.battle.entities.Unit closestTarget() {
 			unchecked {
-				global::evtedor.battle.entities.Turret _gthis = this;
+				global::rambo.battle.entities.Turret _gthis = this;
 				// One-element arrays let the callback write back its results.
-				global::evtedor.battle.entities.Unit[] bestObj = new global::evtedor.battle.entities.Unit[]{default(global::evtedor.battle.entities.Unit)};
-				int[] searchRangeSq = new int[]{((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
+				global::rambo.battle.entities.Unit[] bestObj = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
+				int[] searchRangeSq = new int[]{((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
 				int[] bestValSq = new int[]{searchRangeSq[0]};
-				int minRangeSq = ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
-				global::evtedor.battle.State.instance.attackersBVH.query(this.posX, this.posY, searchRangeSq[0], ((haxe.lang.Function) (new global::evtedor.battle.entities.Turret_closestTarget_67__Fun(searchRangeSq, minRangeSq, bestValSq, bestObj, _gthis)) ));
+				int minRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
+				global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, searchRangeSq[0], ((haxe.lang.Function) (new global::rambo.battle.entities.Turret_closestTarget_67__Fun(searchRangeSq, minRangeSq, bestValSq, bestObj, _gthis)) ));
 				return bestObj[0];
 			}
 		}
@@ -117,14 +117,14 @@ namespace evtedor.battle.entities {
 		/// Keeps the best four by cost, then picks randomly among those whose cost is within
 		/// targetThreshold of the best.
 		/// </summary>
-		public virtual evtedor.battle.entities.Unit thresholdTarget() {
+		public virtual rambo.battle.entities.Unit thresholdTarget() {
 			unchecked {
-				global::evtedor.battle.entities.Turret _gthis = this;
-				int minRangeSq = ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
+				global::rambo.battle.entities.Turret _gthis = this;
+				int minRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
 				int[] found = new int[1];
-				int[] searchRangeSq = new int[]{((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
+				int[] searchRangeSq = new int[]{((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
 				int bestCount = 4;
-				global::evtedor.battle.entities.Unit[] bestObj = new global::evtedor.battle.entities.Unit[bestCount];
+				global::rambo.battle.entities.Unit[] bestObj = new global::rambo.battle.entities.Unit[bestCount];
 				int[] bestValSq = new int[bestCount];
 				{
 					int i = 0;
@@ -139,7 +139,7 @@ namespace evtedor.battle.entities {
 					
 				}
 				
-				global::evtedor.battle.State.instance.attackersBVH.query(this.posX, this.posY, searchRangeSq[0], ((haxe.lang.Function) (new global::evtedor.battle.entities.Turret_thresholdTarget_101__Fun(searchRangeSq, minRangeSq, found, bestValSq, bestObj, _gthis)) ));
+				global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, searchRangeSq[0], ((haxe.lang.Function) (new global::rambo.battle.entities.Turret_thresholdTarget_101__Fun(searchRangeSq, minRangeSq, found, bestValSq, bestObj, _gthis)) ));
 				// found counts every insertion, so it is capped at the four slots kept.
 				if ((bestCount < found[0])) {
 					found[0] = bestCount;
@@ -152,7 +152,7 @@ namespace evtedor.battle.entities {
 				// The cost is treated as a squared distance: root, add the threshold, square
 				// again. For example, best 100 and threshold 5 gives 15 squared, 225.
 				int minDist = ((int) (( global::System.Math.Sqrt((((double) (bestValSq[0]) ))) )) );
-				int thresholdDist = ((int) (( minDist + ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold )) );
+				int thresholdDist = ((int) (( minDist + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold )) );
 				int thresholdDistSq = (thresholdDist * thresholdDist);
 				// Trims from the worst end. The loop stops at the best entry, which always passes
 				// its own threshold.
@@ -161,7 +161,7 @@ namespace evtedor.battle.entities {
 					found[0] = (tmp - 1);
 				}
 				
-				global::evtedor.battle.State gstate8 = global::evtedor.battle.State.instance;
+				global::rambo.battle.State gstate8 = global::rambo.battle.State.instance;
 				gstate8.seed = (((( (gstate8.seed * 9301) + 49297 ) & 134217727) % 233280));
 				// Gives a uniform index in 0..found-1. This advances the shared seed.
 				int idx = ((int) (( (gstate8.seed * found[0]) / 233280 )) );
@@ -175,15 +175,15 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void updateIdle() {
 			unchecked {
-				if ((this.nextScan > global::evtedor.battle.State.instance.time)) {
+				if ((this.nextScan > global::rambo.battle.State.instance.time)) {
 					return;
 				}
 				
-				this.nextScan = ( global::evtedor.battle.State.instance.time + ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetSearchPeriod );
-				this.target = ((( ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetSearchPeriod );
+				this.target = ((( ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
 				if ((this.target != null)) {
-					if ((global::evtedor.battle.State.instance.eventHandler != null)) {
-						global::evtedor.battle.State.instance.eventHandler.ObjectTarget(this.id, this.target.id);
+					if ((global::rambo.battle.State.instance.eventHandler != null)) {
+						global::rambo.battle.State.instance.eventHandler.ObjectTarget(this.id, this.target.id);
 					}
 					
 					this.enterAttack();
@@ -198,10 +198,10 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void enterAttack() {
 			unchecked {
-				this.state = global::evtedor.battle.entities.TurretState.ATTACK;
-				this.nextScan = ( global::evtedor.battle.State.instance.time + ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
+				this.state = global::rambo.battle.entities.TurretState.ATTACK;
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
 				int val = this.nextShot;
-				int val1 = ( global::evtedor.battle.State.instance.time + this.stats.shotDelay );
+				int val1 = ( global::rambo.battle.State.instance.time + this.stats.shotDelay );
 				// The first shot waits at least shotDelay after a target is acquired.
 				this.nextShot = ((( val > val1 )) ? (val) : (val1));
 			}
@@ -221,14 +221,14 @@ namespace evtedor.battle.entities {
 				
 				// Step from nextShot, not from the current time, so long ticks do not lose shots.
 				// Each step may change the target.
-				while (( global::evtedor.battle.State.instance.time >= this.nextShot )) {
+				while (( global::rambo.battle.State.instance.time >= this.nextShot )) {
 					object tmp = (this.nextShot);
 					int tmp1 = this.stats.period;
 					this.nextShot = ((int) (( ((int) (( tmp )) ) + tmp1 )) );
 					this.makeShot();
 					// Retargeting while attacking happens only when targetUpdatePeriod is
 					// positive.
-					if ((((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod > 0)) {
+					if ((((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod > 0)) {
 						this.updateTarget();
 					}
 					
@@ -243,16 +243,16 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void updateTarget() {
 			unchecked {
-				if ((this.nextScan > global::evtedor.battle.State.instance.time)) {
+				if ((this.nextScan > global::rambo.battle.State.instance.time)) {
 					return;
 				}
 				
-				this.nextScan = ( global::evtedor.battle.State.instance.time + ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
-				evtedor.battle.entities.Unit newTarget = ((( ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
+				rambo.battle.entities.Unit newTarget = ((( ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
 				if (((newTarget != null) && ((object) (this.target) != (object) (newTarget)))) {
 					this.target = newTarget;
-					if ((global::evtedor.battle.State.instance.eventHandler != null)) {
-						global::evtedor.battle.State.instance.eventHandler.ObjectTarget(this.id, this.target.id);
+					if ((global::rambo.battle.State.instance.eventHandler != null)) {
+						global::rambo.battle.State.instance.eventHandler.ObjectTarget(this.id, this.target.id);
 					}
 					
 				}
@@ -274,7 +274,7 @@ namespace evtedor.battle.entities {
 				int dx = (this.posX - this.target.posX);
 				int dy = (this.posY - this.target.posY);
 				int dist = ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) );
-				if (( ( ( dist > ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMax ) || ( dist < ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMin ) ) )) {
+				if (( ( ( dist > ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMax ) || ( dist < ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMin ) ) )) {
 					return false;
 				}
 				
@@ -293,25 +293,25 @@ namespace evtedor.battle.entities {
 		/// </summary>
 		public virtual void makeShot() {
 			unchecked {
-				int currentTime = global::evtedor.battle.State.instance.time;
-				evtedor.battle.entities.Unit t = this.target;
+				int currentTime = global::rambo.battle.State.instance.time;
+				rambo.battle.entities.Unit t = this.target;
 				int dx = (this.posX - t.posX);
 				int dy = (this.posY - t.posY);
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
-				int flightTime = ((int) (( dist / ((global::evtedor.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
+				int flightTime = ((int) (( dist / ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
 				int damage = this.stats.damage;
-				if ((global::evtedor.battle.State.instance.eventHandler != null)) {
-					global::evtedor.battle.State.instance.eventHandler.ObjectShotOn(this.id, t.id, ((int) (( flightTime )) ));
+				if ((global::rambo.battle.State.instance.eventHandler != null)) {
+					global::rambo.battle.State.instance.eventHandler.ObjectShotOn(this.id, t.id, ((int) (( flightTime )) ));
 				}
 				
-				global::evtedor.battle.State gstate = global::evtedor.battle.State.instance;
+				global::rambo.battle.State gstate = global::rambo.battle.State.instance;
 				int timeoutId = gstate.nextTimeoutId++;
 				if ((gstate.timeoutCount >= gstate.timeout.Length)) {
-					gstate.timeout = global::evtedor.battle.State.doubleVector_evtedor_battle_TimeoutEvent(gstate.timeout);
+					gstate.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gstate.timeout);
 				}
 				
 				int timeoutCount = gstate.timeoutCount++;
-				global::evtedor.battle.TimeoutEvent tmp = new global::evtedor.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::evtedor.battle.entities.Turret_makeShot_211__Fun(t, damage)) ), ((int) (( timeoutId )) ));
+				global::rambo.battle.TimeoutEvent tmp = new global::rambo.battle.TimeoutEvent(((int) (( currentTime + flightTime )) ), ((haxe.lang.Function) (new global::rambo.battle.entities.Turret_makeShot_211__Fun(t, damage)) ), ((int) (( timeoutId )) ));
 				gstate.timeout[timeoutCount] = tmp;
 			}
 		}
@@ -328,7 +328,7 @@ namespace evtedor.battle.entities {
 				}
 				
 				this.enterIdle();
-				this.state = global::evtedor.battle.entities.TurretState.INACTIVE;
+				this.state = global::rambo.battle.entities.TurretState.INACTIVE;
 			}
 		}
 		
@@ -391,7 +391,7 @@ namespace evtedor.battle.entities {
 					
 					case 116192081:
 					{
-						this.target = ((evtedor.battle.entities.Unit) (@value) );
+						this.target = ((rambo.battle.entities.Unit) (@value) );
 						return @value;
 					}
 					
@@ -405,7 +405,7 @@ namespace evtedor.battle.entities {
 					
 					case 67859985:
 					{
-						this.state = ((evtedor.battle.entities.TurretState) (@value) );
+						this.state = ((rambo.battle.entities.TurretState) (@value) );
 						return @value;
 					}
 					
@@ -665,10 +665,10 @@ namespace evtedor.battle.entities {
 		
 		public bool forceIdle;
 		
-		public evtedor.battle.entities.Unit target;
+		public rambo.battle.entities.Unit target;
 		
 		public int nextShot;
 		
-		public evtedor.battle.entities.TurretState state;
+		public rambo.battle.entities.TurretState state;
 	}
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Turret states. Index order matches the switch in Turret.update.
 	/// </summary>
@@ -11,15 +11,15 @@ namespace evtedor.battle.entities {
 		
 		public static readonly string[] __hx_constructs = new string[]{"INACTIVE", "IDLE", "ATTACK"};
 		
-		public static readonly global::evtedor.battle.entities.TurretState INACTIVE = new global::evtedor.battle.entities.TurretState(0);
+		public static readonly global::rambo.battle.entities.TurretState INACTIVE = new global::rambo.battle.entities.TurretState(0);
 		
-		public static readonly global::evtedor.battle.entities.TurretState IDLE = new global::evtedor.battle.entities.TurretState(1);
+		public static readonly global::rambo.battle.entities.TurretState IDLE = new global::rambo.battle.entities.TurretState(1);
 		
-		public static readonly global::evtedor.battle.entities.TurretState ATTACK = new global::evtedor.battle.entities.TurretState(2);
+		public static readonly global::rambo.battle.entities.TurretState ATTACK = new global::rambo.battle.entities.TurretState(2);
 		
 		public override string getTag() {
 			unchecked {
-				return evtedor.battle.entities.TurretState.__hx_constructs[this.index];
+				return rambo.battle.entities.TurretState.__hx_constructs[this.index];
 			}
 		}
 		

@@ -1,10 +1,10 @@
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// closestTarget callback. The value it returns becomes the query radius for the rest of the
 	/// search.
 	/// </summary>
 	public class Turret_closestTarget_67__Fun : haxe.lang.Function {
-		public Turret_closestTarget_67__Fun(int[] searchRangeSq, int minRangeSq, int[] bestValSq, evtedor.battle.entities.Unit[] bestObj, global::evtedor.battle.entities.Turret _gthis) : base(1, 1) {
+		public Turret_closestTarget_67__Fun(int[] searchRangeSq, int minRangeSq, int[] bestValSq, rambo.battle.entities.Unit[] bestObj, global::rambo.battle.entities.Turret _gthis) : base(1, 1) {
 			unchecked {
 				this.searchRangeSq = searchRangeSq;
 				this.minRangeSq = minRangeSq;
@@ -21,16 +21,16 @@ namespace evtedor.battle.entities {
 		
 		public int[] bestValSq;
 		
-		public evtedor.battle.entities.Unit[] bestObj;
+		public rambo.battle.entities.Unit[] bestObj;
 		
-		public global::evtedor.battle.entities.Turret _gthis;
+		public global::rambo.battle.entities.Turret _gthis;
 		
 		public override double __hx_invoke1_f(double __fn_float1, object __fn_dyn1) {
 			unchecked {
 				int unitIdx = ((__fn_dyn1 == haxe.lang.Runtime.undefined) ? (((int) (__fn_float1) )) : (haxe.lang.Runtime.toInt(__fn_dyn1)));
-				evtedor.battle.entities.Unit obj = global::evtedor.battle.State.instance.attackers[unitIdx];
+				rambo.battle.entities.Unit obj = global::rambo.battle.State.instance.attackers[unitIdx];
 				// Units that are dead, in smoke or inactive are never chosen.
-				if ((((obj.health <= 0) || (obj.smokeCount > 0)) || ((object) (obj.state) == (object) (global::evtedor.battle.entities.UnitState.INACTIVE)))) {
+				if ((((obj.health <= 0) || (obj.smokeCount > 0)) || ((object) (obj.state) == (object) (global::rambo.battle.entities.UnitState.INACTIVE)))) {
 					return this.searchRangeSq[0];
 				}
 				
@@ -45,7 +45,7 @@ namespace evtedor.battle.entities {
 					return this.searchRangeSq[0];
 				}
 				
-				int priority = ((global::evtedor.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
+				int priority = ((global::rambo.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
 				// Cost is distance squared scaled by (100/priority) squared. For example, dist 400
 				// with priority 200 gives 100. A priority of 0 would divide by zero.
 				int cost = ((((dist * 100) / priority) * 100) / priority);

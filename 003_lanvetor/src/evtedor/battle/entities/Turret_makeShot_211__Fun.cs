@@ -1,9 +1,9 @@
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// Applies single-shot damage to the captured unit when the shot lands.
 	/// </summary>
 	public class Turret_makeShot_211__Fun : haxe.lang.Function {
-		public Turret_makeShot_211__Fun(evtedor.battle.entities.Unit target, int damage) : base(0, 0) {
+		public Turret_makeShot_211__Fun(rambo.battle.entities.Unit target, int damage) : base(0, 0) {
 			unchecked {
 				this.target = target;
 				this.damage = damage;
@@ -11,7 +11,7 @@ namespace evtedor.battle.entities {
 		}
 		
 		
-		public evtedor.battle.entities.Unit target;
+		public rambo.battle.entities.Unit target;
 		
 		public int damage;
 		

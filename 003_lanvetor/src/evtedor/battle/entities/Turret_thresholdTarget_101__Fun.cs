@@ -1,10 +1,10 @@
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
 	/// <summary>
 	/// thresholdTarget callback. Insertion-sorts into four slots by ascending cost; bestCount 3 is
 	/// the last slot.
 	/// </summary>
 	public class Turret_thresholdTarget_101__Fun : haxe.lang.Function {
-		public Turret_thresholdTarget_101__Fun(int[] searchRangeSq, int minRangeSq, int[] found, int[] bestValSq, evtedor.battle.entities.Unit[] bestObj, global::evtedor.battle.entities.Turret _gthis) : base(1, 1) {
+		public Turret_thresholdTarget_101__Fun(int[] searchRangeSq, int minRangeSq, int[] found, int[] bestValSq, rambo.battle.entities.Unit[] bestObj, global::rambo.battle.entities.Turret _gthis) : base(1, 1) {
 			unchecked {
 				this.searchRangeSq = searchRangeSq;
 				this.minRangeSq = minRangeSq;
@@ -24,15 +24,15 @@ namespace evtedor.battle.entities {
 		
 		public int[] bestValSq;
 		
-		public evtedor.battle.entities.Unit[] bestObj;
+		public rambo.battle.entities.Unit[] bestObj;
 		
-		public global::evtedor.battle.entities.Turret _gthis;
+		public global::rambo.battle.entities.Turret _gthis;
 		
 		public override double __hx_invoke1_f(double __fn_float1, object __fn_dyn1) {
 			unchecked {
 				int unitIdx = ((__fn_dyn1 == haxe.lang.Runtime.undefined) ? (((int) (__fn_float1) )) : (haxe.lang.Runtime.toInt(__fn_dyn1)));
-				evtedor.battle.entities.Unit obj = global::evtedor.battle.State.instance.attackers[unitIdx];
-				if (((((obj == null) || (obj.health <= 0)) || (obj.smokeCount > 0)) || ((object) (obj.state) == (object) (global::evtedor.battle.entities.UnitState.INACTIVE)))) {
+				rambo.battle.entities.Unit obj = global::rambo.battle.State.instance.attackers[unitIdx];
+				if (((((obj == null) || (obj.health <= 0)) || (obj.smokeCount > 0)) || ((object) (obj.state) == (object) (global::rambo.battle.entities.UnitState.INACTIVE)))) {
 					return this.searchRangeSq[0];
 				}
 				
@@ -48,7 +48,7 @@ namespace evtedor.battle.entities {
 				}
 				
 				int bestCount = 3;
-				int priority = ((global::evtedor.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
+				int priority = ((global::rambo.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
 				int cost = ((((dist * 100) / priority) * 100) / priority);
 				// When all four slots are full, a unit costing more than the worst kept is
 				// dropped.

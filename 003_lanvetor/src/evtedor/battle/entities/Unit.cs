@@ -1,9 +1,9 @@
 using System;
 using haxe.ds;
 using Math = System.Math;
-using evtedor.battle.entities;
+using rambo.battle.entities;
 
-namespace evtedor.battle.entities {
+namespace rambo.battle.entities {
     /// <summary>
     /// A battle unit on either side. Its behaviour is a state machine driven by update(). Shared
     /// data lives in State.instance, which must be set before a unit is created. Positions are
@@ -17,7 +17,7 @@ namespace evtedor.battle.entities {
         /// </summary>
         public int squadId;
         public int level;
-        public global::evtedor.battle.entities.UnitState state;
+        public global::rambo.battle.entities.UnitState state;
         public int health;
         /// <summary>
         /// The death explosion runs only when the damage is above 0.
@@ -29,13 +29,13 @@ namespace evtedor.battle.entities {
         /// </summary>
         public int moveSpeedup;
         public int shotSpeedup;
-        public global::evtedor.battle.entities.UnitStats stats;
+        public global::rambo.battle.entities.UnitStats stats;
         /// <summary>
         /// A Building or Unit being approached or attacked. Null for a plain move or when nothing
         /// was found.
         /// </summary>
-        public global::evtedor.battle.entities.Entity target;
-        public global::evtedor.battle.entities.Flare targetFlare;
+        public global::rambo.battle.entities.Entity target;
+        public global::rambo.battle.entities.Flare targetFlare;
         /// <summary>
         /// While true, periodic retargeting leaves the target alone; cancelTarget clears it.
         /// </summary>
@@ -51,7 +51,7 @@ namespace evtedor.battle.entities {
         /// The current straight segment. subGoalObj is the obstacle being walked around, or null
         /// when the segment leads straight to the destination.
         /// </summary>
-        public global::evtedor.battle.entities.MapObject subGoalObj;
+        public global::rambo.battle.entities.MapObject subGoalObj;
         public int subGoalStartAt;
         public int subGoalStartX;
         public int subGoalStartY;
@@ -67,7 +67,7 @@ namespace evtedor.battle.entities {
         /// <summary>
         /// Spawn point of a defender; null for attackers.
         /// </summary>
-        public global::evtedor.battle.entities.Vec2 defenderPos;
+        public global::rambo.battle.entities.Vec2 defenderPos;
         public bool deployed;
         public int nextIdleTick;
         /// <summary>
@@ -103,8 +103,8 @@ namespace evtedor.battle.entities {
         public Unit(global::haxe.lang.EmptyObject empty) : base(global::haxe.lang.EmptyObject.EMPTY) {
         }
         
-        public Unit(global::evtedor.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::evtedor.battle.entities.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
-            global::evtedor.battle.entities.Unit.__hx_ctor_evtedor_battle_entities_Unit(this, def, level, posX, posY, squadId, id, levelDef);
+        public Unit(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
+            global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(this, def, level, posX, posY, squadId, id, levelDef);
         }
         
         /// <summary>
@@ -114,7 +114,7 @@ namespace evtedor.battle.entities {
         /// starts INACTIVE, takes the squad's hero or unit stats, and reserves nothing until it
         /// moves.
         /// </summary>
-        public static void __hx_ctor_evtedor_battle_entities_Unit(global::evtedor.battle.entities.Unit __hx_this, global::evtedor.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::evtedor.battle.entities.UnitLevelDef levelDef) {
+        public static void __hx_ctor_rambo_battle_entities_Unit(global::rambo.battle.entities.Unit __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) {
             __hx_this.burnDotMap = new global::haxe.ds.IntMap();
             __hx_this.burnDot = 0;
             __hx_this.burnCount = 0;
@@ -137,13 +137,13 @@ namespace evtedor.battle.entities {
             __hx_this.target = null;
             __hx_this.deathExplosionDamage = 0;
             __hx_this.deathExplosionRange = 0;
-            global::evtedor.battle.entities.Entity.__hx_ctor_evtedor_battle_entities_Entity(__hx_this, def, id);
+            global::rambo.battle.entities.Entity.__hx_ctor_rambo_battle_entities_Entity(__hx_this, def, id);
             __hx_this.level = level;
             __hx_this.squadId = squadId;
             __hx_this.posX = posX;
             __hx_this.posY = posY;
-            __hx_this.state = ( (__hx_this.squadId < 0) ? global::evtedor.battle.entities.UnitState.IDLE : global::evtedor.battle.entities.UnitState.INACTIVE );
-            __hx_this.stats = new global::evtedor.battle.entities.UnitStats(def);
+            __hx_this.state = ( (__hx_this.squadId < 0) ? global::rambo.battle.entities.UnitState.IDLE : global::rambo.battle.entities.UnitState.INACTIVE );
+            __hx_this.stats = new global::rambo.battle.entities.UnitStats(def);
             if ((__hx_this.squadId < 0)) {
                 if ((levelDef != null)) {
                     __hx_this.stats.health = levelDef.health;
@@ -152,13 +152,13 @@ namespace evtedor.battle.entities {
                 } else {
                     // Without a levelDef, def.levels must hold an entry for this level.
                     var _this = def.levels;
-                    global::evtedor.battle.entities.UnitLevelDef def1 = ((global::evtedor.battle.entities.UnitLevelDef) (_this.@get(level)) );
+                    global::rambo.battle.entities.UnitLevelDef def1 = ((global::rambo.battle.entities.UnitLevelDef) (_this.@get(level)) );
                     __hx_this.stats.health = def1.health;
                     var _this1 = def.levels;
-                    global::evtedor.battle.entities.UnitLevelDef def2 = ((global::evtedor.battle.entities.UnitLevelDef) (_this1.@get(level)) );
+                    global::rambo.battle.entities.UnitLevelDef def2 = ((global::rambo.battle.entities.UnitLevelDef) (_this1.@get(level)) );
                     __hx_this.stats.damage = def2.damage;
                     var _this2 = def.levels;
-                    global::evtedor.battle.entities.UnitLevelDef def3 = ((global::evtedor.battle.entities.UnitLevelDef) (_this2.@get(level)) );
+                    global::rambo.battle.entities.UnitLevelDef def3 = ((global::rambo.battle.entities.UnitLevelDef) (_this2.@get(level)) );
                     __hx_this.stats.heal = def3.heal;
                 }
                 __hx_this.stats.speed = def.speed;
@@ -167,9 +167,9 @@ namespace evtedor.battle.entities {
                 __hx_this.stats.burstReload = def.burstReload;
                 __hx_this.stats.mineArmour = 0;
             } else if (def.isHero) {
-                __hx_this.stats = ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.hero;
+                __hx_this.stats = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.hero;
             } else {
-                __hx_this.stats = ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.unit;
+                __hx_this.stats = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.unit;
             }
             __hx_this.moveSpeedup = 100;
             __hx_this.shotSpeedup = 100;
@@ -192,13 +192,13 @@ namespace evtedor.battle.entities {
             // targetPosOccupied tells later moves and cancelTargetPos that this spawn reservation
             // has to be released.
             if ((__hx_this.squadId < 0)) {
-                __hx_this.defenderPos = new global::evtedor.battle.entities.Vec2(posX, posY);
-                global::evtedor.battle.entities.State.instance.occupancy.occupyPoint(posX, posY, def.cellSize);
+                __hx_this.defenderPos = new global::rambo.battle.entities.Vec2(posX, posY);
+                global::rambo.battle.entities.State.instance.occupancy.occupyPoint(posX, posY, def.cellSize);
                 __hx_this.targetPosOccupied = true;
             }
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
                 // Positions are reported divided by 8; defenders report squad −1.
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitCreate(def.name, id, new global::evtedor.battle.entities.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(squadId)) ).extId ) ));
+                global::rambo.battle.entities.State.instance.eventHandler.UnitCreate(def.name, id, new global::rambo.battle.entities.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).extId ) ));
             }
         }
         
@@ -216,7 +216,7 @@ namespace evtedor.battle.entities {
         /// Only sets the position and the flag; there is no reservation and no event. The flag
         /// changes how orderRetreat treats an inactive unit.
         /// </summary>
-        public virtual void deployAt(global::evtedor.battle.entities.Vec2 pos) {
+        public virtual void deployAt(global::rambo.battle.entities.Vec2 pos) {
             this.deployed = true;
             this.posX = pos.x;
             this.posY = pos.y;
@@ -230,7 +230,7 @@ namespace evtedor.battle.entities {
         /// </summary>
         public virtual void changeHealth(int change, object energyBonus) {
             int bonus = ((energyBonus == null) ? 0 : ((int) (global::haxe.lang.Runtime.toInt(energyBonus)) ));
-            if (( ( this.health <= 0 ) || ( this.state == global::evtedor.battle.entities.UnitState.RETREATED ) )) {
+            if (( ( this.health <= 0 ) || ( this.state == global::rambo.battle.entities.UnitState.RETREATED ) )) {
                 return;
             }
             this.health += change;
@@ -245,22 +245,22 @@ namespace evtedor.battle.entities {
                 if ((this.squadId < 0)) {
                     // Example: a bonus of 20 gives addEnergy 300·120/100 = 360. Integer division
                     // truncates.
-                    global::evtedor.battle.entities.State.instance.addEnergy(( ( 300 * ( 100 + bonus ) ) / 100 ));
-                    if (((global::evtedor.battle.entities.UnitDef) (this._def) ).isHero) {
-                        global::evtedor.battle.entities.State.instance.deadDefenderHeroes.@set(this.id, true);
+                    global::rambo.battle.entities.State.instance.addEnergy(( ( 300 * ( 100 + bonus ) ) / 100 ));
+                    if (((global::rambo.battle.entities.UnitDef) (this._def) ).isHero) {
+                        global::rambo.battle.entities.State.instance.deadDefenderHeroes.@set(this.id, true);
                     }
                 }
                 // deactivate comes last, so the flare, squad and listener are all told before the
                 // reservation is released and the target cleared.
                 this.abortFlares();
                 if ((this.squadId >= 0)) {
-                    ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(this.squadId)) ).unitDestroyed(((global::evtedor.battle.entities.Unit) (this) ));
+                    ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).unitDestroyed(((global::rambo.battle.entities.Unit) (this) ));
                 }
-                if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                    global::evtedor.battle.entities.State.instance.eventHandler.UnitDestroy(this.id);
+                if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                    global::rambo.battle.entities.State.instance.eventHandler.UnitDestroy(this.id);
                 }
                 if ((this.targetFlare != null)) {
-                    this.targetFlare.removeUnit(((global::evtedor.battle.entities.Unit) (this) ));
+                    this.targetFlare.removeUnit(((global::rambo.battle.entities.Unit) (this) ));
                 }
                 this.deactivate();
             } else if ((this.health > this.stats.health)) {
@@ -268,8 +268,8 @@ namespace evtedor.battle.entities {
             }
             // UnitHit is sent on every accepted change. That includes the killing one, after
             // UnitDestroy, where it reports 0.
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitHit(this.id, this.getRelativeHealth());
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitHit(this.id, this.getRelativeHealth());
             }
         }
         
@@ -280,7 +280,7 @@ namespace evtedor.battle.entities {
         /// array.
         /// </summary>
         public virtual void explode() {
-            global::evtedor.battle.entities.Unit _gthis = this;
+            global::rambo.battle.entities.Unit _gthis = this;
             // Map objects use a radius 8 larger than units. Example: deathExplosionRange 24
             // reaches objects within 32 (1024 squared) and units within 24 (576).
             int exRangeObj = ( this.deathExplosionRange + 8 );
@@ -290,10 +290,10 @@ namespace evtedor.battle.entities {
             int exDamage = this.deathExplosionDamage;
             int[] stack = new int[]{0};
             if ((this.squadId < 0)) {
-                global::evtedor.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, exRangeSq, new global::evtedor.battle.entities.Unit_explode_191__Fun(stack, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_191__Fun(stack, exRangeSq, exDamage, _gthis));
             } else {
-                global::evtedor.battle.entities.State.instance.objBVH.query(this.posX, this.posY, exRangeObjSq, new global::evtedor.battle.entities.Unit_explode_202__Fun(stack, exRangeObjSq, exRangeSq, exDamage, _gthis));
-                global::evtedor.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, exRangeSq, new global::evtedor.battle.entities.Unit_explode_219__Fun(stack, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.entities.State.instance.objBVH.query(this.posX, this.posY, exRangeObjSq, new global::rambo.battle.entities.Unit_explode_202__Fun(stack, exRangeObjSq, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_219__Fun(stack, exRangeSq, exDamage, _gthis));
             }
         }
         
@@ -312,9 +312,9 @@ namespace evtedor.battle.entities {
                     // The release uses the previous destination, so targetPosX/Y must describe the
                     // cell actually reserved whenever targetPosOccupied is true.
                     if (this.targetPosOccupied) {
-                        global::evtedor.battle.entities.State.instance.occupancy.releasePoint(prevx, prevy, ((global::evtedor.battle.entities.UnitDef) (this._def) ).cellSize);
+                        global::rambo.battle.entities.State.instance.occupancy.releasePoint(prevx, prevy, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
                     }
-                    global::evtedor.battle.entities.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::evtedor.battle.entities.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.entities.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
                     this.targetPosOccupied = true;
                     this.updateSubGoal();
                 }
@@ -333,15 +333,15 @@ namespace evtedor.battle.entities {
             // At or past the end time the unit snaps to the end point. As long as subGoalStartAt
             // is not later than the current time, this test also keeps the division below from
             // being by zero.
-            if ((global::evtedor.battle.entities.State.instance.time >= this.subGoalEndAt)) {
+            if ((global::rambo.battle.entities.State.instance.time >= this.subGoalEndAt)) {
                 this.subGoalReached();
             } else {
                 // pos = (start·(endAt − t) + end·(t − startAt)) / (endAt − startAt) in integer
                 // math. Example: startY 0, endY 80, startAt 1000, endAt 2000, t 1500 gives (0·500
                 // + 80·500)/1000 = 40. The products are int, so a coordinate times the segment
                 // duration must stay below 2^31.
-                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::evtedor.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::evtedor.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
-                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::evtedor.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::evtedor.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
             }
         }
         
@@ -368,20 +368,20 @@ namespace evtedor.battle.entities {
         /// remembers the object, so reaching the corner plans again from there.
         /// </summary>
         public virtual void updateSubGoal() {
-            global::evtedor.battle.entities.Unit _gthis = this;
+            global::rambo.battle.entities.Unit _gthis = this;
             this.cancelSubGoal();
             int[] pathTargetX = new int[]{this.targetPosX};
             int[] pathTargetY = new int[]{this.targetPosY};
-            global::evtedor.battle.entities.MapObject pathSubGoalObj = null;
+            global::rambo.battle.entities.MapObject pathSubGoalObj = null;
             // Each pass casts a ray from the unit to the current path point. With no blocker the
             // point is used as is. Otherwise the point moves to a corner of the blocker and the
             // ray is cast again toward that corner. The loop stops when the ray is clear or when
             // the same object blocks twice in a row; in that case the corner is kept even though
             // the ray to it still touches that object.
             while (true) {
-                global::evtedor.battle.entities.MapObject[] pathBlocking = new global::evtedor.battle.entities.MapObject[]{null};
-                global::evtedor.battle.entities.HitResult[] pathHit = new global::evtedor.battle.entities.HitResult[]{new global::evtedor.battle.entities.HitResult(800, 1, false)};
-                global::evtedor.battle.entities.State.instance.objBVH.raycast(this.posX, this.posY, pathTargetX[0], pathTargetY[0], new global::evtedor.battle.entities.Unit_updateSubGoal_275__Fun(pathTargetY, pathTargetX, pathHit, pathBlocking, _gthis));
+                global::rambo.battle.entities.MapObject[] pathBlocking = new global::rambo.battle.entities.MapObject[]{null};
+                global::rambo.battle.entities.HitResult[] pathHit = new global::rambo.battle.entities.HitResult[]{new global::rambo.battle.entities.HitResult(800, 1, false)};
+                global::rambo.battle.entities.State.instance.objBVH.raycast(this.posX, this.posY, pathTargetX[0], pathTargetY[0], new global::rambo.battle.entities.Unit_updateSubGoal_275__Fun(pathTargetY, pathTargetX, pathHit, pathBlocking, _gthis));
                 if ((pathBlocking[0] == null)) {
                     break;
                 }
@@ -475,16 +475,16 @@ namespace evtedor.battle.entities {
         /// Starts a segment from the current position at the current time; subGoalTime is its
         /// duration. The listener gets both end points divided by 8, e.g. posX 40 becomes 5.0.
         /// </summary>
-        public virtual void moveToSubgoal(int subGoalX, int subGoalY, int subGoalTime, global::evtedor.battle.entities.MapObject subGoalObj) {
-            this.subGoalStartAt = global::evtedor.battle.entities.State.instance.time;
+        public virtual void moveToSubgoal(int subGoalX, int subGoalY, int subGoalTime, global::rambo.battle.entities.MapObject subGoalObj) {
+            this.subGoalStartAt = global::rambo.battle.entities.State.instance.time;
             this.subGoalStartX = this.posX;
             this.subGoalStartY = this.posY;
             this.subGoalEndAt = ( this.subGoalStartAt + subGoalTime );
             this.subGoalEndX = subGoalX;
             this.subGoalEndY = subGoalY;
             this.subGoalObj = subGoalObj;
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitMove(this.id, new global::evtedor.battle.entities.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::evtedor.battle.entities.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitMove(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::rambo.battle.entities.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
             }
         }
         
@@ -608,7 +608,7 @@ namespace evtedor.battle.entities {
         /// </summary>
         public virtual void targetReached() {
             if ((this.targetFlare != null)) {
-                this.targetFlare.removeUnit(((global::evtedor.battle.entities.Unit) (this) ));
+                this.targetFlare.removeUnit(((global::rambo.battle.entities.Unit) (this) ));
             }
             if ((this.target != null)) {
                 this.enterAttack();
@@ -616,20 +616,20 @@ namespace evtedor.battle.entities {
                 // deactivate leaves the unit INACTIVE, so RETREATED is set afterwards. That state
                 // also makes later changeHealth calls return early.
                 this.deactivate();
-                this.state = global::evtedor.battle.entities.UnitState.RETREATED;
-                ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(this.squadId)) ).unitRetreated(((global::evtedor.battle.entities.Unit) (this) ));
+                this.state = global::rambo.battle.entities.UnitState.RETREATED;
+                ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).unitRetreated(((global::rambo.battle.entities.Unit) (this) ));
             } else {
                 // Arrived without a target, after a plain move or a walk home. updateTarget may
                 // deactivate the unit, idle it or start an attack through updateTargetPos, so the
                 // state is promoted only if it is still APPROACH.
                 this.updateTarget(null);
-                if ((this.state == global::evtedor.battle.entities.UnitState.APPROACH)) {
-                    global::evtedor.battle.entities.UnitState state = null;
-                    global::evtedor.battle.entities.Entity _hx_tmp = this.target;
-                    if (((_hx_tmp is global::evtedor.battle.entities.Unit))) {
-                        state = global::evtedor.battle.entities.UnitState.APPROACH_UNIT;
+                if ((this.state == global::rambo.battle.entities.UnitState.APPROACH)) {
+                    global::rambo.battle.entities.UnitState state = null;
+                    global::rambo.battle.entities.Entity _hx_tmp = this.target;
+                    if (((_hx_tmp is global::rambo.battle.entities.Unit))) {
+                        state = global::rambo.battle.entities.UnitState.APPROACH_UNIT;
                     } else {
-                        state = global::evtedor.battle.entities.UnitState.APPROACH;
+                        state = global::rambo.battle.entities.UnitState.APPROACH;
                     }
                     this.state = state;
                 }
@@ -640,9 +640,9 @@ namespace evtedor.battle.entities {
         public virtual void updateIdle() {
             // An idle unit rescans at most once per 1000 time units. A defender at home with
             // nothing in range falls back to IDLE through updateTarget.
-            if ((global::evtedor.battle.entities.State.instance.time >= this.nextIdleTick)) {
+            if ((global::rambo.battle.entities.State.instance.time >= this.nextIdleTick)) {
                 this.enterApproach(null);
-                this.nextIdleTick = ( global::evtedor.battle.entities.State.instance.time + 1000 );
+                this.nextIdleTick = ( global::rambo.battle.entities.State.instance.time + 1000 );
             }
         }
         
@@ -652,17 +652,17 @@ namespace evtedor.battle.entities {
         /// set. A null newTarget means choose one. APPROACH_UNIT is set only if updateTarget left
         /// the state at APPROACH, since it can also deactivate, idle or start an attack.
         /// </summary>
-        public virtual void enterApproach(global::evtedor.battle.entities.Entity newTarget) {
+        public virtual void enterApproach(global::rambo.battle.entities.Entity newTarget) {
             this.exitState();
-            this.state = global::evtedor.battle.entities.UnitState.APPROACH;
+            this.state = global::rambo.battle.entities.UnitState.APPROACH;
             this.updateTarget(newTarget);
-            if ( ( ( this.target != null ) && ( this.state == global::evtedor.battle.entities.UnitState.APPROACH ) ) ) {
-                global::evtedor.battle.entities.UnitState state = null;
-                global::evtedor.battle.entities.Entity _hx_tmp = this.target;
-                if (((_hx_tmp is global::evtedor.battle.entities.Unit))) {
-                    state = global::evtedor.battle.entities.UnitState.APPROACH_UNIT;
+            if ( ( ( this.target != null ) && ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) ) ) {
+                global::rambo.battle.entities.UnitState state = null;
+                global::rambo.battle.entities.Entity _hx_tmp = this.target;
+                if (((_hx_tmp is global::rambo.battle.entities.Unit))) {
+                    state = global::rambo.battle.entities.UnitState.APPROACH_UNIT;
                 } else {
-                    state = global::evtedor.battle.entities.UnitState.APPROACH;
+                    state = global::rambo.battle.entities.UnitState.APPROACH;
                 }
                 this.state = state;
             }
@@ -674,7 +674,7 @@ namespace evtedor.battle.entities {
         /// Unit, which is why Unit targets use APPROACH_UNIT.
         /// </summary>
         public virtual void updateApproach() {
-            global::evtedor.battle.entities.Building building = ((global::evtedor.battle.entities.Building) (this.target) );
+            global::rambo.battle.entities.Building building = ((global::rambo.battle.entities.Building) (this.target) );
             if ( ( ( building != null ) && ( building.health <= 0 ) ) ) {
                 this.enterApproach(null);
                 return;
@@ -689,9 +689,9 @@ namespace evtedor.battle.entities {
         
         
         public virtual void updateApproachUnit() {
-            global::evtedor.battle.entities.Unit unit = ((global::evtedor.battle.entities.Unit) (this.target) );
+            global::rambo.battle.entities.Unit unit = ((global::rambo.battle.entities.Unit) (this.target) );
             // A target that is INACTIVE or RETREATED counts as gone, just like a dead one.
-            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.RETREATED ) ) ) {
+            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::rambo.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::rambo.battle.entities.UnitState.RETREATED ) ) ) {
                 this.enterApproach(null);
                 return;
             }
@@ -704,7 +704,7 @@ namespace evtedor.battle.entities {
             if ((this.squadId < 0)) {
                 int dx = ( this.defenderPos.x - unit.posX );
                 int dy = ( this.defenderPos.y - unit.posY );
-                if ((( dx * dx + (( dy * dy ))) > ((global::evtedor.battle.entities.UnitDef) (this._def) ).aggroRangeSq)) {
+                if ((( dx * dx + (( dy * dy ))) > ((global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq)) {
                     this.enterApproach(null);
                     return;
                 }
@@ -732,22 +732,22 @@ namespace evtedor.battle.entities {
         /// </summary>
         public virtual void enterAttack() {
             this.exitState();
-            global::evtedor.battle.entities.Unit unit = this.target as global::evtedor.battle.entities.Unit;
+            global::rambo.battle.entities.Unit unit = this.target as global::rambo.battle.entities.Unit;
             if ( ( ( ( this.freezeCount > 0 ) || ( this.shockCount > 0 ) ) || ( this.smokeCount > 0 ) ) || ( ( unit != null ) && ( unit.smokeCount > 0 ) ) ) {
-                this.state = ( (unit != null) ? global::evtedor.battle.entities.UnitState.ATTACK_UNIT_WAIT : global::evtedor.battle.entities.UnitState.ATTACK_WAIT );
+                this.state = ( (unit != null) ? global::rambo.battle.entities.UnitState.ATTACK_UNIT_WAIT : global::rambo.battle.entities.UnitState.ATTACK_WAIT );
                 return;
             }
-            this.state = ( (unit != null) ? global::evtedor.battle.entities.UnitState.ATTACK_UNIT : global::evtedor.battle.entities.UnitState.ATTACK );
+            this.state = ( (unit != null) ? global::rambo.battle.entities.UnitState.ATTACK_UNIT : global::rambo.battle.entities.UnitState.ATTACK );
             // The first shot comes no earlier than shotDelay after entering and no earlier than a
             // shot already scheduled, so leaving and re-entering attack cannot fire sooner.
             // Example: shotDelay 500 at shotSpeedup 125 gives 500·100/125 = 400 after now.
             int nextShotLatest = this.nextShot;
-            int nextShotEarliest = ((int) (global::evtedor.battle.entities.State.instance.time + ((double) (this.stats.shotDelay * 100) ) / ((double) (this.shotSpeedup) )));
+            int nextShotEarliest = ((int) (global::rambo.battle.entities.State.instance.time + ((double) (this.stats.shotDelay * 100) ) / ((double) (this.shotSpeedup) )));
             this.nextShot = ( ( nextShotLatest > nextShotEarliest ) ? nextShotLatest : nextShotEarliest );
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.Entity _hx_tmp1 = this.target;
-                bool _g = (_hx_tmp1 is global::evtedor.battle.entities.Building);
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitAttack(this.id, this.target.id, _g);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.Entity _hx_tmp1 = this.target;
+                bool _g = (_hx_tmp1 is global::rambo.battle.entities.Building);
+                global::rambo.battle.entities.State.instance.eventHandler.UnitAttack(this.id, this.target.id, _g);
             }
         }
         
@@ -756,7 +756,7 @@ namespace evtedor.battle.entities {
         /// Buildings do not move, so only the target's death, not range, ends this wait.
         /// </summary>
         public virtual void updateAttackWait() {
-            global::evtedor.battle.entities.Building building = ((global::evtedor.battle.entities.Building) (this.target) );
+            global::rambo.battle.entities.Building building = ((global::rambo.battle.entities.Building) (this.target) );
             if ( ( ( building == null ) || ( building.health <= 0 ) ) ) {
                 this.enterApproach(null);
                 return;
@@ -769,8 +769,8 @@ namespace evtedor.battle.entities {
         
         
         public virtual void updateAttackUnitWait() {
-            global::evtedor.battle.entities.Unit unit = ((global::evtedor.battle.entities.Unit) (this.target) );
-            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.RETREATED ) ) ) {
+            global::rambo.battle.entities.Unit unit = ((global::rambo.battle.entities.Unit) (this.target) );
+            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::rambo.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::rambo.battle.entities.UnitState.RETREATED ) ) ) {
                 this.enterApproach(null);
                 return;
             }
@@ -778,7 +778,7 @@ namespace evtedor.battle.entities {
             // back to approach; size plays no part in this check.
             int rangeX = ( this.posX - this.target.posX );
             int rangeY = ( this.posY - this.target.posY );
-            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::evtedor.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
+            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
                 this.enterApproach(null);
                 return;
             }
@@ -794,7 +794,7 @@ namespace evtedor.battle.entities {
         /// ATTACK_WAIT through enterAttack.
         /// </summary>
         public virtual void updateAttack() {
-            global::evtedor.battle.entities.Building building = ((global::evtedor.battle.entities.Building) (this.target) );
+            global::rambo.battle.entities.Building building = ((global::rambo.battle.entities.Building) (this.target) );
             if ( ( ( building == null ) || ( building.health <= 0 ) ) ) {
                 this.enterApproach(null);
                 return;
@@ -810,21 +810,21 @@ namespace evtedor.battle.entities {
             // tick still gives the right number of shots. period·100/shotSpeedup and
             // burstReload·100/shotSpeedup must be at least 1, or nextShot never passes the current
             // time and this loop never ends.
-            while ((global::evtedor.battle.entities.State.instance.time >= this.nextShot)) {
+            while ((global::rambo.battle.entities.State.instance.time >= this.nextShot)) {
                 // shotsLeft 0 starts a new burst of burstLength shots. shotsLeft carries over
                 // between ticks, targets and states, so an interrupted burst resumes where it
                 // stopped. Start and end events are sent only for bursts longer than one shot.
                 if ((this.shotsLeft == 0)) {
-                    this.shotsLeft = ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::evtedor.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::evtedor.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
+                    this.shotsLeft = ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength;
+                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShot();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::evtedor.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::evtedor.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
+                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     // Example: burstReload 800 at shotSpeedup 125 waits 640 after a burst's last
                     // shot. Within a burst, period 100 waits 80.
@@ -841,8 +841,8 @@ namespace evtedor.battle.entities {
         /// Range is checked against rangeMaxSq with no size term.
         /// </summary>
         public virtual void updateAttackUnit() {
-            global::evtedor.battle.entities.Unit unit = ((global::evtedor.battle.entities.Unit) (this.target) );
-            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::evtedor.battle.entities.UnitState.RETREATED ) ) ) {
+            global::rambo.battle.entities.Unit unit = ((global::rambo.battle.entities.Unit) (this.target) );
+            if ( ( ( ( ( unit == null ) || ( unit.health <= 0 ) ) || ( unit.state == global::rambo.battle.entities.UnitState.INACTIVE ) ) || ( unit.state == global::rambo.battle.entities.UnitState.RETREATED ) ) ) {
                 this.enterApproach(null);
                 return;
             }
@@ -851,7 +851,7 @@ namespace evtedor.battle.entities {
             }
             int rangeX = ( this.posX - this.target.posX );
             int rangeY = ( this.posY - this.target.posY );
-            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::evtedor.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
+            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
                 this.enterApproach(null);
                 return;
             }
@@ -859,18 +859,18 @@ namespace evtedor.battle.entities {
                 this.enterAttack();
                 return;
             }
-            while ((global::evtedor.battle.entities.State.instance.time >= this.nextShot)) {
+            while ((global::rambo.battle.entities.State.instance.time >= this.nextShot)) {
                 if ((this.shotsLeft == 0)) {
-                    this.shotsLeft = ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::evtedor.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::evtedor.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
+                    this.shotsLeft = ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength;
+                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShotAtUnit();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::evtedor.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::evtedor.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::evtedor.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
+                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     this.nextShot += ((int) ((( ( ( ( ( this.stats.burstReload * 100 ) )|0) ) ) / this.shotSpeedup) ));
                 } else {
@@ -890,26 +890,26 @@ namespace evtedor.battle.entities {
         /// this unit's death after the shot do not alter it.
         /// </summary>
         public virtual void makeShot() {
-            int shotStartTime = global::evtedor.battle.entities.State.instance.time;
-            global::evtedor.battle.entities.Building targetObj = ((global::evtedor.battle.entities.Building) (this.target) );
+            int shotStartTime = global::rambo.battle.entities.State.instance.time;
+            global::rambo.battle.entities.Building targetObj = ((global::rambo.battle.entities.Building) (this.target) );
             int shotDistX = ( this.posX - targetObj.posX );
             int shotDistY = ( this.posY - targetObj.posY );
             // Flight time = distance·1000/projectileSpeed, e.g. distance 100 at speed 500 gives
             // 200. projectileSpeed must be non-zero, since this is int division.
-            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::evtedor.battle.entities.UnitDef) (this._def) ).projectileSpeed;
+            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, true, shotTime);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, true, shotTime);
             }
-            global::evtedor.battle.entities.State gameState = global::evtedor.battle.entities.State.instance;
+            global::rambo.battle.entities.State gameState = global::rambo.battle.entities.State.instance;
             // The timeout array doubles when full, and each event takes the next id from
             // nextTimeoutId.
             int id = gameState.nextTimeoutId++;
             if ((gameState.timeoutCount >= gameState.timeout.Length)) {
-                gameState.timeout = global::evtedor.battle.entities.State.doubleVector_evtedor_battle_TimeoutEvent(gameState.timeout);
+                gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
-            global::evtedor.battle.entities.TimeoutEvent value = new global::evtedor.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::evtedor.battle.entities.Unit_makeShot_629__Fun(targetObj, shotDamage), id);
+            global::rambo.battle.entities.TimeoutEvent value = new global::rambo.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShot_629__Fun(targetObj, shotDamage), id);
             gameState.timeout[i] = value;
         }
         
@@ -918,22 +918,22 @@ namespace evtedor.battle.entities {
         /// Same as makeShot for a unit target; the listener flag is false.
         /// </summary>
         public virtual void makeShotAtUnit() {
-            int shotStartTime = global::evtedor.battle.entities.State.instance.time;
-            global::evtedor.battle.entities.Unit targetObj = ((global::evtedor.battle.entities.Unit) (this.target) );
+            int shotStartTime = global::rambo.battle.entities.State.instance.time;
+            global::rambo.battle.entities.Unit targetObj = ((global::rambo.battle.entities.Unit) (this.target) );
             int shotDistX = ( this.posX - targetObj.posX );
             int shotDistY = ( this.posY - targetObj.posY );
-            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::evtedor.battle.entities.UnitDef) (this._def) ).projectileSpeed;
+            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, false, shotTime);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, false, shotTime);
             }
-            global::evtedor.battle.entities.State gameState = global::evtedor.battle.entities.State.instance;
+            global::rambo.battle.entities.State gameState = global::rambo.battle.entities.State.instance;
             int id = gameState.nextTimeoutId++;
             if ((gameState.timeoutCount >= gameState.timeout.Length)) {
-                gameState.timeout = global::evtedor.battle.entities.State.doubleVector_evtedor_battle_TimeoutEvent(gameState.timeout);
+                gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
-            global::evtedor.battle.entities.TimeoutEvent value = new global::evtedor.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::evtedor.battle.entities.Unit_makeShotAtUnit_642__Fun(targetObj, shotDamage), id);
+            global::rambo.battle.entities.TimeoutEvent value = new global::rambo.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShotAtUnit_642__Fun(targetObj, shotDamage), id);
             gameState.timeout[i] = value;
         }
         
@@ -943,20 +943,20 @@ namespace evtedor.battle.entities {
         /// them at random. It also schedules the next rescan. Returns null when the list is null or
         /// empty.
         /// </summary>
-        public virtual global::evtedor.battle.entities.Entity selectAttackerTarget() {
-            this.nextScan = ( global::evtedor.battle.entities.State.instance.time + ((global::evtedor.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+        public virtual global::rambo.battle.entities.Entity selectAttackerTarget() {
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
             int num = 0;
-            global::evtedor.battle.entities.Entity[] targetChoice = new global::evtedor.battle.entities.Entity[]{null, null};
+            global::rambo.battle.entities.Entity[] targetChoice = new global::rambo.battle.entities.Entity[]{null, null};
             int[] distChoice = new int[]{0, 0};
-            global::evtedor.battle.entities.Entity[] possibleTargets = ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(this.squadId)) ).getTargets();
+            global::rambo.battle.entities.Entity[] possibleTargets = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).getTargets();
             if ( ( ( possibleTargets == null ) || ( possibleTargets.Length <= 0 ) ) ) {
                 return null;
             }
             {
                 int _g_current = 0;
-                global::evtedor.battle.entities.Entity[] _g_array = possibleTargets;
+                global::rambo.battle.entities.Entity[] _g_array = possibleTargets;
                 while ((_g_current < _g_array.Length)) {
-                    global::evtedor.battle.entities.Entity target = _g_array[_g_current];
+                    global::rambo.battle.entities.Entity target = _g_array[_g_current];
                     _g_current++;
                     int distX = ( this.posX - target.posX );
                     int distY = ( this.posY - target.posY );
@@ -997,10 +997,10 @@ namespace evtedor.battle.entities {
             // also clears the sign of a product that wrapped. Every caller draws from this one
             // sequence, so adding, removing or reordering a draw anywhere changes every later
             // random choice in the battle.
-            global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+            global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
             // The seed lies in [0, 233280), so seed·num/233280 lies in [0, num). Example: num 2
             // and seed 150000 give index 1.
-            return targetChoice[( global::evtedor.battle.entities.State.instance.seed * num ) / 233280];
+            return targetChoice[( global::rambo.battle.entities.State.instance.seed * num ) / 233280];
         }
         
         
@@ -1009,11 +1009,11 @@ namespace evtedor.battle.entities {
         /// defenderPos, and picks one of the hits at random. It also schedules the next rescan.
         /// Returns null when nothing is in range.
         /// </summary>
-        public virtual global::evtedor.battle.entities.Entity selectDefenderTarget() {
-            global::evtedor.battle.entities.Unit _gthis = this;
-            this.nextScan = ( global::evtedor.battle.entities.State.instance.time + ((global::evtedor.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+        public virtual global::rambo.battle.entities.Entity selectDefenderTarget() {
+            global::rambo.battle.entities.Unit _gthis = this;
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
             int[] stack = new int[]{0};
-            int[] range = new int[]{((global::evtedor.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
+            int[] range = new int[]{((global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
             int[] foundExtId = new int[]{-1, -1, -1, -1};
             int[] dist = new int[]{range[0], range[0], range[0], range[0]};
             {
@@ -1026,17 +1026,17 @@ namespace evtedor.battle.entities {
             }
             // The query callback gets the shared arrays, and stack holds the hit count. Only four
             // slots exist, so the count is clamped before it bounds the random index.
-            global::evtedor.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, range[0], new global::evtedor.battle.entities.Unit_selectDefenderTarget_702__Fun(range, stack, dist, foundExtId, _gthis));
+            global::rambo.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, range[0], new global::rambo.battle.entities.Unit_selectDefenderTarget_702__Fun(range, stack, dist, foundExtId, _gthis));
             if ((4 < stack[0])) {
                 stack[0] = 4;
             }
             if ((stack[0] <= 0)) {
                 return null;
             }
-            global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+            global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
             // Each slot holds an index into State.attackers. The random pick works as in
             // selectAttackerTarget: seed·n/233280 lies in [0, n) for n ≤ 4.
-            return global::evtedor.battle.entities.State.instance.attackers[foundExtId[( global::evtedor.battle.entities.State.instance.seed * stack[0] ) / 233280]];
+            return global::rambo.battle.entities.State.instance.attackers[foundExtId[( global::rambo.battle.entities.State.instance.seed * stack[0] ) / 233280]];
         }
         
         
@@ -1044,7 +1044,7 @@ namespace evtedor.battle.entities {
         /// Replaces the target. cancelTarget clears forceTarget, so a forced target must be marked
         /// after this returns, as orderTargetObj does.
         /// </summary>
-        public virtual void updateTarget(global::evtedor.battle.entities.Entity newTarget) {
+        public virtual void updateTarget(global::rambo.battle.entities.Entity newTarget) {
             this.cancelTarget();
             if ((newTarget != null)) {
                 this.target = newTarget;
@@ -1065,9 +1065,9 @@ namespace evtedor.battle.entities {
                         // given to orderTargetPos, so orderTargetPos never reaches targetReached
                         // from here.
                         if ((( ( dx * dx + (( dy * dy )) )|0) <= 64)) {
-                            this.state = global::evtedor.battle.entities.UnitState.IDLE;
-                            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                                global::evtedor.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::evtedor.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                            this.state = global::rambo.battle.entities.UnitState.IDLE;
+                            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                             }
                         } else {
                             this.orderTargetPos(((int) (this.defenderPos.x) ), ((int) (this.defenderPos.y) ), 8);
@@ -1076,10 +1076,10 @@ namespace evtedor.battle.entities {
                     return;
                 }
             }
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.Entity state = this.target;
-                bool _g = (state is global::evtedor.battle.entities.Building);
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitTarget(this.id, this.target.id, _g);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.Entity state = this.target;
+                bool _g = (state is global::rambo.battle.entities.Building);
+                global::rambo.battle.entities.State.instance.eventHandler.UnitTarget(this.id, this.target.id, _g);
             }
             // A stunned unit skips the approach plan; leaveStun plans it once the stun ends if the
             // unit is still approaching.
@@ -1095,14 +1095,14 @@ namespace evtedor.battle.entities {
         /// Returns true after a switch, and the caller must then end its update.
         /// </summary>
         public virtual bool _refreshTarget() {
-            if ( ( ( this.forceTarget || ( ((global::evtedor.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::evtedor.battle.entities.State.instance.time ))) ) {
+            if ( ( ( this.forceTarget || ( ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::rambo.battle.entities.State.instance.time ))) ) {
                 return false;
             }
-            this.nextScan = ( global::evtedor.battle.entities.State.instance.time + ((global::evtedor.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
             if (this.retreating) {
                 return false;
             }
-            global::evtedor.battle.entities.Entity target = this.refreshTarget();
+            global::rambo.battle.entities.Entity target = this.refreshTarget();
             if ( ( ( target != null ) && ( this.target != target ) ) ) {
                 this.enterApproach(target);
                 return true;
@@ -1115,18 +1115,18 @@ namespace evtedor.battle.entities {
         /// Defenders and units without a target get null. The query covers only defenders within
         /// the squared distance to the current target, so nothing farther is offered.
         /// </summary>
-        public virtual global::evtedor.battle.entities.Entity refreshTarget() {
-            global::evtedor.battle.entities.Unit _gthis = this;
+        public virtual global::rambo.battle.entities.Entity refreshTarget() {
+            global::rambo.battle.entities.Unit _gthis = this;
             if ( ( ( this.squadId < 0 ) || ( this.target == null ) ) ) {
                 return null;
             }
             int dist = 0;
-            int dx = ( this.target.posX - ((global::evtedor.battle.entities.Unit) (this) ).posX );
-            int dy = ( this.target.posY - ((global::evtedor.battle.entities.Unit) (this) ).posY );
+            int dx = ( this.target.posX - ((global::rambo.battle.entities.Unit) (this) ).posX );
+            int dy = ( this.target.posY - ((global::rambo.battle.entities.Unit) (this) ).posY );
             dist = ( ( ( ( dx * dx ) ) + ( ( ( ( dy * dy ) )|0) ) ) );
             int[] maxDist = new int[]{dist};
-            global::evtedor.battle.entities.Unit[] best = new global::evtedor.battle.entities.Unit[]{null};
-            global::evtedor.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, maxDist[0], new global::evtedor.battle.entities.Unit_refreshTarget_797__Fun(best, maxDist, _gthis));
+            global::rambo.battle.entities.Unit[] best = new global::rambo.battle.entities.Unit[]{null};
+            global::rambo.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, maxDist[0], new global::rambo.battle.entities.Unit_refreshTarget_797__Fun(best, maxDist, _gthis));
             return best[0];
         }
         
@@ -1135,8 +1135,8 @@ namespace evtedor.battle.entities {
         /// Dead units send no UnitTarget, so none follows UnitDestroy during death cleanup.
         /// </summary>
         public virtual void cancelTarget() {
-            if ( ( (( ( this.target != null ) && ( this.health > 0 ) )) && ( global::evtedor.battle.entities.State.instance.eventHandler != null ) )) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitTarget(this.id, -1, true);
+            if ( ( (( ( this.target != null ) && ( this.health > 0 ) )) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) )) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitTarget(this.id, -1, true);
             }
             this.target = null;
             this.forceTarget = false;
@@ -1153,15 +1153,15 @@ namespace evtedor.battle.entities {
             this.orgTargetY = this.target.posY;
             int posX = ( this.posX - this.target.posX );
             int posY = ( this.posY - this.target.posY );
-            int range = ((global::evtedor.battle.entities.UnitDef) (this._def) ).rangeMin;
-            int rangeMax = ((global::evtedor.battle.entities.UnitDef) (this._def) ).rangeMax;
-            global::evtedor.battle.entities.Entity _g = this.target;
+            int range = ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMin;
+            int rangeMax = ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMax;
+            global::rambo.battle.entities.Entity _g = this.target;
             // For buildings both ranges grow by the building's size. Example: rangeMin 16,
             // rangeMax 40 and size 24 give 40 and 64.
-            if (((_g is global::evtedor.battle.entities.Building))) {
-                global::evtedor.battle.entities.Building building = ((global::evtedor.battle.entities.Building) (_g) );
-                rangeMax += ((global::evtedor.battle.entities.Building) (building) ).size;
-                range += ((global::evtedor.battle.entities.Building) (building) ).size;
+            if (((_g is global::rambo.battle.entities.Building))) {
+                global::rambo.battle.entities.Building building = ((global::rambo.battle.entities.Building) (_g) );
+                rangeMax += ((global::rambo.battle.entities.Building) (building) ).size;
+                range += ((global::rambo.battle.entities.Building) (building) ).size;
             }
             // Already within range. A unit that holds a reservation at exactly its own position
             // counts as arrived. Otherwise it reserves its own spot, or a free spot nearby when
@@ -1171,27 +1171,27 @@ namespace evtedor.battle.entities {
                 if ( ( ( this.targetPosOccupied && ( this.targetPosX == this.posX ) ) && ( this.targetPosY == this.posY ) ) ) {
                     this.targetReached();
                 } else {
-                    global::evtedor.battle.entities.Vec2 pos = new global::evtedor.battle.entities.Vec2(this.posX, this.posY);
-                    if ((!(global::evtedor.battle.entities.State.instance.occupancy.checkCell(this.posX, this.posY)))) {
-                        pos = global::evtedor.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -16, this.posX, this.posY);
+                    global::rambo.battle.entities.Vec2 pos = new global::rambo.battle.entities.Vec2(this.posX, this.posY);
+                    if ((!(global::rambo.battle.entities.State.instance.occupancy.checkCell(this.posX, this.posY)))) {
+                        pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -16, this.posX, this.posY);
                         // The jitter −2 + seed·4/233280 is one of −2, −1, 0 or 1 and offsets the
                         // chosen point. x is drawn before y, and both draws advance the shared
                         // seed.
-                        global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                        pos.x += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
-                        global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                        pos.y += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
+                        global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                        pos.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                        global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                        pos.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
                     }
                     this.moveTo(((int) (pos.x) ), ((int) (pos.y) ));
                 }
             } else {
                 // Out of range: a free point is requested at the target's position with rangeMin
                 // as the range argument, then jittered the same way.
-                global::evtedor.battle.entities.Vec2 pos1 = global::evtedor.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
-                global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos1.x += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
-                global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos1.y += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.entities.Vec2 pos1 = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
+                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos1.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos1.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
                 this.moveTo(((int) (pos1.x) ), ((int) (pos1.y) ));
             }
         }
@@ -1203,10 +1203,10 @@ namespace evtedor.battle.entities {
         /// </summary>
         public virtual void cancelTargetPos() {
             if (this.targetPosOccupied) {
-                global::evtedor.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::evtedor.battle.entities.UnitDef) (this._def) ).cellSize);
+                global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
             }
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::evtedor.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
             }
             this.targetPosOccupied = false;
             this.targetPosX = this.posX;
@@ -1219,7 +1219,7 @@ namespace evtedor.battle.entities {
         /// included. forceTarget is set only if enterApproach kept the requested entity, and it
         /// stops _refreshTarget from switching away.
         /// </summary>
-        public virtual void orderTargetObj(global::evtedor.battle.entities.Entity targetObj) {
+        public virtual void orderTargetObj(global::rambo.battle.entities.Entity targetObj) {
             if ((this.target == targetObj)) {
                 return;
             }
@@ -1245,17 +1245,17 @@ namespace evtedor.battle.entities {
             this.cancelTarget();
             this.cancelSubGoal();
             this.cancelTargetPos();
-            this.state = global::evtedor.battle.entities.UnitState.APPROACH;
+            this.state = global::rambo.battle.entities.UnitState.APPROACH;
             this.forceTarget = true;
             if ((( ( dx * dx + (( dy * dy )) ) <= ( range * range ) ))) {
                 this.targetReached();
             } else if ((range > 0)) {
-                global::evtedor.battle.entities.Vec2 pos = global::evtedor.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
+                global::rambo.battle.entities.Vec2 pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
                 // Same jitter as in updateTargetPos, two seed draws, x first.
-                global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos.x += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
-                global::evtedor.battle.entities.State.instance.seed = ((((( ( ( ( global::evtedor.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos.y += -2 + ( global::evtedor.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
                 this.moveTo(((int) (pos.x) ), ((int) (pos.y) ));
             } else {
                 this.moveTo(x, y);
@@ -1272,7 +1272,7 @@ namespace evtedor.battle.entities {
             if ((this.health <= 0)) {
                 return;
             }
-            global::evtedor.battle.entities.Squad squad = ((global::evtedor.battle.entities.Squad) (global::evtedor.battle.entities.State.instance.squads.__get(this.squadId)) );
+            global::rambo.battle.entities.Squad squad = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) );
             if ((squad.deployPos == null)) {
                 this.changeHealth(-(this.health), null);
                 return;
@@ -1280,12 +1280,12 @@ namespace evtedor.battle.entities {
             this.retreating = true;
             // An inactive unit that was never deployed is placed at its interpolated segment
             // position and marked retreated at once.
-            if ( ( ( this.state == global::evtedor.battle.entities.UnitState.INACTIVE ) && !(this.deployed) ) ) {
-                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::evtedor.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::evtedor.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
-                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::evtedor.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::evtedor.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+            if ( ( ( this.state == global::rambo.battle.entities.UnitState.INACTIVE ) && !(this.deployed) ) ) {
+                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
                 this.targetReached();
             } else {
-                ((global::evtedor.battle.entities.Unit) (this) ).orderTargetPos(((int) (squad.deployPos.x) ), ((int) (squad.deployPos.y) ), 0);
+                ((global::rambo.battle.entities.Unit) (this) ).orderTargetPos(((int) (squad.deployPos.x) ), ((int) (squad.deployPos.y) ), 0);
             }
         }
         
@@ -1295,14 +1295,14 @@ namespace evtedor.battle.entities {
         /// Releases the reservation and clears the target and detour.
         /// </summary>
         public override void deactivate() {
-            if ((this.state == global::evtedor.battle.entities.UnitState.INACTIVE)) {
+            if ((this.state == global::rambo.battle.entities.UnitState.INACTIVE)) {
                 return;
             }
             this.exitState();
             this.cancelTarget();
             this.cancelSubGoal();
             this.cancelTargetPos();
-            this.state = global::evtedor.battle.entities.UnitState.INACTIVE;
+            this.state = global::rambo.battle.entities.UnitState.INACTIVE;
         }
         
         
@@ -1333,15 +1333,15 @@ namespace evtedor.battle.entities {
         /// </summary>
         public virtual void enterShock() {
             this.enterStun();
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitShock(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitShock(this.id, true);
             }
         }
         
         
         public virtual void leaveShock() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitShock(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitShock(this.id, false);
             }
             this.leaveStun();
         }
@@ -1368,15 +1368,15 @@ namespace evtedor.battle.entities {
         
         public virtual void enterFreeze() {
             this.enterStun();
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, true);
             }
         }
         
         
         public virtual void leaveFreeze() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, false);
             }
             this.leaveStun();
         }
@@ -1402,15 +1402,15 @@ namespace evtedor.battle.entities {
         
         
         public virtual void enterHeal() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitHeal(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitHeal(this.id, true);
             }
         }
         
         
         public virtual void leaveHeal() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitHeal(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitHeal(this.id, false);
             }
         }
         
@@ -1425,13 +1425,13 @@ namespace evtedor.battle.entities {
             if ((( this.freezeCount + this.shockCount ) > 1)) {
                 return;
             }
-            if ( ( ( this.state == global::evtedor.battle.entities.UnitState.APPROACH ) || ( this.state == global::evtedor.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
+            if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 if (this.targetPosOccupied) {
-                    global::evtedor.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::evtedor.battle.entities.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
                 }
                 this.targetPosOccupied = false;
-                if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                    global::evtedor.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::evtedor.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                    global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                 }
             }
         }
@@ -1446,7 +1446,7 @@ namespace evtedor.battle.entities {
             if ((( this.freezeCount + this.shockCount ) > 0)) {
                 return;
             }
-            if ( ( ( this.state == global::evtedor.battle.entities.UnitState.APPROACH ) || ( this.state == global::evtedor.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
+            if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 if ((this.target != null)) {
                     this.updateTargetPos();
                 } else {
@@ -1476,15 +1476,15 @@ namespace evtedor.battle.entities {
         
         
         public virtual void enterSmoke() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, true);
             }
         }
         
         
         public virtual void leaveSmoke() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, false);
             }
         }
         
@@ -1513,45 +1513,45 @@ namespace evtedor.battle.entities {
         /// They are set, not added, so overlapping enrage sources do not compound.
         /// </summary>
         public virtual void enterEnrage() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, true);
             }
-            var _this = global::evtedor.battle.entities.State.instance.defs.actions;
-            global::evtedor.battle.entities.ActionDef actionDef = ((global::evtedor.battle.entities.ActionDef) (_this.@get("enrage")) );
+            var _this = global::rambo.battle.entities.State.instance.defs.actions;
+            global::rambo.battle.entities.ActionDef actionDef = ((global::rambo.battle.entities.ActionDef) (_this.@get("enrage")) );
             this.shotSpeedup = ( 100 + actionDef.shotSpeedup );
             this.moveSpeedup = ( 100 + actionDef.moveSpeedup );
             // The remaining wait of a pending shot is scaled by the new rate: 300 left at 150
             // becomes 200.
-            if ((this.nextShot > global::evtedor.battle.entities.State.instance.time)) {
-                this.nextShot = ( global::evtedor.battle.entities.State.instance.time + ( ( this.nextShot - global::evtedor.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
+            if ((this.nextShot > global::rambo.battle.entities.State.instance.time)) {
+                this.nextShot = ( global::rambo.battle.entities.State.instance.time + ( ( this.nextShot - global::rambo.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
             }
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
                 // The listener gets the rate as a factor: 150 becomes 1.5.
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
+                global::rambo.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
             }
             // A moving unit replans so the new moveSpeedup applies to the rest of its trip.
-            if ( ( ( this.state == global::evtedor.battle.entities.UnitState.APPROACH ) || ( this.state == global::evtedor.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
+            if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 this.moveTo(this.targetPosX, this.targetPosY);
             }
         }
         
         
         public virtual void leaveEnrage() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, false);
             }
-            if ((this.nextShot > global::evtedor.battle.entities.State.instance.time)) {
-                this.nextShot = ( global::evtedor.battle.entities.State.instance.time + ( ( this.nextShot - global::evtedor.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
+            if ((this.nextShot > global::rambo.battle.entities.State.instance.time)) {
+                this.nextShot = ( global::rambo.battle.entities.State.instance.time + ( ( this.nextShot - global::rambo.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
             }
-            var _this = global::evtedor.battle.entities.State.instance.defs.actions;
+            var _this = global::rambo.battle.entities.State.instance.defs.actions;
             _this.@get("enrage");
             this.shotSpeedup = 100;
             this.moveSpeedup = 100;
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
             }
             // Replans so the normal speed applies to the rest of the trip.
-            if ( ( ( this.state == global::evtedor.battle.entities.UnitState.APPROACH ) || ( this.state == global::evtedor.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
+            if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 this.moveTo(this.targetPosX, this.targetPosY);
             }
         }
@@ -1595,15 +1595,15 @@ namespace evtedor.battle.entities {
         
         
         public virtual void enterAcid() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitAcid(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitAcid(this.id, true);
             }
         }
         
         
         public virtual void leaveAcid() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitAcid(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitAcid(this.id, false);
             }
         }
         
@@ -1649,15 +1649,15 @@ namespace evtedor.battle.entities {
         
         
         public virtual void enterBurn() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitBurn(this.id, true);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitBurn(this.id, true);
             }
         }
         
         
         public virtual void leaveBurn() {
-            if ((global::evtedor.battle.entities.State.instance.eventHandler != null)) {
-                global::evtedor.battle.entities.State.instance.eventHandler.UnitBurn(this.id, false);
+            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+                global::rambo.battle.entities.State.instance.eventHandler.UnitBurn(this.id, false);
             }
         }
         
@@ -1953,7 +1953,7 @@ namespace evtedor.battle.entities {
                     
                     case 508766257:
                     {
-                        this.defenderPos = ((global::evtedor.battle.entities.Vec2) (value) );
+                        this.defenderPos = ((global::rambo.battle.entities.Vec2) (value) );
                         return value;
                     }
                     
@@ -2013,7 +2013,7 @@ namespace evtedor.battle.entities {
                     
                     case 984029956:
                     {
-                        this.subGoalObj = ((global::evtedor.battle.entities.MapObject) (value) );
+                        this.subGoalObj = ((global::rambo.battle.entities.MapObject) (value) );
                         return value;
                     }
                     
@@ -2043,19 +2043,19 @@ namespace evtedor.battle.entities {
                     
                     case 316935101:
                     {
-                        this.targetFlare = ((global::evtedor.battle.entities.Flare) (value) );
+                        this.targetFlare = ((global::rambo.battle.entities.Flare) (value) );
                         return value;
                     }
                     
                     case 116192081:
                     {
-                        this.target = ((global::evtedor.battle.entities.Entity) (value) );
+                        this.target = ((global::rambo.battle.entities.Entity) (value) );
                         return value;
                     }
                     
                     case 67859999:
                     {
-                        this.stats = ((global::evtedor.battle.entities.UnitStats) (value) );
+                        this.stats = ((global::rambo.battle.entities.UnitStats) (value) );
                         return value;
                     }
                     
@@ -2091,7 +2091,7 @@ namespace evtedor.battle.entities {
                     
                     case 67859985:
                     {
-                        this.state = ((global::evtedor.battle.entities.UnitState) (value) );
+                        this.state = ((global::rambo.battle.entities.UnitState) (value) );
                         return value;
                     }
                     
@@ -2967,7 +2967,7 @@ namespace evtedor.battle.entities {
                     
                     case 731245240:
                     {
-                        this.orderTargetObj(((global::evtedor.battle.entities.Entity) (dynargs.__get(0)) ));
+                        this.orderTargetObj(((global::rambo.battle.entities.Entity) (dynargs.__get(0)) ));
                         break;
                     }
                     
@@ -3001,18 +3001,18 @@ namespace evtedor.battle.entities {
                     
                     case 112237114:
                     {
-                        this.updateTarget(((global::evtedor.battle.entities.Entity) (dynargs.__get(0)) ));
+                        this.updateTarget(((global::rambo.battle.entities.Entity) (dynargs.__get(0)) ));
                         break;
                     }
                     
                     case 262363376:
                     {
-                        return ((global::evtedor.battle.entities.Entity) (this.selectDefenderTarget()) );
+                        return ((global::rambo.battle.entities.Entity) (this.selectDefenderTarget()) );
                     }
                     
                     case 1950860162:
                     {
-                        return ((global::evtedor.battle.entities.Entity) (this.selectAttackerTarget()) );
+                        return ((global::rambo.battle.entities.Entity) (this.selectAttackerTarget()) );
                     }
                     
                     case 1400943935:
@@ -3077,7 +3077,7 @@ namespace evtedor.battle.entities {
                     
                     case 1667194528:
                     {
-                        this.enterApproach(((global::evtedor.battle.entities.Entity) (dynargs.__get(0)) ));
+                        this.enterApproach(((global::rambo.battle.entities.Entity) (dynargs.__get(0)) ));
                         break;
                     }
                     
@@ -3107,7 +3107,7 @@ namespace evtedor.battle.entities {
                     
                     case 1909964039:
                     {
-                        this.moveToSubgoal(((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(0))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(2))) ), ((global::evtedor.battle.entities.MapObject) (dynargs.__get(3)) ));
+                        this.moveToSubgoal(((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(0))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(2))) ), ((global::rambo.battle.entities.MapObject) (dynargs.__get(3)) ));
                         break;
                     }
                     
@@ -3149,7 +3149,7 @@ namespace evtedor.battle.entities {
                     
                     case 10893050:
                     {
-                        this.deployAt(((global::evtedor.battle.entities.Vec2) (dynargs.__get(0)) ));
+                        this.deployAt(((global::rambo.battle.entities.Vec2) (dynargs.__get(0)) ));
                         break;
                     }
                     

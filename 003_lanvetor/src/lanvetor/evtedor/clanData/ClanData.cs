@@ -1,5 +1,5 @@
 using System;
-namespace lanvetor.evtedor.clanData {
+namespace lanvetor.rambo.clanData {
 	/// <summary>
 	/// Converts its single argument to an int. The six classes below repeat this exact conversion,
 	/// so a change here does not reach them.

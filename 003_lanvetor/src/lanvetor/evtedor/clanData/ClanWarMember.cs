@@ -1,6 +1,6 @@
 using System;
 using haxe.lang;
-namespace lanvetor.evtedor.clanData
+namespace lanvetor.rambo.clanData
 {
 	public class ClanWarMember_Dispatch_692__Fun_1 : haxe.lang.Function
 	{

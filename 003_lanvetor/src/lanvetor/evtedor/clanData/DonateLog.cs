@@ -1,6 +1,6 @@
 using System;
 using haxe.lang;
-namespace lanvetor.evtedor.clanData
+namespace lanvetor.rambo.clanData
 {
 	public class DonateLog_Dispatch_692__Fun : haxe.lang.Function
 	{

@@ -1,7 +1,7 @@
 using System;
 using haxe.root;
 using haxe.lang;
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
     /// <summary>
     /// Converts its one argument to an integer by way of its text form, so text such as "42" also
     /// works.

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Turns one loosely typed value into a whole number. The other five classes in this file do
 	/// the same.
@@ -32,7 +32,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Same conversion as BattleReport_Dispatch_692__Fun_3. Only the parameter name differs.
 	/// </summary>
@@ -61,7 +61,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Same conversion, with the value taken from whichever slot carried it.
 	/// </summary>
@@ -90,7 +90,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Used on the construction path, with the same one-argument conversion as the dispatch
 	/// classes.
@@ -120,7 +120,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class BattleReport_new_692__Fun_1 : haxe.lang.Function {
 		public static BattleReport_new_692__Fun_1 __hx_current;
 		
@@ -146,7 +146,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class BattleReport_new_692__Fun : haxe.lang.Function {
 		public static BattleReport_new_692__Fun __hx_current;
 		

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Reads a text key as a whole number, so the key "42" gives 42.
 	/// </summary>
@@ -31,7 +31,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Converts a loosely typed value directly, without going through text.
 	/// </summary>
@@ -60,7 +60,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Key parsing used on the construction path, the same as BattleResult_Dispatch_692__Fun_0.
 	/// </summary>
@@ -89,7 +89,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class BattleResult_new_692__Fun : haxe.lang.Function {
 		public static BattleResult_new_692__Fun __hx_current;
 		

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Same key parsing as in BattleResult, so the key text "7" gives 7.
 	/// </summary>
@@ -31,7 +31,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Direct conversion of a loosely typed value, so a boxed 5.9 becomes 5.
 	/// </summary>
@@ -60,7 +60,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Key parsing used on the construction path, matching the dispatch version above.
 	/// </summary>
@@ -89,7 +89,7 @@ namespace lanvetor.evtedor.gameData {
 
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class BattleResultServiceData_new_692__Fun : haxe.lang.Function {
 		public static BattleResultServiceData_new_692__Fun __hx_current;
 		

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class BattleRewardAtStake_Dispatch_692__Fun_1 : haxe.lang.Function {
 		public static BattleRewardAtStake_Dispatch_692__Fun_1 __hx_current;
 		

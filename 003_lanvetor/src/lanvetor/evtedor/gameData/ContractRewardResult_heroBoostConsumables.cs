@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Read-only model of one hero boost consumable reward; the server payload sets both fields and
 	/// Dispatch applies later changes to them.

@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Reward of hero parts, keyed by definition id and amount; values change only through
 	/// Dispatch.

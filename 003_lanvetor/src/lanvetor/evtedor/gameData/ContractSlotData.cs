@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.root;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Pairs a contract's definition data with its runtime state; either may be absent in the
 	/// payload and stay null.
@@ -12,43 +12,43 @@ namespace lanvetor.evtedor.gameData{
 	public class ContractSlotData : global::elravan.clientapi.IDispatcher{
 		public ContractSlotData(object value){
 			if (global::haxe.root.Reflect.hasField(value, "data")){
-				this._data = new global::lanvetor.evtedor.gameData.ContractData(global::haxe.lang.Runtime.getField(value, "data", 1113806378, true));
+				this._data = new global::lanvetor.rambo.gameData.ContractData(global::haxe.lang.Runtime.getField(value, "data", 1113806378, true));
 			}
 			
 			if (global::haxe.root.Reflect.hasField(value, "state")){
-				this._state = new global::lanvetor.evtedor.gameData.ContractState(global::haxe.lang.Runtime.getField(value, "state", 67859985, true));
+				this._state = new global::lanvetor.rambo.gameData.ContractState(global::haxe.lang.Runtime.getField(value, "state", 67859985, true));
 			}
 			
 		}
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.ContractState> stateChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.ContractState> stateChanged;
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.ContractData> dataChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.ContractData> dataChanged;
 		
-		protected global::lanvetor.evtedor.gameData.ContractData _data;
+		protected global::lanvetor.rambo.gameData.ContractData _data;
 		
-		protected global::lanvetor.evtedor.gameData.ContractState _state;
+		protected global::lanvetor.rambo.gameData.ContractState _state;
 		
-		public global::lanvetor.evtedor.gameData.ContractState state{
+		public global::lanvetor.rambo.gameData.ContractState state{
 			get{
 				return this._get_state();
 			}
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.ContractData data{
+		public global::lanvetor.rambo.gameData.ContractData data{
 			get{
 				return this._get_data();
 			}
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.ContractData _get_data(){
+		protected global::lanvetor.rambo.gameData.ContractData _get_data(){
 			return this._data;
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.ContractState _get_state(){
+		protected global::lanvetor.rambo.gameData.ContractState _get_state(){
 			return this._state;
 		}
 		
@@ -61,9 +61,9 @@ namespace lanvetor.evtedor.gameData{
 				{
 					if (isLast){
 						// A null value clears the slot's data, and subscribers then receive null.
-						this._data = ((value == null) ? ((global::lanvetor.evtedor.gameData.ContractData) (null) ) : new global::lanvetor.evtedor.gameData.ContractData(value));
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.ContractData>) (this.dataChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.ContractData>) (this.dataChanged) )( this._data );
+						this._data = ((value == null) ? ((global::lanvetor.rambo.gameData.ContractData) (null) ) : new global::lanvetor.rambo.gameData.ContractData(value));
+						if (((global::System.Action<global::lanvetor.rambo.gameData.ContractData>) (this.dataChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.ContractData>) (this.dataChanged) )( this._data );
 						}
 						
 					}
@@ -80,9 +80,9 @@ namespace lanvetor.evtedor.gameData{
 				case "state":
 				{
 					if (isLast){
-						this._state = ((value == null) ? ((global::lanvetor.evtedor.gameData.ContractState) (null) ) : new global::lanvetor.evtedor.gameData.ContractState(value));
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.ContractState>) (this.stateChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.ContractState>) (this.stateChanged) )( this._state );
+						this._state = ((value == null) ? ((global::lanvetor.rambo.gameData.ContractState) (null) ) : new global::lanvetor.rambo.gameData.ContractState(value));
+						if (((global::System.Action<global::lanvetor.rambo.gameData.ContractState>) (this.stateChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.ContractState>) (this.stateChanged) )( this._state );
 						}
 						
 					}

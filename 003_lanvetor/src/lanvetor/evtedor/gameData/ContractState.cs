@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Contract state id with start and end times held as doubles; all three fields are required in
 	/// the payload.

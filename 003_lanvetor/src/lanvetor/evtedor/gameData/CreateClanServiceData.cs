@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using haxe.lang;
 using haxe.root;
 using elravan.clientapi;
-using lanvetor.evtedor.clanData;
+using lanvetor.rambo.clanData;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Outcome of a clan creation call: either field may be missing, so both error and result can
 	/// be null.
@@ -17,20 +17,20 @@ namespace lanvetor.evtedor.gameData{
 			}
 			
 			if (global::haxe.root.Reflect.hasField(value, "result")){
-				this._result = new global::lanvetor.evtedor.gameData.CreateClanServiceData_result(global::haxe.lang.Runtime.getField(value, "result", 142895325, true));
+				this._result = new global::lanvetor.rambo.gameData.CreateClanServiceData_result(global::haxe.lang.Runtime.getField(value, "result", 142895325, true));
 			}
 			
 		}
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.CreateClanServiceData_result> resultChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.CreateClanServiceData_result> resultChanged;
 		
 		public event global::System.Action<string> errorChanged;
 		
 		protected string _error;
 		
-		protected global::lanvetor.evtedor.gameData.CreateClanServiceData_result _result;
+		protected global::lanvetor.rambo.gameData.CreateClanServiceData_result _result;
 		
-		public global::lanvetor.evtedor.gameData.CreateClanServiceData_result result{
+		public global::lanvetor.rambo.gameData.CreateClanServiceData_result result{
 			get{
 				return this._get_result();
 			}
@@ -49,7 +49,7 @@ namespace lanvetor.evtedor.gameData{
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.CreateClanServiceData_result _get_result(){
+		protected global::lanvetor.rambo.gameData.CreateClanServiceData_result _get_result(){
 			return this._result;
 		}
 		
@@ -82,9 +82,9 @@ namespace lanvetor.evtedor.gameData{
 						// A null value clears the result; any other value builds a fresh result
 						// object, so earlier subscribers to the old result stop getting its
 						// events.
-						this._result = ((value == null) ? ((global::lanvetor.evtedor.gameData.CreateClanServiceData_result) (null) ) : new global::lanvetor.evtedor.gameData.CreateClanServiceData_result(value));
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.CreateClanServiceData_result>) (this.resultChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.CreateClanServiceData_result>) (this.resultChanged) )( this._result );
+						this._result = ((value == null) ? ((global::lanvetor.rambo.gameData.CreateClanServiceData_result) (null) ) : new global::lanvetor.rambo.gameData.CreateClanServiceData_result(value));
+						if (((global::System.Action<global::lanvetor.rambo.gameData.CreateClanServiceData_result>) (this.resultChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.CreateClanServiceData_result>) (this.resultChanged) )( this._result );
 						}
 						
 					}

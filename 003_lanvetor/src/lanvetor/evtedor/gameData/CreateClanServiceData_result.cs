@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
-using lanvetor.evtedor.clanData;
+using lanvetor.rambo.clanData;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Created clan plus the spendReal flag; both fields are required when constructed.
 	/// </summary>
 	public class CreateClanServiceData_result : global::elravan.clientapi.IDispatcher{
 		public CreateClanServiceData_result(object value){
-			this._clan = new global::lanvetor.evtedor.clanData.ClanData(global::haxe.lang.Runtime.getField(value, "clan", 1103259606, true));
+			this._clan = new global::lanvetor.rambo.clanData.ClanData(global::haxe.lang.Runtime.getField(value, "clan", 1103259606, true));
 			this._spendReal = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "spendReal", 1984962012, true));
 		}
 		
 		public event global::System.Action<bool> spendRealChanged;
 		
-		public event global::System.Action<global::lanvetor.evtedor.clanData.ClanData> clanChanged;
+		public event global::System.Action<global::lanvetor.rambo.clanData.ClanData> clanChanged;
 		
-		protected global::lanvetor.evtedor.clanData.ClanData _clan;
+		protected global::lanvetor.rambo.clanData.ClanData _clan;
 		
 		protected bool _spendReal;
 		
@@ -30,14 +30,14 @@ namespace lanvetor.evtedor.gameData{
 		}
 		
 		
-		public global::lanvetor.evtedor.clanData.ClanData clan{
+		public global::lanvetor.rambo.clanData.ClanData clan{
 			get{
 				return this._get_clan();
 			}
 		}
 		
 		
-		protected global::lanvetor.evtedor.clanData.ClanData _get_clan(){
+		protected global::lanvetor.rambo.clanData.ClanData _get_clan(){
 			return this._clan;
 		}
 		
@@ -56,9 +56,9 @@ namespace lanvetor.evtedor.gameData{
 					if (isLast){
 						// Unlike the optional fields elsewhere there is no null check, so a null
 						// value goes straight into the ClanData constructor.
-						this._clan = new global::lanvetor.evtedor.clanData.ClanData(value);
-						if (((global::System.Action<global::lanvetor.evtedor.clanData.ClanData>) (this.clanChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.clanData.ClanData>) (this.clanChanged) )( this._clan );
+						this._clan = new global::lanvetor.rambo.clanData.ClanData(value);
+						if (((global::System.Action<global::lanvetor.rambo.clanData.ClanData>) (this.clanChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.clanData.ClanData>) (this.clanChanged) )( this._clan );
 						}
 						
 					}

@@ -4,50 +4,50 @@ using haxe.lang;
 using haxe.root;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Holds the regular and unique free chest states; either can be absent and stay null.
 	/// </summary>
 	public class FreeChestData : global::elravan.clientapi.IDispatcher{
 		public FreeChestData(object value){
 			if (global::haxe.root.Reflect.hasField(value, "regular")){
-				this._regular = new global::lanvetor.evtedor.gameData.FreeChestData_regular(global::haxe.lang.Runtime.getField(value, "regular", 42488412, true));
+				this._regular = new global::lanvetor.rambo.gameData.FreeChestData_regular(global::haxe.lang.Runtime.getField(value, "regular", 42488412, true));
 			}
 			
 			if (global::haxe.root.Reflect.hasField(value, "unique")){
-				this._unique = new global::lanvetor.evtedor.gameData.FreeChestData_unique(global::haxe.lang.Runtime.getField(value, "unique", 1670550289, true));
+				this._unique = new global::lanvetor.rambo.gameData.FreeChestData_unique(global::haxe.lang.Runtime.getField(value, "unique", 1670550289, true));
 			}
 			
 		}
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_unique> uniqueChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_unique> uniqueChanged;
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_regular> regularChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_regular> regularChanged;
 		
-		protected global::lanvetor.evtedor.gameData.FreeChestData_regular _regular;
+		protected global::lanvetor.rambo.gameData.FreeChestData_regular _regular;
 		
-		protected global::lanvetor.evtedor.gameData.FreeChestData_unique _unique;
+		protected global::lanvetor.rambo.gameData.FreeChestData_unique _unique;
 		
-		public global::lanvetor.evtedor.gameData.FreeChestData_unique unique{
+		public global::lanvetor.rambo.gameData.FreeChestData_unique unique{
 			get{
 				return this._get_unique();
 			}
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.FreeChestData_regular regular{
+		public global::lanvetor.rambo.gameData.FreeChestData_regular regular{
 			get{
 				return this._get_regular();
 			}
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.FreeChestData_regular _get_regular(){
+		protected global::lanvetor.rambo.gameData.FreeChestData_regular _get_regular(){
 			return this._regular;
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.FreeChestData_unique _get_unique(){
+		protected global::lanvetor.rambo.gameData.FreeChestData_unique _get_unique(){
 			return this._unique;
 		}
 		
@@ -61,9 +61,9 @@ namespace lanvetor.evtedor.gameData{
 					if (isLast){
 						// Replacing the whole object drops handlers attached to the old child;
 						// subscribers must re-attach through regularChanged.
-						this._regular = ((value == null) ? ((global::lanvetor.evtedor.gameData.FreeChestData_regular) (null) ) : new global::lanvetor.evtedor.gameData.FreeChestData_regular(value));
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_regular>) (this.regularChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_regular>) (this.regularChanged) )( this._regular );
+						this._regular = ((value == null) ? ((global::lanvetor.rambo.gameData.FreeChestData_regular) (null) ) : new global::lanvetor.rambo.gameData.FreeChestData_regular(value));
+						if (((global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_regular>) (this.regularChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_regular>) (this.regularChanged) )( this._regular );
 						}
 						
 					}
@@ -80,9 +80,9 @@ namespace lanvetor.evtedor.gameData{
 				{
 					if (isLast){
 						// Same as regular: null clears it, and any other value rebuilds it.
-						this._unique = ((value == null) ? ((global::lanvetor.evtedor.gameData.FreeChestData_unique) (null) ) : new global::lanvetor.evtedor.gameData.FreeChestData_unique(value));
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_unique>) (this.uniqueChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.FreeChestData_unique>) (this.uniqueChanged) )( this._unique );
+						this._unique = ((value == null) ? ((global::lanvetor.rambo.gameData.FreeChestData_unique) (null) ) : new global::lanvetor.rambo.gameData.FreeChestData_unique(value));
+						if (((global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_unique>) (this.uniqueChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.FreeChestData_unique>) (this.uniqueChanged) )( this._unique );
 						}
 						
 					}

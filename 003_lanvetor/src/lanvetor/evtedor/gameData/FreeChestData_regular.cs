@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Regular free chest progress. idx and time are required; claimCount and totalCount are
 	/// optional and stay null when missing.

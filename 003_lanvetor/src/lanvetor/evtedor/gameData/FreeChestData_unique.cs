@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.root;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Unique chests as a plain int array copied from the payload array.
 	/// </summary>

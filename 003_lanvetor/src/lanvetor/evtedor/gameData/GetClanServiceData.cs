@@ -3,39 +3,39 @@ using System.Collections.Generic;
 using haxe.lang;
 using haxe.lang;
 using elravan.clientapi;
-using lanvetor.evtedor.clanData;
+using lanvetor.rambo.clanData;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Result of a clan lookup: clanId, clan data and purpose are all required in the payload.
 	/// </summary>
 	public class GetClanServiceData : global::elravan.clientapi.IDispatcher{
 		public GetClanServiceData(object value){
 			this._clanId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "clanId", 84724049, true));
-			this._data = new global::lanvetor.evtedor.clanData.ClanData(global::haxe.lang.Runtime.getField(value, "data", 1113806378, true));
-			this._purpose = new global::lanvetor.evtedor.gameData.GetClanServiceData_purpose(global::haxe.lang.Runtime.getField(value, "purpose", 1731187102, true));
+			this._data = new global::lanvetor.rambo.clanData.ClanData(global::haxe.lang.Runtime.getField(value, "data", 1113806378, true));
+			this._purpose = new global::lanvetor.rambo.gameData.GetClanServiceData_purpose(global::haxe.lang.Runtime.getField(value, "purpose", 1731187102, true));
 		}
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.GetClanServiceData_purpose> purposeChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.GetClanServiceData_purpose> purposeChanged;
 		
-		public event global::System.Action<global::lanvetor.evtedor.clanData.ClanData> dataChanged;
+		public event global::System.Action<global::lanvetor.rambo.clanData.ClanData> dataChanged;
 		
 		public event global::System.Action<string> clanIdChanged;
 		
 		protected string _clanId;
 		
-		protected global::lanvetor.evtedor.clanData.ClanData _data;
+		protected global::lanvetor.rambo.clanData.ClanData _data;
 		
-		protected global::lanvetor.evtedor.gameData.GetClanServiceData_purpose _purpose;
+		protected global::lanvetor.rambo.gameData.GetClanServiceData_purpose _purpose;
 		
-		public global::lanvetor.evtedor.gameData.GetClanServiceData_purpose purpose{
+		public global::lanvetor.rambo.gameData.GetClanServiceData_purpose purpose{
 			get{
 				return this._get_purpose();
 			}
 		}
 		
 		
-		public global::lanvetor.evtedor.clanData.ClanData data{
+		public global::lanvetor.rambo.clanData.ClanData data{
 			get{
 				return this._get_data();
 			}
@@ -54,12 +54,12 @@ namespace lanvetor.evtedor.gameData{
 		}
 		
 		
-		protected global::lanvetor.evtedor.clanData.ClanData _get_data(){
+		protected global::lanvetor.rambo.clanData.ClanData _get_data(){
 			return this._data;
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.GetClanServiceData_purpose _get_purpose(){
+		protected global::lanvetor.rambo.gameData.GetClanServiceData_purpose _get_purpose(){
 			return this._purpose;
 		}
 		
@@ -90,9 +90,9 @@ namespace lanvetor.evtedor.gameData{
 					if (isLast){
 						// data is rebuilt without a null check, so a null value goes straight to
 						// the ClanData constructor.
-						this._data = new global::lanvetor.evtedor.clanData.ClanData(value);
-						if (((global::System.Action<global::lanvetor.evtedor.clanData.ClanData>) (this.dataChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.clanData.ClanData>) (this.dataChanged) )( this._data );
+						this._data = new global::lanvetor.rambo.clanData.ClanData(value);
+						if (((global::System.Action<global::lanvetor.rambo.clanData.ClanData>) (this.dataChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.clanData.ClanData>) (this.dataChanged) )( this._data );
 						}
 						
 					}
@@ -109,9 +109,9 @@ namespace lanvetor.evtedor.gameData{
 					if (isLast){
 						// purpose is replaced as a whole; unlike data, a nested path to it throws
 						// instead of being forwarded.
-						this._purpose = new global::lanvetor.evtedor.gameData.GetClanServiceData_purpose(value);
-						if (((global::System.Action<global::lanvetor.evtedor.gameData.GetClanServiceData_purpose>) (this.purposeChanged) != null)){
-							((global::System.Action<global::lanvetor.evtedor.gameData.GetClanServiceData_purpose>) (this.purposeChanged) )( this._purpose );
+						this._purpose = new global::lanvetor.rambo.gameData.GetClanServiceData_purpose(value);
+						if (((global::System.Action<global::lanvetor.rambo.gameData.GetClanServiceData_purpose>) (this.purposeChanged) != null)){
+							((global::System.Action<global::lanvetor.rambo.gameData.GetClanServiceData_purpose>) (this.purposeChanged) )( this._purpose );
 						}
 						
 					}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using haxe.lang;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Flags that say why a clan was fetched; joinClanSuccess is null when the payload lacks it.
 	/// </summary>

@@ -4,7 +4,7 @@ using haxe.lang;
 using haxe.root;
 using elravan.clientapi;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// World map state: the spawn time is required, the last opened cell is optional, and the open
 	/// cells are a keyed dictionary that handles its own nested dispatch.
@@ -18,20 +18,20 @@ namespace lanvetor.evtedor.gameData{
 			this._lastSpawnTime = ((double) (global::haxe.lang.Runtime.getField_f(value, "lastSpawnTime", 717269682, true)) );
 			// Function objects are created once and cached in static fields, so later
 			// constructions reuse them.
-			if (global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun_0.__hx_current == null){
-				global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun_0();
+			if (global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun_0.__hx_current == null){
+				global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun_0();
 			}
 			
-			if (global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun.__hx_current == null){
-				global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun();
+			if (global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun.__hx_current == null){
+				global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun();
 			}
 			
 			// Keys pass through unchanged as strings, and each value is built into a GlobalMapCell
 			// by the second function.
-			this._openCells = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell>(new global::System.Func<string, string>(global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun_0.__hx_current.Delegate), new global::System.Func<object, global::lanvetor.evtedor.gameData.GlobalMapCell>(global::lanvetor.evtedor.gameData.GlobalMap_new_692__Fun.__hx_current.Delegate), global::haxe.lang.Runtime.getField(value, "openCells", 921025639, true));
+			this._openCells = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell>(new global::System.Func<string, string>(global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun_0.__hx_current.Delegate), new global::System.Func<object, global::lanvetor.rambo.gameData.GlobalMapCell>(global::lanvetor.rambo.gameData.GlobalMap_new_692__Fun.__hx_current.Delegate), global::haxe.lang.Runtime.getField(value, "openCells", 921025639, true));
 		}
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell>> openCellsChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell>> openCellsChanged;
 		
 		public event global::System.Action<double> lastSpawnTimeChanged;
 		
@@ -41,9 +41,9 @@ namespace lanvetor.evtedor.gameData{
 		
 		protected double _lastSpawnTime;
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell> _openCells;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell> _openCells;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell> openCells{
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell> openCells{
 			get{
 				return this._get_openCells();
 			}
@@ -64,7 +64,7 @@ namespace lanvetor.evtedor.gameData{
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell> _get_openCells(){
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell> _get_openCells(){
 			return this._openCells;
 		}
 		
@@ -121,19 +121,19 @@ namespace lanvetor.evtedor.gameData{
 				case "openCells":
 				{
 					if (isLast){
-						if (global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current == null){
-							global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun_0();
+						if (global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current == null){
+							global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun_0();
 						}
 						
-						if (global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun.__hx_current == null){
-							global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun();
+						if (global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun.__hx_current == null){
+							global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun();
 						}
 						
 						// A full replacement builds a new dictionary, so listeners on the old one
 						// get no more events.
-						this._openCells = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell>(new global::System.Func<string, string>(global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current.Delegate), new global::System.Func<object, global::lanvetor.evtedor.gameData.GlobalMapCell>(global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun.__hx_current.Delegate), value);
-						if (((global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell>>) (this.openCellsChanged) != null)){
-							((global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.GlobalMapCell, global::lanvetor.evtedor.gameData.GlobalMapCell>>) (this.openCellsChanged) )( this._openCells );
+						this._openCells = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell>(new global::System.Func<string, string>(global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun_0.__hx_current.Delegate), new global::System.Func<object, global::lanvetor.rambo.gameData.GlobalMapCell>(global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun.__hx_current.Delegate), value);
+						if (((global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell>>) (this.openCellsChanged) != null)){
+							((global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.GlobalMapCell, global::lanvetor.rambo.gameData.GlobalMapCell>>) (this.openCellsChanged) )( this._openCells );
 						}
 						
 					}

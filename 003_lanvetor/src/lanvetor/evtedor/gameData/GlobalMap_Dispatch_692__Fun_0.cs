@@ -1,13 +1,13 @@
 using System;
 using haxe.lang;
 
-namespace lanvetor.evtedor.gameData{
+namespace lanvetor.rambo.gameData{
 	/// <summary>
 	/// Key mapping for the openCells dictionary: the identity on strings, with function objects
 	/// cached in __hx_current.
 	/// </summary>
 	public class GlobalMap_Dispatch_692__Fun_0 : global::haxe.lang.Function{
-		public static global::lanvetor.evtedor.gameData.GlobalMap_Dispatch_692__Fun_0 __hx_current;
+		public static global::lanvetor.rambo.gameData.GlobalMap_Dispatch_692__Fun_0 __hx_current;
 		
 		public GlobalMap_Dispatch_692__Fun_0() : base(1, 0){
 		}

@@ -1,9 +1,9 @@
 using System;
-using lanvetor.evtedor.abstracts.model;
-using lanvetor.evtedor.gameData;
-using lanvetor.evtedor.model;
+using lanvetor.rambo.abstracts.model;
+using lanvetor.rambo.gameData;
+using lanvetor.rambo.model;
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// One-argument function that returns a loosely typed reward value as an int. The three classes
 	/// below do the same.

@@ -1,6 +1,6 @@
 using System;
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Turns a map key into a whole number. The key is always read as text and parsed, so keys that
 	/// arrive as numbers and keys that arrive as text take the same path.

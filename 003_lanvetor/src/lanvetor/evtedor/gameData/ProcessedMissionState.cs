@@ -1,6 +1,6 @@
 using System;
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	
 	
 	/// <summary>
@@ -133,4 +133,4 @@ namespace lanvetor.evtedor.gameData {
 		
 	}
 	
-} // end namespace lanvetor.evtedor.gameData
+} // end namespace lanvetor.rambo.gameData

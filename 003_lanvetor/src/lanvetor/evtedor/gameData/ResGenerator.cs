@@ -1,6 +1,6 @@
 using System;
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	
 	
 	/// <summary>
@@ -68,4 +68,4 @@ namespace lanvetor.evtedor.gameData {
 		
 	}
 	
-} // end namespace lanvetor.evtedor.gameData
+} // end namespace lanvetor.rambo.gameData

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Client-side model of the player's mission state. It is built once from a server object and
 	/// then updated field by field through Dispatch, which raises the matching change event after
@@ -10,7 +10,7 @@ namespace lanvetor.evtedor.gameData {
 				// currentMissions is read without a presence check, so the server object must
 				// always carry it. The key function passes keys through unchanged, and each value
 				// becomes a MissionState.
-				this._currentMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState>(((global::System.Func<string, string>) (MissionsData_new_692__Fun_2.__hx_current ?? (MissionsData_new_692__Fun_2.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.MissionState>) (MissionsData_new_692__Fun_1.__hx_current ?? (MissionsData_new_692__Fun_1.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_1())).Delegate), global::haxe.lang.Runtime.getField(@value, "currentMissions", 888486912, true));
+				this._currentMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState>(((global::System.Func<string, string>) (MissionsData_new_692__Fun_2.__hx_current ?? (MissionsData_new_692__Fun_2.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.MissionState>) (MissionsData_new_692__Fun_1.__hx_current ?? (MissionsData_new_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_1())).Delegate), global::haxe.lang.Runtime.getField(@value, "currentMissions", 888486912, true));
 				this._missionsEnabled = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(@value, "missionsEnabled", 52124826, true));
 				// nextMission is the only optional field here. When it is absent, _nextMission
 				// stays null, and listeners and readers must accept null.
@@ -23,12 +23,12 @@ namespace lanvetor.evtedor.gameData {
 				this._nextTemporaryMissionTime = global::haxe.lang.Runtime.getField_f(@value, "nextTemporaryMissionTime", 52826363, true);
 				// This is built the same way as currentMissions, but the values become
 				// ProcessedMissionState. It is also a required field.
-				this._processedMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState>(((global::System.Func<string, string>) (MissionsData_new_692__Fun_0.__hx_current ?? (MissionsData_new_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_0())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.ProcessedMissionState>) (MissionsData_new_692__Fun.__hx_current ?? (MissionsData_new_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun())).Delegate), global::haxe.lang.Runtime.getField(@value, "processedMissions", 1344090453, true));
+				this._processedMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState>(((global::System.Func<string, string>) (MissionsData_new_692__Fun_0.__hx_current ?? (MissionsData_new_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_0())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.ProcessedMissionState>) (MissionsData_new_692__Fun.__hx_current ?? (MissionsData_new_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_new_692__Fun())).Delegate), global::haxe.lang.Runtime.getField(@value, "processedMissions", 1344090453, true));
 			}
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState> _currentMissions;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState> _currentMissions;
 		
 		protected bool _missionsEnabled;
 		
@@ -38,11 +38,11 @@ namespace lanvetor.evtedor.gameData {
 		
 		protected double _nextTemporaryMissionTime;
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState> _processedMissions;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState> _processedMissions;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState>> processedMissionsChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState>> processedMissionsChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState> processedMissions {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState> processedMissions {
 			get {
 				return this._get_processedMissions();
 			}
@@ -85,9 +85,9 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState>> currentMissionsChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState>> currentMissionsChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState> currentMissions {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState> currentMissions {
 			get {
 				return this._get_currentMissions();
 			}
@@ -99,7 +99,7 @@ namespace lanvetor.evtedor.gameData {
 		/// </summary>
 		private static global::System.Collections.Generic.Dictionary<string, int> fieldIds;
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState> _get_currentMissions() {
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState> _get_currentMissions() {
 			unchecked {
 				return this._currentMissions;
 			}
@@ -134,7 +134,7 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState> _get_processedMissions() {
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState> _get_processedMissions() {
 			unchecked {
 				return this._processedMissions;
 			}
@@ -161,16 +161,16 @@ namespace lanvetor.evtedor.gameData {
 							// Replacing the whole field builds a new dictionary. Listeners then
 							// receive a different instance, so any reference held to the old one
 							// stops receiving nested updates.
-							this._currentMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState>(((global::System.Func<string, string>) (MissionsData_Dispatch_692__Fun_2.__hx_current ?? (MissionsData_Dispatch_692__Fun_2.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.MissionState>) (MissionsData_Dispatch_692__Fun_1.__hx_current ?? (MissionsData_Dispatch_692__Fun_1.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_1())).Delegate), @value);
+							this._currentMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState>(((global::System.Func<string, string>) (MissionsData_Dispatch_692__Fun_2.__hx_current ?? (MissionsData_Dispatch_692__Fun_2.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.MissionState>) (MissionsData_Dispatch_692__Fun_1.__hx_current ?? (MissionsData_Dispatch_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_1())).Delegate), @value);
 							{
 								// The event is copied to a local and null-checked so that firing
 								// with no subscribers is skipped. Subscribers run synchronously,
 								// after the field already holds the new value.
-								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState>> _g3 = this.currentMissionsChanged;
+								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState>> _g3 = this.currentMissionsChanged;
 								if ((_g3 is null)) {
 									
 								} else {
-									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.MissionState, global::lanvetor.evtedor.gameData.MissionState>> _hx_local_0 = this.currentMissionsChanged;
+									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionState, global::lanvetor.rambo.gameData.MissionState>> _hx_local_0 = this.currentMissionsChanged;
 									_hx_local_0(this._currentMissions);
 								}
 								
@@ -288,13 +288,13 @@ namespace lanvetor.evtedor.gameData {
 					case "processedMissions": 
 					{
 						if (!_g1) {
-							this._processedMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState>(((global::System.Func<string, string>) (MissionsData_Dispatch_692__Fun_0.__hx_current ?? (MissionsData_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_0())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.ProcessedMissionState>) (MissionsData_Dispatch_692__Fun.__hx_current ?? (MissionsData_Dispatch_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun())).Delegate), @value);
+							this._processedMissions = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState>(((global::System.Func<string, string>) (MissionsData_Dispatch_692__Fun_0.__hx_current ?? (MissionsData_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_0())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.ProcessedMissionState>) (MissionsData_Dispatch_692__Fun.__hx_current ?? (MissionsData_Dispatch_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun())).Delegate), @value);
 							{
-								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState>> _g8 = this.processedMissionsChanged;
+								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState>> _g8 = this.processedMissionsChanged;
 								if ((_g8 is null)) {
 									
 								} else {
-									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.ProcessedMissionState, global::lanvetor.evtedor.gameData.ProcessedMissionState>> _hx_local_5 = this.processedMissionsChanged;
+									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ProcessedMissionState, global::lanvetor.rambo.gameData.ProcessedMissionState>> _hx_local_5 = this.processedMissionsChanged;
 									_hx_local_5(this._processedMissions);
 								}
 								
@@ -328,7 +328,7 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Key converter for the dictionaries rebuilt in Dispatch. A key held in the float slot is
 	/// turned into text, so numeric keys become strings.
@@ -337,7 +337,7 @@ namespace lanvetor.evtedor.gameData {
 		public MissionsData_Dispatch_692__Fun_2() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_2 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_2 __hx_current;
 		
 		/// <summary>
 		/// The runtime fills the float slot and sets the dynamic slot to undefined when the
@@ -362,12 +362,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_Dispatch_692__Fun_1 : global::haxe.lang.Function {
 		public MissionsData_Dispatch_692__Fun_1() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_1 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_1 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -379,9 +379,9 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.MissionState Delegate(object v) {
+		public global::lanvetor.rambo.gameData.MissionState Delegate(object v) {
 			unchecked {
-				return new global::lanvetor.evtedor.gameData.MissionState(v);
+				return new global::lanvetor.rambo.gameData.MissionState(v);
 			}
 		}
 		
@@ -389,12 +389,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_Dispatch_692__Fun_0 : global::haxe.lang.Function {
 		public MissionsData_Dispatch_692__Fun_0() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun_0 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun_0 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -414,12 +414,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_Dispatch_692__Fun : global::haxe.lang.Function {
 		public MissionsData_Dispatch_692__Fun() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_Dispatch_692__Fun __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_Dispatch_692__Fun __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -429,9 +429,9 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.ProcessedMissionState Delegate(object v1) {
+		public global::lanvetor.rambo.gameData.ProcessedMissionState Delegate(object v1) {
 			unchecked {
-				return new global::lanvetor.evtedor.gameData.ProcessedMissionState(v1);
+				return new global::lanvetor.rambo.gameData.ProcessedMissionState(v1);
 			}
 		}
 		
@@ -439,12 +439,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_new_692__Fun_2 : global::haxe.lang.Function {
 		public MissionsData_new_692__Fun_2() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_2 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_2 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -464,12 +464,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_new_692__Fun_1 : global::haxe.lang.Function {
 		public MissionsData_new_692__Fun_1() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_1 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_1 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -479,9 +479,9 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.MissionState Delegate(object v) {
+		public global::lanvetor.rambo.gameData.MissionState Delegate(object v) {
 			unchecked {
-				return new global::lanvetor.evtedor.gameData.MissionState(v);
+				return new global::lanvetor.rambo.gameData.MissionState(v);
 			}
 		}
 		
@@ -489,12 +489,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_new_692__Fun_0 : global::haxe.lang.Function {
 		public MissionsData_new_692__Fun_0() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun_0 __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_new_692__Fun_0 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -514,12 +514,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class MissionsData_new_692__Fun : global::haxe.lang.Function {
 		public MissionsData_new_692__Fun() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.MissionsData_new_692__Fun __hx_current;
+		public static global::lanvetor.rambo.gameData.MissionsData_new_692__Fun __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -529,9 +529,9 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public global::lanvetor.evtedor.gameData.ProcessedMissionState Delegate(object v1) {
+		public global::lanvetor.rambo.gameData.ProcessedMissionState Delegate(object v1) {
 			unchecked {
-				return new global::lanvetor.evtedor.gameData.ProcessedMissionState(v1);
+				return new global::lanvetor.rambo.gameData.ProcessedMissionState(v1);
 			}
 		}
 		

@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// A single timed offer holding a pack list, a start session and a start and end time. Every
 	/// field is required at construction.

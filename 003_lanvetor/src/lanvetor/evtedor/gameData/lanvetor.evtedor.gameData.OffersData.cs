@@ -1,4 +1,4 @@
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Container for offer state. Every field is optional. A field missing at construction stays
 	/// null, so the getters and nested dispatch can meet null.
@@ -9,28 +9,28 @@ namespace lanvetor.evtedor.gameData {
 				if (global::haxe.root.Reflect.hasField(@value, "algoShown")) {
 					// algoShown has two levels: an outer key maps to an inner dictionary that maps
 					// keys to arrays of strings.
-					this._algoShown = new global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>(((global::System.Func<string, string>) (OffersData_new_692__Fun_6.__hx_current ?? (OffersData_new_692__Fun_6.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun_6())).Delegate), ((global::System.Func<object, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (OffersData_new_692__Fun_3.__hx_current ?? (OffersData_new_692__Fun_3.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun_3())).Delegate), global::haxe.lang.Runtime.getField(@value, "algoShown", 987085822, true));
+					this._algoShown = new global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>(((global::System.Func<string, string>) (OffersData_new_692__Fun_6.__hx_current ?? (OffersData_new_692__Fun_6.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun_6())).Delegate), ((global::System.Func<object, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (OffersData_new_692__Fun_3.__hx_current ?? (OffersData_new_692__Fun_3.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun_3())).Delegate), global::haxe.lang.Runtime.getField(@value, "algoShown", 987085822, true));
 				}
 				
 				if (global::haxe.root.Reflect.hasField(@value, "global")) {
 					// global is created through ChildClassFactory by type name rather than by a
 					// direct constructor call, so the concrete object comes from that factory. The
 					// result is cast back to OfferData.
-					this._global = ((global::lanvetor.evtedor.gameData.OfferData) (ChildClassFactory.create<object>("lanvetor.evtedor.gameData.OfferData", global::haxe.lang.Runtime.getField(@value, "global", 665989475, true))) );
+					this._global = ((global::lanvetor.rambo.gameData.OfferData) (ChildClassFactory.create<object>("lanvetor.rambo.gameData.OfferData", global::haxe.lang.Runtime.getField(@value, "global", 665989475, true))) );
 				}
 				
 				if (global::haxe.root.Reflect.hasField(@value, "lastPacksBought")) {
-					this._lastPacksBought = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>(((global::System.Func<string, string>) (OffersData_new_692__Fun_2.__hx_current ?? (OffersData_new_692__Fun_2.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.PackData>) (OffersData_new_692__Fun_1.__hx_current ?? (OffersData_new_692__Fun_1.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun_1())).Delegate), global::haxe.lang.Runtime.getField(@value, "lastPacksBought", 604327567, true));
+					this._lastPacksBought = new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>(((global::System.Func<string, string>) (OffersData_new_692__Fun_2.__hx_current ?? (OffersData_new_692__Fun_2.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.PackData>) (OffersData_new_692__Fun_1.__hx_current ?? (OffersData_new_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun_1())).Delegate), global::haxe.lang.Runtime.getField(@value, "lastPacksBought", 604327567, true));
 				}
 				
 				if (global::haxe.root.Reflect.hasField(@value, "lastShown")) {
-					this._lastShown = new global::elravan.clientapi.DispatchingDictionary<string, string, string>(((global::System.Func<string, string>) (OffersData_new_692__Fun_0.__hx_current ?? (OffersData_new_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun_0())).Delegate), ((global::System.Func<object, string>) (OffersData_new_692__Fun.__hx_current ?? (OffersData_new_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_new_692__Fun())).Delegate), global::haxe.lang.Runtime.getField(@value, "lastShown", 1221899931, true));
+					this._lastShown = new global::elravan.clientapi.DispatchingDictionary<string, string, string>(((global::System.Func<string, string>) (OffersData_new_692__Fun_0.__hx_current ?? (OffersData_new_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun_0())).Delegate), ((global::System.Func<object, string>) (OffersData_new_692__Fun.__hx_current ?? (OffersData_new_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.OffersData_new_692__Fun())).Delegate), global::haxe.lang.Runtime.getField(@value, "lastShown", 1221899931, true));
 				}
 				
 				if (global::haxe.root.Reflect.hasField(@value, "local")) {
 					// local is built directly as a LocalOfferData, not through the factory used
 					// for global.
-					this._local = new global::lanvetor.evtedor.gameData.LocalOfferData(global::haxe.lang.Runtime.getField(@value, "local", 2029046123, true));
+					this._local = new global::lanvetor.rambo.gameData.LocalOfferData(global::haxe.lang.Runtime.getField(@value, "local", 2029046123, true));
 				}
 				
 			}
@@ -39,17 +39,17 @@ namespace lanvetor.evtedor.gameData {
 		
 		protected global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>> _algoShown;
 		
-		protected global::lanvetor.evtedor.gameData.OfferData _global;
+		protected global::lanvetor.rambo.gameData.OfferData _global;
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData> _lastPacksBought;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData> _lastPacksBought;
 		
 		protected global::elravan.clientapi.DispatchingDictionary<string, string, string> _lastShown;
 		
-		protected global::lanvetor.evtedor.gameData.LocalOfferData _local;
+		protected global::lanvetor.rambo.gameData.LocalOfferData _local;
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.LocalOfferData> localChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.LocalOfferData> localChanged;
 		
-		public global::lanvetor.evtedor.gameData.LocalOfferData local {
+		public global::lanvetor.rambo.gameData.LocalOfferData local {
 			get {
 				return this._get_local();
 			}
@@ -65,18 +65,18 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>> lastPacksBoughtChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>> lastPacksBoughtChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData> lastPacksBought {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData> lastPacksBought {
 			get {
 				return this._get_lastPacksBought();
 			}
 		}
 		
 		
-		public event global::System.Action<global::lanvetor.evtedor.gameData.OfferData> globalChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.OfferData> globalChanged;
 		
-		public global::lanvetor.evtedor.gameData.OfferData @global {
+		public global::lanvetor.rambo.gameData.OfferData @global {
 			get {
 				return this._get_global();
 			}
@@ -101,14 +101,14 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.OfferData _get_global() {
+		protected global::lanvetor.rambo.gameData.OfferData _get_global() {
 			unchecked {
 				return this._global;
 			}
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData> _get_lastPacksBought() {
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData> _get_lastPacksBought() {
 			unchecked {
 				return this._lastPacksBought;
 			}
@@ -122,7 +122,7 @@ namespace lanvetor.evtedor.gameData {
 		}
 		
 		
-		protected global::lanvetor.evtedor.gameData.LocalOfferData _get_local() {
+		protected global::lanvetor.rambo.gameData.LocalOfferData _get_local() {
 			unchecked {
 				return this._local;
 			}
@@ -145,7 +145,7 @@ namespace lanvetor.evtedor.gameData {
 							// A null value stores null instead of building an empty dictionary. A
 							// later change whose path goes inside this field will then fail at the
 							// forwarding call below until the field is set again.
-							this._algoShown = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (new global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_6.__hx_current ?? (OffersData_Dispatch_692__Fun_6.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_6())).Delegate), ((global::System.Func<object, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (OffersData_Dispatch_692__Fun_3.__hx_current ?? (OffersData_Dispatch_692__Fun_3.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_3())).Delegate), @value)))) );
+							this._algoShown = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (new global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_6.__hx_current ?? (OffersData_Dispatch_692__Fun_6.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_6())).Delegate), ((global::System.Func<object, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>) (OffersData_Dispatch_692__Fun_3.__hx_current ?? (OffersData_Dispatch_692__Fun_3.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_3())).Delegate), @value)))) );
 							{
 								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>, global::elravan.clientapi.DispatchingDictionary<string, string[], string[]>>> _g5 = this.algoShownChanged;
 								if ((_g5 is null)) {
@@ -172,13 +172,13 @@ namespace lanvetor.evtedor.gameData {
 						if (!_g1) {
 							// Same null rule. A non-null value goes through the factory, just as
 							// in the constructor.
-							this._global = ((((value) is null)) ? (((global::lanvetor.evtedor.gameData.OfferData) (default(global::lanvetor.evtedor.gameData.OfferData))) ) : (((global::lanvetor.evtedor.gameData.OfferData) (ChildClassFactory.create<object>("lanvetor.evtedor.gameData.OfferData", @value))) ));
+							this._global = ((((value) is null)) ? (((global::lanvetor.rambo.gameData.OfferData) (default(global::lanvetor.rambo.gameData.OfferData))) ) : (((global::lanvetor.rambo.gameData.OfferData) (ChildClassFactory.create<object>("lanvetor.rambo.gameData.OfferData", @value))) ));
 							{
-								global::System.Action<global::lanvetor.evtedor.gameData.OfferData> _g31 = this.globalChanged;
+								global::System.Action<global::lanvetor.rambo.gameData.OfferData> _g31 = this.globalChanged;
 								if ((_g31 is null)) {
 									
 								} else {
-									global::System.Action<global::lanvetor.evtedor.gameData.OfferData> _hx_local_1 = this.globalChanged;
+									global::System.Action<global::lanvetor.rambo.gameData.OfferData> _hx_local_1 = this.globalChanged;
 									_hx_local_1(this._global);
 								}
 								
@@ -197,13 +197,13 @@ namespace lanvetor.evtedor.gameData {
 					case "lastPacksBought": 
 					{
 						if (!_g1) {
-							this._lastPacksBought = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>) (default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>) (new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_2.__hx_current ?? (OffersData_Dispatch_692__Fun_2.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.evtedor.gameData.PackData>) (OffersData_Dispatch_692__Fun_1.__hx_current ?? (OffersData_Dispatch_692__Fun_1.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_1())).Delegate), @value)))) );
+							this._lastPacksBought = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>) (default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>) (new global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_2.__hx_current ?? (OffersData_Dispatch_692__Fun_2.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_2())).Delegate), ((global::System.Func<object, global::lanvetor.rambo.gameData.PackData>) (OffersData_Dispatch_692__Fun_1.__hx_current ?? (OffersData_Dispatch_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_1())).Delegate), @value)))) );
 							{
-								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>> _g32 = this.lastPacksBoughtChanged;
+								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>> _g32 = this.lastPacksBoughtChanged;
 								if ((_g32 is null)) {
 									
 								} else {
-									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.evtedor.gameData.PackData, global::lanvetor.evtedor.gameData.PackData>> _hx_local_2 = this.lastPacksBoughtChanged;
+									global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.PackData, global::lanvetor.rambo.gameData.PackData>> _hx_local_2 = this.lastPacksBoughtChanged;
 									_hx_local_2(this._lastPacksBought);
 								}
 								
@@ -222,7 +222,7 @@ namespace lanvetor.evtedor.gameData {
 					case "lastShown": 
 					{
 						if (!_g1) {
-							this._lastShown = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, string, string>) (default(global::elravan.clientapi.DispatchingDictionary<string, string, string>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, string, string>) (new global::elravan.clientapi.DispatchingDictionary<string, string, string>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_0.__hx_current ?? (OffersData_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_0())).Delegate), ((global::System.Func<object, string>) (OffersData_Dispatch_692__Fun.__hx_current ?? (OffersData_Dispatch_692__Fun.__hx_current = new global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun())).Delegate), @value)))) );
+							this._lastShown = ((((value) is null)) ? (((global::elravan.clientapi.DispatchingDictionary<string, string, string>) (default(global::elravan.clientapi.DispatchingDictionary<string, string, string>))) ) : (((global::elravan.clientapi.DispatchingDictionary<string, string, string>) (new global::elravan.clientapi.DispatchingDictionary<string, string, string>(((global::System.Func<string, string>) (OffersData_Dispatch_692__Fun_0.__hx_current ?? (OffersData_Dispatch_692__Fun_0.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_0())).Delegate), ((global::System.Func<object, string>) (OffersData_Dispatch_692__Fun.__hx_current ?? (OffersData_Dispatch_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun())).Delegate), @value)))) );
 							{
 								global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, string, string>> _g33 = this.lastShownChanged;
 								if ((_g33 is null)) {
@@ -245,13 +245,13 @@ namespace lanvetor.evtedor.gameData {
 					case "local": 
 					{
 						if (!_g1) {
-							this._local = ((((value) is null)) ? (((global::lanvetor.evtedor.gameData.LocalOfferData) (default(global::lanvetor.evtedor.gameData.LocalOfferData))) ) : (((global::lanvetor.evtedor.gameData.LocalOfferData) (new global::lanvetor.evtedor.gameData.LocalOfferData(value))) ));
+							this._local = ((((value) is null)) ? (((global::lanvetor.rambo.gameData.LocalOfferData) (default(global::lanvetor.rambo.gameData.LocalOfferData))) ) : (((global::lanvetor.rambo.gameData.LocalOfferData) (new global::lanvetor.rambo.gameData.LocalOfferData(value))) ));
 							{
-								global::System.Action<global::lanvetor.evtedor.gameData.LocalOfferData> _g34 = this.localChanged;
+								global::System.Action<global::lanvetor.rambo.gameData.LocalOfferData> _g34 = this.localChanged;
 								if ((_g34 is null)) {
 									
 								} else {
-									global::System.Action<global::lanvetor.evtedor.gameData.LocalOfferData> _hx_local_4 = this.localChanged;
+									global::System.Action<global::lanvetor.rambo.gameData.LocalOfferData> _hx_local_4 = this.localChanged;
 									_hx_local_4(this._local);
 								}
 								
@@ -283,7 +283,7 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Identity key converter used when algoShown is rebuilt in Dispatch. Numeric keys are turned
 	/// into strings.
@@ -292,7 +292,7 @@ namespace lanvetor.evtedor.gameData {
 		public OffersData_Dispatch_692__Fun_6() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_6 __hx_current;
+		public static global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_6 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {
@@ -312,12 +312,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class OffersData_Dispatch_692__Fun_5 : global::haxe.lang.Function {
 		public OffersData_Dispatch_692__Fun_5() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_5 __hx_current;
+		public static global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_5 __hx_current;
 		
 		/// <summary>
 		/// Same slot selection as the other key converters. The value in the float slot is used
@@ -341,12 +341,12 @@ namespace lanvetor.evtedor.gameData {
 }
 
 
-namespace lanvetor.evtedor.gameData {
+namespace lanvetor.rambo.gameData {
 	public class OffersData_Dispatch_692__Fun_4 : global::haxe.lang.Function {
 		public OffersData_Dispatch_692__Fun_4() : base(1, 0) {
 		}
 		
-		public static global::lanvetor.evtedor.gameData.OffersData_Dispatch_692__Fun_4 __hx_current;
+		public static global::lanvetor.rambo.gameData.OffersData_Dispatch_692__Fun_4 __hx_current;
 		
 		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
 			unchecked {

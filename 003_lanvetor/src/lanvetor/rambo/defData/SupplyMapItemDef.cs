@@ -23,7 +23,7 @@ namespace lanvetor.rambo.defData {
                 
                 while (index < count) {
                     int i = index++;
-                    levels[i] = ((MapItemLevelDef) (global::lanvetor.rambo.defData.ChildClassFactory.create<object>("lanvetor.rambo.defData.MapItemLevelDef", rawLevels.__get(i))) );
+                    levels[i] = ((MapItemLevelDef) (global::lanvetor.ChildClassFactory.create<object>("lanvetor.rambo.defData.MapItemLevelDef", rawLevels.__get(i))) );
                 }
             }
             

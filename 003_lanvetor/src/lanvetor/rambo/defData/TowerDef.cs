@@ -90,7 +90,7 @@ namespace lanvetor.rambo.defData {
                 
                 while (index < count) {
                     int i = index++;
-                    levels[i] = ((TowerLevelDef) (global::lanvetor.rambo.defData.ChildClassFactory.create<object>("lanvetor.rambo.defData.TowerLevelDef", rawLevels.__get(i))) );
+                    levels[i] = ((TowerLevelDef) (global::lanvetor.ChildClassFactory.create<object>("lanvetor.rambo.defData.TowerLevelDef", rawLevels.__get(i))) );
                 }
             }
             

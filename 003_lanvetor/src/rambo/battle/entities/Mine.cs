@@ -93,7 +93,7 @@ namespace rambo.battle.entities {
 				
 				#line 42 "mod_Battle.hx"
 				this.triggered = true;
-				if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+				if (((State.instance.eventHandler != default(IEventHandler)))) {
 					State.instance.eventHandler.ObjectTarget(this.id, -1);
 				}
 				

@@ -20,7 +20,7 @@ namespace rambo.battle.entities {
 				rambo.battle.entities.Mine _gthis = this._gthis;
 				int damageRangeSq = ((MapObjectDef) (((MapObjectDef) (_gthis._def) )) ).damageRangeSq;
 				State.instance.attackersBVH.query(_gthis.posX, _gthis.posY, damageRangeSq, ((haxe.lang.Function) (new Mine_trigger_56__Fun(damageRangeSq, _gthis)) ));
-				if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+				if (((State.instance.eventHandler != default(IEventHandler)))) {
 					#line 60 "mod_Battle.hx"
 					State.instance.eventHandler.ObjectDestroy(_gthis.id);
 				}

@@ -55,7 +55,7 @@ namespace rambo.battle.entities {
 				// Damage is fixed at firing, while damageRangeSq is read at impact.
 				int damage = this.stats.damage;
 				#line 83 "mod_Battle.hx"
-				if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+				if (((State.instance.eventHandler != default(IEventHandler)))) {
 					#line 85 "mod_Battle.hx"
 					// The event handler is optional and receives the hit point as doubles divided
 					// by 8.

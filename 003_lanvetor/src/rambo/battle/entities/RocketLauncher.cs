@@ -77,7 +77,7 @@ namespace rambo.battle.entities {
 				// Same flight-time rule as the mortar; projectileSpeed must be non-zero.
 				int timeDelta = (((int) (global::System.Math.Sqrt(((double) (((vecX * vecX) + (vecY * vecY))) ))) ) * 1000) / ((MapObjectDef) (((MapObjectDef) (this._def) )) ).projectileSpeed;
 				int damage = this.stats.damage;
-				if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+				if (((State.instance.eventHandler != default(IEventHandler)))) {
 					State.instance.eventHandler.ObjectShotAt(this.id, new Vec2f((((double) (( ( ((double) ( hitPos_x )) )  / ( (double) ( 8 ) )) )) ), (((double) (( ( ((double) ( hitPos_y )) )  / ( (double) ( 8 ) )) )) )), timeDelta);
 				}
 				
@@ -101,7 +101,7 @@ namespace rambo.battle.entities {
 				// and the start is reported.
 				if ((this.shotsLeft == 0)) {
 					this.shotsLeft = ((MapObjectLevelDef) (((haxe.ds.IntMap) (((MapObjectDef) (this._def) ).levels) ).get(this.level)) ).burstLength;
-					if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+					if (((State.instance.eventHandler != default(IEventHandler)))) {
 						State.instance.eventHandler.ObjectFireStart(this.id);
 					}
 					
@@ -112,7 +112,7 @@ namespace rambo.battle.entities {
 				// After the last rocket shotsLeft is back to zero, so the next call starts a new
 				// burst.
 				if ((this.shotsLeft <= 0)) {
-					if (((State.instance.eventHandler != default(IBattleEventHandler)))) {
+					if (((State.instance.eventHandler != default(IEventHandler)))) {
 						State.instance.eventHandler.ObjectFireEnd(this.id);
 					}
 					

@@ -420,7 +420,7 @@ namespace rambo.modules {
         public  AchievementsModule(global::haxe.lang.EmptyObject empty) {
         }
 
-        public  AchievementsModule(global::rambo.modules.Context context, global::rambo.modules.ConditionProcessor conditions) {
+        public  AchievementsModule(global::rambo.Context context, global::rambo.modules.ConditionProcessor conditions) {
             global::rambo.modules.AchievementsModule.__hx_ctor_rambo_modules_AchievementsModule(this, context, conditions);
         }
 

@@ -6,7 +6,7 @@ namespace rambo.modules._MapModule
 	/// <summary>
 	/// Reacts only to level changes; add, remove and state-change notifications are ignored.
 	/// </summary>
-	public class CommandPostLevelListener : haxe.lang.HxObject, haxe.lang.IHxObject, global::IMapChangeListener
+	public class CommandPostLevelListener : haxe.lang.HxObject, haxe.lang.IHxObject, global::rambo.modules.IMapChangeListener
 	{
 		/// <summary>
 		/// Empty constructor used by the Haxe runtime; context stays unset until assigned.
@@ -16,19 +16,19 @@ namespace rambo.modules._MapModule
 		}
 		
 		
-		public CommandPostLevelListener(global::Context ctx)
+		public CommandPostLevelListener(global::rambo.Context ctx)
 		{
 			global::rambo.modules._MapModule.CommandPostLevelListener.__hx_ctor_rambo_modules__MapModule_CommandPostLevelListener(this, ctx);
 		}
 		
 		
-		public static   void __hx_ctor_rambo_modules__MapModule_CommandPostLevelListener(global::rambo.modules._MapModule.CommandPostLevelListener __hx_this, global::Context ctx)
+		public static   void __hx_ctor_rambo_modules__MapModule_CommandPostLevelListener(global::rambo.modules._MapModule.CommandPostLevelListener __hx_this, global::rambo.Context ctx)
 		{
 			__hx_this.context = ctx;
 		}
 		
 		
-		public global::Context context;
+		public global::rambo.Context context;
 		
 		
 		public virtual   void itemAdded(object item)
@@ -101,7 +101,7 @@ namespace rambo.modules._MapModule
 			{
 				case 427267567:
 				{
-					this.context = ((global::Context) (@value) );
+					this.context = ((global::rambo.Context) (@value) );
 					return @value;
 				}
 				

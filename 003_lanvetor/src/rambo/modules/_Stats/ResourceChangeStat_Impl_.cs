@@ -19,7 +19,7 @@ namespace rambo.modules._Stats
 		/// state. Missing numeric values fall back to defaults instead of failing, so a record is
 		/// always produced.
 		/// </summary>
-		public static object _new(string distinctId, global::rambo.modules.Context context, ResourceChangeType type, ResourceChangeReason reason)
+		public static object _new(string distinctId, global::rambo.Context context, ResourceChangeType type, ResourceChangeReason reason)
 		{
 			object resourceChange = null;
 			// Reason index 32 is reported as "PvP" or "PvE" according to its first parameter.

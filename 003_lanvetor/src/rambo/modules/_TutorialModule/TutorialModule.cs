@@ -5,7 +5,7 @@ namespace rambo.modules._TutorialModule
 	/// Starts tutorial stages from battle outcomes and map cell captures. Each method first checks
 	/// "tutorialStagesDone", so a stage that is already done is not started again.
 	/// </summary>
-	public class TutorialBattleListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules._BattleModule.IBattleResultChangeListener
+	public class TutorialBattleListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules.IBattleResultChangeListener
 	{
 		
 		/// <summary>
@@ -17,19 +17,19 @@ namespace rambo.modules._TutorialModule
 		}
 		
 		
-		public TutorialBattleListener(global::Context ctx)
+		public TutorialBattleListener(global::rambo.Context ctx)
 		{
 			global::rambo.modules._TutorialModule.TutorialBattleListener.__hx_ctor_rambo_modules__TutorialModule_TutorialBattleListener(this, ctx);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules__TutorialModule_TutorialBattleListener(global::rambo.modules._TutorialModule.TutorialBattleListener __hx_this, global::Context ctx)
+		public static void __hx_ctor_rambo_modules__TutorialModule_TutorialBattleListener(global::rambo.modules._TutorialModule.TutorialBattleListener __hx_this, global::rambo.Context ctx)
 		{
 			__hx_this.context = ctx;
 		}
 		
 		
-		public global::Context context;
+		public global::rambo.Context context;
 		
 		/// <summary>
 		/// Always tries the strengthen-squad stage first. Only a lost battle on a "zone" cell with
@@ -343,7 +343,7 @@ namespace rambo.modules._TutorialModule
 				{
 					// Only a mine with a heroLimit above 0 starts "captureMine0". A limit of 0
 					// starts nothing.
-					if (( global::haxe.lang.Runtime.compare(((int) (global::haxe.lang.Runtime.getField_f(global::rambo.modules._DefsModule.CastTools.to_GlobalMapCellMineDef(cell), "heroLimit", 827600097, true)) ), ((int) (0) )) > 0 )) 
+					if (( global::haxe.lang.Runtime.compare(((int) (global::haxe.lang.Runtime.getField_f(global::rambo.CastTools.to_GlobalMapCellMineDef(cell), "heroLimit", 827600097, true)) ), ((int) (0) )) > 0 )) 
 					{
 						this.tryStartCaptureCellTutor("captureMine0", cellId);
 					}
@@ -362,7 +362,7 @@ namespace rambo.modules._TutorialModule
 			this.tryStartOpenGlobalMapTutor();
 			// as_ returns null when the cell is not a story cell. A story cell without
 			// "captureTutorialStage" starts nothing.
-			object storyDef = ((object) (global::rambo.modules._DefsModule.CastTools.as_GlobalMapCellStoryDef(cell)) );
+			object storyDef = ((object) (global::rambo.CastTools.as_GlobalMapCellStoryDef(cell)) );
 			if (( ! (global::haxe.lang.Runtime.refEq(storyDef, null)) )) 
 			{
 				if (global::haxe.root.Reflect.hasField(storyDef, "captureTutorialStage")) 
@@ -385,7 +385,7 @@ namespace rambo.modules._TutorialModule
 			{
 				case 427267567:
 				{
-					this.context = ((global::Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				
@@ -519,7 +519,7 @@ namespace rambo.modules._TutorialModule
 	/// Reacts to map item changes. It is used for headquarters levels and for a mercenary center
 	/// that has finished building.
 	/// </summary>
-	public class TutorialListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules._MapModule.IMapChangeListener
+	public class TutorialListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules.IMapChangeListener
 	{
 		
 		public TutorialListener(global::haxe.lang.EmptyObject empty)
@@ -527,19 +527,19 @@ namespace rambo.modules._TutorialModule
 		}
 		
 		
-		public TutorialListener(global::Context ctx)
+		public TutorialListener(global::rambo.Context ctx)
 		{
 			global::rambo.modules._TutorialModule.TutorialListener.__hx_ctor_rambo_modules__TutorialModule_TutorialListener(this, ctx);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules__TutorialModule_TutorialListener(global::rambo.modules._TutorialModule.TutorialListener __hx_this, global::Context ctx)
+		public static void __hx_ctor_rambo_modules__TutorialModule_TutorialListener(global::rambo.modules._TutorialModule.TutorialListener __hx_this, global::rambo.Context ctx)
 		{
 			__hx_this.context = ctx;
 		}
 		
 		
-		public global::Context context;
+		public global::rambo.Context context;
 		
 		public virtual void itemAdded(object item)
 		{
@@ -573,7 +573,7 @@ namespace rambo.modules._TutorialModule
 			{
 				// The headquarters "levels" array is indexed by the new item level. A level
 				// outside the array leads to a lookup on a missing entry.
-				object hqLevelDef = ((object) (global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(global::rambo.modules._DefsModule.CastTools.to_HeadquartersDef(mapItemDef), "levels", 609205871, true)) ).__get(((int) (global::haxe.lang.Runtime.getField_f(item, "level", 1919096196, true)) )), "mapItemsAmount", 1109118140, true)) );
+				object hqLevelDef = ((object) (global::haxe.lang.Runtime.getField(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(global::rambo.CastTools.to_HeadquartersDef(mapItemDef), "levels", 609205871, true)) ).__get(((int) (global::haxe.lang.Runtime.getField_f(item, "level", 1919096196, true)) )), "mapItemsAmount", 1109118140, true)) );
 				if (( global::haxe.root.Reflect.hasField(hqLevelDef, "heroPlace") && ( global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(hqLevelDef, "heroPlace")) > 0 ) )) 
 				{
 					// "defenders0" is set again on every headquarters level where "heroPlace" is
@@ -669,7 +669,7 @@ namespace rambo.modules._TutorialModule
 		
 		public virtual void itemStateChanged(object item, object oldState)
 		{
-			if (( ! (global::haxe.lang.Runtime.refEq(global::rambo.modules._DefsModule.CastTools.as_MercenaryCenter(item), default(object))) )) 
+			if (( ! (global::haxe.lang.Runtime.refEq(global::rambo.CastTools.as_MercenaryCenter(item), default(object))) )) 
 			{
 				// Fires when a mercenary center leaves the "building" state, whatever the new
 				// state is. It also adds the "boostReminder0" session listener.
@@ -690,7 +690,7 @@ namespace rambo.modules._TutorialModule
 			{
 				case 427267567:
 				{
-					this.context = ((global::Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				
@@ -821,7 +821,7 @@ namespace rambo.modules._TutorialModule
 	/// Starts "enterName0" whenever the player level changes to 4 or higher. It runs again on every
 	/// later level-up, because no done-check is made here.
 	/// </summary>
-	public class PlayerLevelTutorialListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules._PlayerModule.IPlayerChangeListener
+	public class PlayerLevelTutorialListener : global::haxe.lang.HxObject, global::haxe.lang.IHxObject, global::rambo.modules.IPlayerChangeListener
 	{
 		
 		public PlayerLevelTutorialListener(global::haxe.lang.EmptyObject empty)
@@ -829,19 +829,19 @@ namespace rambo.modules._TutorialModule
 		}
 		
 		
-		public PlayerLevelTutorialListener(global::Context ctx)
+		public PlayerLevelTutorialListener(global::rambo.Context ctx)
 		{
 			global::rambo.modules._TutorialModule.PlayerLevelTutorialListener.__hx_ctor_rambo_modules__TutorialModule_PlayerLevelTutorialListener(this, ctx);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules__TutorialModule_PlayerLevelTutorialListener(global::rambo.modules._TutorialModule.PlayerLevelTutorialListener __hx_this, global::Context ctx)
+		public static void __hx_ctor_rambo_modules__TutorialModule_PlayerLevelTutorialListener(global::rambo.modules._TutorialModule.PlayerLevelTutorialListener __hx_this, global::rambo.Context ctx)
 		{
 			__hx_this.context = ctx;
 		}
 		
 		
-		public global::Context context;
+		public global::rambo.Context context;
 		
 		public virtual void levelChanged(int level)
 		{
@@ -859,7 +859,7 @@ namespace rambo.modules._TutorialModule
 			{
 				case 427267567:
 				{
-					this.context = ((global::Context) (value) );
+					this.context = ((global::rambo.Context) (value) );
 					return value;
 				}
 				

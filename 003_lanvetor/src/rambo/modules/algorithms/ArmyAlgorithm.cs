@@ -18,13 +18,13 @@ namespace rambo.modules.algorithms
 		/// Construction is delegated to the static initializer so the base class sets up the shared
 		/// context before this type adds anything.
 		/// </summary>
-		public ArmyAlgorithm(global::rambo.modules.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
+		public ArmyAlgorithm(global::rambo.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.modules.algorithms.ArmyAlgorithm.__hx_ctor_rambo_modules_algorithms_ArmyAlgorithm(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_algorithms_ArmyAlgorithm(global::rambo.modules.algorithms.ArmyAlgorithm __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_algorithms_ArmyAlgorithm(global::rambo.modules.algorithms.ArmyAlgorithm __hx_this, global::rambo.Context context)
 		{
 			global::rambo.modules.algorithms.LocalOfferAlgorithmBase.__hx_ctor_rambo_modules_algorithms_LocalOfferAlgorithmBase(((global::rambo.modules.algorithms.LocalOfferAlgorithmBase) (__hx_this) ), context);
 		}

@@ -13,13 +13,13 @@ namespace rambo.modules.algorithms
 		}
 		
 		
-		public ExperienceAlgorithm(global::rambo.modules.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
+		public ExperienceAlgorithm(global::rambo.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.modules.algorithms.ExperienceAlgorithm.__hx_ctor_rambo_modules_algorithms_ExperienceAlgorithm(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_algorithms_ExperienceAlgorithm(global::rambo.modules.algorithms.ExperienceAlgorithm __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_algorithms_ExperienceAlgorithm(global::rambo.modules.algorithms.ExperienceAlgorithm __hx_this, global::rambo.Context context)
 		{
 			global::rambo.modules.algorithms.LocalOfferAlgorithmBase.__hx_ctor_rambo_modules_algorithms_LocalOfferAlgorithmBase(((global::rambo.modules.algorithms.LocalOfferAlgorithmBase) (__hx_this) ), context);
 		}

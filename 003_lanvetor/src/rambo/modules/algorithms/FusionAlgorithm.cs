@@ -13,13 +13,13 @@ namespace rambo.modules.algorithms
 		}
 		
 		
-		public FusionAlgorithm(global::rambo.modules.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
+		public FusionAlgorithm(global::rambo.Context context) : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.modules.algorithms.FusionAlgorithm.__hx_ctor_rambo_modules_algorithms_FusionAlgorithm(this, context);
 		}
 		
 		
-		public static void __hx_ctor_rambo_modules_algorithms_FusionAlgorithm(global::rambo.modules.algorithms.FusionAlgorithm __hx_this, global::rambo.modules.Context context)
+		public static void __hx_ctor_rambo_modules_algorithms_FusionAlgorithm(global::rambo.modules.algorithms.FusionAlgorithm __hx_this, global::rambo.Context context)
 		{
 			global::rambo.modules.algorithms.LocalOfferAlgorithmBase.__hx_ctor_rambo_modules_algorithms_LocalOfferAlgorithmBase(((global::rambo.modules.algorithms.LocalOfferAlgorithmBase) (__hx_this) ), context);
 		}
