@@ -35,7 +35,7 @@ namespace rambo.battle.entities
 			int posY = this.posY;
 			// Precondition: the target must not sit exactly on the gun's position. Otherwise dist
 			// below is 0 and the integer divisions throw DivideByZeroException.
-			global::rambo.utils.Vec2<int> dir = new global::rambo.utils.Vec2<int>(( this.target.posX - posX ), ( this.target.posY - posY ));
+			global::rambo.battle.Vec2 dir = new global::rambo.battle.Vec2(( this.target.posX - posX ), ( this.target.posY - posY ));
 			int dist = ((int) (global::System.Math.Sqrt((((double) (( ( dir.x * dir.x ) + ( dir.y * dir.y ) )) )))) );
 			int scale = ((int) (( (global::rambo.battle.MapObjectDef) (this._def) ).damageDist) );
 			// Scale before dividing so integer division keeps precision. With dir (3,4), dist 5
@@ -47,13 +47,13 @@ namespace rambo.battle.entities
 			dir.y = ( dir.y / dist );
 			// end lies damageDist map units from the gun along the aim, so the beam runs past the
 			// target.
-			global::rambo.utils.Vec2<int> end = new global::rambo.utils.Vec2<int>(( dir.x + posX ), ( dir.y + posY ));
+			global::rambo.battle.Vec2 end = new global::rambo.battle.Vec2(( dir.x + posX ), ( dir.y + posY ));
 			int damage = ( (global::rambo.battle.MapObjectStats) (this.stats) ).damage;
 			if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
 				// Coordinates go to the display divided by 8 because MapObject places tiles 8 map
 				// units apart. Travel time is 0 because the beam is instant.
-				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), 0);
+				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.battle.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), 0);
 			}
 			
 			int damageRangeSq = ( (global::rambo.battle.MapObjectDef) (this._def) ).damageRangeSq;

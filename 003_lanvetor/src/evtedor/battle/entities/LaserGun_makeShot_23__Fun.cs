@@ -10,7 +10,7 @@ namespace rambo.battle.entities
 	/// </summary>
 	public class LaserGun_makeShot_23__Fun : global::haxe.lang.Function
 	{
-		public LaserGun_makeShot_23__Fun(global::rambo.utils.Vec2<int> hitPos, int damageRangeSq, int damage, global::rambo.battle.entities.LaserGun _gthis) : base(1, 0)
+		public LaserGun_makeShot_23__Fun(global::rambo.battle.Vec2 hitPos, int damageRangeSq, int damage, global::rambo.battle.entities.LaserGun _gthis) : base(1, 0)
 		{
 			this.hitPos = hitPos;
 			this.damageRangeSq = damageRangeSq;
@@ -29,14 +29,14 @@ namespace rambo.battle.entities
 				return false;
 			}
 			
-			global::rambo.utils.Vec2<int> line0 = new global::rambo.utils.Vec2<int>(this._gthis.posX, this._gthis.posY);
+			global::rambo.battle.Vec2 line0 = new global::rambo.battle.Vec2(this._gthis.posX, this._gthis.posY);
 			int dx = ( line0.x - this.hitPos.x );
 			int dy = ( line0.y - this.hitPos.y );
 			// t projects the attacker onto the segment, measured from hitPos toward the gun and
 			// scaled by len2. If t <= 0 the nearest point clamps to hitPos; if t >= len2 it clamps
 			// to the gun.
 			int t = ( ( dx * ( attacker.posX - this.hitPos.x ) ) + ( dy * ( attacker.posY - this.hitPos.y ) ) );
-			global::rambo.utils.Vec2<int> hit;
+			global::rambo.battle.Vec2 hit;
 			if (( t <= 0 )) 
 			{
 				hit = this.hitPos;
@@ -52,7 +52,7 @@ namespace rambo.battle.entities
 				{
 					// Interpolates between the ends. With hitPos (0,0), gun (10,0) and attacker
 					// (4,3): t = 40, len2 = 100, hit = (4,0), squared distance 9.
-					hit = new global::rambo.utils.Vec2<int>(( ( ( ( len2 - t ) * this.hitPos.x ) + ( t * line0.x ) ) / len2 ), ( ( ( ( len2 - t ) * this.hitPos.y ) + ( t * line0.y ) ) / len2 ));
+					hit = new global::rambo.battle.Vec2(( ( ( ( len2 - t ) * this.hitPos.x ) + ( t * line0.x ) ) / len2 ), ( ( ( ( len2 - t ) * this.hitPos.y ) + ( t * line0.y ) ) / len2 ));
 				}
 				
 			}
@@ -68,7 +68,7 @@ namespace rambo.battle.entities
 		}
 		
 		
-		public global::rambo.utils.Vec2<int> hitPos;
+		public global::rambo.battle.Vec2 hitPos;
 		
 		public int damageRangeSq;
 		

@@ -82,7 +82,7 @@ namespace rambo.battle.entities
 			
 			int value1 = in34;
 			// Multiply before dividing by 2^20 so small dist values are not truncated to zero.
-			global::rambo.utils.Vec2<int> end = new global::rambo.utils.Vec2<int>(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
+			global::rambo.battle.Vec2 end = new global::rambo.battle.Vec2(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
 			int dx1 = ( this.posX - end.x );
 			int dy1 = ( this.posY - end.y );
 			// Travel time scales with the actual distance to the spread point. Distance 200 at
@@ -104,7 +104,7 @@ namespace rambo.battle.entities
 			}
 			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
+				global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.battle.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
 			}
 			
 			global::rambo.battle.State s = global::rambo.battle.State.instance;

@@ -28,7 +28,7 @@ namespace rambo.battle.entities
 			}
 			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::rambo.battle.State.instance.eventHandler.ObjectMiss(this._gthis.id, new global::rambo.utils.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.ObjectMiss(this._gthis.id, new global::rambo.battle.Vec2f(( ((double) (this.hitPos_x) )/ ((double) (8) ) ), ( ((double) (this.hitPos_y) )/ ((double) (8) ) )));
 			}
 			
 			return default(object);

@@ -16,13 +16,13 @@ namespace rambo.battle.entities
 		}
 		
 		
-		public MachineGunner(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public MachineGunner(global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.battle.entities.MachineGunner.__hx_ctor_rambo_battle_entities_MachineGunner(this, def, level, posX, posY, squadId, id, levelDef);
 		}
 		
 		
-		public static void __hx_ctor_rambo_battle_entities_MachineGunner(global::rambo.battle.entities.MachineGunner __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)
+		public static void __hx_ctor_rambo_battle_entities_MachineGunner(global::rambo.battle.entities.MachineGunner __hx_this, global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef)
 		{
 			global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
 		}
@@ -36,7 +36,7 @@ namespace rambo.battle.entities
 			int dy = ( this.posY - this.target.posY );
 			// Here spread scales over rangeMin, which must be nonzero. Spread 40 at distance 100
 			// with rangeMin 50 gives 80.
-			int spread = ( ( ( (global::rambo.battle.entities.UnitDef) (this._def) ).spread * ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) ) / ( (global::rambo.battle.entities.UnitDef) (this._def) ).rangeMin );
+			int spread = ( ( ( (global::rambo.battle.UnitDef) (this._def) ).spread * ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) ) / ( (global::rambo.battle.UnitDef) (this._def) ).rangeMin );
 			global::rambo.battle.State r = global::rambo.battle.State.instance;
 			// Two draws from the shared seed, in the same order as MachineGun, so the shot
 			// sequence stays repeatable.
@@ -72,13 +72,13 @@ namespace rambo.battle.entities
 			}
 			
 			int value1 = in34;
-			global::rambo.utils.Vec2<int> end = new global::rambo.utils.Vec2<int>(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
+			global::rambo.battle.Vec2 end = new global::rambo.battle.Vec2(( this.target.posX + ( ( dist * value ) / 1048576 ) ), ( this.target.posY + ( ( dist * value1 ) / 1048576 ) ));
 			int dx1 = ( this.posX - end.x );
 			int dy1 = ( this.posY - end.y );
-			int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx1 * dx1 ) + ( dy1 * dy1 ) )) ))) ) * 1000 ) / ( (global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed );
-			int damage = ( (global::rambo.battle.entities.UnitStats) (this.stats) ).damage;
+			int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx1 * dx1 ) + ( dy1 * dy1 ) )) ))) ) * 1000 ) / ( (global::rambo.battle.UnitDef) (this._def) ).projectileSpeed );
+			int damage = ( (global::rambo.battle.UnitStats) (this.stats) ).damage;
 			// Units use damageRangeUnitSq. Buildings below use damageRangeSq.
-			int damageRangeSq = ( (global::rambo.battle.entities.UnitDef) (this._def) ).damageRangeUnitSq;
+			int damageRangeSq = ( (global::rambo.battle.UnitDef) (this._def) ).damageRangeUnitSq;
 			global::rambo.battle.entities.Unit[] unitHit = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
 			global::rambo.battle.entities.Unit[] units;
 			// The units array must match the BVH queried below, because the callback resolves BVH
@@ -108,7 +108,7 @@ namespace rambo.battle.entities
 			{
 				if (( unitHit[0] == default(global::rambo.battle.entities.Unit) )) 
 				{
-					int damageRangeSq1 = ( (global::rambo.battle.entities.UnitDef) (this._def) ).damageRangeSq;
+					int damageRangeSq1 = ( (global::rambo.battle.UnitDef) (this._def) ).damageRangeSq;
 					global::rambo.battle.State.instance.objBVH.query(end.x, end.y, damageRangeSq1, ((global::haxe.lang.Function) (new global::rambo.battle.entities.MachineGunner_makeShot_38__Fun(objHit, end.y, end.x, damageRangeSq1)) ));
 				}
 				
@@ -133,7 +133,7 @@ namespace rambo.battle.entities
 			}
 			else if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
-				global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
+				global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.battle.Vec2f(( ((double) (end.x) )/ ((double) (8) ) ), ( ((double) (end.y) )/ ((double) (8) ) )), time1);
 			}
 			
 			global::rambo.battle.State s = global::rambo.battle.State.instance;

@@ -49,7 +49,7 @@ namespace rambo.battle.entities
 			if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
 				// Reports the top-left corner of the footprint in tile units.
-				global::rambo.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::rambo.utils.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::rambo.battle.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
 			}
 			
 		}

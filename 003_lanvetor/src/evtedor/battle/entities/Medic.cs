@@ -17,13 +17,13 @@ namespace rambo.battle.entities
 		}
 		
 		
-		public Medic(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
+		public Medic(global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef)  : base(global::haxe.lang.EmptyObject.EMPTY)
 		{
 			global::rambo.battle.entities.Medic.__hx_ctor_rambo_battle_entities_Medic(this, def, level, posX, posY, squadId, id, levelDef);
 		}
 		
 		
-		public static void __hx_ctor_rambo_battle_entities_Medic(global::rambo.battle.entities.Medic __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef)
+		public static void __hx_ctor_rambo_battle_entities_Medic(global::rambo.battle.entities.Medic __hx_this, global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef)
 		{
 			global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
 		}
@@ -48,7 +48,7 @@ namespace rambo.battle.entities
 			global::rambo.battle.entities.Unit other = ( (( _g as global::rambo.battle.entities.Unit )) );
 			// Once a same-side target is at or above its maximum health, the medic re-enters
 			// approach instead of keeping it as a heal target.
-			if (( ( ( ( ( ( ( other != default(global::rambo.battle.entities.Unit) ) && ( ( ( ( ( other.squadId < 0 ) ) ? (true) : (false) ) ? (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) )) : (( ( ( ! (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) ))) ? (true) : (false) ) )) )) ) ) && ( other.health >= ( (global::rambo.battle.entities.UnitStats) (other.stats) ).health ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.IDLE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.RETREATED)) ) )) 
+			if (( ( ( ( ( ( ( other != default(global::rambo.battle.entities.Unit) ) && ( ( ( ( ( other.squadId < 0 ) ) ? (true) : (false) ) ? (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) )) : (( ( ( ! (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) ))) ? (true) : (false) ) )) )) ) ) && ( other.health >= ( (global::rambo.battle.UnitStats) (other.stats) ).health ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.IDLE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.RETREATED)) ) )) 
 			{
 				this.enterApproach(default(object));
 			}
@@ -74,13 +74,13 @@ namespace rambo.battle.entities
 			global::rambo.battle.entities.Medic self = this;
 			// Each call pushes the next scan out by targetUpdatePeriod. Both refreshTarget and
 			// selectAttackerTarget call this method.
-			this.nextScan = ( global::rambo.battle.State.instance.time + ( (global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+			this.nextScan = ( global::rambo.battle.State.instance.time + ( (global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
 			global::rambo.battle.entities.Unit[] target = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
 			// One-element arrays let the callback write back the best target, its score and the
 			// search range. The score starts at -1.
 			int[] score = new int[]{-1};
-			int[] aggroRangeSq = new int[]{( (global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
-			int rangeSq = ( (global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq;
+			int[] aggroRangeSq = new int[]{( (global::rambo.battle.UnitDef) (this._def) ).aggroRangeSq};
+			int rangeSq = ( (global::rambo.battle.UnitDef) (this._def) ).rangeMaxSq;
 			// The search covers attackersBVH only, within aggroRangeSq of the medic.
 			global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, aggroRangeSq[0], ((global::haxe.lang.Function) (new global::rambo.battle.entities.Medic_selectHealTarget_36__Fun(aggroRangeSq, score, target, rangeSq, self)) ));
 			// Null when nothing qualified, in which case callers fall back to base targeting.
@@ -115,13 +115,13 @@ namespace rambo.battle.entities
 				int time = global::rambo.battle.State.instance.time;
 				int dx = ( this.posX - targetX );
 				int dy = ( this.posY - targetY );
-				int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) * 1000 ) / ( (global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed );
-				int heal = ( (global::rambo.battle.entities.UnitStats) (this.stats) ).heal;
+				int time1 = ( ( ((int) (global::System.Math.Sqrt(((double) (( ( dx * dx ) + ( dy * dy ) )) ))) ) * 1000 ) / ( (global::rambo.battle.UnitDef) (this._def) ).projectileSpeed );
+				int heal = ( (global::rambo.battle.UnitStats) (this.stats) ).heal;
 				if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 				{
 					// A heal is reported as a shot at the target's position, not as a shot on its
 					// id.
-					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.utils.Vec2f(( ((double) (targetX) )/ ((double) (8) ) ), ( ((double) (targetY) )/ ((double) (8) ) )), time1);
+					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.battle.Vec2f(( ((double) (targetX) )/ ((double) (8) ) ), ( ((double) (targetY) )/ ((double) (8) ) )), time1);
 				}
 				
 				global::haxe.root.Array<object> events = new global::haxe.root.Array<object>(new object[]{});

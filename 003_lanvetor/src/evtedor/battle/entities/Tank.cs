@@ -8,14 +8,14 @@ namespace rambo.battle.entities {
 		public Tank(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public Tank(rambo.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, rambo.battle.def.UnitLevelDef levelDef) : base(haxe.lang.EmptyObject.EMPTY) {
+		public Tank(rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, rambo.battle.UnitLevelDef levelDef) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
 				global::rambo.battle.entities.Tank.__hx_ctor_rambo_battle_entities_Tank(this, def, level, posX, posY, squadId, id, levelDef);
 			}
 		}
 		
 		
-		public static void __hx_ctor_rambo_battle_entities_Tank(global::rambo.battle.entities.Tank __hx_this, global::rambo.battle.def.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.def.UnitLevelDef levelDef) {
+		public static void __hx_ctor_rambo_battle_entities_Tank(global::rambo.battle.entities.Tank __hx_this, global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef) {
 			unchecked {
 				global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
 			}
@@ -30,7 +30,7 @@ namespace rambo.battle.entities {
 			unchecked {
 				global::rambo.battle.entities.Tank __hx_this = this;
 				int currentTime = global::rambo.battle.State.instance.time;
-				int spread = ((global::rambo.battle.def.UnitDef) (((object) (this._def) )) ).spread;
+				int spread = ((global::rambo.battle.UnitDef) (((object) (this._def) )) ).spread;
 				global::rambo.battle.State gs = global::rambo.battle.State.instance;
 				// Linear congruential step; the seed always stays in 0..233279 after the mask and
 				// modulo.
@@ -47,10 +47,10 @@ namespace rambo.battle.entities {
 				int x1 = 0;
 				if ((x > 180)) {
 					x = (360 - x);
-					x1 = -(global::rambo.battle.utils.MathUtils.sinTable[x]);
+					x1 = -(global::rambo.battle.MathUtils.sinTable[x]);
 				}
 				else {
-					x1 = global::rambo.battle.utils.MathUtils.sinTable[x];
+					x1 = global::rambo.battle.MathUtils.sinTable[x];
 				}
 				
 				// Adding 90 degrees turns the sine lookup into a cosine for the Y offset.
@@ -59,10 +59,10 @@ namespace rambo.battle.entities {
 				int x2 = 0;
 				if ((angle1 > 180)) {
 					angle1 = (360 - angle1);
-					x2 = -(global::rambo.battle.utils.MathUtils.sinTable[angle1]);
+					x2 = -(global::rambo.battle.MathUtils.sinTable[angle1]);
 				}
 				else {
-					x2 = global::rambo.battle.utils.MathUtils.sinTable[angle1];
+					x2 = global::rambo.battle.MathUtils.sinTable[angle1];
 				}
 				
 				// The table values are scaled so that dividing by 1048576 gives whole map units.
@@ -75,12 +75,12 @@ namespace rambo.battle.entities {
 				// time moves in steps.
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
 				// A zero projectileSpeed in the def would divide by zero here.
-				int flightTime = ((int) (( dist / ((global::rambo.battle.def.UnitDef) (((object) (this._def) )) ).projectileSpeed )) );
+				int flightTime = ((int) (( dist / ((global::rambo.battle.UnitDef) (((object) (this._def) )) ).projectileSpeed )) );
 				int damage = this.stats.damage;
 				if ((global::rambo.battle.State.instance.eventHandler != null)) {
 					// Map coordinates are divided by 8 to give the position reported to the event
 					// handler.
-					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
+					global::rambo.battle.State.instance.eventHandler.UnitShotAt(this.id, new global::rambo.battle.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
 				}
 				
 				global::rambo.battle.State gstate = global::rambo.battle.State.instance;

@@ -8,14 +8,14 @@ namespace rambo.battle.entities {
 		public TeslaGun(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public TeslaGun(rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
+		public TeslaGun(rambo.battle.MapObjectDef def, rambo.battle.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
 				global::rambo.battle.entities.TeslaGun.__hx_ctor_rambo_battle_entities_TeslaGun(this, def, desc, id);
 			}
 		}
 		
 		
-		public static void __hx_ctor_rambo_battle_entities_TeslaGun(global::rambo.battle.entities.TeslaGun __hx_this, rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) {
+		public static void __hx_ctor_rambo_battle_entities_TeslaGun(global::rambo.battle.entities.TeslaGun __hx_this, rambo.battle.MapObjectDef def, rambo.battle.ObjectState desc, int id) {
 			unchecked {
 				global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
 			}
@@ -38,9 +38,9 @@ namespace rambo.battle.entities {
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
 				// Flight time uses truncated whole-unit distance times 1000 divided by
 				// projectileSpeed, as in the other shots.
-				int flightTime = ((int) (( dist / ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
+				int flightTime = ((int) (( dist / ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
 				if ((global::rambo.battle.State.instance.eventHandler != null)) {
-					global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.battle.utils.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
+					global::rambo.battle.State.instance.eventHandler.ObjectShotAt(this.id, new global::rambo.battle.Vec2f(((object) ((hitPosX / 8.0)) ), ((object) ((hitPosY / 8.0)) )), ((int) (( flightTime )) ));
 				}
 				
 				global::rambo.battle.State gs = global::rambo.battle.State.instance;

@@ -22,7 +22,7 @@ namespace rambo.battle.entities {
 		
 		public override object __hx_invoke0_o() {
 			unchecked {
-				int damageRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._gthis._def) )) ).damageRangeSq;
+				int damageRangeSq = ((global::rambo.battle.MapObjectDef) (((object) (this._gthis._def) )) ).damageRangeSq;
 				// Units are collected before any damage so health changes during the query cannot
 				// affect which units are found.
 				global::haxe.root.Array units2 = new global::haxe.root.Array(new object[]{});

@@ -8,14 +8,14 @@ namespace rambo.battle.entities {
 		public Turret(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY) {
 		}
 		
-		public Turret(rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
+		public Turret(rambo.battle.MapObjectDef def, rambo.battle.ObjectState desc, int id) : base(haxe.lang.EmptyObject.EMPTY) {
 			unchecked {
 				global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(this, def, desc, id);
 			}
 		}
 		
 		
-		public static void __hx_ctor_rambo_battle_entities_Turret(global::rambo.battle.entities.Turret __hx_this, rambo.battle.def.MapObjectDef def, rambo.battle.entities.ObjectState desc, int id) {
+		public static void __hx_ctor_rambo_battle_entities_Turret(global::rambo.battle.entities.Turret __hx_this, rambo.battle.MapObjectDef def, rambo.battle.ObjectState desc, int id) {
 			unchecked {
 				// Set before the base constructor runs, which may read it.
 				__hx_this.nextScan = 0;
@@ -104,9 +104,9 @@ namespace rambo.battle.entities {
 				global::rambo.battle.entities.Turret _gthis = this;
 				// One-element arrays let the callback write back its results.
 				global::rambo.battle.entities.Unit[] bestObj = new global::rambo.battle.entities.Unit[]{default(global::rambo.battle.entities.Unit)};
-				int[] searchRangeSq = new int[]{((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
+				int[] searchRangeSq = new int[]{((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
 				int[] bestValSq = new int[]{searchRangeSq[0]};
-				int minRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
+				int minRangeSq = ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
 				global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, searchRangeSq[0], ((haxe.lang.Function) (new global::rambo.battle.entities.Turret_closestTarget_67__Fun(searchRangeSq, minRangeSq, bestValSq, bestObj, _gthis)) ));
 				return bestObj[0];
 			}
@@ -120,9 +120,9 @@ namespace rambo.battle.entities {
 		public virtual rambo.battle.entities.Unit thresholdTarget() {
 			unchecked {
 				global::rambo.battle.entities.Turret _gthis = this;
-				int minRangeSq = ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
+				int minRangeSq = ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMinSq;
 				int[] found = new int[1];
-				int[] searchRangeSq = new int[]{((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
+				int[] searchRangeSq = new int[]{((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMaxSq};
 				int bestCount = 4;
 				global::rambo.battle.entities.Unit[] bestObj = new global::rambo.battle.entities.Unit[bestCount];
 				int[] bestValSq = new int[bestCount];
@@ -152,7 +152,7 @@ namespace rambo.battle.entities {
 				// The cost is treated as a squared distance: root, add the threshold, square
 				// again. For example, best 100 and threshold 5 gives 15 squared, 225.
 				int minDist = ((int) (( global::System.Math.Sqrt((((double) (bestValSq[0]) ))) )) );
-				int thresholdDist = ((int) (( minDist + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold )) );
+				int thresholdDist = ((int) (( minDist + ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetThreshold )) );
 				int thresholdDistSq = (thresholdDist * thresholdDist);
 				// Trims from the worst end. The loop stops at the best entry, which always passes
 				// its own threshold.
@@ -179,8 +179,8 @@ namespace rambo.battle.entities {
 					return;
 				}
 				
-				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetSearchPeriod );
-				this.target = ((( ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetSearchPeriod );
+				this.target = ((( ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
 				if ((this.target != null)) {
 					if ((global::rambo.battle.State.instance.eventHandler != null)) {
 						global::rambo.battle.State.instance.eventHandler.ObjectTarget(this.id, this.target.id);
@@ -199,7 +199,7 @@ namespace rambo.battle.entities {
 		public virtual void enterAttack() {
 			unchecked {
 				this.state = global::rambo.battle.entities.TurretState.ATTACK;
-				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
 				int val = this.nextShot;
 				int val1 = ( global::rambo.battle.State.instance.time + this.stats.shotDelay );
 				// The first shot waits at least shotDelay after a target is acquired.
@@ -228,7 +228,7 @@ namespace rambo.battle.entities {
 					this.makeShot();
 					// Retargeting while attacking happens only when targetUpdatePeriod is
 					// positive.
-					if ((((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod > 0)) {
+					if ((((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod > 0)) {
 						this.updateTarget();
 					}
 					
@@ -247,8 +247,8 @@ namespace rambo.battle.entities {
 					return;
 				}
 				
-				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
-				rambo.battle.entities.Unit newTarget = ((( ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
+				this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetUpdatePeriod );
+				rambo.battle.entities.Unit newTarget = ((( ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).targetThreshold > 0 )) ? (this.thresholdTarget()) : (this.closestTarget()));
 				if (((newTarget != null) && ((object) (this.target) != (object) (newTarget)))) {
 					this.target = newTarget;
 					if ((global::rambo.battle.State.instance.eventHandler != null)) {
@@ -274,7 +274,7 @@ namespace rambo.battle.entities {
 				int dx = (this.posX - this.target.posX);
 				int dy = (this.posY - this.target.posY);
 				int dist = ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) );
-				if (( ( ( dist > ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMax ) || ( dist < ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).rangeMin ) ) )) {
+				if (( ( ( dist > ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMax ) || ( dist < ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).rangeMin ) ) )) {
 					return false;
 				}
 				
@@ -298,7 +298,7 @@ namespace rambo.battle.entities {
 				int dx = (this.posX - t.posX);
 				int dy = (this.posY - t.posY);
 				int dist = (((int) (( ((int) (( global::System.Math.Sqrt((((double) (((dx * dx) + (dy * dy))) ))) )) )) )) * 1000);
-				int flightTime = ((int) (( dist / ((global::rambo.battle.def.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
+				int flightTime = ((int) (( dist / ((global::rambo.battle.MapObjectDef) (((object) (this._def) )) ).projectileSpeed )) );
 				int damage = this.stats.damage;
 				if ((global::rambo.battle.State.instance.eventHandler != null)) {
 					global::rambo.battle.State.instance.eventHandler.ObjectShotOn(this.id, t.id, ((int) (( flightTime )) ));

@@ -45,7 +45,7 @@ namespace rambo.battle.entities {
 					return this.searchRangeSq[0];
 				}
 				
-				int priority = ((global::rambo.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
+				int priority = ((global::rambo.battle.UnitDef) (((object) (obj._def) )) ).priority;
 				// Cost is distance squared scaled by (100/priority) squared. For example, dist 400
 				// with priority 200 gives 100. A priority of 0 would divide by zero.
 				int cost = ((((dist * 100) / priority) * 100) / priority);

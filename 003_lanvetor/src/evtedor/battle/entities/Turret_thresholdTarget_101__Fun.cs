@@ -48,7 +48,7 @@ namespace rambo.battle.entities {
 				}
 				
 				int bestCount = 3;
-				int priority = ((global::rambo.battle.def.UnitDef) (((object) (obj._def) )) ).priority;
+				int priority = ((global::rambo.battle.UnitDef) (((object) (obj._def) )) ).priority;
 				int cost = ((((dist * 100) / priority) * 100) / priority);
 				// When all four slots are full, a unit costing more than the worst kept is
 				// dropped.

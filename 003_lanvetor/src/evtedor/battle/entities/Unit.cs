@@ -29,13 +29,13 @@ namespace rambo.battle.entities {
         /// </summary>
         public int moveSpeedup;
         public int shotSpeedup;
-        public global::rambo.battle.entities.UnitStats stats;
+        public global::rambo.battle.UnitStats stats;
         /// <summary>
         /// A Building or Unit being approached or attacked. Null for a plain move or when nothing
         /// was found.
         /// </summary>
         public global::rambo.battle.entities.Entity target;
-        public global::rambo.battle.entities.Flare targetFlare;
+        public global::rambo.battle.Flare targetFlare;
         /// <summary>
         /// While true, periodic retargeting leaves the target alone; cancelTarget clears it.
         /// </summary>
@@ -67,7 +67,7 @@ namespace rambo.battle.entities {
         /// <summary>
         /// Spawn point of a defender; null for attackers.
         /// </summary>
-        public global::rambo.battle.entities.Vec2 defenderPos;
+        public global::rambo.battle.Vec2 defenderPos;
         public bool deployed;
         public int nextIdleTick;
         /// <summary>
@@ -103,7 +103,7 @@ namespace rambo.battle.entities {
         public Unit(global::haxe.lang.EmptyObject empty) : base(global::haxe.lang.EmptyObject.EMPTY) {
         }
         
-        public Unit(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
+        public Unit(global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
             global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(this, def, level, posX, posY, squadId, id, levelDef);
         }
         
@@ -114,7 +114,7 @@ namespace rambo.battle.entities {
         /// starts INACTIVE, takes the squad's hero or unit stats, and reserves nothing until it
         /// moves.
         /// </summary>
-        public static void __hx_ctor_rambo_battle_entities_Unit(global::rambo.battle.entities.Unit __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) {
+        public static void __hx_ctor_rambo_battle_entities_Unit(global::rambo.battle.entities.Unit __hx_this, global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef) {
             __hx_this.burnDotMap = new global::haxe.ds.IntMap();
             __hx_this.burnDot = 0;
             __hx_this.burnCount = 0;
@@ -143,7 +143,7 @@ namespace rambo.battle.entities {
             __hx_this.posX = posX;
             __hx_this.posY = posY;
             __hx_this.state = ( (__hx_this.squadId < 0) ? global::rambo.battle.entities.UnitState.IDLE : global::rambo.battle.entities.UnitState.INACTIVE );
-            __hx_this.stats = new global::rambo.battle.entities.UnitStats(def);
+            __hx_this.stats = new global::rambo.battle.UnitStats(def);
             if ((__hx_this.squadId < 0)) {
                 if ((levelDef != null)) {
                     __hx_this.stats.health = levelDef.health;
@@ -152,13 +152,13 @@ namespace rambo.battle.entities {
                 } else {
                     // Without a levelDef, def.levels must hold an entry for this level.
                     var _this = def.levels;
-                    global::rambo.battle.entities.UnitLevelDef def1 = ((global::rambo.battle.entities.UnitLevelDef) (_this.@get(level)) );
+                    global::rambo.battle.UnitLevelDef def1 = ((global::rambo.battle.UnitLevelDef) (_this.@get(level)) );
                     __hx_this.stats.health = def1.health;
                     var _this1 = def.levels;
-                    global::rambo.battle.entities.UnitLevelDef def2 = ((global::rambo.battle.entities.UnitLevelDef) (_this1.@get(level)) );
+                    global::rambo.battle.UnitLevelDef def2 = ((global::rambo.battle.UnitLevelDef) (_this1.@get(level)) );
                     __hx_this.stats.damage = def2.damage;
                     var _this2 = def.levels;
-                    global::rambo.battle.entities.UnitLevelDef def3 = ((global::rambo.battle.entities.UnitLevelDef) (_this2.@get(level)) );
+                    global::rambo.battle.UnitLevelDef def3 = ((global::rambo.battle.UnitLevelDef) (_this2.@get(level)) );
                     __hx_this.stats.heal = def3.heal;
                 }
                 __hx_this.stats.speed = def.speed;
@@ -192,13 +192,13 @@ namespace rambo.battle.entities {
             // targetPosOccupied tells later moves and cancelTargetPos that this spawn reservation
             // has to be released.
             if ((__hx_this.squadId < 0)) {
-                __hx_this.defenderPos = new global::rambo.battle.entities.Vec2(posX, posY);
+                __hx_this.defenderPos = new global::rambo.battle.Vec2(posX, posY);
                 global::rambo.battle.entities.State.instance.occupancy.occupyPoint(posX, posY, def.cellSize);
                 __hx_this.targetPosOccupied = true;
             }
             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
                 // Positions are reported divided by 8; defenders report squad −1.
-                global::rambo.battle.entities.State.instance.eventHandler.UnitCreate(def.name, id, new global::rambo.battle.entities.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).extId ) ));
+                global::rambo.battle.entities.State.instance.eventHandler.UnitCreate(def.name, id, new global::rambo.battle.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).extId ) ));
             }
         }
         
@@ -216,7 +216,7 @@ namespace rambo.battle.entities {
         /// Only sets the position and the flag; there is no reservation and no event. The flag
         /// changes how orderRetreat treats an inactive unit.
         /// </summary>
-        public virtual void deployAt(global::rambo.battle.entities.Vec2 pos) {
+        public virtual void deployAt(global::rambo.battle.Vec2 pos) {
             this.deployed = true;
             this.posX = pos.x;
             this.posY = pos.y;
@@ -246,7 +246,7 @@ namespace rambo.battle.entities {
                     // Example: a bonus of 20 gives addEnergy 300·120/100 = 360. Integer division
                     // truncates.
                     global::rambo.battle.entities.State.instance.addEnergy(( ( 300 * ( 100 + bonus ) ) / 100 ));
-                    if (((global::rambo.battle.entities.UnitDef) (this._def) ).isHero) {
+                    if (((global::rambo.battle.UnitDef) (this._def) ).isHero) {
                         global::rambo.battle.entities.State.instance.deadDefenderHeroes.@set(this.id, true);
                     }
                 }
@@ -312,9 +312,9 @@ namespace rambo.battle.entities {
                     // The release uses the previous destination, so targetPosX/Y must describe the
                     // cell actually reserved whenever targetPosOccupied is true.
                     if (this.targetPosOccupied) {
-                        global::rambo.battle.entities.State.instance.occupancy.releasePoint(prevx, prevy, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
+                        global::rambo.battle.entities.State.instance.occupancy.releasePoint(prevx, prevy, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                     }
-                    global::rambo.battle.entities.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.entities.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                     this.targetPosOccupied = true;
                     this.updateSubGoal();
                 }
@@ -380,7 +380,7 @@ namespace rambo.battle.entities {
             // the ray to it still touches that object.
             while (true) {
                 global::rambo.battle.entities.MapObject[] pathBlocking = new global::rambo.battle.entities.MapObject[]{null};
-                global::rambo.battle.entities.HitResult[] pathHit = new global::rambo.battle.entities.HitResult[]{new global::rambo.battle.entities.HitResult(800, 1, false)};
+                global::rambo.battle.HitResult[] pathHit = new global::rambo.battle.HitResult[]{new global::rambo.battle.HitResult(800, 1, false)};
                 global::rambo.battle.entities.State.instance.objBVH.raycast(this.posX, this.posY, pathTargetX[0], pathTargetY[0], new global::rambo.battle.entities.Unit_updateSubGoal_275__Fun(pathTargetY, pathTargetX, pathHit, pathBlocking, _gthis));
                 if ((pathBlocking[0] == null)) {
                     break;
@@ -484,7 +484,7 @@ namespace rambo.battle.entities {
             this.subGoalEndY = subGoalY;
             this.subGoalObj = subGoalObj;
             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitMove(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::rambo.battle.entities.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
+                global::rambo.battle.entities.State.instance.eventHandler.UnitMove(this.id, new global::rambo.battle.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::rambo.battle.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
             }
         }
         
@@ -704,7 +704,7 @@ namespace rambo.battle.entities {
             if ((this.squadId < 0)) {
                 int dx = ( this.defenderPos.x - unit.posX );
                 int dy = ( this.defenderPos.y - unit.posY );
-                if ((( dx * dx + (( dy * dy ))) > ((global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq)) {
+                if ((( dx * dx + (( dy * dy ))) > ((global::rambo.battle.UnitDef) (this._def) ).aggroRangeSq)) {
                     this.enterApproach(null);
                     return;
                 }
@@ -778,7 +778,7 @@ namespace rambo.battle.entities {
             // back to approach; size plays no part in this check.
             int rangeX = ( this.posX - this.target.posX );
             int rangeY = ( this.posY - this.target.posY );
-            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
+            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.UnitDef) (this._def) ).rangeMaxSq))) {
                 this.enterApproach(null);
                 return;
             }
@@ -815,15 +815,15 @@ namespace rambo.battle.entities {
                 // between ticks, targets and states, so an interrupted burst resumes where it
                 // stopped. Start and end events are sent only for bursts longer than one shot.
                 if ((this.shotsLeft == 0)) {
-                    this.shotsLeft = ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                    this.shotsLeft = ((global::rambo.battle.UnitDef) (this._def) ).burstLength;
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
                         global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShot();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
                         global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     // Example: burstReload 800 at shotSpeedup 125 waits 640 after a burst's last
@@ -851,7 +851,7 @@ namespace rambo.battle.entities {
             }
             int rangeX = ( this.posX - this.target.posX );
             int rangeY = ( this.posY - this.target.posY );
-            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMaxSq))) {
+            if ((( ( rangeX * rangeX + (( rangeY * rangeY )) ) > ((global::rambo.battle.UnitDef) (this._def) ).rangeMaxSq))) {
                 this.enterApproach(null);
                 return;
             }
@@ -861,15 +861,15 @@ namespace rambo.battle.entities {
             }
             while ((global::rambo.battle.entities.State.instance.time >= this.nextShot)) {
                 if ((this.shotsLeft == 0)) {
-                    this.shotsLeft = ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                    this.shotsLeft = ((global::rambo.battle.UnitDef) (this._def) ).burstLength;
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
                         global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShotAtUnit();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::rambo.battle.entities.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
                         global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     this.nextShot += ((int) ((( ( ( ( ( this.stats.burstReload * 100 ) )|0) ) ) / this.shotSpeedup) ));
@@ -896,7 +896,7 @@ namespace rambo.battle.entities {
             int shotDistY = ( this.posY - targetObj.posY );
             // Flight time = distance·1000/projectileSpeed, e.g. distance 100 at speed 500 gives
             // 200. projectileSpeed must be non-zero, since this is int division.
-            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed;
+            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
                 global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, true, shotTime);
@@ -909,7 +909,7 @@ namespace rambo.battle.entities {
                 gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
-            global::rambo.battle.entities.TimeoutEvent value = new global::rambo.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShot_629__Fun(targetObj, shotDamage), id);
+            global::rambo.battle.TimeoutEvent value = new global::rambo.battle.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShot_629__Fun(targetObj, shotDamage), id);
             gameState.timeout[i] = value;
         }
         
@@ -922,7 +922,7 @@ namespace rambo.battle.entities {
             global::rambo.battle.entities.Unit targetObj = ((global::rambo.battle.entities.Unit) (this.target) );
             int shotDistX = ( this.posX - targetObj.posX );
             int shotDistY = ( this.posY - targetObj.posY );
-            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.entities.UnitDef) (this._def) ).projectileSpeed;
+            int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
                 global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, false, shotTime);
@@ -933,7 +933,7 @@ namespace rambo.battle.entities {
                 gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
-            global::rambo.battle.entities.TimeoutEvent value = new global::rambo.battle.entities.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShotAtUnit_642__Fun(targetObj, shotDamage), id);
+            global::rambo.battle.TimeoutEvent value = new global::rambo.battle.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShotAtUnit_642__Fun(targetObj, shotDamage), id);
             gameState.timeout[i] = value;
         }
         
@@ -944,7 +944,7 @@ namespace rambo.battle.entities {
         /// empty.
         /// </summary>
         public virtual global::rambo.battle.entities.Entity selectAttackerTarget() {
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             int num = 0;
             global::rambo.battle.entities.Entity[] targetChoice = new global::rambo.battle.entities.Entity[]{null, null};
             int[] distChoice = new int[]{0, 0};
@@ -1011,9 +1011,9 @@ namespace rambo.battle.entities {
         /// </summary>
         public virtual global::rambo.battle.entities.Entity selectDefenderTarget() {
             global::rambo.battle.entities.Unit _gthis = this;
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             int[] stack = new int[]{0};
-            int[] range = new int[]{((global::rambo.battle.entities.UnitDef) (this._def) ).aggroRangeSq};
+            int[] range = new int[]{((global::rambo.battle.UnitDef) (this._def) ).aggroRangeSq};
             int[] foundExtId = new int[]{-1, -1, -1, -1};
             int[] dist = new int[]{range[0], range[0], range[0], range[0]};
             {
@@ -1067,7 +1067,7 @@ namespace rambo.battle.entities {
                         if ((( ( dx * dx + (( dy * dy )) )|0) <= 64)) {
                             this.state = global::rambo.battle.entities.UnitState.IDLE;
                             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                             }
                         } else {
                             this.orderTargetPos(((int) (this.defenderPos.x) ), ((int) (this.defenderPos.y) ), 8);
@@ -1095,10 +1095,10 @@ namespace rambo.battle.entities {
         /// Returns true after a switch, and the caller must then end its update.
         /// </summary>
         public virtual bool _refreshTarget() {
-            if ( ( ( this.forceTarget || ( ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::rambo.battle.entities.State.instance.time ))) ) {
+            if ( ( ( this.forceTarget || ( ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::rambo.battle.entities.State.instance.time ))) ) {
                 return false;
             }
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.entities.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             if (this.retreating) {
                 return false;
             }
@@ -1153,8 +1153,8 @@ namespace rambo.battle.entities {
             this.orgTargetY = this.target.posY;
             int posX = ( this.posX - this.target.posX );
             int posY = ( this.posY - this.target.posY );
-            int range = ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMin;
-            int rangeMax = ((global::rambo.battle.entities.UnitDef) (this._def) ).rangeMax;
+            int range = ((global::rambo.battle.UnitDef) (this._def) ).rangeMin;
+            int rangeMax = ((global::rambo.battle.UnitDef) (this._def) ).rangeMax;
             global::rambo.battle.entities.Entity _g = this.target;
             // For buildings both ranges grow by the building's size. Example: rangeMin 16,
             // rangeMax 40 and size 24 give 40 and 64.
@@ -1171,7 +1171,7 @@ namespace rambo.battle.entities {
                 if ( ( ( this.targetPosOccupied && ( this.targetPosX == this.posX ) ) && ( this.targetPosY == this.posY ) ) ) {
                     this.targetReached();
                 } else {
-                    global::rambo.battle.entities.Vec2 pos = new global::rambo.battle.entities.Vec2(this.posX, this.posY);
+                    global::rambo.battle.Vec2 pos = new global::rambo.battle.Vec2(this.posX, this.posY);
                     if ((!(global::rambo.battle.entities.State.instance.occupancy.checkCell(this.posX, this.posY)))) {
                         pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -16, this.posX, this.posY);
                         // The jitter −2 + seed·4/233280 is one of −2, −1, 0 or 1 and offsets the
@@ -1187,7 +1187,7 @@ namespace rambo.battle.entities {
             } else {
                 // Out of range: a free point is requested at the target's position with rangeMin
                 // as the range argument, then jittered the same way.
-                global::rambo.battle.entities.Vec2 pos1 = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
+                global::rambo.battle.Vec2 pos1 = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
                 global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
                 pos1.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
                 global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
@@ -1203,10 +1203,10 @@ namespace rambo.battle.entities {
         /// </summary>
         public virtual void cancelTargetPos() {
             if (this.targetPosOccupied) {
-                global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
+                global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
             }
             if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
             }
             this.targetPosOccupied = false;
             this.targetPosX = this.posX;
@@ -1250,7 +1250,7 @@ namespace rambo.battle.entities {
             if ((( ( dx * dx + (( dy * dy )) ) <= ( range * range ) ))) {
                 this.targetReached();
             } else if ((range > 0)) {
-                global::rambo.battle.entities.Vec2 pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
+                global::rambo.battle.Vec2 pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
                 // Same jitter as in updateTargetPos, two seed draws, x first.
                 global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
                 pos.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
@@ -1427,11 +1427,11 @@ namespace rambo.battle.entities {
             }
             if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 if (this.targetPosOccupied) {
-                    global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.entities.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                 }
                 this.targetPosOccupied = false;
                 if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                    global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.entities.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                    global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                 }
             }
         }
@@ -1953,7 +1953,7 @@ namespace rambo.battle.entities {
                     
                     case 508766257:
                     {
-                        this.defenderPos = ((global::rambo.battle.entities.Vec2) (value) );
+                        this.defenderPos = ((global::rambo.battle.Vec2) (value) );
                         return value;
                     }
                     
@@ -2043,7 +2043,7 @@ namespace rambo.battle.entities {
                     
                     case 316935101:
                     {
-                        this.targetFlare = ((global::rambo.battle.entities.Flare) (value) );
+                        this.targetFlare = ((global::rambo.battle.Flare) (value) );
                         return value;
                     }
                     
@@ -2055,7 +2055,7 @@ namespace rambo.battle.entities {
                     
                     case 67859999:
                     {
-                        this.stats = ((global::rambo.battle.entities.UnitStats) (value) );
+                        this.stats = ((global::rambo.battle.UnitStats) (value) );
                         return value;
                     }
                     
@@ -3149,7 +3149,7 @@ namespace rambo.battle.entities {
                     
                     case 10893050:
                     {
-                        this.deployAt(((global::rambo.battle.entities.Vec2) (dynargs.__get(0)) ));
+                        this.deployAt(((global::rambo.battle.Vec2) (dynargs.__get(0)) ));
                         break;
                     }
                     

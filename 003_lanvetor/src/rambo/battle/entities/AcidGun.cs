@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public AcidGun(global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public AcidGun(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.AcidGun.__hx_ctor_rambo_battle_entities_AcidGun(this, def, desc, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_AcidGun(global::rambo.battle.entities.AcidGun __hx_this, global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) {
+    public static void __hx_ctor_rambo_battle_entities_AcidGun(global::rambo.battle.entities.AcidGun __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) {
       global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
     }
     
@@ -29,7 +29,7 @@ namespace rambo.battle.entities {
       #line 13 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
       base.makeShot();
       #line 14 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
-      this.castEffect(new global::rambo.battle.entities.Vec2(this.target.posX, this.target.posY));
+      this.castEffect(new global::rambo.battle.Vec2(this.target.posX, this.target.posY));
     }
     
     
@@ -37,12 +37,12 @@ namespace rambo.battle.entities {
     /// Collects the attackers inside damageRangeSq of hitPos, marks them with acid, and schedules a
     /// timeout that removes the acid again.
     /// </summary>
-    public virtual void castEffect(global::rambo.battle.entities.Vec2 hitPos) {
+    public virtual void castEffect(global::rambo.battle.Vec2 hitPos) {
       #line 18 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
       global::rambo.battle.entities.AcidGun _gthis = this;
       #line 19 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
       // The range is squared so the distance test avoids a square root.
-      int effectRangeSq = ((global::rambo.battle.entities.MapObjectDef) (this._def) ).damageRangeSq;
+      int effectRangeSq = ((global::rambo.battle.MapObjectDef) (this._def) ).damageRangeSq;
       #line 20 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
       global::haxe.root.Array units = new global::haxe.root.Array(new object[0]);
       #line 21 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
@@ -55,7 +55,7 @@ namespace rambo.battle.entities {
         #line 28 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
         // Damage per tick is a percent of shot damage, using integer division: damage 45 and
         // dotPercent 30 give 1350 / 100 = 13.
-        int dot = ( this.stats.damage * ((global::rambo.battle.entities.MapObjectDef) (this._def) ).dotPercent ) / 100;
+        int dot = ( this.stats.damage * ((global::rambo.battle.MapObjectDef) (this._def) ).dotPercent ) / 100;
         #line 29 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
         // The turret id is passed so each unit can tell which source applied the acid and remove
         // it later.
@@ -130,7 +130,7 @@ namespace rambo.battle.entities {
         case 1759512240:
         {
           #line 10 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
-          this.castEffect(((global::rambo.battle.entities.Vec2) (dynargs.__get(0)) ));
+          this.castEffect(((global::rambo.battle.Vec2) (dynargs.__get(0)) ));
           #line 10 "rambo-battle/src/rambo/battle/entities/AcidGun.hx"
           break;
         }
@@ -156,7 +156,7 @@ namespace rambo.battle.entities {
   /// </summary>
   public class AcidGun_castEffect_18__Fun : global::haxe.lang.Function {
     
-    public AcidGun_castEffect_18__Fun(global::haxe.root.Array units, global::rambo.battle.entities.Vec2 hitPos, int effectRangeSq) : base(1, 1) {
+    public AcidGun_castEffect_18__Fun(global::haxe.root.Array units, global::rambo.battle.Vec2 hitPos, int effectRangeSq) : base(1, 1) {
       this.units = units;
       this.hitPos = hitPos;
       this.effectRangeSq = effectRangeSq;
@@ -165,7 +165,7 @@ namespace rambo.battle.entities {
     
     public global::haxe.root.Array units;
     
-    public global::rambo.battle.entities.Vec2 hitPos;
+    public global::rambo.battle.Vec2 hitPos;
     
     public int effectRangeSq;
     

@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public Building(global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState state, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public Building(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.Building.__hx_ctor_rambo_battle_entities_Building(this, def, state, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_Building(global::rambo.battle.entities.Building __hx_this, global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState state, int id) {
+    public static void __hx_ctor_rambo_battle_entities_Building(global::rambo.battle.entities.Building __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id) {
       // Fields are set before the Obstacle constructor runs, so any base logic during construction
       // sees the defaults.
       __hx_this.burnCount = 0;

@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public FlameGun(global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public FlameGun(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.FlameGun.__hx_ctor_rambo_battle_entities_FlameGun(this, def, desc, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_FlameGun(global::rambo.battle.entities.FlameGun __hx_this, global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) {
+    public static void __hx_ctor_rambo_battle_entities_FlameGun(global::rambo.battle.entities.FlameGun __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) {
       global::rambo.battle.entities.Turret.__hx_ctor_rambo_battle_entities_Turret(__hx_this, def, desc, id);
     }
     
@@ -25,7 +25,7 @@ namespace rambo.battle.entities {
       #line 12 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
       base.makeShot();
       #line 13 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
-      this.castEffect(new global::rambo.battle.entities.Vec2(this.target.posX, this.target.posY));
+      this.castEffect(new global::rambo.battle.Vec2(this.target.posX, this.target.posY));
     }
     
     
@@ -33,11 +33,11 @@ namespace rambo.battle.entities {
     /// Same flow as the acid turret, but it uses burn; shot damage times dotPercent / 100 gives the
     /// fire damage per tick.
     /// </summary>
-    public virtual void castEffect(global::rambo.battle.entities.Vec2 hitPos) {
+    public virtual void castEffect(global::rambo.battle.Vec2 hitPos) {
       #line 17 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
       global::rambo.battle.entities.FlameGun _gthis = this;
       #line 18 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
-      int effectRangeSq = ((global::rambo.battle.entities.MapObjectDef) (this._def) ).damageRangeSq;
+      int effectRangeSq = ((global::rambo.battle.MapObjectDef) (this._def) ).damageRangeSq;
       #line 19 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
       global::haxe.root.Array units = new global::haxe.root.Array(new object[0]);
       #line 20 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
@@ -46,7 +46,7 @@ namespace rambo.battle.entities {
       if ((units.length > 0)) {
         #line 27 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
         // Integer division: damage 45 and dotPercent 30 give 13.
-        int dot = ( this.stats.damage * ((global::rambo.battle.entities.MapObjectDef) (this._def) ).dotPercent ) / 100;
+        int dot = ( this.stats.damage * ((global::rambo.battle.MapObjectDef) (this._def) ).dotPercent ) / 100;
         #line 28 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
         int activeId = this.id;
         {
@@ -116,7 +116,7 @@ namespace rambo.battle.entities {
         case 1759512240:
         {
           #line 10 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
-          this.castEffect(((global::rambo.battle.entities.Vec2) (dynargs.__get(0)) ));
+          this.castEffect(((global::rambo.battle.Vec2) (dynargs.__get(0)) ));
           #line 10 "rambo-battle/src/rambo/battle/entities/FlameGun.hx"
           break;
         }
@@ -138,7 +138,7 @@ namespace rambo.battle.entities {
   
   public class FlameGun_castEffect_18__Fun : global::haxe.lang.Function {
     
-    public FlameGun_castEffect_18__Fun(global::haxe.root.Array units, global::rambo.battle.entities.Vec2 hitPos, int effectRangeSq) : base(1, 1) {
+    public FlameGun_castEffect_18__Fun(global::haxe.root.Array units, global::rambo.battle.Vec2 hitPos, int effectRangeSq) : base(1, 1) {
       this.units = units;
       this.hitPos = hitPos;
       this.effectRangeSq = effectRangeSq;
@@ -147,7 +147,7 @@ namespace rambo.battle.entities {
     
     public global::haxe.root.Array units;
     
-    public global::rambo.battle.entities.Vec2 hitPos;
+    public global::rambo.battle.Vec2 hitPos;
     
     public int effectRangeSq;
     

@@ -10,12 +10,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public FlameThrower(global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public FlameThrower(global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.FlameThrower.__hx_ctor_rambo_battle_entities_FlameThrower(this, def, level, posX, posY, squadId, id, levelDef);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_FlameThrower(global::rambo.battle.entities.FlameThrower __hx_this, global::rambo.battle.entities.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.entities.UnitLevelDef levelDef) {
+    public static void __hx_ctor_rambo_battle_entities_FlameThrower(global::rambo.battle.entities.FlameThrower __hx_this, global::rambo.battle.UnitDef def, int level, int posX, int posY, int squadId, int id, global::rambo.battle.UnitLevelDef levelDef) {
       __hx_this.targetBurn = false;
       global::rambo.battle.entities.Unit.__hx_ctor_rambo_battle_entities_Unit(__hx_this, def, level, posX, posY, squadId, id, levelDef);
     }
@@ -100,7 +100,7 @@ namespace rambo.battle.entities {
       #line 42 "rambo-battle/src/rambo/battle/entities/FlameThrower.hx"
       if ((this.health < this.stats.health)) {
         #line 43 "rambo-battle/src/rambo/battle/entities/FlameThrower.hx"
-        this.changeHealth(( ( this.stats.damage * ((global::rambo.battle.entities.UnitDef) (this._def) ).hitHeal ) / 100 ), null);
+        this.changeHealth(( ( this.stats.damage * ((global::rambo.battle.UnitDef) (this._def) ).hitHeal ) / 100 ), null);
       }
     }
     

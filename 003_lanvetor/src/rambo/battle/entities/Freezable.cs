@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public Freezable(global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState state, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public Freezable(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.Freezable.__hx_ctor_rambo_battle_entities_Freezable(this, def, state, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_Freezable(global::rambo.battle.entities.Freezable __hx_this, global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState state, int id) {
+    public static void __hx_ctor_rambo_battle_entities_Freezable(global::rambo.battle.entities.Freezable __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState state, int id) {
       __hx_this.freezeCount = 0;
       global::rambo.battle.entities.MapObject.__hx_ctor_rambo_battle_entities_MapObject(__hx_this, def, state, id);
     }

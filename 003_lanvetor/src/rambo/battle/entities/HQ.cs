@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public HQ(global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
+    public HQ(global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) : base(global::haxe.lang.EmptyObject.EMPTY) {
       global::rambo.battle.entities.HQ.__hx_ctor_rambo_battle_entities_HQ(this, def, desc, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_HQ(global::rambo.battle.entities.HQ __hx_this, global::rambo.battle.entities.MapObjectDef def, global::rambo.battle.entities.ObjectState desc, int id) {
+    public static void __hx_ctor_rambo_battle_entities_HQ(global::rambo.battle.entities.HQ __hx_this, global::rambo.battle.MapObjectDef def, global::rambo.battle.ObjectState desc, int id) {
       global::rambo.battle.entities.MachineGun.__hx_ctor_rambo_battle_entities_MachineGun(__hx_this, def, desc, id);
       // A second HQ throws, so the winning condition always has a single owner.
       if (( global::rambo.battle.State.instance.hq != null )) {
@@ -44,7 +44,7 @@ namespace rambo.battle.entities {
     
     public virtual bool isStillDefending() {
       // Threshold is a percent of maximum health: stats.health 2000 and gunHealth 40 give 800.
-      return ( this.health >= ((int) (( ( this.stats.health / 100.0 ) * ((global::rambo.battle.entities.MapObjectDef) (this._def) ).gunHealth )) ) );
+      return ( this.health >= ((int) (( ( this.stats.health / 100.0 ) * ((global::rambo.battle.MapObjectDef) (this._def) ).gunHealth )) ) );
     }
     
     

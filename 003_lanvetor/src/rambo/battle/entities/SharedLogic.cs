@@ -230,7 +230,7 @@ namespace rambo.battle.entities {
 namespace rambo.battle.entities {
 	public class Unit_updateSubGoal_275__Fun : global::haxe.lang.Function {
 		
-		public Unit_updateSubGoal_275__Fun(int[] subGoalY, int[] subGoalX, global::rambo.battle.entities.HitResult[] closestHit, global::rambo.battle.entities.MapObject[] closest, global::rambo.battle.entities.Unit _gthis) : base(1, 0) {
+		public Unit_updateSubGoal_275__Fun(int[] subGoalY, int[] subGoalX, global::rambo.battle.HitResult[] closestHit, global::rambo.battle.entities.MapObject[] closest, global::rambo.battle.entities.Unit _gthis) : base(1, 0) {
 			this.subGoalY = subGoalY;
 			this.subGoalX = subGoalX;
 			this.closestHit = closestHit;
@@ -243,7 +243,7 @@ namespace rambo.battle.entities {
 		
 		public int[] subGoalX;
 		
-		public global::rambo.battle.entities.HitResult[] closestHit;
+		public global::rambo.battle.HitResult[] closestHit;
 		
 		public global::rambo.battle.entities.MapObject[] closest;
 		
@@ -327,11 +327,11 @@ namespace rambo.battle.entities {
 				
 			}
 			
-			global::rambo.battle.entities.HitResult hit = default(global::rambo.battle.entities.HitResult);
+			global::rambo.battle.HitResult hit = default(global::rambo.battle.HitResult);
 			// The unit already lies inside the box on both axes, so the hit is reported as inside
 			// rather than as a fraction along the path.
 			if (( overX && overY )) {
-				hit = global::rambo.battle.entities.HitResult.inside;
+				hit = global::rambo.battle.HitResult.inside;
 			}
 			else {
 				int ldx = 0;
@@ -381,7 +381,7 @@ namespace rambo.battle.entities {
 					// A fraction below 0 lies behind the unit. A fraction above 1 lies beyond the
 					// sub-goal. Either one misses.
 					if (( ( ldy < 0 ) || ( ldy > ddy ) )) {
-						hit = global::rambo.battle.entities.HitResult.failed;
+						hit = global::rambo.battle.HitResult.failed;
 					}
 					else {
 						// t1 is the x coordinate at the entry time, scaled by ddy. It must fall
@@ -389,10 +389,10 @@ namespace rambo.battle.entities {
 						// extended edge.
 						t1 = ( ( ux1 * ddy ) + ( ldy * dx1 ) );
 						if (( ( t1 < ( tminx1 * ddy ) ) || ( t1 > ( tmaxx1 * ddy ) ) )) {
-							hit = global::rambo.battle.entities.HitResult.failed;
+							hit = global::rambo.battle.HitResult.failed;
 						}
 						else {
-							hit = new global::rambo.battle.entities.HitResult(ldy, ddy, default(object));
+							hit = new global::rambo.battle.HitResult(ldy, ddy, default(object));
 						}
 						
 					}
@@ -400,15 +400,15 @@ namespace rambo.battle.entities {
 				}
 				else {
 					if (( ( ldx < 0 ) || ( ldx > ddx ) )) {
-						hit = global::rambo.battle.entities.HitResult.failed;
+						hit = global::rambo.battle.HitResult.failed;
 					}
 					else {
 						t1 = ( ( uy1 * ddx ) + ( ldx * dy1 ) );
 						if (( ( t1 < ( tminy1 * ddx ) ) || ( t1 > ( tmaxy1 * ddx ) ) )) {
-							hit = global::rambo.battle.entities.HitResult.failed;
+							hit = global::rambo.battle.HitResult.failed;
 						}
 						else {
-							hit = new global::rambo.battle.entities.HitResult(ldx, ddx, default(object));
+							hit = new global::rambo.battle.HitResult(ldx, ddx, default(object));
 						}
 						
 					}
@@ -535,7 +535,7 @@ namespace rambo.battle.entities {
 			int defenderDX = ( this._gthis.defenderPos.x - attacker.posX );
 			int defenderDY = ( this._gthis.defenderPos.y - attacker.posY );
 			int defenderRangeSq = ( ( defenderDX * defenderDX ) + ( defenderDY * defenderDY ) );
-			int aggroRangeSq = ( (( (global::rambo.battle.entities.UnitDef) (((object) (this._gthis._def) )) )).aggroRangeSq );
+			int aggroRangeSq = ( (( (global::rambo.battle.UnitDef) (((object) (this._gthis._def) )) )).aggroRangeSq );
 			// Attackers are only considered while they stand within the aggro range of
 			// defenderPos, not the defender's current position. Both sides of the comparison are
 			// squared, so no square root is taken.
@@ -818,7 +818,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public virtual void init(string name, global::rambo.battle.skills.Defs defs) {
+		public virtual void init(string name, global::rambo.battle.Defs defs) {
 		}
 		
 		
@@ -895,7 +895,7 @@ namespace rambo.battle.skills {
 				
 				case 1169898256:
 				{
-					this.init(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((global::rambo.battle.skills.Defs) (dynargs.__get(1)) ));
+					this.init(global::haxe.lang.Runtime.toString(dynargs.__get(0)), ((global::rambo.battle.Defs) (dynargs.__get(1)) ));
 					break;
 				}
 				
@@ -1001,18 +1001,18 @@ namespace rambo.battle.skills {
 			if (this.@global) {
 				{
 					int _g = 0;
-					global::rambo.battle.skills.SquadStats[] _g1 = mods.squads;
+					global::rambo.battle.SquadStats[] _g1 = mods.squads;
 					while (( _g < ((global::System.Array) (_g1) ).Length )) {
-						global::rambo.battle.skills.SquadStats squad = ( _g1[_g] );
+						global::rambo.battle.SquadStats squad = ( _g1[_g] );
 						++_g;
-						if (( squad.unit != default(global::rambo.battle.skills.UnitStats) )) {
+						if (( squad.unit != default(global::rambo.battle.UnitStats) )) {
 							if (( string.Equals(this.unitId, default(string)) || string.Equals(this.unitId, squad.unit.def.name) )) {
 								this.mod(squad.unit, power);
 							}
 							
 						}
 						
-						if (( this.hero && ( squad.hero != default(global::rambo.battle.skills.UnitStats) ) )) {
+						if (( this.hero && ( squad.hero != default(global::rambo.battle.UnitStats) ) )) {
 							this.mod(squad.hero, power);
 						}
 						
@@ -1022,14 +1022,14 @@ namespace rambo.battle.skills {
 				
 			}
 			else {
-				if (( mods.squads[squadId].unit != default(global::rambo.battle.skills.UnitStats) )) {
+				if (( mods.squads[squadId].unit != default(global::rambo.battle.UnitStats) )) {
 					if (( string.Equals(this.unitId, default(string)) || string.Equals(this.unitId, mods.squads[squadId].unit.def.name) )) {
 						this.mod(mods.squads[squadId].unit, power);
 					}
 					
 				}
 				
-				if (( this.hero && ( mods.squads[squadId].hero != default(global::rambo.battle.skills.UnitStats) ) )) {
+				if (( this.hero && ( mods.squads[squadId].hero != default(global::rambo.battle.UnitStats) ) )) {
 					this.mod(mods.squads[squadId].hero, power);
 				}
 				
@@ -1041,7 +1041,7 @@ namespace rambo.battle.skills {
 		/// <summary>
 		/// Hook for subclasses. The base does nothing with the stats.
 		/// </summary>
-		public virtual void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public virtual void mod(global::rambo.battle.UnitStats stats, int power) {
 		}
 		
 		
@@ -1124,7 +1124,7 @@ namespace rambo.battle.skills {
 			switch (hash) {
 				case 5445314:
 				{
-					this.mod(((global::rambo.battle.skills.UnitStats) (dynargs.__get(0)) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ));
+					this.mod(((global::rambo.battle.UnitStats) (dynargs.__get(0)) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ));
 					break;
 				}
 				
@@ -1179,7 +1179,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			stats.damage = ( stats.damage + power );
 		}
 		
@@ -1225,7 +1225,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			stats.heal = ( stats.heal + power );
 		}
 		
@@ -1271,7 +1271,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			stats.health = ( stats.health + power );
 		}
 		
@@ -1317,7 +1317,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			stats.speed = ( stats.speed + power );
 		}
 		
@@ -1367,7 +1367,7 @@ namespace rambo.battle.skills {
 		/// The same power is added to all three timing values. Whether a change makes attacks
 		/// faster depends on the sign of power.
 		/// </summary>
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			stats.shotDelay = ( stats.shotDelay + power );
 			stats.period = ( stats.period + power );
 			stats.burstReload = ( stats.burstReload + power );
@@ -1419,7 +1419,7 @@ namespace rambo.battle.skills {
 		/// Armour is capped at 100 but has no lower bound. Example: 90 + 25 gives 100, while 90 -
 		/// 200 gives -110.
 		/// </summary>
-		public override void mod(global::rambo.battle.skills.UnitStats stats, int power) {
+		public override void mod(global::rambo.battle.UnitStats stats, int power) {
 			int a = ( stats.mineArmour + power );
 			stats.mineArmour = ( (  ( a < 100 )  ) ? ( a ) : ( 100 ) );
 		}
@@ -1477,13 +1477,13 @@ namespace rambo.battle.skills {
 			if (string.Equals(this.abil, default(string))) {
 				object it = new global::haxe.ds._StringMap.StringMapValueIterator(mods.abils);
 				while (global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.callField(it, "hasNext", 407283053, default(global::haxe.root.Array)))) {
-					this.mod(((global::rambo.battle.skills.AbilStats) (((global::rambo.battle.skills.AbilStats) (global::haxe.lang.Runtime.callField(it, "next", 1224901875, default(global::haxe.root.Array))) )) ), power);
+					this.mod(((global::rambo.battle.AbilStats) (((global::rambo.battle.AbilStats) (global::haxe.lang.Runtime.callField(it, "next", 1224901875, default(global::haxe.root.Array))) )) ), power);
 				}
 				
 			}
 			else {
-				global::rambo.battle.skills.AbilStats s = ((global::rambo.battle.skills.AbilStats) (mods.abils.@get(this.abil)) );
-				if (( s != default(global::rambo.battle.skills.AbilStats) )) {
+				global::rambo.battle.AbilStats s = ((global::rambo.battle.AbilStats) (mods.abils.@get(this.abil)) );
+				if (( s != default(global::rambo.battle.AbilStats) )) {
 					this.mod(s, power);
 				}
 				
@@ -1495,7 +1495,7 @@ namespace rambo.battle.skills {
 		/// <summary>
 		/// Hook for subclasses. The base leaves the ability stats unchanged.
 		/// </summary>
-		public virtual void mod(global::rambo.battle.skills.AbilStats stats, int power) {
+		public virtual void mod(global::rambo.battle.AbilStats stats, int power) {
 		}
 		
 		
@@ -1552,7 +1552,7 @@ namespace rambo.battle.skills {
 			switch (hash) {
 				case 5445314:
 				{
-					this.mod(((global::rambo.battle.skills.AbilStats) (dynargs.__get(0)) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ));
+					this.mod(((global::rambo.battle.AbilStats) (dynargs.__get(0)) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ));
 					break;
 				}
 				
