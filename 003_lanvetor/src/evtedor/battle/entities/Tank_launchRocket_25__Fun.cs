@@ -25,7 +25,7 @@ namespace rambo.battle.entities {
 		public override double __hx_invoke1_f(double __fn_float1, object __fn_dyn1) {
 			unchecked {
 				int objNum1 = ((__fn_dyn1 == haxe.lang.Runtime.undefined) ? (((int) (__fn_float1) )) : (haxe.lang.Runtime.toInt(__fn_dyn1)));
-				global::rambo.battle.MapObject o = global::rambo.battle.State.instance.objects[objNum1];
+				global::rambo.battle.entities.MapObject o = global::rambo.battle.State.instance.objects[objNum1];
 				global::rambo.battle.entities.Building b = (((object) (o) ) as global::rambo.battle.entities.Building);
 				// Skips non-buildings and destroyed buildings. The same range is returned so the
 				// query radius does not shrink.

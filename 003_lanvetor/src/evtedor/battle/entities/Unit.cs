@@ -167,9 +167,9 @@ namespace rambo.battle.entities {
                 __hx_this.stats.burstReload = def.burstReload;
                 __hx_this.stats.mineArmour = 0;
             } else if (def.isHero) {
-                __hx_this.stats = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.hero;
+                __hx_this.stats = ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(squadId)) ).squadStats.hero;
             } else {
-                __hx_this.stats = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).squadStats.unit;
+                __hx_this.stats = ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(squadId)) ).squadStats.unit;
             }
             __hx_this.moveSpeedup = 100;
             __hx_this.shotSpeedup = 100;
@@ -193,12 +193,12 @@ namespace rambo.battle.entities {
             // has to be released.
             if ((__hx_this.squadId < 0)) {
                 __hx_this.defenderPos = new global::rambo.battle.Vec2(posX, posY);
-                global::rambo.battle.entities.State.instance.occupancy.occupyPoint(posX, posY, def.cellSize);
+                global::rambo.battle.State.instance.occupancy.occupyPoint(posX, posY, def.cellSize);
                 __hx_this.targetPosOccupied = true;
             }
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
                 // Positions are reported divided by 8; defenders report squad −1.
-                global::rambo.battle.entities.State.instance.eventHandler.UnitCreate(def.name, id, new global::rambo.battle.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(squadId)) ).extId ) ));
+                global::rambo.battle.State.instance.eventHandler.UnitCreate(def.name, id, new global::rambo.battle.Vec2f((((double) (posX) ) / 8.0), (((double) (posY) ) / 8.0)), ( (((int) (__hx_this.squadId) ) < 0) ? ( -1 ) : ( ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(squadId)) ).extId ) ));
             }
         }
         
@@ -245,19 +245,19 @@ namespace rambo.battle.entities {
                 if ((this.squadId < 0)) {
                     // Example: a bonus of 20 gives addEnergy 300·120/100 = 360. Integer division
                     // truncates.
-                    global::rambo.battle.entities.State.instance.addEnergy(( ( 300 * ( 100 + bonus ) ) / 100 ));
+                    global::rambo.battle.State.instance.addEnergy(( ( 300 * ( 100 + bonus ) ) / 100 ));
                     if (((global::rambo.battle.UnitDef) (this._def) ).isHero) {
-                        global::rambo.battle.entities.State.instance.deadDefenderHeroes.@set(this.id, true);
+                        global::rambo.battle.State.instance.deadDefenderHeroes.@set(this.id, true);
                     }
                 }
                 // deactivate comes last, so the flare, squad and listener are all told before the
                 // reservation is released and the target cleared.
                 this.abortFlares();
                 if ((this.squadId >= 0)) {
-                    ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).unitDestroyed(((global::rambo.battle.entities.Unit) (this) ));
+                    ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(this.squadId)) ).unitDestroyed(((global::rambo.battle.entities.Unit) (this) ));
                 }
-                if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                    global::rambo.battle.entities.State.instance.eventHandler.UnitDestroy(this.id);
+                if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                    global::rambo.battle.State.instance.eventHandler.UnitDestroy(this.id);
                 }
                 if ((this.targetFlare != null)) {
                     this.targetFlare.removeUnit(((global::rambo.battle.entities.Unit) (this) ));
@@ -268,8 +268,8 @@ namespace rambo.battle.entities {
             }
             // UnitHit is sent on every accepted change. That includes the killing one, after
             // UnitDestroy, where it reports 0.
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitHit(this.id, this.getRelativeHealth());
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitHit(this.id, this.getRelativeHealth());
             }
         }
         
@@ -290,10 +290,10 @@ namespace rambo.battle.entities {
             int exDamage = this.deathExplosionDamage;
             int[] stack = new int[]{0};
             if ((this.squadId < 0)) {
-                global::rambo.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_191__Fun(stack, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_191__Fun(stack, exRangeSq, exDamage, _gthis));
             } else {
-                global::rambo.battle.entities.State.instance.objBVH.query(this.posX, this.posY, exRangeObjSq, new global::rambo.battle.entities.Unit_explode_202__Fun(stack, exRangeObjSq, exRangeSq, exDamage, _gthis));
-                global::rambo.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_219__Fun(stack, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.State.instance.objBVH.query(this.posX, this.posY, exRangeObjSq, new global::rambo.battle.entities.Unit_explode_202__Fun(stack, exRangeObjSq, exRangeSq, exDamage, _gthis));
+                global::rambo.battle.State.instance.defendersBVH.query(this.posX, this.posY, exRangeSq, new global::rambo.battle.entities.Unit_explode_219__Fun(stack, exRangeSq, exDamage, _gthis));
             }
         }
         
@@ -312,9 +312,9 @@ namespace rambo.battle.entities {
                     // The release uses the previous destination, so targetPosX/Y must describe the
                     // cell actually reserved whenever targetPosOccupied is true.
                     if (this.targetPosOccupied) {
-                        global::rambo.battle.entities.State.instance.occupancy.releasePoint(prevx, prevy, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
+                        global::rambo.battle.State.instance.occupancy.releasePoint(prevx, prevy, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                     }
-                    global::rambo.battle.entities.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.State.instance.occupancy.occupyPoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                     this.targetPosOccupied = true;
                     this.updateSubGoal();
                 }
@@ -333,15 +333,15 @@ namespace rambo.battle.entities {
             // At or past the end time the unit snaps to the end point. As long as subGoalStartAt
             // is not later than the current time, this test also keeps the division below from
             // being by zero.
-            if ((global::rambo.battle.entities.State.instance.time >= this.subGoalEndAt)) {
+            if ((global::rambo.battle.State.instance.time >= this.subGoalEndAt)) {
                 this.subGoalReached();
             } else {
                 // pos = (start·(endAt − t) + end·(t − startAt)) / (endAt − startAt) in integer
                 // math. Example: startY 0, endY 80, startAt 1000, endAt 2000, t 1500 gives (0·500
                 // + 80·500)/1000 = 40. The products are int, so a coordinate times the segment
                 // duration must stay below 2^31.
-                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
-                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
             }
         }
         
@@ -381,7 +381,7 @@ namespace rambo.battle.entities {
             while (true) {
                 global::rambo.battle.entities.MapObject[] pathBlocking = new global::rambo.battle.entities.MapObject[]{null};
                 global::rambo.battle.HitResult[] pathHit = new global::rambo.battle.HitResult[]{new global::rambo.battle.HitResult(800, 1, false)};
-                global::rambo.battle.entities.State.instance.objBVH.raycast(this.posX, this.posY, pathTargetX[0], pathTargetY[0], new global::rambo.battle.entities.Unit_updateSubGoal_275__Fun(pathTargetY, pathTargetX, pathHit, pathBlocking, _gthis));
+                global::rambo.battle.State.instance.objBVH.raycast(this.posX, this.posY, pathTargetX[0], pathTargetY[0], new global::rambo.battle.entities.Unit_updateSubGoal_275__Fun(pathTargetY, pathTargetX, pathHit, pathBlocking, _gthis));
                 if ((pathBlocking[0] == null)) {
                     break;
                 }
@@ -476,15 +476,15 @@ namespace rambo.battle.entities {
         /// duration. The listener gets both end points divided by 8, e.g. posX 40 becomes 5.0.
         /// </summary>
         public virtual void moveToSubgoal(int subGoalX, int subGoalY, int subGoalTime, global::rambo.battle.entities.MapObject subGoalObj) {
-            this.subGoalStartAt = global::rambo.battle.entities.State.instance.time;
+            this.subGoalStartAt = global::rambo.battle.State.instance.time;
             this.subGoalStartX = this.posX;
             this.subGoalStartY = this.posY;
             this.subGoalEndAt = ( this.subGoalStartAt + subGoalTime );
             this.subGoalEndX = subGoalX;
             this.subGoalEndY = subGoalY;
             this.subGoalObj = subGoalObj;
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitMove(this.id, new global::rambo.battle.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::rambo.battle.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitMove(this.id, new global::rambo.battle.Vec2f((((double) (this.subGoalStartX) ) / 8.0), (((double) (this.subGoalStartY) ) / 8.0)), this.subGoalStartAt, new global::rambo.battle.Vec2f((((double) (this.subGoalEndX) ) / 8.0), (((double) (this.subGoalEndY) ) / 8.0)), this.subGoalEndAt);
             }
         }
         
@@ -617,7 +617,7 @@ namespace rambo.battle.entities {
                 // also makes later changeHealth calls return early.
                 this.deactivate();
                 this.state = global::rambo.battle.entities.UnitState.RETREATED;
-                ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).unitRetreated(((global::rambo.battle.entities.Unit) (this) ));
+                ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(this.squadId)) ).unitRetreated(((global::rambo.battle.entities.Unit) (this) ));
             } else {
                 // Arrived without a target, after a plain move or a walk home. updateTarget may
                 // deactivate the unit, idle it or start an attack through updateTargetPos, so the
@@ -640,9 +640,9 @@ namespace rambo.battle.entities {
         public virtual void updateIdle() {
             // An idle unit rescans at most once per 1000 time units. A defender at home with
             // nothing in range falls back to IDLE through updateTarget.
-            if ((global::rambo.battle.entities.State.instance.time >= this.nextIdleTick)) {
+            if ((global::rambo.battle.State.instance.time >= this.nextIdleTick)) {
                 this.enterApproach(null);
-                this.nextIdleTick = ( global::rambo.battle.entities.State.instance.time + 1000 );
+                this.nextIdleTick = ( global::rambo.battle.State.instance.time + 1000 );
             }
         }
         
@@ -742,12 +742,12 @@ namespace rambo.battle.entities {
             // shot already scheduled, so leaving and re-entering attack cannot fire sooner.
             // Example: shotDelay 500 at shotSpeedup 125 gives 500·100/125 = 400 after now.
             int nextShotLatest = this.nextShot;
-            int nextShotEarliest = ((int) (global::rambo.battle.entities.State.instance.time + ((double) (this.stats.shotDelay * 100) ) / ((double) (this.shotSpeedup) )));
+            int nextShotEarliest = ((int) (global::rambo.battle.State.instance.time + ((double) (this.stats.shotDelay * 100) ) / ((double) (this.shotSpeedup) )));
             this.nextShot = ( ( nextShotLatest > nextShotEarliest ) ? nextShotLatest : nextShotEarliest );
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
                 global::rambo.battle.entities.Entity _hx_tmp1 = this.target;
                 bool _g = (_hx_tmp1 is global::rambo.battle.entities.Building);
-                global::rambo.battle.entities.State.instance.eventHandler.UnitAttack(this.id, this.target.id, _g);
+                global::rambo.battle.State.instance.eventHandler.UnitAttack(this.id, this.target.id, _g);
             }
         }
         
@@ -810,21 +810,21 @@ namespace rambo.battle.entities {
             // tick still gives the right number of shots. period·100/shotSpeedup and
             // burstReload·100/shotSpeedup must be at least 1, or nextShot never passes the current
             // time and this loop never ends.
-            while ((global::rambo.battle.entities.State.instance.time >= this.nextShot)) {
+            while ((global::rambo.battle.State.instance.time >= this.nextShot)) {
                 // shotsLeft 0 starts a new burst of burstLength shots. shotsLeft carries over
                 // between ticks, targets and states, so an interrupted burst resumes where it
                 // stopped. Start and end events are sent only for bursts longer than one shot.
                 if ((this.shotsLeft == 0)) {
                     this.shotsLeft = ((global::rambo.battle.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShot();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     // Example: burstReload 800 at shotSpeedup 125 waits 640 after a burst's last
                     // shot. Within a burst, period 100 waits 80.
@@ -859,18 +859,18 @@ namespace rambo.battle.entities {
                 this.enterAttack();
                 return;
             }
-            while ((global::rambo.battle.entities.State.instance.time >= this.nextShot)) {
+            while ((global::rambo.battle.State.instance.time >= this.nextShot)) {
                 if ((this.shotsLeft == 0)) {
                     this.shotsLeft = ((global::rambo.battle.UnitDef) (this._def) ).burstLength;
-                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireStart(this.id);
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.State.instance.eventHandler.UnitFireStart(this.id);
                     }
                 }
                 this.makeShotAtUnit();
                 this.shotsLeft--;
                 if ((this.shotsLeft <= 0)) {
-                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) ) ) {
-                        global::rambo.battle.entities.State.instance.eventHandler.UnitFireEnd(this.id);
+                    if ( ( ( ((global::rambo.battle.UnitDef) (this._def) ).burstLength > 1 ) && ( global::rambo.battle.State.instance.eventHandler != null ) ) ) {
+                        global::rambo.battle.State.instance.eventHandler.UnitFireEnd(this.id);
                     }
                     this.nextShot += ((int) ((( ( ( ( ( this.stats.burstReload * 100 ) )|0) ) ) / this.shotSpeedup) ));
                 } else {
@@ -890,7 +890,7 @@ namespace rambo.battle.entities {
         /// this unit's death after the shot do not alter it.
         /// </summary>
         public virtual void makeShot() {
-            int shotStartTime = global::rambo.battle.entities.State.instance.time;
+            int shotStartTime = global::rambo.battle.State.instance.time;
             global::rambo.battle.entities.Building targetObj = ((global::rambo.battle.entities.Building) (this.target) );
             int shotDistX = ( this.posX - targetObj.posX );
             int shotDistY = ( this.posY - targetObj.posY );
@@ -898,15 +898,15 @@ namespace rambo.battle.entities {
             // 200. projectileSpeed must be non-zero, since this is int division.
             int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, true, shotTime);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, true, shotTime);
             }
-            global::rambo.battle.entities.State gameState = global::rambo.battle.entities.State.instance;
+            global::rambo.battle.State gameState = global::rambo.battle.State.instance;
             // The timeout array doubles when full, and each event takes the next id from
             // nextTimeoutId.
             int id = gameState.nextTimeoutId++;
             if ((gameState.timeoutCount >= gameState.timeout.Length)) {
-                gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
+                gameState.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
             global::rambo.battle.TimeoutEvent value = new global::rambo.battle.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShot_629__Fun(targetObj, shotDamage), id);
@@ -918,19 +918,19 @@ namespace rambo.battle.entities {
         /// Same as makeShot for a unit target; the listener flag is false.
         /// </summary>
         public virtual void makeShotAtUnit() {
-            int shotStartTime = global::rambo.battle.entities.State.instance.time;
+            int shotStartTime = global::rambo.battle.State.instance.time;
             global::rambo.battle.entities.Unit targetObj = ((global::rambo.battle.entities.Unit) (this.target) );
             int shotDistX = ( this.posX - targetObj.posX );
             int shotDistY = ( this.posY - targetObj.posY );
             int shotTime = ((int) global::System.Math.Sqrt((double) (( shotDistX * shotDistX ) + ( shotDistY * shotDistY )))) * 1000 / ((global::rambo.battle.UnitDef) (this._def) ).projectileSpeed;
             int shotDamage = this.stats.damage;
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, false, shotTime);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitShotOn(this.id, targetObj.id, false, shotTime);
             }
-            global::rambo.battle.entities.State gameState = global::rambo.battle.entities.State.instance;
+            global::rambo.battle.State gameState = global::rambo.battle.State.instance;
             int id = gameState.nextTimeoutId++;
             if ((gameState.timeoutCount >= gameState.timeout.Length)) {
-                gameState.timeout = global::rambo.battle.entities.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
+                gameState.timeout = global::rambo.battle.State.doubleVector_rambo_battle_TimeoutEvent(gameState.timeout);
             }
             int i = gameState.timeoutCount++;
             global::rambo.battle.TimeoutEvent value = new global::rambo.battle.TimeoutEvent(( shotStartTime + shotTime ), new global::rambo.battle.entities.Unit_makeShotAtUnit_642__Fun(targetObj, shotDamage), id);
@@ -944,11 +944,11 @@ namespace rambo.battle.entities {
         /// empty.
         /// </summary>
         public virtual global::rambo.battle.entities.Entity selectAttackerTarget() {
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             int num = 0;
             global::rambo.battle.entities.Entity[] targetChoice = new global::rambo.battle.entities.Entity[]{null, null};
             int[] distChoice = new int[]{0, 0};
-            global::rambo.battle.entities.Entity[] possibleTargets = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) ).getTargets();
+            global::rambo.battle.entities.Entity[] possibleTargets = ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(this.squadId)) ).getTargets();
             if ( ( ( possibleTargets == null ) || ( possibleTargets.Length <= 0 ) ) ) {
                 return null;
             }
@@ -997,10 +997,10 @@ namespace rambo.battle.entities {
             // also clears the sign of a product that wrapped. Every caller draws from this one
             // sequence, so adding, removing or reordering a draw anywhere changes every later
             // random choice in the battle.
-            global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+            global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
             // The seed lies in [0, 233280), so seed·num/233280 lies in [0, num). Example: num 2
             // and seed 150000 give index 1.
-            return targetChoice[( global::rambo.battle.entities.State.instance.seed * num ) / 233280];
+            return targetChoice[( global::rambo.battle.State.instance.seed * num ) / 233280];
         }
         
         
@@ -1011,7 +1011,7 @@ namespace rambo.battle.entities {
         /// </summary>
         public virtual global::rambo.battle.entities.Entity selectDefenderTarget() {
             global::rambo.battle.entities.Unit _gthis = this;
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             int[] stack = new int[]{0};
             int[] range = new int[]{((global::rambo.battle.UnitDef) (this._def) ).aggroRangeSq};
             int[] foundExtId = new int[]{-1, -1, -1, -1};
@@ -1026,17 +1026,17 @@ namespace rambo.battle.entities {
             }
             // The query callback gets the shared arrays, and stack holds the hit count. Only four
             // slots exist, so the count is clamped before it bounds the random index.
-            global::rambo.battle.entities.State.instance.attackersBVH.query(this.posX, this.posY, range[0], new global::rambo.battle.entities.Unit_selectDefenderTarget_702__Fun(range, stack, dist, foundExtId, _gthis));
+            global::rambo.battle.State.instance.attackersBVH.query(this.posX, this.posY, range[0], new global::rambo.battle.entities.Unit_selectDefenderTarget_702__Fun(range, stack, dist, foundExtId, _gthis));
             if ((4 < stack[0])) {
                 stack[0] = 4;
             }
             if ((stack[0] <= 0)) {
                 return null;
             }
-            global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+            global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
             // Each slot holds an index into State.attackers. The random pick works as in
             // selectAttackerTarget: seed·n/233280 lies in [0, n) for n ≤ 4.
-            return global::rambo.battle.entities.State.instance.attackers[foundExtId[( global::rambo.battle.entities.State.instance.seed * stack[0] ) / 233280]];
+            return global::rambo.battle.State.instance.attackers[foundExtId[( global::rambo.battle.State.instance.seed * stack[0] ) / 233280]];
         }
         
         
@@ -1066,8 +1066,8 @@ namespace rambo.battle.entities {
                         // from here.
                         if ((( ( dx * dx + (( dy * dy )) )|0) <= 64)) {
                             this.state = global::rambo.battle.entities.UnitState.IDLE;
-                            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                                global::rambo.battle.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                             }
                         } else {
                             this.orderTargetPos(((int) (this.defenderPos.x) ), ((int) (this.defenderPos.y) ), 8);
@@ -1076,10 +1076,10 @@ namespace rambo.battle.entities {
                     return;
                 }
             }
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
                 global::rambo.battle.entities.Entity state = this.target;
                 bool _g = (state is global::rambo.battle.entities.Building);
-                global::rambo.battle.entities.State.instance.eventHandler.UnitTarget(this.id, this.target.id, _g);
+                global::rambo.battle.State.instance.eventHandler.UnitTarget(this.id, this.target.id, _g);
             }
             // A stunned unit skips the approach plan; leaveStun plans it once the stun ends if the
             // unit is still approaching.
@@ -1095,10 +1095,10 @@ namespace rambo.battle.entities {
         /// Returns true after a switch, and the caller must then end its update.
         /// </summary>
         public virtual bool _refreshTarget() {
-            if ( ( ( this.forceTarget || ( ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::rambo.battle.entities.State.instance.time ))) ) {
+            if ( ( ( this.forceTarget || ( ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod <= 0 ) ) ||(( this.nextScan > global::rambo.battle.State.instance.time ))) ) {
                 return false;
             }
-            this.nextScan = ( global::rambo.battle.entities.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
+            this.nextScan = ( global::rambo.battle.State.instance.time + ((global::rambo.battle.UnitDef) (this._def) ).targetUpdatePeriod );
             if (this.retreating) {
                 return false;
             }
@@ -1126,7 +1126,7 @@ namespace rambo.battle.entities {
             dist = ( ( ( ( dx * dx ) ) + ( ( ( ( dy * dy ) )|0) ) ) );
             int[] maxDist = new int[]{dist};
             global::rambo.battle.entities.Unit[] best = new global::rambo.battle.entities.Unit[]{null};
-            global::rambo.battle.entities.State.instance.defendersBVH.query(this.posX, this.posY, maxDist[0], new global::rambo.battle.entities.Unit_refreshTarget_797__Fun(best, maxDist, _gthis));
+            global::rambo.battle.State.instance.defendersBVH.query(this.posX, this.posY, maxDist[0], new global::rambo.battle.entities.Unit_refreshTarget_797__Fun(best, maxDist, _gthis));
             return best[0];
         }
         
@@ -1135,8 +1135,8 @@ namespace rambo.battle.entities {
         /// Dead units send no UnitTarget, so none follows UnitDestroy during death cleanup.
         /// </summary>
         public virtual void cancelTarget() {
-            if ( ( (( ( this.target != null ) && ( this.health > 0 ) )) && ( global::rambo.battle.entities.State.instance.eventHandler != null ) )) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitTarget(this.id, -1, true);
+            if ( ( (( ( this.target != null ) && ( this.health > 0 ) )) && ( global::rambo.battle.State.instance.eventHandler != null ) )) {
+                global::rambo.battle.State.instance.eventHandler.UnitTarget(this.id, -1, true);
             }
             this.target = null;
             this.forceTarget = false;
@@ -1172,26 +1172,26 @@ namespace rambo.battle.entities {
                     this.targetReached();
                 } else {
                     global::rambo.battle.Vec2 pos = new global::rambo.battle.Vec2(this.posX, this.posY);
-                    if ((!(global::rambo.battle.entities.State.instance.occupancy.checkCell(this.posX, this.posY)))) {
-                        pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -16, this.posX, this.posY);
+                    if ((!(global::rambo.battle.State.instance.occupancy.checkCell(this.posX, this.posY)))) {
+                        pos = global::rambo.battle.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -16, this.posX, this.posY);
                         // The jitter −2 + seed·4/233280 is one of −2, −1, 0 or 1 and offsets the
                         // chosen point. x is drawn before y, and both draws advance the shared
                         // seed.
-                        global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                        pos.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
-                        global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                        pos.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                        global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                        pos.x += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
+                        global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                        pos.y += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
                     }
                     this.moveTo(((int) (pos.x) ), ((int) (pos.y) ));
                 }
             } else {
                 // Out of range: a free point is requested at the target's position with rangeMin
                 // as the range argument, then jittered the same way.
-                global::rambo.battle.Vec2 pos1 = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
-                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos1.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
-                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos1.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.Vec2 pos1 = global::rambo.battle.State.instance.occupancy.findSpaceAt(this.posX, this.posY, range, this.target.posX, this.target.posY);
+                global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos1.x += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos1.y += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
                 this.moveTo(((int) (pos1.x) ), ((int) (pos1.y) ));
             }
         }
@@ -1203,10 +1203,10 @@ namespace rambo.battle.entities {
         /// </summary>
         public virtual void cancelTargetPos() {
             if (this.targetPosOccupied) {
-                global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
+                global::rambo.battle.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
             }
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
             }
             this.targetPosOccupied = false;
             this.targetPosX = this.posX;
@@ -1250,12 +1250,12 @@ namespace rambo.battle.entities {
             if ((( ( dx * dx + (( dy * dy )) ) <= ( range * range ) ))) {
                 this.targetReached();
             } else if ((range > 0)) {
-                global::rambo.battle.Vec2 pos = global::rambo.battle.entities.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
+                global::rambo.battle.Vec2 pos = global::rambo.battle.State.instance.occupancy.findSpaceAt(this.posX, this.posY, -range, x, y);
                 // Same jitter as in updateTargetPos, two seed draws, x first.
-                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos.x += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
-                global::rambo.battle.entities.State.instance.seed = ((((( ( ( ( global::rambo.battle.entities.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
-                pos.y += -2 + ( global::rambo.battle.entities.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos.x += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
+                global::rambo.battle.State.instance.seed = ((((( ( ( ( global::rambo.battle.State.instance.seed * 9301 ) )|0) ) + 49297 ) )&134217727)) % 233280;
+                pos.y += -2 + ( global::rambo.battle.State.instance.seed * 4 ) / 233280;
                 this.moveTo(((int) (pos.x) ), ((int) (pos.y) ));
             } else {
                 this.moveTo(x, y);
@@ -1272,7 +1272,7 @@ namespace rambo.battle.entities {
             if ((this.health <= 0)) {
                 return;
             }
-            global::rambo.battle.entities.Squad squad = ((global::rambo.battle.entities.Squad) (global::rambo.battle.entities.State.instance.squads.__get(this.squadId)) );
+            global::rambo.battle.Squad squad = ((global::rambo.battle.Squad) (global::rambo.battle.State.instance.squads.__get(this.squadId)) );
             if ((squad.deployPos == null)) {
                 this.changeHealth(-(this.health), null);
                 return;
@@ -1281,8 +1281,8 @@ namespace rambo.battle.entities {
             // An inactive unit that was never deployed is placed at its interpolated segment
             // position and marked retreated at once.
             if ( ( ( this.state == global::rambo.battle.entities.UnitState.INACTIVE ) && !(this.deployed) ) ) {
-                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
-                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.entities.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.entities.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posY = ( ( this.subGoalStartY * ( this.subGoalEndAt - global::rambo.battle.State.instance.time ) ) + ( this.subGoalEndY * ( global::rambo.battle.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
+                this.posX = ( ( this.subGoalStartX * ( this.subGoalEndAt - global::rambo.battle.State.instance.time ) ) + ( this.subGoalEndX * ( global::rambo.battle.State.instance.time - this.subGoalStartAt ) ) ) / ( this.subGoalEndAt - this.subGoalStartAt );
                 this.targetReached();
             } else {
                 ((global::rambo.battle.entities.Unit) (this) ).orderTargetPos(((int) (squad.deployPos.x) ), ((int) (squad.deployPos.y) ), 0);
@@ -1333,15 +1333,15 @@ namespace rambo.battle.entities {
         /// </summary>
         public virtual void enterShock() {
             this.enterStun();
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitShock(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitShock(this.id, true);
             }
         }
         
         
         public virtual void leaveShock() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitShock(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitShock(this.id, false);
             }
             this.leaveStun();
         }
@@ -1368,15 +1368,15 @@ namespace rambo.battle.entities {
         
         public virtual void enterFreeze() {
             this.enterStun();
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitFreeze(this.id, true);
             }
         }
         
         
         public virtual void leaveFreeze() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitFreeze(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitFreeze(this.id, false);
             }
             this.leaveStun();
         }
@@ -1402,15 +1402,15 @@ namespace rambo.battle.entities {
         
         
         public virtual void enterHeal() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitHeal(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitHeal(this.id, true);
             }
         }
         
         
         public virtual void leaveHeal() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitHeal(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitHeal(this.id, false);
             }
         }
         
@@ -1427,11 +1427,11 @@ namespace rambo.battle.entities {
             }
             if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
                 if (this.targetPosOccupied) {
-                    global::rambo.battle.entities.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
+                    global::rambo.battle.State.instance.occupancy.releasePoint(this.targetPosX, this.targetPosY, ((global::rambo.battle.UnitDef) (this._def) ).cellSize);
                 }
                 this.targetPosOccupied = false;
-                if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                    global::rambo.battle.entities.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
+                if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                    global::rambo.battle.State.instance.eventHandler.UnitStop(this.id, new global::rambo.battle.Vec2f((((double) (this.posX) ) / 8.0), (((double) (this.posY) ) / 8.0)));
                 }
             }
         }
@@ -1476,15 +1476,15 @@ namespace rambo.battle.entities {
         
         
         public virtual void enterSmoke() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitSmoke(this.id, true);
             }
         }
         
         
         public virtual void leaveSmoke() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitSmoke(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitSmoke(this.id, false);
             }
         }
         
@@ -1513,21 +1513,21 @@ namespace rambo.battle.entities {
         /// They are set, not added, so overlapping enrage sources do not compound.
         /// </summary>
         public virtual void enterEnrage() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitEnrage(this.id, true);
             }
-            var _this = global::rambo.battle.entities.State.instance.defs.actions;
-            global::rambo.battle.entities.ActionDef actionDef = ((global::rambo.battle.entities.ActionDef) (_this.@get("enrage")) );
+            var _this = global::rambo.battle.State.instance.defs.actions;
+            global::rambo.battle.ActionDef actionDef = ((global::rambo.battle.ActionDef) (_this.@get("enrage")) );
             this.shotSpeedup = ( 100 + actionDef.shotSpeedup );
             this.moveSpeedup = ( 100 + actionDef.moveSpeedup );
             // The remaining wait of a pending shot is scaled by the new rate: 300 left at 150
             // becomes 200.
-            if ((this.nextShot > global::rambo.battle.entities.State.instance.time)) {
-                this.nextShot = ( global::rambo.battle.entities.State.instance.time + ( ( this.nextShot - global::rambo.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
+            if ((this.nextShot > global::rambo.battle.State.instance.time)) {
+                this.nextShot = ( global::rambo.battle.State.instance.time + ( ( this.nextShot - global::rambo.battle.State.instance.time ) * 100 ) / this.shotSpeedup );
             }
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
                 // The listener gets the rate as a factor: 150 becomes 1.5.
-                global::rambo.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
+                global::rambo.battle.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
             }
             // A moving unit replans so the new moveSpeedup applies to the rest of its trip.
             if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
@@ -1537,18 +1537,18 @@ namespace rambo.battle.entities {
         
         
         public virtual void leaveEnrage() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitEnrage(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitEnrage(this.id, false);
             }
-            if ((this.nextShot > global::rambo.battle.entities.State.instance.time)) {
-                this.nextShot = ( global::rambo.battle.entities.State.instance.time + ( ( this.nextShot - global::rambo.battle.entities.State.instance.time ) * 100 ) / this.shotSpeedup );
+            if ((this.nextShot > global::rambo.battle.State.instance.time)) {
+                this.nextShot = ( global::rambo.battle.State.instance.time + ( ( this.nextShot - global::rambo.battle.State.instance.time ) * 100 ) / this.shotSpeedup );
             }
-            var _this = global::rambo.battle.entities.State.instance.defs.actions;
+            var _this = global::rambo.battle.State.instance.defs.actions;
             _this.@get("enrage");
             this.shotSpeedup = 100;
             this.moveSpeedup = 100;
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitSpeedup(this.id, (((double) (this.shotSpeedup) ) / 100.0));
             }
             // Replans so the normal speed applies to the rest of the trip.
             if ( ( ( this.state == global::rambo.battle.entities.UnitState.APPROACH ) || ( this.state == global::rambo.battle.entities.UnitState.APPROACH_UNIT ) ) ) {
@@ -1595,15 +1595,15 @@ namespace rambo.battle.entities {
         
         
         public virtual void enterAcid() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitAcid(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitAcid(this.id, true);
             }
         }
         
         
         public virtual void leaveAcid() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitAcid(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitAcid(this.id, false);
             }
         }
         
@@ -1649,15 +1649,15 @@ namespace rambo.battle.entities {
         
         
         public virtual void enterBurn() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitBurn(this.id, true);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitBurn(this.id, true);
             }
         }
         
         
         public virtual void leaveBurn() {
-            if ((global::rambo.battle.entities.State.instance.eventHandler != null)) {
-                global::rambo.battle.entities.State.instance.eventHandler.UnitBurn(this.id, false);
+            if ((global::rambo.battle.State.instance.eventHandler != null)) {
+                global::rambo.battle.State.instance.eventHandler.UnitBurn(this.id, false);
             }
         }
         

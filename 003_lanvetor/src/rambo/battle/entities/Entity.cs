@@ -11,12 +11,12 @@ namespace rambo.battle.entities {
     }
     
     
-    public Entity(global::rambo.battle.entities.EntityDef def, int id) {
+    public Entity(global::rambo.battle.EntityDef def, int id) {
       global::rambo.battle.entities.Entity.__hx_ctor_rambo_battle_entities_Entity(this, def, id);
     }
     
     
-    public static void __hx_ctor_rambo_battle_entities_Entity(global::rambo.battle.entities.Entity __hx_this, global::rambo.battle.entities.EntityDef def, int id) {
+    public static void __hx_ctor_rambo_battle_entities_Entity(global::rambo.battle.entities.Entity __hx_this, global::rambo.battle.EntityDef def, int id) {
       // Flares stay null until the first flare is added, so entities without flares allocate
       // nothing.
       __hx_this.flares = null;
@@ -25,7 +25,7 @@ namespace rambo.battle.entities {
     }
     
     
-    public global::rambo.battle.entities.EntityDef _def;
+    public global::rambo.battle.EntityDef _def;
     
     public int id;
     
@@ -173,7 +173,7 @@ namespace rambo.battle.entities {
         case 1058504390:
         {
           #line 5 "C:\\HaxeToolkit\\haxe\\std/cs/internal/HxObject.hx"
-          this._def = ((global::rambo.battle.entities.EntityDef) (value) );
+          this._def = ((global::rambo.battle.EntityDef) (value) );
           #line 5 "C:\\HaxeToolkit\\haxe\\std/cs/internal/HxObject.hx"
           return value;
         }

@@ -822,7 +822,7 @@ namespace rambo.battle.skills {
 		}
 		
 		
-		public virtual void applyAttacker(int squadId, int power, global::rambo.battle.skills.AttackerMods mods) {
+		public virtual void applyAttacker(int squadId, int power, global::rambo.battle.AttackerMods mods) {
 		}
 		
 		
@@ -888,7 +888,7 @@ namespace rambo.battle.skills {
 				
 				case 1091712451:
 				{
-					this.applyAttacker(((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(0))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((global::rambo.battle.skills.AttackerMods) (dynargs.__get(2)) ));
+					this.applyAttacker(((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(0))) ), ((int) (global::haxe.lang.Runtime.toInt(dynargs.__get(1))) ), ((global::rambo.battle.AttackerMods) (dynargs.__get(2)) ));
 					break;
 				}
 				
@@ -937,7 +937,7 @@ namespace rambo.battle.skills {
 		/// <summary>
 		/// Bonuses stack additively, so applying the effect twice adds power twice.
 		/// </summary>
-		public override void applyAttacker(int squadId, int power, global::rambo.battle.skills.AttackerMods mods) {
+		public override void applyAttacker(int squadId, int power, global::rambo.battle.AttackerMods mods) {
 			mods.energyGainBonus = ( mods.energyGainBonus + power );
 		}
 		
@@ -997,7 +997,7 @@ namespace rambo.battle.skills {
 		/// out-of-range squadId throws. A null unitId matches every unit type. Heroes are included
 		/// only when hero is set, and they ignore unitId.
 		/// </summary>
-		public override void applyAttacker(int squadId, int power, global::rambo.battle.skills.AttackerMods mods) {
+		public override void applyAttacker(int squadId, int power, global::rambo.battle.AttackerMods mods) {
 			if (this.@global) {
 				{
 					int _g = 0;
@@ -1473,7 +1473,7 @@ namespace rambo.battle.skills {
 		/// A null abil applies the boost to every ability in mods.abils. A named ability that is
 		/// missing from the map is silently ignored.
 		/// </summary>
-		public override void applyAttacker(int squadId, int power, global::rambo.battle.skills.AttackerMods mods) {
+		public override void applyAttacker(int squadId, int power, global::rambo.battle.AttackerMods mods) {
 			if (string.Equals(this.abil, default(string))) {
 				object it = new global::haxe.ds._StringMap.StringMapValueIterator(mods.abils);
 				while (global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.callField(it, "hasNext", 407283053, default(global::haxe.root.Array)))) {
