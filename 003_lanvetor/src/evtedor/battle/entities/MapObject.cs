@@ -66,15 +66,15 @@ namespace rambo.battle.entities
 			{
 				// Precondition: level must be a key in levels. Health is base plus base*pct/100,
 				// computed in floating point and truncated. Base 1000 with 10 gives 1100.
-				int baseHealth = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
-				int random_ = ((int) (( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
+				int baseHealth = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
+				int random_ = ((int) (( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
 				this.stats.health = ( baseHealth + random_ );
-				int baseDamage = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
+				int baseDamage = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
 				// Integer math truncates the bonus: base damage 45 with 10 gives 45 + 4 = 49.
-				int random_1 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
+				int random_1 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
 				this.stats.damage = ( baseDamage + random_1 );
-				int baseDuration = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
-				int random_2 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
+				int baseDuration = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
+				int random_2 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
 				this.stats.duration = ( baseDuration + random_2 );
 			}
 			else 
