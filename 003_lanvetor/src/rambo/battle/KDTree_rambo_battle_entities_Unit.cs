@@ -178,6 +178,92 @@ namespace rambo.battle {
 		}
 		
 		
+		/// <summary>
+		/// Calls back with the index of each unit in a leaf whose box, grown by radius on every side,
+		/// the segment from pos0 to pos1 crosses. Returns true as soon as a callback returns true.
+		/// </summary>
+		public virtual bool raycast(int pos0X, int pos0Y, int pos1X, int pos1Y, int radius, global::haxe.lang.Function callback) {
+			if (( this.ids.Length <= 0 )) {
+				return false;
+			}
+			
+			return this._raycast(pos0X, pos0Y, pos1X, pos1Y, radius, this.tree[0], callback);
+		}
+		
+		
+		public virtual bool _raycast(int pos0X, int pos0Y, int pos1X, int pos1Y, int radius, global::rambo.battle.BVHNode n, global::haxe.lang.Function callback) {
+			if (!(global::rambo.battle.KDTree_rambo_battle_entities_Unit.segmentHitsBox(pos0X, pos0Y, pos1X, pos1Y, ( n.minX - radius ), ( n.minY - radius ), ( n.maxX + radius ), ( n.maxY + radius )))) {
+				return false;
+			}
+			
+			if (( ( n.end - n.begin ) <= this.leafSize )) {
+				int i = n.begin;
+				while (( i < n.end )) {
+					if (global::haxe.lang.Runtime.toBool(callback.__hx_invoke1_o(((double) (this.ids[i++]) ), global::haxe.lang.Runtime.undefined))) {
+						return true;
+					}
+					
+				}
+				
+				return false;
+			}
+			
+			if (this._raycast(pos0X, pos0Y, pos1X, pos1Y, radius, this.tree[n.left], callback)) {
+				return true;
+			}
+			
+			return this._raycast(pos0X, pos0Y, pos1X, pos1Y, radius, this.tree[n.right], callback);
+		}
+		
+		
+		/// <summary>
+		/// Slab test: clips the segment's parameter range [0, 1] against the box on each axis.
+		/// </summary>
+		public static bool segmentHitsBox(int x0, int y0, int x1, int y1, int minX, int minY, int maxX, int maxY) {
+			double t0 = 0.0;
+			double t1 = 1.0;
+			double[] p = new double[]{((double) (x0) ), ((double) (y0) )};
+			double[] d = new double[]{((double) (( x1 - x0 )) ), ((double) (( y1 - y0 )) )};
+			double[] lo = new double[]{((double) (minX) ), ((double) (minY) )};
+			double[] hi = new double[]{((double) (maxX) ), ((double) (maxY) )};
+			int a = 0;
+			while (( a < 2 )) {
+				if (( d[a] == 0.0 )) {
+					if (( ( p[a] < lo[a] ) || ( p[a] > hi[a] ) )) {
+						return false;
+					}
+					
+				}
+				else {
+					double ta = ( ( lo[a] - p[a] ) / d[a] );
+					double tb = ( ( hi[a] - p[a] ) / d[a] );
+					if (( ta > tb )) {
+						double t = ta;
+						ta = tb;
+						tb = t;
+					}
+					
+					if (( ta > t0 )) {
+						t0 = ta;
+					}
+					
+					if (( tb < t1 )) {
+						t1 = tb;
+					}
+					
+					if (( t0 > t1 )) {
+						return false;
+					}
+					
+				}
+				
+				++a;
+			}
+			
+			return true;
+		}
+		
+		
 		public static int distSq(int posX, int posY, global::rambo.battle.BVHNode n) {
 			int dx = ( (posX < n.minX) ) ? (( n.minX - posX )) : (( (posX > n.maxX) ) ? (( posX - n.maxX )) : (0));
 			int dy = ( (posY < n.minY) ) ? (( n.minY - posY )) : (( (posY > n.maxY) ) ? (( posY - n.maxY )) : (0));

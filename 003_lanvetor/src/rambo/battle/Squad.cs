@@ -110,7 +110,7 @@ namespace rambo.battle {
 				// in the timeout, once the unit arrives. Other units are placed at the border and
 				// counted at once.
 				if (this._gthis.selfdeployed) {
-					result.moveToSubgoal(this.borderPt.x, this.borderPt.y, this.delay, default(global::haxe.lang.Function));
+					result.moveToSubgoal(this.borderPt.x, this.borderPt.y, this.delay, default(global::rambo.battle.entities.MapObject));
 					global::rambo.battle.State expr_226 = global::rambo.battle.State.instance;
 					int expr_228 = ( global::rambo.battle.State.instance.time + this.delay );
 					int id = expr_226.nextTimeoutId++;

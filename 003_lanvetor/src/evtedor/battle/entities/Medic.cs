@@ -50,7 +50,7 @@ namespace rambo.battle.entities
 			// approach instead of keeping it as a heal target.
 			if (( ( ( ( ( ( ( other != default(global::rambo.battle.entities.Unit) ) && ( ( ( ( ( other.squadId < 0 ) ) ? (true) : (false) ) ? (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) )) : (( ( ( ! (( ( ( ( this.squadId < 0 ) ) ? (true) : (false) ) ))) ? (true) : (false) ) )) )) ) ) && ( other.health >= ( (global::rambo.battle.UnitStats) (other.stats) ).health ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.INACTIVE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.IDLE)) ) ) && ( ((object) (this.state) ) != ((object) (global::rambo.battle.entities.UnitState.RETREATED)) ) )) 
 			{
-				this.enterApproach(default(object));
+				this.enterApproach(default(global::rambo.battle.entities.Entity));
 			}
 			
 		}
