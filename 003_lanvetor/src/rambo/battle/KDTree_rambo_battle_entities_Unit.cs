@@ -140,6 +140,11 @@ namespace rambo.battle {
 			int node = ( this.tree.Length - 1 );
 			while (( node >= 0 )) {
 				global::rambo.battle.BVHNode n = this.tree[node--];
+				// Slots below leaves stay empty: a leaf holds up to leafSize units.
+				if (( n == null )) {
+					continue;
+				}
+				
 				if (( ( n.end - n.begin ) <= this.leafSize )) {
 					this.fit(units, n);
 				}

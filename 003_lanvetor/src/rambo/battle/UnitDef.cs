@@ -18,7 +18,8 @@ namespace rambo.battle {
 			__hx_this.levels = new global::haxe.ds.IntMap();
 			__hx_this.isHero = false;
 			__hx_this.squadSpeed = 0;
-			__hx_this.priority = 0;
+			// Turrets weigh a target's distance by 100 / priority, so 100 is the plain distance.
+			__hx_this.priority = 100;
 			__hx_this.hitHeal = 0;
 			// Units rescan for targets once a second unless the definition says otherwise.
 			__hx_this.targetUpdatePeriod = 1000;
@@ -108,6 +109,15 @@ namespace rambo.battle {
 			}
 			
 			this.ctor = ((global::haxe.lang.Function) (global::rambo.battle.UnitDef.ctorMap.get(this.type)) );
+			// A unit without bursts fires single shots, one every period.
+			if (( this.burstLength < 1 )) {
+				this.burstLength = 1;
+			}
+			
+			if (( this.burstReload <= 0 )) {
+				this.burstReload = this.period;
+			}
+			
 			this.speed = ( ( this.speed * 8 ) / 100 );
 			this.projectileSpeed = ( ( this.projectileSpeed * 8 ) / 100 );
 			this.rangeMin = ( ( this.rangeMin * 8 ) / 100 );
