@@ -1,0 +1,25 @@
+// Stands in for the Haxe runtime (hxcs): walks the values of a StringMap in insertion order.
+namespace haxe.ds._StringMap
+{
+	public class StringMapValueIterator
+	{
+		private readonly haxe.ds.StringMap map;
+
+		private int i;
+
+		public StringMapValueIterator(haxe.ds.StringMap map)
+		{
+			this.map = map;
+		}
+
+		public bool hasNext()
+		{
+			return this.i < this.map.order.Count;
+		}
+
+		public object next()
+		{
+			return this.map.h[this.map.order[this.i++]];
+		}
+	}
+}
