@@ -24,7 +24,7 @@ namespace rambo {
 			}
 			context.modules.achievements.processAchievements(this.commandTime);
 			context.modules.missions.processMissions(this.commandTime);
-			context.commandEvents.events = new Array(new object[]{});
+			context.commandEvents.events = new Array<object>(new object[]{});
 			return result;
 		}
 		public virtual  void sessionStart( int tzOffset ) {
@@ -202,7 +202,7 @@ namespace rambo {
 			context.services.useResult(serviceId, this.commandTime);
 		}
 		public virtual  void changeEnemy( string cellId ) {
-			context.modules.globalMap.changeEnemy(this.commandTime, cellId, ((object) (false) ), default(string), default(string));
+			context.modules.globalMap.changeEnemy(this.commandTime, cellId, ((object) (false) ), default(string), null);
 		}
 		public virtual  void recruitUnits( int groundId, string unitId, bool spendReal, bool instant ) {
 			context.modules.units.recruitUnits(groundId, unitId, spendReal, instant, this.commandTime);

@@ -1118,7 +1118,7 @@ namespace modules {
 			int totalParts = ( prevParts + addedAmount );
 			// This lookup's result is unused.
 			this.context.defs._get(new global::haxe.root.Array(new object[]{"heroPartSettings"}));
-			object result = new global::haxe.lang.DynamicObject(new int[]{1191829844}, new object[]{global::rambo.AddHeroPartsResultKind.AddedParts}, new int[]{138734197, 1426264536}, new double[]{-1.0, ((double) (addedAmount) )});
+			object result = new global::haxe.lang.DynamicObject(new int[]{1191829844}, new object[]{global::rambo.modules.AddHeroPartsResultKind.AddedParts}, new int[]{138734197, 1426264536}, new double[]{-1.0, ((double) (addedAmount) )});
 			while (( totalParts > 0 )) {
 				object partCountDyn = this.context.defs._get(new global::haxe.root.Array(new object[]{"heroes", heroDefId, "partCount"}));
 				int partCount = 0;
@@ -1133,7 +1133,7 @@ namespace modules {
 				}
 				totalParts -= partCount;
 				global::haxe.lang.Runtime.setField_f(result, "heroId", 138734197, ((double) (this.addHero(heroDefId, null)) ));
-				global::haxe.lang.Runtime.setField(result, "kind", 1191829844, ((object) (global::rambo.AddHeroPartsResultKind.AddedHero) ));
+				global::haxe.lang.Runtime.setField(result, "kind", 1191829844, ((object) (global::rambo.modules.AddHeroPartsResultKind.AddedHero) ));
 			}
 			// A zero remainder deletes the key only when a stored entry existed before.
 			if (( totalParts == 0 )) {
@@ -1154,7 +1154,7 @@ namespace modules {
 		/// </summary>
 		public virtual object convertAddHeroPartsResult(object heroId, string defId, bool wholeHero, object result) {
 			object kind = null;
-			switch (((global::rambo.AddHeroPartsResultKind) (global::haxe.lang.Runtime.getField(result, "kind", 1191829844, true)) ).index) {
+			switch (((global::rambo.modules.AddHeroPartsResultKind) (global::haxe.lang.Runtime.getField(result, "kind", 1191829844, true)) ).index) {
 				case 0:
 				{
 					kind = new global::haxe.lang.DynamicObject(new int[]{1315173440}, new object[]{true}, new int[]{}, new double[]{});

@@ -588,7 +588,7 @@ public class Queries
 	}
 	
 	
-	public virtual   global::haxe.root.Array<object> getAllChestRewards(string chestId)
+	public virtual   global::haxe.root.Array getAllChestRewards(string chestId)
 	{
 		return this.context.modules.chests.getAllChestRewards(((string) (chestId) ));
 	}

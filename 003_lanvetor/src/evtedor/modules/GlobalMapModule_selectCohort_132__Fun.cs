@@ -1,4 +1,3 @@
-using haxe.format;
 using haxe.ds;
 using haxe.io;
 using haxe.lang;

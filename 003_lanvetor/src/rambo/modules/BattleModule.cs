@@ -142,7 +142,7 @@ namespace rambo.modules
 		/// battles, updates the attack winrate, applies rating and returns the reward object. The
 		/// reward always carries a numeric rating field.
 		/// </summary>
-		public virtual   object endBattle(double time, global::haxe.root.Array<object> actions, int duration)
+		public virtual   object endBattle(double time, global::haxe.root.Array actions, int duration)
 		{
 			unchecked 
 			{
@@ -263,7 +263,7 @@ namespace rambo.modules
 		/// Ends a battle against a clan member's base. It records deployed squads, builds the
 		/// report and queues a server command. It leaves currentBattle in place.
 		/// </summary>
-		public virtual   object endClanMemberBattle(object clanBattleData, global::rambo.battle.ProcessResult result, string enemyId, double time, global::haxe.root.Array<object> actions, int duration)
+		public virtual   object endClanMemberBattle(object clanBattleData, global::rambo.battle.ProcessResult result, string enemyId, double time, global::haxe.root.Array actions, int duration)
 		{
 			unchecked 
 			{
@@ -289,7 +289,7 @@ namespace rambo.modules
 		/// Ends a battle against a clan carrier. It works like the clan member case and also sends
 		/// the defender's hero losses.
 		/// </summary>
-		public virtual   object endClanCarrierBattle(object carrierBattleData, global::rambo.battle.ProcessResult result, global::haxe.root.Array<object> actions, int duration, double time)
+		public virtual   object endClanCarrierBattle(object carrierBattleData, global::rambo.battle.ProcessResult result, global::haxe.root.Array actions, int duration, double time)
 		{
 			unchecked 
 			{
@@ -496,7 +496,7 @@ namespace rambo.modules
 		/// reward, marks revenge, captures mines and takes over the cell. It then builds the battle
 		/// report and sends it. On a loss the reward holds only a rating of 0.
 		/// </summary>
-		public virtual   object endCellBattle(double time, global::haxe.root.Array<object> actions, int duration, global::rambo.battle.ProcessResult result, string cellId)
+		public virtual   object endCellBattle(double time, global::haxe.root.Array actions, int duration, global::rambo.battle.ProcessResult result, string cellId)
 		{
 			unchecked 
 			{
@@ -622,7 +622,7 @@ namespace rambo.modules
 					{
 						string reportId = global::haxe.lang.Runtime.toString(_g.__get(_g1));
 						++_g1;
-						object report = global::haxe.root.Reflect.field(battleReports, reportId);
+						object report1 = global::haxe.root.Reflect.field(battleReports, reportId);
 						string mapId = null;
 						// npcMapId takes precedence over playerMapId. The map id is resolved
 						// inside the loop, so a cell with neither only throws when at least one
@@ -644,9 +644,9 @@ namespace rambo.modules
 							
 						}
 						
-						if ((global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(report, "targetCellId", 1090963534, true)) == cellId) && (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(report, "targetMapId", 326631558, true)) == mapId))
+						if ((global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(report1, "targetCellId", 1090963534, true)) == cellId) && (global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(report1, "targetMapId", 326631558, true)) == mapId))
 						{
-							if ((!(global::haxe.root.Reflect.hasField(report, "successfullRevenge"))) || (!(global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(report, "successfullRevenge", 808238840, true)))))
+							if ((!(global::haxe.root.Reflect.hasField(report1, "successfullRevenge"))) || (!(global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(report1, "successfullRevenge", 808238840, true)))))
 							{
 								playerRevengeReportId = reportId;
 								this.context.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "battleReports", reportId, "successfullRevenge"}), ((object) (true) ));
@@ -772,7 +772,7 @@ namespace rambo.modules
 		/// Ends a revenge battle started from a battle report. Win or lose, the report can no
 		/// longer be used for revenge, and successfullRevenge records whether this attempt won.
 		/// </summary>
-		public virtual   object endBattleReportBattle(double time, global::haxe.root.Array<object> actions, int duration, global::rambo.battle.ProcessResult result, int battleReportId)
+		public virtual   object endBattleReportBattle(double time, global::haxe.root.Array actions, int duration, global::rambo.battle.ProcessResult result, int battleReportId)
 		{
 			unchecked 
 			{

@@ -1082,7 +1082,7 @@ namespace rambo.modules
 				throw HaxeException.wrap("Value is null! (at src/rambo/modules/MapModule.hx:641: characters 23-69)");
 			// The grid is built from the location's build contour plus the rect of every current
 			// map item, including items of size 0.
-			MapObstaclesController gird = new MapObstaclesController((Array)Runtime.getField(locationDef, "buildContour", 735533132, true));
+			MapObstaclesController gird = new MapObstaclesController((Array<object>)Runtime.getField(locationDef, "buildContour", 735533132, true));
 
 			object itms = context.storage._get(new Array(new object[] { "map", "items" }));
 			if (itms == null)

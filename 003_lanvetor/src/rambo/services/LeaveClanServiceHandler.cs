@@ -42,7 +42,7 @@ namespace rambo.services{
 				}
 				
 				context.modules.clanPerks.resetAllTrees();
-				global::haxe.root.Array<object> removedHeroes = new global::haxe.root.Array<object>(new object[]{});
+				global::haxe.root.Array removedHeroes = new global::haxe.root.Array<object>(new object[]{});
 				// Hero places above the limit are moved out. For example, 7 heroPlace items with a
 				// limit of 5 gives 2 to move. At or under the limit nothing moves and
 				// removedHeroes stays empty.

@@ -36,7 +36,7 @@ namespace rambo.services {
 			// other fields stored for that cell are kept.
 			this.context.storage._delete(new global::haxe.root.Array<object>(new object[]{"self", "globalMap", "openCells", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(cell, "cellId", 75664925, true)), "playerId"}));
 			this.context.storage._delete(new global::haxe.root.Array<object>(new object[]{"self", "globalMap", "openCells", global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(cell, "cellId", 75664925, true)), "playerMapId"}));
-			this.context.modules.globalMap.changeEnemy(time, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(cell, "cellId", 75664925, true)), false, false, default(string));
+			this.context.modules.globalMap.changeEnemy(time, global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(cell, "cellId", 75664925, true)), false, false, null);
 		}
 		
 		

@@ -1,7 +1,5 @@
 using System;
-using lanvetor.rambo.abstracts.model;
 using lanvetor.rambo.gameData;
-using lanvetor.rambo.model;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>

@@ -1,6 +1,4 @@
 using elravan.clientapi;
-using lanvetor.rambo.signals;
-using lanvetor.rambo.util;
 using System;
 using System.Collections.Generic;
 

@@ -63,7 +63,7 @@ namespace lanvetor.rambo.gameData
 			// Squad is not built with new. ChildClassFactory is asked by type name instead, so it
 			// may return a subclass. The cast throws InvalidCastException if the result is not a
 			// Squad.
-			return (lanvetor.rambo.gameData.Squad) (global::lanvetor.ChildClassFactory.create<object>((object) ("lanvetor.rambo.gameData.Squad"), v25) );
+			return (lanvetor.rambo.gameData.Squad) (global::lanvetor.ChildClassFactory.create<object>("lanvetor.rambo.gameData.Squad", v25) );
 		}
 		
 		

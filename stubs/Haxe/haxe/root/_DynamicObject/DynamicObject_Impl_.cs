@@ -3,9 +3,14 @@ namespace haxe.root._DynamicObject
 {
 	public class DynamicObject_Impl_
 	{
-		public static object make()
+		/// <summary>
+		/// A new object holding one field.
+		/// </summary>
+		public static object make(string key, object @value)
 		{
-			return new haxe.lang.DynamicObject();
+			haxe.lang.DynamicObject o = new haxe.lang.DynamicObject();
+			Reflect.setField(o, key, @value);
+			return o;
 		}
 
 		/// <summary>

@@ -1,0 +1,177 @@
+using System;
+
+namespace lanvetor.rambo.defData {
+	/// <summary>
+	/// A chest: names and art, prices of one and of a pack, its reward categories, and whether it is limited or for the tutorial.
+	/// </summary>
+	public class ChestDef {
+		public ChestDef(object value) {
+			this._name = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "name", 1224700491, true));
+			if (global::haxe.root.Reflect.hasField(value, "desc")) {
+				this._desc = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "desc", 1114005073, true));
+			}
+			this._icon = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "icon", 1169352569, true));
+			if (global::haxe.root.Reflect.hasField(value, "smallIcon")) {
+				this._smallIcon = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "smallIcon", 1827435488, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "buyCost")) {
+				this._buyCost = global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true);
+			}
+			if (global::haxe.root.Reflect.hasField(value, "packCost")) {
+				this._packCost = global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true);
+			}
+			if (global::haxe.root.Reflect.hasField(value, "packAmount")) {
+				this._packAmount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "packAmount", 396330385, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "boost")) {
+				this._boost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "limited")) {
+				this._limited = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "limited", 250870874, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "tutorial")) {
+				this._tutorial = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "tutorial", 45453214, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "userCount")) {
+				this._userCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "userCount", 1949692548, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "rewardCount")) {
+				this._rewardCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "rewardCount", 1485948640, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "rewardCategories")) {
+				this._rewardCategories = global::haxe.lang.Runtime.getField(value, "rewardCategories", 2097871659, true);
+			}
+			if (global::haxe.root.Reflect.hasField(value, "rewardUrns")) {
+				this._rewardUrns = global::haxe.lang.Runtime.getField(value, "rewardUrns", 331612913, true);
+			}
+		}
+		
+		
+		protected string _name;
+		
+		public string name {
+			get {
+				return this._name;
+			}
+		}
+		
+		
+		protected string _desc;
+		
+		public string desc {
+			get {
+				return this._desc;
+			}
+		}
+		
+		
+		protected string _icon;
+		
+		public string icon {
+			get {
+				return this._icon;
+			}
+		}
+		
+		
+		protected string _smallIcon;
+		
+		public string smallIcon {
+			get {
+				return this._smallIcon;
+			}
+		}
+		
+		
+		protected object _buyCost;
+		
+		public object buyCost {
+			get {
+				return this._buyCost;
+			}
+		}
+		
+		
+		protected object _packCost;
+		
+		public object packCost {
+			get {
+				return this._packCost;
+			}
+		}
+		
+		
+		protected int _packAmount;
+		
+		public int packAmount {
+			get {
+				return this._packAmount;
+			}
+		}
+		
+		
+		protected int _boost;
+		
+		public int boost {
+			get {
+				return this._boost;
+			}
+		}
+		
+		
+		protected bool _limited;
+		
+		public bool limited {
+			get {
+				return this._limited;
+			}
+		}
+		
+		
+		protected bool _tutorial;
+		
+		public bool tutorial {
+			get {
+				return this._tutorial;
+			}
+		}
+		
+		
+		protected int _userCount;
+		
+		public int userCount {
+			get {
+				return this._userCount;
+			}
+		}
+		
+		
+		protected int _rewardCount;
+		
+		public int rewardCount {
+			get {
+				return this._rewardCount;
+			}
+		}
+		
+		
+		protected object _rewardCategories;
+		
+		public object rewardCategories {
+			get {
+				return this._rewardCategories;
+			}
+		}
+		
+		
+		protected object _rewardUrns;
+		
+		public object rewardUrns {
+			get {
+				return this._rewardUrns;
+			}
+		}
+		
+		
+	}
+}

@@ -1,0 +1,74 @@
+using System;
+
+namespace lanvetor.rambo.defData {
+	/// <summary>
+	/// A hero's boost: its level and fusion counter.
+	/// </summary>
+	public class HeroBoostData : global::elravan.clientapi.IDispatcher {
+		public HeroBoostData(object value) {
+			this._level = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true));
+			this._fusionCounter = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "fusionCounter", 245947224, true));
+		}
+		
+		
+		protected int _level;
+		
+		public event global::System.Action<int> levelChanged;
+		
+		public int level {
+			get {
+				return this._level;
+			}
+		}
+		
+		
+		protected int _fusionCounter;
+		
+		public event global::System.Action<int> fusionCounterChanged;
+		
+		public int fusionCounter {
+			get {
+				return this._fusionCounter;
+			}
+		}
+		
+		
+		public virtual bool Dispatch(global::System.Collections.Generic.Stack<string> path, object value) {
+			string key = path.Pop();
+			bool final = path.Count == 0;
+			switch (key) {
+				case "level": {
+					if (final) {
+						this._level = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.levelChanged != null) {
+							this.levelChanged(this._level);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: level");
+					}
+					return true;
+				}
+				
+				case "fusionCounter": {
+					if (final) {
+						this._fusionCounter = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.fusionCounterChanged != null) {
+							this.fusionCounterChanged(this._fusionCounter);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: fusionCounter");
+					}
+					return true;
+				}
+				
+				default: {
+					path.Push(key);
+					return false;
+				}
+			}
+		}
+		
+	}
+}

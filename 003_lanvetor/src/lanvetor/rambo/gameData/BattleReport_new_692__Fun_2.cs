@@ -1,0 +1,27 @@
+using System;
+
+namespace lanvetor.rambo.gameData {
+	/// <summary>
+	/// Key converter: map keys stay text.
+	/// </summary>
+	public class BattleReport_new_692__Fun_2 : global::haxe.lang.Function {
+		
+		public static BattleReport_new_692__Fun_2 __hx_current;
+		
+		
+		public BattleReport_new_692__Fun_2() : base(1, 0) {
+		}
+		
+		
+		public override object __hx_invoke1_o(double __fn_float1, object __fn_dyn1) {
+			string k = ( (__fn_dyn1 == global::haxe.lang.Runtime.undefined) ? global::haxe.lang.Runtime.toString(__fn_float1) : global::haxe.lang.Runtime.toString(__fn_dyn1) );
+			return this.Delegate(k);
+		}
+		
+		
+		public string Delegate(string k) {
+			return k;
+		}
+		
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace lanvetor.rambo.modules.tournamentModule {
+	/// <summary>
+	/// What the receiveTournamentReward command returns: the league and the reward.
+	/// </summary>
+	public class TournamentRewardReceiveResult {
+		public TournamentRewardReceiveResult(object value) {
+			this._league = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "league", 376426415, true));
+			if (global::haxe.root.Reflect.hasField(value, "reward")) {
+				this._reward = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "reward", 186260335, true));
+			}
+		}
+		
+		
+		protected int _league;
+		
+		public int league {
+			get {
+				return this._league;
+			}
+		}
+		
+		
+		protected int _reward;
+		
+		public int reward {
+			get {
+				return this._reward;
+			}
+		}
+		
+		
+	}
+}
