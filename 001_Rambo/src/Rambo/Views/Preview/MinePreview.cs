@@ -2,14 +2,12 @@ using UnityEngine;
 using Fx;
 using Rambo.Battle.View;
 using Elravan.Common;
-using Elravan.Logger;
 using Rambo.Battle.Visualization;
 using Rambo.Common;
 using Rambo.Fx;
 using Rambo.Models;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
-using SimpleJson;
 using lanvetor.rambo.defData;
 using Rambo.Views.Common;
 

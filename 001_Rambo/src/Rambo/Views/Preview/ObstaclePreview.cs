@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Fx;
 using Elravan.Common;
-using Elravan.Logger;
 using Rambo.Common;
 using Rambo.Fx;
 using Rambo.Models;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
-using SimpleJson;
 using UnityEngine.EventSystems;
 using Assets.Scripts.Rambo.Views;
 
