@@ -7,7 +7,7 @@ namespace rambo.services{
 	/// Applies a leave-clan reply. Membership is cleared only when the reply names the clan the
 	/// player is in now. A pending join request to that clan is cleared either way.
 	/// </summary>
-	public class LeaveClanServiceHandler : global::rambo.RamboServiceHandler, HaxeObject{
+	public class LeaveClanServiceHandler : global::rambo.RamboServiceHandler, global::haxe.lang.IHxObject{
 		public    LeaveClanServiceHandler(haxe.lang.EmptyObject empty) : base(haxe.lang.EmptyObject.EMPTY){
 		}
 		
@@ -42,7 +42,7 @@ namespace rambo.services{
 				}
 				
 				context.modules.clanPerks.resetAllTrees();
-				global::haxe.root.Array<object> removedHeroes = new global::haxe.root.Array<object>(new object[]{});
+				global::haxe.root.Array removedHeroes = new global::haxe.root.Array<object>(new object[]{});
 				// Hero places above the limit are moved out. For example, 7 heroPlace items with a
 				// limit of 5 gives 2 to move. At or under the limit nothing moves and
 				// removedHeroes stays empty.
