@@ -4,9 +4,6 @@ using System.Linq;
 using haxe.root;
 using haxe.lang;
 using rambo.battle;
-using rambo.arena;
-using ru.elravan.rambo_arena.majestic;
-using ru.elravan.rambo_arena.arena;
 using JsonFx.Json;
 
 namespace Rambo.Battle.Initialization
