@@ -132,17 +132,23 @@ namespace Rambo.Configuration
             {
                 case UrlType.Cdn:
                     return CdnUrl;
-                case UrlType.JsonDefs:
                 case UrlType.Definitions:
                     name = "defs";
                     break;
-                case UrlType.Locales:
                 case UrlType.Locale:
                     name = "locale";
                     break;
-                case UrlType.AppState:
                 case UrlType.Status:
                     name = "status";
+                    break;
+                case UrlType.GetClans:
+                    name = "getClans";
+                    break;
+                case UrlType.ClanInfo:
+                    name = "clanInfo";
+                    break;
+                case UrlType.GetClansTop:
+                    name = "clanTop";
                     break;
                 default:
                     name = urlType.ToString();

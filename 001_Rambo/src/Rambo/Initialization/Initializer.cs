@@ -25,6 +25,7 @@ namespace Rambo.Initialization
         private LoadingQueue _queue;
         private ScreenLoading _screenLoading;
 
+        private LoadLocaleTask _localeTask;
         private AuthTask _authTask;
         private InitSharedLogicTask _sharedLogicTask;
         private InitDataCenterTask _dataCenterTask;
@@ -81,9 +82,10 @@ namespace Rambo.Initialization
             var assetsManifestTask = new LoadAssetsManifestTask();
             _queue.Add(assetsManifestTask);
             _queue.Add(new InitResourcesTask(manifestTask));
-            _queue.Add(new LoadLocaleTask());
+            _localeTask = new LoadLocaleTask();
+            _queue.Add(_localeTask);
 
-            _authTask = new AuthTask(GuiManager);
+            _authTask = new AuthTask(GuiManager, pluginsTask);
             _queue.Add(_authTask);
             _sharedLogicTask = new InitSharedLogicTask(_authTask);
             _queue.Add(_sharedLogicTask);
@@ -140,9 +142,9 @@ namespace Rambo.Initialization
 
         private void OnTaskComplete(ILoadingTask task)
         {
-            // Social sign-in runs beside the loading once the auth manager exists; nothing waits
-            // for it.
-            if (task == _authTask)
+            // Social sign-in starts before the player signs in to the server, whose auth manager
+            // links the signed-in accounts; loading does not wait for it.
+            if (task == _localeTask)
             {
                 new InitSocialTask().Start();
             }
