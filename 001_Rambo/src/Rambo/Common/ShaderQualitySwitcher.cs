@@ -9,7 +9,7 @@ namespace Rambo.Common
     {
         public static void SetupShaderQuality(ShaderQuality quality)
         {
-            QualitySettings.SetQualityLevel((int)quality, true);
+            QualitySettings.SetQualityLevel((int)quality);
         }
     }
 }

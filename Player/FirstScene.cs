@@ -1,0 +1,107 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+    /// <summary>
+    /// The client's first (and only) scene, built as Unity builds a scene from its file: objects,
+    /// the game's components on them by type name, and their serialized fields. "Core" carries
+    /// the start behaviour (Rambo.GameStarter), which starts the game once the scene is awake.
+    /// </summary>
+    public static class FirstScene
+    {
+        private const string Client = "Rambo";
+
+        /// <summary>
+        /// Creates the scene's objects. Throws, naming the type, if a component of the scene is not
+        /// in the client build.
+        /// </summary>
+        public static void Create()
+        {
+            var uiCamera = new GameObject("UiCamera").AddComponent<Camera>();
+            uiCamera.depth = 10;
+            var uiEffectCamera = new GameObject("UiEffectCamera").AddComponent<Camera>();
+            uiEffectCamera.depth = 11;
+
+            var staticCanvas = CanvasObject("StaticCanvas", "Rambo.Gui.Canvases.StaticCanvas");
+            staticCanvas.AddComponent<UnityEngine.UI.CanvasScaler>();
+            var dynamicCanvas = CanvasObject("DynamicCanvas", "Rambo.Gui.Canvases.DynamicCanvas");
+            foreach (var container in new[] { "_temporaryContainer", "_persistentContainer", "_globalTemporaryContainer",
+                "_globalPersistentContainer", "_clanGlobalTemporaryContainer", "_clanGlobalPersistentContainer" })
+            {
+                var child = new GameObject(container.TrimStart('_'), typeof(RectTransform));
+                child.transform.SetParent(dynamicCanvas.transform, false);
+                Set(dynamicCanvas.GetComponent(ClientType("Rambo.Gui.Canvases.DynamicCanvas")), container, child.transform);
+            }
+            CanvasObject("TopCanvas", "Rambo.Gui.Canvases.TopCanvas");
+
+            var globalMap = new GameObject("GlobalMap");
+            globalMap.transform.SetParent(new GameObject("GlobalMapRoot").transform, false);
+
+            // One game camera a map kind; the camera manager keeps them by kind.
+            // The manager reads its list when it wakes, so it wakes (its object turns active) once the
+            // list is filled.
+            var cameras = new GameObject("Cameras");
+            cameras.SetActive(false);
+            var cameraManager = Add(cameras, "Rambo.Common.CameraManager");
+            Set(cameraManager, "_uiCamera", uiCamera);
+            Set(cameraManager, "_uiEffectCamera", uiEffectCamera);
+            var cameraList = (IList)Field(cameraManager, "_cameraList").GetValue(cameraManager);
+            var pairType = ClientType("Rambo.Common.CameraManager+CameraPair");
+            foreach (var cameraType in Enum.GetValues(ClientType("Rambo.Common.CameraType")))
+            {
+                var gameCamera = new GameObject(cameraType + "Camera", typeof(Camera));
+                gameCamera.transform.SetParent(cameras.transform, false);
+                var pair = Activator.CreateInstance(pairType, true);
+                pairType.GetField("GameCamera").SetValue(pair, Add(gameCamera, "Assets.Scripts.Rambo.Common.GameCamera"));
+                pairType.GetField("CameraType").SetValue(pair, cameraType);
+                cameraList.Add(pair);
+            }
+            cameras.SetActive(true);
+
+            var core = new GameObject("Core");
+            var fpsMeter = Add(core, "Rambo.Utils.FpsMeter");
+            Add(core, "Rambo.GameObjectManager");
+            Add(core, "Elravan.Notifications.LocalNotificationManager");
+            Add(core, "Rambo.Server.ProcessingQueueWatcher");
+            var starter = Add(core, "Rambo.GameStarter");
+            Set(starter, "_globalMap", globalMap);
+            Set(starter, "_fpsMeter", fpsMeter);
+        }
+
+        private static GameObject CanvasObject(string name, string canvasType)
+        {
+            var canvas = new GameObject(name, typeof(RectTransform));
+            canvas.AddComponent<Canvas>();
+            Add(canvas, canvasType);
+            return canvas;
+        }
+
+        private static Component Add(GameObject gameObject, string typeName)
+        {
+            return gameObject.AddComponent(ClientType(typeName));
+        }
+
+        public static Type ClientType(string typeName)
+        {
+            var type = Type.GetType(typeName + ", " + Client);
+            if (type == null)
+            {
+                throw new InvalidOperationException("The client build has no " + typeName + " yet");
+            }
+            return type;
+        }
+
+        private static void Set(Component component, string fieldName, object value)
+        {
+            Field(component, fieldName).SetValue(component, value);
+        }
+
+        private static FieldInfo Field(Component component, string fieldName)
+        {
+            return component.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        }
+    }
+}
