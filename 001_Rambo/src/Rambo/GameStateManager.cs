@@ -45,7 +45,6 @@ using Rambo.Views.Common;
 
 using rambo.battle;
 
-using server;
 
 using lanvetor;
 using lanvetor.rambo.clanData;

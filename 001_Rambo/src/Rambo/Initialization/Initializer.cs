@@ -2,7 +2,7 @@ using System;
 using Elravan.Gui;
 using Elravan.Resources;
 using Elravan.Server;
-using Rambo.Audio;
+using Elravan.Audio;
 using Rambo.Common;
 using Rambo.Gui;
 using Rambo.Gui.Canvases;

@@ -6,7 +6,6 @@ using Elravan.Social;
 using Rambo.Configuration;
 using Rambo.Gui;
 using Rambo.Gui.Canvases;
-using Rambo.Locales;
 using Rambo.Social;
 
 namespace Rambo.Initialization.Tasks

@@ -2,7 +2,6 @@ using Helpshift;
 using Elravan.Common;
 using Elravan.SharedLogic;
 using Elravan.Social;
-using Rambo.Localization;
 using Rambo.SharedLogic;
 using lanvetor;
 using lanvetor.rambo.defData;

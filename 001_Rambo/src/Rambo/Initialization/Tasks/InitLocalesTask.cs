@@ -2,7 +2,6 @@ using Elravan.Common;
 using Elravan.Locale;
 using Elravan.Utils;
 using Rambo.Configuration;
-using Rambo.Locales;
 using UnityEngine;
 
 namespace Rambo.Initialization.Tasks

@@ -7,7 +7,6 @@ using Elravan.Resources;
 using Elravan.Rambo.Resources;
 using Elravan.Rambo.Resources.CDN;
 using Rambo.Configuration;
-using Rambo.Locale;
 using BundleProvider = Elravan.Rambo.Resources.CDN.BundleProvider;
 namespace Rambo.Initialization.Tasks
 {

@@ -1,7 +1,6 @@
 using System;
 using Elravan.Common;
 using Elravan.Audio;
-using Rambo.Audio;
 
 namespace Rambo.Initialization.Tasks
 {

@@ -4,8 +4,6 @@ using Elravan.Common;
 using Elravan.Common.Resources;
 using Elravan.Locale;
 using Elravan.Resources;
-using Rambo.DataContainer;
-using Rambo.Locale;
 
 namespace Rambo.Initialization.Tasks
 {

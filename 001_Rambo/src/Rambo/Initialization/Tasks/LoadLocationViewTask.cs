@@ -25,7 +25,7 @@ public class LoadLocationViewTask : ITask<ILoadingTask>, ILoadingTask {
 
 
     public void Start() {
-        Rambo.Common.LocationView locationView = _dataCenterTask.DataCenter.LocationView;
+        Rambo.Views.Common.LocationView locationView = _dataCenterTask.DataCenter.LocationView;
         // If the level is already loaded, no LevelLoadDone event will follow, so the task
         // completes at once.
         if (locationView.Loaded) {

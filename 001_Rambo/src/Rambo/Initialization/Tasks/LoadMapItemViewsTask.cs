@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Elravan.Common;
 using Elravan.Resources;
 using Rambo.Common;
-using Rambo.Mellano.Tutorial;
 using Rambo.Views;
 using Rambo.Views.Common;
 
