@@ -6,7 +6,6 @@ using Elravan.Common;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using ResourcesModel = Rambo.Models.ResourcesModel;
 
 namespace Rambo.Models
 {

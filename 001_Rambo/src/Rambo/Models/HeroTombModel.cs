@@ -5,7 +5,6 @@ using Rambo.GUI.Utils;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using ResourcesModel = Rambo.Models.ResourcesModel;
 
 namespace Rambo.Models
 {

@@ -262,6 +262,25 @@ namespace Rambo.Models
         }
 
         /// <summary>
+        /// The three act on the item being upgraded, looked for in units, then actions, then
+        /// mines; false when none is upgrading or the command is refused.
+        /// </summary>
+        public bool TrySpeedUpUpgrade()
+        {
+            return TryDo(_logic.Commands.SpeedUpUnitUpgrade, _units) || TryDo(_logic.Commands.SpeedUpActionUpgrade, _actions) || TryDo(_logic.Commands.SpeedUpMineUpgrade, _mines);
+        }
+
+        public bool TryAbortUpgrade()
+        {
+            return TryDo(_logic.Commands.AbortUnitUpgrade, _units) || TryDo(_logic.Commands.AbortActionUpgrade, _actions) || TryDo(_logic.Commands.AbortMineUpgrade, _mines);
+        }
+
+        public bool TryFinishUpgrade()
+        {
+            return TryDo(_logic.Commands.FinishUnitUpgrade, _units) || TryDo(_logic.Commands.FinishActionUpgrade, _actions) || TryDo(_logic.Commands.FinishMineUpgrade, _mines);
+        }
+
+        /// <summary>
         /// Returns false both when nothing is upgrading and when the function throws. The exception
         /// itself is discarded.
         /// </summary>
