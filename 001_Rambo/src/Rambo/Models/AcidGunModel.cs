@@ -9,7 +9,6 @@ using Rambo.Utils;
 using Rambo.Gui.Data;
 using Elravan.Locale;
 using System.Linq;
-using gs.rambo.battle;
 
 namespace Rambo.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using elravan.clientapi;
 using Elravan.Common;
-using elravan.logger;
 using rambo.battle;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

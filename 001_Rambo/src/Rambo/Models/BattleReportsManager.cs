@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using elravan.logger;
 using elravan.clientapi;
-using elravan.util;
 using Rambo.SharedLogic;
 using lanvetor.rambo.gameData;
 using Elravan.Common;

@@ -1,7 +1,6 @@
 using lanvetor.rambo.gameData;
 using System;
 using System.Collections.Generic;
-using Rambo.UI.QueryProvider;
 
 namespace Rambo.Models
 {

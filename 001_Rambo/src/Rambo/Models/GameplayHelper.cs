@@ -1,23 +1,16 @@
 using System;
 using Elravan.Gui;
 using Elravan.SharedLogic;
-using Rambo.Common.Models.Map.SubModels;
 using Rambo.GlobalMap;
-using Rambo.GlobalMap.Controllers;
-using Rambo.GlobalMap.Models;
 using Rambo.Gui;
 using Rambo.Gui.Canvases;
-using Rambo.Gui.CustomWindows;
 using Rambo.Gui.Data;
-using Rambo.Gui.Planes;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.SharedLogic;
 using Rambo.Tutorial;
-using lanvetor.rambo.events;
 using lanvetor.rambo.gameData;
 using Elravan.Common;
-using Rambo.Common.Serializers;
 using Rambo.Mellano;
 using Rambo.Mellano.Events;
 using Rambo.Server;
@@ -26,9 +19,6 @@ using Rambo.Views.Common;
 using UnityEngine;
 using Hero = Rambo.GlobalMap.Controllers.Hero;
 using Elravan.Utils;
-using Rambo.Common.Modifiers;
-using Rambo.SharedLogic.Gui.Data;
-using Rambo.SharedLogic.Gui.Main.Data;
 using Slider = Rambo.Tutorial.Slider;
 
 namespace Rambo.Models

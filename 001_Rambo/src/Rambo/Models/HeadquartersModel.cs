@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using lanvetor.rambo.gameData;
 using Elravan.Common;
-using Rambo.Common.Modifiers;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using Rambo.Views;
 using lanvetor.rambo.defData;
 using Elravan.Locale;
-using Rambo.Common.Models.Map.SubModels;
 
 namespace Rambo.Models
 {

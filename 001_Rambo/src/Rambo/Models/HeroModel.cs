@@ -9,9 +9,6 @@ using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.queries;
 using Elravan.Locale;
-using Rambo.Common.Modifiers;
-using Rambo.Common.Serializers;
-using Rambo.SharedLogic.Serializers;
 using rambo.battle.skills;
 
 namespace Rambo.Models

@@ -1,7 +1,5 @@
 using System.Linq;
 using rambo.battle.skills;
-using Rambo.GUI;
-using Rambo.GUI.Utils;
 using Elravan.Common;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;

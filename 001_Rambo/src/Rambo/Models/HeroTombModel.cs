@@ -1,7 +1,6 @@
 using System.Linq;
 using rambo.battle.skills;
 using Elravan.Common;
-using Rambo.GUI.Utils;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

@@ -15,7 +15,6 @@ using Rambo.Utils;
 using Rambo.Views.Common;
 using lanvetor.rambo.clanData;
 using lanvetor.rambo.gameData;
-using lanvetor.rambo.models;
 using UnityEngine;
 
 namespace Rambo.Models

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Gui.MapScene;
 using Elravan.Common;
 using Elravan.Locale;
 using rambo.battle;
-using rambo.defData;
 using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using Rambo.Utils;

@@ -1,7 +1,5 @@
 using System.Linq;
-using Gui.MapScene;
 using Elravan.Common;
-using rambo.defData;
 using Rambo.SharedLogic;
 using Rambo.Utils;
 using lanvetor.rambo.defData;

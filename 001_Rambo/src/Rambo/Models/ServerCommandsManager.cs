@@ -11,7 +11,6 @@ using rambo.battle;
 using System;
 using Elravan.Configuration;
 using Elravan.Common;
-using Elravan.Gui.Controllers;
 using Elravan.Gui;
 using Elravan.Utils;
 using UnityEngine;
@@ -20,17 +19,8 @@ using Elravan.Resources;
 using Random = System.Random;
 using Rambo.Utils;
 using Rambo.Gui.Data;
-using Rambo.Shared.Metrica;
-using Rambo.Gui.Fragments;
-using Rambo.GameSystems;
-using Elravan.SharedLogic.Synchronization;
 using Elravan.Logger;
-using Elravan.Metrica;
-using Rambo.Shared.Experimental;
 using lanvetor.rambo.clanData;
-using rambo.rng;
-using Elravan.SharedLogic.Events;
-using Elravan.Select;
 
 namespace Rambo.Models
 {

@@ -1,6 +1,4 @@
 using Elravan.Locale;
-using Rambo.Gui.Fragments;
-using Rambo.Gui.Tooltips;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

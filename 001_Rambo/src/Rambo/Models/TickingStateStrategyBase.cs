@@ -1,14 +1,10 @@
 using Elravan.Common;
 using Rambo.Gui.Data;
-using Rambo.Gui.Dialogs;
-using Rambo.Gui.Fragments;
 using Rambo.Models;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using rambo.rng;
 using System;
-using Elravan.SharedLogic.Events;
 using Elravan.SharedLogic;
 
 namespace Rambo.Models

@@ -8,10 +8,7 @@ namespace Rambo.SharedLogic
     using Elravan.Server;
     using Elravan.SharedLogic;
     using lanvetor;
-    using lanvetor.item;
-	using lanvetor.logic;
     using lanvetor.rambo.gameData;
-    using lanvetor.rambo.gameplay;
 
     /// <summary>
 	/// Объект, предоставляющий через себя доступ к командам API, оперирующим с данными игрока.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Utils.Files;
 using Elravan.Auth;
 using Elravan.Common;
 using Elravan.Gui;
@@ -10,7 +9,6 @@ using Elravan.SharedLogic;
 using Elravan.Utils;
 using lanvetor;
 using rambo.battle.skills;
-using lanvetor.properties;
 using UnityEngine;
 using rambo.battle;
 using rambo;
@@ -18,9 +16,7 @@ using JsonFx.Json;
 using lanvetor.rambo.gameData;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.clanData;
-using Elravan.SharedLogic.Elravan.SharedLogic;
 using lanvetor.rambo;
-using Assets.Scripts.Mellano.Tracker;
 using Rambo.Mellano;
 
 

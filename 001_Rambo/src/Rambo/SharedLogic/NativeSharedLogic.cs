@@ -7,7 +7,6 @@ using Elravan.Common;
 using Elravan.Server;
 using Elravan.SharedLogic;
 using Rambo.Mellano;
-using Rambo.Settings;
 using Rambo.Utils;
 using rambo.battle;
 using rambo.battle.skills;

@@ -12,7 +12,6 @@ using Rambo.Views.Behaviours;
 using Rambo.Views.Common;
 using Rambo.Gui.Data;
 using Rambo.Utils;
-using Rambo.Configuration.Config;
 using lanvetor.rambo.gameData;
 using lanvetor.rambo.defData;
 using rambo.battle;

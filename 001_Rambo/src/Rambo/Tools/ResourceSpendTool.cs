@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Rambo.Configuration.Config;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Data;
 using Rambo.Models;

@@ -3,7 +3,6 @@ using Elravan.Common;
 using Rambo.Gui.Data;
 using Rambo.Models.MapItemTickStateStrategies;
 using Rambo.SharedLogic;
-using lanvetor.rambo.battle;
 using lanvetor.rambo.clanData;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

@@ -1,6 +1,5 @@
 using System;
 using Elravan.Common;
-using Elravan.SharedLogic.Logs;
 using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;

@@ -1,5 +1,4 @@
 using Elravan.Common;
-using Elravan.SharedLogic.Logs;
 using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using lanvetor.rambo.gameData;
