@@ -19,7 +19,6 @@ using Elravan.Resources;
 using Random = System.Random;
 using Rambo.Utils;
 using Rambo.Gui.Data;
-using Elravan.Logger;
 using lanvetor.rambo.clanData;
 
 namespace Rambo.Models
