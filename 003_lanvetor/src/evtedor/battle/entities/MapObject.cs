@@ -49,7 +49,7 @@ namespace rambo.battle.entities
 			if (( global::rambo.battle.State.instance.eventHandler != default(global::rambo.battle.IEventHandler) )) 
 			{
 				// Reports the top-left corner of the footprint in tile units.
-				global::rambo.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::rambo.utils.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
+				global::rambo.battle.State.instance.eventHandler.ObjectCreate(def.name, id, __hx_this.level, __hx_this.stateId, new global::rambo.battle.Vec2f(( ((double) (__hx_this.extMinX) )/ ((double) (8) ) ), ( ((double) (__hx_this.extMinY) )/ ((double) (8) ) )));
 			}
 			
 		}
@@ -66,15 +66,15 @@ namespace rambo.battle.entities
 			{
 				// Precondition: level must be a key in levels. Health is base plus base*pct/100,
 				// computed in floating point and truncated. Base 1000 with 10 gives 1100.
-				int baseHealth = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
-				int random_ = ((int) (( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
+				int baseHealth = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health;
+				int random_ = ((int) (( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).health / 100.0 ) * this.stats.health )) );
 				this.stats.health = ( baseHealth + random_ );
-				int baseDamage = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
+				int baseDamage = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage;
 				// Integer math truncates the bonus: base damage 45 with 10 gives 45 + 4 = 49.
-				int random_1 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
+				int random_1 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).damage * this.stats.damage ) / 100 );
 				this.stats.damage = ( baseDamage + random_1 );
-				int baseDuration = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
-				int random_2 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap<global::rambo.battle.MapObjectLevelDef>) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
+				int baseDuration = ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration;
+				int random_2 = ( ( ( (global::rambo.battle.MapObjectLevelDef) (( (global::haxe.ds.IntMap) (( (global::rambo.battle.MapObjectDef) (this._def) ).levels) ).get(this.level)) ).duration * this.stats.duration ) / 100 );
 				this.stats.duration = ( baseDuration + random_2 );
 			}
 			else 
