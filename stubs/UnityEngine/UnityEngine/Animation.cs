@@ -6,36 +6,23 @@ namespace UnityEngine
 {
 	public class Animation : Behaviour, IEnumerable
 	{
-		/// <summary>The state of one clip (Unity's AnimationState; named apart from the project's own AnimationState enum).</summary>
-		public class ClipState
-		{
-			public string name { get; internal set; }
-			public float speed { get; set; } = 1f;
-			public float length { get; set; } = 1f;
-			public float time { get; set; }
-			public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
-			public float weight { get; set; }
-			public bool enabled { get; set; }
-			public WrapMode wrapMode { get; set; }
-		}
-
-		private readonly Dictionary<string, ClipState> _states = new Dictionary<string, ClipState>();
+		private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 		private readonly Dictionary<string, AnimationClip> _clips = new Dictionary<string, AnimationClip>();
 
-		private ClipState _playing;
+		private AnimationState _playing;
 		private float _playStart;
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
 		public string clip { get; set; }
 
-		public ClipState this[string name]
+		public AnimationState this[string name]
 		{
 			get
 			{
-				if (!_states.TryGetValue(name, out ClipState state))
+				if (!_states.TryGetValue(name, out AnimationState state))
 				{
-					state = new ClipState { name = name, wrapMode = wrapMode };
+					state = new AnimationState { name = name, wrapMode = wrapMode };
 					_states[name] = state;
 				}
 				return state;

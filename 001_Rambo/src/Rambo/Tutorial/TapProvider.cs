@@ -4,6 +4,8 @@ using UnityEngine;
 
 namespace Rambo.Tutorial
 {
+    using Input = UnityEngine.Input;
+
     /// <summary>
     /// Reports taps to the tutorial, either any touch or a touch whose ground hit lies within a
     /// radius of a world point.

@@ -19,6 +19,8 @@ using Rambo.Utils.GuiEffect;
 
 namespace Rambo.Gui.Controllers
 {
+	using Input = UnityEngine.Input;
+
 	/// <summary>
 	/// Store dialog for one chest: a self-scrolling carousel of its possible rewards, buy-one and
 	/// buy-pack buttons with sale pricing, and a free-chest claim that unlocks when its timer ends.

@@ -7,6 +7,8 @@ using Rambo.Gui.Canvases;
 
 namespace Rambo.Gui.Controllers
 {
+    using AnimationState = Rambo.Gui.Controllers.Elements.Tooltips.AnimationState;
+
     /// <summary>
     /// Высплывающая подсказка со стандартным уголком
     /// </summary>

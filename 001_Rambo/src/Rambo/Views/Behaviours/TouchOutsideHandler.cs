@@ -6,6 +6,8 @@ using UnityEngine.EventSystems;
 
 namespace Rambo.Views.Behaviours
 {
+	using Input = UnityEngine.Input;
+
 	/// <summary>
 	/// Reports pointer presses and releases that land outside every registered host hierarchy, for
 	/// example to close a menu.
