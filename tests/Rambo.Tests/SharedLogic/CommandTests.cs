@@ -1,0 +1,100 @@
+using haxe.lang;
+using haxe.root;
+using Xunit;
+
+namespace Rambo.Tests.SharedLogic
+{
+    public class CommandTests
+    {
+        [Fact]
+        public void BuildingAMapItemChargesItsCostAndFinishesByTime()
+        {
+            var context = LogicFixture.Create();
+            object result = LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
+
+            Assert.Equal(800, LogicFixture.Resource(context, "wood"));
+            Assert.Equal("building", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+            var changes = (Array)Reflect.field(result, "changes");
+            Assert.Contains("Set map.items.2", (string)Reflect.field(result, "changesDescription"));
+            Assert.True(changes.length > 0);
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "self", "options", "lastCommandId")));
+
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 2000, "finishMapItemBuilding", 2));
+            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+
+            Assert.Equal("idle", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+            Assert.Equal(20, Runtime.toInt(LogicFixture.Get(context, "self", "player", "exp")));
+        }
+    
+
+        [Fact]
+        public void UpgradingAMapItemRaisesItsLevelWhenTheTimeIsUp()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
+            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+
+            LogicFixture.Execute(context, 130000, "startMapItemUpgrade", 2, false, false);
+            Assert.Equal(500, LogicFixture.Resource(context, "wood"));
+            Assert.Equal("upgrade", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+
+            LogicFixture.Execute(context, 430000, "finishMapItemUpgrade", 2);
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "map", "items", "2", "level")));
+            Assert.Equal(50, Runtime.toInt(LogicFixture.Get(context, "self", "player", "exp")));
+        }
+
+        [Fact]
+        public void RecruitingUnitsFillsTheTrainingGround()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
+            Assert.Equal(0, LogicFixture.Resource(context, "iron"));
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 2);
+
+            LogicFixture.Execute(context, 62000, "recruitUnits", 2, "rifleman", false, false);
+
+            Assert.Equal("rifleman", Runtime.toString(LogicFixture.Get(context, "self", "squads", "2", "units", "defId")));
+            Assert.True(LogicFixture.Resource(context, "bucks") < 1000);
+        }
+
+        [Fact]
+        public void ResearchStartsForResourcesAndIsSpedUpForReal()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "startUnitUpgrade", "rifleman", false, false);
+
+            Assert.Equal(800, LogicFixture.Resource(context, "bucks"));
+            Assert.Equal("upgrade", Runtime.toString(LogicFixture.Get(context, "self", "units", "rifleman", "stateId")));
+
+            LogicFixture.Execute(context, 61000, "speedUpUnitUpgrade", "rifleman");
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "self", "units", "rifleman", "level")));
+            Assert.True(LogicFixture.Resource(context, "real") < 50);
+        }
+
+        [Fact]
+        public void OpeningAChestGivesItsRewardAndUsesItUp()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyChest", "wooden");
+            Assert.Equal(40, LogicFixture.Resource(context, "real"));
+
+            object result = LogicFixture.Execute(context, 2000, "openChest", "wooden");
+
+            Assert.Equal(1, ((Array)Reflect.field(result, "result")).length);
+            Assert.Null(LogicFixture.Get(context, "self", "chests", "wooden"));
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "self", "heroBoostConsumables", "smallBoost")));
+        }
+
+        [Fact]
+        public void ACommandShortOfResourcesIsRefusedAndChangesNothing()
+        {
+            var context = LogicFixture.Create();
+            object before = haxe.Json.stringify(context.storage.data, null, null);
+
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 1000, "startUnitUpgrade", "sniper", false, false));
+
+            Assert.Equal(before, haxe.Json.stringify(context.storage.data, null, null));
+            Assert.Null(LogicFixture.Get(context, "self", "units", "sniper"));
+        }
+    }
+}
