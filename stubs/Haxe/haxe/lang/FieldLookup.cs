@@ -1,11 +1,13 @@
 // Stands in for the Haxe runtime (hxcs): the field-name hash and the names seen with their hashes.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace haxe.lang
 {
 	/// <summary>
 	/// Field names are reached by a hash of the name. The table keeps each name that passed through
-	/// the runtime (field access, parsed JSON, reflection), so a hash can be turned back into it.
+	/// the runtime (field access, parsed JSON, reflection) and the string constants the logic's code
+	/// names fields with, so a hash can be turned back into its name.
 	/// </summary>
 	public static class FieldLookup
 	{
@@ -38,12 +40,68 @@ namespace haxe.lang
 			}
 		}
 
+		private static bool constantsRead;
+
 		public static string lookupHash(int hash)
 		{
 			lock (names)
 			{
 				string name;
-				return names.TryGetValue(hash, out name) ? name : null;
+				if (names.TryGetValue(hash, out name))
+					return name;
+				if (!constantsRead)
+				{
+					constantsRead = true;
+					readConstants(typeof(FieldLookup).Assembly);
+					if (names.TryGetValue(hash, out name))
+						return name;
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Registers the string constants loaded by the code of the assembly (ldstr), the names its
+		/// object literals are written with.
+		/// </summary>
+		private static void readConstants(Assembly assembly)
+		{
+			const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+			Module module = assembly.ManifestModule;
+			foreach (System.Type t in assembly.GetTypes())
+			{
+				List<MethodBase> methods = new List<MethodBase>(t.GetMethods(all));
+				methods.AddRange(t.GetConstructors(all));
+				foreach (MethodBase m in methods)
+				{
+					MethodBody body;
+					try
+					{
+						body = m.GetMethodBody();
+					}
+					catch (System.Exception)
+					{
+						continue;
+					}
+					byte[] il = body == null ? null : body.GetILAsByteArray();
+					if (il == null)
+						continue;
+					for (int i = 0; i + 4 < il.Length; i++)
+					{
+						if (il[i] != 0x72 || il[i + 4] != 0x70)
+							continue;
+						int token = System.BitConverter.ToInt32(il, i + 1);
+						try
+						{
+							string s = module.ResolveString(token);
+							if (s.Length > 0 && s.Length < 64)
+								names[hash(s)] = s;
+						}
+						catch (System.Exception)
+						{
+						}
+					}
+				}
 			}
 		}
 	}
