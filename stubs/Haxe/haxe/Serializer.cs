@@ -113,6 +113,7 @@ namespace haxe
 				if (double.IsNaN(d)) this.buf.Append('k');
 				else if (double.IsPositiveInfinity(d)) this.buf.Append('p');
 				else if (double.IsNegativeInfinity(d)) this.buf.Append('m');
+				else if (haxe.lang.Runtime.isInt(v)) this.serialize((int) d);
 				else this.buf.Append('d').Append(haxe.lang.Runtime.formatDouble(d));
 			}
 			else if (v is bool)
