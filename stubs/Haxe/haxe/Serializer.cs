@@ -101,9 +101,10 @@ namespace haxe
 			{
 				this.buf.Append('n');
 			}
-			else if (v is int)
+			else if (v is int || ((v is double || v is float) && Convert.ToDouble(v) == Math.Floor(Convert.ToDouble(v)) && Math.Abs(Convert.ToDouble(v)) <= int.MaxValue))
 			{
-				int i = (int) v;
+				// hxcs types a whole Float in the Int range as Int, so it is written as one.
+				int i = Convert.ToInt32(v);
 				if (i == 0) this.buf.Append('z');
 				else this.buf.Append('i').Append(i);
 			}

@@ -1,0 +1,170 @@
+using System;
+using System.IO;
+using System.Linq;
+using Rambo.Battle.Initialization;
+using rambo.battle;
+using Xunit;
+
+namespace Rambo.Tests.Battle
+{
+    /// <summary>
+    /// Battles as the client runs them: the player's state and the definitions go into rambo.Context,
+    /// Context.convertDefs/convertState give the battle input, Defs.init and State.init start it, and
+    /// the battleEnd command closes it. State is one global instance, so these tests run one at a time.
+    /// The base (battle_state.json): headquarters on cells 18..21, a machine gun at 13,14, barracks at
+    /// 24,24; the deploy zone is the strip y 0..6 along the map's top edge.
+    /// </summary>
+    [Collection("BattleState")]
+    public class BattleTests
+    {
+        private static string RepoFile(string path)
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Rambo.sln")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, path);
+        }
+
+        private static rambo.Context LoadContext()
+        {
+            var defs = haxe.Json.parse(File.ReadAllText(RepoFile("001_Rambo/Assets/Defs/defs.json")));
+            var state = haxe.Json.parse(File.ReadAllText(RepoFile("tests/Rambo.Tests/Battle/battle_state.json")));
+            var context = new rambo.Context(message => { });
+            context.init(state, defs, null);
+            return context;
+        }
+
+        private static State Start(Defs defs, InitState initState)
+        {
+            defs.init();
+            return State.init(defs, initState, null);
+        }
+
+        /// <summary>
+        /// Deploys the squad, shells the headquarters, and runs the simulation to its end; replays the
+        /// recorded actions the same way, so both runs are comparable.
+        /// </summary>
+        private static ProcessResult Fight(State state, haxe.root.Array actions)
+        {
+            for (int i = 0; i < actions.length; i++)
+            {
+                var action = actions.__get(i);
+                state.update(haxe.lang.Runtime.toInt(haxe.root.Reflect.field(action, "time")));
+                state.execute(haxe.lang.Runtime.toString(haxe.root.Reflect.field(action, "name")),
+                    haxe.lang.Runtime.toDouble(haxe.root.Reflect.field(action, "posX")),
+                    haxe.lang.Runtime.toDouble(haxe.root.Reflect.field(action, "posY")),
+                    haxe.root.Reflect.field(action, "arg"));
+            }
+            for (int t = state.time; state.getResult() == null && t < 300000; t += 1000)
+                state.update(t);
+            return state.getResult();
+        }
+
+        private static haxe.root.Array Actions()
+        {
+            return new haxe.root.Array(new object[]
+            {
+                rambo.Context.createActionEntry("deploy", 20, 3, 1, 0),
+                rambo.Context.createActionEntry("artillery", 20, 20, -1, 2000),
+            });
+        }
+
+        [Fact]
+        public void SquadWithHeroAndArtilleryTakeTheBase()
+        {
+            var context = LoadContext();
+            var state = Start(context.convertDefs(), context.convertState());
+            try
+            {
+                Assert.Equal(10, state.getEnergy());
+                Assert.Equal(3, state.getActionCost("artillery", -1));
+                Assert.False(state.isValidActionPos(45, 20));
+                var refused = Assert.ThrowsAny<Exception>(() => state.execute("artillery", 45, 20, null));
+                Assert.Contains("invalid location", refused.Message);
+                Assert.Equal(10, state.getEnergy());
+
+                var result = Fight(state, Actions());
+
+                Assert.True(result.victory);
+                // The cast raised the next cost by costInc and started the cooldown.
+                Assert.Equal(4, state.getActionCost("artillery", -1));
+                Assert.Equal(2000 + 5000, state.getActionCooldown("artillery", -1));
+                Assert.True(result.damageDealt > 0);
+                Assert.Equal(0, haxe.lang.Runtime.toInt(result.damage.@get(10)));
+                var squad = (SquadResult) result.squads.@get(1);
+                Assert.True(squad.deployed);
+                Assert.InRange(squad.losses.units, 1, 8);
+            }
+            finally
+            {
+                state.done();
+            }
+        }
+
+        [Fact]
+        public void BattleEndPutsRewardAndLossesIntoThePlayersState()
+        {
+            var context = LoadContext();
+            var actions = Actions();
+            var state = Start(context.convertDefs(), context.convertState());
+            try
+            {
+                var result = Fight(state, actions);
+                var lost = ((SquadResult) result.squads.@get(1)).losses.units;
+
+                var reply = context.execute(1, 100000, "battleEnd", new haxe.root.Array(new object[] { actions, state.time }));
+
+                var reward = haxe.root.Reflect.field(reply, "result");
+                Assert.True(haxe.lang.Runtime.toInt(haxe.root.Reflect.field(reward, "rating")) > 0);
+                Assert.Equal(1000 + 200, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "resources", "gold" }))));
+                Assert.Equal(8 - lost, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "squads", "1", "units", "count" }))));
+                Assert.Null(context.storage._get(new haxe.root.Array(new object[] { "self", "currentBattle" })));
+                Assert.Null(context.storage._get(new haxe.root.Array(new object[] { "self", "globalMap", "openCells", "c1", "battleReward" })));
+            }
+            finally
+            {
+                state.done();
+            }
+        }
+
+        [Fact]
+        public void ReplayReadBackFightsTheSameBattle()
+        {
+            var context = LoadContext();
+            var actions = Actions();
+            var replay = rambo.BattleConverter.convertBattleReplay(context, actions, 60000);
+
+            IReplayDataProvider read;
+            Assert.Equal(HaxeSerializedLocalReplay.DeserializeResult.Success, HaxeSerializedLocalReplay.Deserialize(replay, out read));
+            Assert.Equal(60000, read.BattleDuration);
+
+            ProcessResult replayed;
+            int replayedTime;
+            var state = Start(read.Defs, read.InitState);
+            try
+            {
+                replayed = Fight(state, new haxe.root.Array(read.ReplayActions
+                    .Select(a => rambo.Context.createActionEntry(a.name, a.posX, a.posY, a.arg, a.time)).ToArray()));
+                replayedTime = state.time;
+            }
+            finally
+            {
+                state.done();
+            }
+
+            state = Start(context.convertDefs(), context.convertState());
+            try
+            {
+                var live = Fight(state, actions);
+                Assert.Equal(state.time, replayedTime);
+                Assert.Equal(live.victory, replayed.victory);
+                Assert.Equal(live.damageDealt, replayed.damageDealt);
+                Assert.Equal(((SquadResult) live.squads.@get(1)).losses.units, ((SquadResult) replayed.squads.@get(1)).losses.units);
+            }
+            finally
+            {
+                state.done();
+            }
+        }
+    }
+}
