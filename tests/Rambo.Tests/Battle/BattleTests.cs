@@ -116,7 +116,7 @@ namespace Rambo.Tests.Battle
 
                 var reward = haxe.root.Reflect.field(reply, "result");
                 Assert.True(haxe.lang.Runtime.toInt(haxe.root.Reflect.field(reward, "rating")) > 0);
-                Assert.Equal(1000 + 200, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "resources", "gold" }))));
+                Assert.Equal(1000 + 200, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "player", "resources", "bucks" }))));
                 Assert.Equal(8 - lost, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "squads", "1", "units", "count" }))));
                 Assert.Null(context.storage._get(new haxe.root.Array(new object[] { "self", "currentBattle" })));
                 Assert.Null(context.storage._get(new haxe.root.Array(new object[] { "self", "globalMap", "openCells", "c1", "battleReward" })));
