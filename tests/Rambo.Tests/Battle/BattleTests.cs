@@ -102,6 +102,57 @@ namespace Rambo.Tests.Battle
         }
 
         [Fact]
+        public void ActionsAgainstTheRulesAreRefusedAndCostNothing()
+        {
+            var context = LoadContext();
+            var state = Start(context.convertDefs(), context.convertState());
+            try
+            {
+                // Outside every deploy zone, an action the player does not own, an unknown squad.
+                Assert.Contains("invalid deploy position", Assert.ThrowsAny<Exception>(() => state.execute("deploy", 20, 20, 1)).Message);
+                Assert.Contains("disabled action", Assert.ThrowsAny<Exception>(() => state.execute("smoke", 20, 20, null)).Message);
+                Assert.Contains("invalid squad id", Assert.ThrowsAny<Exception>(() => state.execute("deploy", 20, 3, 5)).Message);
+                // Cooldown and cost count per argument: 3 for each first cast, 10 energy in all.
+                state.execute("artillery", 20, 20, null);
+                state.update(1000);
+                Assert.Contains("action in cooldown", Assert.ThrowsAny<Exception>(() => state.execute("artillery", 20, 20, null)).Message);
+                state.execute("artillery", 20, 20, 1);
+                state.execute("artillery", 20, 20, 2);
+                Assert.Contains("not enough energy", Assert.ThrowsAny<Exception>(() => state.execute("artillery", 20, 20, 3)).Message);
+                Assert.Equal(1, state.getEnergy());
+                state.execute("deploy", 20, 3, 1);
+                Assert.Contains("already deployed", Assert.ThrowsAny<Exception>(() => state.execute("deploy", 20, 3, 1)).Message);
+            }
+            finally
+            {
+                state.done();
+            }
+        }
+
+        [Fact]
+        public void RetreatEndsTheBattleInDefeat()
+        {
+            var context = LoadContext();
+            var state = Start(context.convertDefs(), context.convertState());
+            try
+            {
+                var result = Fight(state, new haxe.root.Array(new object[]
+                {
+                    rambo.Context.createActionEntry("deploy", 20, 3, 1, 0),
+                    rambo.Context.createActionEntry("retreat", 0, 0, -1, 6000),
+                }));
+
+                Assert.False(result.victory);
+                Assert.True(((SquadResult) result.squads.@get(1)).deployed);
+                Assert.True(state.time < 60000);
+            }
+            finally
+            {
+                state.done();
+            }
+        }
+
+        [Fact]
         public void BattleEndPutsRewardAndLossesIntoThePlayersState()
         {
             var context = LoadContext();
