@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Rambo.Battle;
 using Rambo.Battle.Initialization;
 using rambo.battle;
 using Xunit;
@@ -60,13 +61,21 @@ namespace Rambo.Tests.Battle
             return state.getResult();
         }
 
+        /// <summary>
+        /// The actions as the battle screen records them: deploy squad 1 at the top edge, shell the
+        /// headquarters two seconds later.
+        /// </summary>
+        private static ActionEntryStorage Recorded()
+        {
+            var storage = new ActionEntryStorage();
+            storage.Add(new ActionEntry { name = "deploy", posX = 20, posY = 3, arg = 1, time = 0 });
+            storage.Add(new ActionEntry { name = "artillery", posX = 20, posY = 20, arg = -1, time = 2000 });
+            return storage;
+        }
+
         private static haxe.root.Array Actions()
         {
-            return new haxe.root.Array(new object[]
-            {
-                rambo.Context.createActionEntry("deploy", 20, 3, 1, 0),
-                rambo.Context.createActionEntry("artillery", 20, 20, -1, 2000),
-            });
+            return new haxe.root.Array(Recorded().GetActions());
         }
 
         [Fact]
@@ -156,17 +165,18 @@ namespace Rambo.Tests.Battle
         public void BattleEndPutsRewardAndLossesIntoThePlayersState()
         {
             var context = LoadContext();
-            var actions = Actions();
+            var recorded = Recorded();
             var state = Start(context.convertDefs(), context.convertState());
             try
             {
-                var result = Fight(state, actions);
+                var result = Fight(state, new haxe.root.Array(recorded.GetActions()));
                 var lost = ((SquadResult) result.squads.@get(1)).losses.units;
+                var commands = new lanvetor.CommandAPI((name, args) => haxe.root.Reflect.field(context.execute(1, 100000, name, args), "result"));
 
-                var reply = context.execute(1, 100000, "battleEnd", new haxe.root.Array(new object[] { actions, state.time }));
+                var reward = commands.BattleEnd(recorded.GetActions(), state.time);
 
-                var reward = haxe.root.Reflect.field(reply, "result");
-                Assert.True(haxe.lang.Runtime.toInt(haxe.root.Reflect.field(reward, "rating")) > 0);
+                Assert.True(reward.rating > 0);
+                Assert.Equal(200, reward.resources["bucks"]);
                 Assert.Equal(1000 + 200, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "player", "resources", "bucks" }))));
                 Assert.Equal(8 - lost, haxe.lang.Runtime.toInt(context.storage._get(new haxe.root.Array(new object[] { "self", "squads", "1", "units", "count" }))));
                 Assert.Null(context.storage._get(new haxe.root.Array(new object[] { "self", "currentBattle" })));
