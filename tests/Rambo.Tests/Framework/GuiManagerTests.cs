@@ -121,17 +121,17 @@ namespace Rambo.Tests.Framework
             back.Init(new GuiFactory(null, new Map()));
             var dialog = back.Show<BackDialog>(DisplayMode.Popup);
 
-            Input.PressKey(KeyCode.Escape);
+            UnityEngine.Input.PressKey(KeyCode.Escape);
             EngineLoop.RunFrame();
             Assert.Null(back.TryGet<BackDialog>());
             Assert.Equal(0, back.NobodyCared);
 
-            Input.PressKey(KeyCode.Escape);
+            UnityEngine.Input.PressKey(KeyCode.Escape);
             EngineLoop.RunFrame();
             Assert.Equal(1, back.NobodyCared);
 
             back.DisableBackButtonProcessing(true);
-            Input.PressKey(KeyCode.Escape);
+            UnityEngine.Input.PressKey(KeyCode.Escape);
             EngineLoop.RunFrame();
             Assert.Equal(1, back.NobodyCared);
         }

@@ -12,5 +12,8 @@ namespace Elravan.EventSystems
 
         public static readonly ExecuteEvents.EventFunction<IClickOutsideHandler> ClickOutsideEventHandler =
             (handler, eventData) => handler.OnClickOutside(eventData as PointerEventData);
+
+        public static readonly ExecuteEvents.EventFunction<IZoomHandler> ZoomEventHandler =
+            (handler, eventData) => handler.OnZooming(eventData as ZoomEventData);
     }
 }
