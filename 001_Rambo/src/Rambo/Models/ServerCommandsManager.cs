@@ -19,14 +19,7 @@ using Elravan.Resources;
 using Random = System.Random;
 using Rambo.Utils;
 using Rambo.Gui.Data;
-using Rambo.Shared.Metrica;
-using Rambo.Gui.Fragments;
-using Rambo.GameSystems;
-using Elravan.SharedLogic.Synchronization;
-using Rambo.Shared.Experimental;
 using lanvetor.rambo.clanData;
-using rambo.rng;
-using Elravan.SharedLogic.Events;
 
 namespace Rambo.Models
 {

@@ -39,5 +39,13 @@ namespace Elravan.Server
         /// Used by ServerCommandRequest for single commands.
         /// </summary>
         ServerCommand,
+
+        // The names 001 uses for the status, locale, definitions and clan endpoints.
+        AppState,
+        Locales,
+        JsonDefs,
+        getClans,
+        clanInfo,
+        clanTop,
 	}
 }
