@@ -11,7 +11,6 @@ using Elravan.Network;
 using Elravan.Server;
 using Rambo;
 using Rambo.Gui;
-using Rambo.Resources;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
