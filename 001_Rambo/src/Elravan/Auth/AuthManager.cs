@@ -5,7 +5,6 @@ using System.Text;
 using JsonFx.Json;
 using Elravan.Network;
 using Elravan.Server;
-using Elravan.Server.Result;
 using Elravan.Social;
 using UnityEngine;
 

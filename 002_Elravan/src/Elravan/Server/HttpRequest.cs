@@ -10,8 +10,9 @@ using UnityEngine;
 namespace Elravan.Server
 {
 	/// <summary>
-	/// One call to the game server. The URL comes from the helper set with SetHelper; the form
-	/// carries the request's own fields and the helper's platform, version and language. A reply
+	/// One call to the game server. The URL comes from the helper set with SetHelper; a POST form
+	/// carries the request's own fields and the helper's platform, version and language, a GET
+	/// only its own fields. A GET with a version is cached while the version stays. A reply
 	/// that arrives goes through the request's handler and then the common handler, and Complete
 	/// is raised only if both let processing go on. Failures without a reply (and server faults,
 	/// 5xx) are retried as the helper says before Error is raised.
@@ -162,9 +163,14 @@ namespace Elravan.Server
 			{
 				fields.AddRange(own);
 			}
-			fields.Add(new HttpVariable("platform", _helper.Platform));
-			fields.Add(new HttpVariable("version", _helper.Version));
-			fields.Add(new HttpVariable("lang", _helper.Lang));
+			// Files fetched with GET (definitions, locales, manifests) are the same for every
+			// client: only the calls to the game server say who is asking.
+			if (_method != GET)
+			{
+				fields.Add(new HttpVariable("platform", _helper.Platform));
+				fields.Add(new HttpVariable("version", _helper.Version));
+				fields.Add(new HttpVariable("lang", _helper.Lang));
+			}
 
 			var query = new StringBuilder();
 			foreach (var field in fields)
@@ -184,7 +190,7 @@ namespace Elravan.Server
 			WebRequestBase webRequest;
 			if (_method == GET)
 			{
-				webRequest = WebRequestFactory.Instance.CreateWebRequest(url + (url.Contains("?") ? "&" : "?") + query, RequestType.Get);
+				webRequest = WebRequestFactory.Instance.CreateWebRequest(query.Length == 0 ? url : url + (url.Contains("?") ? "&" : "?") + query, RequestType.Get);
 				webRequest.CacheVersion = _version;
 			}
 			else
