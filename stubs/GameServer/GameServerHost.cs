@@ -297,6 +297,13 @@ namespace GameServer
             }
             var userId = (_nextUserId++).ToString();
             var player = new ServerPlayer(userId, Guid.NewGuid().ToString("N"), key, NewState(userId));
+            var profile = player.State["self"]["player"] as JsonObject;
+            if (profile != null)
+            {
+                player.Name = (string)profile["name"] ?? player.Name;
+                player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
+                player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
+            }
             _players[userId] = player;
             return new JsonObject { ["userId"] = userId, ["authKey"] = player.AuthKey };
         }
@@ -315,8 +322,7 @@ namespace GameServer
                 {
                     ["sessionId"] = player.SessionId,
                     ["state"] = player.State.DeepClone(),
-                    ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-                    ["abGroup"] = new JsonArray()
+                    ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
                 });
             });
         }
@@ -370,8 +376,8 @@ namespace GameServer
             else
             {
                 var mapId = Field(f, "mapId");
-                ServerPlayer owner;
-                if (mapId == null || !_players.TryGetValue(mapId, out owner))
+                var owner = _players.Values.FirstOrDefault(p => MapId(p.UserId) == mapId);
+                if (owner == null)
                 {
                     return Error("commonError", "no map " + mapId);
                 }
@@ -392,7 +398,7 @@ namespace GameServer
             }
             var command = JsonNode.Parse(Field(f, "command") ?? "{}");
             player.Commands.Add((string)command["name"]);
-            return Reply(player, new JsonObject { ["changes"] = new JsonArray() });
+            return Reply(player, new JsonObject { ["command"] = (string)command["name"] });
         }
 
         private JsonNode PlayerInfo(Dictionary<string, string> f)
@@ -492,7 +498,7 @@ namespace GameServer
                 ["name"] = player.Name,
                 ["rating"] = player.Rating,
                 ["xp"] = player.Experience,
-                ["mapId"] = player.UserId,
+                ["mapId"] = MapId(player.UserId),
                 ["links"] = links,
                 ["league"] = 0,
                 ["clanDonateExp"] = 0
@@ -537,34 +543,44 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A new player's state: the client's local state file (data and the first of its maps)
-        /// owned by the player, or an empty base when there is none.
+        /// A new player's state: the client's new-player state file, owned by the player (the
+        /// file may hold it as the server gives it, {self, map}, or as saved locally, {data, maps}),
+        /// or an empty base when there is none. The player's base is the map "base_&lt;userId&gt;".
         /// </summary>
         private JsonObject NewState(string userId)
         {
-            var id = int.Parse(userId);
             var path = Path.Combine(_root, "001_Rambo", "Assets", "States", "state", "state.json");
             JsonObject self = null;
             JsonObject map = null;
             if (File.Exists(path))
             {
                 var saved = JsonNode.Parse(File.ReadAllText(path), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
-                self = saved["data"]?.DeepClone() as JsonObject;
+                self = (saved["self"] ?? saved["data"])?.DeepClone() as JsonObject;
                 var maps = saved["maps"] as JsonArray;
-                map = maps != null && maps.Count > 0 ? maps[0].DeepClone() as JsonObject : null;
+                map = (saved["map"] ?? (maps != null && maps.Count > 0 ? maps[0] : null))?.DeepClone() as JsonObject;
             }
             self = self ?? new JsonObject();
             map = map ?? new JsonObject();
-            self["userId"] = id;
-            self["primaryMap"] = id;
+            var mapId = MapId(userId);
+            self["userId"] = userId;
+            self["primaryMap"] = mapId;
+            if (self["primaryLocation"] != null)
+            {
+                self["primaryLocation"] = mapId;
+            }
             if (!(self["options"] is JsonObject))
             {
                 self["options"] = new JsonObject();
             }
             self["options"]["lastCommandId"] = 0;
-            map["id"] = id;
-            map["owner"] = id;
+            map["id"] = mapId;
+            map["owner"] = userId;
             return new JsonObject { ["self"] = self, ["map"] = map };
+        }
+
+        private static string MapId(string userId)
+        {
+            return "base_" + userId;
         }
 
         private static string Field(Dictionary<string, string> f, string name)

@@ -68,12 +68,12 @@ namespace Rambo.Tests.Server
             queue.SwitchRoomTaskStarted += t => started = t;
             queue.SwitchRoomTaskComplete += t => completed = t;
 
-            var task = queue.SendSwitch(otherId);
+            var task = queue.SendSwitch("base_" + otherId);
             ServerFixture.RunUntil(() => completed != null);
 
             Assert.Same(task, started);
             var map = (Dictionary<string, object>)((Dictionary<string, object>)task.Response["state"])["map"];
-            Assert.Equal(int.Parse(otherId), map["owner"]);
+            Assert.Equal(otherId, map["owner"]);
         }
 
         [Fact]
