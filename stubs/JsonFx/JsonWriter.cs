@@ -91,9 +91,6 @@ namespace JsonFx.Json
                     }
                     writer.WriteNumberValue(Convert.ToInt64(value));
                     return;
-                case TypeCode.DateTime:
-                    writer.WriteStringValue((DateTime)value);
-                    return;
             }
             var dictionary = value as IDictionary;
             if (dictionary != null)
