@@ -1,7 +1,6 @@
 using System;
 using Elravan.Common;
 using lanvetor.rambo.gameData;
-using lanvetor.json;
 using Rambo.Gui;
 using Elravan.Social;
 using Rambo.Server;

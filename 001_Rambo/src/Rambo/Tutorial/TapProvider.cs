@@ -50,7 +50,7 @@ namespace Rambo.Tutorial
         {
             if (_approvedTapDone != null || _clickData != null)
             {
-                var touches = Input.touches;
+                var touches = UnityEngine.Input.touches;
                 if (touches.Length > 0)
                 {
                     // Fires every frame while a touch is held, not once per tap, until ClearAction
@@ -96,7 +96,7 @@ namespace Rambo.Tutorial
 
         private bool IsMousePressed(int id)
         {
-            return Input.GetMouseButtonUp(id);
+            return UnityEngine.Input.GetMouseButtonUp(id);
         }
     }
 }

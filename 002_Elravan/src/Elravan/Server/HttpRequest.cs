@@ -59,9 +59,12 @@ namespace Elravan.Server
 			PrintLoadedData = true;
 		}
 
-		public event Action<HttpRequest> Complete;
+		/// <summary>
+		/// Raised by the request, and by a subclass whose reply turns out unreadable.
+		/// </summary>
+		public Action<HttpRequest> Complete { get; set; }
 
-		public event Action<HttpRequest> Error;
+		public Action<HttpRequest> Error { get; set; }
 
 		public bool PrintLoadedData { get; set; }
 
