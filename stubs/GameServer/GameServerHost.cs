@@ -404,7 +404,7 @@ namespace GameServer
         private JsonNode PlayerInfo(Dictionary<string, string> f)
         {
             var reply = new JsonObject();
-            foreach (var id in JsonNode.Parse(Field(f, "users") ?? "[]").AsArray())
+            foreach (var id in JsonNode.Parse(Field(f, "users") ?? "null") as JsonArray ?? new JsonArray())
             {
                 ServerPlayer player;
                 if (_players.TryGetValue((string)id, out player))
@@ -427,7 +427,7 @@ namespace GameServer
         private JsonNode LinkUsers(Dictionary<string, string> f)
         {
             var reply = new JsonObject();
-            foreach (var code in JsonNode.Parse(Field(f, "users") ?? "{}").AsObject())
+            foreach (var code in JsonNode.Parse(Field(f, "users") ?? "null") as JsonObject ?? new JsonObject())
             {
                 var ids = new JsonObject();
                 foreach (var socialId in code.Value.AsArray())
