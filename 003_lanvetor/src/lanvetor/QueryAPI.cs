@@ -5,6 +5,7 @@ using lanvetor.rambo.gameData;
 using lanvetor.rambo.queries;
 using System;
 using System.Collections.Generic;
+using Array = haxe.root.Array;
 
 namespace lanvetor {
 	/// <summary>
