@@ -1,11 +1,9 @@
 using System.Linq;
 using rambo.battle.skills;
 using Elravan.Common;
-using Rambo.GUI.Utils;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using ResourcesModel = Rambo.Models.ResourcesModel;
 
 namespace Rambo.Models
 {

@@ -4,11 +4,9 @@ using System.Reflection;
 using Elravan.Common;
 using Elravan.Locale;
 using Elravan.Resources;
-using Elravan.Rambo.Gui;
 using Elravan.Rambo.Resources;
 using Elravan.Rambo.Resources.CDN;
 using Rambo.Configuration;
-using Rambo.Locale;
 using BundleProvider = Elravan.Rambo.Resources.CDN.BundleProvider;
 namespace Rambo.Initialization.Tasks
 {
