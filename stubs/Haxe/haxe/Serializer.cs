@@ -101,9 +101,10 @@ namespace haxe
 			{
 				this.buf.Append('n');
 			}
-			else if (v is int)
+			else if (v is int || ((v is double || v is float) && Convert.ToDouble(v) == Math.Floor(Convert.ToDouble(v)) && Math.Abs(Convert.ToDouble(v)) <= int.MaxValue))
 			{
-				int i = (int) v;
+				// hxcs types a whole Float in the Int range as Int, so it is written as one.
+				int i = Convert.ToInt32(v);
 				if (i == 0) this.buf.Append('z');
 				else this.buf.Append('i').Append(i);
 			}
@@ -113,6 +114,7 @@ namespace haxe
 				if (double.IsNaN(d)) this.buf.Append('k');
 				else if (double.IsPositiveInfinity(d)) this.buf.Append('p');
 				else if (double.IsNegativeInfinity(d)) this.buf.Append('m');
+				else if (haxe.lang.Runtime.isInt(v)) this.serialize((int) d);
 				else this.buf.Append('d').Append(haxe.lang.Runtime.formatDouble(d));
 			}
 			else if (v is bool)
