@@ -20,7 +20,7 @@ namespace UnityEngine
 			get { return _gameObject.transform; }
 		}
 
-		public new string name
+		public override string name
 		{
 			get { return _gameObject.name; }
 			set { _gameObject.name = value; }

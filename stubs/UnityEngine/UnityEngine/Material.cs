@@ -94,9 +94,9 @@ namespace UnityEngine
 			return _keywords.Contains(keyword);
 		}
 
-		internal Material Copy()
+		internal override Object Copy()
 		{
-			return new Material(this) { name = name + " (Instance)" };
+			return new Material(this);
 		}
 	}
 }

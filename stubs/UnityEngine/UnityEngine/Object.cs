@@ -12,7 +12,13 @@ namespace UnityEngine
 		private readonly int _instanceId = ++_nextId;
 		internal bool _destroyed;
 
-		public string name { get; set; }
+		private string _name;
+
+		public virtual string name
+		{
+			get { return _name; }
+			set { _name = value; }
+		}
 		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID()
@@ -80,6 +86,12 @@ namespace UnityEngine
 			obj.DestroyNow();
 		}
 
+		/// <summary>A copy of an asset for Instantiate; assets holding arrays or tables copy them.</summary>
+		internal virtual Object Copy()
+		{
+			return (Object)MemberwiseClone();
+		}
+
 		/// <summary>Runs the destruction: GameObjects and components override this.</summary>
 		internal virtual void DestroyNow()
 		{
@@ -109,7 +121,7 @@ namespace UnityEngine
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
 			if (go == null)
 			{
-				Object copy = (Object)original.MemberwiseClone();
+				Object copy = original.Copy();
 				copy._destroyed = false;
 				copy.name = original.name + "(Clone)";
 				return copy;

@@ -36,7 +36,7 @@ namespace UnityEngine
 			{
 				if (!_instanced)
 				{
-					_sharedMaterials = System.Array.ConvertAll(_sharedMaterials, m => m == null ? null : m.Copy());
+					_sharedMaterials = System.Array.ConvertAll(_sharedMaterials, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" });
 					_instanced = true;
 				}
 				return _sharedMaterials;

@@ -25,6 +25,13 @@ namespace UnityEngine
 
 		public TextureFormat format { get; private set; }
 
+		internal override Object Copy()
+		{
+			var copy = (Texture2D)base.Copy();
+			copy._pixels = (Color[])_pixels.Clone();
+			return copy;
+		}
+
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x >= 0 && y >= 0 && x < width && y < height)
