@@ -42,8 +42,7 @@ namespace Rambo.Tests.Battle
         }
 
         /// <summary>
-        /// Deploys the squad, shells the headquarters, and runs the simulation to its end; replays the
-        /// recorded actions the same way, so both runs are comparable.
+        /// Plays the recorded actions at their times, then runs the simulation to its end.
         /// </summary>
         private static ProcessResult Fight(State state, haxe.root.Array actions)
         {
@@ -85,6 +84,10 @@ namespace Rambo.Tests.Battle
             var state = Start(context.convertDefs(), context.convertState());
             try
             {
+                // The hero's skill (+20% damage) boosts its squad: rifleman level 1 deals 12.
+                var squadStats = ((rambo.battle.Squad) state.squads.__get(0)).squadStats;
+                Assert.NotNull(squadStats.hero);
+                Assert.Equal(1200 + 1200 * 20 / 100, squadStats.unit.damage);
                 Assert.Equal(10, state.getEnergy());
                 Assert.Equal(3, state.getActionCost("artillery", -1));
                 Assert.False(state.isValidActionPos(45, 20));
