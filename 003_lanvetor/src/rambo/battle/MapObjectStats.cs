@@ -36,6 +36,19 @@ namespace rambo.battle {
 		
 		public int burstReload;
 		
+		/// <summary>
+		/// Adds another set of bonuses to this one: bonuses from several skills and perks stack.
+		/// </summary>
+		public virtual void merge(global::rambo.battle.MapObjectStats other) {
+			this.health += other.health;
+			this.damage += other.damage;
+			this.duration += other.duration;
+			this.shotDelay += other.shotDelay;
+			this.period += other.period;
+			this.burstReload += other.burstReload;
+		}
+		
+		
 		public override double __hx_setField_f(string field, int hash, double value, bool handleProperties) {
 			switch (hash) {
 				case 2097555612:
@@ -146,6 +159,12 @@ namespace rambo.battle {
 		
 		public override object __hx_getField(string field, int hash, bool throwErrors, bool isCheck, bool handleProperties) {
 			switch (hash) {
+				case 96903864:
+				{
+					return new global::haxe.lang.Closure(this, "merge", 96903864);
+				}
+				
+				
 				case 2097555612:
 				{
 					return this.health;
@@ -237,6 +256,26 @@ namespace rambo.battle {
 				
 			}
 			
+		}
+		
+		
+		public override object __hx_invokeField(string field, int hash, global::haxe.root.Array dynargs) {
+			switch (hash) {
+				case 96903864:
+				{
+					this.merge(((global::rambo.battle.MapObjectStats) (dynargs.__get(0)) ));
+					break;
+				}
+				
+				
+				default:
+				{
+					return base.__hx_invokeField(field, hash, dynargs);
+				}
+				
+			}
+			
+			return null;
 		}
 		
 		
