@@ -13,7 +13,8 @@ namespace Rambo.Tests.Battle
     /// Context.convertDefs/convertState give the battle input, Defs.init and State.init start it, and
     /// the battleEnd command closes it. State is one global instance, so these tests run one at a time.
     /// The base (battle_state.json): headquarters on cells 18..21, a machine gun at 13,14, barracks at
-    /// 24,24; the deploy zone is the strip y 0..6 along the map's top edge.
+    /// 24,24, the owner's hero 9 on its hero place at 16,12; the deploy zone is the strip y 0..6 along
+    /// the map's top edge.
     /// </summary>
     [Collection("BattleState")]
     public class BattleTests
@@ -103,6 +104,9 @@ namespace Rambo.Tests.Battle
                 Assert.Equal(2000 + 5000, state.getActionCooldown("artillery", -1));
                 Assert.True(result.damageDealt > 0);
                 Assert.Equal(0, haxe.lang.Runtime.toInt(result.damage.@get(10)));
+                // The defending hero on its hero place fell.
+                Assert.Equal(1, result.defenderHeroLosses.length);
+                Assert.Equal("9", result.defenderHeroLosses.__get(0));
                 var squad = (SquadResult) result.squads.@get(1);
                 Assert.True(squad.deployed);
                 Assert.InRange(squad.losses.units, 1, 8);
