@@ -4,8 +4,8 @@ using haxe.root;
 namespace rambo.modules
 {
 	/// <summary>
-	/// Timed sales of the definitions (sales: each with a start time, a duration, sale prices of
-	/// product values and of chests).
+	/// Timed sales of the definitions (sales, by id: each with a start time, a duration, sale
+	/// prices of product values and of chests).
 	/// </summary>
 	public class SalesModule : HxObject
 	{
@@ -22,12 +22,13 @@ namespace rambo.modules
 
 		public virtual object getCurrentSale(double time)
 		{
-			Array sales = (Array)context.defs._get(new Array(new object[] { "sales" }));
+			object sales = context.defs._get(new Array(new object[] { "sales" }));
 			if (sales == null)
 				return null;
-			for (int i = 0; i < sales.length; i++)
+			Array ids = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(sales);
+			for (int i = 0; i < ids.length; i++)
 			{
-				object sale = sales.__get(i);
+				object sale = Reflect.field(sales, Runtime.toString(ids.__get(i)));
 				double start = Runtime.toDouble(Reflect.field(sale, "startTime"));
 				if (start <= time && time < start + Runtime.toDouble(Reflect.field(sale, "duration")))
 					return sale;
