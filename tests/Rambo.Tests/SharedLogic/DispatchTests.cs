@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using haxe.root;
+using Xunit;
+
+namespace Rambo.Tests.SharedLogic
+{
+    public class DispatchTests
+    {
+        [Fact]
+        public void ACommandsChangesKeepTheClientDataInStep()
+        {
+            var context = LogicFixture.Create();
+            var data = new lanvetor.rambo.gameData.GameData(haxe.Json.parse(System.IO.File.ReadAllText(LogicFixture.AssetPath("States/state/state.json"))));
+            int? wood = null;
+            data.self.player.resources.ItemChanged += (name, value) => { if (name == "wood") wood = value; };
+
+            object result = LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
+            var changes = (Array)Reflect.field(result, "changes");
+            for (int i = 0; i < changes.length; i++)
+            {
+                var change = (elravan.core.Change)changes.__get(i);
+                var path = (Array)change.@params.__get(0);
+                var stack = new Stack<string>();
+                for (int j = path.length; j-- > 0;)
+                    stack.Push((string)path.__get(j));
+                data.Dispatch(stack, change.getTag() == "Set" ? change.@params.__get(1) : null);
+            }
+
+            Assert.Equal(800, wood);
+            Assert.Equal("building", data.map.items[2].state.stateId);
+            Assert.Equal(1, data.self.options.lastCommandId);
+        }
+    }
+}
