@@ -45,6 +45,10 @@ namespace rambo
 		
 		private object defsData;
 		
+		/// <summary>
+		/// The build of the logic, the same number its analytics records carry; the client sends it
+		/// when a session starts.
+		/// </summary>
 		public static string getBuildId()
 		{
 			return "30304";
