@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Elravan.Auth;
 using Elravan.Server;
 using Elravan.SharedLogic;
 using Xunit;
@@ -27,11 +28,20 @@ namespace Rambo.Tests.Server
             ServerFixture.RunUntil(() => statusDone);
             Assert.Contains("defsUrl", ((Dictionary<string, object>)status.JsonBody["routes"]).Keys);
 
-            string userId;
-            var queue = _server.OpenSession(out userId);
+            var auth = new AuthManager(_server, null, null, null);
+            auth.Clear();
+            bool registered = false;
+            auth.Init(() => registered = true, e => { });
+            ServerFixture.RunUntil(() => registered);
 
-            Assert.NotNull(queue.SessionId);
-            Assert.Equal(queue.SessionId, _server.Host.GetPlayer(userId).SessionId);
+            var queue = new ProcessingQueue(auth.AuthData.UserId, auth.AuthData.AuthKey);
+            var init = queue.SendInit(true, "test");
+            ServerFixture.RunUntil(() => init.Result != null);
+
+            Assert.Equal(ServerError.None, init.Result.Error);
+            var self = (Dictionary<string, object>)((Dictionary<string, object>)init.Response["state"])["self"];
+            Assert.Equal(auth.AuthData.UserId, self["userId"]);
+            Assert.Equal(_server.Host.GetPlayer(auth.AuthData.UserId).SessionId, init.Response["sessionId"]);
         }
 
         [Fact]

@@ -68,11 +68,6 @@ namespace Elravan.Server
 
 		public bool PrintLoadedData { get; set; }
 
-		public UrlType UrlType
-		{
-			get { return _urlType; }
-		}
-
 		public string ResponseBody
 		{
 			get { return _request != null ? _request.RawData : null; }

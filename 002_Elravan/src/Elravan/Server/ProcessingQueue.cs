@@ -49,11 +49,6 @@ namespace Elravan.Server
 
 		public event Action<IProcessingTask> SwitchRoomTaskComplete;
 
-		public string SessionId
-		{
-			get { return _sessionId; }
-		}
-
 		/// <summary>
 		/// With newSession set, the old session id and any commands still waiting are dropped.
 		/// </summary>

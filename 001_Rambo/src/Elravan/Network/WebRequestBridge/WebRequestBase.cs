@@ -29,22 +29,20 @@ namespace Elravan.Network.WebRequestBridge
 
 		public RequestType Type { get; private set; }
 
-		public byte[] PostData { get; set; }
+		public byte[] PostData { get; private set; }
 
 		public Dictionary<string, string> Headers { get; private set; }
 
 		/// <summary>
 		/// Seconds; zero or less waits without limit.
 		/// </summary>
-		public float Timeout { get; set; }
+		public float Timeout { get; private set; }
 
 		/// <summary>
 		/// When set, the reply is cached under the URL with this version and served from the
 		/// cache while the version stays the same.
 		/// </summary>
 		public string CacheVersion { get; set; }
-
-		public bool IsDone { get; private set; }
 
 		public bool IsError { get; private set; }
 
@@ -124,7 +122,6 @@ namespace Elravan.Network.WebRequestBridge
 
 		private void Finish(int status, string error, byte[] bytes, Dictionary<string, string> headers)
 		{
-			IsDone = true;
 			IsError = error != null;
 			if (IsError)
 			{
