@@ -52,7 +52,7 @@ namespace Rambo.Tutorial
         {
             if (_approvedTapDone != null || _clickData != null)
             {
-                var touches = UnityEngine.Input.touches;
+                var touches = Input.touches;
                 if (touches.Length > 0)
                 {
                     // Fires every frame while a touch is held, not once per tap, until ClearAction
@@ -98,7 +98,7 @@ namespace Rambo.Tutorial
 
         private bool IsMousePressed(int id)
         {
-            return UnityEngine.Input.GetMouseButtonUp(id);
+            return Input.GetMouseButtonUp(id);
         }
     }
 }
