@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not rebuilt): plain HTTP on 127.0.0.1 only. It answers the
-// client's requests from its own in-memory players and serves the client's data files (the
-// definitions 001_Rambo/Assets/Defs/defs.json, the locales, the manifests). Errors come back as
+// client's requests from its own in-memory players, runs their commands on the shared logic as
+// the client does, and serves the client's data files (the definitions
+// 001_Rambo/Assets/Defs/defs.json, the locales, the manifests). Errors come back as
 // {"error": name, "message": text}.
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace GameServer
         private readonly Dictionary<string, ServerPlayer> _sessions = new Dictionary<string, ServerPlayer>();
         private Thread _thread;
         private int _nextUserId = 1;
+        private object _defs;
 
         public GameServerHost(int port, string root)
         {
@@ -239,6 +241,21 @@ namespace GameServer
             get { return Path.Combine(_root, "001_Rambo", "Assets", "Defs", "defs.json"); }
         }
 
+        /// <summary>The definitions as the shared logic reads them, for players in no A/B group.</summary>
+        private object Defs
+        {
+            get
+            {
+                if (_defs == null)
+                {
+                    _defs = new rambo.Context(message => { }).getPatchedDefs(haxe.Json.parse(File.ReadAllText(DefsPath)), new string[0]);
+                    lanvetor.ChildClassFactory.defIdToData = haxe.root.Reflect.field(_defs, "_defIdToData");
+                    lanvetor.ChildClassFactory.typeToDef = haxe.root.Reflect.field(_defs, "_typeToDef");
+                }
+                return _defs;
+            }
+        }
+
         private JsonNode Answer(string path, Dictionary<string, string> f)
         {
             switch (path)
@@ -304,6 +321,8 @@ namespace GameServer
                 player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
                 player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
             }
+            player.Logic = new rambo.Context(message => { });
+            player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
             _players[userId] = player;
             return new JsonObject { ["userId"] = userId, ["authKey"] = player.AuthKey };
         }
@@ -328,41 +347,60 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Takes the commands the client ran, in order. A command whose id does not follow the last
-        /// one taken was run on a state the server no longer has: the batch is refused with
-        /// hashMismatch unless it is forced, which makes the server take it as it is.
+        /// Runs the commands the client ran, in order, on the player's state, and compares the
+        /// state hash of each with the client's. A command that does not follow the last one taken,
+        /// or whose hash differs, was run on a state the server does not have: the batch stops
+        /// there with hashMismatch unless it is forced, which makes the server take the rest as it
+        /// is. Commands taken before (a batch sent again) are skipped.
         /// </summary>
         private JsonNode Batch(ServerPlayer player, Dictionary<string, string> f)
         {
             var batch = JsonNode.Parse(Field(f, "batch") ?? "[]").AsArray();
             var force = Field(f, "force") == "true";
-            var expected = player.LastCommandId + 1;
-            foreach (var item in batch)
+            var taken = 0;
+            try
             {
-                var id = (int)item["id"];
-                if (id != expected && !force)
+                foreach (var item in batch)
                 {
-                    return Error("hashMismatch", string.Format("command {0} ({1}) was run after command {2}, the server's last is {3}",
-                        id, (string)item["name"], id - 1, player.LastCommandId));
+                    var id = (int)item["id"];
+                    var name = (string)item["name"];
+                    if (id <= player.LastCommandId)
+                    {
+                        continue;
+                    }
+                    if (id != player.LastCommandId + 1 && !force)
+                    {
+                        return Error("hashMismatch", string.Format("command {0} ({1}) follows command {2}, the server's last is {3}",
+                            id, name, id - 1, player.LastCommandId));
+                    }
+
+                    object result;
+                    try
+                    {
+                        var args = haxe.Json.parse(item["params"] != null ? item["params"].ToJsonString() : "[]") as haxe.root.Array;
+                        result = player.Logic.execute(id, (double)item["time"], name, args);
+                    }
+                    catch (Exception e)
+                    {
+                        return Error("processError", string.Format("command {0} ({1}): {2}", id, name, e.Message));
+                    }
+                    player.LastCommandId = id;
+                    player.Commands.Add(name);
+                    taken++;
+
+                    var hash = haxe.lang.Runtime.toInt(haxe.root.Reflect.field(result, "hash"));
+                    if (hash != (int)item["hash"] && !force)
+                    {
+                        return Error("hashMismatch", string.Format("command {0} ({1}) gives the state hash {2}, the client's is {3}; the server's changes: {4}",
+                            id, name, hash, (int)item["hash"], haxe.root.Reflect.field(result, "changesDescription")));
+                    }
                 }
-                expected = id + 1;
             }
-            foreach (var item in batch)
+            finally
             {
-                player.LastCommandId = (int)item["id"];
-                player.Commands.Add((string)item["name"]);
+                player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
             }
-            if (batch.Count > 0)
-            {
-                var self = player.State["self"].AsObject();
-                var options = self["options"] as JsonObject;
-                if (options == null)
-                {
-                    self["options"] = options = new JsonObject();
-                }
-                options["lastCommandId"] = player.LastCommandId;
-            }
-            return Reply(player, new JsonObject { ["commands"] = batch.Count });
+            return Reply(player, new JsonObject { ["commands"] = taken });
         }
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)

@@ -35,7 +35,10 @@ namespace GameServer
         public DateTime LastSeen { get; set; }
 
         /// <summary>The player's state: "self" (the player's data) and "map" (the base).</summary>
-        public JsonObject State { get; }
+        public JsonObject State { get; set; }
+
+        /// <summary>The shared logic over the player's state, which runs the player's commands.</summary>
+        public rambo.Context Logic { get; set; }
 
         /// <summary>Link code to social id.</summary>
         public Dictionary<string, string> Links { get; } = new Dictionary<string, string>();

@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using GameServer;
+using haxe.lang;
+using haxe.root;
+using JsonFx.Json;
 using Elravan.Auth;
 using Elravan.Server;
 using Elravan.SharedLogic;
@@ -45,26 +50,54 @@ namespace Rambo.Tests.Server
         }
 
         [Fact]
-        public void CommandsGoOutInABatchAndAStaleOneIsResentWithForce()
+        public void LocallyRunCommandsGoOutInABatchAndAStaleOneIsResentWithForce()
         {
             string userId;
-            var queue = _server.OpenSession(out userId);
+            SendInitTask init;
+            var queue = _server.OpenSession(out userId, out init);
+            var local = LocalLogic(init);
+            var player = _server.Host.GetPlayer(userId);
             var completed = new List<IProcessingTask>();
             queue.BatchTaskComplete += completed.Add;
 
-            queue.AddBatchItem(new BatchItem(1, 1000, "buyItem", "[\"barracks\",3,4]", 77, "resources.gold -100"));
+            queue.AddBatchItem(Run(local, 1, 1000, "buyMapItem", "woodGenerator", 5, 5, false));
             ServerFixture.RunUntil(() => completed.Count == 1);
-            Assert.Equal(new[] { "buyItem" }, _server.Host.GetPlayer(userId).Commands);
+            Assert.Equal("building", (string)player.State["map"]["items"]["2"]["state"]["stateId"]);
 
-            // Command 3 was run on a state where command 2 had happened; the server never saw 2.
+            // The client's state has drifted from the server's: it holds more wood.
+            local.storage._set(new Array<object>(new object[] { "self", "player", "resources", "wood" }), 5000);
             IProcessingTask failed = null;
             queue.ProcessingTaskError += t => failed = t;
-            queue.AddBatchItem(new BatchItem(3, 2000, "upgradeItem", "[\"barracks\"]", 78, ""));
+            queue.AddBatchItem(Run(local, 2, 2000, "buyMapItem", "woodGenerator", 8, 8, false));
             ServerFixture.RunUntil(() => failed != null);
 
             Assert.Equal(ServerError.HashMismatch, failed.Result.Error);
-            Assert.Equal(new[] { "buyItem", "upgradeItem" }, _server.Host.GetPlayer(userId).Commands);
-            Assert.Equal(3, _server.Host.GetPlayer(userId).LastCommandId);
+            Assert.Equal(2, player.LastCommandId);
+            Assert.Equal(600, (int)player.State["self"]["player"]["resources"]["wood"]);
+        }
+
+        /// <summary>
+        /// The shared logic over the state the session opened with, as NativeSharedLogic builds it.
+        /// </summary>
+        private static rambo.Context LocalLogic(SendInitTask init)
+        {
+            var root = GameServerHost.FindRoot(AppContext.BaseDirectory);
+            var context = new rambo.Context(message => { });
+            var defs = context.getPatchedDefs(haxe.Json.parse(File.ReadAllText(Path.Combine(root, "001_Rambo", "Assets", "Defs", "defs.json"))), new string[0]);
+            context.setDefs(defs);
+            context.init(haxe.Json.parse(JsonWriter.Serialize(init.Response["state"])), defs, new Array<object>());
+            return context;
+        }
+
+        /// <summary>
+        /// Runs a command locally and makes its batch item, as NativeSharedLogic.Execute does.
+        /// </summary>
+        private static BatchItem Run(rambo.Context local, int id, long time, string name, params object[] args)
+        {
+            var array = new Array<object>(args);
+            var result = local.execute(id, time, name, array);
+            return new BatchItem(id, time, name, haxe.Json.stringify(array, null, null),
+                Runtime.toInt(Reflect.field(result, "hash")), (string)Reflect.field(result, "changesDescription"));
         }
 
         [Fact]

@@ -73,6 +73,12 @@ namespace Rambo.Tests.Server
         /// </summary>
         public ProcessingQueue OpenSession(out string userId)
         {
+            SendInitTask init;
+            return OpenSession(out userId, out init);
+        }
+
+        public ProcessingQueue OpenSession(out string userId, out SendInitTask init)
+        {
             var auth = new AuthManager(this, null, null, null);
             auth.Clear();
             bool registered = false;
@@ -81,7 +87,7 @@ namespace Rambo.Tests.Server
             userId = auth.AuthData.UserId;
 
             var queue = new ProcessingQueue(auth.AuthData.UserId, auth.AuthData.AuthKey);
-            var init = queue.SendInit(true, "test");
+            init = queue.SendInit(true, "test");
             bool inited = false;
             init.Complete += t => inited = true;
             RunUntil(() => inited);
