@@ -133,22 +133,16 @@ namespace Rambo.Configuration
                 case UrlType.Cdn:
                     return CdnUrl;
                 case UrlType.Definitions:
+                case UrlType.JsonDefs:
                     name = "defs";
                     break;
                 case UrlType.Locale:
+                case UrlType.Locales:
                     name = "locale";
                     break;
                 case UrlType.Status:
+                case UrlType.AppState:
                     name = "status";
-                    break;
-                case UrlType.GetClans:
-                    name = "getClans";
-                    break;
-                case UrlType.ClanInfo:
-                    name = "clanInfo";
-                    break;
-                case UrlType.GetClansTop:
-                    name = "clanTop";
                     break;
                 default:
                     name = urlType.ToString();

@@ -19,7 +19,6 @@ using Rambo.Statistic;
 using Rambo.Mellano;
 using Rambo.Mellano.Events;
 using UnityEngine;
-using Client = Elravan.Auth.Client;
 
 namespace Rambo.Initialization.Tasks
 {
