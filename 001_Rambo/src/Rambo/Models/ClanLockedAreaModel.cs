@@ -2,7 +2,6 @@ using JsonFx.Json;
 using Elravan.Common;
 using Elravan.Server;
 using Rambo.Gui;
-using Rambo.Resources;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Rambo.Utils;
+using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using Elravan.Common;
 using rambo.battle;

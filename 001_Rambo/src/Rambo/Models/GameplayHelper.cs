@@ -17,9 +17,7 @@ using Rambo.Server;
 using Rambo.Views;
 using Rambo.Views.Common;
 using UnityEngine;
-using Hero = Rambo.GlobalMap.Controllers.Hero;
 using Elravan.Utils;
-using Slider = Rambo.Tutorial.Slider;
 
 namespace Rambo.Models
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Rambo.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Data;
 using Rambo.Models;

@@ -55,7 +55,7 @@ namespace Rambo.Utils
         /// <summary>
         /// Healing per second of a healing unit at a level; 0 for units that do not heal.
         /// </summary>
-        public static int CalculateHPS(UnitDef def, int level)
+        public static int CalculateHPS(lanvetor.rambo.defData.UnitDef def, int level)
         {
             return (int)(def.levels[level].heal.GetValueOrDefault() * 1000f / def.attackTime);
         }
