@@ -9,7 +9,7 @@ namespace Rambo.Models
 {
     /// <summary>
     /// The player's own figures read from the game data (self.player, self.resourceLimits,
-    /// self.levels, self.clanWarRewards) and the level table of the definitions, with events when
+    /// self.levels, self.clanWarReward) and the level table of the definitions, with events when
     /// they change. It follows each new game data the shared logic is given.
     /// </summary>
     public class PlayerModel : IDisposable
@@ -47,7 +47,7 @@ namespace Rambo.Models
             }
         }
 
-        public int PlayerId
+        public string PlayerId
         {
             get { return _logic.Data.self.userId; }
         }
@@ -116,7 +116,7 @@ namespace Rambo.Models
 
         public Dictionary<string, int> ClanWarRewards
         {
-            get { return _logic.Data.self.clanWarRewards; }
+            get { return _logic.Data.self.clanWarReward; }
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Rambo.Models
             {
                 _data.self.levels.ItemChanged += OnItemLevelChanged;
             }
-            _data.self.clanWarRewardsChanged += OnClanWarRewardsChanged;
+            _data.self.clanWarRewardChanged += OnClanWarRewardChanged;
         }
 
         private void Unsubscribe()
@@ -250,7 +250,7 @@ namespace Rambo.Models
             {
                 _data.self.levels.ItemChanged -= OnItemLevelChanged;
             }
-            _data.self.clanWarRewardsChanged -= OnClanWarRewardsChanged;
+            _data.self.clanWarRewardChanged -= OnClanWarRewardChanged;
             _data = null;
         }
 
@@ -321,7 +321,7 @@ namespace Rambo.Models
             }
         }
 
-        private void OnClanWarRewardsChanged(Dictionary<string, int> rewards)
+        private void OnClanWarRewardChanged(Dictionary<string, int> rewards)
         {
             if (ClanWarRewardGot != null)
             {

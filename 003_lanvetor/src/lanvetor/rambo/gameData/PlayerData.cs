@@ -553,6 +553,12 @@ namespace lanvetor.rambo.gameData {
 			if (global::haxe.root.Reflect.hasField(value, "battleReports")) {
 				this._battleReports = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "battleReports", 755030759, true), (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.BattleReport>(x, o => new global::lanvetor.rambo.gameData.BattleReport(o)), default(global::elravan.clientapi.DispatchingDictionary<int, global::lanvetor.rambo.gameData.BattleReport, global::lanvetor.rambo.gameData.BattleReport>));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "clanWarReward")) {
+				this._clanWarReward = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "clanWarReward", 1256082433, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "achievements")) {
+				this._achievements = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "achievements", 107716900, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.AchievementState>(x, o => new global::lanvetor.rambo.gameData.AchievementState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.AchievementState, global::lanvetor.rambo.gameData.AchievementState>));
+			}
 			if (global::haxe.root.Reflect.hasField(value, "levels")) {
 				this._levels = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "levels", 609205871, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
@@ -885,6 +891,28 @@ namespace lanvetor.rambo.gameData {
 		public global::elravan.clientapi.DispatchingDictionary<int, global::lanvetor.rambo.gameData.BattleReport, global::lanvetor.rambo.gameData.BattleReport> battleReports {
 			get {
 				return this._battleReports;
+			}
+		}
+		
+		
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _clanWarReward;
+		
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> clanWarRewardChanged;
+		
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> clanWarReward {
+			get {
+				return this._clanWarReward;
+			}
+		}
+		
+		
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.AchievementState, global::lanvetor.rambo.gameData.AchievementState> _achievements;
+		
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.AchievementState, global::lanvetor.rambo.gameData.AchievementState>> achievementsChanged;
+		
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.AchievementState, global::lanvetor.rambo.gameData.AchievementState> achievements {
+			get {
+				return this._achievements;
 			}
 		}
 		
@@ -1536,6 +1564,32 @@ namespace lanvetor.rambo.gameData {
 					}
 					else {
 						((global::elravan.clientapi.IDispatcher) (this._battleReports)).Dispatch(path, value);
+					}
+					return true;
+				}
+				
+				case "clanWarReward": {
+					if (final) {
+						this._clanWarReward = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+						if (this.clanWarRewardChanged != null) {
+							this.clanWarRewardChanged(this._clanWarReward);
+						}
+					}
+					else {
+						((global::elravan.clientapi.IDispatcher) (this._clanWarReward)).Dispatch(path, value);
+					}
+					return true;
+				}
+				
+				case "achievements": {
+					if (final) {
+						this._achievements = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.AchievementState>(x, o => new global::lanvetor.rambo.gameData.AchievementState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.AchievementState, global::lanvetor.rambo.gameData.AchievementState>));
+						if (this.achievementsChanged != null) {
+							this.achievementsChanged(this._achievements);
+						}
+					}
+					else {
+						((global::elravan.clientapi.IDispatcher) (this._achievements)).Dispatch(path, value);
 					}
 					return true;
 				}
