@@ -66,11 +66,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected bool _isNew;
+		protected bool? _isNew;
 		
-		public event global::System.Action<bool> isNewChanged;
+		public event global::System.Action<bool?> isNewChanged;
 		
-		public bool isNew {
+		public bool? isNew {
 			get {
 				return this._isNew;
 			}
@@ -135,7 +135,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "isNew": {
 					if (final) {
-						this._isNew = ( value == null ? default(bool) : global::haxe.lang.Runtime.toBool(value) );
+						this._isNew = ( value == null ? default(bool?) : global::haxe.lang.Runtime.toBool(value) );
 						if (this.isNewChanged != null) {
 							this.isNewChanged(this._isNew);
 						}
