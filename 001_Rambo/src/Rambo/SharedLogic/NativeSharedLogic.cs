@@ -121,7 +121,7 @@ namespace Rambo.SharedLogic
 
         public string GetBuildId()
         {
-            return Context.getBuildId();
+            return rambo.Context.getBuildId();
         }
 
         private object Execute(string name, Array args)
