@@ -1,4 +1,5 @@
 using System;
+using elravan.clientapi;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 using Rambo.SharedLogic;
@@ -13,6 +14,8 @@ namespace Rambo.Models
     public class AchievementModel : IDisposable
     {
         private readonly ISharedLogic _logic;
+        private readonly PlayerData _data;
+        private DispatchingDictionary<string, AchievementState, AchievementState> _achievements;
         private AchievementState _state;
         private bool _rewardReady;
 
@@ -33,11 +36,10 @@ namespace Rambo.Models
             // a condition each.
             Levels = Def.logic.simple != null ? Def.logic.simple.levels : Def.logic.complex;
 
-            AchievementState state;
-            _logic.Data.self.achievements.TryGetValue(id, out state);
-            SetState(state);
+            _data = _logic.Data.self;
+            _data.achievementsChanged += OnAchievementsChanged;
+            SetAchievements(_data.achievements);
             _rewardReady = RewardReady;
-            _logic.Data.self.achievements.ItemChanged += OnAchievementChanged;
         }
 
         public int Count
@@ -78,11 +80,39 @@ namespace Rambo.Models
 
         public void Dispose()
         {
+            _data.achievementsChanged -= OnAchievementsChanged;
+            SetAchievements(null);
             SetState(null);
-            _logic.Data.self.achievements.ItemChanged -= OnAchievementChanged;
             Updated = null;
             RewardReadyChanged = null;
             AchievementComplete = null;
+        }
+
+        /// <summary>
+        /// The progress of all achievements is replaced at once when the first one starts.
+        /// </summary>
+        private void OnAchievementsChanged(DispatchingDictionary<string, AchievementState, AchievementState> achievements)
+        {
+            int lastLevel = LastLevel;
+            SetAchievements(achievements);
+            OnStateChanged(lastLevel);
+        }
+
+        private void SetAchievements(DispatchingDictionary<string, AchievementState, AchievementState> achievements)
+        {
+            if (_achievements != null)
+            {
+                _achievements.ItemChanged -= OnAchievementChanged;
+            }
+
+            _achievements = achievements;
+            AchievementState state = null;
+            if (_achievements != null)
+            {
+                _achievements.ItemChanged += OnAchievementChanged;
+                _achievements.TryGetValue(Id, out state);
+            }
+            SetState(state);
         }
 
         private void OnAchievementChanged(string id, AchievementState state)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using elravan.clientapi;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 using Rambo.SharedLogic;
@@ -19,6 +20,9 @@ namespace Rambo.Models
         private GameData _data;
         private int _level;
         private HashSet<string> _storableResources = new HashSet<string>();
+        private DispatchingDictionary<string, int, int?> _resources;
+        private DispatchingDictionary<string, int, int?> _limits;
+        private DispatchingDictionary<string, int, int?> _levels;
 
         public event Action<string, int> ResourceChanged;
         /// <summary>
@@ -215,18 +219,15 @@ namespace Rambo.Models
             _storableResources = new HashSet<string>(GetAvailableResources() ?? new string[0]);
 
             var player = _data.self.player;
-            player.resources.ItemChanged += OnResourceItemChanged;
+            Hook(ref _resources, player.resources, OnResourceItemChanged);
+            Hook(ref _limits, _data.self.resourceLimits, OnResourceLimitItemChanged);
+            Hook(ref _levels, _data.self.levels, OnItemLevelChanged);
+            player.resourcesChanged += OnResourcesChanged;
+            _data.self.resourceLimitsChanged += OnResourceLimitsChanged;
+            _data.self.levelsChanged += OnLevelsChanged;
             player.expChanged += OnExpChanged;
             player.nameChanged += OnNameChanged;
             player.ratingChanged += OnRatingChanged;
-            if (_data.self.resourceLimits != null)
-            {
-                _data.self.resourceLimits.ItemChanged += OnResourceLimitItemChanged;
-            }
-            if (_data.self.levels != null)
-            {
-                _data.self.levels.ItemChanged += OnItemLevelChanged;
-            }
             _data.self.clanWarRewardChanged += OnClanWarRewardChanged;
         }
 
@@ -238,20 +239,71 @@ namespace Rambo.Models
             }
 
             var player = _data.self.player;
-            player.resources.ItemChanged -= OnResourceItemChanged;
+            Hook(ref _resources, null, OnResourceItemChanged);
+            Hook(ref _limits, null, OnResourceLimitItemChanged);
+            Hook(ref _levels, null, OnItemLevelChanged);
+            player.resourcesChanged -= OnResourcesChanged;
+            _data.self.resourceLimitsChanged -= OnResourceLimitsChanged;
+            _data.self.levelsChanged -= OnLevelsChanged;
             player.expChanged -= OnExpChanged;
             player.nameChanged -= OnNameChanged;
             player.ratingChanged -= OnRatingChanged;
-            if (_data.self.resourceLimits != null)
-            {
-                _data.self.resourceLimits.ItemChanged -= OnResourceLimitItemChanged;
-            }
-            if (_data.self.levels != null)
-            {
-                _data.self.levels.ItemChanged -= OnItemLevelChanged;
-            }
             _data.self.clanWarRewardChanged -= OnClanWarRewardChanged;
             _data = null;
+        }
+
+        /// <summary>
+        /// The player's resources, limits and item levels are each a dictionary that the game
+        /// data may replace whole (when it first gets one, for example): the handler moves to the
+        /// new one.
+        /// </summary>
+        private static void Hook(ref DispatchingDictionary<string, int, int?> hooked, DispatchingDictionary<string, int, int?> dictionary, Action<string, int?> handler)
+        {
+            if (hooked != null)
+            {
+                hooked.ItemChanged -= handler;
+            }
+            hooked = dictionary;
+            if (hooked != null)
+            {
+                hooked.ItemChanged += handler;
+            }
+        }
+
+        private void OnResourcesChanged(DispatchingDictionary<string, int, int?> resources)
+        {
+            Hook(ref _resources, resources, OnResourceItemChanged);
+            if (resources != null)
+            {
+                foreach (var kvp in resources.ToList())
+                {
+                    OnResourceItemChanged(kvp.Key, kvp.Value);
+                }
+            }
+        }
+
+        private void OnResourceLimitsChanged(DispatchingDictionary<string, int, int?> limits)
+        {
+            Hook(ref _limits, limits, OnResourceLimitItemChanged);
+            if (limits != null)
+            {
+                foreach (var kvp in limits.ToList())
+                {
+                    OnResourceLimitItemChanged(kvp.Key, kvp.Value);
+                }
+            }
+        }
+
+        private void OnLevelsChanged(DispatchingDictionary<string, int, int?> levels)
+        {
+            Hook(ref _levels, levels, OnItemLevelChanged);
+            if (levels != null)
+            {
+                foreach (var kvp in levels.ToList())
+                {
+                    OnItemLevelChanged(kvp.Key, kvp.Value);
+                }
+            }
         }
 
         private void OnResourceItemChanged(string resource, int? value)
