@@ -110,6 +110,25 @@ namespace Rambo.Tests.Framework
         }
 
         [Fact]
+        public void AsyncStartsEachTaskOnALaterFrame()
+        {
+            var log = new List<string>();
+            var queue = new TaskQueue<StepTask>(1, false, TaskQueueMode.Async);
+            var a = new StepTask("a", log);
+            queue.Add(a);
+            queue.Add(new StepTask("b", log));
+
+            queue.Start();
+            Assert.Empty(log);
+            UnityEngine.EngineLoop.RunFrame();
+            Assert.Equal(new[] { "a" }, log);
+            a.Finish();
+            Assert.Equal(new[] { "a" }, log);
+            UnityEngine.EngineLoop.RunFrame();
+            Assert.Equal(new[] { "a", "b" }, log);
+        }
+
+        [Fact]
         public void StopImmediatelyStopsRunningTasksWithoutEvents()
         {
             var log = new List<string>();
