@@ -320,28 +320,38 @@ namespace rambo
 		
 		
 		/// <summary>
-		/// Shows another player's map (a visit or an attack): the map part of the given state
-		/// replaces the current one.
+		/// Shows another player's map (a visit or an attack): the map of the given state replaces
+		/// the current one, and its owner's data, when sent, is kept as the owner.
 		/// </summary>
 		public virtual global::haxe.root.Array switchToOther(object state)
 		{
-			return this.switchMap(state);
+			return this.switchMap(state, global::haxe.root.Reflect.field(state, "owner"));
 		}
 		
 		
 		/// <summary>
-		/// Goes back to the player's own map, taken from the player's state.
+		/// Goes back to the player's own map, taken from the player's state; there is no other
+		/// owner then.
 		/// </summary>
 		public virtual global::haxe.root.Array switchToSelf(object state)
 		{
-			return this.switchMap(state);
+			return this.switchMap(state, null);
 		}
 		
 		
-		private global::haxe.root.Array switchMap(object state)
+		private global::haxe.root.Array switchMap(object state, object owner)
 		{
 			this.storage.changes = new global::haxe.root.Array<object>();
 			this.storage._set(new global::haxe.root.Array<object>(new object[]{"map"}), global::haxe.root.Reflect.field(state, "map"));
+			if (owner != null)
+			{
+				this.storage._set(new global::haxe.root.Array<object>(new object[]{"owner"}), owner);
+			}
+			else if (this.storage._get(new global::haxe.root.Array<object>(new object[]{"owner"})) != null)
+			{
+				this.storage._delete(new global::haxe.root.Array<object>(new object[]{"owner"}));
+			}
+			
 			global::haxe.root.Array<object> ret = this.storage.changes;
 			this.storage.changes = new global::haxe.root.Array<object>();
 			return ret;

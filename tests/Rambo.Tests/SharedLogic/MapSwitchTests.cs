@@ -17,15 +17,17 @@ namespace Rambo.Tests.SharedLogic
             Assert.Null(LogicFixture.Get(context, "self", "randomSeed"));
 
             object own = haxe.Json.parse(System.IO.File.ReadAllText(LogicFixture.AssetPath("States/state/state.json")));
-            context.switchToOther(haxe.Json.parse("{\"map\":{\"id\":\"base_u2\",\"owner\":\"u2\",\"lastItemId\":1,\"items\":{}}}"));
+            context.switchToOther(haxe.Json.parse("{\"map\":{\"id\":\"base_u2\",\"owner\":\"u2\",\"lastItemId\":1,\"items\":{}},\"owner\":{\"userId\":\"u2\"}}"));
 
             Assert.Equal("base_u2", Runtime.toString(LogicFixture.Get(context, "map", "id")));
+            Assert.Equal("u2", Runtime.toString(LogicFixture.Get(context, "owner", "userId")));
             Assert.False(new rambo.Queries(context).isPrimaryOwnedMap());
             Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false));
 
             Array back = context.switchToSelf(own);
             Assert.Equal("Set", ((elravan.core.Change)back.__get(0)).getTag());
             Assert.Equal("base_u1", Runtime.toString(LogicFixture.Get(context, "map", "id")));
+            Assert.Null(LogicFixture.Get(context, "owner"));
         }
     }
 }

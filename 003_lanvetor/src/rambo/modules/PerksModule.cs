@@ -6,7 +6,7 @@ namespace rambo.modules
 	/// <summary>
 	/// Perk bonuses. A perk of the definitions (perks.&lt;id&gt;) has a type, a value and maybe a
 	/// target (map item, resource or unit); the perks a player holds are counted under
-	/// self.perks.&lt;id&gt;, those of the visited map's owner under map.ownerPerks.
+	/// self.perks.&lt;id&gt;, those of the visited map's owner under owner.perks.
 	/// </summary>
 	public class PerksModule : HxObject
 	{
@@ -51,7 +51,7 @@ namespace rambo.modules
 
 		public virtual double getPerksValueFromOwner(string type, object target)
 		{
-			return sum(context.storage._get(new Array(new object[] { "map", "ownerPerks" })), type, target);
+			return sum(context.storage._get(new Array(new object[] { "owner", "perks" })), type, target);
 		}
 
 		/// <summary>
