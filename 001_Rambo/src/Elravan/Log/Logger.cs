@@ -70,7 +70,16 @@ namespace Elravan.Log
                 File.Delete(files[i]);
             }
 
-            _curSessionFile = Path.Combine(_folder, string.Format("session_{0:D19}.txt", DateTime.UtcNow.Ticks));
+            // Named by the start time, and always after the previous session's name.
+            var ticks = DateTime.UtcNow.Ticks;
+            long lastTicks;
+            if (_prevSessionFile != null
+                && long.TryParse(Path.GetFileNameWithoutExtension(_prevSessionFile).Substring("session_".Length), out lastTicks))
+            {
+                ticks = Math.Max(ticks, lastTicks + 1);
+            }
+
+            _curSessionFile = Path.Combine(_folder, string.Format("session_{0:D19}.txt", ticks));
             File.WriteAllText(_curSessionFile, string.Empty);
         }
 
