@@ -17,12 +17,6 @@ namespace UnityEngine.EventSystems
 			get { return _eventSystem == null ? null : _eventSystem.currentInputModule; }
 		}
 
-		public GameObject selectedObject
-		{
-			get { return _eventSystem == null ? null : _eventSystem.currentSelectedGameObject; }
-			set { _eventSystem.SetSelectedGameObject(value, this); }
-		}
-
 		public void Use()
 		{
 			used = true;

@@ -21,11 +21,6 @@ namespace UnityEngine.EventSystems
 			return true;
 		}
 
-		public virtual bool ShouldActivateModule()
-		{
-			return enabled && gameObject.activeInHierarchy;
-		}
-
 		public virtual void ActivateModule()
 		{
 		}
@@ -36,11 +31,6 @@ namespace UnityEngine.EventSystems
 
 		public virtual void UpdateModule()
 		{
-		}
-
-		public virtual bool IsPointerOverGameObject(int pointerId)
-		{
-			return false;
 		}
 
 		protected static RaycastResult FindFirstRaycast(List<RaycastResult> candidates)

@@ -13,10 +13,5 @@ namespace UnityEngine.EventSystems
 		{
 			get { return int.MinValue; }
 		}
-
-		public virtual int renderOrderPriority
-		{
-			get { return int.MinValue; }
-		}
 	}
 }

@@ -12,18 +12,11 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current { get; set; }
 
 		public int pixelDragThreshold { get; set; } = 5;
-		public bool sendNavigationEvents { get; set; } = true;
-		public GameObject firstSelectedGameObject { get; set; }
 		public BaseInputModule currentInputModule { get; private set; }
 
 		public GameObject currentSelectedGameObject
 		{
 			get { return _selected; }
-		}
-
-		public bool alreadySelecting
-		{
-			get { return _selecting; }
 		}
 
 		/// <summary>Deselects the old object and selects the new one, each told through its handler.</summary>
@@ -64,17 +57,6 @@ namespace UnityEngine.EventSystems
 				.ToList();
 			raycastResults.Clear();
 			raycastResults.AddRange(sorted);
-		}
-
-		public bool IsPointerOverGameObject()
-		{
-			return IsPointerOverGameObject(PointerInputModule.kMouseLeftId);
-		}
-
-		public bool IsPointerOverGameObject(int pointerId)
-		{
-			var module = currentInputModule as PointerInputModule;
-			return module != null && module.IsPointerOverGameObject(pointerId);
 		}
 
 		protected override void OnEnable()

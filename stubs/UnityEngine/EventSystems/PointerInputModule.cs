@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
 		public const int kMouseLeftId = -1;
 		public const int kMouseRightId = -2;
 		public const int kMouseMiddleId = -3;
-		public const int kFakeTouchesId = -4;
 
 		protected Dictionary<int, PointerEventData> m_PointerData = new Dictionary<int, PointerEventData>();
 		private readonly MouseState _mouseState = new MouseState();
@@ -55,16 +54,6 @@ namespace UnityEngine.EventSystems
 				ButtonState state = GetButtonState(button);
 				state.eventData.buttonState = stateForMouseButton;
 				state.eventData.buttonData = data;
-			}
-
-			public bool AnyPressesThisFrame()
-			{
-				return _states.Exists(s => s.eventData.PressedThisFrame());
-			}
-
-			public bool AnyReleasesThisFrame()
-			{
-				return _states.Exists(s => s.eventData.ReleasedThisFrame());
 			}
 		}
 
@@ -141,12 +130,6 @@ namespace UnityEngine.EventSystems
 			_mouseState.SetButtonState(PointerEventData.InputButton.Right, StateForMouseButton(1), rightData);
 			_mouseState.SetButtonState(PointerEventData.InputButton.Middle, StateForMouseButton(2), middleData);
 			return _mouseState;
-		}
-
-		public override bool IsPointerOverGameObject(int pointerId)
-		{
-			PointerEventData data;
-			return m_PointerData.TryGetValue(pointerId, out data) && data.pointerEnter != null;
 		}
 
 		/// <summary>Starts a drag once the pointer has moved past the threshold, then sends the drag.</summary>

@@ -8,10 +8,8 @@ namespace UnityEngine.EventSystems
 		public float distance;
 		public float index;
 		public int depth;
-		public int sortingLayer;
 		public int sortingOrder;
 		public Vector3 worldPosition;
-		public Vector3 worldNormal;
 		public Vector2 screenPosition;
 
 		public bool isValid

@@ -27,10 +27,5 @@ namespace UnityEngine.Events
 		{
 			_listeners.Clear();
 		}
-
-		public int GetPersistentEventCount()
-		{
-			return 0;
-		}
 	}
 }

@@ -12,8 +12,5 @@ namespace UnityEngine.UI
 			MinSize,
 			PreferredSize
 		}
-
-		public FitMode horizontalFit { get; set; }
-		public FitMode verticalFit { get; set; }
 	}
 }

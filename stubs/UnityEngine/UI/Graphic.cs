@@ -18,11 +18,6 @@ namespace UnityEngine.UI
 		public virtual Material material { get; set; }
 		public bool raycastTarget { get; set; } = true;
 
-		public virtual Texture mainTexture
-		{
-			get { return null; }
-		}
-
 		public RectTransform rectTransform
 		{
 			get { return transform as RectTransform; }
@@ -49,18 +44,6 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void SetAllDirty()
-		{
-		}
-
-		public virtual void SetVerticesDirty()
-		{
-		}
-
-		public virtual void SetMaterialDirty()
-		{
-		}
-
-		public virtual void SetLayoutDirty()
 		{
 		}
 

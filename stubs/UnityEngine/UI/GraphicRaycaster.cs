@@ -7,8 +7,6 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(Canvas))]
 	public class GraphicRaycaster : BaseRaycaster
 	{
-		public bool ignoreReversedGraphics { get; set; } = true;
-
 		private Canvas Canvas
 		{
 			get { return GetComponent<Canvas>(); }

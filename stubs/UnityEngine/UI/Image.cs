@@ -11,23 +11,9 @@ namespace UnityEngine.UI
 			Filled
 		}
 
-		public enum FillMethod
-		{
-			Horizontal,
-			Vertical,
-			Radial90,
-			Radial180,
-			Radial360
-		}
-
 		public Sprite sprite { get; set; }
 		public Sprite overrideSprite { get; set; }
 		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; }
-		public bool fillCenter { get; set; } = true;
-		public bool fillClockwise { get; set; } = true;
-		public int fillOrigin { get; set; }
-		public bool preserveAspect { get; set; }
 
 		private float _fillAmount = 1f;
 
@@ -35,11 +21,6 @@ namespace UnityEngine.UI
 		{
 			get { return _fillAmount; }
 			set { _fillAmount = Mathf.Clamp01(value); }
-		}
-
-		public override Texture mainTexture
-		{
-			get { return sprite == null ? null : sprite.texture; }
 		}
 
 		/// <summary>Sizes the rect to the sprite's pixel size.</summary>

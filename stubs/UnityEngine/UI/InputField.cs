@@ -14,20 +14,6 @@ namespace UnityEngine.UI
 			MultiLineNewline
 		}
 
-		public enum ContentType
-		{
-			Standard,
-			Autocorrected,
-			IntegerNumber,
-			DecimalNumber,
-			Alphanumeric,
-			Name,
-			EmailAddress,
-			Password,
-			Pin,
-			Custom
-		}
-
 		[Serializable]
 		public class OnChangeEvent : UnityEvent<string>
 		{
@@ -47,19 +33,7 @@ namespace UnityEngine.UI
 		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
 		public LineType lineType { get; set; }
-		public ContentType contentType { get; set; }
-		public bool readOnly { get; set; }
 		public int caretPosition { get; set; }
-
-		public bool isFocused
-		{
-			get { return _focused; }
-		}
-
-		public bool multiLine
-		{
-			get { return lineType != LineType.SingleLine; }
-		}
 
 		public string text
 		{
@@ -96,11 +70,6 @@ namespace UnityEngine.UI
 				_focused = false;
 				onEndEdit.Invoke(_text);
 			}
-		}
-
-		public void MoveTextEnd(bool shift)
-		{
-			caretPosition = _text.Length;
 		}
 
 		public virtual void OnPointerClick(PointerEventData eventData)

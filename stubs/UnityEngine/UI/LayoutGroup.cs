@@ -9,11 +9,6 @@ namespace UnityEngine.UI
 		public RectOffset padding { get; set; } = new RectOffset();
 		public TextAnchor childAlignment { get; set; }
 
-		/// <summary>Nothing to prepare: the sizes are measured when read.</summary>
-		public virtual void CalculateLayoutInputHorizontal()
-		{
-		}
-
 		public virtual void CalculateLayoutInputVertical()
 		{
 		}

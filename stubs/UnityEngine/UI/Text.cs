@@ -13,15 +13,10 @@ namespace UnityEngine.UI
 
 		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
-		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
 		public float lineSpacing { get; set; } = 1f;
 		public bool supportRichText { get; set; } = true;
-		public bool resizeTextForBestFit { get; set; }
-		public int resizeTextMinSize { get; set; }
 		public int resizeTextMaxSize { get; set; }
-		public HorizontalWrapMode horizontalOverflow { get; set; }
-		public VerticalWrapMode verticalOverflow { get; set; }
 
 		/// <summary>About half the font size per character of the longest line.</summary>
 		public virtual float preferredWidth

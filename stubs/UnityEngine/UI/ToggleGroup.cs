@@ -44,16 +44,5 @@ namespace UnityEngine.UI
 		{
 			return _toggles.Where(t => t.isOn);
 		}
-
-		public void SetAllTogglesOff()
-		{
-			bool oldAllowSwitchOff = allowSwitchOff;
-			allowSwitchOff = true;
-			foreach (Toggle toggle in _toggles.ToArray())
-			{
-				toggle.isOn = false;
-			}
-			allowSwitchOff = oldAllowSwitchOff;
-		}
 	}
 }

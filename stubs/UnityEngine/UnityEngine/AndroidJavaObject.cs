@@ -41,10 +41,6 @@ namespace UnityEngine
 		{
 		}
 
-		public void SetStatic<T>(string fieldName, T value)
-		{
-		}
-
 		public void Dispose()
 		{
 		}

@@ -96,10 +96,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Sample()
-		{
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return _states.Values.GetEnumerator();

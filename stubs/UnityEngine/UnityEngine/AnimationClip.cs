@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 	}
 }

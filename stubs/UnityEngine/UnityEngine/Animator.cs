@@ -42,32 +42,12 @@ namespace UnityEngine
 			return hash;
 		}
 
-		public void SetTrigger(string name)
-		{
-			_parameters[name] = true;
-		}
-
-		public void ResetTrigger(string name)
-		{
-			_parameters.Remove(name);
-		}
-
-		public void SetBool(string name, bool value)
-		{
-			_parameters[name] = value;
-		}
-
 		public bool GetBool(string name)
 		{
 			return _parameters.TryGetValue(name, out object v) && v is bool b && b;
 		}
 
 		public void SetFloat(string name, float value)
-		{
-			_parameters[name] = value;
-		}
-
-		public void SetInteger(string name, int value)
 		{
 			_parameters[name] = value;
 		}

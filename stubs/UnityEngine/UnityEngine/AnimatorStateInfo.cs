@@ -18,10 +18,5 @@ namespace UnityEngine
 		{
 			get { return Animator.StringToHash(_name); }
 		}
-
-		public bool IsName(string name)
-		{
-			return _name == name;
-		}
 	}
 }

@@ -48,11 +48,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath
-		{
-			get { return Path.GetTempPath(); }
-		}
-
 		public static RuntimePlatform platform
 		{
 			get { return RuntimePlatform.Android; }
@@ -74,8 +69,6 @@ namespace UnityEngine
 		}
 
 		public static int loadedLevel { get; internal set; }
-
-		public static int targetFrameRate { get; set; } = -1;
 
 		public static void LoadLevel(int index)
 		{

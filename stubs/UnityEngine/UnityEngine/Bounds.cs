@@ -29,12 +29,6 @@ namespace UnityEngine
 			extents = (newMax - newMin) * 0.5f;
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
 		public bool Contains(Vector3 point)
 		{
 			return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
 

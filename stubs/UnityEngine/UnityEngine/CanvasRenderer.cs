@@ -19,10 +19,5 @@ namespace UnityEngine
 		{
 			_color.a = alpha;
 		}
-
-		public float GetAlpha()
-		{
-			return _color.a;
-		}
 	}
 }

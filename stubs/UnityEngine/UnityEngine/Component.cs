@@ -122,16 +122,6 @@ namespace UnityEngine
 			return _gameObject.GetComponentsInParent<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			_gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			_gameObject.BroadcastMessage(methodName, parameter, options);
-		}
-
 		/// <summary>
 		/// A copy of this component for a cloned GameObject. Script classes are constructed anew (their field
 		/// initializers run) and get the values of their serialized fields, as Unity's copy does; the engine's own

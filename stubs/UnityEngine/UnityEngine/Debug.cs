@@ -45,11 +45,6 @@ namespace UnityEngine
 			Write(LogType.Exception, exception);
 		}
 
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(LogType.Log, string.Format(format, args));
-		}
-
 		private static void Write(LogType type, object message)
 		{
 			string text = message == null ? "Null" : message.ToString();

@@ -14,11 +14,6 @@ namespace UnityEngine
 			return Array.IndexOf(Layers, layerName);
 		}
 
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < Layers.Length ? Layers[layer] : "";
-		}
-
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

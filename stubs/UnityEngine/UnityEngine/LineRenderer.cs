@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		private Vector3[] _positions = new Vector3[0];
 
-		public bool useWorldSpace { get; set; } = true;
-
 		public void SetVertexCount(int count)
 		{
 			System.Array.Resize(ref _positions, count);
@@ -17,14 +15,6 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position)
 		{
 			_positions[index] = position;
-		}
-
-		public void SetWidth(float start, float end)
-		{
-		}
-
-		public void SetColors(Color start, Color end)
-		{
 		}
 	}
 }

@@ -33,12 +33,6 @@ namespace UnityEngine
 			set { SetColor("_Color", value); }
 		}
 
-		public Texture mainTexture
-		{
-			get { return GetTexture("_MainTex"); }
-			set { SetTexture("_MainTex", value); }
-		}
-
 		public void SetFloat(string propertyName, float value)
 		{
 			_values[propertyName] = value;
@@ -87,11 +81,6 @@ namespace UnityEngine
 		public void DisableKeyword(string keyword)
 		{
 			_keywords.Remove(keyword);
-		}
-
-		public bool IsKeywordEnabled(string keyword)
-		{
-			return _keywords.Contains(keyword);
 		}
 
 		internal override Object Copy()

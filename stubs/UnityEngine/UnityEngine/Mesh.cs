@@ -18,12 +18,6 @@ namespace UnityEngine
 			set { _vertices = (Vector3[])value.Clone(); }
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])_normals.Clone(); }
-			set { _normals = (Vector3[])value.Clone(); }
-		}
-
 		public Vector2[] uv
 		{
 			get { return (Vector2[])_uv.Clone(); }
@@ -34,12 +28,6 @@ namespace UnityEngine
 		{
 			get { return (Color[])_colors.Clone(); }
 			set { _colors = (Color[])value.Clone(); }
-		}
-
-		public Color32[] colors32
-		{
-			get { return (Color32[])_colors32.Clone(); }
-			set { _colors32 = (Color32[])value.Clone(); }
 		}
 
 		public int[] triangles
@@ -61,21 +49,6 @@ namespace UnityEngine
 			_colors = new Color[0];
 			_colors32 = new Color32[0];
 			_triangles = new int[0];
-		}
-
-		public void RecalculateBounds()
-		{
-			if (_vertices.Length == 0)
-			{
-				bounds = new Bounds();
-				return;
-			}
-			var b = new Bounds(_vertices[0], Vector3.zero);
-			foreach (Vector3 v in _vertices)
-			{
-				b.Encapsulate(v);
-			}
-			bounds = b;
 		}
 
 		public void RecalculateNormals()

@@ -6,12 +6,6 @@ namespace UnityEngine
 		private Mesh _mesh;
 		private bool _instanced;
 
-		public Mesh sharedMesh
-		{
-			get { return _mesh; }
-			set { _mesh = value; _instanced = false; }
-		}
-
 		public Mesh mesh
 		{
 			get

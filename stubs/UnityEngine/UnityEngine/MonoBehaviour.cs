@@ -11,8 +11,6 @@ namespace UnityEngine
 		internal bool _started;
 		internal bool _live;
 
-		public bool useGUILayout { get; set; }
-
 		internal override Component CloneFor(GameObject owner)
 		{
 			var copy = (MonoBehaviour)base.CloneFor(owner);
@@ -148,16 +146,6 @@ namespace UnityEngine
 		public void CancelInvoke()
 		{
 			EngineLoop.Invokes.RemoveAll(i => i.Owner == this);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineLoop.Invokes.RemoveAll(i => i.Owner == this && i.MethodName == methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineLoop.Invokes.Exists(i => i.Owner == this && i.MethodName == methodName);
 		}
 
 		public static void print(object message)

@@ -22,17 +22,13 @@ namespace UnityEngine
 		private bool _paused;
 
 		public bool enableEmission { get; set; } = true;
-		public float emissionRate { get; set; }
 		public bool loop { get; set; } = true;
 		public float duration { get; set; } = 5f;
-		public float playbackSpeed { get; set; } = 1f;
 		public float startSize { get; set; } = 1f;
 		public float startLifetime { get; set; } = 5f;
 		public Color startColor { get; set; } = Color.white;
 
 		public bool isPlaying { get { return _playing && !_paused; } }
-		public bool isPaused { get { return _paused; } }
-		public bool isStopped { get { return !_playing; } }
 		public int particleCount { get { return _particles.Length; } }
 
 		public void Play(bool withChildren = true)

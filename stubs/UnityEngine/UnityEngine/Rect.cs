@@ -35,10 +35,5 @@ namespace UnityEngine
 		{
 			return Contains((Vector2)point);
 		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
 	}
 }

@@ -48,12 +48,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 anchoredPosition3D
-		{
-			get { Vector2 p = anchoredPosition; return new Vector3(p.x, p.y, localPosition.z); }
-			set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-		}
-
 		public Rect rect
 		{
 			get

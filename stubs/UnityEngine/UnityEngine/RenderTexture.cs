@@ -24,10 +24,5 @@ namespace UnityEngine
 		public void Release()
 		{
 		}
-
-		public bool IsCreated()
-		{
-			return true;
-		}
 	}
 }

@@ -6,6 +6,5 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
 		public static float dpi { get; set; } = 160f;
-		public static int sleepTimeout { get; set; }
 	}
 }

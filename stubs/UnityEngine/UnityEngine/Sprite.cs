@@ -6,7 +6,6 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
-		public Rect textureRect { get { return rect; } }
 
 		public Bounds bounds
 		{

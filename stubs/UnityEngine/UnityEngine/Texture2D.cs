@@ -45,19 +45,9 @@ namespace UnityEngine
 			return _pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
 		}
 
-		public Color[] GetPixels()
-		{
-			return (Color[])_pixels.Clone();
-		}
-
 		public void SetPixels(Color[] colors)
 		{
 			_pixels = (Color[])colors.Clone();
-		}
-
-		public Color32[] GetPixels32()
-		{
-			return _pixels.Select(c => (Color32)c).ToArray();
 		}
 
 		public void SetPixels32(Color32[] colors)
@@ -77,10 +67,5 @@ namespace UnityEngine
 		}
 
 		internal byte[] EncodedImage { get; private set; }
-
-		public byte[] EncodeToPNG()
-		{
-			return EncodedImage ?? new byte[0];
-		}
 	}
 }

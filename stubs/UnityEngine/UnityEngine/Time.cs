@@ -20,10 +20,5 @@ namespace UnityEngine
 		{
 			get { return (float)Clock.Elapsed.TotalSeconds; }
 		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return time - EngineLoop.LevelLoadTime; }
-		}
 	}
 }

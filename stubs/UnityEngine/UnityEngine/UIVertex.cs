@@ -6,13 +6,6 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 normal;
 		public Color32 color;
-		public Vector2 uv0;
-		public Vector2 uv1;
 		public Vector4 tangent;
-
-		public static UIVertex simpleVert
-		{
-			get { return new UIVertex { color = new Color32(255, 255, 255, 255), normal = Vector3.back }; }
-		}
 	}
 }
