@@ -18,12 +18,8 @@ namespace UnityEngine.EventSystems
 		public static readonly EventFunction<IEndDragHandler> endDragHandler = (handler, data) => handler.OnEndDrag(ValidateEventData<PointerEventData>(data));
 		public static readonly EventFunction<IDropHandler> dropHandler = (handler, data) => handler.OnDrop(ValidateEventData<PointerEventData>(data));
 		public static readonly EventFunction<IScrollHandler> scrollHandler = (handler, data) => handler.OnScroll(ValidateEventData<PointerEventData>(data));
-		public static readonly EventFunction<IUpdateSelectedHandler> updateSelectedHandler = (handler, data) => handler.OnUpdateSelected(ValidateEventData<BaseEventData>(data));
 		public static readonly EventFunction<ISelectHandler> selectHandler = (handler, data) => handler.OnSelect(ValidateEventData<BaseEventData>(data));
 		public static readonly EventFunction<IDeselectHandler> deselectHandler = (handler, data) => handler.OnDeselect(ValidateEventData<BaseEventData>(data));
-		public static readonly EventFunction<IMoveHandler> moveHandler = (handler, data) => handler.OnMove(ValidateEventData<AxisEventData>(data));
-		public static readonly EventFunction<ISubmitHandler> submitHandler = (handler, data) => handler.OnSubmit(ValidateEventData<BaseEventData>(data));
-		public static readonly EventFunction<ICancelHandler> cancelHandler = (handler, data) => handler.OnCancel(ValidateEventData<BaseEventData>(data));
 
 		public static T ValidateEventData<T>(BaseEventData data) where T : class
 		{

@@ -59,16 +59,6 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		public Camera enterEventCamera
-		{
-			get { return pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera; }
-		}
-
-		public Camera pressEventCamera
-		{
-			get { return pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera; }
-		}
-
 		public bool IsPointerMoving()
 		{
 			return delta.sqrMagnitude > 0f;

@@ -32,13 +32,5 @@ namespace UnityEngine.EventSystems
 		{
 			return this == null;
 		}
-
-		protected virtual void OnRectTransformDimensionsChange()
-		{
-		}
-
-		protected virtual void OnTransformParentChanged()
-		{
-		}
 	}
 }

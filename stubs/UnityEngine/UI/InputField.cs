@@ -33,7 +33,6 @@ namespace UnityEngine.UI
 		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
 		public LineType lineType { get; set; }
-		public int caretPosition { get; set; }
 
 		public string text
 		{

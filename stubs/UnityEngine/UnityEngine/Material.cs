@@ -63,11 +63,6 @@ namespace UnityEngine
 			_values[propertyName] = value;
 		}
 
-		public Texture GetTexture(string propertyName)
-		{
-			return _values.TryGetValue(propertyName, out object v) ? v as Texture : null;
-		}
-
 		public bool HasProperty(string propertyName)
 		{
 			return _values.ContainsKey(propertyName);
