@@ -202,6 +202,7 @@ namespace UnityEngine
 			Invokes.Clear();
 			_pendingLevel = null;
 			QuitRequested = false;
+			Input.Reset();
 		}
 
 		private static void StepCoroutines(bool endOfFrame)

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static partial class Input
 	{
 		private static readonly bool[] Held = new bool[3];
-		private static readonly bool[] WasHeld = new bool[3];
 		private static readonly bool[] Pressed = new bool[3];
 		private static readonly bool[] Released = new bool[3];
 		private static readonly bool[] PressedSinceFrame = new bool[3];
@@ -52,6 +51,17 @@ namespace UnityEngine
 				ReleasedSinceFrame[button] = true;
 			}
 			Held[button] = held;
+		}
+
+		/// <summary>No button held or pressed, the mouse at the corner.</summary>
+		internal static void Reset()
+		{
+			for (int i = 0; i < Held.Length; i++)
+			{
+				Held[i] = Pressed[i] = Released[i] = PressedSinceFrame[i] = ReleasedSinceFrame[i] = false;
+			}
+			mousePosition = Vector3.zero;
+			mouseScrollDelta = Vector2.zero;
 		}
 
 		/// <summary>A button pressed or released since the last frame is down or up for this frame only.</summary>
