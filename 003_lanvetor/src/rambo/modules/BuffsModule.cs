@@ -5,7 +5,7 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// Timed buffs such as a shield. A buff of the definitions (buffs.&lt;id&gt;) has a type, a
-	/// duration and a cost; an active buff is kept under self.buffs.&lt;id&gt; with its end time.
+	/// duration and a cost; an active buff is kept under self.buffs.&lt;id&gt; as its end time.
 	/// </summary>
 	public class BuffsModule : HxObject
 	{
@@ -29,12 +29,9 @@ namespace rambo.modules
 				context.modules.player.spendResources(Reflect.field(def, "cost"), ResourceChangeReason.BuffActivate(buffId), null);
 			double start = time;
 			object active = context.storage._get(new Array(new object[] { "self", "buffs", buffId }));
-			if (active != null && Runtime.toDouble(Reflect.field(active, "endTime")) > time)
-				start = Runtime.toDouble(Reflect.field(active, "endTime"));
-			DynamicObject buff = new DynamicObject();
-			Reflect.setField(buff, "type", Reflect.field(def, "type"));
-			Reflect.setField(buff, "endTime", start + Runtime.toDouble(Reflect.field(def, "duration")));
-			context.storage._set(new Array(new object[] { "self", "buffs", buffId }), buff);
+			if (active != null && Runtime.toDouble(active) > time)
+				start = Runtime.toDouble(active);
+			context.storage._set(new Array(new object[] { "self", "buffs", buffId }), start + Runtime.toDouble(Reflect.field(def, "duration")));
 		}
 
 		public virtual void deactivateBuff(string buffId)
@@ -52,7 +49,7 @@ namespace rambo.modules
 			for (int i = 0; i < ids.length; i++)
 			{
 				string id = Runtime.toString(ids.__get(i));
-				if (Runtime.toString(Reflect.field(Reflect.field(buffs, id), "type")) == type)
+				if (buffType(id) == type)
 					deactivateBuff(id);
 			}
 		}
@@ -65,12 +62,17 @@ namespace rambo.modules
 			Array ids = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(buffs);
 			for (int i = 0; i < ids.length; i++)
 			{
-				object buff = Reflect.field(buffs, Runtime.toString(ids.__get(i)));
-				double left = Runtime.toDouble(Reflect.field(buff, "endTime")) - time;
-				if (Runtime.toString(Reflect.field(buff, "type")) == type && left > 0)
+				string id = Runtime.toString(ids.__get(i));
+				double left = Runtime.toDouble(Reflect.field(buffs, id)) - time;
+				if (buffType(id) == type && left > 0)
 					return left;
 			}
 			return 0;
+		}
+
+		private string buffType(string buffId)
+		{
+			return Runtime.toString(Reflect.field(context.defs._get(new Array(new object[] { "buffs", buffId })), "type"));
 		}
 	}
 }

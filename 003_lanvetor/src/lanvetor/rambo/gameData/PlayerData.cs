@@ -581,7 +581,7 @@ namespace lanvetor.rambo.gameData {
 				this._resourceLimits = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "resourceLimits", 404853830, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "buffs")) {
-				this._buffs = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "buffs", 988319552, true), (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+				this._buffs = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "buffs", 988319552, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toDouble(x), default(global::elravan.clientapi.DispatchingDictionary<string, double, global::System.Nullable<double>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "units")) {
 				this._units = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "units", 652700015, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.ResearchItem>(x, o => new global::lanvetor.rambo.gameData.ResearchItem(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.ResearchItem, global::lanvetor.rambo.gameData.ResearchItem>));
@@ -994,11 +994,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, object, object> _buffs;
+		protected global::elravan.clientapi.DispatchingDictionary<string, double, global::System.Nullable<double>> _buffs;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, object, object>> buffsChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, double, global::System.Nullable<double>>> buffsChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, object, object> buffs {
+		public global::elravan.clientapi.DispatchingDictionary<string, double, global::System.Nullable<double>> buffs {
 			get {
 				return this._buffs;
 			}
@@ -1687,7 +1687,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "buffs": {
 					if (final) {
-						this._buffs = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+						this._buffs = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toDouble(x), default(global::elravan.clientapi.DispatchingDictionary<string, double, global::System.Nullable<double>>));
 						if (this.buffsChanged != null) {
 							this.buffsChanged(this._buffs);
 						}

@@ -10,7 +10,7 @@ namespace lanvetor.rambo.gameData {
 				this._league = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "league", 376426415, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "current")) {
-				this._current = global::haxe.lang.Runtime.getField(value, "current", 1273207865, true);
+				this._current = new global::lanvetor.rambo.gameData.Tournament_current(global::haxe.lang.Runtime.getField(value, "current", 1273207865, true));
 			}
 		}
 		
@@ -26,11 +26,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected object _current;
+		protected global::lanvetor.rambo.gameData.Tournament_current _current;
 		
-		public event global::System.Action<object> currentChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.Tournament_current> currentChanged;
 		
-		public object current {
+		public global::lanvetor.rambo.gameData.Tournament_current current {
 			get {
 				return this._current;
 			}
@@ -56,13 +56,13 @@ namespace lanvetor.rambo.gameData {
 				
 				case "current": {
 					if (final) {
-						this._current = value;
+						this._current = ( value == null ? null : new global::lanvetor.rambo.gameData.Tournament_current(value) );
 						if (this.currentChanged != null) {
 							this.currentChanged(this._current);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: current");
+						((global::elravan.clientapi.IDispatcher) (this._current)).Dispatch(path, value);
 					}
 					return true;
 				}
