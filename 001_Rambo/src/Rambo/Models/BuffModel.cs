@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Elravan.Common;
 using Rambo.SharedLogic;
+using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 
 namespace Rambo.Models
