@@ -8,7 +8,6 @@ using Elravan.Server;
 using Elravan.SharedLogic;
 using Elravan.Utils;
 
-using Rambo.Audio;
 using Rambo.Clans;
 using Rambo.Gui.Carousel;
 using Rambo.Gui.Controllers.Clans;

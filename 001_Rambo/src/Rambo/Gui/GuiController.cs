@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using Elravan.Native.DeviceInfo;
 using Elravan.Payments;
 using Rambo.SharedLogic;
-using Rambo.Gui.Patterns;
 using Rambo.Social;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elravan.Auth;
-using lanvetor.rambo.defData.content;
 using JsonFx.Json;
 using Elravan.Audio;
 using Elravan.Gui;
@@ -11,7 +10,6 @@ using Elravan.Social;
 using Rambo.Battle;
 using Rambo.Battle.Initialization;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Models.PlayerInfo;
 using Rambo.Mellano.Events;
 using Rambo.SharedLogic;
 using Rambo.Social;
@@ -26,7 +24,6 @@ using Rambo.Ads;
 using Rambo.Utils;
 using lanvetor.rambo.modules.battleModule;
 using lanvetor.rambo.defData;
-using Rambo.Gui.Windows.BattleReport;
 
 namespace Rambo.Gui.Controllers
 {

@@ -12,13 +12,11 @@ namespace Rambo.Gui.Controllers {
 	using Elravan.Server;
 	using Utils;
 	using Data;
-	using Data.Research;
 	using Controllers.Elements;
 	using Models;
 	using Common;
 	using Utils.GuiEffect;
 	using Tools;
-	using Framework.Resources;
 	using Carousel;
 	using Battle;
 	using Mellano;

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Elravan.Locale;
-using Rambo.Effects;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Controllers.Sections;
 using Rambo.Models;
 using Rambo.SharedLogic;
 using lanvetor;
@@ -14,7 +12,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Elravan.Common;
 using Rambo.Common;
-using Rambo.Extensions;
 using Rambo.Utils.GuiEffect;
 
 namespace Rambo.Gui.Controllers

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Elravan.Locale;
 using Elravan.Utils;
-using Rambo.Data.Managers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Social.SocialButtonClickHandlers;

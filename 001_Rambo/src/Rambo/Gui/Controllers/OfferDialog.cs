@@ -10,7 +10,6 @@ using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 using Elravan.Common;
 using Rambo.Models;
-using Rambo.Models.States;
 using Rambo.Mellano;
 using Rambo.Mellano.Events;
 using Rambo.SharedLogic;

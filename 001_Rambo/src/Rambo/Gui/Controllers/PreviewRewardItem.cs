@@ -1,11 +1,8 @@
 using Rambo.Gui.Data;
-using Rambo.Gui.Pages;
 using Rambo.Models;
-using Rambo.Resources;
 using Rambo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using SharedLogic;
 using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers

@@ -9,7 +9,6 @@ using rambo.battle;
 using Rambo;
 using Rambo.Battle;
 using Rambo.Battle.Initialization;
-using Rambo.Globals;
 using Rambo.GlobalMap;
 using Rambo.Gui;
 using Rambo.Gui.Controllers.Elements;

@@ -15,7 +15,6 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Utils;
 using Rambo.Utils.GuiEffect;
 using Rambo.Views.Common;
-using lanvetor.rambo.battleReportsData;
 using lanvetor.rambo.clanData;
 using Formatter = Rambo.Utils.Formatter;
 

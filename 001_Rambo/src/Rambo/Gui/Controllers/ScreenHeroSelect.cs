@@ -6,7 +6,6 @@ using Rambo.Gui.Carousel;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Data;
 using Rambo.Models;
-using Rambo.Resources.Def;
 using Rambo.SharedLogic;
 using Rambo.Utils.GuiEffect;
 using lanvetor;

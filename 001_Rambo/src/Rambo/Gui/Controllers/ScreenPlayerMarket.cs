@@ -10,12 +10,10 @@ using Elravan.Payments;
 using Rambo.Ads;
 using Rambo.Fx.Chest;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.GuiData;
 using lanvetor.rambo.gameData;
 using Rambo.Models;
 using Utils = Rambo.Utils;
 using lanvetor.rambo.defData;
-using Rambo.GameStateManager;
 
 namespace Rambo.Gui.Controllers
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Rambo.Gui.Data;
 using JsonFx.Json;
 using Elravan.Gui;
 using Elravan.Locale;

@@ -7,8 +7,6 @@ using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.SharedLogic;
 using Rambo.Gui.Data;
-using Rambo.IO;
-using Rambo.Models.BattleReportItemData;
 using Rambo.Server;
 using Rambo.Views.Common;
 using lanvetor;

@@ -1,12 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Rambo.Gui.ScrollableMenu;
 using Elravan.Locale;
 using Rambo.Gui.Data;
-using Rambo.Data;
 using Rambo.Models;
 using Rambo.Utils;
-using Rambo.Gui.Data.Views;
 using Rambo.Gui.Controllers.Elements;
 using System;
 

@@ -1,9 +1,5 @@
 using Elravan.Gui;
 using Elravan.Locale;
-using Rambo.Common.Locale;
-using Rambo.MissionLogic.Def;
-using Rambo.MissionLogic.GameData;
-using Rambo.MissionLogic.Mission;
 using Rambo.SharedLogic;
 using Elravan.Gui;
 using Rambo.Gui.Controllers.Elements;

@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Rambo.Gui.Controllers.Clans;
-using Rambo.Gui.Controllers.Tutorial;
-using Rambo.Resources;
-using Controllers.Tutorial;
 using Rambo.Common;
 using Rambo.Battle.Initialization;
 using Rambo.Server;
@@ -18,11 +15,7 @@ using Rambo.GlobalMap;
 using Rambo.Views.Behaviours;
 using Rambo.Models;
 using Rambo.Social.SocialButtonClickHandlers;
-using Rambo.Views.Helpers;
 using Rambo.SharedLogic;
-using SharedLogic;
-using Rambo.Logger;
-using Rambo.Utils.Scroll;
 
 namespace Rambo.Gui.Controllers.BattleReports
 {

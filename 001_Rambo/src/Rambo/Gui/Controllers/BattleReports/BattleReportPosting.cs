@@ -3,11 +3,6 @@ using Rambo.Social;
 using Rambo.Gui;
 using Rambo.Mellano.Events;
 using lanvetor.rambo.gameData;
-using Rambo.Utils.Post.Battle.Revenge;
-using Rambo.Utils.Post.Battle;
-using Rambo.Utils.Post.Battle.Cell;
-using Rambo.Utils.Post.Battle.Player;
-using Rambo.Utils.Post.Battle.Mine;
 
 namespace Rambo.Gui.Controllers.BattleReports {
     /// <summary>

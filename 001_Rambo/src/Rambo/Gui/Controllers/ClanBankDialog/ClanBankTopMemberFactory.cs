@@ -1,6 +1,5 @@
 using Rambo.Clans.Data;
 using Rambo.Gui.Carousel;
-using Rambo.Gui.Lobby;
 using Rambo.SharedLogic;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using lanvetor.rambo.defData;
 using UnityEngine;
 using UnityEngine.UI;
 using Rambo.Utils;
-using Rambo.Utils.Debug;
 
 namespace Rambo.Gui.Controllers.Clans
 {

@@ -7,7 +7,6 @@ using Rambo.Clan;
 using Rambo.Clans.Data;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Data;
-using Rambo.Resources;
 using Rambo.SharedLogic;
 using Rambo.Utils;
 using UnityEngine;

@@ -15,7 +15,6 @@ using Elravan.Server;
 using Rambo;
 using Rambo.Clan;
 using Rambo.Gui;
-using Rambo.Models.ClanInfoManager;
 using Rambo.Server;
 using Rambo.SharedLogic;
 using Rambo.Social;

@@ -1,5 +1,4 @@
 using Elravan.Gui;
-using Rambo.Carriers.Commands;
 using Rambo.Clan;
 using Rambo.Common;
 using Rambo.Fx;

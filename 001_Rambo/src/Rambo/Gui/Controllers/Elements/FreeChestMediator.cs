@@ -5,8 +5,6 @@ using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Resources;
 using Elravan.Utils;
-using Rambo.Configs;
-using Rambo.Gui.TutorialGui;
 using Rambo.SharedLogic;
 using Rambo.Utils;
 using lanvetor;

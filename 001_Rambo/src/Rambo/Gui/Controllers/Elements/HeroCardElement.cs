@@ -9,7 +9,6 @@ namespace Rambo.Gui.Controllers.Elements
     using UnityEngine.UI;
 
     using Rambo;
-    using Rambo.Gui.Controllers.InfoDialogs;
     using Rambo.Models;
     using Rambo.SharedLogic;
     using Rambo.Tutorial;

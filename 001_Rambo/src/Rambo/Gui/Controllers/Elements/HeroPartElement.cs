@@ -5,7 +5,6 @@ namespace Rambo.Gui.Controllers.Elements
     using Rambo.Tutorial;
     using Elravan.Gui;
     using lanvetor.rambo.defData;
-    using Rambo.Gui.Controllers.InfoDialogs;
     using UnityEngine;
 
     using UnityEngine.UI;

@@ -1,10 +1,8 @@
 using UnityEngine;
 using Rambo.Common;
-using Rambo.View;
 using UnityEngine.UI;
 using Elravan.Utils;
 using System;
-using Rambo.Model;
 using Rambo.SharedLogic;
 using Elravan.Gui;
 using Rambo.Gui;
@@ -19,7 +17,6 @@ using Rambo.GlobalMap;
 using Rambo.Views.Common;
 using lanvetor;
 using Elravan.Rambo.Resources;
-using Rambo.Locale;
 using Elravan.Resources;
 using Rambo.Models;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Rambo.View;
 using elravan.clientapi;
 using Rambo.Common;
 using Rambo.Gui;

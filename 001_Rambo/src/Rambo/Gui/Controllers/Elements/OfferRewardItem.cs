@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Rambo.Locale;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using Elravan.Rambo.Resources;

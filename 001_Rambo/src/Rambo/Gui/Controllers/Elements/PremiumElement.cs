@@ -7,7 +7,6 @@ using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Payments;
 using Elravan.Resources;
-using Rambo.Gui.Dialogs;
 using Rambo.Models;
 using Rambo.SharedLogic;
 using Rambo.Tutorial;

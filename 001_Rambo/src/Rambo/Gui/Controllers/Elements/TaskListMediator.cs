@@ -1,4 +1,3 @@
-using Rambo.Gui.Elements;
 using Rambo.SharedLogic;
 using Rambo.Utils.GuiEffect;
 using Rambo.Views.Behaviours;

@@ -1,8 +1,6 @@
 using Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens;
-using Rambo.Logic;
 using lanvetor;
 using lanvetor.rambo.gameData;
-using SharedLogic;
 
 namespace Rambo.Gui.Controllers.PreviewScreens
 {

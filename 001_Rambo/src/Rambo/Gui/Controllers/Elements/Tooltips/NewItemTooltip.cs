@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 namespace Rambo.Gui.Controllers.Elements.Tooltips
 {
+	using Input = UnityEngine.Input;
+
 	public class NewItemTooltip : SimpleTooltip
 	{
 		const int _dragPrecision = 10;

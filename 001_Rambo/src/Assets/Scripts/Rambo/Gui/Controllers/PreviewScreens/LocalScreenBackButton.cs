@@ -2,7 +2,6 @@ using System;
 using Elravan.Locale;
 using Elravan.Resources;
 using Rambo;
-using Rambo.Logic;
 using Rambo.Tutorial;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Rambo;
-using Rambo.Logic;
 using UnityEngine;
 
 namespace Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens
