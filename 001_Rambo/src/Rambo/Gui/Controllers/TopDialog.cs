@@ -13,7 +13,6 @@ using Rambo.Gui.Controllers.TopDialogElements;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.Gui;
-using TopButton = global::TopButton;
 
 namespace Rambo.Gui.Controllers
 {

@@ -1,5 +1,6 @@
 using Rambo.Battle.Visualization;
 using Rambo.Common;
+using Elravan.Gui;
 using Rambo.Gui;
 using Rambo.Models;
 using lanvetor.rambo.defData;

@@ -1,4 +1,5 @@
 using Rambo.Common;
+using Elravan.Gui;
 using Rambo.Gui;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Models;

@@ -4,7 +4,7 @@ using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Rambo.Gui.Controllers
+namespace Rambo.Gui
 {
 	/// <summary>
 	/// The modal layer under a full-screen effect (a chest opening): it takes the taps, holds the
