@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
-		public string clip { get; set; }
+		public AnimationClip clip { get; set; }
 
 		public AnimationState this[string name]
 		{
@@ -67,7 +67,7 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			return clip != null && Play(clip);
+			return clip != null && Play(clip.name);
 		}
 
 		public bool Play(string animation)

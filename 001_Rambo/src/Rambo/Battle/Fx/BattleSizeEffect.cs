@@ -6,6 +6,7 @@ using Rambo.Common;
 using Rambo.Battle.View;
 using System;
 using System.Collections.Generic;
+using Array = haxe.root.Array;
 
 namespace  Rambo.Battle.Fx
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Rambo.Common;
 using Rambo.Battle.View;
-using Rambo.Common.Entity;
 using haxe.lang;
 using haxe.root;
 using rambo.battle;

@@ -1,4 +1,3 @@
-using Common.Texture2DSpritesPacker;
 using Elravan.Audio;
 using Elravan.Common;
 using System;

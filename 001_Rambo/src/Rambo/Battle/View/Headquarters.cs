@@ -3,7 +3,6 @@ using UnityEngine;
 using Elravan.Common.Resources;
 using Elravan.Resources;
 using Rambo.Battle.Visualization;
-using Rambo.GameLogic.Fx;
 
 namespace Rambo.Battle.View
 {

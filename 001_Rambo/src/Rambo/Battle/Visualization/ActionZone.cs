@@ -9,6 +9,7 @@ using Rambo.Fx;
 using rambo.battle;
 using UnityEngine;
 using Array = haxe.root.Array;
+using Math = System.Math;
 
 namespace Rambo.Battle.Visualization
 {

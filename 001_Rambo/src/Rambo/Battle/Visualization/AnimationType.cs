@@ -42,6 +42,8 @@ namespace Rambo.Battle.Visualization
 
 		Leaving,
 
-		Healing
+		Healing,
+
+		None
 	}
 }

@@ -17,7 +17,7 @@ namespace haxe.ds._StringMap
 			return this.i < this.map.order.Count;
 		}
 
-		public object next()
+		public string next()
 		{
 			return this.map.order[this.i++];
 		}
