@@ -3,22 +3,22 @@ using UnityEngine;
 
 namespace Rambo.Views
 {
-    /// <summary>
-    /// Draws the unmoving objects under a root (the location's obstacles) in static batches.
-    /// </summary>
-    public static class StaticBatcher
-    {
-        /// <summary>
-        /// Combines the meshes under root, then calls onDone. A missing root has nothing to batch.
-        /// </summary>
-        public static void Batch(Transform root, Action onDone)
-        {
-            if (root != null)
-            {
-                StaticBatchingUtility.Combine(root.gameObject);
-            }
-
-            onDone();
-        }
-    }
+	/// <summary>
+	/// Combines the static meshes under a parent (the obstacles of a location) into batches, then
+	/// reports back; the callback also runs when there is nothing to batch.
+	/// </summary>
+	public static class StaticBatcher
+	{
+		public static void Batch(Transform root, Action onComplete)
+		{
+			if (root != null && root.childCount > 0)
+			{
+				StaticBatchingUtility.Combine(root.gameObject);
+			}
+			if (onComplete != null)
+			{
+				onComplete();
+			}
+		}
+	}
 }

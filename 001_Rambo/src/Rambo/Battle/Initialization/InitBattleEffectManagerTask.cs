@@ -152,7 +152,7 @@ namespace Rambo.Battle.Initialization
                             {
                                 // A missing prefab is logged but still counted as done, so loading
                                 // does not stall.
-                                Debug.LogError("prefab is null for " + loader.ResourceName);
+                                Debug.LogError("prefab is null for " + loader.Name);
                             }
 
                             // The Contains check keeps a loader added twice from being removed
