@@ -26,6 +26,7 @@ namespace GameServer
         private Thread _thread;
         private int _nextUserId = 1;
         private object _defs;
+        private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
 
         public GameServerHost(int port, string root)
         {
@@ -94,6 +95,18 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The bodies posted so far to a reporting endpoint ("mellano" statistics events, "crashReport" logs),
+        /// oldest first, each with its query string before a newline.
+        /// </summary>
+        public List<string> Reports(string path)
+        {
+            lock (_sync)
+            {
+                return _reports.Where(r => r.Key == path).Select(r => r.Value).ToList();
+            }
+        }
+
         /// <summary>A dialog the server sends with its next reply to the player's session.</summary>
         public void QueueDialog(string userId, string dialogJson)
         {
@@ -128,6 +141,17 @@ namespace GameServer
             try
             {
                 var path = context.Request.Url.AbsolutePath.Trim('/');
+                if (path == "mellano" || path == "crashReport")
+                {
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        var report = context.Request.Url.Query.TrimStart('?') + "\n" + reader.ReadToEnd();
+                        lock (_sync)
+                        {
+                            _reports.Add(new KeyValuePair<string, string>(path, report));
+                        }
+                    }
+                }
                 var fields = ReadFields(context.Request);
                 byte[] file;
                 if (TryServeFile(path, out file))
@@ -280,6 +304,8 @@ namespace GameServer
                 case "createLink": return WithCredentials(f, p => CreateLink(p, f));
                 case "getLinks": return WithCredentials(f, p => Links(p));
                 case "getReplay": return Error("commonError", "no replay " + Field(f, "battleId"));
+                case "mellano":
+                case "crashReport": return new JsonObject();
                 default: return null;
             }
         }
@@ -289,7 +315,7 @@ namespace GameServer
             var routes = new JsonObject();
             foreach (var name in new[] { "batch", "init", "register", "createLink", "checkLink", "getLinks", "playerInfo", "privateInfo",
                 "rating", "manifest", "assetsManifest", "status", "switchRoom", "payment", "linkUsers", "getReplay", "tournamentRating",
-                "getClans", "getClansTop", "clanInfo", "clanTop", "serverCommand" })
+                "getClans", "getClansTop", "clanInfo", "clanTop", "serverCommand", "mellano", "crashReport" })
             {
                 routes[name + "Url"] = BaseUrl + "/" + name;
             }

@@ -39,7 +39,7 @@ namespace Rambo.StateEditor
         public void Start()
         {
             GuiManager.Init(new Elravan.Gui.GuiFactory(ResourceStorage.Instance, new GuiMap()));
-            GuiManager.SetEnvironment(_dataTask.DataCenter, _logicTask.Logic);
+            GuiManager.SetEnvironment(_dataTask.DataCenter, _logicTask.Logic, null, null, null, null);
             Rambo.Gui.Canvases.DynamicCanvas.Instance.Init(_dataTask.DataCenter);
             if (Complete != null)
                 Complete(this);

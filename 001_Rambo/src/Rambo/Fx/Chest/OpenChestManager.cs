@@ -6,7 +6,7 @@ using Rambo.Gui.Controllers;
 using Rambo.Mellano;
 using Rambo.Mellano.Enums;
 using Rambo.Mellano.Events;
-using Rambo.Social.FacebookOpenGraph;
+using static Rambo.Social.FacebookOpenGraph;
 using Rambo.UiModels;
 using UnityEngine;
 using Rambo.Gui;
