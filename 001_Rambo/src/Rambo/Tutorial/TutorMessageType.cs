@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Rambo.Gui.Controllers;
-using Rambo.Gui.UnitDetails;
 
 namespace Rambo.Tutorial
 {
