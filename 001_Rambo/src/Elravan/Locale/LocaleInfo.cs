@@ -24,5 +24,10 @@ namespace Elravan.Locale
         /// True for right-to-left languages, whose strings pass through Locale.RtlFixer.
         /// </summary>
         public bool RTL { get; set; }
+
+        /// <summary>
+        /// Facebook's name for the locale, such as "ru_RU", sent with Facebook requests.
+        /// </summary>
+        public string FbLocale { get; set; }
     }
 }

@@ -2,12 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Elravan.Common;
-using Rambo.UI;
-using UI;
 using Elravan.Locale;
-using Rambo.Social.API;
 using Rambo.Gui;
-using lanvetor.json;
 using Rambo.Social;
 
 namespace Rambo.Social
