@@ -33,9 +33,11 @@ namespace GameServer
             }
 
             using (var host = new GameServerHost(port, root))
+            using (var chat = new ChatServerHost(host, port + 1))
             {
                 host.Start();
-                Console.WriteLine("Game server stand-in on " + host.BaseUrl);
+                chat.Start();
+                Console.WriteLine("Game server stand-in on " + host.BaseUrl + ", chat on 127.0.0.1:" + chat.Port);
                 var stop = new ManualResetEvent(false);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
                 stop.WaitOne();
