@@ -11,7 +11,6 @@ using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UISl = lanvetor.rambo.uistate;
 
 namespace Rambo.Gui.Controllers
 {

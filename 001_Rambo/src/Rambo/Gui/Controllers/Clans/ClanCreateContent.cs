@@ -15,7 +15,6 @@ using Rambo.Utils.GuiEffect;
 using lanvetor.rambo.clanData;
 using UnityEngine;
 using UnityEngine.UI;
-using UISl = lanvetor.rambo.uistate;
 
 namespace Rambo.Gui.Controllers.Clans
 {
