@@ -1,21 +1,16 @@
-using SharedLogic;
 using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Network;
 using Elravan.SharedLogic;
 using Elravan.Utils;
-using elravan.user;
 using elravan.clientapi;
-using Rambo.API;
 using Rambo.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.SharedLogic;
-using Rambo.Network;
 using Rambo.Tools;
 using Rambo.Utils;
 using lanvetor;
 using Elravan.EventSystems;
-using Rambo.Tools.Sound;
 using UnityEngine;
 using UnityEngine.UI;
 

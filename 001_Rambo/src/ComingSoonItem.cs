@@ -1,10 +1,6 @@
 using Elravan.Locale;
-using Rambo.Gui.Controllers.Dialogs;
-using Rambo.Gui.Controllers.Player;
-using SharedLogic;
 using UnityEngine;
 using UnityEngine.UI;
-using Rambo.Log;
 using Rambo.Utils;
 using Rambo.Gui;
 

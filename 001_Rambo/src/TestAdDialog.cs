@@ -1,10 +1,8 @@
-using Assets.Scripts.Rambo.Models.Battle;
 using Elravan.Common;
 using Elravan.Gui;
 using Elravan.Locale;
 using Elravan.Rambo.Resources;
 using Elravan.Resources;
-using Rambo.Gui.Widgets;
 using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.UI;

@@ -9,6 +9,8 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
+		public int lightmapIndex { get; set; } = -1;
+		public Vector4 lightmapScaleOffset { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial

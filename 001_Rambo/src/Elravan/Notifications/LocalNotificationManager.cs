@@ -81,7 +81,7 @@ namespace Elravan.Notifications
 		/// Alarms left from the previous session are cancelled, and until this runs pause events
 		/// are ignored.
 		/// </summary>
-		public void Init(ISharedLogic sharedLogic, Rambo.DataCenter dataCenter)
+		public void Init(ISharedLogic sharedLogic, global::Rambo.DataCenter dataCenter)
 		{
 			_sharedLogic = sharedLogic;
 			_dataCenter = dataCenter;

@@ -4,7 +4,6 @@ using Elravan.Locale;
 using Rambo.Views.Behaviours;
 using Rambo.Utils;
 using Rambo.Tutorial;
-using Rambo.CommonLogic;
 using Rambo.Models;
 
 namespace Rambo.GlobalMap

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Rambo.SharedLogic;
 using Rambo.Utils;
-using Rambo.CommonLogic;
 
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;

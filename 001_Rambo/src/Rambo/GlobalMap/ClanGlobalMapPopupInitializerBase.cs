@@ -5,7 +5,6 @@ using lanvetor.rambo.defData;
 using UnityEngine;
 using UnityEngine.Events;
 using Rambo.Gui.Canvases;
-using Rambo.Gui.Controllers.Elements.ClanShipPopup;
 using Elravan.Locale;
 using Rambo.Views;
 using Rambo.Views.Behaviours;

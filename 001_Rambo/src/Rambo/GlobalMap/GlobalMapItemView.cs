@@ -4,8 +4,6 @@ using Elravan.Common;
 using Elravan.EventSystems;
 using Rambo.Common;
 using Rambo.Gui;
-using Rambo.Nem.Locale;
-using Rambo.Nem.Tasks;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
 using Rambo.Views.Common;

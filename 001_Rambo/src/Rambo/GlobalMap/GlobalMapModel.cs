@@ -7,10 +7,8 @@ using Elravan.Server;
 using Elravan.SharedLogic;
 using Rambo.GlobalMap;
 using Rambo.SharedLogic;
-using SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using TimerDef = Elravan.Common.TimerDef;
 
 namespace Rambo.GlobalMap
 {

@@ -1,5 +1,4 @@
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Controllers.Elements.ClanShipPopup;
 using lanvetor.rambo.clanData;
 using lanvetor.rambo.defData;
 using UnityEngine;

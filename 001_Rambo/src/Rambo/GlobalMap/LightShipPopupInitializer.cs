@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Controllers.Elements.ClanShipPopup;
 using Rambo.Models;
-using Rambo.Models.ClanInfoManager;
+using Rambo.Models;
 using lanvetor.rambo.clanData;
 using lanvetor.rambo.defData;
 using UnityEngine;

@@ -5,6 +5,7 @@ using Elravan.Gui;
 using Rambo.Fx;
 using Rambo.Models;
 using Rambo.Gui.Controllers;
+using Rambo.Gui;
 using Rambo.Views.Common;
 using Elravan.Common;
 using Rambo.Views.Behaviours;

@@ -5,7 +5,6 @@ using System.Linq;
 using JetBrains.Annotations;
 using Rambo.Battle.Visualization;
 using Rambo.Common;
-using Rambo.Models.Battle;
 using Rambo.Views.Behaviours;
 using Rambo.Views.Common;
 using lanvetor.rambo.defData;

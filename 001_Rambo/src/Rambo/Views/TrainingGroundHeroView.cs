@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Rambo.Gui.Common;
 using JetBrains.Annotations;
 using Rambo.Gui;
 using Rambo.Gui.Canvases;
 using Rambo.Gui.Controllers;
-using Rambo.Gui.Extensions;
 using Rambo.Models;
-using Rambo.Network;
 using Rambo.Views.Behaviours;
 using Rambo.Views.Common;
 using lanvetor.rambo.defData;

@@ -5,7 +5,6 @@ using Elravan.Locale;
 using Elravan.Resources;
 using Rambo.Gui;
 using Rambo.Gui.Controllers;
-using Rambo.Gui.Extensions;
 using Rambo.Models;
 using Rambo.Views.Behaviours;
 using Rambo.Views.Common;

@@ -10,13 +10,8 @@ namespace Rambo.Battle.Initialization
 	using Rambo.Gui.Controllers;
 	using Rambo.Gui.Controllers.PreviewScreens;
 	using rambo.battle;
-	using Rambo.Logic;
 	using Rambo.Models;
-	using Rambo.Models.Map;
 	using Rambo.SharedLogic;
-	using SharedLogicBase;
-	using SharedLogicDataBase;
-	using SharedLogicDefBase;
 	using Rambo.Mellano;
 	using Rambo.Mellano.Events;
 	using lanvetor.rambo.defData;

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using Boards.Enums;
-using elravan.ui;
 using Elravan.SharedLogic;
 using Rambo.Gui.Controllers;
 using Rambo.Mellano;
-using Rambo.Mellano.Enums;
 using Rambo.Mellano.Events;
 using static Rambo.Social.FacebookOpenGraph;
-using Rambo.UiModels;
 using UnityEngine;
 using Rambo.Gui;
 using Rambo.SharedLogic;

@@ -24,6 +24,7 @@ using Rambo.Ads;
 using Rambo.Utils;
 using lanvetor.rambo.modules.battleModule;
 using lanvetor.rambo.defData;
+using ClanBattleData = Rambo.Battle.Initialization.ClanBattleData;
 
 namespace Rambo.Gui.Controllers
 {

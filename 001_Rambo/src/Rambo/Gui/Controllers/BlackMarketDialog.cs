@@ -14,6 +14,7 @@ using Rambo.Tools;
 using Rambo.Utils;
 using Rambo.Gui.Controllers.Elements.Tooltips;
 using Rambo.Fx.Chest;
+using Elravan.Common;
 
 namespace Rambo.Gui.Controllers {
 	/// <summary>

@@ -17,6 +17,7 @@ using Rambo;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.clanData;
 using Hero = lanvetor.rambo.gameData.Hero;
+using Rambo.SharedLogic;
 
 namespace Rambo.Gui.Controllers
 {

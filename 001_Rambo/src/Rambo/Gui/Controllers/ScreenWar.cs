@@ -16,6 +16,7 @@ using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.UI;
 using Path = System.IO.Path;
+using Elravan.Server;
 
 namespace Rambo.Gui.Controllers
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Elravan.EventSystems;
 using Rambo.Common;
 using Rambo.Input;
-using Rambo.WindowsSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using Rambo.Battle;
 using Rambo.Common;
-using Rambo.Factories;
 using Rambo.Gui.Controllers;
 using Rambo.Views.Behaviours;
 using Rambo.Views.Common;

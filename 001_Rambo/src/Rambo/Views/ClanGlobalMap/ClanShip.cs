@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using EventTriggerEntry = UnityEngine.EventSystems.EventTrigger.Entry;
 using Rambo.Gui.Canvases;
-using Rambo.Gui.GuiLevels;
-using Rambo.Gui.GuiLevels.GlobalMapGui;
 using Rambo.Models;
 using Rambo.Input;
 using UnityEngine;

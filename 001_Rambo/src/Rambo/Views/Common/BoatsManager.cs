@@ -1,13 +1,8 @@
-using Rambo.Gui.Annotations;
 using Rambo.Fx;
 using Rambo.Models;
-using Rambo.Models.Allies;
-using Rambo.TeamProgression;
 using Rambo.Utils;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
-using lanvetor.rambo.mapData;
-using lanvetor.rambo.resValue;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

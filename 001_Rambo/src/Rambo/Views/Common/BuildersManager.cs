@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Rambo.Views.Behaviours;
 using Elravan.Resources;
-using Rambo.Common.Resources;
 using UnityEngine;
-using IResource = Elravan.Common.Resources.IResource;
+using Elravan.Common.Resources;
 
 namespace Rambo.Views.Common
 {

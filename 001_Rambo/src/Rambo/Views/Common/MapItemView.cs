@@ -11,7 +11,6 @@ using Rambo.Models;
 using Rambo.Models.ClanBase;
 using Rambo.Utils;
 using Rambo.Views.Behaviours;
-using Rambo.Views.ClanBase;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -13,6 +13,7 @@ using lanvetor.rambo.defData;
 using UnityEngine;
 using Elravan.Locale;
 using Debug = UnityEngine.Debug;
+using Elravan.Common;
 
 namespace Rambo.Views.Common
 {

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Rambo.Data;
-using Rambo.Networking;
 using Elravan.Common;
 using Rambo.Models;
-using Rambo.Myths;
 using Rambo.Views.Behaviours;
 using lanvetor;
 using lanvetor.rambo.defData;

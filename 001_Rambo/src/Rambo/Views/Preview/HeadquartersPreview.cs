@@ -1,10 +1,8 @@
 using UnityEngine;
-using Fx;
 using Rambo.Battle.Visualization;
 using Rambo.Models;
 using Rambo.Utils;
 using Rambo.Battle.View;
-using Rambo.Cards;
 using Rambo.Views.Behaviours;
 using Rambo.Common;
 using Rambo.Views.Common;

@@ -77,6 +77,7 @@ namespace Rambo.Views.Preview
         public Vector2 CurrentPosition
         {
             get { return Converter.Vector3ToVector2(transform.position); }
+            set { transform.position = Converter.Vector2ToVector3(value); }
         }
 
         private void OnCoordsChanged(Vector2 coords)

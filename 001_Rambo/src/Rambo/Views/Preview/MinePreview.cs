@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fx;
 using Rambo.Battle.View;
 using Elravan.Common;
 using Rambo.Battle.Visualization;

@@ -15,6 +15,7 @@ using Rambo.Utils.GuiEffect;
 using lanvetor.rambo.clanData;
 using UnityEngine;
 using UnityEngine.UI;
+using Rambo.SharedLogic;
 
 namespace Rambo.Gui.Controllers.Clans
 {
