@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
+using Rambo.Mellano;
+using Rambo.Mellano.Events;
 using Rambo.SharedLogic;
 using UnityEngine;
 
@@ -90,6 +92,9 @@ namespace Rambo.Chat
         public void Complain(string userId, ChatChannel channel)
         {
             _room.Complain(userId, channel);
+            var complaint = MellanoStats.CreateEvent<ChatComplaintEvent>();
+            complaint.UserId = userId;
+            MellanoStats.SendEvent(complaint);
         }
 
         public void BlockUser(ChatMessage message)
@@ -98,6 +103,10 @@ namespace Rambo.Chat
             {
                 _blockedUsers.Add(new ChatUser { UserId = message.UserId, Name = message.Name, MapId = message.MapId });
                 SaveBlockedUsers();
+                var hide = MellanoStats.CreateEvent<ChatHideEvent>();
+                hide.UserId = message.UserId;
+                hide.ChatId = message.Id;
+                MellanoStats.SendEvent(hide);
             }
         }
 
