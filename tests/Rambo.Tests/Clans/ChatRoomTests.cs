@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using GameServer;
 using Rambo.Chat;
 using Rambo.Tests.Server;
@@ -107,6 +109,24 @@ namespace Rambo.Tests.Clans
 
             Assert.Equal("auth", error);
             Assert.False(room.IsAuthorized);
+        }
+
+        [Fact]
+        public void AnUnreachableServerEndsInDisconnected()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var room = new ChatRoom();
+            _rooms.Add(room);
+            bool disconnected = false;
+            room.OnDisconnected += () => disconnected = true;
+
+            room.Connect("127.0.0.1", port, "Nobody", "none", "RU", "0", null, null);
+            ServerFixture.RunUntil(() => { room.Update(); return disconnected; });
+
+            Assert.False(room.IsConnected);
         }
     }
 }

@@ -12,12 +12,14 @@ namespace Rambo.Chat
     /// <summary>
     /// The player's chat: the country and clan channels of the chat server through a ChatRoom, the users the
     /// player has blocked (kept in PlayerPrefs) and the unread count of each channel. The room is driven from
-    /// Update, which connects with the session once the initializer has handed it on.
+    /// Update, which connects with the session once the initializer has handed it on, and again a while after
+    /// each disconnection.
     /// </summary>
     public class ChatModel
     {
         private const int MaxStoredMessages = 100;
         private const string BlockedUsersKey = "chat_blocked_users";
+        private const double ReconnectDelaySeconds = 5;
 
         private readonly ISharedLogic _logic;
         private readonly string _host;
@@ -28,6 +30,7 @@ namespace Rambo.Chat
         private readonly List<ChatUser> _blockedUsers;
         private string _sessionId;
         private bool _connecting;
+        private DateTime _disconnectedAt = DateTime.MinValue;
 
         public event Action<ChatChannel, ChatMessage> OnMessageRecieved;
         public event Action OnNewMessagesCountChanged;
@@ -69,7 +72,7 @@ namespace Rambo.Chat
 
         public void Update()
         {
-            if (!_connecting && IsAvailable)
+            if (!_connecting && IsAvailable && (DateTime.UtcNow - _disconnectedAt).TotalSeconds >= ReconnectDelaySeconds)
             {
                 _connecting = true;
                 var player = _logic.Data.self.player;
@@ -184,6 +187,7 @@ namespace Rambo.Chat
         private void RoomOnDisconnected()
         {
             _connecting = false;
+            _disconnectedAt = DateTime.UtcNow;
             if (OnDisconnected != null)
             {
                 OnDisconnected();

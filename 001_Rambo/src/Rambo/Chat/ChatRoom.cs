@@ -51,6 +51,7 @@ namespace Rambo.Chat
             _thread.Start();
         }
 
+        /// <summary>Ends the connection or the attempt; OnDisconnected follows either way.</summary>
         public void Disconnect()
         {
             if (_client == null)
@@ -60,14 +61,13 @@ namespace Rambo.Chat
             _client.Close();
             _client = null;
             _writer = null;
-            bool wasConnected = IsConnected;
             IsConnected = false;
             IsAuthorized = false;
             lock (_incoming)
             {
                 _incoming.Clear();
             }
-            if (wasConnected && OnDisconnected != null)
+            if (OnDisconnected != null)
             {
                 OnDisconnected();
             }
