@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
+using Rambo.Mellano;
+using Rambo.Mellano.Events;
 using Rambo.SharedLogic;
 using UnityEngine;
 
@@ -10,12 +12,14 @@ namespace Rambo.Chat
     /// <summary>
     /// The player's chat: the country and clan channels of the chat server through a ChatRoom, the users the
     /// player has blocked (kept in PlayerPrefs) and the unread count of each channel. The room is driven from
-    /// Update, which connects with the session once the initializer has handed it on.
+    /// Update, which connects with the session once the initializer has handed it on, and again a while after
+    /// each disconnection.
     /// </summary>
     public class ChatModel
     {
         private const int MaxStoredMessages = 100;
         private const string BlockedUsersKey = "chat_blocked_users";
+        private const double ReconnectDelaySeconds = 5;
 
         private readonly ISharedLogic _logic;
         private readonly string _host;
@@ -26,6 +30,7 @@ namespace Rambo.Chat
         private readonly List<ChatUser> _blockedUsers;
         private string _sessionId;
         private bool _connecting;
+        private DateTime _disconnectedAt = DateTime.MinValue;
 
         public event Action<ChatChannel, ChatMessage> OnMessageRecieved;
         public event Action OnNewMessagesCountChanged;
@@ -67,7 +72,7 @@ namespace Rambo.Chat
 
         public void Update()
         {
-            if (!_connecting && IsAvailable)
+            if (!_connecting && IsAvailable && (DateTime.UtcNow - _disconnectedAt).TotalSeconds >= ReconnectDelaySeconds)
             {
                 _connecting = true;
                 var player = _logic.Data.self.player;
@@ -90,6 +95,9 @@ namespace Rambo.Chat
         public void Complain(string userId, ChatChannel channel)
         {
             _room.Complain(userId, channel);
+            var complaint = MellanoStats.CreateEvent<ChatComplaintEvent>();
+            complaint.UserId = userId;
+            MellanoStats.SendEvent(complaint);
         }
 
         public void BlockUser(ChatMessage message)
@@ -98,6 +106,10 @@ namespace Rambo.Chat
             {
                 _blockedUsers.Add(new ChatUser { UserId = message.UserId, Name = message.Name, MapId = message.MapId });
                 SaveBlockedUsers();
+                var hide = MellanoStats.CreateEvent<ChatHideEvent>();
+                hide.UserId = message.UserId;
+                hide.ChatId = message.Id;
+                MellanoStats.SendEvent(hide);
             }
         }
 
@@ -175,6 +187,7 @@ namespace Rambo.Chat
         private void RoomOnDisconnected()
         {
             _connecting = false;
+            _disconnectedAt = DateTime.UtcNow;
             if (OnDisconnected != null)
             {
                 OnDisconnected();
