@@ -15,7 +15,7 @@ namespace lanvetor.rambo.gameData {
 				this._slotId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "slotId", 1946687865, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "damageState")) {
-				this._damageState = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.DamageState>(global::haxe.lang.Runtime.getField(value, "damageState", 1684497186, true), o => new global::lanvetor.rambo.gameData.DamageState(o));
+				this._damageState = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MapItemDamageState>(global::haxe.lang.Runtime.getField(value, "damageState", 1684497186, true), o => new global::lanvetor.rambo.gameData.MapItemDamageState(o));
 			}
 		}
 		
@@ -86,11 +86,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::lanvetor.rambo.gameData.DamageState _damageState;
+		protected global::lanvetor.rambo.gameData.MapItemDamageState _damageState;
 		
-		public event global::System.Action<global::lanvetor.rambo.gameData.DamageState> damageStateChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.MapItemDamageState> damageStateChanged;
 		
-		public global::lanvetor.rambo.gameData.DamageState damageState {
+		public global::lanvetor.rambo.gameData.MapItemDamageState damageState {
 			get {
 				return this._damageState;
 			}
@@ -181,7 +181,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "damageState": {
 					if (final) {
-						this._damageState = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.DamageState>(value, o => new global::lanvetor.rambo.gameData.DamageState(o));
+						this._damageState = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MapItemDamageState>(value, o => new global::lanvetor.rambo.gameData.MapItemDamageState(o));
 						if (this.damageStateChanged != null) {
 							this.damageStateChanged(this._damageState);
 						}

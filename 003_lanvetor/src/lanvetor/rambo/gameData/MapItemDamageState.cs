@@ -4,8 +4,8 @@ namespace lanvetor.rambo.gameData {
 	/// <summary>
 	/// Repair of a damaged building after a battle: from startTime at startPercent health to endTime.
 	/// </summary>
-	public class DamageState : global::elravan.clientapi.IDispatcher {
-		public DamageState(object value) {
+	public class MapItemDamageState : global::elravan.clientapi.IDispatcher {
+		public MapItemDamageState(object value) {
 			this._startTime = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "startTime", 99632527, true));
 			this._endTime = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "endTime", 790726024, true));
 			if (global::haxe.root.Reflect.hasField(value, "startPercent")) {
