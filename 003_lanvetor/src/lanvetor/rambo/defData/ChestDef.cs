@@ -27,7 +27,7 @@ namespace lanvetor.rambo.defData {
 				this._boost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "limited")) {
-				this._limited = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "limited", 250870874, true));
+				this._limited = new global::lanvetor.rambo.defData.ChestLimitedDef(global::haxe.lang.Runtime.getField(value, "limited", 250870874, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "tutorial")) {
 				this._tutorial = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "tutorial", 45453214, true));
@@ -119,9 +119,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected bool _limited;
+		protected global::lanvetor.rambo.defData.ChestLimitedDef _limited;
 		
-		public bool limited {
+		public global::lanvetor.rambo.defData.ChestLimitedDef limited {
 			get {
 				return this._limited;
 			}
