@@ -4,19 +4,13 @@ using Elravan.Common.Resources;
 using Elravan.Locale;
 using Elravan.Resources;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Components;
 using Rambo.SharedLogic;
-using Rambo.SharedLogic.GameLogicCommands;
-using Rambo.Sound;
-using Rambo.Unity.Tools;
 using Rambo.Utils.GuiEffect;
-using lanvetor.rambo.clientCommands;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UISl = lanvetor.rambo.uistate;
 
 namespace Rambo.Gui.Controllers
 {

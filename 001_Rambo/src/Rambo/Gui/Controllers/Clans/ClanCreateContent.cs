@@ -3,22 +3,18 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Elravan.Auth;
-using Elravan.ClientAPI;
 using Elravan.Locale;
 using Rambo.Clan;
 using Rambo.Clans;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Models;
-using Rambo.SharedLogic.GameLogicCommands;
-using Rambo.Sound;
 using Rambo.Tools;
 using Rambo.Utils;
 using Rambo.Utils.GuiEffect;
 using lanvetor.rambo.clanData;
 using UnityEngine;
 using UnityEngine.UI;
-using UISl = lanvetor.rambo.uistate;
 
 namespace Rambo.Gui.Controllers.Clans
 {
