@@ -5,7 +5,7 @@ using Assets.Scripts.Rambo.Common;
 using Elravan.Common;
 using Rambo.Battle;
 using Rambo.Gui;
-using Rambo.Models;
+using static Rambo.Models.ClanInfoManager;
 using Rambo.SharedLogic;
 using Rambo.Common;
 using Rambo.Views.ClanGlobalMap;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Models;
-using Rambo.Models;
+using static Rambo.Models.ClanInfoManager;
 using lanvetor.rambo.clanData;
 using lanvetor.rambo.defData;
 using UnityEngine;

@@ -5,7 +5,6 @@ using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
 using UnityEngine;
 using rambo.battle;
-using MapItemDamageState = lanvetor.rambo.gameData.DamageState;
 
 
 namespace Rambo.Models

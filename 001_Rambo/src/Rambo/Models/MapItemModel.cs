@@ -15,7 +15,6 @@ using rambo.battle;
 using Rambo.Mellano;
 using Rambo.Mellano.Events;
 using Rambo.Models.MapItemTickStateStrategies;
-using MapItemDamageState = lanvetor.rambo.gameData.DamageState;
 
 namespace Rambo.Models
 {

@@ -19,7 +19,7 @@ namespace Rambo.Models
         private SquadModel _squad;
         private ITickEvent _nextUnitTick;
 
-        public TrainingGroundModel(TrainingGround item, TrainingGroundDef def, ISharedLogic sharedLogic, ITickScheduler tickScheduler, ObstaclesController obstaclesController, DataCenter dataCenter) : base(item, def, sharedLogic, tickScheduler, obstaclesController, dataCenter)
+        public TrainingGroundModel(MapItem item, TrainingGroundDef def, ISharedLogic sharedLogic, ITickScheduler tickScheduler, ObstaclesController obstaclesController, DataCenter dataCenter) : base(item, def, sharedLogic, tickScheduler, obstaclesController, dataCenter)
         {
             OnUnitsChanged(this.ItemId, dataCenter.SquadsModel.GetSquadByTrainingGround(this.ItemId));
             dataCenter.SquadsModel.SquadChanged += OnUnitsChanged;

@@ -3,7 +3,7 @@ using Rambo.Common;
 using Rambo.GlobalMap;
 using Rambo.Gui.Canvases;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Models;
+using static Rambo.Models.ClanInfoManager;
 using lanvetor.rambo.defData;
 using UnityEngine.Events;
 
