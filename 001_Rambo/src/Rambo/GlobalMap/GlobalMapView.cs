@@ -14,11 +14,14 @@ using Elravan.Server;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.vector;
 using UnityEngine;
+using Rambo.Views;
 using Object = UnityEngine.Object;
 using CameraType = Rambo.Common.CameraType;
 using System.Linq;
 using Assets.Scripts.Rambo.Common;
 using Elravan.Common.Resources;
+using Elravan.Resources;
+using Rambo.Views.Common;
 
 namespace Rambo.GlobalMap
 {

@@ -24,6 +24,12 @@ namespace Rambo.Models
     /// </summary>
     public class ContractModel : IDisposable
     {
+        public const string CONTRACT_EMPTY = ContractStateId.Empty;
+        public const string CONTRACT_REPLACING = ContractStateId.Replacing;
+        public const string CONTRACT_READY = ContractStateId.Ready;
+        public const string CONTRACT_BLOCKED = ContractStateId.Blocked;
+        public const string CONTRACT_PROCESSING = ContractStateId.Processing;
+        public const string CONTRACT_FINISHED = ContractStateId.Finished;
         public readonly int SlotId;
         private readonly ISharedLogic _logic;
         private ContractSlotData _contractSlotData;

@@ -8,6 +8,7 @@ using Rambo.SharedLogic;
 using Rambo.Views;
 using lanvetor.rambo.defData;
 using Elravan.Locale;
+using Rambo.Utils;
 
 namespace Rambo.Models
 {

@@ -10,6 +10,7 @@ using lanvetor.rambo.defData;
 using lanvetor.rambo.queries;
 using Elravan.Locale;
 using rambo.battle.skills;
+using Rambo.Utils;
 
 namespace Rambo.Models
 {

@@ -234,7 +234,7 @@ namespace Rambo.Models
                 hasServerCommand.Complete += (_) => {
                     if (_logic.Clan == null) return;
 
-                    var evt = MellanoStats.CreateEvent<HeroMineExposedEvent>(saveImmediate: false);
+                    var evt = MellanoStats.CreateEvent<HeroMineExposedEvent>(false);
                     evt.IsClanBase = true;
                     // Level values are reported one-based, so a stored level 0 is sent as 1. The
                     // same applies to HeroLevel.
@@ -309,7 +309,7 @@ namespace Rambo.Models
                         // Any resource shortfall, with or without free builders, leads to the clan
                         // bank.
                         onOkCallback = () => {
-                            var bankDlg = guiManager.Show<ClanBankDialog>(Elravan.Gui.DisplayMode.Forced, toggleShow: true);
+                            var bankDlg = guiManager.Show<ClanBankDialog>(Elravan.Gui.DisplayMode.Forced);
                             bankDlg.Init();
                         };
                     }
@@ -409,7 +409,7 @@ namespace Rambo.Models
                 // Stats are only sent when the map has a mine level; otherwise placement happens
                 // with no event.
                 if (mineLevelMaybe.HasValue) {
-                    var evt = MellanoStats.CreateEvent<HeroMineExposedEvent>(saveImmediate: false);
+                    var evt = MellanoStats.CreateEvent<HeroMineExposedEvent>(false);
                     evt.BaseLevel = _logic.Data.map.mineLevel.Value + 1;
 
                     foreach (var item in _logic.Data.map.items.Values) {

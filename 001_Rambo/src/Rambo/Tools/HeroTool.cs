@@ -203,7 +203,7 @@ namespace Rambo.Tools
 			if (_isOutside)
 				SetLocationMode(LocationMode.Normal);
 			else
-				SetLocationMode(IsValidPos ? LocationMode.Normal : LocationMode.Invalid);
+				SetLocationMode(IsValidPos ? LocationMode.Normal : LocationMode.Moving);
 			base.OnPointerUp(eventData);
 		}
 

@@ -29,7 +29,7 @@ namespace Rambo.Utils
             return new Vector2(position.x, position.z);
         }
 
-        public static Vector3 Vector2ToVector3(Vector2 coords)
+        public static Vector3 Vector2ToVector3(this Vector2 coords)
         {
             return new Vector3(coords.x, 0, coords.y);
         }

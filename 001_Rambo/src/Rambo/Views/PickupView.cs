@@ -9,6 +9,7 @@ using Rambo.Views.Behaviours;
 using Rambo.Views.Common;
 using lanvetor.rambo.defData;
 using UnityEngine;
+using Rambo.Fx;
 
 namespace Rambo.Views
 {

@@ -79,7 +79,7 @@ namespace Rambo.Gui.Controllers
 			}
 
 			// The title is one-based: index 0 reads "squad 1".
-			_title.text = Locale.Locale.TryGet( "squad" ) + " " + ( index + 1 );
+			_title.text = Locale.TryGet( "squad" ) + " " + ( index + 1 );
 
 			if ( disableAdding )
 			{

@@ -2,6 +2,7 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Social;
 using UnityEngine;
 using UnityEngine.UI;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers {
 	/// <summary>

@@ -115,7 +115,7 @@ namespace Rambo.Gui.Controllers
 						if (requiredLevel > currentLevel && dataCenter.MapModel.IsPrimaryOwnedMap())
 						{
 							onClose();
-							var upgradeDialog = guiManager.Show<SimpleDialog>(needOverlay: true);
+							var upgradeDialog = guiManager.Show<SimpleDialog>(DisplayMode.Modal);
 							upgradeDialog.InitYesNoDialogWithArgs(
 								"max_hero_placed_label", 
 								"not_enough_hero_place_upgradable", 
@@ -137,7 +137,7 @@ namespace Rambo.Gui.Controllers
 								}
 								else
 								{
-									var popup = guiManager.Show<UpgradeDialog>(needOverlay: true);
+									var popup = guiManager.Show<UpgradeDialog>(DisplayMode.Modal);
 									popup.Init(dataCenter.MapModel.HeadquartersModel);
 								}
 							};
@@ -147,7 +147,7 @@ namespace Rambo.Gui.Controllers
 					else
 						if (heroPlaceModel)
 					{
-						var infopopup = guiManager.Show<SimpleDialog>(needOverlay: true);
+						var infopopup = guiManager.Show<SimpleDialog>(DisplayMode.Modal);
 						infopopup.InitOkDialog("max_hero_placed_label", "not_enough_hero_place_carrier", "ok_button");
 						return;
 					}
@@ -168,7 +168,7 @@ namespace Rambo.Gui.Controllers
 					}
 
 					guiManager
-						.Show<SimpleDialog>(needOverlay: true)
+						.Show<SimpleDialog>(DisplayMode.Modal)
 						.InitOkDialog("max_hero_placed_label", "not_enough_hero_place", "ok_button");
 					return;
 				}
@@ -216,7 +216,7 @@ namespace Rambo.Gui.Controllers
 				var canRemoveHero = dataCenter.ClanManager.GetSelfMapRestriction().CanRemoveCarrierHeroes(true);
 				if (!canRemoveHero)
 				{
-					var noPermissionPopup = guiManager.Show<SimpleDialog>(needOverlay: true);
+					var noPermissionPopup = guiManager.Show<SimpleDialog>(DisplayMode.Modal);
 					string buttonLabel;
 					Action buttonCallback;
 					// Once this player's war hero is dead the popup only closes, since there is no
@@ -348,7 +348,7 @@ namespace Rambo.Gui.Controllers
 					break;
 			}
 
-			var confirmDialog = guiManager.Show<SimpleDialog>(needOverlay: true);
+			var confirmDialog = guiManager.Show<SimpleDialog>(DisplayMode.Modal);
 			confirmDialog.InitYesNoDialogWithArgs(
 				"hero_already_busy_label",
 				notificationKey,

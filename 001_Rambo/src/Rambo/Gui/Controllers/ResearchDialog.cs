@@ -11,6 +11,7 @@ using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using UnityEngine;
 using UnityEngine.UI;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {

@@ -6,6 +6,7 @@ using Rambo.Gui.Data;
 using Rambo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {

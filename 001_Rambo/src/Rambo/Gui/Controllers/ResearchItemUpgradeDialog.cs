@@ -12,6 +12,7 @@ using Rambo.Tools;
 using Rambo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {

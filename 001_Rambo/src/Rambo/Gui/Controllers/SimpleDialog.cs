@@ -99,7 +99,7 @@ namespace Rambo.Gui.Controllers
         /// </summary>
         public void InitOkDialogWithArgs(string label, string text, string okText, params object[] args)
         {
-            if (_type != SimpleDialogType.Undefined)
+            if (_type != SimpleDialogType.None)
                 throw new Exception("SimpleDialog already inited like " + _type);
 
             _title.text = Elravan.Locale.Locale.TryGet(label).ToUpper();
@@ -135,7 +135,7 @@ namespace Rambo.Gui.Controllers
 
         public void InitYesNoDialogWithArgs(string label, string text, string yesText, string noText, params object[] args)
         {
-            if (_type != SimpleDialogType.Undefined)
+            if (_type != SimpleDialogType.None)
                 throw new Exception("SimpleDialog already inited like " + _type);
 
             _title.text = Elravan.Locale.Locale.TryGet(label).ToUpper();
@@ -152,7 +152,7 @@ namespace Rambo.Gui.Controllers
 
         public void InitYesNoDialogWithArgs2(string label, string text, string text2, string yesText, string noText, params object[] args)
         {
-            if (_type != SimpleDialogType.Undefined)
+            if (_type != SimpleDialogType.None)
                 throw new Exception("SimpleDialog already inited like " + _type);
 
             _title.text = Elravan.Locale.Locale.TryGet(label).ToUpper();

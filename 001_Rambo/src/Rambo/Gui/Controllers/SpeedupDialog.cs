@@ -9,7 +9,7 @@ namespace Rambo.Gui.Controllers
 	/// </summary>
 	public static class SpeedupDialog
 	{
-        public static SimpleDialog Show(GuiManager guiManager, StringsEntry stringsEntry, PlayerResources cost, Action speedUpCallback, ButtonEntry buttonEntry, Action buttonCallback)
+        public static SimpleDialog Show(GuiManager guiManager, StringsEntry stringsEntry, PlayerResources cost, Action speedUpCallback, ButtonEntry buttonEntry = null, Action buttonCallback = null)
         {
 			return Show(guiManager,
 				stringsEntry.Title,

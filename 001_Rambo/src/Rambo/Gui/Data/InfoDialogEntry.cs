@@ -756,7 +756,7 @@ namespace Rambo.Gui.Data
                         countBonus = _skillCountIncreases.Sum(c => c.Value);
                         bonuses = _skillCountIncreases.Select(c => new KeyValuePair<string, float>(c.Key, (float)c.Value)).ToList();
                     }
-                    var increase = GetIncreaseData(countDif, countBonus, inc => Formatter.SplitNumber((int)inc), bonuses: bonuses);
+                    var increase = GetIncreaseData(countDif, countBonus, inc => Formatter.SplitNumber((int)inc), heroBonuses: bonuses);
 
                     details.Add(new ItemDetailsEntry(Locale.Locale.TryGet("paratroops_count"), "paratroops", count.ToString(), Locale.Locale.TryGet("tooltip_paratroops_count"), increase));
                 }
@@ -831,7 +831,7 @@ namespace Rambo.Gui.Data
                         bonuses = _skillDamageIncreases.Select(d => new KeyValuePair<string, float>(d.Key, attacks * d.Value)).ToList();
                     }
 
-                    var increase = GetIncreaseData(attacksDif, bonus, Formatter.SmartRound, bonuses: bonuses);
+                    var increase = GetIncreaseData(attacksDif, bonus, Formatter.SmartRound, heroBonuses: bonuses);
 
                     details.Add(new ItemDetailsEntry(Locale.Locale.TryGet("damage"), "damage", Formatter.SplitNumber(attacks), desc, increase));
                 }
@@ -879,7 +879,7 @@ namespace Rambo.Gui.Data
                         bonuses = _skillHealingIncreases.Select(h => new KeyValuePair<string, float>(h.Key, healing*h.Value)).ToList();
                     }
 
-                    var increase = GetIncreaseData(healingDif, bonus, Formatter.SmartRound, bonuses: bonuses);
+                    var increase = GetIncreaseData(healingDif, bonus, Formatter.SmartRound, heroBonuses: bonuses);
 
                     details.Add(new ItemDetailsEntry(Locale.Locale.TryGet("heal_per_second"), "health", Formatter.SplitNumber(healing), Locale.Locale.TryGet("tooltip_healing"), increase));
                 }

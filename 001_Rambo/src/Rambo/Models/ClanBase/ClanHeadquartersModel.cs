@@ -5,6 +5,7 @@ using Rambo.Gui.Data;
 using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using lanvetor.rambo.gameData;
+using Rambo.Utils;
 
 namespace Rambo.Models.ClanBase
 {

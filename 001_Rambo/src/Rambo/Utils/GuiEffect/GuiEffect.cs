@@ -16,7 +16,7 @@ namespace Rambo.Utils.GuiEffect
 		/// <summary>
 		/// Turns the graphic of go grey, and those of its children too when withChildren is set.
 		/// </summary>
-		public static void Desaturate(GameObject go, bool withChildren = false)
+		public static void Desaturate(this GameObject go, bool withChildren = false)
 		{
 			var graphics = withChildren ? go.GetComponentsInChildren<Graphic>(true) : go.GetComponents<Graphic>();
 			foreach (var graphic in graphics)
@@ -39,7 +39,7 @@ namespace Rambo.Utils.GuiEffect
 			Desaturate(go, true);
 		}
 
-		public static void DesaturateEnable(GameObject go, bool enable)
+		public static void DesaturateEnable(this GameObject go, bool enable)
 		{
 			if (enable)
 			{
@@ -54,7 +54,7 @@ namespace Rambo.Utils.GuiEffect
 		/// <summary>
 		/// Gives go and its children back the colours they had before any effect.
 		/// </summary>
-		public static void Reset(GameObject go)
+		public static void Reset(this GameObject go)
 		{
 			foreach (var graphic in go.GetComponentsInChildren<Graphic>(true))
 			{

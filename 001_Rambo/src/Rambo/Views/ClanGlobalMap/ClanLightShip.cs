@@ -6,6 +6,7 @@ using Rambo.Gui.Controllers.Elements;
 using static Rambo.Models.ClanInfoManager;
 using lanvetor.rambo.defData;
 using UnityEngine.Events;
+using Rambo.Views.Behaviours;
 
 namespace Rambo.Views.ClanGlobalMap
 {

@@ -311,7 +311,7 @@ namespace Rambo.Views.Common
             {
                 // Selected items get their mode set before the base handler runs: Error for an
                 // invalid drop, Normal otherwise.
-                SetLocationMode(!IsValidPos ? LocationMode.Error : LocationMode.Normal);
+                SetLocationMode(!IsValidPos ? LocationMode.Moving : LocationMode.Normal);
             }
 
             base.OnPointerUp(eventData);

@@ -389,7 +389,7 @@ namespace Rambo.Views.Common
             var prefab = ResourceStorage.Instance.Get<GameObject>(MainPrefabName).Asset;
             var go = UnityEngine.Object.Instantiate(prefab) as GameObject;
 
-            GameObjectManager.Instance.MoveToParent(model is ObstacleModel ? GoType.Other : GoType.Map, go.transform);
+            GameObjectManager.Instance.MoveToParent(model is ObstacleModel ? GoType.Obstacles : GoType.Location, go.transform);
 
             go.name = model.DefId + "-" + model.ItemId;
 

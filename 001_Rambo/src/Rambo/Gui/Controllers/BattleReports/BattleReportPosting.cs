@@ -3,6 +3,7 @@ using Rambo.Social;
 using Rambo.Gui;
 using Rambo.Mellano.Events;
 using lanvetor.rambo.gameData;
+using Elravan.Gui;
 
 namespace Rambo.Gui.Controllers.BattleReports {
     /// <summary>

@@ -121,8 +121,8 @@ namespace Rambo.Gui.Controllers.Clans
 				if (_clanTypes == null)
 				{
 					_clanTypes = new List<KeyValuePair<ClanType, string>> {
-						new KeyValuePair<ClanType, string>(ClanType.Opened, Locale.Locale.TryGet("clan_type_opened")),
-						new KeyValuePair<ClanType, string>(ClanType.Closed, Locale.Locale.TryGet("clan_type_closed"))
+						new KeyValuePair<ClanType, string>(ClanType.Opened, Locale.TryGet("clan_type_opened")),
+						new KeyValuePair<ClanType, string>(ClanType.Closed, Locale.TryGet("clan_type_closed"))
 					};
 				}
 				return _clanTypes;
@@ -155,27 +155,27 @@ namespace Rambo.Gui.Controllers.Clans
 				hasEditRights = ClanMemberRole.Create( member ).CanEdit();
 			}
 
-			_typeLabel.text = Locale.Locale.TryGet("clan_type");
+			_typeLabel.text = Locale.TryGet("clan_type");
 			// Unsubscribe before subscribing so repeated Init calls on the same component never
 			// attach a handler twice.
 			_typeDropdown.Select -= OnTypeSelected;
 			_typeDropdown.Select += OnTypeSelected;
 
-			_levelLabel.text = Locale.Locale.TryGet("clan_level_restriction");
+			_levelLabel.text = Locale.TryGet("clan_level_restriction");
 			_levelField.SetAllowedChars("[^0-9]");
 			_levelField.Changed -= OnLevelChanged;
 			_levelField.Changed += OnLevelChanged;
-			_levelField.Placeholder = Locale.Locale.TryGet("clan_restriction_undefined");
+			_levelField.Placeholder = Locale.TryGet("clan_restriction_undefined");
 
-			_logoHint.text = Locale.Locale.TryGet("clan_logo_hint");
+			_logoHint.text = Locale.TryGet("clan_logo_hint");
 
-			_ratingField.Placeholder = Locale.Locale.TryGet("clan_restriction_undefined");
-			_ratingLabel.text = Locale.Locale.TryGet("clan_rating_restriction");
+			_ratingField.Placeholder = Locale.TryGet("clan_restriction_undefined");
+			_ratingLabel.text = Locale.TryGet("clan_rating_restriction");
 			_ratingField.SetAllowedChars("[^0-9]");
 			_ratingField.Changed -= OnRatingChanged;
 			_ratingField.Changed += OnRatingChanged;
 
-			_descLabel.text = Locale.Locale.TryGet("clan_desc");
+			_descLabel.text = Locale.TryGet("clan_desc");
 
 			if (_logic.Clan != null)
 			{
@@ -212,7 +212,7 @@ namespace Rambo.Gui.Controllers.Clans
 
 				Logo = new ClanLogo(_logic.Clan.logo);
 
-				_buttonLabel.text = Locale.Locale.TryGet("clan_button_save_changes");
+				_buttonLabel.text = Locale.TryGet("clan_button_save_changes");
 
 				_priceBlock.SetActive(false);
 
@@ -224,10 +224,10 @@ namespace Rambo.Gui.Controllers.Clans
 
 				if( hasEditRights ) {
 					// A leader alone in the guild gets the text for dissolving it.
-					_leaveText.text = Locale.Locale.TryGet( _logic.Clan.members.Count <= 1 ? "clan_edit_leave_text_for_master2" : "clan_edit_leave_text_for_master" );
+					_leaveText.text = Locale.TryGet( _logic.Clan.members.Count <= 1 ? "clan_edit_leave_text_for_master2" : "clan_edit_leave_text_for_master" );
 				}
 				else {
-					_leaveText.text = Locale.Locale.TryGet( "clan_edit_leave_text_for_servants" );
+					_leaveText.text = Locale.TryGet( "clan_edit_leave_text_for_servants" );
                 }
 
 				_clanTitle.text = _clan.name;
@@ -237,7 +237,7 @@ namespace Rambo.Gui.Controllers.Clans
 			}
 			else
 			{
-				_nameField.Placeholder = Locale.Locale.TryGet("clan_name_placeholder");
+				_nameField.Placeholder = Locale.TryGet("clan_name_placeholder");
 				_nameField.Changed -= OnNameChanged; // Prevent multiple additions
 				_nameField.Changed += OnNameChanged;
 				_typeDropdown.Init(ClanTypes.Select(type => type.Value).ToList(), 0, false);
@@ -251,7 +251,7 @@ namespace Rambo.Gui.Controllers.Clans
 					(byte)UnityEngine.Random.Range(0, clansData.backs.Length),
 					(byte)UnityEngine.Random.Range(0, clansData.backColors.Length));
 
-				_buttonLabel.text = Locale.Locale.TryGet("create_button");
+				_buttonLabel.text = Locale.TryGet("create_button");
 				_priceBlock.SetActive(true);
 				var cost = PlayerResources.Create(_logic.Defs.clan.creationCost);
 				// Only the first resource of the creation cost is displayed. The cost must hold at
@@ -451,7 +451,7 @@ namespace Rambo.Gui.Controllers.Clans
 				if (_buttonEnable)
 				{
 					// Restores the label after it showed the saved confirmation.
-					_buttonLabel.text = Locale.Locale.TryGet("clan_button_save_changes");
+					_buttonLabel.text = Locale.TryGet("clan_button_save_changes");
 				}
 			}
 		}
@@ -516,7 +516,7 @@ namespace Rambo.Gui.Controllers.Clans
 			// and shows the name-length warning.
 			if (!_buttonEnable)
 			{				
-				SetNameWarning(Locale.Locale.TryGet("clan_name_restriction", _minClanNameChars));
+				SetNameWarning(Locale.TryGet("clan_name_restriction", _minClanNameChars));
 				return;
 			}
 			int levelRestriction = Mathf.Max(0, GetRestriction(_levelField.Text) - 1);
@@ -525,8 +525,8 @@ namespace Rambo.Gui.Controllers.Clans
 			{
 				_dataCenter.ClanManager.ChangeClan(_descField.Text, _clanType == ClanType.Opened, levelRestriction, ratingRestriction, _logo.ToInt(), () =>
 				{
-					_buttonLabel.text = Locale.Locale.TryGet("clan_button_save_changes_done");
-					_guiManager.ShowAlert(Locale.Locale.TryGet("clan_edit_alert_changes_saved"));
+					_buttonLabel.text = Locale.TryGet("clan_button_save_changes_done");
+					_guiManager.ShowAlert(Locale.TryGet("clan_edit_alert_changes_saved"));
 					UpdateButton();
 				});
 				// Disabled right after sending so the same change is not submitted twice; the
@@ -542,7 +542,7 @@ namespace Rambo.Gui.Controllers.Clans
 				if(name.Length < _minClanNameChars)
 				{
 					SetButtonEnable(false);
-					SetNameWarning(Locale.Locale.TryGet("clan_name_restriction", _minClanNameChars));
+					SetNameWarning(Locale.TryGet("clan_name_restriction", _minClanNameChars));
 					return;
 				}
 				var cost = PlayerResources.Create(_logic.Defs.clan.creationCost);
@@ -554,7 +554,7 @@ namespace Rambo.Gui.Controllers.Clans
 					}, 
 					(string error) => {
 						// Server error codes map to locale keys by suffix.
-						SetNameWarning(Locale.Locale.TryGet("clan_create_error_" + error));
+						SetNameWarning(Locale.TryGet("clan_create_error_" + error));
 					});
 				}, () => {
 					_guiManager.TryGet<ClanDialog>(d => d.Close());

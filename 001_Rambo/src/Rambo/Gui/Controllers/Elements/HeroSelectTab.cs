@@ -87,7 +87,7 @@ namespace Rambo.Gui.Controllers.Elements
 		/// </summary>
 		public void UpdateCounter()
 		{
-			if (_counter != null && Kind == HeroSelectTabKind.Heroes)
+			if (_counter != null && Kind == HeroSelectTabKind.Hero)
 			{
 				// Whether chests add to the new count follows the ShowChests setting.
 				_counter.SetValue(_dataCenter.HeroesModel.GetNewCount(_settings.ShowChests));

@@ -5,6 +5,7 @@ using Rambo.Gui.Canvases;
 using Rambo.Social;
 using UnityEngine;
 using lanvetor.rambo.defData;
+using Elravan.Gui;
 
 namespace Rambo.Gui.Controllers.Elements
 {

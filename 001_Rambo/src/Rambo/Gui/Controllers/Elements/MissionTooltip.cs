@@ -20,6 +20,7 @@ using Elravan.Rambo.Resources;
 using Elravan.Resources;
 using Rambo.Models;
 using System.Linq;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers.Elements
 {

@@ -8,6 +8,7 @@ using Elravan.Common.Resources;
 using Resources = Elravan.Resources;
 using lanvetor.rambo;
 using Elravan.Utils;
+using Elravan.Locale;
 
 namespace Rambo.Gui.Controllers.Elements
 {
