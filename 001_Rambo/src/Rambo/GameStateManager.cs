@@ -577,7 +577,7 @@ namespace Rambo
         {
             // Must run before the state changes, because the back button type is read from the
             // current state.
-            ScreenClanPreview.PreInit(clanData.id, backType: LocalScreenBackButton.GetFromGameState());
+            ScreenClanPreview.PreInit(clanData.id, null, LocalScreenBackButton.GetFromGameState());
 
             if ((_sharedLogic.Clan != null) && (clanData.id == _sharedLogic.Clan.id))
             {

@@ -63,7 +63,7 @@ namespace Rambo.Tools
 		{
 		}
 
-		public ResourceSpendTool(PlayerResources[] costs, GuiManager guiManager, PlayerResources resources, Func<PlayerResources, PlayerResources> query)
+		public ResourceSpendTool(PlayerResources[] costs, GuiManager guiManager, PlayerResources resources, Func<PlayerResources, PlayerResources> query = null)
 		{
 			_costs = costs;
 			_guiManager = guiManager;

@@ -34,7 +34,7 @@ namespace Rambo.Gui.Controllers
         private PreviewRenderer _previewRenderer;
         private Action _prevDialogCallback;
 
-        public void Init(InfoDialogEntry entry, Action backCallback, bool showBonus)
+        public void Init(InfoDialogEntry entry, Action backCallback = null, bool showBonus = false)
         {
             // Unsubscribed in OnDestroy, not in Close.
             _guiManager.TopChanged += OnTopChanged;
