@@ -1,6 +1,5 @@
 using JsonFx.Json;
 using Elravan.Common;
-using Rambo.Aspects;
 using Rambo.Common;
 using Rambo.Gui;
 using Rambo.Gui.Controllers;
@@ -11,7 +10,6 @@ using Rambo.Statistic;
 using Rambo.Tutorial;
 using Rambo.Tutorial.Helpers;
 using lanvetor.rambo.defData;
-using lanvetor.rambo.metaData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using DeltaDNA;
 using JsonFx.Json;
 using Elravan.SharedLogic;
-using Elravan.SharedLogic.Conditions;
 using Elravan.Utils;
 using lanvetor.rambo.gameData;
 

@@ -8,7 +8,6 @@ using Elravan.Common;
 using Elravan.Configuration;
 using Elravan.Locale;
 using Elravan.SharedLogic;
-using Elravan.SharedLogic.API;
 using rambo.battle;
 using Rambo.Battle;
 using Rambo.Gui;

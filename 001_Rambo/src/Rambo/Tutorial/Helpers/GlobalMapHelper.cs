@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Rambo.Common;
-using Rambo.EventSystems;
 using Rambo.GlobalMap;
 using Rambo.Input;
 using Rambo.SharedLogic;

@@ -13,7 +13,6 @@ using Rambo.Gui;
 using Rambo.SharedLogic;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Views.Innov;
 using Rambo.Views.Common;
 
 using lanvetor;

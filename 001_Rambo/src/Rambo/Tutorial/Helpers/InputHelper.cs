@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Rambo.Input;
-using Rambo.Input.Items;
 using Rambo.SharedLogic;
 
 using Elravan.Common;
