@@ -27,6 +27,7 @@ namespace GameServer
         private int _nextUserId = 1;
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
+        private readonly Dictionary<string, string> _distinctIds = new Dictionary<string, string>();
 
         public GameServerHost(int port, string root)
         {
@@ -107,6 +108,30 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Records a report; a statistics request for the player's distinct id gets one, the same for each app user id.
+        /// </summary>
+        private JsonNode Report(string path, string query, string report)
+        {
+            lock (_sync)
+            {
+                _reports.Add(new KeyValuePair<string, string>(path, query + "\n" + report));
+                var request = path == "mellano" ? JsonNode.Parse(report) as JsonObject : null;
+                if (request == null || !request.ContainsKey("get_distinct_id"))
+                {
+                    return new JsonObject();
+                }
+                var userId = (string)request["get_distinct_id"]["app_user_id"] ?? string.Empty;
+                string distinctId;
+                if (!_distinctIds.TryGetValue(userId, out distinctId))
+                {
+                    distinctId = Guid.NewGuid().ToString("N");
+                    _distinctIds[userId] = distinctId;
+                }
+                return new JsonObject { ["distinct_id"] = distinctId };
+            }
+        }
+
         /// <summary>A dialog the server sends with its next reply to the player's session.</summary>
         public void QueueDialog(string userId, string dialogJson)
         {
@@ -141,20 +166,21 @@ namespace GameServer
             try
             {
                 var path = context.Request.Url.AbsolutePath.Trim('/');
+                JsonNode answer = null;
                 if (path == "mellano" || path == "crashReport")
                 {
                     using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                     {
-                        var report = context.Request.Url.Query.TrimStart('?') + "\n" + reader.ReadToEnd();
-                        lock (_sync)
-                        {
-                            _reports.Add(new KeyValuePair<string, string>(path, report));
-                        }
+                        answer = Report(path, context.Request.Url.Query.TrimStart('?'), reader.ReadToEnd());
                     }
                 }
                 var fields = ReadFields(context.Request);
                 byte[] file;
-                if (TryServeFile(path, out file))
+                if (answer != null)
+                {
+                    body = Encoding.UTF8.GetBytes(answer.ToJsonString());
+                }
+                else if (TryServeFile(path, out file))
                 {
                     body = file;
                     if (file == null)
@@ -304,8 +330,6 @@ namespace GameServer
                 case "createLink": return WithCredentials(f, p => CreateLink(p, f));
                 case "getLinks": return WithCredentials(f, p => Links(p));
                 case "getReplay": return Error("commonError", "no replay " + Field(f, "battleId"));
-                case "mellano":
-                case "crashReport": return new JsonObject();
                 default: return null;
             }
         }
