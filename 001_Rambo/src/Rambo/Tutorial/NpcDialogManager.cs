@@ -147,7 +147,7 @@ namespace Rambo.Tutorial
         {
             if (_dialog == null)
             {
-                _dialog = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(_dialogPrefab))).GetComponent<TutorialDialog>();
+                _dialog = Create(_dialogPrefab).GetComponent<TutorialDialog>();
             }
             return _dialog;
         }
@@ -156,10 +156,24 @@ namespace Rambo.Tutorial
         {
             if (_viewer == null)
             {
-                _viewer = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(_viewerPrefab))).GetComponent<NpcViewer>();
+                _viewer = Create(_viewerPrefab).GetComponent<NpcViewer>();
                 _viewer.Init(_is2d);
             }
             return _viewer;
+        }
+
+        /// <summary>
+        /// The dialog and the NPC sit on the top canvas, over the game's screens.
+        /// </summary>
+        private static GameObject Create(string prefab)
+        {
+            var instance = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab));
+            var canvas = UnityEngine.Object.FindObjectOfType<Rambo.Gui.Canvases.TopCanvas>();
+            if (canvas != null)
+            {
+                instance.transform.SetParent(canvas.transform, false);
+            }
+            return instance;
         }
 
         private void FireShow()
