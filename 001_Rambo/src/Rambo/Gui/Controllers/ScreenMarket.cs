@@ -221,7 +221,7 @@ namespace Rambo.Gui.Controllers
 		/// <summary>
 		/// The buildable map items of the type, in MarketItemsComparer order.
 		/// </summary>
-		private void InitBuildingItems(MarketType type)
+		protected void InitBuildingItems(MarketType type)
 		{
 			var mapItems = _logic.Defs.mapItems;
 			var ids = mapItems.Keys.Where(id => mapItems[id].canBuy && mapItems[id].marketType == type.ToString()).ToList();
