@@ -22,8 +22,9 @@ namespace Rambo.Tests.Views
     /// Battle/Initialization tasks build the effect manager, the BattleVisualizer and the BattleTool,
     /// a tap deploys a squad through BattleTool → BattleAction → State.execute, and frames run the
     /// simulation until it ends the battle. The base is the one of the battle tests (battle_state.json).
+    /// It runs frames and the battle State, both global: the Engine collection runs alone.
     /// </summary>
-    [Collection("BattleState")]
+    [Collection("Engine")]
     public class BattleVisualizerTests
     {
         private class BattleData : IBattleDataProvider
