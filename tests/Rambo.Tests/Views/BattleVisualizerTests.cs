@@ -113,8 +113,11 @@ namespace Rambo.Tests.Views
             EngineLoop.RunFrame();
         }
 
-        [Fact]
-        public void DeployedSquadPlaysTheBattleToItsEnd()
+        /// <summary>
+        /// Loads the battle through the Battle/Initialization tasks, deploys squad 1 at the top edge
+        /// with a tap, runs the given play and releases the battle.
+        /// </summary>
+        private static void Battle(Action<BattleVisualizer, BattleTool> play)
         {
             var context = new rambo.Context(message => { });
             context.init(haxe.Json.parse(File.ReadAllText(RepoFile("tests/Rambo.Tests/Battle/battle_state.json"))),
@@ -145,11 +148,6 @@ namespace Rambo.Tests.Views
 
                 visualizer = init.BattleVisualizer;
                 Assert.Same(visualizer, State.instance.eventHandler);
-                var destroyed = new List<int>();
-                int ended = 0;
-                visualizer.OnObjectDestroyed += (def, id) => destroyed.Add(id);
-                visualizer.BattleEnded += () => ended++;
-
                 var tool = visualizer.BattleTool;
                 var results = new List<BattleActionClickResult>();
                 tool.ActionExecuted += (action, result, squad) => results.Add(result);
@@ -159,14 +157,7 @@ namespace Rambo.Tests.Views
 
                 // One-second frames: the simulation gives up after 240 s of battle.
                 EngineLoop.FrameLength = 1f;
-                for (int i = 0; i < 300 && ended == 0; i++)
-                    EngineLoop.RunFrame();
-
-                Assert.Equal(1, ended);
-                Assert.True(visualizer.IsBattleEnded);
-                Assert.True(tool.LockBattleActions);
-                Assert.NotNull(State.instance.getResult());
-                Assert.NotEmpty(destroyed);
+                play(visualizer, tool);
             }
             finally
             {
@@ -176,6 +167,52 @@ namespace Rambo.Tests.Views
                 else if (State.instance != null)
                     State.instance.done();
             }
+        }
+
+        [Fact]
+        public void DeployedSquadPlaysTheBattleToItsEnd()
+        {
+            Battle((visualizer, tool) =>
+            {
+                var destroyed = new List<int>();
+                int ended = 0;
+                visualizer.OnObjectDestroyed += (def, id) => destroyed.Add(id);
+                visualizer.BattleEnded += () => ended++;
+
+                for (int i = 0; i < 300 && ended == 0; i++)
+                    EngineLoop.RunFrame();
+
+                Assert.Equal(1, ended);
+                Assert.True(visualizer.IsBattleEnded);
+                Assert.True(tool.LockBattleActions);
+                Assert.NotNull(State.instance.getResult());
+                Assert.NotEmpty(destroyed);
+            });
+        }
+
+        /// <summary>
+        /// The retreat button: the squads leave the field and the battle ends at once, lost.
+        /// </summary>
+        [Fact]
+        public void RetreatEndsTheBattleLost()
+        {
+            Battle((visualizer, tool) =>
+            {
+                int ended = 0;
+                visualizer.BattleEnded += () => ended++;
+                EngineLoop.RunFrames(5);
+                var battleObjects = GameObjectManager.Instance.GetParent(GoType.Battle);
+                int onField = battleObjects.childCount;
+
+                tool.Switch(BattleAction.RetreatName);
+                tool.OnClick(Vector2.zero);
+                for (int i = 0; i < 30 && ended == 0; i++)
+                    EngineLoop.RunFrame();
+
+                Assert.Equal(1, ended);
+                Assert.False(State.instance.getResult().victory);
+                Assert.True(battleObjects.childCount < onField);
+            });
         }
     }
 }
