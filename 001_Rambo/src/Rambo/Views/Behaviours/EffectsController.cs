@@ -7,78 +7,123 @@ using UnityEngine;
 
 namespace Rambo.Views.Behaviours
 {
-    /// <summary>
-    /// Creates the effects of the map items from their prefabs, one per effect point and type,
-    /// and shows, hides and destroys them.
-    /// </summary>
-    public class EffectsController : IDisposable
-    {
-        private class Effect
-        {
-            public Transform Parent;
-            public EffectType Type;
-            public IResource<GameObject> Resource;
-            public GameObject Instance;
-        }
+	/// <summary>
+	/// Effects of the map items of a location (resource ready, upgrade arrows, ...): one effect of a
+	/// type per effect point, its prefab named by the item (IEffectDataProvider) and loaded from the
+	/// resources; effects of a type can be hidden and shown together.
+	/// </summary>
+	public class EffectsController : IDisposable
+	{
+		private class Entry
+		{
+			public IResource<GameObject> Resource;
+			public GameObject Effect;
+			public bool Destroyed;
+		}
 
-        private readonly List<Effect> _effects = new List<Effect>();
-        private readonly Dictionary<EffectType, bool> _shown = new Dictionary<EffectType, bool>();
+		private readonly Dictionary<Transform, Dictionary<EffectType, Entry>> _effects = new Dictionary<Transform, Dictionary<EffectType, Entry>>();
+		private readonly Dictionary<EffectType, bool> _hidden = new Dictionary<EffectType, bool>();
 
-        /// <summary>
-        /// Loads the provider's prefab for the type and places it under the provider's parent for it;
-        /// an effect already there is replaced. The callback gets the created object.
-        /// </summary>
-        public void CreateEffect(IEffectDataProvider provider, EffectType type, Action<GameObject> callback)
-        {
-            var parent = provider.GetParent(type);
-            DestroyEffect(parent, type);
+		/// <summary>
+		/// Creates the item's effect of the type at its effect point, unless one is there already;
+		/// the callback gets the effect once it is loaded.
+		/// </summary>
+		public void CreateEffect(IEffectDataProvider provider, EffectType type, Action<GameObject> callback)
+		{
+			var parent = provider.GetParent(type);
+			var prefabName = provider.GetPrefabName(type);
+			if (parent == null || string.IsNullOrEmpty(prefabName))
+			{
+				return;
+			}
 
-            var effect = new Effect { Parent = parent, Type = type };
-            _effects.Add(effect);
-            effect.Resource = ResourceStorage.Instance.Get<GameObject>(provider.GetPrefabName(type));
-            effect.Resource.GetAsset(prefab =>
-            {
-                if (!_effects.Contains(effect) || prefab == null || effect.Parent == null) return;
+			Dictionary<EffectType, Entry> effects;
+			if (!_effects.TryGetValue(parent, out effects))
+			{
+				effects = new Dictionary<EffectType, Entry>();
+				_effects.Add(parent, effects);
+			}
+			if (effects.ContainsKey(type))
+			{
+				return;
+			}
 
-                effect.Instance = (GameObject)UnityEngine.Object.Instantiate(prefab, effect.Parent.position, effect.Parent.rotation);
-                effect.Instance.transform.parent = effect.Parent;
-                bool shown;
-                if (_shown.TryGetValue(type, out shown)) effect.Instance.SetActive(shown);
-                if (callback != null) callback(effect.Instance);
-            });
-        }
+			var entry = new Entry { Resource = ResourceStorage.Instance.Get<GameObject>(prefabName) };
+			effects.Add(type, entry);
+			entry.Resource.GetAsset(prefab =>
+			{
+				if (entry.Destroyed || prefab == null || parent == null)
+				{
+					return;
+				}
+				entry.Effect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+				entry.Effect.transform.SetParent(parent, false);
+				entry.Effect.SetActive(!IsHidden(type));
+				if (callback != null)
+				{
+					callback(entry.Effect);
+				}
+			});
+		}
 
-        public void DestroyEffect(Transform parent, EffectType type)
-        {
-            var effect = _effects.Find(e => e.Parent == parent && e.Type == type);
-            if (effect == null) return;
+		public void DestroyEffect(Transform parent, EffectType type)
+		{
+			Dictionary<EffectType, Entry> effects;
+			Entry entry;
+			if (parent == null || !_effects.TryGetValue(parent, out effects) || !effects.TryGetValue(type, out entry))
+			{
+				return;
+			}
+			effects.Remove(type);
+			if (effects.Count == 0)
+			{
+				_effects.Remove(parent);
+			}
+			Destroy(entry);
+		}
 
-            _effects.Remove(effect);
-            Release(effect);
-        }
+		/// <summary>
+		/// Shows or hides every effect of the type, and the ones created later.
+		/// </summary>
+		public void ShowEffects(bool show, EffectType type)
+		{
+			_hidden[type] = !show;
+			foreach (var effects in _effects.Values)
+			{
+				Entry entry;
+				if (effects.TryGetValue(type, out entry) && entry.Effect != null)
+				{
+					entry.Effect.SetActive(show);
+				}
+			}
+		}
 
-        /// <summary>
-        /// Shows or hides every effect of the type, and the ones created after.
-        /// </summary>
-        public void ShowEffects(bool show, EffectType type)
-        {
-            _shown[type] = show;
-            foreach (var effect in _effects)
-            {
-                if (effect.Type == type && effect.Instance != null) effect.Instance.SetActive(show);
-            }
-        }
+		public void Dispose()
+		{
+			foreach (var effects in _effects.Values)
+			{
+				foreach (var entry in effects.Values)
+				{
+					Destroy(entry);
+				}
+			}
+			_effects.Clear();
+		}
 
-        public void Dispose()
-        {
-            foreach (var effect in _effects) Release(effect);
-            _effects.Clear();
-        }
+		private bool IsHidden(EffectType type)
+		{
+			bool hidden;
+			return _hidden.TryGetValue(type, out hidden) && hidden;
+		}
 
-        private static void Release(Effect effect)
-        {
-            if (effect.Instance != null) UnityEngine.Object.Destroy(effect.Instance);
-            if (effect.Resource != null) effect.Resource.Dispose();
-        }
-    }
+		private static void Destroy(Entry entry)
+		{
+			entry.Destroyed = true;
+			if (entry.Effect != null)
+			{
+				UnityEngine.Object.Destroy(entry.Effect);
+			}
+			entry.Resource.Dispose();
+		}
+	}
 }
