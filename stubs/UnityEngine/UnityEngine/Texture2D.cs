@@ -50,6 +50,17 @@ namespace UnityEngine
 			_pixels = (Color[])colors.Clone();
 		}
 
+		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+		{
+			for (int j = 0; j < blockHeight; j++)
+			{
+				for (int i = 0; i < blockWidth; i++)
+				{
+					SetPixel(x + i, y + j, colors[j * blockWidth + i]);
+				}
+			}
+		}
+
 		public void SetPixels32(Color32[] colors)
 		{
 			_pixels = colors.Select(c => (Color)c).ToArray();

@@ -42,6 +42,7 @@ namespace Rambo.Views.Common
 		void Destroy();
 
 	    IMapItemModel Model { get; }
+	    Transform transform { get; }
 
         void StartLevitation();
 		void StopLevitation();

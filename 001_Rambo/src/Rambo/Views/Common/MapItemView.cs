@@ -759,6 +759,34 @@ namespace Rambo.Views.Common
             UpdateBoostEffect();
         }
 
+        private readonly Dictionary<Renderer, Material> _unboostedMaterials = new Dictionary<Renderer, Material>();
+
+        /// <summary>
+        /// While heroes boost the item, its model's renderers show the settings' boosted material;
+        /// their own materials come back when no hero boosts it.
+        /// </summary>
+        private void UpdateBoostEffect()
+        {
+            if (_mapObject == null) return;
+
+            bool boosted = _boostingHeroes != null && _boostingHeroes.Length > 0;
+            var settings = Settings as LocationMapItemSettings;
+            var boostedMaterial = settings != null ? settings.BoostedMaterial : null;
+            foreach (var renderer in _mapObject.GetComponentsInChildren<Renderer>())
+            {
+                if (boosted && boostedMaterial != null)
+                {
+                    if (!_unboostedMaterials.ContainsKey(renderer)) _unboostedMaterials[renderer] = renderer.sharedMaterial;
+                    renderer.sharedMaterial = boostedMaterial;
+                }
+                else if (_unboostedMaterials.ContainsKey(renderer))
+                {
+                    renderer.sharedMaterial = _unboostedMaterials[renderer];
+                }
+            }
+            if (!boosted) _unboostedMaterials.Clear();
+        }
+
         protected virtual string GetObjectNameText()
         {
             return _model.GetObjectNameText();

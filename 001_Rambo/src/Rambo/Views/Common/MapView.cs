@@ -470,7 +470,7 @@ namespace Rambo.Views.Common
                 // Items missing from the boost table lose any boost effect, so each call replaces
                 // the whole boost state.
                 if (items.TryGetValue(key, out boostId))
-                    viewItem.AddBoostedEffect(boostId);
+                    viewItem.AddBoostedEffect(new[] { boostId });
                 else
                     viewItem.RemoveBoostedEffect();
             }
