@@ -33,7 +33,7 @@ namespace Rambo.Models
 		public readonly SkillDef BattleSkillDef;
 		public readonly int Id;
 
-		public HeroModel(Hero data, ISharedLogic logic, DataCenter dataCenter, bool own)
+		public HeroModel(Hero data, ISharedLogic logic, DataCenter dataCenter, bool own = true)
 		{
 			_logic = logic;
 			_dataCenter = dataCenter;

@@ -143,7 +143,7 @@ namespace Rambo.Models
 					ChestDef chestDef = this._sharedLogic.Defs.chests[current3];
 					// The free chest and tutorial chests are skipped here; the free chest enters
 					// once below under the fixed name "free_chest".
-					if (!(freeChestId == current3) && !chestDef.tutorial.GetValueOrDefault())
+					if (!(freeChestId == current3) && !chestDef.tutorial)
 					{
 						MarketManager.Item itemOrCreate2 = this.GetItemOrCreate(dictionary, MarketType.Premium, current3);
 						itemOrCreate2.isLimitedTime = (chestDef.limited != null);

@@ -53,7 +53,7 @@ namespace Rambo.Models
 			if (_onChange != null) _onChange(this);
 		}
 
-		private void OnUnitTrainingCountChanged(Nullable<int> value)
+		private void OnUnitTrainingCountChanged(int value)
 		{
 			trainingCount = value;
 			if (_onChange != null) _onChange(this);

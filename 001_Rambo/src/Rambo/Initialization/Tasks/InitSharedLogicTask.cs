@@ -10,7 +10,7 @@ namespace Rambo.Initialization.Tasks
         /// </summary>
         public void Start()
         {
-            Logic = SharedLogic.Create(_processingQueueProvider.ProcessingQueue);
+            Logic = SharedLogic.SharedLogic.Create(_processingQueueProvider.ProcessingQueue);
 
             if (Complete != null)
             {
