@@ -6,7 +6,7 @@ namespace rambo.modules
 	/// <summary>
 	/// The black market: a set of lots (blackMarketLots) offered for a while
 	/// (blackMarketSettings.refreshPeriod); a refresh before its time costs "real". Lots on sale are
-	/// kept under self.blackMarket.items with the count left.
+	/// kept under self.blackMarketState.items with the count left.
 	/// </summary>
 	public class BlackMarketModule : HxObject
 	{
@@ -24,16 +24,16 @@ namespace rambo.modules
 		public virtual void refreshItems(double time, bool force)
 		{
 			object settings = context.defs._get(new Array(new object[] { "blackMarketSettings" }));
-			object last = context.storage._get(new Array(new object[] { "self", "blackMarket", "refreshTime" }));
-			bool due = last == null || time >= Runtime.toDouble(last) + Runtime.toDouble(Reflect.field(settings, "refreshPeriod"));
+			object next = context.storage._get(new Array(new object[] { "self", "blackMarketState", "autoRefreshTime" }));
+			bool due = next == null || time >= Runtime.toDouble(next);
 			if (!due && !force)
 				throw HaxeException.wrap("wrong time to refresh");
 			if (!due)
 			{
-				object count = context.storage._get(new Array(new object[] { "self", "blackMarket", "refreshCount" }));
+				object count = context.storage._get(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }));
 				int n = count == null ? 0 : Runtime.toInt(count);
 				context.modules.player.spendResources(Reflect.field(settings, "refreshCost"), ResourceChangeReason.BlackMarketRefresh(Std.@string(n + 1)), null);
-				context.storage._set(new Array(new object[] { "self", "blackMarket", "refreshCount" }), n + 1);
+				context.storage._set(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }), n + 1);
 			}
 			object lots = context.defs._get(new Array(new object[] { "blackMarketLots" }));
 			DynamicObject items = new DynamicObject();
@@ -43,19 +43,19 @@ namespace rambo.modules
 				string id = Runtime.toString(ids.__get(i));
 				Reflect.setField(items, id, Reflect.field(Reflect.field(lots, id), "count"));
 			}
-			context.storage._set(new Array(new object[] { "self", "blackMarket", "items" }), items);
-			context.storage._set(new Array(new object[] { "self", "blackMarket", "refreshTime" }), time);
+			context.storage._set(new Array(new object[] { "self", "blackMarketState", "items" }), items);
+			context.storage._set(new Array(new object[] { "self", "blackMarketState", "autoRefreshTime" }), time + Runtime.toDouble(Reflect.field(settings, "refreshPeriod")));
 		}
 
 		public virtual void buyItem(double time, string id, int count, bool spendReal)
 		{
-			object left = context.storage._get(new Array(new object[] { "self", "blackMarket", "items", id }));
+			object left = context.storage._get(new Array(new object[] { "self", "blackMarketState", "items", id }));
 			if (left == null || Runtime.toInt(left) < count)
 				throw HaxeException.wrap("Not enough items on the market");
 			object lot = context.defs._get(new Array(new object[] { "blackMarketLots", id }));
 			context.modules.player.spendResources(ResourceTools.mul(Reflect.field(lot, "cost"), count), ResourceChangeReason.BlackMarketBuying(id), spendReal);
 			context.modules.player.addResources(ResourceTools.mul(Reflect.field(lot, "resources"), count), ResourceChangeReason.BlackMarketBuying(id));
-			context.storage._set(new Array(new object[] { "self", "blackMarket", "items", id }), Runtime.toInt(left) - count);
+			context.storage._set(new Array(new object[] { "self", "blackMarketState", "items", id }), Runtime.toInt(left) - count);
 		}
 	}
 }

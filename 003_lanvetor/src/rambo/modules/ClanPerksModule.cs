@@ -5,7 +5,7 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// The perk trees of the player's clan (clanPerksTrees.&lt;treeId&gt;.packs.&lt;packId&gt;.grades).
-	/// The grades reached are kept under self.clanPerks.&lt;treeId&gt;.&lt;packId&gt;; a pack is
+	/// The grades reached are kept under self.clanPerksTrees.&lt;treeId&gt;.&lt;packId&gt; (the grade index); a pack is
 	/// open when it is a root of its tree or one of its previous packs has a grade.
 	/// </summary>
 	public class ClanPerksModule : HxObject
@@ -26,14 +26,14 @@ namespace rambo.modules
 		/// </summary>
 		public virtual void addInitialTree(object perksTrees)
 		{
-			context.storage._set(new Array(new object[] { "self", "clanPerks" }), perksTrees ?? new DynamicObject());
+			context.storage._set(new Array(new object[] { "self", "clanPerksTrees" }), perksTrees ?? new DynamicObject());
 		}
 
 		public virtual void addGrade(string treeId, string packId, int gradeIndex)
 		{
 			if (!isPackAvailable(treeId, packId, null))
 				throw HaxeException.wrap("Pack " + packId + " is not available");
-			context.storage._set(new Array(new object[] { "self", "clanPerks", treeId, packId }), gradeIndex + 1);
+			context.storage._set(new Array(new object[] { "self", "clanPerksTrees", treeId, packId }), gradeIndex);
 		}
 
 		public virtual object getGrade(string treeId, string packId, int gradeIndex)
@@ -50,11 +50,11 @@ namespace rambo.modules
 			Array roots = (Array)Reflect.field(tree, "rootPackIds");
 			if (roots != null && roots.indexOf(packId, null) >= 0)
 				return true;
-			object reached = trees != null ? Reflect.field(trees, treeId) : context.storage._get(new Array(new object[] { "self", "clanPerks", treeId }));
+			object reached = trees != null ? Reflect.field(trees, treeId) : context.storage._get(new Array(new object[] { "self", "clanPerksTrees", treeId }));
 			Array prev = (Array)context.defs._get(new Array(new object[] { "clanPerksTrees", treeId, "packs", packId, "prefPackIds" }));
 			for (int i = 0; prev != null && reached != null && i < prev.length; i++)
 			{
-				if (Runtime.toInt(Reflect.field(reached, Runtime.toString(prev.__get(i)))) > 0)
+				if (Reflect.hasField(reached, Runtime.toString(prev.__get(i))))
 					return true;
 			}
 			return false;
@@ -62,7 +62,7 @@ namespace rambo.modules
 
 		public virtual void resetAllTrees()
 		{
-			context.storage._set(new Array(new object[] { "self", "clanPerks" }), new DynamicObject());
+			context.storage._set(new Array(new object[] { "self", "clanPerksTrees" }), new DynamicObject());
 		}
 	}
 }

@@ -302,7 +302,7 @@ namespace rambo.modules
 
 		private object getClanDonateLevelDef(int offset)
 		{
-			object stored = context.storage._get(new Array(new object[] { "self", "clanDonate", "exp" }));
+			object stored = context.storage._get(new Array(new object[] { "self", "player", "clanDonateExp" }));
 			int level = clanDonateExpToLevel(stored == null ? 0 : Runtime.toInt(stored)) + offset;
 			Array levels = (Array)context.defs._get(new Array(new object[] { "clanDonateLevels" }));
 			return level < levels.length ? levels.__get(level) : null;
@@ -332,25 +332,31 @@ namespace rambo.modules
 		}
 
 		/// <summary>
-		/// Starts a new daily donation allowance once the last reset is a day old.
+		/// Starts a new donation allowance once clan.clanDonateCooldown has passed since self.clanDonateTime.
 		/// </summary>
 		public virtual void tryResetClanDonateResourcesLimit(double time)
 		{
-			object last = context.storage._get(new Array(new object[] { "self", "clanDonate", "resetTime" }));
-			if (last != null && time - Runtime.toDouble(last) < 8.64E+07)
+			object last = context.storage._get(new Array(new object[] { "self", "clanDonateTime" }));
+			if (last != null && time - Runtime.toDouble(last) < Runtime.toDouble(context.defs._get(new Array(new object[] { "clan", "clanDonateCooldown" }))))
 				return;
-			context.storage._set(new Array(new object[] { "self", "clanDonate", "resetTime" }), time);
-			context.storage._delete(new Array(new object[] { "self", "clanDonate", "donated" }));
+			context.storage._delete(new Array(new object[] { "self", "clanDonateTime" }));
+			context.storage._delete(new Array(new object[] { "self", "clanDonateResources" }));
 		}
 
 		/// <summary>
-		/// Resets the daily donation allowance at once, for "real".
+		/// Resets the donation allowance at once, for "real": clan.clanDonateLimitResetCost by the
+		/// count of such resets (self.clanDonateLimitResets), its last price past the end.
 		/// </summary>
 		public virtual void resetClanDonateResourcesLimitForReal()
 		{
-			object cost = context.defs._get(new Array(new object[] { "clan", "donateResetCost" }));
+			object resets = context.storage._get(new Array(new object[] { "self", "clanDonateLimitResets" }));
+			int count = resets == null ? 0 : Runtime.toInt(resets);
+			Array costs = (Array)context.defs._get(new Array(new object[] { "clan", "clanDonateLimitResetCost" }));
+			object cost = costs.__get(count < costs.length ? count : costs.length - 1);
 			spendResources(haxe.root._DynamicObject.DynamicObject_Impl_.make("real", cost), ResourceChangeReason.ClanDonate, null);
-			context.storage._delete(new Array(new object[] { "self", "clanDonate", "donated" }));
+			context.storage._set(new Array(new object[] { "self", "clanDonateLimitResets" }), count + 1);
+			context.storage._delete(new Array(new object[] { "self", "clanDonateTime" }));
+			context.storage._delete(new Array(new object[] { "self", "clanDonateResources" }));
 		}
 	}
 }
