@@ -581,9 +581,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A new player's state: the client's new-player state file, owned by the player (the
-        /// file may hold it as the server gives it, {self, map}, or as saved locally, {data, maps}),
-        /// or an empty base when there is none. The player's base is the map "base_&lt;userId&gt;".
+        /// A new player's state: the client's new-player state file, saved as {data, maps} and
+        /// turned into the server's shape as the client's local mode does (the first map becomes
+        /// "map", "data" becomes "self"), owned by the player, or an empty base when there is none. The player's base is the map "base_&lt;userId&gt;".
         /// </summary>
         private JsonObject NewState(string userId)
         {
@@ -593,9 +593,9 @@ namespace GameServer
             if (File.Exists(path))
             {
                 var saved = JsonNode.Parse(File.ReadAllText(path), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
-                self = (saved["self"] ?? saved["data"])?.DeepClone() as JsonObject;
+                self = saved["data"]?.DeepClone() as JsonObject;
                 var maps = saved["maps"] as JsonArray;
-                map = (saved["map"] ?? (maps != null && maps.Count > 0 ? maps[0] : null))?.DeepClone() as JsonObject;
+                map = (maps != null && maps.Count > 0 ? maps[0] : null)?.DeepClone() as JsonObject;
             }
             self = self ?? new JsonObject();
             map = map ?? new JsonObject();

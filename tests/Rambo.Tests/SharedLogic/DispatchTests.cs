@@ -10,7 +10,7 @@ namespace Rambo.Tests.SharedLogic
         public void ACommandsChangesKeepTheClientDataInStep()
         {
             var context = LogicFixture.Create();
-            var data = new lanvetor.rambo.gameData.GameData(haxe.Json.parse(System.IO.File.ReadAllText(LogicFixture.AssetPath("States/state/state.json"))));
+            var data = new lanvetor.rambo.gameData.GameData(LogicFixture.NewState());
             int? wood = null;
             data.self.player.resources.ItemChanged += (name, value) => { if (name == "wood") wood = value; };
 

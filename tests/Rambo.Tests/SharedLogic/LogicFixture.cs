@@ -30,8 +30,21 @@ namespace Rambo.Tests.SharedLogic
             context.setDefs(defs);
             lanvetor.ChildClassFactory.defIdToData = Reflect.field(defs, "_defIdToData");
             lanvetor.ChildClassFactory.typeToDef = Reflect.field(defs, "_typeToDef");
-            context.init(haxe.Json.parse(File.ReadAllText(AssetPath("States/state/state.json"))), defs, new Array<object>());
+            context.init(NewState(), defs, new Array<object>());
             return context;
+        }
+
+        /// <summary>
+        /// The shipped state file, saved as {data, maps}, in the server's shape as GetWorldTask's
+        /// local mode turns it: the first map becomes "map", "data" becomes "self".
+        /// </summary>
+        public static object NewState()
+        {
+            object saved = haxe.Json.parse(File.ReadAllText(AssetPath("States/state/state.json")));
+            object state = new haxe.lang.DynamicObject();
+            Reflect.setField(state, "map", ((Array)Reflect.field(saved, "maps")).__get(0));
+            Reflect.setField(state, "self", Reflect.field(saved, "data"));
+            return state;
         }
 
         public static object Execute(rambo.Context context, double time, string name, params object[] args)

@@ -16,7 +16,7 @@ namespace Rambo.Tests.SharedLogic
             Assert.Equal(42, Runtime.toInt(LogicFixture.Get(context, "self", "player", "rating")));
             Assert.Null(LogicFixture.Get(context, "self", "randomSeed"));
 
-            object own = haxe.Json.parse(System.IO.File.ReadAllText(LogicFixture.AssetPath("States/state/state.json")));
+            object own = LogicFixture.NewState();
             context.switchToOther(haxe.Json.parse("{\"map\":{\"id\":\"base_u2\",\"owner\":\"u2\",\"lastItemId\":1,\"items\":{}},\"owner\":{\"userId\":\"u2\"}}"));
 
             Assert.Equal("base_u2", Runtime.toString(LogicFixture.Get(context, "map", "id")));
