@@ -25,6 +25,9 @@ namespace GameServer
         private readonly Dictionary<string, ServerPlayer> _sessions = new Dictionary<string, ServerPlayer>();
         private Thread _thread;
         private int _nextUserId = 1;
+        private int _nextClanId = 1;
+        private int _nextServiceId = 1;
+        private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
         private object _defs;
 
         public GameServerHost(int port, string root)
@@ -269,10 +272,12 @@ namespace GameServer
                 case "payment": return WithSession(f, p => Error("paymentError", "the receipt is not signed by the store"));
                 case "rating": return new JsonArray(RatingOrder().Select(Info).ToArray());
                 case "tournamentRating": return WithSession(f, p => new JsonArray(RatingOrder().Select(q => (JsonNode)q.UserId).ToArray()));
-                case "getClans":
+                case "getClans": return Clans(f);
                 case "getClansTop":
-                case "clanTop": return new JsonArray();
-                case "clanInfo": return Error("commonError", "no clan " + Field(f, "clanId"));
+                case "clanTop": return new JsonArray(_clans.Values.OrderByDescending(c => (int)c["rating"]).Select(c => c.DeepClone()).ToArray());
+                case "clanInfo":
+                    JsonObject clan;
+                    return _clans.TryGetValue(Field(f, "clanId") ?? "", out clan) ? clan.DeepClone() : Error("commonError", "no clan " + Field(f, "clanId"));
                 case "playerInfo": return PlayerInfo(f);
                 case "privateInfo": return WithCredentials(f, p => PrivateInfo(p));
                 case "linkUsers": return LinkUsers(f);
@@ -387,6 +392,7 @@ namespace GameServer
                     player.LastCommandId = id;
                     player.Commands.Add(name);
                     taken++;
+                    CarryOutServices(player, (haxe.root.Array)haxe.root.Reflect.field(result, "changes"));
 
                     var hash = haxe.lang.Runtime.toInt(haxe.root.Reflect.field(result, "hash"));
                     if (hash != (int)item["hash"] && !force)
@@ -400,7 +406,64 @@ namespace GameServer
             {
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
             }
-            return Reply(player, new JsonObject { ["commands"] = taken });
+            var reply = new JsonObject { ["commands"] = taken };
+            if (player.Services.Count > 0)
+            {
+                var services = new JsonArray(player.Services.ToArray());
+                player.Services.Clear();
+                // The results the client stores with its next commands are handed to the server's
+                // logic as well, so that both run those commands on the same pending results.
+                player.Logic.addServices((haxe.root.Array)haxe.Json.parse(services.ToJsonString()));
+                reply["services"] = services;
+            }
+            return Reply(player, reply);
+        }
+
+        /// <summary>
+        /// Carries out the services a command asked for (its CreateService changes) and keeps their
+        /// results for the player's batch reply, as {id, type, data}. Only createClan is served:
+        /// the clan gets its id and is kept, or, when its name is taken, the result is an error.
+        /// </summary>
+        private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
+        {
+            for (int i = 0; changes != null && i < changes.length; i++)
+            {
+                var change = (elravan.core.Change)changes.__get(i);
+                if (change.getTag() != "CreateService" || (string)change.@params.__get(0) != "createClan")
+                {
+                    continue;
+                }
+                var args = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(3), null, null)).AsObject();
+                var clan = args["clan"].AsObject();
+                JsonObject data;
+                if (_clans.Values.Any(c => string.Equals((string)c["name"], (string)clan["name"], StringComparison.OrdinalIgnoreCase)))
+                {
+                    data = new JsonObject { ["error"] = "clanNameTaken" };
+                }
+                else
+                {
+                    clan["id"] = "clan" + _nextClanId++;
+                    _clans[(string)clan["id"]] = clan;
+                    data = new JsonObject { ["result"] = new JsonObject { ["clan"] = clan.DeepClone(), ["spendReal"] = args["spendReal"]?.DeepClone() } };
+                }
+                player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "createClan", ["data"] = data });
+            }
+        }
+
+        /// <summary>
+        /// The clans that pass the client's filters: a part of the name, open, and the player's
+        /// level and rating reaching the clan's minimums.
+        /// </summary>
+        private JsonNode Clans(Dictionary<string, string> f)
+        {
+            var filters = JsonNode.Parse(Field(f, "filters") ?? "{}").AsObject();
+            var name = (string)filters["name"];
+            return new JsonArray(_clans.Values
+                .Where(c => name == null || ((string)c["name"]).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Where(c => filters["open"] == null || (bool)c["open"] == (bool)filters["open"])
+                .Where(c => filters["level"] == null || (int)c["minLevel"] <= (int)filters["level"])
+                .Where(c => filters["rating"] == null || (int)c["minRating"] <= (int)filters["rating"])
+                .Select(c => c.DeepClone()).ToArray());
         }
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)

@@ -51,6 +51,9 @@ namespace GameServer
         /// <summary>How many more server commands find the player's clan locked by another member's operation.</summary>
         public int ClanLockedFor { get; set; }
 
+        /// <summary>Results of the services the player's commands asked for, waiting for the next batch reply.</summary>
+        public List<JsonObject> Services { get; } = new List<JsonObject>();
+
         /// <summary>Dialogs to show the player with the next reply to the player's session.</summary>
         public Queue<JsonObject> Dialogs { get; } = new Queue<JsonObject>();
     }

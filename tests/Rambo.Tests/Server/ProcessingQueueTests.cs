@@ -76,6 +76,46 @@ namespace Rambo.Tests.Server
             Assert.Equal(600, (int)player.State["self"]["player"]["resources"]["wood"]);
         }
 
+        [Fact]
+        public void ACreatedClanComesBackAsAServiceResultAndIsKept()
+        {
+            string userId;
+            SendInitTask init;
+            var queue = _server.OpenSession(out userId, out init);
+            var local = LocalLogic(init);
+            var player = _server.Host.GetPlayer(userId);
+            // Founding a clan needs the dock restored; the new player's base has none, so both
+            // sides are given one.
+            var dock = new Array<object>(new object[] { "self", "levels", "dock" });
+            local.storage._set(dock, 0);
+            player.Logic.storage._set(dock, 0);
+            var completed = new List<IProcessingTask>();
+            queue.BatchTaskComplete += completed.Add;
+
+            queue.AddBatchItem(Run(local, 1, 1000, "createClan", "Wolves", "We hunt", true, 0, 0, 1, false));
+            ServerFixture.RunUntil(() => completed.Count == 1);
+
+            // As GameStateManager.UseServices does with a batch reply's services.
+            var services = (Dictionary<string, object>[])completed[0].Response["services"];
+            local.addServices((haxe.root.Array)haxe.Json.parse(JsonWriter.Serialize(services)));
+            queue.SetAutoSending(false);
+            queue.AddBatchItem(Run(local, 2, 2000, "storeServices"));
+            queue.SendBatch(true);
+            queue.SetAutoSending(true);
+            queue.AddBatchItem(Run(local, 3, 2000, "useServiceResult", (string)services[0]["id"]));
+            ServerFixture.RunUntil(() => player.LastCommandId == 3 && completed.Count == 3);
+
+            Assert.Equal("clan1", Runtime.toString(local.storage._get(new Array<object>(new object[] { "self", "clanId" }))));
+            Assert.Equal("clan1", (string)player.State["self"]["clanId"]);
+            var info = new Rambo.Clans.ClanInfoRequest("clan1");
+            bool found = false;
+            info.Complete += r => found = true;
+            info.Start();
+            ServerFixture.RunUntil(() => found);
+            Assert.Equal("Wolves", info.Info.name);
+            Assert.Equal("leader", info.Info.members[userId].role);
+        }
+
         /// <summary>
         /// The shared logic over the state the session opened with, as NativeSharedLogic builds it.
         /// </summary>
