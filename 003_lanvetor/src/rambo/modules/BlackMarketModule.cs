@@ -5,7 +5,7 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// The black market: a set of lots (blackMarketLots) offered for a while
-	/// (blackMarketSettings.refreshPeriod); a refresh before its time costs "real". Lots on sale are
+	/// (blackMarketSettings.refreshPeriod); a refresh before its time costs "real" (blackMarketSettings.forceRefreshCosts by self.blackMarketState.refreshNumber). Lots on sale are
 	/// kept under self.blackMarketState.items with the count left.
 	/// </summary>
 	public class BlackMarketModule : HxObject
@@ -32,7 +32,9 @@ namespace rambo.modules
 			{
 				object count = context.storage._get(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }));
 				int n = count == null ? 0 : Runtime.toInt(count);
-				context.modules.player.spendResources(Reflect.field(settings, "refreshCost"), ResourceChangeReason.BlackMarketRefresh(Std.@string(n + 1)), null);
+				Array costs = (Array)Reflect.field(settings, "forceRefreshCosts");
+				object cost = costs.__get(n < costs.length ? n : costs.length - 1);
+				context.modules.player.spendResources(haxe.root._DynamicObject.DynamicObject_Impl_.make("real", cost), ResourceChangeReason.BlackMarketRefresh(Std.@string(n + 1)), null);
 				context.storage._set(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }), n + 1);
 			}
 			object lots = context.defs._get(new Array(new object[] { "blackMarketLots" }));

@@ -7,8 +7,8 @@ namespace lanvetor.rambo.defData {
 	public class BlackMarketSettings {
 		public BlackMarketSettings(object value) {
 			this._refreshPeriod = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "refreshPeriod", 961938748, true));
-			if (global::haxe.root.Reflect.hasField(value, "refreshCost")) {
-				this._refreshCost = global::haxe.lang.Runtime.getField(value, "refreshCost", 912281032, true);
+			if (global::haxe.root.Reflect.hasField(value, "forceRefreshCosts")) {
+				this._forceRefreshCosts = global::lanvetor.ViewTools.toArray<int>(global::haxe.lang.Runtime.getField(value, "forceRefreshCosts", 1459844150, true), x => global::haxe.lang.Runtime.toInt(x));
 			}
 		}
 		
@@ -22,11 +22,14 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _refreshCost;
+		protected int[] _forceRefreshCosts;
 		
-		public object refreshCost {
+		/// <summary>
+		/// The "real" price of an early refresh by the count of refreshes made; past the end, the last.
+		/// </summary>
+		public int[] forceRefreshCosts {
 			get {
-				return this._refreshCost;
+				return this._forceRefreshCosts;
 			}
 		}
 		
