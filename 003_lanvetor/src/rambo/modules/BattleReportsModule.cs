@@ -5,7 +5,7 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// The player's battle reports (self.battleReports, an array of reports with an id, a type
-	/// and a viewed flag), newest last and at most commonVariables.maxBattleReports of them.
+	/// and a viewed flag), newest last and at most commonVariables.maxBattleReportsCount of them.
 	/// </summary>
 	public class BattleReportsModule : HxObject
 	{
@@ -41,7 +41,7 @@ namespace rambo.modules
 		{
 			Array reports = (Array)elravan.core.CopyObject.copyObjectDynamic(getReports());
 			reports.push(report);
-			object max = context.defs._get(new Array(new object[] { "commonVariables", "maxBattleReports" }));
+			object max = context.defs._get(new Array(new object[] { "commonVariables", "maxBattleReportsCount" }));
 			while (max != null && reports.length > Runtime.toInt(max))
 				reports.shift();
 			context.storage._set(new Array(new object[] { "self", "battleReports" }), reports);

@@ -52,13 +52,12 @@ namespace rambo.modules
 			object rewards = Reflect.field(pack, "rewards");
 			if (rewards != null && Reflect.hasField(rewards, "resources"))
 				context.modules.player.addResources(Reflect.field(rewards, "resources"), ResourceChangeReason.Offer(packId));
-			context.storage._set(new Array(new object[] { "self", "offers", "lastPackBought", Runtime.toString(Reflect.field(pack, "tier")) }), packId);
 		}
 
 		public virtual void clearLastPackBought(string productValueId)
 		{
-			if (context.storage._get(new Array(new object[] { "self", "offers", "lastPackBought", productValueId })) != null)
-				context.storage._delete(new Array(new object[] { "self", "offers", "lastPackBought", productValueId }));
+			if (context.storage._get(new Array(new object[] { "self", "offers", "lastPacksBought", productValueId })) != null)
+				context.storage._delete(new Array(new object[] { "self", "offers", "lastPacksBought", productValueId }));
 		}
 
 		/// <summary>
