@@ -22,6 +22,27 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void InviteRewardsAreClaimedOnceEachWhenEarned()
+        {
+            var context = LogicFixture.Create();
+            var queries = new rambo.Queries(context);
+            // Friend a reached invites.rewardLevel, friend b only registered.
+            context.storage._set(new Array<object>(new object[] { "self", "invites" }), haxe.Json.parse("{\"users\":{\"a\":1,\"b\":0},\"claimedRewards\":[],\"inviters\":[]}"));
+            Assert.Equal(1, queries.getRegisterRewardCount());
+            Assert.Equal(1, queries.getLevelRewardCount());
+
+            LogicFixture.Execute(context, 1000, "claimRegisterReward", 0);
+            LogicFixture.Execute(context, 2000, "claimLevelReward", "a");
+
+            Assert.Equal(80, LogicFixture.Resource(context, "real"));
+            Assert.Equal(2, Runtime.toInt(LogicFixture.Get(context, "self", "invites", "users", "a")));
+            Assert.Equal(0, queries.getRegisterRewardCount() + queries.getLevelRewardCount());
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 3000, "claimRegisterReward", 0));
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 3000, "claimRegisterReward", 1));
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 3000, "claimLevelReward", "b"));
+        }
+
+        [Fact]
         public void QueriesReadLevelsPricesAndLimitsFromTheState()
         {
             var context = LogicFixture.Create();
