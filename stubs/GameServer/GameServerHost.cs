@@ -29,6 +29,8 @@ namespace GameServer
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
         private object _defs;
+        private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
+        private readonly Dictionary<string, string> _distinctIds = new Dictionary<string, string>();
 
         public GameServerHost(int port, string root)
         {
@@ -97,6 +99,42 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The bodies posted so far to a reporting endpoint ("mellano" statistics events, "crashReport" logs),
+        /// oldest first, each with its query string before a newline.
+        /// </summary>
+        public List<string> Reports(string path)
+        {
+            lock (_sync)
+            {
+                return _reports.Where(r => r.Key == path).Select(r => r.Value).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Records a report; a statistics request for the player's distinct id gets one, the same for each app user id.
+        /// </summary>
+        private JsonNode Report(string path, string query, string report)
+        {
+            lock (_sync)
+            {
+                _reports.Add(new KeyValuePair<string, string>(path, query + "\n" + report));
+                var request = path == "mellano" ? JsonNode.Parse(report) as JsonObject : null;
+                if (request == null || !request.ContainsKey("get_distinct_id"))
+                {
+                    return new JsonObject();
+                }
+                var userId = (string)request["get_distinct_id"]["app_user_id"] ?? string.Empty;
+                string distinctId;
+                if (!_distinctIds.TryGetValue(userId, out distinctId))
+                {
+                    distinctId = Guid.NewGuid().ToString("N");
+                    _distinctIds[userId] = distinctId;
+                }
+                return new JsonObject { ["distinct_id"] = distinctId };
+            }
+        }
+
         /// <summary>A dialog the server sends with its next reply to the player's session.</summary>
         public void QueueDialog(string userId, string dialogJson)
         {
@@ -131,9 +169,21 @@ namespace GameServer
             try
             {
                 var path = context.Request.Url.AbsolutePath.Trim('/');
+                JsonNode answer = null;
+                if (path == "mellano" || path == "crashReport")
+                {
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        answer = Report(path, context.Request.Url.Query.TrimStart('?'), reader.ReadToEnd());
+                    }
+                }
                 var fields = ReadFields(context.Request);
                 byte[] file;
-                if (TryServeFile(path, out file))
+                if (answer != null)
+                {
+                    body = Encoding.UTF8.GetBytes(answer.ToJsonString());
+                }
+                else if (TryServeFile(path, out file))
                 {
                     body = file;
                     if (file == null)
@@ -294,7 +344,7 @@ namespace GameServer
             var routes = new JsonObject();
             foreach (var name in new[] { "batch", "init", "register", "createLink", "checkLink", "getLinks", "playerInfo", "privateInfo",
                 "rating", "manifest", "assetsManifest", "status", "switchRoom", "payment", "linkUsers", "getReplay", "tournamentRating",
-                "getClans", "getClansTop", "clanInfo", "clanTop", "serverCommand" })
+                "getClans", "getClansTop", "clanInfo", "clanTop", "serverCommand", "mellano", "crashReport" })
             {
                 routes[name + "Url"] = BaseUrl + "/" + name;
             }
