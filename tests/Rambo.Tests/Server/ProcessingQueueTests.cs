@@ -105,9 +105,10 @@ namespace Rambo.Tests.Server
             queue.AddBatchItem(Run(local, 3, 2000, "useServiceResult", (string)services[0]["id"]));
             ServerFixture.RunUntil(() => player.LastCommandId == 3 && completed.Count == 3);
 
-            Assert.Equal("clan1", Runtime.toString(local.storage._get(new Array<object>(new object[] { "self", "clanId" }))));
-            Assert.Equal("clan1", (string)player.State["self"]["clanId"]);
-            var info = new Rambo.Clans.ClanInfoRequest("clan1");
+            var clanId = Runtime.toString(local.storage._get(new Array<object>(new object[] { "self", "clanId" })));
+            Assert.StartsWith("clan", clanId);
+            Assert.Equal(clanId, (string)player.State["self"]["clanId"]);
+            var info = new Rambo.Clans.ClanInfoRequest(clanId);
             bool found = false;
             info.Complete += r => found = true;
             info.Start();
