@@ -1,24 +1,22 @@
-using System;
-
-namespace lanvetor.rambo.defData {
+using haxe.root;
+using haxe.lang;
+namespace lanvetor.rambo.defData{
 	/// <summary>
-	/// Map item whose levels are all built as ClanClubLevelDef.
+	/// Clan club definition, where clan perks are researched; its levels are ClanClubLevelDef entries.
 	/// </summary>
-	public class ClanClubDef : MapItemDef {
-		public ClanClubDef(object value) : base(value) {
+	public class ClanClubDef : MapItemDef{
+		public ClanClubDef(object value) : base(((object) (value) )){
 		}
 		
-		
-		protected override MapItemLevelDef[] _init_levels(object value) {
-			haxe.root.Array _g = ((haxe.root.Array) (value) );
-			int _g1 = _g.length;
-			ClanClubLevelDef[] _g2 = new ClanClubLevelDef[_g1];
-			while (_g1-- > 0){
-				_g2[_g1] = new ClanClubLevelDef(_g.__get(_g1));
+		protected override MapItemLevelDef[] _init_levels(object value){
+			Array a = ((Array) (value) );
+			ClanClubLevelDef[] levels = new ClanClubLevelDef[a.length];
+			for (int i = 0; i < a.length; i++) {
+				levels[i] = new ClanClubLevelDef(((object) (a.__get(i)) ));
 			}
-			return ((MapItemLevelDef[]) (_g2) );
+			return ((MapItemLevelDef[]) ((object) (levels)) );
 		}
-		
 		
 	}
+	
 }

@@ -1,13 +1,11 @@
-using System;
-
-namespace lanvetor.rambo.defData {
+namespace lanvetor.rambo.defData{
 	/// <summary>
-	/// Level of the clan club; it adds nothing to MapItemLevelDef.
+	/// A level of the clan club.
 	/// </summary>
-	public class ClanClubLevelDef : MapItemLevelDef {
-		public ClanClubLevelDef(object value) : base(value) {
+	public class ClanClubLevelDef : MapItemLevelDef{
+		public ClanClubLevelDef(object value) : base(((object) (value) )){
 		}
 		
-		
 	}
+	
 }
