@@ -8,6 +8,7 @@ namespace Rambo.Gui.Controllers {
     using Rambo.Utils;
     using Rambo.Utils.GuiEffect;
     using JsonFx.Json;
+    using lanvetor.rambo.gameData;
     using Elravan.Common.Resources;
     using Elravan.Gui;
     using Elravan.Locale;

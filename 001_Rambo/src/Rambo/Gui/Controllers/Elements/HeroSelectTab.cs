@@ -1,6 +1,7 @@
 using Elravan.Gui;
 using Elravan.Locale;
 using Rambo.Utils;
+using Rambo.Models;
 using Rambo.Utils.GuiEffect;
 using UnityEngine;
 using UnityEngine.UI;
