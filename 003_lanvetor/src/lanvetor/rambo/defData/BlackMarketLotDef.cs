@@ -7,7 +7,7 @@ namespace lanvetor.rambo.defData {
 	public class BlackMarketLotDef {
 		public BlackMarketLotDef(object value) {
 			if (global::haxe.root.Reflect.hasField(value, "id")) {
-				this._id = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "id", 23515, true));
+				this._id = new global::lanvetor.rambo.defData.BlackMarketLotDef_id(global::haxe.lang.Runtime.getField(value, "id", 23515, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "resources")) {
 				this._resources = global::haxe.lang.Runtime.getField(value, "resources", 967890917, true);
@@ -16,10 +16,10 @@ namespace lanvetor.rambo.defData {
 				this._cost = global::haxe.lang.Runtime.getField(value, "cost", 1103412813, true);
 			}
 			if (global::haxe.root.Reflect.hasField(value, "resourcesCost")) {
-				this._resourcesCost = global::haxe.lang.Runtime.getField(value, "resourcesCost", 2143885522, true);
+				this._resourcesCost = toCounts(global::haxe.lang.Runtime.getField(value, "resourcesCost", 2143885522, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "reputationCost")) {
-				this._reputationCost = global::haxe.lang.Runtime.getField(value, "reputationCost", 1278667558, true);
+				this._reputationCost = toCounts(global::haxe.lang.Runtime.getField(value, "reputationCost", 1278667558, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "count")) {
 				this._count = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "count", 1248019663, true));
@@ -27,9 +27,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected string _id;
+		protected global::lanvetor.rambo.defData.BlackMarketLotDef_id _id;
 		
-		public string id {
+		public global::lanvetor.rambo.defData.BlackMarketLotDef_id id {
 			get {
 				return this._id;
 			}
@@ -54,18 +54,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _resourcesCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _resourcesCost;
 		
-		public object resourcesCost {
+		public global::System.Collections.Generic.Dictionary<string, int> resourcesCost {
 			get {
 				return this._resourcesCost;
 			}
 		}
 		
 		
-		protected object _reputationCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _reputationCost;
 		
-		public object reputationCost {
+		public global::System.Collections.Generic.Dictionary<string, int> reputationCost {
 			get {
 				return this._reputationCost;
 			}
@@ -78,6 +78,22 @@ namespace lanvetor.rambo.defData {
 			get {
 				return this._count;
 			}
+		}
+		
+		
+		/// <summary>
+		/// Reads a resource or reputation price object into amounts by name.
+		/// </summary>
+		protected static global::System.Collections.Generic.Dictionary<string, int> toCounts(object value) {
+			global::System.Collections.Generic.Dictionary<string, int> counts = new global::System.Collections.Generic.Dictionary<string, int>();
+			global::haxe.root.Array keys = global::haxe.root.Reflect.fields(value);
+			int index = 0;
+			while (index < keys.length) {
+				string key = global::haxe.lang.Runtime.toString(keys.__get(index));
+				index++;
+				counts.Add(key, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(value, key)));
+			}
+			return counts;
 		}
 		
 		

@@ -24,8 +24,12 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "squadSpeedPercent")) {
 				this._squadSpeedPercent = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "squadSpeedPercent", 1082569688, true));
 			}
+			this._attackTime = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "attackTime", 119764981, true));
 			if (global::haxe.root.Reflect.hasField(value, "burst")) {
-				this._burst = global::haxe.lang.Runtime.getField(value, "burst", 988919200, true);
+				this._burst = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "burst", 988919200, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "burstReload")) {
+				this._burstReload = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "burstReload", 1753576729, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "boost")) {
 				this._boost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
@@ -111,11 +115,29 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _burst;
+		protected int _attackTime;
 		
-		public object burst {
+		public int attackTime {
+			get {
+				return this._attackTime;
+			}
+		}
+		
+		
+		protected int? _burst;
+		
+		public int? burst {
 			get {
 				return this._burst;
+			}
+		}
+		
+		
+		protected int? _burstReload;
+		
+		public int? burstReload {
+			get {
+				return this._burstReload;
 			}
 		}
 		
