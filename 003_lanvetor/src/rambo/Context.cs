@@ -144,6 +144,21 @@ namespace rambo
 				this.services.addServices(services);
 			}
 			
+			this.updateResourceLimits();
+			this.storage.changes = new global::haxe.root.Array<object>();
+		}
+		
+		
+		/// <summary>
+		/// Keeps self.resourceLimits up to date while the player is on the own map (the limits
+		/// are summed over the map's items).
+		/// </summary>
+		private void updateResourceLimits()
+		{
+			if (this.storage._get(new global::haxe.root.Array<object>(new object[]{"owner"})) == null)
+			{
+				this.modules.player.updateResourceLimits();
+			}
 		}
 		
 		
@@ -169,6 +184,7 @@ namespace rambo
 			try
 			{
 				result = this.commands.execute(name, args);
+				this.updateResourceLimits();
 				this.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "options", "lastCommandId"}), id);
 			}
 			catch (Exception)

@@ -96,5 +96,19 @@ namespace Rambo.Tests.SharedLogic
             Assert.Equal(before, haxe.Json.stringify(context.storage.data, null, null));
             Assert.Null(LogicFixture.Get(context, "self", "units", "sniper"));
         }
+
+        [Fact]
+        public void ResourceLimitsAreStoredAndRaisedWhenAStorageIsFinished()
+        {
+            var context = LogicFixture.Create();
+            Assert.Equal(5000, Runtime.toInt(LogicFixture.Get(context, "self", "resourceLimits", "wood")));
+            Assert.Null(LogicFixture.Get(context, "self", "resourceLimits", "real"));
+
+            LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
+            object result = LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+
+            Assert.Equal(5500, Runtime.toInt(LogicFixture.Get(context, "self", "resourceLimits", "wood")));
+            Assert.Contains("Set self.resourceLimits.wood", (string)Reflect.field(result, "changesDescription"));
+        }
     }
 }

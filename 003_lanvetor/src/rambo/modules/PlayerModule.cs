@@ -219,6 +219,29 @@ namespace rambo.modules
 		}
 
 		/// <summary>
+		/// Stores the limit of each resource the player holds under self.resourceLimits (where the
+		/// client and a battle's reward read them), writing only those that changed. "real" has no
+		/// limit and is left out.
+		/// </summary>
+		public virtual void updateResourceLimits()
+		{
+			object resources = context.storage._get(new Array(new object[] { "self", "player", "resources" }));
+			if (resources == null)
+				return;
+			Array names = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(resources);
+			for (int i = 0; i < names.length; i++)
+			{
+				string res = Runtime.toString(names.__get(i));
+				if (res == "real")
+					continue;
+				int limit = getResourceLimit(res);
+				object stored = context.storage._get(new Array(new object[] { "self", "resourceLimits", res }));
+				if (stored == null || Runtime.toInt(stored) != limit)
+					context.storage._set(new Array(new object[] { "self", "resourceLimits", res }), limit);
+			}
+		}
+
+		/// <summary>
 		/// The production rate of a resource summed over the idle generators of the map.
 		/// </summary>
 		public virtual int getResourceRate(string res)
