@@ -10,6 +10,9 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "refreshCost")) {
 				this._refreshCost = global::haxe.lang.Runtime.getField(value, "refreshCost", 912281032, true);
 			}
+			if (global::haxe.root.Reflect.hasField(value, "forceRefreshCosts")) {
+				this._forceRefreshCosts = global::lanvetor.ViewTools.toArray<int>(global::haxe.lang.Runtime.getField(value, "forceRefreshCosts", 1459844150, true), x => global::haxe.lang.Runtime.toInt(x));
+			}
 		}
 		
 		
@@ -27,6 +30,15 @@ namespace lanvetor.rambo.defData {
 		public object refreshCost {
 			get {
 				return this._refreshCost;
+			}
+		}
+		
+		
+		protected int[] _forceRefreshCosts;
+		
+		public int[] forceRefreshCosts {
+			get {
+				return this._forceRefreshCosts;
 			}
 		}
 		

@@ -12,6 +12,9 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "cellId")) {
 				this._cellId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "cellId", 75664925, true));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "id")) {
+				this._id = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "id", 23515, true));
+			}
 		}
 		
 		
@@ -29,6 +32,15 @@ namespace lanvetor.rambo.defData {
 		public string cellId {
 			get {
 				return this._cellId;
+			}
+		}
+		
+		
+		protected string _id;
+		
+		public string id {
+			get {
+				return this._id;
 			}
 		}
 		

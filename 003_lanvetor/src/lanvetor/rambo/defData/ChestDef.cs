@@ -44,6 +44,12 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "rewardUrns")) {
 				this._rewardUrns = global::haxe.lang.Runtime.getField(value, "rewardUrns", 331612913, true);
 			}
+			if (global::haxe.root.Reflect.hasField(value, "prefab")) {
+				this._prefab = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "prefab", 783733380, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "free")) {
+				this._free = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "free", 1136827564, true));
+			}
 		}
 		
 		
@@ -169,6 +175,24 @@ namespace lanvetor.rambo.defData {
 		public object rewardUrns {
 			get {
 				return this._rewardUrns;
+			}
+		}
+		
+		
+		protected string _prefab;
+		
+		public string prefab {
+			get {
+				return this._prefab;
+			}
+		}
+		
+		
+		protected bool? _free;
+		
+		public bool? free {
+			get {
+				return this._free;
 			}
 		}
 		

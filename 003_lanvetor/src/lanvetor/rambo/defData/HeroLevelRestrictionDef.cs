@@ -9,7 +9,12 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "headquarterLevel")) {
 				this._headquarterLevel = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "headquarterLevel", 1504061144, true));
 			}
-			this._maxLevel = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "maxLevel", 478177344, true));
+			if (global::haxe.root.Reflect.hasField(value, "maxLevel")) {
+				this._maxLevel = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "maxLevel", 478177344, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "level")) {
+				this._level = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true));
+			}
 		}
 		
 		
@@ -27,6 +32,15 @@ namespace lanvetor.rambo.defData {
 		public int maxLevel {
 			get {
 				return this._maxLevel;
+			}
+		}
+		
+		
+		protected int _level;
+		
+		public int level {
+			get {
+				return this._level;
 			}
 		}
 		

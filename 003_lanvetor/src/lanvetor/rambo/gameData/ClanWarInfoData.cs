@@ -2,51 +2,93 @@ using System;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// The clan war the player takes part in.
+	/// One clan's side of a clan war in a battle report: its name and logo, its war points, the attacks it used, its wins and the damage done to its carrier (in hundredths of a percent).
 	/// </summary>
 	public class ClanWarInfoData : global::elravan.clientapi.IDispatcher {
 		public ClanWarInfoData(object value) {
-			if (global::haxe.root.Reflect.hasField(value, "warId")) {
-				this._warId = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "warId", 1159953187, true));
+			if (global::haxe.root.Reflect.hasField(value, "name")) {
+				this._name = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "name", 1224700491, true));
 			}
-			if (global::haxe.root.Reflect.hasField(value, "enemyClanId")) {
-				this._enemyClanId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "enemyClanId", 1824470457, true));
+			if (global::haxe.root.Reflect.hasField(value, "logo")) {
+				this._logo = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "logo", 1203216235, true));
 			}
-			if (global::haxe.root.Reflect.hasField(value, "endTime")) {
-				this._endTime = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "endTime", 790726024, true));
+			if (global::haxe.root.Reflect.hasField(value, "warPoint")) {
+				this._warPoint = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "warPoint", 1182880264, true));
 			}
-		}
-		
-		
-		protected int _warId;
-		
-		public event global::System.Action<int> warIdChanged;
-		
-		public int warId {
-			get {
-				return this._warId;
+			if (global::haxe.root.Reflect.hasField(value, "attackUsed")) {
+				this._attackUsed = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "attackUsed", 131350053, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "winRate")) {
+				this._winRate = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "winRate", 1552180508, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "carrierDamage")) {
+				this._carrierDamage = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "carrierDamage", 1411462279, true));
 			}
 		}
 		
 		
-		protected string _enemyClanId;
+		protected string _name;
 		
-		public event global::System.Action<string> enemyClanIdChanged;
+		public event global::System.Action<string> nameChanged;
 		
-		public string enemyClanId {
+		public string name {
 			get {
-				return this._enemyClanId;
+				return this._name;
 			}
 		}
 		
 		
-		protected double _endTime;
+		protected int _logo;
 		
-		public event global::System.Action<double> endTimeChanged;
+		public event global::System.Action<int> logoChanged;
 		
-		public double endTime {
+		public int logo {
 			get {
-				return this._endTime;
+				return this._logo;
+			}
+		}
+		
+		
+		protected int _warPoint;
+		
+		public event global::System.Action<int> warPointChanged;
+		
+		public int warPoint {
+			get {
+				return this._warPoint;
+			}
+		}
+		
+		
+		protected int _attackUsed;
+		
+		public event global::System.Action<int> attackUsedChanged;
+		
+		public int attackUsed {
+			get {
+				return this._attackUsed;
+			}
+		}
+		
+		
+		protected int _winRate;
+		
+		public event global::System.Action<int> winRateChanged;
+		
+		public int winRate {
+			get {
+				return this._winRate;
+			}
+		}
+		
+		
+		protected int _carrierDamage;
+		
+		public event global::System.Action<int> carrierDamageChanged;
+		
+		public int carrierDamage {
+			get {
+				return this._carrierDamage;
 			}
 		}
 		
@@ -55,41 +97,80 @@ namespace lanvetor.rambo.gameData {
 			string key = path.Pop();
 			bool final = path.Count == 0;
 			switch (key) {
-				case "warId": {
+				case "name": {
 					if (final) {
-						this._warId = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
-						if (this.warIdChanged != null) {
-							this.warIdChanged(this._warId);
+						this._name = global::haxe.lang.Runtime.toString(value);
+						if (this.nameChanged != null) {
+							this.nameChanged(this._name);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: warId");
+						throw new global::System.Exception("Invalid change dispatch: name");
 					}
 					return true;
 				}
 				
-				case "enemyClanId": {
+				case "logo": {
 					if (final) {
-						this._enemyClanId = global::haxe.lang.Runtime.toString(value);
-						if (this.enemyClanIdChanged != null) {
-							this.enemyClanIdChanged(this._enemyClanId);
+						this._logo = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.logoChanged != null) {
+							this.logoChanged(this._logo);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: enemyClanId");
+						throw new global::System.Exception("Invalid change dispatch: logo");
 					}
 					return true;
 				}
 				
-				case "endTime": {
+				case "warPoint": {
 					if (final) {
-						this._endTime = ( value == null ? default(double) : global::haxe.lang.Runtime.toDouble(value) );
-						if (this.endTimeChanged != null) {
-							this.endTimeChanged(this._endTime);
+						this._warPoint = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.warPointChanged != null) {
+							this.warPointChanged(this._warPoint);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: endTime");
+						throw new global::System.Exception("Invalid change dispatch: warPoint");
+					}
+					return true;
+				}
+				
+				case "attackUsed": {
+					if (final) {
+						this._attackUsed = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.attackUsedChanged != null) {
+							this.attackUsedChanged(this._attackUsed);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: attackUsed");
+					}
+					return true;
+				}
+				
+				case "winRate": {
+					if (final) {
+						this._winRate = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.winRateChanged != null) {
+							this.winRateChanged(this._winRate);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: winRate");
+					}
+					return true;
+				}
+				
+				case "carrierDamage": {
+					if (final) {
+						this._carrierDamage = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						if (this.carrierDamageChanged != null) {
+							this.carrierDamageChanged(this._carrierDamage);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: carrierDamage");
 					}
 					return true;
 				}

@@ -69,6 +69,9 @@ namespace lanvetor.rambo.gameData {
 			if (global::haxe.root.Reflect.hasField(value, "lastItemId")) {
 				this._lastItemId = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "lastItemId", 1407488708, true));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "mineLevel")) {
+				this._mineLevel = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "mineLevel", 206537201, true));
+			}
 			this._items = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "items", 1108126720, true), (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MapItem>(x, o => global::lanvetor.ChildClassFactory.create<global::lanvetor.rambo.gameData.MapItem>("lanvetor.rambo.gameData.MapItem", o)), default(global::elravan.clientapi.DispatchingDictionary<int, global::lanvetor.rambo.gameData.MapItem, global::lanvetor.rambo.gameData.MapItem>));
 			if (global::haxe.root.Reflect.hasField(value, "builders")) {
 				this._builders = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "builders", 1405410552, true), (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>>));
@@ -119,6 +122,20 @@ namespace lanvetor.rambo.gameData {
 		public string clanId {
 			get {
 				return this._clanId;
+			}
+		}
+		
+		
+		protected int? _mineLevel;
+		
+		public event global::System.Action<int?> mineLevelChanged;
+		
+		/// <summary>
+		/// The level of the mine this map is, null on other maps.
+		/// </summary>
+		public int? mineLevel {
+			get {
+				return this._mineLevel;
 			}
 		}
 		
@@ -219,6 +236,19 @@ namespace lanvetor.rambo.gameData {
 					}
 					else {
 						throw new global::System.Exception("Invalid change dispatch: clanId");
+					}
+					return true;
+				}
+				
+				case "mineLevel": {
+					if (final) {
+						this._mineLevel = global::lanvetor.ViewTools.toNullableInt(value);
+						if (this.mineLevelChanged != null) {
+							this.mineLevelChanged(this._mineLevel);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: mineLevel");
 					}
 					return true;
 				}

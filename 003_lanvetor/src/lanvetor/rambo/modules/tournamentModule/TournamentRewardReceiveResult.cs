@@ -10,6 +10,9 @@ namespace lanvetor.rambo.modules.tournamentModule {
 			if (global::haxe.root.Reflect.hasField(value, "reward")) {
 				this._reward = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "reward", 186260335, true));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "chestId")) {
+				this._chestId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "chestId", 499046652, true));
+			}
 		}
 		
 		
@@ -27,6 +30,15 @@ namespace lanvetor.rambo.modules.tournamentModule {
 		public int reward {
 			get {
 				return this._reward;
+			}
+		}
+		
+		
+		protected string _chestId;
+		
+		public string chestId {
+			get {
+				return this._chestId;
 			}
 		}
 		
