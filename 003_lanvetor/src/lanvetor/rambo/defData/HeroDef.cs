@@ -106,9 +106,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected double _squadSpeedPercent;
+		protected double? _squadSpeedPercent;
 		
-		public double squadSpeedPercent {
+		public double? squadSpeedPercent {
 			get {
 				return this._squadSpeedPercent;
 			}

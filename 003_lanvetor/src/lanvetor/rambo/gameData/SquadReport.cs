@@ -7,7 +7,7 @@ namespace lanvetor.rambo.gameData {
 	public class SquadReport : global::elravan.clientapi.IDispatcher {
 		public SquadReport(object value) {
 			if (global::haxe.root.Reflect.hasField(value, "hero")) {
-				this._hero = global::lanvetor.ViewTools.toNullableInt(global::haxe.lang.Runtime.getField(value, "hero", 1158363130, true));
+				this._hero = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.SquadReport_hero>(global::haxe.lang.Runtime.getField(value, "hero", 1158363130, true), o => new global::lanvetor.rambo.gameData.SquadReport_hero(o));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "squadDef")) {
 				this._squadDef = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "squadDef", 1888449323, true));
@@ -21,11 +21,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::System.Nullable<int> _hero;
+		protected global::lanvetor.rambo.gameData.SquadReport_hero _hero;
 		
-		public event global::System.Action<global::System.Nullable<int>> heroChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.SquadReport_hero> heroChanged;
 		
-		public global::System.Nullable<int> hero {
+		public global::lanvetor.rambo.gameData.SquadReport_hero hero {
 			get {
 				return this._hero;
 			}
@@ -71,13 +71,13 @@ namespace lanvetor.rambo.gameData {
 			switch (key) {
 				case "hero": {
 					if (final) {
-						this._hero = global::lanvetor.ViewTools.toNullableInt(value);
+						this._hero = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.SquadReport_hero>(value, o => new global::lanvetor.rambo.gameData.SquadReport_hero(o));
 						if (this.heroChanged != null) {
 							this.heroChanged(this._hero);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: hero");
+						this._hero.Dispatch(path, value);
 					}
 					return true;
 				}

@@ -39,11 +39,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected int _trainingCount;
+		protected int? _trainingCount;
 		
-		public event global::System.Action<int> trainingCountChanged;
+		public event global::System.Action<int?> trainingCountChanged;
 		
-		public int trainingCount {
+		public int? trainingCount {
 			get {
 				return this._trainingCount;
 			}
@@ -93,7 +93,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "trainingCount": {
 					if (final) {
-						this._trainingCount = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						this._trainingCount = global::lanvetor.ViewTools.toNullableInt(value);
 						if (this.trainingCountChanged != null) {
 							this.trainingCountChanged(this._trainingCount);
 						}
