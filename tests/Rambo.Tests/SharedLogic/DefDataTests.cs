@@ -28,6 +28,7 @@ namespace Rambo.Tests.SharedLogic
             Assert.True(((TrainingGroundLevelDef)data.mapItems["trainingGround"].levels[0]).capacity > 0);
             Assert.Equal(800, data.heroes["commando"].attackTime);
             Assert.Null(data.heroes["commando"].burst);
+            Assert.Equal("damage", data.heroSkills[data.heroes["commando"].skillId].effects[0].unitBoost.stat);
             Assert.IsType<TrainingGround>(lanvetor.ChildClassFactory.create<MapItem>("lanvetor.rambo.gameData.MapItem",
                 haxe.Json.parse("{\"itemId\":7,\"defId\":\"trainingGround\",\"level\":0,\"coords\":{\"x\":2,\"y\":2},\"state\":{\"stateId\":\"idle\",\"startTime\":0,\"endTime\":0}}")));
         }

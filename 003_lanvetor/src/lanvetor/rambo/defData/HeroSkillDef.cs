@@ -9,7 +9,7 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "type")) {
 				this._type = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "type", 1292432058, true));
 			}
-			this._effects = global::lanvetor.ViewTools.toArray<object>(global::haxe.lang.Runtime.getField(value, "effects", 776725698, true), x => x);
+			this._effects = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.defData.HeroSkillEffectDef>(global::haxe.lang.Runtime.getField(value, "effects", 776725698, true), x => new global::lanvetor.rambo.defData.HeroSkillEffectDef(x));
 		}
 		
 		
@@ -22,9 +22,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object[] _effects;
+		protected global::lanvetor.rambo.defData.HeroSkillEffectDef[] _effects;
 		
-		public object[] effects {
+		public global::lanvetor.rambo.defData.HeroSkillEffectDef[] effects {
 			get {
 				return this._effects;
 			}
