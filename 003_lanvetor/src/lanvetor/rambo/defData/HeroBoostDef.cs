@@ -10,6 +10,9 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "bucksCost")) {
 				this._bucksCost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "bucksCost", 623346501, true));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "requiredExp")) {
+				this._requiredExp = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "requiredExp", 231610494, true));
+			}
 		}
 		
 		
@@ -27,6 +30,15 @@ namespace lanvetor.rambo.defData {
 		public int bucksCost {
 			get {
 				return this._bucksCost;
+			}
+		}
+		
+		
+		protected int _requiredExp;
+		
+		public int requiredExp {
+			get {
+				return this._requiredExp;
 			}
 		}
 		

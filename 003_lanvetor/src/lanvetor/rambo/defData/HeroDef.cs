@@ -40,6 +40,18 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "restriction")) {
 				this._restriction = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.defData.RestrictionsDef>(global::haxe.lang.Runtime.getField(value, "restriction", 996864012, true), o => new global::lanvetor.rambo.defData.RestrictionsDef(o));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "moveSpeed")) {
+				this._moveSpeed = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "moveSpeed", 1060136630, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "attackRange")) {
+				this._attackRange = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "attackRange", 198141141, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "partCount")) {
+				this._partCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "partCount", 960536540, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "tooltipText")) {
+				this._tooltipText = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "tooltipText", 1693311824, true));
+			}
 		}
 		
 		
@@ -165,6 +177,42 @@ namespace lanvetor.rambo.defData {
 		public global::lanvetor.rambo.defData.RestrictionsDef restriction {
 			get {
 				return this._restriction;
+			}
+		}
+		
+		
+		protected int _moveSpeed;
+		
+		public int moveSpeed {
+			get {
+				return this._moveSpeed;
+			}
+		}
+		
+		
+		protected int _attackRange;
+		
+		public int attackRange {
+			get {
+				return this._attackRange;
+			}
+		}
+		
+		
+		protected int _partCount;
+		
+		public int partCount {
+			get {
+				return this._partCount;
+			}
+		}
+		
+		
+		protected string _tooltipText;
+		
+		public string tooltipText {
+			get {
+				return this._tooltipText;
 			}
 		}
 		

@@ -10,6 +10,9 @@ namespace lanvetor.rambo.defData {
 				this._heroPart = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "heroPart", 1472908557, true));
 			}
 			this._count = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "count", 1248019663, true));
+			if (global::haxe.root.Reflect.hasField(value, "defId")) {
+				this._defId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "defId", 1461859584, true));
+			}
 		}
 		
 		
@@ -27,6 +30,15 @@ namespace lanvetor.rambo.defData {
 		public int count {
 			get {
 				return this._count;
+			}
+		}
+		
+		
+		protected string _defId;
+		
+		public string defId {
+			get {
+				return this._defId;
 			}
 		}
 		
