@@ -15,6 +15,12 @@ namespace lanvetor.rambo.gameData {
 			if (global::haxe.root.Reflect.hasField(value, "duration")) {
 				this._duration = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "duration", 344854356, true));
 			}
+			if (global::haxe.root.Reflect.hasField(value, "baseReward")) {
+				this._baseReward = new global::lanvetor.rambo.gameData.ContractRewardResult(global::haxe.lang.Runtime.getField(value, "baseReward", 1665817184, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "optionalRewards")) {
+				this._optionalRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.ContractRewardResult>(global::haxe.lang.Runtime.getField(value, "optionalRewards", 1609273956, true), x => new global::lanvetor.rambo.gameData.ContractRewardResult(x));
+			}
 		}
 		
 		
@@ -94,12 +100,50 @@ namespace lanvetor.rambo.gameData {
 					return true;
 				}
 				
+				case "baseReward": {
+					if (final) {
+						this._baseReward = value == null ? null : new global::lanvetor.rambo.gameData.ContractRewardResult(value);
+					}
+					else {
+						this._baseReward.Dispatch(path, value);
+					}
+					return true;
+				}
+				
+				case "optionalRewards": {
+					if (final) {
+						this._optionalRewards = value == null ? null : global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.ContractRewardResult>(value, x => new global::lanvetor.rambo.gameData.ContractRewardResult(x));
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: optionalRewards");
+					}
+					return true;
+				}
+				
 				default: {
 					path.Push(key);
 					return false;
 				}
 			}
 		}
+		
+		protected global::lanvetor.rambo.gameData.ContractRewardResult _baseReward;
+		
+		public global::lanvetor.rambo.gameData.ContractRewardResult baseReward {
+			get {
+				return this._baseReward;
+			}
+		}
+		
+		
+		protected global::lanvetor.rambo.gameData.ContractRewardResult[] _optionalRewards;
+		
+		public global::lanvetor.rambo.gameData.ContractRewardResult[] optionalRewards {
+			get {
+				return this._optionalRewards;
+			}
+		}
+		
 		
 	}
 }
