@@ -10,9 +10,6 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "forceRefreshCosts")) {
 				this._forceRefreshCosts = global::lanvetor.ViewTools.toArray<int>(global::haxe.lang.Runtime.getField(value, "forceRefreshCosts", 1459844150, true), x => global::haxe.lang.Runtime.toInt(x));
 			}
-			if (global::haxe.root.Reflect.hasField(value, "forceRefreshCosts")) {
-				this._forceRefreshCosts = global::lanvetor.ViewTools.toArray<int>(global::haxe.lang.Runtime.getField(value, "forceRefreshCosts", 1459844150, true), x => global::haxe.lang.Runtime.toInt(x));
-			}
 		}
 		
 		
@@ -30,15 +27,6 @@ namespace lanvetor.rambo.defData {
 		/// <summary>
 		/// The "real" price of an early refresh by the count of refreshes made; past the end, the last.
 		/// </summary>
-		public int[] forceRefreshCosts {
-			get {
-				return this._forceRefreshCosts;
-			}
-		}
-		
-		
-		protected int[] _forceRefreshCosts;
-		
 		public int[] forceRefreshCosts {
 			get {
 				return this._forceRefreshCosts;
