@@ -53,6 +53,20 @@ namespace Rambo.Utils
         }
 
         /// <summary>
+        /// A unit's damage per second at a level; units that fire in bursts deal it over a whole
+        /// burst and reload.
+        /// </summary>
+        public static int CalculateDPS(lanvetor.rambo.defData.UnitDef def, int level)
+        {
+            int damage = def.levels[level].damage;
+            if (def.burst.HasValue && def.burst.Value > 0)
+            {
+                return (int)CalculateDPS(damage, def.burst.Value, def.attackTime, def.burstReload.GetValueOrDefault(), null);
+            }
+            return (int)CalculateDPS(damage, def.attackTime, null);
+        }
+
+        /// <summary>
         /// Healing per second of a healing unit at a level; 0 for units that do not heal.
         /// </summary>
         public static int CalculateHPS(lanvetor.rambo.defData.UnitDef def, int level)
