@@ -24,8 +24,12 @@ namespace lanvetor.rambo.defData {
 			if (global::haxe.root.Reflect.hasField(value, "squadSpeedPercent")) {
 				this._squadSpeedPercent = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "squadSpeedPercent", 1082569688, true));
 			}
+			this._attackTime = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "attackTime", 119764981, true));
 			if (global::haxe.root.Reflect.hasField(value, "burst")) {
-				this._burst = global::haxe.lang.Runtime.getField(value, "burst", 988919200, true);
+				this._burst = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "burst", 988919200, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "burstReload")) {
+				this._burstReload = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "burstReload", 1753576729, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "boost")) {
 				this._boost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
@@ -35,6 +39,18 @@ namespace lanvetor.rambo.defData {
 			}
 			if (global::haxe.root.Reflect.hasField(value, "restriction")) {
 				this._restriction = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.defData.RestrictionsDef>(global::haxe.lang.Runtime.getField(value, "restriction", 996864012, true), o => new global::lanvetor.rambo.defData.RestrictionsDef(o));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "moveSpeed")) {
+				this._moveSpeed = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "moveSpeed", 1060136630, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "attackRange")) {
+				this._attackRange = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "attackRange", 198141141, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "partCount")) {
+				this._partCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "partCount", 960536540, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "tooltipText")) {
+				this._tooltipText = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "tooltipText", 1693311824, true));
 			}
 		}
 		
@@ -102,20 +118,38 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected double _squadSpeedPercent;
+		protected double? _squadSpeedPercent;
 		
-		public double squadSpeedPercent {
+		public double? squadSpeedPercent {
 			get {
 				return this._squadSpeedPercent;
 			}
 		}
 		
 		
-		protected object _burst;
+		protected int _attackTime;
 		
-		public object burst {
+		public int attackTime {
+			get {
+				return this._attackTime;
+			}
+		}
+		
+		
+		protected int? _burst;
+		
+		public int? burst {
 			get {
 				return this._burst;
+			}
+		}
+		
+		
+		protected int? _burstReload;
+		
+		public int? burstReload {
+			get {
+				return this._burstReload;
 			}
 		}
 		
@@ -143,6 +177,42 @@ namespace lanvetor.rambo.defData {
 		public global::lanvetor.rambo.defData.RestrictionsDef restriction {
 			get {
 				return this._restriction;
+			}
+		}
+		
+		
+		protected int _moveSpeed;
+		
+		public int moveSpeed {
+			get {
+				return this._moveSpeed;
+			}
+		}
+		
+		
+		protected int _attackRange;
+		
+		public int attackRange {
+			get {
+				return this._attackRange;
+			}
+		}
+		
+		
+		protected int _partCount;
+		
+		public int partCount {
+			get {
+				return this._partCount;
+			}
+		}
+		
+		
+		protected string _tooltipText;
+		
+		public string tooltipText {
+			get {
+				return this._tooltipText;
 			}
 		}
 		
