@@ -101,7 +101,7 @@ namespace Rambo.Gui.Controllers
                 // game state is a location.
                 if(tab.Selected) continue;
 
-                tab.Button.interactable = GameState.IsLocation;
+                tab.Button.interactable = GameStateManager.GameState.IsLocation;
             }
 
             UpdateVideoOfferButton();
@@ -157,7 +157,7 @@ namespace Rambo.Gui.Controllers
             var position = 25f;
 
             // On carrier state only the in-app products are listed.
-            if (!GameState.IsCarrier)
+            if (!GameStateManager.GameState.IsCarrier)
             {
                 var freeChestItem = CreatePremiumItem(ref position);
                 var freeChestId = freeChestItem.InitFreeChestItem(_guiManager, _logic, _dataCenter);
