@@ -12,5 +12,9 @@ namespace Rambo.Battle.Initialization
 		event Action End;
 
 		event Action Error;
+
+		event Action BattleStarted;
+
+		event Action BattleCanceled;
 	}
 }
