@@ -1,0 +1,12 @@
+using Rambo.Models;
+using Rambo.Views.Common;
+
+namespace Rambo.Views
+{
+    /// <summary>
+    /// Map view for the acid gun, with its behaviour all in the generic base.
+    /// </summary>
+    public class AcidGunView : MapItemView<AcidGunModel>
+    {
+    }
+}
