@@ -6,7 +6,8 @@ namespace rambo.modules
 	/// <summary>
 	/// The black market: a set of lots (blackMarketLots) offered for a while
 	/// (blackMarketSettings.refreshPeriod); a refresh before its time costs "real" (blackMarketSettings.forceRefreshCosts by self.blackMarketState.refreshNumber). Lots on sale are
-	/// kept under self.blackMarketState.items with the count left.
+	/// kept under self.blackMarketState.items with the count left. A lot (BlackMarketLotDef) sells its id's
+	/// consumable, hero part or chest for its resourcesCost, to a player holding its reputationCost.
 	/// </summary>
 	public class BlackMarketModule : HxObject
 	{
@@ -55,8 +56,24 @@ namespace rambo.modules
 			if (left == null || Runtime.toInt(left) < count)
 				throw HaxeException.wrap("Not enough items on the market");
 			object lot = context.defs._get(new Array(new object[] { "blackMarketLots", id }));
-			context.modules.player.spendResources(ResourceTools.mul(Reflect.field(lot, "cost"), count), ResourceChangeReason.BlackMarketBuying(id), spendReal);
-			context.modules.player.addResources(ResourceTools.mul(Reflect.field(lot, "resources"), count), ResourceChangeReason.BlackMarketBuying(id));
+			object reputationCost = Reflect.field(lot, "reputationCost");
+			Array types = reputationCost == null ? new Array() : Reflect.fields(reputationCost);
+			for (int i = 0; i < types.length; i++)
+			{
+				object have = context.storage._get(new Array(new object[] { "self", "reputation", types.__get(i) }));
+				if (have == null || Runtime.toInt(have) < Runtime.toInt(Reflect.field(reputationCost, Runtime.toString(types.__get(i)))))
+					throw HaxeException.wrap("Not enough reputation");
+			}
+			object resourcesCost = Reflect.field(lot, "resourcesCost");
+			if (resourcesCost != null)
+				context.modules.player.spendResources(ResourceTools.mul(resourcesCost, count), ResourceChangeReason.BlackMarketBuying(id), spendReal);
+			object item = Reflect.field(lot, "id");
+			if (Reflect.hasField(item, "consumable"))
+				context.modules.heroes.addHeroBoostConsumables(Runtime.toString(Reflect.field(item, "consumable")), count);
+			else if (Reflect.hasField(item, "heroPart"))
+				context.modules.heroes.addHeroParts(Runtime.toString(Reflect.field(item, "heroPart")), count);
+			else if (Reflect.hasField(item, "chest"))
+				context.modules.chests.addChests(Runtime.toString(Reflect.field(item, "chest")), count, ChestAddReason.BlackMarketBuying);
 			context.storage._set(new Array(new object[] { "self", "blackMarketState", "items", id }), Runtime.toInt(left) - count);
 		}
 	}

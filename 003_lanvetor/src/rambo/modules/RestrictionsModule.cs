@@ -5,7 +5,7 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// Checks a restriction of the definitions (player level, headquarters level, tutorial stage
-	/// done, cell opened or captured) against the player's state; a missing restriction is met.
+	/// done, cell opened or captured, the cell named by its {id}) against the player's state; a missing restriction is met.
 	/// </summary>
 	public class RestrictionsModule : HxObject
 	{
@@ -59,11 +59,11 @@ namespace rambo.modules
 				if (!isDone)
 					return "tutorialStageDone";
 			}
-			if (Reflect.hasField(restriction, "openCell") && context.storage._get(new Array(new object[] { "self", "globalMap", "openCells", Runtime.toString(Reflect.field(restriction, "openCell")) })) == null)
+			if (Reflect.hasField(restriction, "openCell") && context.storage._get(new Array(new object[] { "self", "globalMap", "openCells", Runtime.toString(Reflect.field(Reflect.field(restriction, "openCell"), "id")) })) == null)
 				return "openCell";
 			if (Reflect.hasField(restriction, "captureCell"))
 			{
-				object cell = context.storage._get(new Array(new object[] { "self", "globalMap", "openCells", Runtime.toString(Reflect.field(restriction, "captureCell")) }));
+				object cell = context.storage._get(new Array(new object[] { "self", "globalMap", "openCells", Runtime.toString(Reflect.field(Reflect.field(restriction, "captureCell"), "id")) }));
 				if (cell == null || !Runtime.toBool(Reflect.field(cell, "captured")))
 					return "captureCell";
 			}
