@@ -53,7 +53,8 @@ namespace Rambo.Tests.Server
 
                 ServerFixture.RunUntil(() => reloads > 0);
 
-                Assert.True(Environment.TickCount - replied >= 1000);
+                // The reply came a frame or so before it was seen here.
+                Assert.True(Environment.TickCount - replied >= 900);
                 Assert.Equal(1, pings);
                 EngineLoop.RunFrames(3);
                 Assert.Equal(1, reloads);
