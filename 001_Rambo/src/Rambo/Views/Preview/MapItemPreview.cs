@@ -299,6 +299,11 @@ namespace Rambo.Views.Preview
             return _model.GetObjectBonusText();
         }
 
+        protected virtual Dictionary<MapItemMenuLabels.StatKey, float> GetObjectStats()
+        {
+            return null;
+        }
+
         #endregion
 
         void IMapItemView.SetSelected()
