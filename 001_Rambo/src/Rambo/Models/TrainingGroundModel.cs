@@ -157,7 +157,7 @@ namespace Rambo.Models
             UpdateNextUnitTick();
         }
 
-        public PlayerResources CalculateUnitRecruitCost(string unitDefId, bool instant)
+        public PlayerResources CalculateUnitRecruitCost(string unitDefId, bool instant = false)
         {
             return PlayerResources.Create(_sharedLogic.Queries.CalculateUnitRecruitCost(ItemId, unitDefId, instant));
         }
@@ -167,7 +167,7 @@ namespace Rambo.Models
             return CalculateUnitRecruitCost(UnitDefId, instant);
         }
 
-        public void RecruitUnits(string unitDefId, bool spendReal, bool instant)
+        public void RecruitUnits(string unitDefId, bool spendReal, bool instant = false)
         {
             _sharedLogic.Commands.RecruitUnits(ItemId, unitDefId, spendReal, instant);
         }

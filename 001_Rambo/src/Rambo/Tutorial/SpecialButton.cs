@@ -30,6 +30,14 @@ namespace Rambo.Tutorial
 			}
 		}
 
+		/// <summary>
+		/// Names the button for the tutorial, as setting TutorialName does.
+		/// </summary>
+		public void SetButtonName(string buttonName)
+		{
+			TutorialName = buttonName;
+		}
+
 		protected override void Awake()
 		{
 			base.Awake();

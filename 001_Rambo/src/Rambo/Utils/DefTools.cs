@@ -43,13 +43,13 @@ namespace Rambo.Utils
         /// A hero's damage comes from its level and fusion; heroes that fire in bursts deal it
         /// over a whole burst and reload.
         /// </summary>
-        public static float CalculateDPS(HeroDef def, int damage)
+        public static int CalculateDPS(HeroDef def, int damage)
         {
             if (def.burst.HasValue && def.burst.Value > 0)
             {
-                return damage * 1000f / (def.attackTime * def.burst.Value + def.burstReload.GetValueOrDefault());
+                return (int)(damage * 1000f / (def.attackTime * def.burst.Value + def.burstReload.GetValueOrDefault()));
             }
-            return CalculateDPS(damage, def.attackTime, null);
+            return (int)CalculateDPS(damage, def.attackTime, null);
         }
 
         /// <summary>

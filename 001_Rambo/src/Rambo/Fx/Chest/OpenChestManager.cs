@@ -4,6 +4,7 @@ using Rambo.Gui.Controllers;
 using Rambo.Mellano;
 using Rambo.Mellano.Events;
 using static Rambo.Social.FacebookOpenGraph;
+using Rambo.Social;
 using UnityEngine;
 using Rambo.Gui;
 using Rambo.SharedLogic;

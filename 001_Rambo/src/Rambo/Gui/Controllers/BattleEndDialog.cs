@@ -621,7 +621,7 @@ namespace Rambo.Gui.Controllers
 			base.Close();
 		}
 
-		private string GetFormattedMultiplierText(float multiplier)
+		private string GetFormattedMultiplierText(double multiplier)
 		{
 			// Up to two decimals with a comma as separator; 1.5 gives "x1,5".
 			return string.Format("x{0:##.##}", multiplier).Replace('.', ',');

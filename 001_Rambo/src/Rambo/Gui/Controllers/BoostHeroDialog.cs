@@ -112,6 +112,15 @@ namespace Rambo.Gui.Controllers {
 			public int RequairedCount;
 		}
 
+		/// <summary>
+		/// The lab's sections, in the order of the dialog's tabs: boosting with powerups, and
+		/// fusing with the weapon development materials.
+		/// </summary>
+		public enum MercLabType {
+			PowerupCategory,
+			WeaponDevelopmentDepartment
+		}
+
 		private enum State {
 			NoHero,
 			InvalidHero,
@@ -382,6 +391,10 @@ namespace Rambo.Gui.Controllers {
 			}
 
 			UpdateSortedHeroesList();
+		}
+
+		public void Init(int? heroId, MercLabType labType) {
+			Init(heroId, (int) labType);
 		}
 
 		public void Init(int? heroId, int tabIndx = 0) {

@@ -12,7 +12,7 @@ using lanvetor.rambo.gameData;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Elravan.Locale;
+using Locale = Elravan.Locale;
 
 namespace Rambo.Gui.Controllers {
 	/// <summary>

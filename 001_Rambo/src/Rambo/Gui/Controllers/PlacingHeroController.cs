@@ -85,7 +85,7 @@ namespace Rambo.Gui.Controllers
 				maxHeroesCount = dataCenter.MapModel.GetMapItemsLimit("heroPlace");
 			else
 				if (targetHeroActionData.CellId != null)
-					maxHeroesCount = sharedLogic.Defs.globalMap.cells[targetHeroActionData.CellId].heroLimit;
+					maxHeroesCount = ((GlobalMapCellMineDef) sharedLogic.Defs.globalMap.cells[targetHeroActionData.CellId]).heroLimit;
 				else
 					if (heroPlaceModel)
 						maxHeroesCount = 1;

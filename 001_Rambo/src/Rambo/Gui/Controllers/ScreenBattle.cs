@@ -507,7 +507,7 @@ namespace Rambo.Gui.Controllers {
             // the first attempt of any kind.
             _anyActionExecuted = true;
             
-            if (result == BattleActionClickResult.Ok)
+            if (result == BattleActionClickResult.Success)
             {
                 switch (tool.Name)
                 {

@@ -402,7 +402,7 @@ namespace Rambo.Gui.Controllers {
         private PlayerResources GetSpeedUpCost() {
             // Remaining time is rounded up to whole seconds before display, so 2,300 ms left shows
             // as 3 seconds and the timer reaches zero only when the training has actually ended.
-            int duration = Mathf.CeilToInt((_trainingGround.State.endTime - _logic.TimeProvider.GetTime()) / 1000f) * 1000;
+            int duration = Mathf.CeilToInt((float) ((_trainingGround.State.endTime - _logic.TimeProvider.GetTime()) / 1000f)) * 1000;
             _trainingTimer.Init(_spriteMap.GetSprite("time"), Converter.MsToFormatedString(duration));
 
             return _trainingGround.GetTrainingSpeedUpCost();

@@ -18,6 +18,11 @@ namespace Rambo.Gui.Data
             Color = Converter.HexToColor(color);
         }
 
+        protected InfoDetailsIncreaseData(string value, TintedIcon.TintColor color)
+            : this(value, (int) color)
+        {
+        }
+
         public virtual string Hint
         {
             get { return null; }

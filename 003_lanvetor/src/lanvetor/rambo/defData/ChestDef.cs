@@ -15,10 +15,10 @@ namespace lanvetor.rambo.defData {
 				this._smallIcon = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "smallIcon", 1827435488, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "buyCost")) {
-				this._buyCost = global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true);
+				this._buyCost = toCounts(global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packCost")) {
-				this._packCost = global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true);
+				this._packCost = toCounts(global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packAmount")) {
 				this._packAmount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "packAmount", 396330385, true));
@@ -39,7 +39,7 @@ namespace lanvetor.rambo.defData {
 				this._rewardCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "rewardCount", 1485948640, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "rewardCategories")) {
-				this._rewardCategories = global::haxe.lang.Runtime.getField(value, "rewardCategories", 2097871659, true);
+				this._rewardCategories = toCategories(global::haxe.lang.Runtime.getField(value, "rewardCategories", 2097871659, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "rewardUrns")) {
 				this._rewardUrns = global::haxe.lang.Runtime.getField(value, "rewardUrns", 331612913, true);
@@ -89,18 +89,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _buyCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _buyCost;
 		
-		public object buyCost {
+		public global::System.Collections.Generic.Dictionary<string, int> buyCost {
 			get {
 				return this._buyCost;
 			}
 		}
 		
 		
-		protected object _packCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _packCost;
 		
-		public object packCost {
+		public global::System.Collections.Generic.Dictionary<string, int> packCost {
 			get {
 				return this._packCost;
 			}
@@ -161,9 +161,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _rewardCategories;
+		protected global::System.Collections.Generic.Dictionary<string, global::lanvetor.rambo.defData.ChestRewardCategory[]> _rewardCategories;
 		
-		public object rewardCategories {
+		public global::System.Collections.Generic.Dictionary<string, global::lanvetor.rambo.defData.ChestRewardCategory[]> rewardCategories {
 			get {
 				return this._rewardCategories;
 			}
@@ -194,6 +194,43 @@ namespace lanvetor.rambo.defData {
 			get {
 				return this._free;
 			}
+		}
+		
+		
+		/// <summary>
+		/// Reads a price object into amounts by resource name.
+		/// </summary>
+		protected static global::System.Collections.Generic.Dictionary<string, int> toCounts(object value) {
+			global::System.Collections.Generic.Dictionary<string, int> counts = new global::System.Collections.Generic.Dictionary<string, int>();
+			global::haxe.root.Array keys = global::haxe.root.Reflect.fields(value);
+			int index = 0;
+			while (index < keys.length) {
+				string key = global::haxe.lang.Runtime.toString(keys.__get(index));
+				index++;
+				counts.Add(key, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(value, key)));
+			}
+			return counts;
+		}
+		
+		
+		/// <summary>
+		/// Reads the reward categories: category name to its entries.
+		/// </summary>
+		protected static global::System.Collections.Generic.Dictionary<string, global::lanvetor.rambo.defData.ChestRewardCategory[]> toCategories(object value) {
+			global::System.Collections.Generic.Dictionary<string, global::lanvetor.rambo.defData.ChestRewardCategory[]> categories = new global::System.Collections.Generic.Dictionary<string, global::lanvetor.rambo.defData.ChestRewardCategory[]>();
+			global::haxe.root.Array keys = global::haxe.root.Reflect.fields(value);
+			int index = 0;
+			while (index < keys.length) {
+				string key = global::haxe.lang.Runtime.toString(keys.__get(index));
+				index++;
+				global::haxe.root.Array entries = (global::haxe.root.Array) global::haxe.root.Reflect.field(value, key);
+				global::lanvetor.rambo.defData.ChestRewardCategory[] list = new global::lanvetor.rambo.defData.ChestRewardCategory[entries.length];
+				for (int i = 0; i < entries.length; i++) {
+					list[i] = new global::lanvetor.rambo.defData.ChestRewardCategory(entries.__get(i));
+				}
+				categories.Add(key, list);
+			}
+			return categories;
 		}
 		
 		

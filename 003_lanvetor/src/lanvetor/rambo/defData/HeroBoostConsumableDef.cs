@@ -18,7 +18,9 @@ namespace lanvetor.rambo.defData {
 				this._largeIcon = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "largeIcon", 894124244, true));
 			}
 			this._type = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "type", 1292432058, true));
-			this._exp = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "exp", 5049501, true));
+			if (global::haxe.root.Reflect.hasField(value, "exp")) {
+				this._exp = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "exp", 5049501, true));
+			}
 			if (global::haxe.root.Reflect.hasField(value, "sellCost")) {
 				this._sellCost = global::haxe.lang.Runtime.getField(value, "sellCost", 605071103, true);
 			}
@@ -82,9 +84,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected int _exp;
+		protected int? _exp;
 		
-		public int exp {
+		public int? exp {
 			get {
 				return this._exp;
 			}

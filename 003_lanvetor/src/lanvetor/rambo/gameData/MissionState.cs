@@ -2,7 +2,7 @@ using System;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// A current mission: its definition, stage, chosen reputation and quest counts.
+	/// A current mission: its definition, stage, chosen reputation and, per stage, the quest of each reputation type.
 	/// </summary>
 	public class MissionState : global::elravan.clientapi.IDispatcher {
 		public MissionState(object value) {
@@ -12,7 +12,7 @@ namespace lanvetor.rambo.gameData {
 				this._currentStageReputationType = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "currentStageReputationType", 857092664, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "questStates")) {
-				this._questStates = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+				this._questStates = toQuestStates(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "seen")) {
 				this._seen = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "seen", 1280345467, true));
@@ -65,11 +65,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _questStates;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] _questStates;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> questStatesChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[]> questStatesChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> questStates {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] questStates {
 			get {
 				return this._questStates;
 			}
@@ -176,13 +176,20 @@ namespace lanvetor.rambo.gameData {
 				
 				case "questStates": {
 					if (final) {
-						this._questStates = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+						this._questStates = toQuestStates(value);
 						if (this.questStatesChanged != null) {
 							this.questStatesChanged(this._questStates);
 						}
 					}
 					else {
-						((global::elravan.clientapi.IDispatcher) (this._questStates)).Dispatch(path, value);
+						// The next segment is the stage index; a change of a whole stage replaces it.
+						int stage = int.Parse(path.Pop());
+						if (path.Count == 0) {
+							this._questStates[stage] = toStage(value);
+						}
+						else {
+							((global::elravan.clientapi.IDispatcher) (this._questStates[stage])).Dispatch(path, value);
+						}
 					}
 					return true;
 				}
@@ -258,6 +265,19 @@ namespace lanvetor.rambo.gameData {
 				}
 			}
 		}
+		
+		/// <summary>
+		/// One quest state per reputation type, for each stage in order.
+		/// </summary>
+		protected static global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] toQuestStates(object value) {
+			return global::lanvetor.ViewTools.toArray(value, toStage);
+		}
+		
+		
+		protected static global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState> toStage(object value) {
+			return global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => new global::lanvetor.rambo.gameData.MissionQuestState(x), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>));
+		}
+		
 		
 	}
 }

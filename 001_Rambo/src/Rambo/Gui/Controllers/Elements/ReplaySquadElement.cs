@@ -49,7 +49,7 @@ namespace Rambo.Gui.Controllers.Elements
                 // The displayed level is the stored level plus one, for example a stored level of
                 // 4 shows "5".
                 _levelField.text = Locale.TryGet("battle_report_info_level") + " " + (squad.hero.level + 1);
-                _stars.Init(squad.hero.fusion);
+                _stars.Init(squad.hero.fusion, TextAnchor.MiddleCenter);
             }
 
             // The base Init is called after the replay fields are set. The hero is never shown on
