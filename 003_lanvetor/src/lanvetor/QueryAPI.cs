@@ -44,7 +44,7 @@ namespace lanvetor {
 		virtual public bool IsBuffOfTypeActive(string buffType, double time) { return queries.isBuffOfTypeActive(buffType, time); }
 		virtual public SaleDef GetCurrentSale(double time) { object sale = queries.getCurrentSale(time); return sale == null ? null : new SaleDef(sale); }
 		virtual public OfferData GetActiveGlobalOffer(double time) { object offer = queries.getActiveGlobalOffer(time); return offer == null ? null : new OfferData(offer); }
-		virtual public OfferData GetActiveLocalOffer(double time) { object offer = queries.getActiveLocalOffer(time); return offer == null ? null : new OfferData(offer); }
+		virtual public OfferData GetActiveLocalOffer(double time) { object offer = queries.getActiveLocalOffer(time); return offer == null ? null : new LocalOfferData(offer); }
 		virtual public bool IsFreeChestAvailable(double time) { return queries.isFreeChestAvailable(time); }
 		virtual public double GetFreeChestTime() { return queries.getFreeChestTime(); }
 		virtual public string GetFreeChestId() { return queries.getFreeChestId(); }

@@ -47,6 +47,16 @@ namespace UnityEngine
 			return r;
 		}
 
+		/// <summary>Transforms a position, dividing by the resulting w.</summary>
+		public Vector3 MultiplyPoint(Vector3 v)
+		{
+			float x = this[0, 0] * v.x + this[0, 1] * v.y + this[0, 2] * v.z + this[0, 3];
+			float y = this[1, 0] * v.x + this[1, 1] * v.y + this[1, 2] * v.z + this[1, 3];
+			float z = this[2, 0] * v.x + this[2, 1] * v.y + this[2, 2] * v.z + this[2, 3];
+			float w = this[3, 0] * v.x + this[3, 1] * v.y + this[3, 2] * v.z + this[3, 3];
+			return new Vector3(x / w, y / w, z / w);
+		}
+
 		/// <summary>The inverse by Gauss-Jordan elimination; a singular matrix gives zeros.</summary>
 		public Matrix4x4 inverse
 		{

@@ -228,6 +228,26 @@ namespace UnityEngine
 			return new Vector3(Divide(unrotated.x, localScale.x), Divide(unrotated.y, localScale.y), Divide(unrotated.z, localScale.z));
 		}
 
+		/// <summary>From world space into this transform's space: the inverse of the matrix whose
+		/// columns are the world images of the local axes and origin.</summary>
+		public Matrix4x4 worldToLocalMatrix
+		{
+			get
+			{
+				var localToWorld = new Matrix4x4();
+				Vector3 origin = TransformPoint(Vector3.zero);
+				Vector3[] columns = { TransformPoint(new Vector3(1, 0, 0)) - origin, TransformPoint(new Vector3(0, 1, 0)) - origin, TransformPoint(new Vector3(0, 0, 1)) - origin, origin };
+				for (int c = 0; c < 4; c++)
+				{
+					localToWorld[0, c] = columns[c].x;
+					localToWorld[1, c] = columns[c].y;
+					localToWorld[2, c] = columns[c].z;
+				}
+				localToWorld[3, 3] = 1f;
+				return localToWorld.inverse;
+			}
+		}
+
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;

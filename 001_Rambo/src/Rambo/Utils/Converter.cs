@@ -83,6 +83,14 @@ namespace Rambo.Utils
         }
 
         /// <summary>
+        /// Times the shared logic holds as double milliseconds.
+        /// </summary>
+        public static string MsToFormatedString(this double ms, bool withLabels = true, bool precise = true)
+        {
+            return MsToFormatedString((long)ms, withLabels, precise);
+        }
+
+        /// <summary>
         /// Labelled: the non-zero units from days down, all of them when precise, else the two
         /// largest ("1d 3h"). Unlabelled: a clock, hours:minutes:seconds, or hours:minutes when not
         /// precise and an hour or more is left. Partial seconds count as a whole second and a
@@ -126,6 +134,11 @@ namespace Rambo.Utils
         /// <summary>
         /// Only the largest whole unit, as for "how long ago" ("5m", "2h").
         /// </summary>
+        public static string MsToFormatedStringShort(double ms)
+        {
+            return MsToFormatedStringShort((long)ms);
+        }
+
         public static string MsToFormatedStringShort(long ms)
         {
             string[] labels = GetUnitLabels();

@@ -55,7 +55,7 @@ namespace Rambo.Gui.Controllers {
 
 			var state = _logic.Data.self.blackMarketState;
 			if(state == null || state.IsOutdated(_logic.TimeProvider.GetTime()) || state.IsObsolete(_logic.Defs)) {
-				_logic.Commands.RefreshBlackMarket();
+				_logic.Commands.RefreshBlackMarket(false);
 			}
 			else {
 				OnBlackMarketStateChanged(state);
@@ -172,7 +172,7 @@ namespace Rambo.Gui.Controllers {
 		}
 
 		private void OnAutoRefreshTime() {
-			_logic.Commands.RefreshBlackMarket();
+			_logic.Commands.RefreshBlackMarket(false);
 		}
 
 		private void OnItemChanged(string id, int? count) {
@@ -197,7 +197,7 @@ namespace Rambo.Gui.Controllers {
 		}
 
 		private void OnHeroInfoClicked(string heroDefId) {
-			_guiManager.Show<InfoHeroDialog>(Elravan.Gui.DisplayMode.Popup).Init(heroDefId);
+			_guiManager.Show<InfoHeroDialog>(Elravan.Gui.DisplayMode.Popup).Init(heroDefId, null);
 		}
 
 		private void OnItemClicked(string id, bool isSoldOut) {

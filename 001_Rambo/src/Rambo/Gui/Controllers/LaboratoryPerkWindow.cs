@@ -156,7 +156,7 @@ namespace Rambo.Gui.Controllers
 
 			// Any running timer is stopped first so repeated UpdateView calls never leave two
 			// timers driving UpdateProcess.
-			StopBehaviourTimer(ref _updateProcess);
+			this.StopBehaviourTimer(ref _updateProcess);
 
 			// Branch order decides which single reason is shown: a running research of this pack
 			// wins, then max level, then a busy lab, then role, then prerequisites, then lab
@@ -167,7 +167,7 @@ namespace Rambo.Gui.Controllers
 				// Called once immediately so the timer text is filled before the first one-second
 				// tick.
 				UpdateProcess();
-				_updateProcess = StartBehaviourTimer(1.0f, true, UpdateProcess);
+				_updateProcess = this.StartBehaviourTimer(1.0f, true, UpdateProcess);
 			}
 			else if (nextGradeDef == null)
 			{
@@ -238,7 +238,7 @@ namespace Rambo.Gui.Controllers
 			}
 			else
 			{
-				StopBehaviourTimer(ref _updateProcess);
+				this.StopBehaviourTimer(ref _updateProcess);
 				UpdateView();
 			}
 		}

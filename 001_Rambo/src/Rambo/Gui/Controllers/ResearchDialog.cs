@@ -11,7 +11,7 @@ using Rambo.SharedLogic;
 using lanvetor.rambo.defData;
 using UnityEngine;
 using UnityEngine.UI;
-using Elravan.Locale;
+using Locale = Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {

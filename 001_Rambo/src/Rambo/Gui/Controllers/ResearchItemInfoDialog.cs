@@ -6,7 +6,7 @@ using Rambo.Gui.Data;
 using Rambo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using Elravan.Locale;
+using Locale = Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {
@@ -67,7 +67,7 @@ namespace Rambo.Gui.Controllers
         {
             // Created without a parent, outside the UI hierarchy, so it must be destroyed
             // explicitly on close and destroy.
-            _previewRenderer = _previewRendererPrefab.InstantiateInParent<PreviewRenderer>(null, false);
+            _previewRenderer = _previewRendererPrefab.InstantiateInParent<PreviewRenderer>((Transform)null, false);
             {
                 _previewRenderer.Init(entry.PrefabId,
                                             _imageRect,

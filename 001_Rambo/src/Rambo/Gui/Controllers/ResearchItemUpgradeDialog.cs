@@ -12,7 +12,7 @@ using Rambo.Tools;
 using Rambo.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using Elravan.Locale;
+using Locale = Elravan.Locale;
 
 namespace Rambo.Gui.Controllers
 {
@@ -78,9 +78,9 @@ namespace Rambo.Gui.Controllers
 
             // The combined mask is true whenever either of the two single flags is, so the lock
             // reduces to hq or research-level lock.
-            bool hqLocked = (restrictionFlags & RestrictionFlags.MinHqLevel) > 0;
-            bool researchLevelLock = (restrictionFlags & RestrictionFlags.ResearchLevel) > 0;
-            bool headquarterResearchRelatedLock = (restrictionFlags & (RestrictionFlags.MinHqLevel | RestrictionFlags.ResearchLevel)) > 0;
+            bool hqLocked = (restrictionFlags & RestrictionFlags.HeadquartersLevel) > 0;
+            bool researchLevelLock = (restrictionFlags & RestrictionFlags.AcademyLevel) > 0;
+            bool headquarterResearchRelatedLock = (restrictionFlags & (RestrictionFlags.HeadquartersLevel | RestrictionFlags.AcademyLevel)) > 0;
             bool lockedBecauseOfResearch = hqLocked || researchLevelLock || headquarterResearchRelatedLock;
             
             // The level object is shown only while locked; both upgrade buttons are hidden then,
@@ -145,7 +145,7 @@ namespace Rambo.Gui.Controllers
 
         private void InitializePreview(InfoDialogEntry entry)
         {
-            _previewRenderer = _previewRendererPrefab.InstantiateInParent<PreviewRenderer>(null, false);
+            _previewRenderer = _previewRendererPrefab.InstantiateInParent<PreviewRenderer>((Transform)null, false);
             _previewRenderer.Init(entry.PrefabId, _imageRect, _previewItemRotation, entry.Rotatable, _spinner.SetActive, OnPreviewLoaded);
         }
 

@@ -425,7 +425,7 @@ namespace Rambo.Gui.Controllers
             dialog.InitCostCheck(buildersBaseModel.GetInstantUpgradeCost());
             dialog.OnOkCallback += () =>
             {
-                buildersBaseModel.Upgrade(_buyInstantly: true, _isAwardBuilder: true);
+                buildersBaseModel.Upgrade(instantly: true, spendReal: true);
                 Close();
 
                 if (MarketManager != null)
@@ -475,7 +475,7 @@ namespace Rambo.Gui.Controllers
             {
                 // The cost is checked through the dialog, and the buff is activated with payForIt
                 // set to false.
-                _logic.Commands.ActivateBuff(buff.Key, payForIt: false);
+                _logic.Commands.ActivateBuff(buff.Key, free: false);
 
                 _guiManager.TryGet<ScreenMain>(screen => screen.InitShieldStatus());
                 if (MarketManager != null)

@@ -15,6 +15,14 @@ namespace Rambo.Gui.Data
 		private readonly string _clanBonus;
 		private readonly List<KeyValuePair<string, string>> _heroBonuses;
 
+		/// <summary>
+		/// A skill increase with no bonuses to list, so no hint.
+		/// </summary>
+		public SkillIncreaseData(string value)
+			: base(value, (TintedIcon.TintColor)InfoIncreaseIconType.Skill)
+		{
+		}
+
 		public SkillIncreaseData(string value, string clanBonus, List<KeyValuePair<string, string>> heroBonuses) 
 			: base( value, (TintedIcon.TintColor)InfoIncreaseIconType.Skill )
 		{

@@ -7,10 +7,10 @@ namespace lanvetor.rambo.defData {
 	public class ChestSaleDef {
 		public ChestSaleDef(object value) {
 			if (global::haxe.root.Reflect.hasField(value, "buyCost")) {
-				this._buyCost = global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true);
+				this._buyCost = toCounts(global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packCost")) {
-				this._packCost = global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true);
+				this._packCost = toCounts(global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packAmount")) {
 				this._packAmount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "packAmount", 396330385, true));
@@ -18,18 +18,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _buyCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _buyCost;
 		
-		public object buyCost {
+		public global::System.Collections.Generic.Dictionary<string, int> buyCost {
 			get {
 				return this._buyCost;
 			}
 		}
 		
 		
-		protected object _packCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _packCost;
 		
-		public object packCost {
+		public global::System.Collections.Generic.Dictionary<string, int> packCost {
 			get {
 				return this._packCost;
 			}
@@ -42,6 +42,22 @@ namespace lanvetor.rambo.defData {
 			get {
 				return this._packAmount;
 			}
+		}
+		
+		
+		/// <summary>
+		/// Reads a price object into amounts by resource name.
+		/// </summary>
+		protected static global::System.Collections.Generic.Dictionary<string, int> toCounts(object value) {
+			global::System.Collections.Generic.Dictionary<string, int> counts = new global::System.Collections.Generic.Dictionary<string, int>();
+			global::haxe.root.Array keys = global::haxe.root.Reflect.fields(value);
+			int index = 0;
+			while (index < keys.length) {
+				string key = global::haxe.lang.Runtime.toString(keys.__get(index));
+				index++;
+				counts.Add(key, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(value, key)));
+			}
+			return counts;
 		}
 		
 		

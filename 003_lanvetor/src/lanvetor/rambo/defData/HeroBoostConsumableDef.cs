@@ -20,7 +20,7 @@ namespace lanvetor.rambo.defData {
 			this._type = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "type", 1292432058, true));
 			this._exp = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "exp", 5049501, true));
 			if (global::haxe.root.Reflect.hasField(value, "sellCost")) {
-				this._sellCost = global::haxe.lang.Runtime.getField(value, "sellCost", 605071103, true);
+				this._sellCost = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "sellCost", 605071103, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "restriction")) {
 				this._restriction = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.defData.RestrictionsDef>(global::haxe.lang.Runtime.getField(value, "restriction", 996864012, true), o => new global::lanvetor.rambo.defData.RestrictionsDef(o));
@@ -91,9 +91,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _sellCost;
+		protected global::System.Collections.Generic.Dictionary<string, int> _sellCost;
 		
-		public object sellCost {
+		public global::System.Collections.Generic.Dictionary<string, int> sellCost {
 			get {
 				return this._sellCost;
 			}

@@ -614,7 +614,7 @@ namespace lanvetor.rambo.gameData {
 				this._clanDonateTime = global::lanvetor.ViewTools.toNullableDouble(global::haxe.lang.Runtime.getField(value, "clanDonateTime", 533635218, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "clanPerksTrees")) {
-				this._clanPerksTrees = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "clanPerksTrees", 1311026886, true), (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+				this._clanPerksTrees = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "clanPerksTrees", 1311026886, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object y) => global::haxe.lang.Runtime.toInt(y), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "inboxMessages")) {
 				this._inboxMessages = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "inboxMessages", 24930866, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.InboxMessage>(x, o => new global::lanvetor.rambo.gameData.InboxMessage(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.InboxMessage, global::lanvetor.rambo.gameData.InboxMessage>));
@@ -626,7 +626,10 @@ namespace lanvetor.rambo.gameData {
 				this._videoOffersViewCounts = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "videoOffersViewCounts", 4784603, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewards")) {
-				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<object>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => x);
+				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => new global::lanvetor.rambo.prizeReward.PrizeReward(x));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "openChestResults")) {
+				this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(global::haxe.lang.Runtime.getField(value, "openChestResults", 635206431, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewardAdContentId")) {
 				this._videoOfferRewardAdContentId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "videoOfferRewardAdContentId", 273125505, true));
@@ -1115,11 +1118,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, object, object> _clanPerksTrees;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> _clanPerksTrees;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, object, object>> clanPerksTreesChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>> clanPerksTreesChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, object, object> clanPerksTrees {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> clanPerksTrees {
 			get {
 				return this._clanPerksTrees;
 			}
@@ -1159,13 +1162,24 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected object[] _videoOfferRewards;
+		protected global::lanvetor.rambo.prizeReward.PrizeReward[] _videoOfferRewards;
 		
-		public event global::System.Action<object[]> videoOfferRewardsChanged;
+		public event global::System.Action<global::lanvetor.rambo.prizeReward.PrizeReward[]> videoOfferRewardsChanged;
 		
-		public object[] videoOfferRewards {
+		public global::lanvetor.rambo.prizeReward.PrizeReward[] videoOfferRewards {
 			get {
 				return this._videoOfferRewards;
+			}
+		}
+		
+		
+		protected global::lanvetor.rambo.gameData.OpenChestResultInfo[] _openChestResults;
+		
+		public event global::System.Action<global::lanvetor.rambo.gameData.OpenChestResultInfo[]> openChestResultsChanged;
+		
+		public global::lanvetor.rambo.gameData.OpenChestResultInfo[] openChestResults {
+			get {
+				return this._openChestResults;
 			}
 		}
 		
@@ -1830,7 +1844,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "clanPerksTrees": {
 					if (final) {
-						this._clanPerksTrees = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+						this._clanPerksTrees = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object y) => global::haxe.lang.Runtime.toInt(y), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 						if (this.clanPerksTreesChanged != null) {
 							this.clanPerksTreesChanged(this._clanPerksTrees);
 						}
@@ -1882,13 +1896,26 @@ namespace lanvetor.rambo.gameData {
 				
 				case "videoOfferRewards": {
 					if (final) {
-						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<object>(value, x => x);
+						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(value, x => new global::lanvetor.rambo.prizeReward.PrizeReward(x));
 						if (this.videoOfferRewardsChanged != null) {
 							this.videoOfferRewardsChanged(this._videoOfferRewards);
 						}
 					}
 					else {
 						throw new global::System.Exception("Invalid change dispatch: videoOfferRewards");
+					}
+					return true;
+				}
+				
+				case "openChestResults": {
+					if (final) {
+						this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(value, x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
+						if (this.openChestResultsChanged != null) {
+							this.openChestResultsChanged(this._openChestResults);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: openChestResults");
 					}
 					return true;
 				}

@@ -29,6 +29,15 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
 		private GameObjectsGroup _group;
 
+		/// <summary>
+		/// Opens on the donate tab; the tab callbacks switch the panels of _group.
+		/// </summary>
+		public void Init()
+		{
+			_group = new GameObjectsGroup(new[] { _donateContent.gameObject, _saveLogContent.gameObject, _speedupLogContent.gameObject });
+			_tabsManager.Init(0);
+		}
+
 		[EventHandler]
 		void OnDonateTab()
 		{

@@ -67,7 +67,7 @@ namespace Rambo.Gui.Controllers.Elements
             InitCommon(logic, chestId);
             if (ticking)
             {
-                _timer.StartTick(duration);
+                _timer.StartTick(duration, 0);
             }
             else
             {
