@@ -102,6 +102,24 @@ namespace Rambo.Common
 			return Mathf.Lerp(_fogNear, _fogFar, t);
 		}
 
+		/// <summary>
+		/// The zoom as 0 at the near distance and 1 at the far one.
+		/// </summary>
+		public float GetDistanceNormalized()
+		{
+			return Mathf.InverseLerp(_minDistance, _maxDistance, _distance);
+		}
+
+		/// <summary>
+		/// Scale of the interface drawn over a world point: 1 when the point is at the near distance
+		/// from the camera, smaller as it gets farther (half at twice the distance).
+		/// </summary>
+		public float GetUIScaleRatio(Vector3 worldPosition)
+		{
+			var distance = Vector3.Distance(transform.position, worldPosition);
+			return distance > 0f ? _minDistance / distance : 1f;
+		}
+
 		public void SetShadowProjector()
 		{
 			var projector = GetComponentInChildren<CustomShadowProjector>();

@@ -19,6 +19,14 @@ namespace Rambo.Utils
     public static class DefTools
     {
         /// <summary>
+        /// The defence of a tower or mine definition; null for other buildings.
+        /// </summary>
+        public static IDefenseModel GetDefenseModel(this MapItemDef def)
+        {
+            return def is TowerDef || def is MineDef ? new DefenseDefModel(def) : null;
+        }
+
+        /// <summary>
         /// One shot of damage every attackTime, e.g. 50 every 500 ms gives 100.
         /// </summary>
         public static float CalculateDPS(int damage, int attackTime, MapObjectStats skillModifiers)

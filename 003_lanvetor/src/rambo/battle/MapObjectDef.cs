@@ -121,6 +121,15 @@ namespace rambo.battle {
 		
 		
 		/// <summary>
+		/// The size in map cells, as the definitions give it, once init has turned it into
+		/// sub-units: 24 gives 3.
+		/// </summary>
+		public virtual int getRealSize() {
+			return ( this.size / 8 );
+		}
+		
+		
+		/// <summary>
 		/// Writes the definition as it came from the converter; init rebuilds the constructor and the
 		/// squared ranges after reading.
 		/// </summary>

@@ -51,3 +51,51 @@ namespace lanvetor.rambo.gameData
 }
 
 }
+
+
+namespace lanvetor.rambo.gameData
+{
+	/// <summary>
+	/// Global map cell of a mine: its base fields and the level of the mine's map.
+	/// </summary>
+	public class MineMapCell : global::lanvetor.rambo.gameData.GlobalMapCell, global::elravan.clientapi.IDispatcher {
+		
+		public MineMapCell(object value) : base(value) {
+			if (haxe.root.Reflect.hasField(value, "mineLevel")) {
+				this._mineLevel = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "mineLevel", 206537201, true));
+			}
+		}
+		
+		
+		protected int? _mineLevel;
+		
+		public event System.Action<int?> mineLevelChanged;
+		
+		public int? mineLevel {
+			get {
+				return this._mineLevel;
+			}
+		}
+		
+		
+		public override bool Dispatch(global::System.Collections.Generic.Stack<string> path, object value) {
+			string key = path.Pop();
+			if (key == "mineLevel") {
+				if (path.Count != 0) {
+					throw new global::System.Exception("Invalid change dispatch: mineLevel");
+				}
+				
+				this._mineLevel = (value == null) ? default(int?) : global::haxe.lang.Runtime.toInt(value);
+				if (this.mineLevelChanged != null) {
+					this.mineLevelChanged(this._mineLevel);
+				}
+				
+				return true;
+			}
+			
+			path.Push(key);
+			return base.Dispatch(path, value);
+		}
+		
+	}
+}

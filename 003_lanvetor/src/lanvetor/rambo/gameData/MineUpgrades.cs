@@ -110,23 +110,37 @@ namespace lanvetor.rambo.gameData
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// Upgrades of a mine's defence: the items added by them.
+	/// Upgrades of a mine's defence after its capture: map item id to level, for the items the
+	/// upgrade added (newItems) and for those whose level it raised (upgradedItems).
 	/// </summary>
 	public class MineUpgrades : global::elravan.clientapi.IDispatcher {
 		public MineUpgrades(object value) {
 			if (global::haxe.root.Reflect.hasField(value, "newItems")) {
-				this._newItems = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "newItems", 1700196224, true), (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+				this._newItems = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "newItems", 1700196224, true), (string k) => k, new global::System.Func<object, int>((global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun.__hx_current ?? (global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun())).Delegate), default(global::elravan.clientapi.DispatchingDictionary<string, int, int?>));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "upgradedItems")) {
+				this._upgradedItems = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "upgradedItems", 493830808, true), (string k) => k, new global::System.Func<object, int>((global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun_1.__hx_current ?? (global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.MineUpgrades_new_692__Fun_1())).Delegate), default(global::elravan.clientapi.DispatchingDictionary<string, int, int?>));
 			}
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, object, object> _newItems;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, int?> _newItems;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, object, object>> newItemsChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, int?>> newItemsChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, object, object> newItems {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, int?> newItems {
 			get {
 				return this._newItems;
+			}
+		}
+		
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, int?> _upgradedItems;
+		
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, int?>> upgradedItemsChanged;
+		
+		public global::elravan.clientapi.DispatchingDictionary<string, int, int?> upgradedItems {
+			get {
+				return this._upgradedItems;
 			}
 		}
 		
@@ -137,13 +151,26 @@ namespace lanvetor.rambo.gameData {
 			switch (key) {
 				case "newItems": {
 					if (final) {
-						this._newItems = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+						this._newItems = global::lanvetor.ViewTools.toDict(value, (string k) => k, new global::System.Func<object, int>((global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun.__hx_current ?? (global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun.__hx_current = new global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun())).Delegate), default(global::elravan.clientapi.DispatchingDictionary<string, int, int?>));
 						if (this.newItemsChanged != null) {
 							this.newItemsChanged(this._newItems);
 						}
 					}
 					else {
 						((global::elravan.clientapi.IDispatcher) (this._newItems)).Dispatch(path, value);
+					}
+					return true;
+				}
+				
+				case "upgradedItems": {
+					if (final) {
+						this._upgradedItems = global::lanvetor.ViewTools.toDict(value, (string k) => k, new global::System.Func<object, int>((global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun_1.__hx_current ?? (global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun_1.__hx_current = new global::lanvetor.rambo.gameData.MineUpgrades_Dispatch_692__Fun_1())).Delegate), default(global::elravan.clientapi.DispatchingDictionary<string, int, int?>));
+						if (this.upgradedItemsChanged != null) {
+							this.upgradedItemsChanged(this._upgradedItems);
+						}
+					}
+					else {
+						((global::elravan.clientapi.IDispatcher) (this._upgradedItems)).Dispatch(path, value);
 					}
 					return true;
 				}
