@@ -428,7 +428,7 @@ namespace Rambo.Views
                 if (currentAmmo >= ammoCap)
                 {
                     var dialog = _guiManager.Show<SimpleDialog>(WindowDisplayMode.Hiding, true);
-                    dialog.InitOkDialog("speedup_factory_dialog_title", "speedup_factory_full_dialog_part_desc");
+                    dialog.InitOkDialog("speedup_factory_dialog_title", "speedup_factory_full_dialog_part_desc", "ok_button");
                     return;
                 }
 

@@ -64,7 +64,7 @@ namespace Rambo.Views
         private void OnBoostHero()
         {
             _guiManager.Show<BoostHeroDialog>(Elravan.Gui.DisplayMode.Popup, true)
-                .Init();
+                .Init(null);
         }
 
         public override void SwitchState(bool clear = false)

@@ -113,7 +113,7 @@ namespace Rambo.Views.Preview
             var heroStats = _dataCenter.HeroesModel.CalculateHeroStats(heroModel.Hero.Data.defId, heroModel.Hero.Data.level, heroModel.Hero.Data.fusionCounter);
             // The difference from the base health is shown as a bonus, together with the defend
             // perk.
-            var originalHp = heroStats.health * _dataCenter.Defs.commonVariables.defenderHeroHealthModifier;
+            var originalHp = heroStats.health * (float) _dataCenter.Defs.commonVariables.defenderHeroHealthModifier;
             var healthBonus = originalHp - heroStats.health;
             var healthPerk = heroStats.health * heroModel.GetDefendHealthPerk();
 

@@ -10,7 +10,21 @@ namespace lanvetor.rambo.defData {
 				this._bucksCost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "bucksCost", 623346501, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "materials")) {
-				this._materials = global::haxe.lang.Runtime.getField(value, "materials", 537638380, true);
+				// Skill rarity to the materials the fusion takes for it, material id to count.
+				object byRarity = global::haxe.lang.Runtime.getField(value, "materials", 537638380, true);
+				this._materials = new global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>>();
+				global::haxe.root.Array rarities = global::haxe.root.Reflect.fields(byRarity);
+				for (int i = 0; i < rarities.length; i++) {
+					string rarity = global::haxe.lang.Runtime.toString(rarities.__get(i));
+					object counts = global::haxe.root.Reflect.field(byRarity, rarity);
+					global::System.Collections.Generic.Dictionary<string, int> materials = new global::System.Collections.Generic.Dictionary<string, int>();
+					global::haxe.root.Array ids = global::haxe.root.Reflect.fields(counts);
+					for (int j = 0; j < ids.length; j++) {
+						string id = global::haxe.lang.Runtime.toString(ids.__get(j));
+						materials.Add(id, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(counts, id)));
+					}
+					this._materials.Add(rarity, materials);
+				}
 			}
 			if (global::haxe.root.Reflect.hasField(value, "consumables")) {
 				this._consumables = global::haxe.lang.Runtime.getField(value, "consumables", 1021241968, true);
@@ -36,9 +50,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _materials;
+		protected global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>> _materials;
 		
-		public object materials {
+		public global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>> materials {
 			get {
 				return this._materials;
 			}

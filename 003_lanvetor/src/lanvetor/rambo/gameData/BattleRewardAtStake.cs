@@ -19,7 +19,7 @@ namespace lanvetor.rambo.gameData {
 				this._chest = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "chest", 1169598145, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "consumables")) {
-				this._consumables = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "consumables", 1021241968, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+				this._consumables = new global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables(global::haxe.lang.Runtime.getField(value, "consumables", 1021241968, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "heroPart")) {
 				this._heroPart = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "heroPart", 1472908557, true));
@@ -71,11 +71,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _consumables;
+		protected global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables _consumables;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> consumablesChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables> consumablesChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> consumables {
+		public global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables consumables {
 			get {
 				return this._consumables;
 			}
@@ -151,7 +151,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "consumables": {
 					if (final) {
-						this._consumables = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+						this._consumables = ((value == null) ? default(global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables) : new global::lanvetor.rambo.gameData.BattleRewardAtStake_consumables(value));
 						if (this.consumablesChanged != null) {
 							this.consumablesChanged(this._consumables);
 						}

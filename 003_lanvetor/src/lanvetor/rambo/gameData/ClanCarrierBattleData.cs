@@ -2,18 +2,19 @@ using System;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// A battle against a clan carrier.
+	/// A battle against a clan carrier: the clan battle fields, the carrier, its level and the
+	/// battle report.
 	/// </summary>
-	public class ClanCarrierBattleData : global::elravan.clientapi.IDispatcher {
-		public ClanCarrierBattleData(object value) {
+	public class ClanCarrierBattleData : global::lanvetor.rambo.gameData.ClanBattleData, global::elravan.clientapi.IDispatcher {
+		public ClanCarrierBattleData(object value) : base(value) {
 			if (global::haxe.root.Reflect.hasField(value, "carrierId")) {
 				this._carrierId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "carrierId", 283317235, true));
 			}
-			if (global::haxe.root.Reflect.hasField(value, "clanId")) {
-				this._clanId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "clanId", 84724049, true));
-			}
 			if (global::haxe.root.Reflect.hasField(value, "battleReportId")) {
 				this._battleReportId = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "battleReportId", 868125447, true));
+			}
+			if (global::haxe.root.Reflect.hasField(value, "level")) {
+				this._level = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true));
 			}
 		}
 		
@@ -29,17 +30,6 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected string _clanId;
-		
-		public event global::System.Action<string> clanIdChanged;
-		
-		public string clanId {
-			get {
-				return this._clanId;
-			}
-		}
-		
-		
 		protected int _battleReportId;
 		
 		public event global::System.Action<int> battleReportIdChanged;
@@ -51,7 +41,21 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		public virtual bool Dispatch(global::System.Collections.Generic.Stack<string> path, object value) {
+		protected int _level;
+		
+		public event global::System.Action<int> levelChanged;
+		
+		public int level {
+			get {
+				return this._level;
+			}
+		}
+		
+		
+		public override bool Dispatch(global::System.Collections.Generic.Stack<string> path, object value) {
+			if (base.Dispatch(path, value)) {
+				return true;
+			}
 			string key = path.Pop();
 			bool final = path.Count == 0;
 			switch (key) {
@@ -68,28 +72,28 @@ namespace lanvetor.rambo.gameData {
 					return true;
 				}
 				
-				case "clanId": {
-					if (final) {
-						this._clanId = global::haxe.lang.Runtime.toString(value);
-						if (this.clanIdChanged != null) {
-							this.clanIdChanged(this._clanId);
-						}
-					}
-					else {
-						throw new global::System.Exception("Invalid change dispatch: clanId");
-					}
-					return true;
-				}
-				
 				case "battleReportId": {
 					if (final) {
-						this._battleReportId = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						this._battleReportId = global::haxe.lang.Runtime.toInt(value);
 						if (this.battleReportIdChanged != null) {
 							this.battleReportIdChanged(this._battleReportId);
 						}
 					}
 					else {
 						throw new global::System.Exception("Invalid change dispatch: battleReportId");
+					}
+					return true;
+				}
+				
+				case "level": {
+					if (final) {
+						this._level = global::haxe.lang.Runtime.toInt(value);
+						if (this.levelChanged != null) {
+							this.levelChanged(this._level);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: level");
 					}
 					return true;
 				}

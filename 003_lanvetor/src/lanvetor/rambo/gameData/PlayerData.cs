@@ -644,7 +644,7 @@ namespace lanvetor.rambo.gameData {
 				this._mellanoDistinctId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "mellanoDistinctId", 389837281, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "currentBattle")) {
-				this._currentBattle = global::haxe.lang.Runtime.getField(value, "currentBattle", 960054865, true);
+				this._currentBattle = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.BattleData>(global::haxe.lang.Runtime.getField(value, "currentBattle", 960054865, true), o => new global::lanvetor.rambo.gameData.BattleData(o));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "counterIapPurchased")) {
 				this._counterIapPurchased = global::lanvetor.ViewTools.toNullableInt(global::haxe.lang.Runtime.getField(value, "counterIapPurchased", 1033356775, true));
@@ -1225,11 +1225,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected object _currentBattle;
+		protected global::lanvetor.rambo.gameData.BattleData _currentBattle;
 		
-		public event global::System.Action<object> currentBattleChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.BattleData> currentBattleChanged;
 		
-		public object currentBattle {
+		public global::lanvetor.rambo.gameData.BattleData currentBattle {
 			get {
 				return this._currentBattle;
 			}
@@ -1960,13 +1960,13 @@ namespace lanvetor.rambo.gameData {
 				
 				case "currentBattle": {
 					if (final) {
-						this._currentBattle = value;
+						this._currentBattle = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.BattleData>(value, o => new global::lanvetor.rambo.gameData.BattleData(o));
 						if (this.currentBattleChanged != null) {
 							this.currentBattleChanged(this._currentBattle);
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: currentBattle");
+						((global::elravan.clientapi.IDispatcher) (this._currentBattle)).Dispatch(path, value);
 					}
 					return true;
 				}

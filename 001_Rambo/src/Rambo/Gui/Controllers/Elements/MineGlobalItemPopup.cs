@@ -129,9 +129,9 @@ namespace Rambo.Gui.Controllers.Elements
 				}
 				else
 				{
-					foreach (var item in vdef.rate)
+					foreach (var rateEntry in vdef.rate)
 					{
-						_upperText.text = Locale.TryGet("mine_capture_text", item.Value, Locale.TryGet(item.Key + "2"));
+						_upperText.text = Locale.TryGet("mine_capture_text", rateEntry.Value, Locale.TryGet(rateEntry.Key + "2"));
 					}
 				}
 			}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using Rambo.Views.Behaviours;
+using lanvetor.rambo.defData;
+using UnityEngine.Events;
+
+namespace Rambo.GlobalMap
+{
+	/// <summary>
+	/// World map view of a cell the player holds and keeps seeing: the player's base, or a mine
+	/// the player took. Its one action takes the player there; it has no enemy popup.
+	/// </summary>
+	public class HomeView : GlobalMapItemView
+	{
+		protected override void AddMenuButtons(Dictionary<CanvasButtonType, UnityAction> buttons)
+		{
+			buttons.Add(CanvasButtonType.GoHome, GoThere);
+		}
+
+		protected override IPopupInitializer CreatePopupInitializer()
+		{
+			return null;
+		}
+
+		private void GoThere()
+		{
+			if (_model.Def is GlobalMapCellMineDef)
+			{
+				GameStateManager.GoToMine(_model.PlayerMapId, _model.CellId);
+			}
+			else
+			{
+				GameStateManager.ReturnHome();
+			}
+		}
+	}
+}
