@@ -2,7 +2,8 @@ using System;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// A current mission: its definition, stage, chosen reputation and, per stage, the quest of each reputation type.
+	/// A current mission: its definition, stage, chosen reputation and the quests of each stage
+	/// (one dictionary per stage, keyed by reputation type).
 	/// </summary>
 	public class MissionState : global::elravan.clientapi.IDispatcher {
 		public MissionState(object value) {
@@ -12,7 +13,7 @@ namespace lanvetor.rambo.gameData {
 				this._currentStageReputationType = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "currentStageReputationType", 857092664, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "questStates")) {
-				this._questStates = toQuestStates(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true));
+				this._questStates = global::lanvetor.ViewTools.toArray<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>>(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true), x => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object q) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MissionQuestState>(q, o => new global::lanvetor.rambo.gameData.MissionQuestState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "seen")) {
 				this._seen = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "seen", 1280345467, true));
@@ -176,20 +177,14 @@ namespace lanvetor.rambo.gameData {
 				
 				case "questStates": {
 					if (final) {
-						this._questStates = toQuestStates(value);
+						this._questStates = global::lanvetor.ViewTools.toArray<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>>(value, x => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object q) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MissionQuestState>(q, o => new global::lanvetor.rambo.gameData.MissionQuestState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>)));
 						if (this.questStatesChanged != null) {
 							this.questStatesChanged(this._questStates);
 						}
 					}
 					else {
-						// The next segment is the stage index; a change of a whole stage replaces it.
-						int stage = int.Parse(path.Pop());
-						if (path.Count == 0) {
-							this._questStates[stage] = toStage(value);
-						}
-						else {
-							((global::elravan.clientapi.IDispatcher) (this._questStates[stage])).Dispatch(path, value);
-						}
+						// A change inside one stage: the next step of the path is the stage index.
+						((global::elravan.clientapi.IDispatcher) (this._questStates[global::System.Int32.Parse(path.Pop())])).Dispatch(path, value);
 					}
 					return true;
 				}
@@ -265,19 +260,6 @@ namespace lanvetor.rambo.gameData {
 				}
 			}
 		}
-		
-		/// <summary>
-		/// One quest state per reputation type, for each stage in order.
-		/// </summary>
-		protected static global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] toQuestStates(object value) {
-			return global::lanvetor.ViewTools.toArray(value, toStage);
-		}
-		
-		
-		protected static global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState> toStage(object value) {
-			return global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => new global::lanvetor.rambo.gameData.MissionQuestState(x), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>));
-		}
-		
 		
 	}
 }
