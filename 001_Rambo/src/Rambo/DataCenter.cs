@@ -1,5 +1,7 @@
 using Elravan.Server;
+using Rambo.Chat;
 using Rambo.Clans;
+using Rambo.Configuration;
 using Rambo.GlobalMap;
 using Rambo.Gui;
 using Rambo.Models;
@@ -43,6 +45,7 @@ namespace Rambo
             Tournament = new TournamentModel(this, _logic);
             Tutorial = new TutorialModel(_logic, _guiManager, this);
             ClanManager = new ClanManager(_logic, this, _guiManager, _logic.GlobalTicks, BattleReportsManager);
+            Chat = new ChatModel(_logic, Config.Instance.ChatHost, Config.Instance.ChatPort);
 
             LocationView = new LocationView(MapModel);
             MapView = new MapView(this, _guiManager, _logic.MapTicks);
@@ -75,6 +78,7 @@ namespace Rambo
         public AchievementsModel Achievements { get; private set; }
         public TournamentModel Tournament { get; private set; }
         public TutorialModel Tutorial { get; private set; }
+        public ChatModel Chat { get; private set; }
 
         public LocationView LocationView { get; private set; }
         public MapView MapView { get; private set; }
@@ -113,6 +117,7 @@ namespace Rambo
         {
             BattleReportsManager.OnInitializerDone();
             ClanManager.OnInitializationComplete();
+            Chat.Init(sessionId);
             Tutorial.Init();
         }
     }

@@ -62,7 +62,7 @@ namespace Elravan.Network
 			request.Send(OnRequestDone);
 		}
 
-		public void Stop()
+		public void Close()
 		{
 			if (_webRequest != null)
 			{

@@ -94,6 +94,14 @@ namespace Rambo.Common
 		}
 
 		/// <summary>
+		/// The zoom as 0 when closest and 1 when farthest out.
+		/// </summary>
+		public float GetDistanceNormalized()
+		{
+			return Mathf.InverseLerp(_minDistance, _maxDistance, _distance);
+		}
+
+		/// <summary>
 		/// Fog distance for the current zoom: near fog when close, far fog when zoomed out.
 		/// </summary>
 		public float GetFogSettings()

@@ -88,6 +88,8 @@ namespace Rambo.Configuration
         public string MellanoUrl { get { return GetString("mellanoUrl"); } }
         public string CrashReportUrl { get { return GetString("crashReportUrl"); } }
         public string ApplicationId { get { return GetString("applicationId"); } }
+        public string ChatHost { get { return GetString("chatHost"); } }
+        public int ChatPort { get { return GetInt("chatPort", 0); } }
 
         public ResourceLoaderType ResourceLoaderType { get { return GetEnum("resourceLoaderType", ResourceLoaderType.Local); } }
         public NetworkLoaderType NetworkLoaderType { get { return GetEnum("networkLoaderType", default(NetworkLoaderType)); } }

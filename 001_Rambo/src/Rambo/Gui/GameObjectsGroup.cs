@@ -21,6 +21,10 @@ namespace Rambo.Gui
 			_gameObjects = gameObjects;
 		}
 
+		public GameObjectsGroup(params GameObject[] gameObjects) : this((IEnumerable<GameObject>)gameObjects)
+		{
+		}
+
 		public void SetActive(Func<GameObject, bool> predicate)
 		{
 			// Every object's active state is set, true or false, from the predicate.

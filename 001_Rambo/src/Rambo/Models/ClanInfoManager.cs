@@ -236,7 +236,7 @@ namespace Rambo.Models
 
             public ClanInfo ClanInfo { get; private set; }
 
-            public RequestClanInfoTask(DataCenter dataCenter, string clanId, bool requestFullData)
+            public RequestClanInfoTask(DataCenter dataCenter, string clanId, bool requestFullData = true)
             {
                 _dataCenter = dataCenter;
                 _clanId = clanId;

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,7 +9,7 @@ namespace Rambo.Models
     /// holds). A missing key counts as 0. The set keeps its own copy of the amounts it is made
     /// from, so changing it never changes the source.
     /// </summary>
-    public class PlayerResources
+    public class PlayerResources : IEnumerable<KeyValuePair<string, int>>
     {
         public const string Product = "product";
         public const string Bucks = "bucks";
@@ -81,6 +82,19 @@ namespace Rambo.Models
         public Dictionary<string, int> GetData()
         {
             return new Dictionary<string, int>(_resources);
+        }
+
+        /// <summary>
+        /// Each resource name with its amount, for a foreach over the set.
+        /// </summary>
+        public IEnumerator<KeyValuePair<string, int>> GetEnumerator()
+        {
+            return _resources.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         /// <summary>

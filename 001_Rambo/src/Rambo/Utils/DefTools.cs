@@ -146,9 +146,17 @@ namespace Rambo.Utils
         /// <summary>
         /// A limited offer is on from its start time until start + duration.
         /// </summary>
-        public static bool IsAvailable(ChestLimitedDef limited, double time)
+        public static bool IsAvailable(this ChestLimitedDef limited, double time)
         {
             return time >= limited.startTime && time < limited.startTime + limited.duration;
+        }
+
+        /// <summary>
+        /// A clan base cell of the global map: its def type is "clanBase".
+        /// </summary>
+        public static bool IsClanBase(this GlobalMapCellDef cell)
+        {
+            return cell.type == "clanBase";
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace Elravan.Server
 			_stopped = true;
 			if (_request != null)
 			{
-				_request.Stop();
+				_request.Close();
 			}
 		}
 

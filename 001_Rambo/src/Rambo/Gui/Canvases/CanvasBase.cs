@@ -3,12 +3,11 @@ using UnityEngine;
 namespace Rambo.Gui.Canvases
 {
     /// <summary>
-    /// A canvas of the scene that code reaches by type: the last one awoken is the Instance.
+    /// What every canvas of the scene gives, whatever its type: found as a parent of a GUI element
+    /// (GetComponentInParent), it sizes and places that element.
     /// </summary>
-    public abstract class CanvasBase<T> : MonoBehaviour where T : CanvasBase<T>
+    public abstract class CanvasBase : MonoBehaviour
     {
-        public static T Instance { get; private set; }
-
         public Canvas CanvasObject
         {
             get { return GetComponent<Canvas>(); }
@@ -20,19 +19,6 @@ namespace Rambo.Gui.Canvases
         public Rect CanvasRect
         {
             get { return ((RectTransform)transform).rect; }
-        }
-
-        protected virtual void Awake()
-        {
-            Instance = (T)this;
-        }
-
-        protected virtual void OnDestroy()
-        {
-            if (Instance == this)
-            {
-                Instance = null;
-            }
         }
     }
 }

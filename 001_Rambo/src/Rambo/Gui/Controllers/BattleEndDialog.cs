@@ -105,7 +105,7 @@ namespace Rambo.Gui.Controllers
 
 		private void InitCommon(Dictionary<int, int> losses, Dictionary<int, SquadModel> squads, bool returnToMap)
 		{
-			_facebookButton.InitShare(_logic, new SocialButtonClickHandlers.FacebookShareHandler(this.ShareBattleStory, null));
+			_facebookButton.InitShare(_logic, new Social.SocialButtonClickHandlers.FacebookShareHandler(this.ShareBattleStory, null));
 			_buttonCloseText.text = !returnToMap ? Locale.TryGet("go_home") : Locale.TryGet("battle_end_button");
 			var lossesGroupedById = new Dictionary<string, int>();
 			// Losses come per squad; squads sharing a unit def are summed so each unit type shows

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Elravan.Gui;
 using Elravan.Locale;
+using Elravan.Server;
 using Rambo.Battle.Initialization;
 using Rambo.Models;
 using Rambo.Utils;

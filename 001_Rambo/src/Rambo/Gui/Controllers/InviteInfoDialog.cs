@@ -23,7 +23,7 @@ namespace Rambo.Gui.Controllers {
 		private FacebookButton _button;
 		
 		public void Init() {
-			_button.InitInvite(_logic, new SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager));
+			_button.InitInvite(_logic, new Social.SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager));
 			
 			// rewardLevel is zero-based, so 1 is added for display. For example, 4 shows as level
 			// 5.

@@ -126,7 +126,7 @@ namespace Rambo.Gui.Controllers
 
             _socialButtonSmall.image.sprite = _curPlatform == SocialPlatform.GooglePlayGameServices ? _gameServiceIcon : _gameCenterIcon;
 
-            _facebookButtonMain.InitInvite(_logic, new SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager, null));
+            _facebookButtonMain.InitInvite(_logic, new Social.SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager, null));
 
             // These subscriptions are removed in Dispose. Calling Init twice on one instance would
             // subscribe the handlers twice.
@@ -186,19 +186,19 @@ namespace Rambo.Gui.Controllers
 
         public void OnSocialButton()
         {
-            var handler = new SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, _curPlatform);
+            var handler = new Social.SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, _curPlatform);
             handler.Handle();
         }
 
         public void OnFacebookSmallButton()
         {
-            var handler = new SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, SocialPlatform.Facebook);
+            var handler = new Social.SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, SocialPlatform.Facebook);
             handler.Handle();
         }
 
         public void OnSocialSmallButton()
         {
-            var handler = new SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, _curPlatform);
+            var handler = new Social.SocialButtonClickHandlers.SimpleLoginHandler(_guiManager, _curPlatform);
             handler.Handle();
         }
 

@@ -138,13 +138,13 @@ namespace Assets.Rambo.Gui.Controllers
 
                 _clanName.text = _data.PlayerData.PlayerClanName;
                 _roleInClan.text = _data.PlayerData.PlayerClanRole;
-                _clanIcon.Init(_data.PlayerData.PlayerClanLogo, _sharedLogic, isSmall: false);
+                _clanIcon.Init(_data.PlayerData.PlayerClanLogo, _sharedLogic, setNativeSize: true);
             }
 
             if (_showRatingChange)
             {
                 _placeChange.Init(_data.PlayerData.TopPlacementChange,
-                    hide: false, isNew: _data.PlayerData.NewInTop);
+                    showSign: false, isNew: _data.PlayerData.NewInTop);
             }
             else
             {

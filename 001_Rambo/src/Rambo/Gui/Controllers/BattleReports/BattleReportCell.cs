@@ -136,7 +136,7 @@ namespace Rambo.Gui.Controllers.BattleReports
             Unselect(true);
             _text.text = Elravan.Locale.Locale.TryGet(_logEventType.Label);
             // Elapsed time is the current server time minus the report time, both in milliseconds.
-            _timeText.text = Converter.MsToFormatedStringShort(_sharedLogic.TimeProvider.GetTime() - _battleReport.time);
+            _timeText.text = Converter.MsToFormatedStringShort((long)(_sharedLogic.TimeProvider.GetTime() - _battleReport.time));
 
             _icon.sprite = _spritesMap.GetSprite(_logEventType.IconKey);
             var subIconKey = _logEventType.SubIconKey;

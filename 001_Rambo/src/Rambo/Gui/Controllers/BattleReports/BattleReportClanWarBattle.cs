@@ -159,7 +159,7 @@ namespace Rambo.Gui.Controllers.BattleReports
 
         public void OnPreviewClicked()
         {
-            GameStateManager.MapBattleReportPreview((long)_battleReport.id, _battleReport.aggressorMapId);
+            GameStateManager.MapBattleReportPreview((int)_battleReport.id, _battleReport.aggressorMapId);
         }
 
         void OnReplayLoaded(HttpRequest request)

@@ -80,7 +80,7 @@ namespace Rambo.Gui.Controllers.BattleReports
             // Sharing is offered only when someone else attacked and the attack did not succeed.
             if (battleReport.aggressorId != _sharedLogic.Data.self.userId && !battleReport.success) {
                 _shareButton.gameObject.SetActive(true);
-                _shareButton.InitShare(sharedLogic, new SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
+                _shareButton.InitShare(sharedLogic, new Social.SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
                 SendExplicitShownEvent();
             }
 

@@ -38,7 +38,7 @@ namespace Rambo.Gui.Controllers.BattleReports
             _ratingLost.text = _battleReport.lostRating.ToString();
             // Sets up the share button here, but shows it only after a successful revenge with a
             // replay.
-            _shareButton.InitShare(sharedLogic, new SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
+            _shareButton.InitShare(sharedLogic, new Social.SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
 
             // Fills the attack cost once now, then again on every level change; OnDestroy removes
             // the handler.

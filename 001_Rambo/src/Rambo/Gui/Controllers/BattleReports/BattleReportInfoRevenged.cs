@@ -45,7 +45,7 @@ namespace Rambo.Gui.Controllers.BattleReports
                 _arrowLeft.SetActive(true);
             }
 
-            _shareButton.InitShare(sharedLogic, new SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
+            _shareButton.InitShare(sharedLogic, new Social.SocialButtonClickHandlers.FacebookShareHandler (TryPost, null));
 
             // The level is shown without the +1 used by the player report pop-up.
             _enemyLevel.text = _battleReport.aggressorLevel.ToString();

@@ -54,7 +54,7 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
                 DonateHistoryElement element = _historyElementPrefab.gameObject.InstantiateInParent<DonateHistoryElement>(_container);
                 // Time ago is now minus log time, in the units MsToFormatedStringShort takes.
-                element.Init(data.Name, _logic.TimeProvider.GetTime() - log.time, GetResources(log));
+                element.Init(data.Name, (long)(_logic.TimeProvider.GetTime() - log.time), GetResources(log));
             }
         }
 

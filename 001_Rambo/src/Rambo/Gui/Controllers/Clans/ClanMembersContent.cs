@@ -20,6 +20,7 @@ using Rambo.SharedLogic;
 using Rambo.Social;
 using Rambo.Utils;
 using Rambo.Clans.Data;
+using static Rambo.Models.ClanInfoManager;
 
 namespace Rambo.Gui.Controllers.Clans
 {
@@ -490,6 +491,27 @@ namespace Rambo.Gui.Controllers.Clans
                     scrollerContentTransform.anchoredPosition = new Vector2(scrollerContentTransform.anchoredPosition.x, scrollerContentTransform.anchoredPosition.y + _forceScrollStep);
                 }
             }
+        }
+
+        /// <summary>
+        /// Fills the requests group with each requester's profile and message, shows it, then loads the
+        /// members below it.
+        /// </summary>
+        private void OnRequestersLoaded(HttpRequest task)
+        {
+            var ownClan = (ClanData)_clan;
+            var requests = new Dictionary<string, ClanRequesterData>();
+            foreach (var pair in _infoRequest.PlayerInfos)
+            {
+                requests[pair.Key] = new ClanRequesterData(new PlayerGameData(pair.Key, pair.Value), ownClan.requests[pair.Key].message);
+            }
+            _infoRequest = null;
+
+            _requestsGroup.Init(requests, _dataCenter.ClanManager, OnVisitMember);
+            _requestsGroup.CanAcceptRequests = _clan.members.Count < _logic.Defs.clan.maxMembers;
+            _requestsGroup.Expand += OnRequestsExpanded;
+            _requestsGroup.gameObject.SetActive(true);
+            LoadMembers(_forceUpdateMembers);
         }
 
         private void OnRequestersError(HttpRequest task)

@@ -116,7 +116,7 @@ namespace Rambo.Gui.Controllers.Elements
       var curStage = _logic.Clan.war.stage;
       var curStageTime = _logic.Defs.clan.war.stages[curStage].duration;
       _remainingTimeProgress.SetFormat(Locale.TryGet("clan_war_time_remain"));
-      _remainingTimeProgress.StartTick(curStageTime, curStageTime - remainningTime);
+      _remainingTimeProgress.StartTick((long)curStageTime, (long)(curStageTime - remainningTime));
 
       _ownClanName.text = _ownClan.name;
       _ownClanLogo.Init(new ClanLogo(_ownClan.logo), _logic.Defs.clan);

@@ -72,7 +72,7 @@ namespace Rambo.Gui.Controllers.Elements
 		
 		public void Init(SharedLogic.ISharedLogic logic, GuiManager guiManager)
 		{
-			_button.InitInvite(logic, new SocialButtonClickHandlers.FacebookInviteHandler(logic, guiManager));
+			_button.InitInvite(logic, new Social.SocialButtonClickHandlers.FacebookInviteHandler(logic, guiManager));
 			_repositioner.Init(_tail);
 		}
 	

@@ -77,7 +77,7 @@ namespace Rambo.Gui.Controllers.TopDialogElements
             _guiManager = guiManager;
             _leagueIcons = leagueIcons;
 
-            _shareButton.InitShare(_logic, new SocialButtonClickHandlers.FacebookShareHandler(Share));
+            _shareButton.InitShare(_logic, new Social.SocialButtonClickHandlers.FacebookShareHandler(Share));
         }
 
         public void Show()
