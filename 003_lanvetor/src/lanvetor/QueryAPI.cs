@@ -73,6 +73,7 @@ namespace lanvetor {
 		virtual public int GetClanLevel(int exp) { return queries.getClanLevel(exp); }
 		virtual public int GetAttacksCountPerWar() { return queries.getAttacksCountPerWar(); }
 		virtual public int CalcPointsForCarrierDamage(int initialHqHpPercent, int resultingHqHpPercent) { return queries.calcPointsForCarrierDamage(initialHqHpPercent, resultingHqHpPercent); }
+		virtual public int? ChooseAdvice() { object advice = queries.chooseAdvice(); return advice == null ? (int?)null : Runtime.toInt(Reflect.field(advice, "adviceId")); }
 		/// <summary>
 		/// The one-argument form gives the points still to win on a carrier: from its present health
 		/// down to none.

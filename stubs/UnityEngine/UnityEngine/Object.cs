@@ -63,7 +63,12 @@ namespace UnityEngine
 			return o != null;
 		}
 
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
+		{
+			Destroy(obj, 0f);
+		}
+
+		public static void Destroy(Object obj, float t)
 		{
 			if (obj == null)
 			{

@@ -27,7 +27,7 @@ namespace Rambo.Gui.Controllers {
 			
 			// rewardLevel is zero-based, so 1 is added for display. For example, 4 shows as level
 			// 5.
-			_friendListDesc.text = Locale.Locale.TryGet("invite_info_friend_list_desc", (_logic.Defs.invites.rewardLevel + 1));
+			_friendListDesc.text = Locale.TryGet("invite_info_friend_list_desc", (_logic.Defs.invites.rewardLevel + 1));
 			SetCounters();
 		}
 		

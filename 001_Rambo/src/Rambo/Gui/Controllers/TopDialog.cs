@@ -233,7 +233,7 @@ namespace Rambo.Gui.Controllers
         {
             if (!SocialManager.Instance.IsLoggedIn(platform))
             {
-                SocialManager.Instance.Login(platform);
+                SocialManager.Instance.Login(platform, true);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Rambo.Gui.Controllers
 
             ShowContent(_clansRatingBlock.gameObject);
             _clansRatingBlock.Init(_logic.Data.self.clanId, _logic.Data.self.player.region,
-                _logic.Defs.clan, callbackGoToClansList: null, goToYourClanTabh: true, dataCenter: _dataCenter, guiManager: _guiManager);
+                _logic.Defs.clan, top: null, showRatingChanges: true, dataCenter: _dataCenter, guiManager: _guiManager);
 
             _label.text = Locale.TryGet("top_clans_label");
         }

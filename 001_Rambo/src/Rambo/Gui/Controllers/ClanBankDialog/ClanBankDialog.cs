@@ -29,6 +29,15 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
 		private GameObjectsGroup _group;
 
+		/// <summary>
+		/// Opens on the donate tab, the first one; each tab shows its own panel of the group.
+		/// </summary>
+		public void Init()
+		{
+			_group = new GameObjectsGroup(_donateContent.gameObject, _saveLogContent.gameObject, _speedupLogContent.gameObject);
+			_tabsManager.Init(0);
+		}
+
 		[EventHandler]
 		void OnDonateTab()
 		{

@@ -187,7 +187,7 @@ namespace Rambo.Gui.Controllers.Clans
 
         private ClanResources GetUpgradeCost()
         {
-            MapItemUpgradeDef upgrade = this._model.MapItemLevelDef.upgrade;
+            UpgradeDef upgrade = this._model.MapItemLevelDef.upgrade;
             // A level with no upgrade def gives a cost built from null.
             return ClanResources.Create(upgrade == null ? null : upgrade.cost);
         }
@@ -226,7 +226,7 @@ namespace Rambo.Gui.Controllers.Clans
         {
             this.ClearPreviewRenderer();
             // The renderer is created with no parent and destroyed by hand in Close and OnDestroy.
-            this._previewRenderer = this._previewRendererPrefab.InstantiateInParent<PreviewRenderer>(null, false);
+            this._previewRenderer = this._previewRendererPrefab.InstantiateInParent<PreviewRenderer>((Transform)null, false);
             this._previewRenderer.Init(prefabId, this._imageRect, this._previewItemRotation, false, new Action<bool>(this._spinner.SetActive), new Action<GameObject>(this.OnPreviewLoaded));
         }
 

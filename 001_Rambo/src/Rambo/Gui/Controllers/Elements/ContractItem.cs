@@ -191,6 +191,14 @@ namespace Rambo.Gui.Controllers.Elements
 		}
 
 		/// <summary>
+		/// The contract's Updated handler: an empty slot is hidden.
+		/// </summary>
+		public void UpdateContractData()
+		{
+			UpdateContractData(true);
+		}
+
+		/// <summary>
 		/// With skipEmptyState true an empty slot is hidden entirely; pass false to show it with
 		/// its countdown.
 		/// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Elravan.Locale;
 using Rambo.Gui.Canvases;
+using Rambo.SharedLogic;
 using Rambo.Social;
 using UnityEngine;
 using lanvetor.rambo.defData;

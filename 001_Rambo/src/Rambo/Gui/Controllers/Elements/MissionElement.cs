@@ -29,7 +29,8 @@ namespace Rambo.Gui.Controllers.Elements
             InProgress,
             HasReward,
             TimeElapsed,
-            Finished
+            Finished,
+            NotAvailable = NewMission
         }
 
         public event Action<MissionElement> StateUpdated;

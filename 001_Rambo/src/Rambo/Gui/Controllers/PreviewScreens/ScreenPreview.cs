@@ -87,7 +87,7 @@ namespace Rambo.Gui.Controllers.PreviewScreens
         /// wholesale, so listeners added in the editor are dropped and repeated calls never stack
         /// handlers.
         /// </summary>
-        protected void Init(string enemyName, int? enemyLevel, int? enemyRating, BattleRewardAtStake reward) {
+        protected void Init(string enemyName, int? enemyLevel, int? enemyRating, BattleRewardAtStake reward = null) {
             var buttonAction = new Button.ButtonClickedEvent();
             buttonAction.AddListener(OnAttackButtonClicked);
             _attackButton.onClick = buttonAction;
