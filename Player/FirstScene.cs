@@ -8,7 +8,7 @@ namespace Player
     /// <summary>
     /// The client's first (and only) scene, built as Unity builds a scene from its file: objects,
     /// the game's components on them by type name, and their serialized fields. "Core" carries
-    /// the start behaviour (Rambo.GameStarter), which starts the game once the scene is awake.
+    /// the start behaviour (Rambo.Core), which starts the game once the scene is awake.
     /// </summary>
     public static class FirstScene
     {
@@ -66,7 +66,7 @@ namespace Player
             Add(core, "Rambo.GameObjectManager");
             Add(core, "Elravan.Notifications.LocalNotificationManager");
             Add(core, "Rambo.Server.ProcessingQueueWatcher");
-            var starter = Add(core, "Rambo.GameStarter");
+            var starter = Add(core, "Rambo.Core");
             Set(starter, "_globalMap", globalMap);
             Set(starter, "_fpsMeter", fpsMeter);
         }

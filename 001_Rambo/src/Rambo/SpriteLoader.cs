@@ -63,7 +63,7 @@ namespace Rambo
                 Dispose();
                 return;
             }
-            var imageRequest = WebRequestFactory.Instance.CreateWebRequest(_url, WebRequest.RequestType.Get);
+            var imageRequest = WebRequestFactory.Instance.CreateWebRequest(_url, RequestType.Get);
             _imageLoader = new RawLoader("SpriteLoader");
             _imageLoader.Complete += OnImageLoadDone;
             _imageLoader.Error += OnImageLoadError;

@@ -16,6 +16,14 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		public Rect(Rect source)
+		{
+			x = source.x;
+			y = source.y;
+			width = source.width;
+			height = source.height;
+		}
+
 		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }

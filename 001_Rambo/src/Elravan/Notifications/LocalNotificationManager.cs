@@ -175,7 +175,7 @@ namespace Elravan.Notifications
 			// One notification for the longest remaining wait, among squads still training and
 			// dead heroes reviving; with no wait at all nothing is added.
 			long maxTime = 0;
-			var trainingGrounds = _dataCenter.MapModel.GetMapItems<Rambo.Models.TrainingGroundModel>();
+			var trainingGrounds = _dataCenter.MapModel.GetMapItems<global::Rambo.Models.TrainingGroundModel>();
 			foreach(var t in trainingGrounds)
 			{
 				if(t.State.stateId == "training") // still training
@@ -296,7 +296,7 @@ namespace Elravan.Notifications
 		
 		private void SetupTournamentEnd(int fromHours, string text)
 		{
-			if(_dataCenter.Tournament.State != Rambo.Models.TournamentModel.TournamentState.InProgress)
+			if(_dataCenter.Tournament.State != global::Rambo.Models.TournamentModel.TournamentState.InProgress)
 				return;
 			
 			double tournamentEndTime = _dataCenter.Tournament.GetSessionEndTime();

@@ -9,6 +9,9 @@ namespace Rambo.Battle
 		InvalidContour,
 		InvalidDeploy,
 		NotEnoughEnergy,
-		Unknown
+		Unknown,
+		// Other spellings of Success that callers use.
+		Ok = Success,
+		Acquired = Success
 	}
 }

@@ -293,6 +293,14 @@ namespace Rambo.Gui
             }
         }
 
+        /// <summary>
+        /// Named priorities for DisableBackButtonProcessing; System is the manager's own level, 0.
+        /// </summary>
+        public enum CommonNames
+        {
+            System = 0
+        }
+
         private int _priorityOfDisableBackButtonProcessing;
 
         /// <summary>

@@ -675,6 +675,14 @@ namespace Rambo.Models
             _perkResearchTickEvent = _scheduler.AddAt(_sharedLogic.Clan.perkGradeResearch.endTime, OnPerkResearchTick);
         }
 
+        /// <summary>
+        /// The research has reached its end time: the server finalizes the grade.
+        /// </summary>
+        private void OnPerkResearchTick()
+        {
+            ExecuteServerCommand(() => _sharedLogic.ServerCommands.FinalizeResearchPerkGrade(), null);
+        }
+
         public long GetPerkResearchTimeLeft()
         {
             if(_perkResearchTickEvent != null)

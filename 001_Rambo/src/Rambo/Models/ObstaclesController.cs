@@ -185,6 +185,49 @@ namespace Rambo.Models
         }
 
         /// <summary>
+        /// Finds the free spot for a square item of the given size nearest to (x, y): rings of
+        /// growing distance around the point are searched, and in the first ring holding a free
+        /// spot the closest one wins. False, with rectPos at the point, when the map has none.
+        /// </summary>
+        public bool GetNearestFreeRect(int x, int y, int size, out Vector2 rectPos)
+        {
+            int maxRadius = Math.Max(_mapWidth, _mapHeight);
+            for (int radius = 0; radius <= maxRadius; radius++)
+            {
+                bool found = false;
+                int bestDistance = int.MaxValue;
+                Vector2 best = Vector2.zero;
+                for (int dx = -radius; dx <= radius; dx++)
+                {
+                    for (int dy = -radius; dy <= radius; dy++)
+                    {
+                        // Only the ring's border: the inner cells were searched before.
+                        if (Math.Abs(dx) != radius && Math.Abs(dy) != radius)
+                            continue;
+                        int localX = x + dx + _zeroX;
+                        int localY = y + dy + _zeroY;
+                        if (localX < 0 || localY < 0 || localX >= _mapWidth || localY >= _mapHeight)
+                            continue;
+                        int distance = dx * dx + dy * dy;
+                        if (_worldMap[localX, localY] >= size && distance < bestDistance)
+                        {
+                            found = true;
+                            bestDistance = distance;
+                            best = new Vector2(x + dx, y + dy);
+                        }
+                    }
+                }
+                if (found)
+                {
+                    rectPos = best;
+                    return true;
+                }
+            }
+            rectPos = new Vector2(x, y);
+            return false;
+        }
+
+        /// <summary>
         /// Works on a copy, so the excluded items, given as x, y and size in z, are freed only for
         /// this check.
         /// </summary>

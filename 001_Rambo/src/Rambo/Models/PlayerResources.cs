@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,9 +7,9 @@ namespace Rambo.Models
     /// <summary>
     /// A set of resource amounts keyed by resource name (a price, a reward or what the player
     /// holds). A missing key counts as 0. The set keeps its own copy of the amounts it is made
-    /// from, so changing it never changes the source.
+    /// from, so changing it never changes the source. Enumerating it gives each amount by name.
     /// </summary>
-    public class PlayerResources
+    public class PlayerResources : IEnumerable<KeyValuePair<string, int>>
     {
         public const string Product = "product";
         public const string Bucks = "bucks";
@@ -70,9 +71,29 @@ namespace Rambo.Models
             return resource != null && _resources.TryGetValue(resource, out value) ? value : 0;
         }
 
-        public void SetResource(string resource, int value)
+        /// <summary>
+        /// A null amount (a resource the shared logic removed) drops the name, so it counts as 0.
+        /// </summary>
+        public void SetResource(string resource, int? value)
         {
-            _resources[resource] = value;
+            if (value == null)
+            {
+                _resources.Remove(resource);
+            }
+            else
+            {
+                _resources[resource] = value.Value;
+            }
+        }
+
+        public IEnumerator<KeyValuePair<string, int>> GetEnumerator()
+        {
+            return _resources.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         /// <summary>
@@ -93,6 +114,14 @@ namespace Rambo.Models
                 .Where(kvp => kvp.Value != 0)
                 .OrderBy(kvp => order.Contains(kvp.Key) ? order.IndexOf(kvp.Key) : order.Count)
                 .ToList();
+        }
+
+        /// <summary>
+        /// How many amounts GetDataSorted lists (the non-zero ones).
+        /// </summary>
+        public int Count()
+        {
+            return _resources.Count(kvp => kvp.Value != 0);
         }
 
         public bool IsEnough(string resource, int value)

@@ -23,7 +23,7 @@ namespace Rambo.Models
 		private Action<SquadModel> _onChange;
 		private HeroesModel _heroes;
 
-		public SquadModel(HeroesModel heroes, Squad squad, int id, Action<SquadModel> onChange)
+		public SquadModel(HeroesModel heroes, Squad squad, int id, Action<SquadModel> onChange = null)
 		{
 			_heroes = heroes;
 			_id = id;
@@ -53,7 +53,7 @@ namespace Rambo.Models
 			if (_onChange != null) _onChange(this);
 		}
 
-		private void OnUnitTrainingCountChanged(int value)
+		private void OnUnitTrainingCountChanged(Nullable<int> value)
 		{
 			trainingCount = value;
 			if (_onChange != null) _onChange(this);

@@ -763,7 +763,7 @@ namespace Rambo.Social
 			{
 				if (donateLog.userId == userId)
 				{
-					amount += donateLog.amount;
+					amount += (long)donateLog.amount;
 				}
 			}
 			return amount;

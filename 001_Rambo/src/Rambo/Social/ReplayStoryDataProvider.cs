@@ -159,7 +159,7 @@ namespace Rambo.Social
                 {
                     // The count is taken from the injected battle state, but squads are read from
                     // State.instance, so both must hold the same squad list.
-                    var squad = State.instance.squads[i] as Squad;
+                    var squad = State.instance.squads[i] as rambo.battle.Squad;
                     if (squad == null)
                     {
                         continue;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Rambo.Gui.Controllers;
 using lanvetor.rambo.defData;
+using lanvetor.rambo.gameData;
 using UnityEngine;
 
 namespace Rambo.Tutorial
@@ -115,6 +116,15 @@ namespace Rambo.Tutorial
             {
                 _viewer.UnloadNpc(true);
             }
+        }
+
+        /// <summary>
+        /// The two-way reward choice of a mission stage; the callback gets the chosen index.
+        /// </summary>
+        public void ShowChoice(MissionDialogDef_dialogs_element_choice choice, MissionState missionState, Action<int> callback)
+        {
+            GetDialog().ShowChoice(_defs, choice, missionState, callback);
+            FireShow();
         }
 
         public void SetUnitModeOn(string unitId)

@@ -21,6 +21,14 @@ namespace Rambo.Utils
         }
 
         /// <summary>
+        /// The whole part of value, split like SplitNumber(long): 1234.9 gives "1 234".
+        /// </summary>
+        public static string SplitNumber(float value)
+        {
+            return SplitNumber((long)value);
+        }
+
+        /// <summary>
         /// Whole numbers from 10 up (split like SplitNumber); below that one decimal at most, so
         /// 2.35 gives "2.4" and 3.0 gives "3".
         /// </summary>

@@ -4,10 +4,15 @@ using haxe.root;
 namespace rambo.modules
 {
 	/// <summary>
-	/// Missions (missions.&lt;type&gt;): a queue of stages (missionQuests by id), each a set of
-	/// quests whose conditions count the player's actions. The current mission of each type is
-	/// kept under self.missions.currentMissions.&lt;type&gt;: defId, currentStageIndex, the
-	/// chosen reputation type, the quest counts, seen, and finished once past its end time.
+	/// Missions (missions.&lt;type&gt;): a queue of stages, each offering one quest per reputation
+	/// type (stage.quests.&lt;reputation&gt;: the quest's defId in missionQuests, the reward id per
+	/// difficulty, a reputation reward). The current mission of each type is kept under
+	/// self.missions.currentMissions.&lt;type&gt;: defId, currentStageIndex (-1 before the first
+	/// stage), the chosen reputation type, questStates (one object per stage, keyed by reputation
+	/// type, each quest with its difficulty, condition, reward, count and requiredCount), seen,
+	/// finished once past its end time, and isCompleted once the last stage is collected.
+	/// A quest's difficulty is the first one its level band (by the player's level) counts, and its
+	/// reward the band of missionQuestRewards[reward[difficulty]] for that difficulty.
 	/// </summary>
 	public class MissionsModule : HxObject
 	{
@@ -30,11 +35,59 @@ namespace rambo.modules
 			return a;
 		}
 
-		private object getStage(object mission)
+		/// <summary>
+		/// The band of levels (minLevel..maxLevel) holding the level; past every band, the last one.
+		/// </summary>
+		private object levelBand(object levels, int level)
 		{
-			object def = context.defs._get(new Array(new object[] { "missions", Runtime.toString(Reflect.field(mission, "defId")) }));
-			Array queue = (Array)Reflect.field(def, "queue");
-			return queue == null ? null : queue.__get(Runtime.toInt(Reflect.field(mission, "currentStageIndex")));
+			Array bands = (Array)levels;
+			if (bands == null || bands.length == 0)
+				return null;
+			for (int i = 0; i < bands.length; i++)
+			{
+				object band = bands.__get(i);
+				if (Runtime.toInt(Reflect.field(band, "minLevel")) <= level && level <= Runtime.toInt(Reflect.field(band, "maxLevel")))
+					return band;
+			}
+			return bands.__get(bands.length - 1);
+		}
+
+		private object buildQuestState(object stageQuest, int level)
+		{
+			string questId = Runtime.toString(Reflect.field(stageQuest, "defId"));
+			object quest = context.defs._get(new Array(new object[] { "missionQuests", questId }));
+			object band = levelBand(Reflect.field(quest, "levels"), level);
+			object counts = Reflect.field(band, "counts");
+			Array difficulties = counts == null ? new Array<object>() : haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(counts);
+			string difficulty = difficulties.length > 0 ? Runtime.toString(difficulties.__get(0)) : null;
+			DynamicObject state = new DynamicObject();
+			Reflect.setField(state, "defId", questId);
+			Reflect.setField(state, "difficulty", difficulty);
+			Reflect.setField(state, "condition", Reflect.field(quest, "condition"));
+			object rewardId = difficulty == null ? null : Reflect.field(Reflect.field(stageQuest, "reward"), difficulty);
+			if (rewardId != null)
+			{
+				object rewardDef = context.defs._get(new Array(new object[] { "missionQuestRewards", Runtime.toString(rewardId) }));
+				object reward = Reflect.field(Reflect.field(levelBand(Reflect.field(rewardDef, "levels"), level), "rewards"), difficulty);
+				if (reward != null)
+					Reflect.setField(state, "reward", reward);
+			}
+			if (Reflect.field(stageQuest, "reputationReward") != null)
+				Reflect.setField(state, "reputationReward", Reflect.field(stageQuest, "reputationReward"));
+			Reflect.setField(state, "count", 0);
+			Reflect.setField(state, "requiredCount", difficulty == null ? 0 : Runtime.toInt(Reflect.field(counts, difficulty)));
+			Reflect.setField(state, "rewardReceived", false);
+			return state;
+		}
+
+		private object currentQuest(object mission)
+		{
+			object reputation = Reflect.field(mission, "currentStageReputationType");
+			int index = Runtime.toInt(Reflect.field(mission, "currentStageIndex"));
+			Array states = (Array)Reflect.field(mission, "questStates");
+			if (reputation == null || states == null || index < 0 || index >= states.length)
+				return null;
+			return Reflect.field(states.__get(index), Runtime.toString(reputation));
 		}
 
 		/// <summary>
@@ -45,6 +98,7 @@ namespace rambo.modules
 			object defs = context.defs._get(new Array(new object[] { "missions" }));
 			if (defs == null)
 				return;
+			int level = context.modules.player.getLevel(Runtime.toInt(context.storage._get(new Array(new object[] { "self", "player", "exp" }))));
 			Array ids = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(defs);
 			for (int i = 0; i < ids.length; i++)
 			{
@@ -53,33 +107,54 @@ namespace rambo.modules
 				string type = Runtime.toString(Reflect.field(def, "type")) ?? id;
 				if (context.storage._get(path(type)) != null || !context.modules.restrictions.areRestrictionsMet(Reflect.field(def, "restriction")))
 					continue;
+				Array<object> states = new Array<object>();
+				Array queue = (Array)Reflect.field(def, "queue");
+				for (int j = 0; queue != null && j < queue.length; j++)
+				{
+					object quests = Reflect.field(queue.__get(j), "quests");
+					DynamicObject stage = new DynamicObject();
+					Array reputations = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(quests);
+					for (int k = 0; k < reputations.length; k++)
+					{
+						string reputation = Runtime.toString(reputations.__get(k));
+						Reflect.setField(stage, reputation, buildQuestState(Reflect.field(quests, reputation), level));
+					}
+					states.push(stage);
+				}
 				DynamicObject mission = new DynamicObject();
 				Reflect.setField(mission, "defId", id);
-				Reflect.setField(mission, "currentStageIndex", 0);
-				Reflect.setField(mission, "questStates", new DynamicObject());
+				Reflect.setField(mission, "currentStageIndex", -1);
+				Reflect.setField(mission, "questStates", states);
 				Reflect.setField(mission, "seen", false);
 				Reflect.setField(mission, "finished", false);
+				Reflect.setField(mission, "isCompleted", false);
+				Reflect.setField(mission, "rewardReceived", false);
 				Reflect.setField(mission, "endTime", time + Runtime.toDouble(Reflect.field(def, "duration")));
 				context.storage._set(path(type), mission);
 			}
 		}
 
+		/// <summary>
+		/// Starts the quest of the chosen reputation type in the current stage (the first stage
+		/// while none has started).
+		/// </summary>
 		public virtual void startStageQuest(string missionType, string reputation, double time)
 		{
 			object mission = context.storage._get(path(missionType));
 			if (mission == null)
 				throw HaxeException.wrap("No mission " + missionType);
-			object stage = getStage(mission);
-			DynamicObject states = new DynamicObject();
-			Array quests = stage == null ? null : (Array)Reflect.field(stage, "quests");
-			for (int i = 0; quests != null && i < quests.length; i++)
-				Reflect.setField(states, Runtime.toString(quests.__get(i)), 0);
+			int index = Runtime.toInt(Reflect.field(mission, "currentStageIndex"));
+			Array states = (Array)Reflect.field(mission, "questStates");
+			int stageIndex = index < 0 ? 0 : index;
+			if (states == null || stageIndex >= states.length || Reflect.field(states.__get(stageIndex), reputation) == null)
+				throw HaxeException.wrap("No quest " + reputation + " in mission " + missionType);
+			if (index < 0)
+				context.storage._set(path(missionType, "currentStageIndex"), stageIndex);
 			context.storage._set(path(missionType, "currentStageReputationType"), reputation);
-			context.storage._set(path(missionType, "questStates"), states);
 		}
 
 		/// <summary>
-		/// Counts this command's events towards the quests of each current mission.
+		/// Counts this command's events towards the started quest of each current mission.
 		/// </summary>
 		public virtual void processMissions(double time)
 		{
@@ -90,20 +165,16 @@ namespace rambo.modules
 			for (int i = 0; i < types.length; i++)
 			{
 				string type = Runtime.toString(types.__get(i));
-				object states = Reflect.field(Reflect.field(missions, type), "questStates");
-				if (states == null)
+				object mission = Reflect.field(missions, type);
+				object quest = currentQuest(mission);
+				if (quest == null || Runtime.toBool(Reflect.field(quest, "rewardReceived")))
 					continue;
-				Array quests = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(states);
-				for (int j = 0; j < quests.length; j++)
+				int[] count = new int[] { Runtime.toInt(Reflect.field(quest, "count")) };
+				context.modules.achievements.conditions.processCondition(Reflect.field(quest, "condition"), new ConditionCounter(count));
+				if (count[0] != Runtime.toInt(Reflect.field(quest, "count")))
 				{
-					string questId = Runtime.toString(quests.__get(j));
-					object quest = context.defs._get(new Array(new object[] { "missionQuests", questId }));
-					if (quest == null)
-						continue;
-					int[] count = new int[] { Runtime.toInt(Reflect.field(states, questId)) };
-					context.modules.achievements.conditions.processCondition(Reflect.field(quest, "condition"), new ConditionCounter(count));
-					if (count[0] != Runtime.toInt(Reflect.field(states, questId)))
-						context.storage._set(path(type, "questStates", questId), count[0]);
+					Reflect.setField(quest, "count", count[0]);
+					context.storage._set(path(type, "questStates"), Reflect.field(mission, "questStates"));
 				}
 			}
 		}
@@ -118,31 +189,58 @@ namespace rambo.modules
 		}
 
 		/// <summary>
-		/// Gives the current stage's reward once its quests are done (or when forced) and moves on
-		/// to the next stage; the reward given comes back.
+		/// Gives the started quest's reward once its count is reached (or when forced), then moves
+		/// on to the next stage, or marks the mission completed after the last one. The reward
+		/// given comes back: resource {type, amount}, chest, or heroPart.
 		/// </summary>
 		public virtual object collectMissionQuestReward(string missionType, double time, object forceCollect)
 		{
 			object mission = context.storage._get(path(missionType));
 			if (mission == null)
 				throw HaxeException.wrap("No mission " + missionType);
-			object stage = getStage(mission);
-			object states = Reflect.field(mission, "questStates");
-			Array quests = stage == null ? new Array<object>() : (Array)Reflect.field(stage, "quests");
-			for (int i = 0; i < quests.length && !Runtime.toBool(forceCollect); i++)
+			object quest = currentQuest(mission);
+			if (quest == null || Runtime.toBool(Reflect.field(quest, "rewardReceived")))
+				throw HaxeException.wrap("No started quest in mission " + missionType);
+			string questId = Runtime.toString(Reflect.field(quest, "defId"));
+			if (!Runtime.toBool(forceCollect) && Runtime.toInt(Reflect.field(quest, "count")) < Runtime.toInt(Reflect.field(quest, "requiredCount")))
+				throw HaxeException.wrap("Quest " + questId + " is not done");
+			DynamicObject result = new DynamicObject();
+			object reward = Reflect.field(quest, "reward");
+			object resource = Reflect.field(reward, "resource");
+			if (resource != null)
 			{
-				string questId = Runtime.toString(quests.__get(i));
-				object quest = context.defs._get(new Array(new object[] { "missionQuests", questId }));
-				int need = quest == null ? 0 : Runtime.toInt(Reflect.field(quest, "count"));
-				if (Runtime.toInt(Reflect.field(states, questId)) < need)
-					throw HaxeException.wrap("Quest " + questId + " is not done");
+				context.modules.player.addOneResource(Runtime.toString(Reflect.field(resource, "type")), Runtime.toInt(Reflect.field(resource, "amount")), ResourceChangeReason.MissionQuestRewardCollect(questId));
+				Reflect.setField(result, "resource", resource);
 			}
-			object reward = stage == null ? null : Reflect.field(stage, "reward");
-			context.modules.player.addResources(reward, ResourceChangeReason.MissionQuestRewardCollect(missionType));
-			context.storage._set(path(missionType, "currentStageIndex"), Runtime.toInt(Reflect.field(mission, "currentStageIndex")) + 1);
-			context.storage._set(path(missionType, "questStates"), new DynamicObject());
+			object chest = Reflect.field(reward, "chest");
+			if (chest != null)
+			{
+				context.modules.chests.addChests(Runtime.toString(chest), 1, ChestAddReason.Quest);
+				Reflect.setField(result, "chest", chest);
+			}
+			object heroPart = Reflect.field(reward, "heroPart");
+			if (heroPart != null)
+			{
+				string heroDefId = Runtime.toString(Reflect.field(heroPart, "defId"));
+				object added = context.modules.heroes.addHeroParts(heroDefId, Runtime.toInt(Reflect.field(heroPart, "amount")));
+				Reflect.setField(result, "heroPart", context.modules.heroes.convertAddHeroPartsResult(Reflect.field(added, "heroId"), heroDefId, false, added));
+			}
+			Reflect.setField(quest, "rewardReceived", true);
+			Array states = (Array)Reflect.field(mission, "questStates");
+			context.storage._set(path(missionType, "questStates"), states);
+			int index = Runtime.toInt(Reflect.field(mission, "currentStageIndex"));
+			if (index + 1 < states.length)
+			{
+				context.storage._set(path(missionType, "currentStageIndex"), index + 1);
+				context.storage._delete(path(missionType, "currentStageReputationType"));
+			}
+			else
+			{
+				context.storage._set(path(missionType, "isCompleted"), true);
+				context.storage._set(path(missionType, "rewardReceived"), true);
+			}
 			context.commandEvents.events.push(Event.CompleteMission(missionType));
-			return reward;
+			return result;
 		}
 
 		public virtual object removeFinishedMission(string missionType, double time)

@@ -19,7 +19,7 @@ namespace Rambo.Gui.Controllers
 				speedUpCallback, buttonEntry, buttonCallback);
 		}  
         
-		public static SimpleDialog Show(GuiManager guiManager, string title, string description, PlayerResources cost, string target, Action onSpeedup, ButtonEntry buttonEntry, Action buttonCallback)
+		public static SimpleDialog Show(GuiManager guiManager, string title, string description, PlayerResources cost, string target, Action onSpeedup, ButtonEntry buttonEntry = null, Action buttonCallback = null)
 		{
 			SimpleDialog dialog = null;
 			int realTest = cost.GetResource("real");

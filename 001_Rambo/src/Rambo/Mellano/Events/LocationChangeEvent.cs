@@ -100,7 +100,7 @@ namespace Rambo.Mellano.Events
 				return LocationCarrier;
 			if (state.IsClanGlobalMap)
 				return LocationClanGlobalMap;
-			Debug.LogError("Unknown previous location " + state);
+			UnityEngine.Debug.LogError("Unknown previous location " + state);
 			return null;
 		}
 

@@ -109,7 +109,7 @@ namespace Rambo.Mellano.Events
 					}
 					catch (System.Exception)
 					{
-						Debug.LogError("Error converting Google receipt to json");
+						UnityEngine.Debug.LogError("Error converting Google receipt to json");
 					}
 				}
 			}

@@ -19,7 +19,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 			_logic = logic;
 			// Duration comes from the damage state's own start and end, in the same time units as
 			// the time provider.
-			_duration = _model.DamageState.endTime - _model.DamageState.startTime;
+			_duration = (long)(_model.DamageState.endTime - _model.DamageState.startTime);
 		}
 
 		public StringsEntry SpeedUpEntry {
@@ -68,7 +68,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 		/// Goes negative once the end time has passed; nothing here clamps it.
 		/// </summary>
 		public long GetRemainingTime() {
-			return _model.DamageState.endTime - _logic.TimeProvider.GetTime();
+			return (long)_model.DamageState.endTime - _logic.TimeProvider.GetTime();
 		}
 
 		public long GetDuration() {

@@ -22,7 +22,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 			_model = model;
 			_logic = logic;
 			_scheduler = scheduler;
-			_duration = _model.DamageState.endTime - _model.DamageState.startTime;
+			_duration = (long)(_model.DamageState.endTime - _model.DamageState.startTime);
 			// The scheduled event is kept so speed-up, abort, dispose and the tick itself can all
 			// cancel it.
 			_tickEvent = _scheduler.AddAt(_model.DamageState.endTime, OnTick);
@@ -73,7 +73,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 		}
 
 		public long GetRemainingTime() {
-			return _model.DamageState.endTime - _logic.TimeProvider.GetTime();
+			return (long)_model.DamageState.endTime - _logic.TimeProvider.GetTime();
 		}
 
 		public long GetDuration() {

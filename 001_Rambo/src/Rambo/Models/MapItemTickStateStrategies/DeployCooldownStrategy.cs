@@ -62,7 +62,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 		}
 
 		public long GetRemainingTime() {
-			return _logic.Clan.war.stageEndTime - _logic.TimeProvider.GetTime();
+			return (long)_logic.Clan.war.stageEndTime - _logic.TimeProvider.GetTime();
 		}
 
 		public long GetDuration() {

@@ -40,7 +40,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 		/// </summary>
 		public override long GetEndTime()
 		{
-			return _logic.Clan.perkGradeResearch.endTime;
+			return (long)_logic.Clan.perkGradeResearch.endTime;
 		}
 	}
 }

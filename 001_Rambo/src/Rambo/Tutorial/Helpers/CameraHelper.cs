@@ -249,6 +249,28 @@ namespace Rambo.Tutorial.Helpers
             return false;
         }
 
+        /// <summary>
+        /// cameraX and cameraY are map coordinates, so they land on the ground plane as world X
+        /// and Z. Both must be present and parse; otherwise the out value is zero and false is
+        /// returned.
+        /// </summary>
+        private bool TryExtractCoords(Dictionary<string, string> additionalParams, out Vector3 coords)
+        {
+            if (additionalParams != null && additionalParams.ContainsKey(_cameraXKey) && additionalParams.ContainsKey(_cameraYKey))
+            {
+                float x;
+                float y;
+                if (float.TryParse(additionalParams[_cameraXKey], out x) && float.TryParse(additionalParams[_cameraYKey], out y))
+                {
+                    coords = new Vector3(x, 0, y);
+                    return true;
+                }
+                Debug.LogError("Can't parse camera coords: " + additionalParams[_cameraXKey] + ", " + additionalParams[_cameraYKey]);
+            }
+            coords = Vector3.zero;
+            return false;
+        }
+
         private bool TryExtractZoom(Dictionary<string, string> additionalParams, out float zoom)
         {
             if (additionalParams != null && additionalParams.ContainsKey(_cameraZoomKey))

@@ -19,10 +19,10 @@ namespace lanvetor.rambo.defData {
 				this._restriction = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.defData.RestrictionsDef>(global::haxe.lang.Runtime.getField(value, "restriction", 996864012, true), o => new global::lanvetor.rambo.defData.RestrictionsDef(o));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "deathCooldown")) {
-				this._deathCooldown = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "deathCooldown", 723708671, true));
+				this._deathCooldown = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "deathCooldown", 723708671, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "tombReward")) {
-				this._tombReward = global::haxe.lang.Runtime.getField(value, "tombReward", 499873055, true);
+				this._tombReward = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "tombReward", 499873055, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 		}
 		
@@ -63,18 +63,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected double _deathCooldown;
+		protected int _deathCooldown;
 		
-		public double deathCooldown {
+		public int deathCooldown {
 			get {
 				return this._deathCooldown;
 			}
 		}
 		
 		
-		protected object _tombReward;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _tombReward;
 		
-		public object tombReward {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> tombReward {
 			get {
 				return this._tombReward;
 			}

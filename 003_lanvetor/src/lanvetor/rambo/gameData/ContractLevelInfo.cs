@@ -13,7 +13,7 @@ namespace lanvetor.rambo.gameData {
 				this._cost = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "cost", 1103412813, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "duration")) {
-				this._duration = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "duration", 344854356, true));
+				this._duration = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "duration", 344854356, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "baseReward")) {
 				this._baseReward = new global::lanvetor.rambo.gameData.ContractRewardResult(global::haxe.lang.Runtime.getField(value, "baseReward", 1665817184, true));
@@ -46,11 +46,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected double _duration;
+		protected int _duration;
 		
-		public event global::System.Action<double> durationChanged;
+		public event global::System.Action<int> durationChanged;
 		
-		public double duration {
+		public int duration {
 			get {
 				return this._duration;
 			}
@@ -89,7 +89,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "duration": {
 					if (final) {
-						this._duration = ( value == null ? default(double) : global::haxe.lang.Runtime.toDouble(value) );
+						this._duration = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
 						if (this.durationChanged != null) {
 							this.durationChanged(this._duration);
 						}

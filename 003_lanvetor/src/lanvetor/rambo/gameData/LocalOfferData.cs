@@ -10,7 +10,7 @@ namespace lanvetor.rambo.gameData {
 				this._packs = global::lanvetor.ViewTools.toArray<string>(global::haxe.lang.Runtime.getField(value, "packs", 1028269946, true), x => global::haxe.lang.Runtime.toString(x));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "algorithms")) {
-				this._algorithms = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "algorithms", 1005073700, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toString(x), default(global::elravan.clientapi.DispatchingDictionary<string, string, string>));
+				this._algorithms = global::lanvetor.ViewTools.toArray<string>(global::haxe.lang.Runtime.getField(value, "algorithms", 1005073700, true), x => global::haxe.lang.Runtime.toString(x));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "endTime")) {
 				this._endTime = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "endTime", 790726024, true));
@@ -29,11 +29,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, string, string> _algorithms;
+		protected string[] _algorithms;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, string, string>> algorithmsChanged;
+		public event global::System.Action<string[]> algorithmsChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, string, string> algorithms {
+		public string[] algorithms {
 			get {
 				return this._algorithms;
 			}
@@ -70,13 +70,13 @@ namespace lanvetor.rambo.gameData {
 				
 				case "algorithms": {
 					if (final) {
-						this._algorithms = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toString(x), default(global::elravan.clientapi.DispatchingDictionary<string, string, string>));
+						this._algorithms = global::lanvetor.ViewTools.toArray<string>(value, x => global::haxe.lang.Runtime.toString(x));
 						if (this.algorithmsChanged != null) {
 							this.algorithmsChanged(this._algorithms);
 						}
 					}
 					else {
-						((global::elravan.clientapi.IDispatcher) (this._algorithms)).Dispatch(path, value);
+						throw new global::System.Exception("Invalid change dispatch: algorithms");
 					}
 					return true;
 				}

@@ -74,7 +74,7 @@ namespace lanvetor.rambo.gameData {
 			}
 			this._items = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "items", 1108126720, true), (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MapItem>(x, o => global::lanvetor.ChildClassFactory.create<global::lanvetor.rambo.gameData.MapItem>("lanvetor.rambo.gameData.MapItem", o)), default(global::elravan.clientapi.DispatchingDictionary<int, global::lanvetor.rambo.gameData.MapItem, global::lanvetor.rambo.gameData.MapItem>));
 			if (global::haxe.root.Reflect.hasField(value, "builders")) {
-				this._builders = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "builders", 1405410552, true), (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>>));
+				this._builders = ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "builders", 1405410552, true)) );
 			}
 			if (global::haxe.root.Reflect.hasField(value, "mineUpgrades")) {
 				this._mineUpgrades = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "mineUpgrades", 1962387978, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MineUpgrades>(x, o => new global::lanvetor.rambo.gameData.MineUpgrades(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MineUpgrades, global::lanvetor.rambo.gameData.MineUpgrades>));
@@ -162,11 +162,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>> _builders;
+		protected global::System.Nullable<int> _builders;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>>> buildersChanged;
+		public event global::System.Action<global::System.Nullable<int>> buildersChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>> builders {
+		public global::System.Nullable<int> builders {
 			get {
 				return this._builders;
 			}
@@ -281,13 +281,13 @@ namespace lanvetor.rambo.gameData {
 				
 				case "builders": {
 					if (final) {
-						this._builders = global::lanvetor.ViewTools.toDict(value, (string k) => global::haxe.lang.Runtime.toInt(global::haxe.root.Std.parseInt(k)), (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<int, int, global::System.Nullable<int>>));
+						this._builders = ( value == null ? default(global::System.Nullable<int>) : ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(value)) );
 						if (this.buildersChanged != null) {
 							this.buildersChanged(this._builders);
 						}
 					}
 					else {
-						((global::elravan.clientapi.IDispatcher) (this._builders)).Dispatch(path, value);
+						throw new global::System.Exception("Invalid change dispatch: builders");
 					}
 					return true;
 				}

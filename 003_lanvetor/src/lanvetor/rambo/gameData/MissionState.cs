@@ -2,7 +2,8 @@ using System;
 
 namespace lanvetor.rambo.gameData {
 	/// <summary>
-	/// A current mission: its definition, stage, chosen reputation and quest counts.
+	/// A current mission: its definition, stage, chosen reputation and the quests of each stage
+	/// (one dictionary per stage, keyed by reputation type).
 	/// </summary>
 	public class MissionState : global::elravan.clientapi.IDispatcher {
 		public MissionState(object value) {
@@ -12,7 +13,7 @@ namespace lanvetor.rambo.gameData {
 				this._currentStageReputationType = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "currentStageReputationType", 857092664, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "questStates")) {
-				this._questStates = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+				this._questStates = global::lanvetor.ViewTools.toArray<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>>(global::haxe.lang.Runtime.getField(value, "questStates", 1097330372, true), x => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object q) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MissionQuestState>(q, o => new global::lanvetor.rambo.gameData.MissionQuestState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "seen")) {
 				this._seen = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "seen", 1280345467, true));
@@ -65,11 +66,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _questStates;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] _questStates;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> questStatesChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[]> questStatesChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> questStates {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>[] questStates {
 			get {
 				return this._questStates;
 			}
@@ -176,13 +177,14 @@ namespace lanvetor.rambo.gameData {
 				
 				case "questStates": {
 					if (final) {
-						this._questStates = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
+						this._questStates = global::lanvetor.ViewTools.toArray<global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>>(value, x => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object q) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.MissionQuestState>(q, o => new global::lanvetor.rambo.gameData.MissionQuestState(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.MissionQuestState, global::lanvetor.rambo.gameData.MissionQuestState>)));
 						if (this.questStatesChanged != null) {
 							this.questStatesChanged(this._questStates);
 						}
 					}
 					else {
-						((global::elravan.clientapi.IDispatcher) (this._questStates)).Dispatch(path, value);
+						// A change inside one stage: the next step of the path is the stage index.
+						((global::elravan.clientapi.IDispatcher) (this._questStates[global::System.Int32.Parse(path.Pop())])).Dispatch(path, value);
 					}
 					return true;
 				}

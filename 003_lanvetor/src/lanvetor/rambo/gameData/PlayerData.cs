@@ -614,7 +614,7 @@ namespace lanvetor.rambo.gameData {
 				this._clanDonateTime = global::lanvetor.ViewTools.toNullableDouble(global::haxe.lang.Runtime.getField(value, "clanDonateTime", 533635218, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "clanPerksTrees")) {
-				this._clanPerksTrees = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "clanPerksTrees", 1311026886, true), (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+				this._clanPerksTrees = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "clanPerksTrees", 1311026886, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object y) => global::haxe.lang.Runtime.toInt(y), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "inboxMessages")) {
 				this._inboxMessages = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "inboxMessages", 24930866, true), (string k) => k, (object x) => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.InboxMessage>(x, o => new global::lanvetor.rambo.gameData.InboxMessage(o)), default(global::elravan.clientapi.DispatchingDictionary<string, global::lanvetor.rambo.gameData.InboxMessage, global::lanvetor.rambo.gameData.InboxMessage>));
@@ -627,6 +627,9 @@ namespace lanvetor.rambo.gameData {
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewards")) {
 				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<object>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => x);
+			}
+			if (global::haxe.root.Reflect.hasField(value, "openChestResults")) {
+				this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(global::haxe.lang.Runtime.getField(value, "openChestResults", 635206431, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewardAdContentId")) {
 				this._videoOfferRewardAdContentId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "videoOfferRewardAdContentId", 273125505, true));
@@ -1115,11 +1118,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected global::elravan.clientapi.DispatchingDictionary<string, object, object> _clanPerksTrees;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> _clanPerksTrees;
 		
-		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, object, object>> clanPerksTreesChanged;
+		public event global::System.Action<global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>> clanPerksTreesChanged;
 		
-		public global::elravan.clientapi.DispatchingDictionary<string, object, object> clanPerksTrees {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> clanPerksTrees {
 			get {
 				return this._clanPerksTrees;
 			}
@@ -1166,6 +1169,17 @@ namespace lanvetor.rambo.gameData {
 		public object[] videoOfferRewards {
 			get {
 				return this._videoOfferRewards;
+			}
+		}
+		
+		
+		protected global::lanvetor.rambo.gameData.OpenChestResultInfo[] _openChestResults;
+		
+		public event global::System.Action<global::lanvetor.rambo.gameData.OpenChestResultInfo[]> openChestResultsChanged;
+		
+		public global::lanvetor.rambo.gameData.OpenChestResultInfo[] openChestResults {
+			get {
+				return this._openChestResults;
 			}
 		}
 		
@@ -1830,7 +1844,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "clanPerksTrees": {
 					if (final) {
-						this._clanPerksTrees = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => x, default(global::elravan.clientapi.DispatchingDictionary<string, object, object>));
+						this._clanPerksTrees = global::lanvetor.ViewTools.toDict(value, (string k) => k, (object x) => global::lanvetor.ViewTools.toDict(x, (string k) => k, (object y) => global::haxe.lang.Runtime.toInt(y), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 						if (this.clanPerksTreesChanged != null) {
 							this.clanPerksTreesChanged(this._clanPerksTrees);
 						}
@@ -1889,6 +1903,19 @@ namespace lanvetor.rambo.gameData {
 					}
 					else {
 						throw new global::System.Exception("Invalid change dispatch: videoOfferRewards");
+					}
+					return true;
+				}
+				
+				case "openChestResults": {
+					if (final) {
+						this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(value, x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
+						if (this.openChestResultsChanged != null) {
+							this.openChestResultsChanged(this._openChestResults);
+						}
+					}
+					else {
+						throw new global::System.Exception("Invalid change dispatch: openChestResults");
 					}
 					return true;
 				}

@@ -29,6 +29,15 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
 		private GameObjectsGroup _group;
 
+		/// <summary>
+		/// Groups the three panels and opens on the donate tab.
+		/// </summary>
+		public void Init()
+		{
+			_group = new GameObjectsGroup(new[] { _donateContent.gameObject, _saveLogContent.gameObject, _speedupLogContent.gameObject });
+			_tabsManager.Init(0);
+		}
+
 		[EventHandler]
 		void OnDonateTab()
 		{

@@ -9,8 +9,13 @@ namespace Rambo
     /// loads the scene again and so starts over here. Coming back from the background resumes the
     /// music.
     /// </summary>
-    public class GameStarter : MonoBehaviour
+    public class Core : MonoBehaviour
     {
+        /// <summary>
+        /// Set while a full-screen video ad is on screen (the ad providers set and clear it).
+        /// </summary>
+        public static bool ReloadDisabled { get; set; }
+
         [SerializeField]
         private GameObject _globalMap;
 
