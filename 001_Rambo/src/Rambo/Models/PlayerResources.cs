@@ -7,7 +7,7 @@ namespace Rambo.Models
     /// <summary>
     /// A set of resource amounts keyed by resource name (a price, a reward or what the player
     /// holds). A missing key counts as 0. The set keeps its own copy of the amounts it is made
-    /// from, so changing it never changes the source.
+    /// from, so changing it never changes the source. Enumerating it gives each amount by name.
     /// </summary>
     public class PlayerResources : IEnumerable<KeyValuePair<string, int>>
     {
@@ -71,22 +71,21 @@ namespace Rambo.Models
             return resource != null && _resources.TryGetValue(resource, out value) ? value : 0;
         }
 
-        public void SetResource(string resource, int value)
+        /// <summary>
+        /// A null amount (a resource the shared logic removed) drops the name, so it counts as 0.
+        /// </summary>
+        public void SetResource(string resource, int? value)
         {
-            _resources[resource] = value;
+            if (value == null)
+            {
+                _resources.Remove(resource);
+            }
+            else
+            {
+                _resources[resource] = value.Value;
+            }
         }
 
-        /// <summary>
-        /// A copy of the amounts, in the form the shared logic queries take.
-        /// </summary>
-        public Dictionary<string, int> GetData()
-        {
-            return new Dictionary<string, int>(_resources);
-        }
-
-        /// <summary>
-        /// Each resource name with its amount, for a foreach over the set.
-        /// </summary>
         public IEnumerator<KeyValuePair<string, int>> GetEnumerator()
         {
             return _resources.GetEnumerator();
@@ -95,6 +94,14 @@ namespace Rambo.Models
         IEnumerator IEnumerable.GetEnumerator()
         {
             return GetEnumerator();
+        }
+
+        /// <summary>
+        /// A copy of the amounts, in the form the shared logic queries take.
+        /// </summary>
+        public Dictionary<string, int> GetData()
+        {
+            return new Dictionary<string, int>(_resources);
         }
 
         /// <summary>
@@ -107,6 +114,14 @@ namespace Rambo.Models
                 .Where(kvp => kvp.Value != 0)
                 .OrderBy(kvp => order.Contains(kvp.Key) ? order.IndexOf(kvp.Key) : order.Count)
                 .ToList();
+        }
+
+        /// <summary>
+        /// How many amounts GetDataSorted lists (the non-zero ones).
+        /// </summary>
+        public int Count()
+        {
+            return _resources.Count(kvp => kvp.Value != 0);
         }
 
         public bool IsEnough(string resource, int value)

@@ -30,11 +30,11 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 		private GameObjectsGroup _group;
 
 		/// <summary>
-		/// Opens on the donate tab, the first one; each tab shows its own panel of the group.
+		/// Groups the three panels and opens on the donate tab.
 		/// </summary>
 		public void Init()
 		{
-			_group = new GameObjectsGroup(_donateContent.gameObject, _saveLogContent.gameObject, _speedupLogContent.gameObject);
+			_group = new GameObjectsGroup(new[] { _donateContent.gameObject, _saveLogContent.gameObject, _speedupLogContent.gameObject });
 			_tabsManager.Init(0);
 		}
 
