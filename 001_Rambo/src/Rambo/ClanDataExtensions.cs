@@ -1,4 +1,6 @@
 using lanvetor.rambo.clanData;
+using lanvetor.rambo.defData;
+using Rambo.Models;
 
 namespace Rambo
 {
@@ -24,6 +26,25 @@ namespace Rambo
         public static bool IsFirstPeriod(this ClanWarData war)
         {
             return war.stage == "firstPeriod";
+        }
+
+        public static bool IsSecondPeriod(this ClanWarData war)
+        {
+            return war.stage == "secondPeriod";
+        }
+
+        /// <summary>
+        /// The time the war ends: the end of the current stage plus the whole duration of every
+        /// later stage.
+        /// </summary>
+        public static long GetWarEndTime(this ClanWarData war, ClanDef_war warDef)
+        {
+            long time = (long)war.stageEndTime;
+            for (int i = ClanManager.WAR_STAGES.IndexOf(war.stage) + 1; i < ClanManager.WAR_STAGES.Count; i++)
+            {
+                time += (long)warDef.stages[ClanManager.WAR_STAGES[i]].duration;
+            }
+            return time;
         }
     }
 }

@@ -60,6 +60,14 @@ namespace Rambo.Models
             get { return _state == null || _state.lastTakenRewardLevel == null ? -1 : _state.lastTakenRewardLevel.Value; }
         }
 
+        /// <summary>
+        /// When the last reward came due (lastRewardTime); 0 before any.
+        /// </summary>
+        public double RewardTime
+        {
+            get { return _state == null ? 0 : _state.lastRewardTime.GetValueOrDefault(); }
+        }
+
         public bool RewardReady
         {
             get { return LastTakenRewardLevel < LastLevel; }

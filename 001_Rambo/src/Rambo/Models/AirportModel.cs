@@ -99,7 +99,7 @@ namespace Rambo.Models
         /// finished contract is collected but only the last result is returned; null if none
         /// finished.
         /// </summary>
-        public CollectContractRewardResult collectFinishedContractRewards(bool runAnimation)
+        public CollectContractRewardResult collectFinishedContractRewards(bool runAnimation = false)
         {
             CollectContractRewardResult reward = null;
             bool isAnimationStarted = false;

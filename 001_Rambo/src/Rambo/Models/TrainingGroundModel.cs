@@ -167,7 +167,7 @@ namespace Rambo.Models
             return CalculateUnitRecruitCost(UnitDefId, instant);
         }
 
-        public void RecruitUnits(string unitDefId, bool spendReal, bool instant)
+        public void RecruitUnits(string unitDefId, bool spendReal, bool instant = false)
         {
             _sharedLogic.Commands.RecruitUnits(ItemId, unitDefId, spendReal, instant);
         }

@@ -14,7 +14,7 @@ namespace lanvetor.rambo.defData {
 			this._type = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "type", 1292432058, true));
 			this._duration = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "duration", 344854356, true));
 			if (global::haxe.root.Reflect.hasField(value, "buyCost")) {
-				this._buyCost = global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true);
+				this._buyCost = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "cost")) {
 				this._cost = global::haxe.lang.Runtime.getField(value, "cost", 1103412813, true);
@@ -67,9 +67,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _buyCost;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _buyCost;
 		
-		public object buyCost {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> buyCost {
 			get {
 				return this._buyCost;
 			}

@@ -15,10 +15,10 @@ namespace lanvetor.rambo.defData {
 				this._smallIcon = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "smallIcon", 1827435488, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "buyCost")) {
-				this._buyCost = global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true);
+				this._buyCost = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "buyCost", 185780403, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packCost")) {
-				this._packCost = global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true);
+				this._packCost = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "packCost", 629580230, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "packAmount")) {
 				this._packAmount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "packAmount", 396330385, true));
@@ -89,18 +89,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _buyCost;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _buyCost;
 		
-		public object buyCost {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> buyCost {
 			get {
 				return this._buyCost;
 			}
 		}
 		
 		
-		protected object _packCost;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _packCost;
 		
-		public object packCost {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> packCost {
 			get {
 				return this._packCost;
 			}

@@ -2,31 +2,35 @@ using System;
 
 namespace lanvetor.rambo.defData {
 	/// <summary>
-	/// A hero's boost: its level and fusion counter.
+	/// A hero's boost: its level and fusion counter, each optional.
 	/// </summary>
 	public class HeroBoostData : global::elravan.clientapi.IDispatcher {
 		public HeroBoostData(object value) {
-			this._level = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true));
-			this._fusionCounter = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "fusionCounter", 245947224, true));
+			if (global::haxe.root.Reflect.hasField(value, "level")) {
+				this._level = ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true)) );
+			}
+			if (global::haxe.root.Reflect.hasField(value, "fusionCounter")) {
+				this._fusionCounter = ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "fusionCounter", 245947224, true)) );
+			}
 		}
 		
 		
-		protected int _level;
+		protected global::System.Nullable<int> _level;
 		
-		public event global::System.Action<int> levelChanged;
+		public event global::System.Action<global::System.Nullable<int>> levelChanged;
 		
-		public int level {
+		public global::System.Nullable<int> level {
 			get {
 				return this._level;
 			}
 		}
 		
 		
-		protected int _fusionCounter;
+		protected global::System.Nullable<int> _fusionCounter;
 		
-		public event global::System.Action<int> fusionCounterChanged;
+		public event global::System.Action<global::System.Nullable<int>> fusionCounterChanged;
 		
-		public int fusionCounter {
+		public global::System.Nullable<int> fusionCounter {
 			get {
 				return this._fusionCounter;
 			}
@@ -39,7 +43,7 @@ namespace lanvetor.rambo.defData {
 			switch (key) {
 				case "level": {
 					if (final) {
-						this._level = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						this._level = ( value == null ? default(global::System.Nullable<int>) : ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(value)) );
 						if (this.levelChanged != null) {
 							this.levelChanged(this._level);
 						}
@@ -52,7 +56,7 @@ namespace lanvetor.rambo.defData {
 				
 				case "fusionCounter": {
 					if (final) {
-						this._fusionCounter = ( value == null ? default(int) : global::haxe.lang.Runtime.toInt(value) );
+						this._fusionCounter = ( value == null ? default(global::System.Nullable<int>) : ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(value)) );
 						if (this.fusionCounterChanged != null) {
 							this.fusionCounterChanged(this._fusionCounter);
 						}

@@ -32,7 +32,7 @@ namespace lanvetor.rambo.defData {
 				this._burstReload = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "burstReload", 1753576729, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "boost")) {
-				this._boost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
+				this._boost = new global::lanvetor.rambo.defData.HeroBoostData(global::haxe.lang.Runtime.getField(value, "boost", 922232611, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "userCount")) {
 				this._userCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "userCount", 1949692548, true));
@@ -154,9 +154,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected int _boost;
+		protected global::lanvetor.rambo.defData.HeroBoostData _boost;
 		
-		public int boost {
+		public global::lanvetor.rambo.defData.HeroBoostData boost {
 			get {
 				return this._boost;
 			}

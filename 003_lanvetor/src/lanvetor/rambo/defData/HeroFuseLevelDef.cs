@@ -10,7 +10,7 @@ namespace lanvetor.rambo.defData {
 				this._bucksCost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "bucksCost", 623346501, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "materials")) {
-				this._materials = global::haxe.lang.Runtime.getField(value, "materials", 537638380, true);
+				this._materials = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "materials", 537638380, true), (string k) => k, (object y) => global::lanvetor.ViewTools.toDict(y, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "consumables")) {
 				this._consumables = global::haxe.lang.Runtime.getField(value, "consumables", 1021241968, true);
@@ -36,9 +36,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected object _materials;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> _materials;
 		
-		public object materials {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> materials {
 			get {
 				return this._materials;
 			}

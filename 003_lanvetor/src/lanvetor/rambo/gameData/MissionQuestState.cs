@@ -17,7 +17,7 @@ namespace lanvetor.rambo.gameData {
 			}
 			this._count = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "count", 1248019663, true));
 			this._requiredCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "requiredCount", 52939504, true));
-			this._rewardReceived = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "rewardReceived", 1586013104, true));
+			this._rewardReceived = global::lanvetor.ViewTools.toNullableBool(global::haxe.lang.Runtime.getField(value, "rewardReceived", 1586013104, true));
 		}
 		
 		
@@ -86,11 +86,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected bool _rewardReceived;
+		protected global::System.Nullable<bool> _rewardReceived;
 		
-		public event global::System.Action<bool> rewardReceivedChanged;
+		public event global::System.Action<global::System.Nullable<bool>> rewardReceivedChanged;
 		
-		public bool rewardReceived {
+		public global::System.Nullable<bool> rewardReceived {
 			get {
 				return this._rewardReceived;
 			}
@@ -113,7 +113,7 @@ namespace lanvetor.rambo.gameData {
 				}
 				
 				case "rewardReceived": {
-					this._rewardReceived = ( value == null ? default(bool) : global::haxe.lang.Runtime.toBool(value) );
+					this._rewardReceived = global::lanvetor.ViewTools.toNullableBool(value);
 					if (this.rewardReceivedChanged != null) {
 						this.rewardReceivedChanged(this._rewardReceived);
 					}

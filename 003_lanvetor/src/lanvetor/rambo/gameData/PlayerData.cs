@@ -626,7 +626,7 @@ namespace lanvetor.rambo.gameData {
 				this._videoOffersViewCounts = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "videoOffersViewCounts", 4784603, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewards")) {
-				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<object>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => x);
+				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.prizeReward.PrizeReward>(x, o => new global::lanvetor.rambo.prizeReward.PrizeReward(o)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "openChestResults")) {
 				this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(global::haxe.lang.Runtime.getField(value, "openChestResults", 635206431, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
@@ -647,7 +647,7 @@ namespace lanvetor.rambo.gameData {
 				this._mellanoDistinctId = global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(value, "mellanoDistinctId", 389837281, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "currentBattle")) {
-				this._currentBattle = global::haxe.lang.Runtime.getField(value, "currentBattle", 960054865, true);
+				this._currentBattle = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.BattleData>(global::haxe.lang.Runtime.getField(value, "currentBattle", 960054865, true), o => new global::lanvetor.rambo.gameData.BattleData(o));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "counterIapPurchased")) {
 				this._counterIapPurchased = global::lanvetor.ViewTools.toNullableInt(global::haxe.lang.Runtime.getField(value, "counterIapPurchased", 1033356775, true));
@@ -1162,11 +1162,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected object[] _videoOfferRewards;
+		protected global::lanvetor.rambo.prizeReward.PrizeReward[] _videoOfferRewards;
 		
-		public event global::System.Action<object[]> videoOfferRewardsChanged;
+		public event global::System.Action<global::lanvetor.rambo.prizeReward.PrizeReward[]> videoOfferRewardsChanged;
 		
-		public object[] videoOfferRewards {
+		public global::lanvetor.rambo.prizeReward.PrizeReward[] videoOfferRewards {
 			get {
 				return this._videoOfferRewards;
 			}
@@ -1239,11 +1239,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected object _currentBattle;
+		protected global::lanvetor.rambo.gameData.BattleData _currentBattle;
 		
-		public event global::System.Action<object> currentBattleChanged;
+		public event global::System.Action<global::lanvetor.rambo.gameData.BattleData> currentBattleChanged;
 		
-		public object currentBattle {
+		public global::lanvetor.rambo.gameData.BattleData currentBattle {
 			get {
 				return this._currentBattle;
 			}
@@ -1896,7 +1896,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "videoOfferRewards": {
 					if (final) {
-						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<object>(value, x => x);
+						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(value, x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.prizeReward.PrizeReward>(x, o => new global::lanvetor.rambo.prizeReward.PrizeReward(o)));
 						if (this.videoOfferRewardsChanged != null) {
 							this.videoOfferRewardsChanged(this._videoOfferRewards);
 						}
@@ -1987,7 +1987,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "currentBattle": {
 					if (final) {
-						this._currentBattle = value;
+						this._currentBattle = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.BattleData>(value, o => new global::lanvetor.rambo.gameData.BattleData(o));
 						if (this.currentBattleChanged != null) {
 							this.currentBattleChanged(this._currentBattle);
 						}
