@@ -61,11 +61,11 @@ namespace Rambo.Models
         }
 
         /// <summary>
-        /// When the last level was completed (its reward became ready), 0 before any.
+        /// When the last reward came due (lastRewardTime); 0 before any.
         /// </summary>
         public double RewardTime
         {
-            get { return _state == null || _state.lastRewardTime == null ? 0 : _state.lastRewardTime.Value; }
+            get { return _state == null ? 0 : _state.lastRewardTime.GetValueOrDefault(); }
         }
 
         public bool RewardReady

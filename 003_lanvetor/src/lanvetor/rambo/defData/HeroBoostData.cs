@@ -2,15 +2,15 @@ using System;
 
 namespace lanvetor.rambo.defData {
 	/// <summary>
-	/// A hero's boost: its level and fusion counter, each optional (HeroesModule.addHero reads a missing one as 0).
+	/// A hero's boost: its level and fusion counter, each optional.
 	/// </summary>
 	public class HeroBoostData : global::elravan.clientapi.IDispatcher {
 		public HeroBoostData(object value) {
 			if (global::haxe.root.Reflect.hasField(value, "level")) {
-				this._level = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true));
+				this._level = ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "level", 1919096196, true)) );
 			}
 			if (global::haxe.root.Reflect.hasField(value, "fusionCounter")) {
-				this._fusionCounter = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "fusionCounter", 245947224, true));
+				this._fusionCounter = ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "fusionCounter", 245947224, true)) );
 			}
 		}
 		
@@ -43,7 +43,7 @@ namespace lanvetor.rambo.defData {
 			switch (key) {
 				case "level": {
 					if (final) {
-						this._level = ( value == null ? default(global::System.Nullable<int>) : global::haxe.lang.Runtime.toInt(value) );
+						this._level = ( value == null ? default(global::System.Nullable<int>) : ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(value)) );
 						if (this.levelChanged != null) {
 							this.levelChanged(this._level);
 						}
@@ -56,7 +56,7 @@ namespace lanvetor.rambo.defData {
 				
 				case "fusionCounter": {
 					if (final) {
-						this._fusionCounter = ( value == null ? default(global::System.Nullable<int>) : global::haxe.lang.Runtime.toInt(value) );
+						this._fusionCounter = ( value == null ? default(global::System.Nullable<int>) : ((global::System.Nullable<int>) (int) global::haxe.lang.Runtime.toInt(value)) );
 						if (this.fusionCounterChanged != null) {
 							this.fusionCounterChanged(this._fusionCounter);
 						}

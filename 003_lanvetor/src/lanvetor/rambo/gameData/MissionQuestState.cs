@@ -17,9 +17,7 @@ namespace lanvetor.rambo.gameData {
 			}
 			this._count = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "count", 1248019663, true));
 			this._requiredCount = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "requiredCount", 52939504, true));
-			if (global::haxe.root.Reflect.hasField(value, "rewardReceived")) {
-				this._rewardReceived = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "rewardReceived", 1586013104, true));
-			}
+			this._rewardReceived = global::lanvetor.ViewTools.toNullableBool(global::haxe.lang.Runtime.getField(value, "rewardReceived", 1586013104, true));
 		}
 		
 		
@@ -115,7 +113,7 @@ namespace lanvetor.rambo.gameData {
 				}
 				
 				case "rewardReceived": {
-					this._rewardReceived = ( value == null ? default(global::System.Nullable<bool>) : global::haxe.lang.Runtime.toBool(value) );
+					this._rewardReceived = global::lanvetor.ViewTools.toNullableBool(value);
 					if (this.rewardReceivedChanged != null) {
 						this.rewardReceivedChanged(this._rewardReceived);
 					}
