@@ -23,11 +23,11 @@ namespace Rambo.Gui.Controllers {
 		private FacebookButton _button;
 		
 		public void Init() {
-			_button.InitInvite(_logic, new SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager));
+			_button.InitInvite(_logic, new Social.SocialButtonClickHandlers.FacebookInviteHandler(_logic, _guiManager));
 			
 			// rewardLevel is zero-based, so 1 is added for display. For example, 4 shows as level
 			// 5.
-			_friendListDesc.text = Locale.Locale.TryGet("invite_info_friend_list_desc", (_logic.Defs.invites.rewardLevel + 1));
+			_friendListDesc.text = Locale.TryGet("invite_info_friend_list_desc", (_logic.Defs.invites.rewardLevel + 1));
 			SetCounters();
 		}
 		

@@ -67,9 +67,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected global::System.Collections.Generic.Dictionary<string, int> _buyCost;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _buyCost;
 		
-		public global::System.Collections.Generic.Dictionary<string, int> buyCost {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> buyCost {
 			get {
 				return this._buyCost;
 			}

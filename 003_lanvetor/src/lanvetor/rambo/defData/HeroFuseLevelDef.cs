@@ -10,21 +10,7 @@ namespace lanvetor.rambo.defData {
 				this._bucksCost = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "bucksCost", 623346501, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "materials")) {
-				// Skill rarity to the materials the fusion takes for it, material id to count.
-				object byRarity = global::haxe.lang.Runtime.getField(value, "materials", 537638380, true);
-				this._materials = new global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>>();
-				global::haxe.root.Array rarities = global::haxe.root.Reflect.fields(byRarity);
-				for (int i = 0; i < rarities.length; i++) {
-					string rarity = global::haxe.lang.Runtime.toString(rarities.__get(i));
-					object counts = global::haxe.root.Reflect.field(byRarity, rarity);
-					global::System.Collections.Generic.Dictionary<string, int> materials = new global::System.Collections.Generic.Dictionary<string, int>();
-					global::haxe.root.Array ids = global::haxe.root.Reflect.fields(counts);
-					for (int j = 0; j < ids.length; j++) {
-						string id = global::haxe.lang.Runtime.toString(ids.__get(j));
-						materials.Add(id, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(counts, id)));
-					}
-					this._materials.Add(rarity, materials);
-				}
+				this._materials = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "materials", 537638380, true), (string k) => k, (object y) => global::lanvetor.ViewTools.toDict(y, (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>)), default(global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "consumables")) {
 				this._consumables = global::haxe.lang.Runtime.getField(value, "consumables", 1021241968, true);
@@ -33,10 +19,10 @@ namespace lanvetor.rambo.defData {
 				this._restriction = global::lanvetor.ViewTools.toView<global::lanvetor.rambo.defData.RestrictionsDef>(global::haxe.lang.Runtime.getField(value, "restriction", 996864012, true), o => new global::lanvetor.rambo.defData.RestrictionsDef(o));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "deathCooldown")) {
-				this._deathCooldown = global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField(value, "deathCooldown", 723708671, true));
+				this._deathCooldown = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "deathCooldown", 723708671, true));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "tombReward")) {
-				this._tombReward = global::haxe.lang.Runtime.getField(value, "tombReward", 499873055, true);
+				this._tombReward = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "tombReward", 499873055, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 		}
 		
@@ -50,9 +36,9 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>> _materials;
+		protected global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> _materials;
 		
-		public global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.Dictionary<string, int>> materials {
+		public global::elravan.clientapi.DispatchingDictionary<string, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>, global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>> materials {
 			get {
 				return this._materials;
 			}
@@ -77,18 +63,18 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		protected double _deathCooldown;
+		protected int _deathCooldown;
 		
-		public double deathCooldown {
+		public int deathCooldown {
 			get {
 				return this._deathCooldown;
 			}
 		}
 		
 		
-		protected object _tombReward;
+		protected global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> _tombReward;
 		
-		public object tombReward {
+		public global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>> tombReward {
 			get {
 				return this._tombReward;
 			}

@@ -626,7 +626,7 @@ namespace lanvetor.rambo.gameData {
 				this._videoOffersViewCounts = global::lanvetor.ViewTools.toDict(global::haxe.lang.Runtime.getField(value, "videoOffersViewCounts", 4784603, true), (string k) => k, (object x) => global::haxe.lang.Runtime.toInt(x), default(global::elravan.clientapi.DispatchingDictionary<string, int, global::System.Nullable<int>>));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "videoOfferRewards")) {
-				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => new global::lanvetor.rambo.prizeReward.PrizeReward(x));
+				this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(global::haxe.lang.Runtime.getField(value, "videoOfferRewards", 963117315, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.prizeReward.PrizeReward>(x, o => new global::lanvetor.rambo.prizeReward.PrizeReward(o)));
 			}
 			if (global::haxe.root.Reflect.hasField(value, "openChestResults")) {
 				this._openChestResults = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.gameData.OpenChestResultInfo>(global::haxe.lang.Runtime.getField(value, "openChestResults", 635206431, true), x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.gameData.OpenChestResultInfo>(x, o => new global::lanvetor.rambo.gameData.OpenChestResultInfo(o)));
@@ -1896,7 +1896,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "videoOfferRewards": {
 					if (final) {
-						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(value, x => new global::lanvetor.rambo.prizeReward.PrizeReward(x));
+						this._videoOfferRewards = global::lanvetor.ViewTools.toArray<global::lanvetor.rambo.prizeReward.PrizeReward>(value, x => global::lanvetor.ViewTools.toView<global::lanvetor.rambo.prizeReward.PrizeReward>(x, o => new global::lanvetor.rambo.prizeReward.PrizeReward(o)));
 						if (this.videoOfferRewardsChanged != null) {
 							this.videoOfferRewardsChanged(this._videoOfferRewards);
 						}
@@ -1993,7 +1993,7 @@ namespace lanvetor.rambo.gameData {
 						}
 					}
 					else {
-						((global::elravan.clientapi.IDispatcher) (this._currentBattle)).Dispatch(path, value);
+						throw new global::System.Exception("Invalid change dispatch: currentBattle");
 					}
 					return true;
 				}

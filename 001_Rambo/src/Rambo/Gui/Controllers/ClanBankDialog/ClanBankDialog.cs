@@ -30,7 +30,7 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 		private GameObjectsGroup _group;
 
 		/// <summary>
-		/// Opens on the donate tab; the tab callbacks switch the panels of _group.
+		/// Groups the three panels and opens on the donate tab.
 		/// </summary>
 		public void Init()
 		{
