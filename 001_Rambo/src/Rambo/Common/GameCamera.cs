@@ -111,14 +111,6 @@ namespace Rambo.Common
 		}
 
 		/// <summary>
-		/// The zoom as 0 at the near distance and 1 at the far one.
-		/// </summary>
-		public float GetDistanceNormalized()
-		{
-			return Mathf.InverseLerp(_minDistance, _maxDistance, _distance);
-		}
-
-		/// <summary>
 		/// Scale of the interface drawn over a world point: 1 when the point is at the near distance
 		/// from the camera, smaller as it gets farther (half at twice the distance).
 		/// </summary>

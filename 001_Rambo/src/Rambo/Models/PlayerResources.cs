@@ -124,14 +124,6 @@ namespace Rambo.Models
                 .ToList();
         }
 
-        /// <summary>
-        /// How many amounts GetDataSorted lists (the non-zero ones).
-        /// </summary>
-        public int Count()
-        {
-            return _resources.Count(kvp => kvp.Value != 0);
-        }
-
         public bool IsEnough(string resource, int value)
         {
             return GetResource(resource) >= value;

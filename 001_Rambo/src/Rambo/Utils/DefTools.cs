@@ -160,14 +160,6 @@ namespace Rambo.Utils
         }
 
         /// <summary>
-        /// A clan base cell of the global map: its def type is "clanBase".
-        /// </summary>
-        public static bool IsClanBase(this GlobalMapCellDef cell)
-        {
-            return cell.type == "clanBase";
-        }
-
-        /// <summary>
         /// The locale key of what a lot sells: a hero boost consumable or a hero's parts.
         /// </summary>
         public static string GetBlackMarketLotName(BlackMarketLotDef lot, DefData defs)

@@ -45,21 +45,6 @@ namespace lanvetor.rambo.defData {
 		}
 		
 		
-		/// <summary>
-		/// Reads a price object into amounts by resource name.
-		/// </summary>
-		protected static global::System.Collections.Generic.Dictionary<string, int> toCounts(object value) {
-			global::System.Collections.Generic.Dictionary<string, int> counts = new global::System.Collections.Generic.Dictionary<string, int>();
-			global::haxe.root.Array keys = global::haxe.root.Reflect.fields(value);
-			int index = 0;
-			while (index < keys.length) {
-				string key = global::haxe.lang.Runtime.toString(keys.__get(index));
-				index++;
-				counts.Add(key, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(value, key)));
-			}
-			return counts;
-		}
-		
 		
 	}
 }
