@@ -55,7 +55,7 @@ namespace Player
                 var gameCamera = new GameObject(cameraType + "Camera", typeof(Camera));
                 gameCamera.transform.SetParent(cameras.transform, false);
                 var pair = Activator.CreateInstance(pairType, true);
-                pairType.GetField("GameCamera").SetValue(pair, Add(gameCamera, "Assets.Scripts.Rambo.Common.GameCamera"));
+                pairType.GetField("GameCamera").SetValue(pair, Add(gameCamera, "Rambo.Common.GameCamera"));
                 pairType.GetField("CameraType").SetValue(pair, cameraType);
                 cameraList.Add(pair);
             }
