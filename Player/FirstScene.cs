@@ -37,7 +37,8 @@ namespace Player
             }
             CanvasObject("TopCanvas", "Rambo.Gui.Canvases.TopCanvas");
 
-            var globalMap = new GameObject("GlobalMap");
+            // The world map's level content is the scene's art: a blank placeholder with the components asked of it.
+            var globalMap = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GlobalMap"));
             globalMap.transform.SetParent(new GameObject("GlobalMapRoot").transform, false);
 
             // One game camera a map kind; the camera manager keeps them by kind.
@@ -60,6 +61,10 @@ namespace Player
                 cameraList.Add(pair);
             }
             cameras.SetActive(true);
+
+            var eventSystem = new GameObject("EventSystem");
+            eventSystem.AddComponent<UnityEngine.EventSystems.EventSystem>();
+            Add(eventSystem, "Rambo.Input.EventSystemManager");
 
             var core = new GameObject("Core");
             var fpsMeter = Add(core, "Rambo.Utils.FpsMeter");

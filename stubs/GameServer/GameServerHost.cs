@@ -715,10 +715,6 @@ namespace GameServer
             var mapId = MapId(userId);
             self["userId"] = userId;
             self["primaryMap"] = mapId;
-            if (self["primaryLocation"] != null)
-            {
-                self["primaryLocation"] = mapId;
-            }
             if (!(self["options"] is JsonObject))
             {
                 self["options"] = new JsonObject();

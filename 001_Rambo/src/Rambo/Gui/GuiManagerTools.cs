@@ -22,7 +22,7 @@ namespace Rambo.Gui
         {
             if (guiManager.TryGet<ScreenMain>() == null)
             {
-                guiManager.Show<ScreenMain>(DisplayMode.Additive).Init();
+                guiManager.Show<ScreenMain>(DisplayMode.HiddenWithClosedOthers).Init();
             }
 
             var state = GameStateManager.GameState;

@@ -95,7 +95,8 @@ namespace Rambo.Initialization.Tasks
                 _totalSize += _bundlesSize[b];
             }
 
-            foreach (var name in _toLoad)
+            // Over a copy: a bundle already loaded reports at once and leaves _toLoad.
+            foreach (var name in new List<string>(_toLoad))
             {
                 // Progress callbacks may arrive before the sizes are complete, so all sizes and
                 // progress entries are seeded in the loop above first.
