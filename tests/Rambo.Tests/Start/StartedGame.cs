@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Player;
+using Rambo.Gui;
+using Rambo.SharedLogic;
+using Rambo.Tests.Server;
+using UnityEngine;
+using Xunit;
+
+namespace Rambo.Tests.Start
+{
+    /// <summary>
+    /// A game started as the Player starts it, against the server stand-in, up to the player's base;
+    /// the jobs' tests drive it from there as the player would. Tests that use it join the "Server"
+    /// collection; each test starts a game of its own (a new player).
+    /// </summary>
+    public sealed class StartedGame : IDisposable
+    {
+        private readonly string _overrideConfig = Path.Combine(Application.persistentDataPath, "config.json");
+
+        public StartedGame(ServerFixture server)
+        {
+            Server = server;
+            EngineLoop.Clear();
+            EngineLoop.LoadLevel = level => FirstScene.Create();
+            File.WriteAllText(_overrideConfig, "{\"serverUrl\": \"" + server.Host.BaseUrl + "\", \"maxRetries\": 0}");
+            new Elravan.Auth.AuthManager(null, null, null, null).Clear();
+            FirstScene.Create();
+            var report = Program.Play(TimeSpan.FromSeconds(60));
+            Assert.StartsWith(Program.BaseShown, report);
+        }
+
+        public ServerFixture Server { get; }
+
+        public DataCenter DataCenter => (DataCenter)Field("_dataCenter");
+
+        public GuiManager GuiManager => (GuiManager)Field("_guiManager");
+
+        public ISharedLogic Logic => (ISharedLogic)Field("_sharedLogic");
+
+        /// <summary>Runs frames until the condition holds (server replies come in the background).</summary>
+        public void RunUntil(Func<bool> condition, double seconds = 10)
+        {
+            ServerFixture.RunUntil(condition, seconds);
+        }
+
+        public void RunFrames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.RunFrame();
+            }
+        }
+
+        /// <summary>Runs frames until every command sent has been answered by the server.</summary>
+        public void Sync()
+        {
+            var batch = GameStateManager.SendBatch(true);
+            RunUntil(() => batch.Response != null);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(_overrideConfig);
+            EngineLoop.LoadLevel = null;
+            EngineLoop.Clear();
+        }
+
+        private static object Field(string name)
+        {
+            return typeof(GameStateManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+    }
+}
