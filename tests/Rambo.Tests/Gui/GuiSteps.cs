@@ -19,5 +19,20 @@ namespace Rambo.Tests.Gui
             }
             throw new MissingFieldException(target.GetType().Name, field);
         }
+
+        /// <summary>Runs a screen's [EventHandler] method, as the button or tab wired to it in the prefab does.</summary>
+        public static void Click(object screen, string handler, params object[] args)
+        {
+            for (var type = screen.GetType(); type != null; type = type.BaseType)
+            {
+                var method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (method != null)
+                {
+                    method.Invoke(screen, args);
+                    return;
+                }
+            }
+            throw new MissingMethodException(screen.GetType().Name, handler);
+        }
     }
 }
