@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using Rambo.Tests.Start;
 
 namespace Rambo.Tests.Gui
 {
@@ -18,6 +20,12 @@ namespace Rambo.Tests.Gui
                 }
             }
             throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>The commands the server has received from the started game's player.</summary>
+        public static List<string> ServerCommands(StartedGame game)
+        {
+            return game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Commands;
         }
 
         /// <summary>Runs a screen's [EventHandler] method, as the button or tab wired to it in the prefab does.</summary>

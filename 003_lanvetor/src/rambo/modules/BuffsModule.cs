@@ -26,7 +26,7 @@ namespace rambo.modules
 			if (def == null)
 				throw HaxeException.wrap("Unknown buff " + buffId);
 			if (!Runtime.toBool(free))
-				context.modules.player.spendResources(Reflect.field(def, "cost"), ResourceChangeReason.BuffActivate(buffId), null);
+				context.modules.player.spendResources(Reflect.field(def, "buyCost"), ResourceChangeReason.BuffActivate(buffId), null);
 			double start = time;
 			object active = context.storage._get(new Array(new object[] { "self", "buffs", buffId }));
 			if (active != null && Runtime.toDouble(active) > time)
