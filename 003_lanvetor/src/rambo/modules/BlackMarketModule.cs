@@ -25,6 +25,9 @@ namespace rambo.modules
 		public virtual void refreshItems(double time, bool force)
 		{
 			object settings = context.defs._get(new Array(new object[] { "blackMarketSettings" }));
+			// A first refresh makes the whole state, which the views take as one object.
+			if (context.storage._get(new Array(new object[] { "self", "blackMarketState" })) == null)
+				context.storage._set(new Array(new object[] { "self", "blackMarketState" }), haxe.root._DynamicObject.DynamicObject_Impl_.make("refreshNumber", 0));
 			object next = context.storage._get(new Array(new object[] { "self", "blackMarketState", "autoRefreshTime" }));
 			bool due = next == null || time >= Runtime.toDouble(next);
 			if (!due && !force)
