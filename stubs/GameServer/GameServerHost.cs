@@ -455,6 +455,8 @@ namespace GameServer
             finally
             {
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
+                // The name others see (profile, tops) follows the player's own setPlayerName.
+                player.Name = (string)player.State["self"]?["player"]?["name"] ?? player.Name;
             }
             var reply = new JsonObject { ["commands"] = taken };
             if (player.Services.Count > 0)

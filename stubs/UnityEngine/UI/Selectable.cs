@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				targetGraphic = GetComponent<Graphic>();
+				// A blank prefab's button is drawn by its Image, as Unity's default button is.
+				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? GetComponent<Image>() : null);
 			}
 		}
 

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Linq;
+using Elravan.Locale;
+using Player;
+using Rambo.Gui.Controllers;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Rambo.Utils;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rambo.Tests.Gui
+{
+    /// <summary>The options dialog (opened from the HUD), the name dialog and the rating dialog.</summary>
+    [Collection("Server")]
+    public class OptionsTests
+    {
+        private readonly ServerFixture _server;
+
+        public OptionsTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        private static OptionsDialog OpenOptions(StartedGame game)
+        {
+            game.GuiManager.TryGet<ScreenLocal>().OpenOptionsButton();
+            return game.GuiManager.TryGet<OptionsDialog>();
+        }
+
+        [Fact]
+        public void TurningTheSoundOffMutesItAndTheDialogShowsItOff()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var options = OpenOptions(game);
+                GuiSteps.Get<Toggle>(options, "_soundToggle").isOn = false;
+                options.OnSoundChange();
+                options.OnClose();
+                try
+                {
+                    Assert.True(Elravan.Audio.AudioSystem.Instance.IsMuteByTags(1));
+                    Assert.False(GuiSteps.Get<Toggle>(OpenOptions(game), "_soundToggle").isOn);
+                }
+                finally
+                {
+                    Elravan.Audio.AudioSystem.Instance.MuteSoundByTags(1, false, false);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnotherLanguageReloadsTheGameInIt()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var options = OpenOptions(game);
+                options.OnLanguageButton();
+                var items = GuiSteps.Get<List<LanguageItem>>(options, "_languageItems");
+                var russian = items.Single(i => GuiSteps.Get<LocaleInfo>(i, "_info").Shortcut == "ru");
+                try
+                {
+                    russian.OnLanguageButton();
+                    game.GuiManager.TryGet<SimpleDialog>().OnYes();
+
+                    Assert.StartsWith(Program.BaseShown, Program.Play(System.TimeSpan.FromSeconds(60)));
+                    Assert.Equal("ru", Locale.Current.Shortcut);
+                }
+                finally
+                {
+                    Preferences.Locale = "en";
+                }
+            }
+        }
+
+        [Fact]
+        public void TheNameDialogSetsTheNameOnTheServer()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var dialog = game.GuiManager.Show<NameDialog>(Elravan.Gui.DisplayMode.FullScreen, true);
+                dialog.Init();
+                GuiSteps.Get<InputField>(dialog, "_nameField").text = "Rambo";
+                dialog.OnChanged();
+                dialog.OnDoneClicked();
+                game.Sync();
+
+                Assert.Null(game.GuiManager.TryGet<NameDialog>());
+                Assert.Equal("Rambo", game.DataCenter.PlayerModel.Name);
+                Assert.Equal("Rambo", game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Name);
+            }
+        }
+
+        [Fact]
+        public void TheRatingDialogIsShownUntilThePlayerRatesTheGame()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                try
+                {
+                    Assert.True(RatingDialog.TryShow(game.DataCenter, game.GuiManager));
+                    game.GuiManager.TryGet<RatingDialog>().OnFiveClicked();
+
+                    Assert.Null(game.GuiManager.TryGet<RatingDialog>());
+                    Preferences.LastRateUsShowTime = 0;
+                    Assert.False(RatingDialog.TryShow(game.DataCenter, game.GuiManager));
+                }
+                finally
+                {
+                    Preferences.RateUsShowTimes = 0;
+                    Preferences.LastRateUsShowTime = 0;
+                }
+            }
+        }
+    }
+}
