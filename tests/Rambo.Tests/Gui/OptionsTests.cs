@@ -57,18 +57,19 @@ namespace Rambo.Tests.Gui
                 var options = OpenOptions(game);
                 options.OnLanguageButton();
                 var items = GuiSteps.Get<List<LanguageItem>>(options, "_languageItems");
-                var russian = items.Single(i => GuiSteps.Get<LocaleInfo>(i, "_info").Shortcut == "ru");
+                var current = Locale.Current.Shortcut;
+                var other = items.Select(i => GuiSteps.Get<LocaleInfo>(i, "_info")).First(info => info.Shortcut != current);
                 try
                 {
-                    russian.OnLanguageButton();
+                    items.Single(i => GuiSteps.Get<LocaleInfo>(i, "_info") == other).OnLanguageButton();
                     game.GuiManager.TryGet<SimpleDialog>().OnYes();
 
                     Assert.StartsWith(Program.BaseShown, Program.Play(System.TimeSpan.FromSeconds(60)));
-                    Assert.Equal("ru", Locale.Current.Shortcut);
+                    Assert.Equal(other.Shortcut, Locale.Current.Shortcut);
                 }
                 finally
                 {
-                    Preferences.Locale = "en";
+                    Preferences.Locale = current;
                 }
             }
         }
