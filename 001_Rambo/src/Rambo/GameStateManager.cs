@@ -432,6 +432,7 @@ namespace Rambo
             {
                 ProcessingQueueWatcher queueWatcher = core.GetComponent<ProcessingQueueWatcher>();
                 queueWatcher.Init(_processingQueue, _guiManager);
+                core.GetComponent<LocalNotificationManager>().Init(_sharedLogic, _dataCenter);
             }
             else
             {

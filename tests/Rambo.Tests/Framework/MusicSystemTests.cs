@@ -22,6 +22,9 @@ namespace Rambo.Tests.Framework
         public void JingleReplacesTheLocationMusicWhichThenComesBack()
         {
             var audio = AudioSystem.Instance;
+            // A game started by another test may have left its start jingle unfinished: let one play out.
+            MusicSystem.Instance.PlayJingle(AudioLibrary.Jingle_start);
+            RunFrames(Mathf.CeilToInt(0.5f / EngineLoop.FrameLength) + 3);
             MusicSystem.Instance.PlayMusic(AudioLibrary.Music_base);
             Assert.True(audio.IsSoundPlaying("Audio/music_base"));
 
