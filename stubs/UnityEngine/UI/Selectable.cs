@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				targetGraphic = GetComponent<Graphic>();
+				// On a blank object the serialized target graphic is filled as its other fields are: with an Image of its own.
+				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? GetComponent<Image>() : null);
 			}
 		}
 

@@ -7,6 +7,7 @@ using Rambo.Common;
 using Rambo.Gui;
 using Rambo.Gui.Canvases;
 using Rambo.Gui.Controllers;
+using Rambo.Mellano;
 using Rambo.Initialization.Tasks;
 using Rambo.SharedLogic;
 using Rambo.Utils;
@@ -30,6 +31,7 @@ namespace Rambo.Initialization
         private InitSharedLogicTask _sharedLogicTask;
         private InitDataCenterTask _dataCenterTask;
         private GetWorldTask _getWorldTask;
+        private InitWorldTask _initWorldTask;
 
         public event Action Done;
         public event Action<ILoadingTask> Error;
@@ -96,7 +98,8 @@ namespace Rambo.Initialization
             _queue.Add(paymentsTask);
             _dataCenterTask = new InitDataCenterTask(_sharedLogicTask, GuiManager);
             _queue.Add(_dataCenterTask);
-            _queue.Add(new InitWorldTask(_sharedLogicTask, _dataCenterTask, _getWorldTask, paymentsTask));
+            _initWorldTask = new InitWorldTask(_sharedLogicTask, _dataCenterTask, _getWorldTask, paymentsTask);
+            _queue.Add(_initWorldTask);
             _queue.Add(new InitAdvertisingIds(_sharedLogicTask));
             var playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
             _queue.Add(playerInfoTask);
@@ -152,6 +155,12 @@ namespace Rambo.Initialization
             if (task == _sharedLogicTask && ProcessingQueueInited != null)
             {
                 ProcessingQueueInited();
+            }
+
+            // Statistics events carry the player's data from here on.
+            if (task == _initWorldTask)
+            {
+                MellanoStats.InitWithData(SharedLogic, DataCenter, _getWorldTask.AbGroup);
             }
         }
 
