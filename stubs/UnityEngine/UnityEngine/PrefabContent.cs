@@ -1,6 +1,7 @@
 // Part of the Unity stand-in: the few wired children of the game's prefabs that its code looks up by name.
 // The game's prefabs are not in this tree; Assets/Prefabs/children.json names, by component type and serialized
 // array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}}.
+// A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
