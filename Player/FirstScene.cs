@@ -40,6 +40,7 @@ namespace Player
             // The world map's level content is the scene's art: a blank placeholder with the components asked of it.
             var globalMap = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GlobalMap"));
             globalMap.transform.SetParent(new GameObject("GlobalMapRoot").transform, false);
+            LayCells(globalMap, 5, 5);
 
             // One game camera a map kind; the camera manager keeps them by kind.
             // The manager reads its list when it wakes, so it wakes (its object turns active) once the
@@ -74,6 +75,34 @@ namespace Player
             var starter = Add(core, "Rambo.Core");
             Set(starter, "_globalMap", globalMap);
             Set(starter, "_fpsMeter", fpsMeter);
+        }
+
+        /// <summary>
+        /// The world map's grid of cells as the level lays it out: a cell view a cell, in rows centred
+        /// on the map's middle cell (0, 0), ten units apart.
+        /// </summary>
+        private static void LayCells(GameObject globalMap, int width, int height)
+        {
+            var placement = Add(globalMap, "Rambo.Views.Behaviours.GlobalMapItemPlacement");
+            var cellViewType = ClientType("Rambo.GlobalMap.CellView");
+            var cells = Array.CreateInstance(cellViewType, width, height);
+            for (int x = 0; x < width; x++)
+            {
+                for (int y = 0; y < height; y++)
+                {
+                    var cell = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GlobalMapCell"));
+                    cell.name = "Cell_" + (x - width / 2) + "_" + (y - height / 2);
+                    cell.transform.SetParent(globalMap.transform, false);
+                    cell.transform.localPosition = new Vector3(x * 10f, 0f, y * 10f);
+                    cells.SetValue(cell.GetComponent(cellViewType), x, y);
+                }
+            }
+            Set(placement, "_width", width);
+            Set(placement, "_height", height);
+            Set(placement, "_cellSize", 10f);
+            Set(placement, "_container", globalMap.transform);
+            var matrixType = placement.GetType().GetNestedType("Matrix", BindingFlags.NonPublic);
+            Set(placement, "_cellPositions", Activator.CreateInstance(matrixType, cells));
         }
 
         private static GameObject CanvasObject(string name, string canvasType)

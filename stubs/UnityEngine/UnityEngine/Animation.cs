@@ -14,7 +14,10 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
-		public AnimationClip clip { get; set; }
+		// Serialized as in Unity, so a blank prefab's animation has a (blank) clip to play.
+		[SerializeField] private AnimationClip m_Clip;
+
+		public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
 
 		public AnimationState this[string name]
 		{

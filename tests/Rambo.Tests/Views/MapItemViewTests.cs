@@ -1,0 +1,42 @@
+using System.Linq;
+using Rambo.Tests.Server;
+using Rambo.Views;
+using Rambo.Tests.Start;
+using Rambo.Views.Behaviours;
+using Rambo.Views.Common;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Rambo.Tests.Views
+{
+    /// <summary>
+    /// The player's base as the started game shows it: its map items have views, and a tap on one
+    /// selects it and opens its buttons.
+    /// </summary>
+    [Collection("Server")]
+    public class MapItemViewTests
+    {
+        private readonly ServerFixture _server;
+
+        public MapItemViewTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void ATapOnABaseItemOpensItsButtons()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var item = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
+
+                ExecuteEvents.Execute(item.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                game.RunFrames(2);
+
+                Assert.Same(item, EventProvider.Selected);
+                Assert.NotNull(GameObject.Find("Button_Info"));
+            }
+        }
+    }
+}
