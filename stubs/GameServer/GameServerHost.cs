@@ -42,6 +42,9 @@ namespace GameServer
 
         public int Port { get; }
 
+        /// <summary>When set, shapes each new player's state ({self, map}) before the player gets it (a test's own setup).</summary>
+        public Action<JsonObject> ShapeNewPlayer { get; set; }
+
         public string BaseUrl { get; }
 
         /// <summary>The folder holding Rambo.sln at or above the given one, or null.</summary>
@@ -522,7 +525,7 @@ namespace GameServer
             var npcId = Field(f, "npcId");
             if (npcId != null)
             {
-                map = new JsonObject { ["id"] = npcId, ["owner"] = -1 };
+                map = NpcMap(npcId);
             }
             else
             {
@@ -532,12 +535,36 @@ namespace GameServer
                 {
                     return Error("commonError", "no map " + mapId);
                 }
-                map = owner.State["map"].DeepClone();
+                map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
             }
+            // The player's commands run on the map switched to from now on, as on the client; the
+            // base is kept until the player comes back to it.
+            var home = (string)map["id"] == MapId(player.UserId);
+            if (!home && player.BaseMap == null)
+            {
+                player.BaseMap = player.State["map"].AsObject();
+            }
+            player.State = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map.DeepClone() };
+            if (home)
+            {
+                player.BaseMap = null;
+            }
+            player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
             return Reply(player, new JsonObject
             {
                 ["state"] = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map }
             });
+        }
+
+        /// <summary>An NPC's base from the server's npcMaps file (by NPC map id), or an empty map.</summary>
+        private JsonNode NpcMap(string npcId)
+        {
+            var path = Path.Combine(_root, "stubs", "GameServer", "Data", "npcMaps.json");
+            var maps = File.Exists(path) ? JsonNode.Parse(File.ReadAllText(path)) : null;
+            var map = maps?[npcId]?.DeepClone() as JsonObject ?? new JsonObject();
+            map["id"] = npcId;
+            map["owner"] = -1;
+            return map;
         }
 
         private JsonNode ServerCommand(ServerPlayer player, Dictionary<string, string> f)
@@ -722,7 +749,9 @@ namespace GameServer
             self["options"]["lastCommandId"] = 0;
             map["id"] = mapId;
             map["owner"] = userId;
-            return new JsonObject { ["self"] = self, ["map"] = map };
+            var state = new JsonObject { ["self"] = self, ["map"] = map };
+            ShapeNewPlayer?.Invoke(state);
+            return state;
         }
 
         private static string MapId(string userId)

@@ -37,6 +37,9 @@ namespace GameServer
         /// <summary>The player's state: "self" (the player's data) and "map" (the base).</summary>
         public JsonObject State { get; set; }
 
+        /// <summary>The player's base while the player's state holds another map (one switched to, as a battle's), else null.</summary>
+        public JsonObject BaseMap { get; set; }
+
         /// <summary>The shared logic over the player's state, which runs the player's commands.</summary>
         public rambo.Context Logic { get; set; }
 

@@ -40,6 +40,9 @@ namespace Rambo
             SquadsModel = new SquadsModel(_logic, this);
             MapModel = new MapModel(_logic, this);
             PlayerModel = new PlayerModel(_logic, this);
+            // The map model takes the state's location ahead of the world map model, whose cells'
+            // views read the location's terrain as they are made.
+            MapModel.Init(null);
             GlobalMapModel = new GlobalMapModel(_logic, this);
             RestrictionManager = new RestrictionManager(PlayerModel, MapModel, GlobalMapModel);
             Tournament = new TournamentModel(this, _logic);
@@ -86,13 +89,12 @@ namespace Rambo
         public ClanGlobalMapView ClanGlobalMapView { get; private set; }
 
         /// <summary>
-        /// Runs before the logic gets its state: the map model, the location view and the map view
-        /// subscribe here, so the map items and the location the state brings are built as it
+        /// Runs before the logic gets its state: the location view and the map view subscribe here
+        /// (the map model when it is made), so the map items and the location the state brings are built as it
         /// arrives (the player's primary location).
         /// </summary>
         public void BeforeSharedLogicInited()
         {
-            MapModel.Init(null);
             LocationView.Init(this, _guiManager);
             MapView.Init();
         }

@@ -1,6 +1,7 @@
 // Part of the Unity stand-in: the few wired children of the game's prefabs that its code looks up by name.
 // The game's prefabs are not in this tree; Assets/Prefabs/children.json names, by component type and serialized
-// array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}}.
+// array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}};
+// by prefab name, the game's components (full type names) a prefab carries: {"GlobalItemBase": {"components": [...]}}.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

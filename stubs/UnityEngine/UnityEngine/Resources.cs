@@ -106,6 +106,11 @@ namespace UnityEngine
 					EngineLoop.CreatingAsset = false;
 				}
 				prefab._blank = true;
+				// The game's own components that the prefab carries under a base type its code asks for.
+				foreach (string component in PrefabContent.Children(name, "components") ?? new string[0])
+				{
+					prefab.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component)).First(t => t != null));
+				}
 				return type.IsAssignableFrom(typeof(GameObject)) ? (Object)prefab : prefab.GetComponent(type);
 			}
 			return (Object)Activator.CreateInstance(type, true);

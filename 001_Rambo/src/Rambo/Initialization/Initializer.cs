@@ -96,6 +96,10 @@ namespace Rambo.Initialization
             _queue.Add(paymentsTask);
             _dataCenterTask = new InitDataCenterTask(_sharedLogicTask, GuiManager);
             _queue.Add(_dataCenterTask);
+            // The world map's level is laid out before the world's data comes in: the map view takes
+            // the open cells as the data creates them.
+            _queue.Add(new InitCameraTask());
+            _queue.Add(new InitGlobalMapViewTask(_dataCenterTask, globalMap));
             _queue.Add(new InitWorldTask(_sharedLogicTask, _dataCenterTask, _getWorldTask, paymentsTask));
             _queue.Add(new InitAdvertisingIds(_sharedLogicTask));
             var playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
@@ -106,8 +110,6 @@ namespace Rambo.Initialization
             _queue.Add(new LoadBundlesTask());
             _queue.Add(new LoadAudioTask(RamboAudioBundleLoader.Bundle.AudioCommon));
             _queue.Add(new LoadAudioTask(RamboAudioBundleLoader.Bundle.AudioBase));
-            _queue.Add(new InitCameraTask());
-            _queue.Add(new InitGlobalMapViewTask(_dataCenterTask, globalMap));
             _queue.Add(new LoadLocationViewTask(_dataCenterTask));
             _queue.Add(new LoadMapItemViewsTask(_dataCenterTask));
             _queue.Add(new InitFacebookOpenGraphTask(_sharedLogicTask, _dataCenterTask, assetsManifestTask));

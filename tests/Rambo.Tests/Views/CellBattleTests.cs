@@ -1,0 +1,64 @@
+using Rambo.Battle;
+using Rambo.Gui.Controllers;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using UnityEngine;
+using Xunit;
+
+namespace Rambo.Tests.Views
+{
+    /// <summary>
+    /// An attack on the NPC cell c3 from the world map, as the player starts it: its popup's attack
+    /// button, GameStateManager.StartCellBattle, the battle location (the server's NPC base npc_1, a
+    /// headquarters alone), a squad deployed with the battle tool, then frames.
+    /// </summary>
+    [Collection("Server")]
+    public class CellBattleTests
+    {
+        private readonly ServerFixture _server;
+
+        public CellBattleTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void AnAttackedCellIsFoughtToItsEndAndPaysItsReward()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                ViewSteps.AttackCellAndDeploy(game);
+                var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
+
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+
+                Assert.True(rambo.battle.State.instance.getResult().victory);
+                Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                // The cell's reward at stake (200 bucks).
+                Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
+
+                // Closing the end dialog leads back to the world map.
+                ViewSteps.CloseEndDialog(game);
+                Assert.True(GameStateManager.GameState.IsGlobalMap);
+            }
+        }
+
+        [Fact]
+        public void ARetreatEndsTheBattleLost()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                var visualizer = ViewSteps.AttackCellAndDeploy(game);
+                game.RunFrames(3);
+
+                visualizer.BattleTool.Switch(BattleAction.RetreatName);
+                visualizer.BattleTool.OnClick(Vector2.zero);
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+
+                Assert.False(rambo.battle.State.instance.getResult().victory);
+                Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                ViewSteps.CloseEndDialog(game);
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System.Text.Json.Nodes;
+using Rambo.Battle;
+using Rambo.Gui.Controllers;
+using Rambo.Tests.Server;
+using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
+using Rambo.Tests.Start;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Rambo.Tests.Views
+{
+    /// <summary>The player's touches on the views: a tap on a scene object, an attack from the world map.</summary>
+    internal static class ViewSteps
+    {
+        /// <summary>
+        /// Starts a game whose new player holds a training ground (map item 2) with squad 2 of eight
+        /// riflemen.
+        /// </summary>
+        public static StartedGame StartWithSquad(ServerFixture server)
+        {
+            server.Host.ShapeNewPlayer = state =>
+            {
+                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
+                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}}}");
+                state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "
+                    + "\"coords\": {\"x\": 12, \"y\": 26}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
+                state["map"]["lastItemId"] = 2;
+            };
+            try
+            {
+                return new StartedGame(server);
+            }
+            finally
+            {
+                server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        public static void Tap(Component view)
+        {
+            ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        }
+
+        /// <summary>
+        /// Opens the world map, taps the NPC cell c3 and presses its popup's attack button; returns
+        /// the battle once its location has loaded, a few frames on, with squad 2 deployed at the
+        /// top edge (the deploy strip) through the battle tool.
+        /// </summary>
+        public static BattleVisualizer AttackCellAndDeploy(StartedGame game)
+        {
+            GameStateManager.OpenGlobalMap();
+            game.RunFrames(2);
+            Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+            game.RunFrames(2);
+            BattleVisualizer visualizer = null;
+            GameStateManager.SwitchComplete += v => visualizer = v;
+            Object.FindObjectOfType<GlobalItemPopup>().OnAttackClicked();
+            game.RunUntil(() => visualizer != null);
+            Assert.True(GameStateManager.GameState.IsFight);
+            game.RunFrames(2);
+
+            BattleActionClickResult? deployed = null;
+            visualizer.BattleTool.ActionExecuted += (action, result, squad) => deployed = result;
+            visualizer.BattleTool.Switch("deploy", "2");
+            visualizer.BattleTool.OnClick(new Vector2(20, 3));
+            Assert.Equal(BattleActionClickResult.Success, deployed);
+            return visualizer;
+        }
+
+        /// <summary>Presses the end dialog's close button; frames run until the battle's jingle is over.</summary>
+        public static void CloseEndDialog(StartedGame game)
+        {
+            Object.FindObjectOfType<BattleEndDialog>().OnCloseButtonClick();
+            game.RunFrames(Mathf.CeilToInt(1f / EngineLoop.FrameLength));
+        }
+
+        /// <summary>Runs one-second frames until the condition holds (the battle gives up after 240 s).</summary>
+        public static void RunBattleUntil(StartedGame game, System.Func<bool> condition)
+        {
+            var frameLength = EngineLoop.FrameLength;
+            EngineLoop.FrameLength = 1f;
+            try
+            {
+                game.RunUntil(condition, 30);
+            }
+            finally
+            {
+                EngineLoop.FrameLength = frameLength;
+            }
+        }
+    }
+}
