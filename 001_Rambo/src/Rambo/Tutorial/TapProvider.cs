@@ -26,10 +26,12 @@ namespace Rambo.Tutorial
         private Action _approvedTapDone = null;
         private Action _tapDone = null;
         private WorldPointData _clickData;
+        private bool _setDuringTouch;
 
         public void SetAction(Action action)
         {
             _tapDone = action;
+            _setDuringTouch = Input.touchCount > 0;
         }
 
         public void SetAction(Action action, Vector3 clickPoint, float radius)
@@ -69,7 +71,8 @@ namespace Rambo.Tutorial
                 }
             }
 
-            if (_tapDone != null)
+            _setDuringTouch = _setDuringTouch && Input.touchCount > 0;
+            if (_tapDone != null && !_setDuringTouch)
             {
                 _approvedTapDone = _tapDone;
             }
