@@ -21,6 +21,9 @@ namespace Rambo.Tests.Framework
         [Fact]
         public void JingleReplacesTheLocationMusicWhichThenComesBack()
         {
+            // A music system of its own: a game run by another test may have left a jingle unfinished.
+            typeof(MusicSystem).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, System.Activator.CreateInstance(typeof(MusicSystem), true));
             var audio = AudioSystem.Instance;
             MusicSystem.Instance.PlayMusic(AudioLibrary.Music_base);
             Assert.True(audio.IsSoundPlaying("Audio/music_base"));
