@@ -698,6 +698,12 @@ namespace GameServer
         /// turned into the server's shape as the client's local mode does (the first map becomes
         /// "map", "data" becomes "self"), owned by the player, or an empty base when there is none. The player's base is the map "base_&lt;userId&gt;".
         /// </summary>
+        /// <summary>
+        /// Whether a new player starts in the tutorial, as the new-player state says; when off, new
+        /// players start as players past it (no tutorial stage).
+        /// </summary>
+        public bool NewPlayersInTutorial { get; set; } = true;
+
         private JsonObject NewState(string userId)
         {
             var path = Path.Combine(_root, "001_Rambo", "Assets", "States", "state", "state.json");
@@ -713,6 +719,10 @@ namespace GameServer
             self = self ?? new JsonObject();
             map = map ?? new JsonObject();
             var mapId = MapId(userId);
+            if (!NewPlayersInTutorial)
+            {
+                self.Remove("tutorialStage");
+            }
             self["userId"] = userId;
             self["primaryMap"] = mapId;
             if (!(self["options"] is JsonObject))

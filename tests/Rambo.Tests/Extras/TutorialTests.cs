@@ -29,7 +29,7 @@ namespace Rambo.Tests.Extras
         [Fact]
         public void ANewPlayersTutorialRunsStageByStageToItsEnd()
         {
-            using (var game = new StartedGame(_server))
+            using (var game = new StartedGame(_server, inTutorial: true))
             {
                 var tutorial = game.DataCenter.Tutorial;
                 for (int stage = 1; stage <= 10; stage++)
@@ -57,7 +57,7 @@ namespace Rambo.Tests.Extras
         [Fact]
         public void AStageMarkedSkipOnReloadIsSkippedWhenTheGameStartsAgain()
         {
-            using (var game = new StartedGame(_server))
+            using (var game = new StartedGame(_server, inTutorial: true))
             {
                 Tap(game);
                 Tap(game);

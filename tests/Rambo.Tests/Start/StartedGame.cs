@@ -13,15 +13,16 @@ namespace Rambo.Tests.Start
     /// <summary>
     /// A game started as the Player starts it, against the server stand-in, up to the player's base;
     /// the jobs' tests drive it from there as the player would. Tests that use it join the "Server"
-    /// collection; each test starts a game of its own (a new player).
+    /// collection; each test starts a game of its own (a new player, past the tutorial unless asked).
     /// </summary>
     public sealed class StartedGame : IDisposable
     {
         private readonly string _overrideConfig = Path.Combine(Application.persistentDataPath, "config.json");
 
-        public StartedGame(ServerFixture server)
+        public StartedGame(ServerFixture server, bool inTutorial = false)
         {
             Server = server;
+            server.Host.NewPlayersInTutorial = inTutorial;
             EngineLoop.Clear();
             EngineLoop.LoadLevel = level => FirstScene.Create();
             File.WriteAllText(_overrideConfig, "{\"serverUrl\": \"" + server.Host.BaseUrl + "\", \"maxRetries\": 0}");
@@ -62,6 +63,7 @@ namespace Rambo.Tests.Start
 
         public void Dispose()
         {
+            Server.Host.NewPlayersInTutorial = true;
             File.Delete(_overrideConfig);
             EngineLoop.LoadLevel = null;
             EngineLoop.Clear();
