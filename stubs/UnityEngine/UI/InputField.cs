@@ -29,7 +29,11 @@ namespace UnityEngine.UI
 
 		public OnChangeEvent onValueChange { get; set; } = new OnChangeEvent();
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-		public Text textComponent { get; set; }
+		// Serialized as in Unity, so a blank input field gets its text component.
+		[SerializeField]
+		private Text m_TextComponent;
+
+		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 		public Graphic placeholder { get; set; }
 		public int characterLimit { get; set; }
 		public LineType lineType { get; set; }
