@@ -1,9 +1,4 @@
-using Rambo.Gui;
-using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Controllers.Clans;
 using Rambo.Tests.Server;
-using Rambo.Tests.Start;
-using Elravan.Gui;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -21,18 +16,12 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void CreatesAClanFromTheClanDialog()
         {
-            using (var game = new StartedGame(_server))
+            using (var game = new Start.StartedGame(_server))
             {
-                var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
-                dialog.Init();
-                dialog.OnAllianceClicked();
-                var create = ClanSteps.Field<object>(dialog, "_editClan");
-                ClanSteps.Field<CustomInputField>(create, "_nameField").Text = "Wolves";
-                ClanSteps.Call(create, "OnUpdateClicked");
-                game.Sync();
-                game.RunUntil(() => game.Logic.Clan != null);
+                var name = ClanSteps.CreateClan(game);
 
-                Assert.Equal("Wolves", game.Logic.Clan.name);
+                Assert.Equal(name, game.Logic.Clan.name);
+                Assert.Contains("createClan", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
     }
