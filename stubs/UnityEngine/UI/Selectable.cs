@@ -54,7 +54,7 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				// On a blank object the serialized target graphic is filled as its other fields are: with an Image of its own.
+				// A blank prefab's button is drawn by its Image, as Unity's default button is.
 				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? GetComponent<Image>() : null);
 			}
 		}

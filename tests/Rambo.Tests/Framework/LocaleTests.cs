@@ -11,8 +11,14 @@ namespace Rambo.Tests.Framework
     /// The client's locales as the start loads them (InitLocalesTask) from Assets/Resources/Locales.
     /// </summary>
     [Collection("Framework globals")]
-    public class LocaleTests
+    public class LocaleTests : System.IDisposable
     {
+        /// <summary>The saved language is the device's: the games other tests start find none, as a new device has.</summary>
+        public void Dispose()
+        {
+            PlayerPrefs.DeleteKey("locale");
+        }
+
         private static ILoadingTask RunInitLocales()
         {
             Locale.Uninit();
