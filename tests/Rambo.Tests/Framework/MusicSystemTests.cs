@@ -10,12 +10,6 @@ namespace Rambo.Tests.Framework
     [Collection("Framework globals")]
     public class MusicSystemTests
     {
-        public MusicSystemTests()
-        {
-            // A started game's tests end with the start jingle pending on the singleton, its sound gone with the scene.
-            typeof(MusicSystem).GetField("_jinglePlaying", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(MusicSystem.Instance, false);
-        }
-
         private static void RunFrames(int count)
         {
             for (int i = 0; i < count; i++)
