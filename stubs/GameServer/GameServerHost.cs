@@ -28,6 +28,7 @@ namespace GameServer
         private int _nextClanId = 1;
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
+        private readonly ClanService _clanService;
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
         private readonly Dictionary<string, string> _distinctIds = new Dictionary<string, string>();
@@ -38,6 +39,7 @@ namespace GameServer
             _root = root;
             BaseUrl = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(BaseUrl + "/");
+            _clanService = new ClanService(_clans, userId => { ServerPlayer p; return _players.TryGetValue(userId, out p) ? p : null; }, () => "service" + _nextServiceId++);
         }
 
         public int Port { get; }
@@ -457,6 +459,12 @@ namespace GameServer
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
             }
             var reply = new JsonObject { ["commands"] = taken };
+            AddServices(player, reply);
+            return Reply(player, reply);
+        }
+
+        private static void AddServices(ServerPlayer player, JsonObject reply)
+        {
             if (player.Services.Count > 0)
             {
                 var services = new JsonArray(player.Services.ToArray());
@@ -466,7 +474,6 @@ namespace GameServer
                 player.Logic.addServices((haxe.root.Array)haxe.Json.parse(services.ToJsonString()));
                 reply["services"] = services;
             }
-            return Reply(player, reply);
         }
 
         /// <summary>
@@ -479,11 +486,16 @@ namespace GameServer
             for (int i = 0; changes != null && i < changes.length; i++)
             {
                 var change = (elravan.core.Change)changes.__get(i);
-                if (change.getTag() != "CreateService" || (string)change.@params.__get(0) != "createClan")
+                if (change.getTag() != "CreateService" || ((string)change.@params.__get(0) != "createClan" && (string)change.@params.__get(0) != "getClan"))
                 {
                     continue;
                 }
                 var args = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(3), null, null)).AsObject();
+                if ((string)change.@params.__get(0) == "getClan")
+                {
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    continue;
+                }
                 var clan = args["clan"].AsObject();
                 JsonObject data;
                 if (_clans.Values.Any(c => string.Equals((string)c["name"], (string)clan["name"], StringComparison.OrdinalIgnoreCase)))
@@ -501,7 +513,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The clans that pass the client's filters: a part of the name, open, and the player's
+        /// The clans that pass the client's filters: a part of the name, open only (the client always
+        /// sends the open toggle; off means any clan), and the player's
         /// level and rating reaching the clan's minimums.
         /// </summary>
         private JsonNode Clans(Dictionary<string, string> f)
@@ -510,7 +523,7 @@ namespace GameServer
             var name = (string)filters["name"];
             return new JsonArray(_clans.Values
                 .Where(c => name == null || ((string)c["name"]).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                .Where(c => filters["open"] == null || (bool)c["open"] == (bool)filters["open"])
+                .Where(c => filters["open"] == null || !(bool)filters["open"] || (bool)c["open"])
                 .Where(c => filters["level"] == null || (int)c["minLevel"] <= (int)filters["level"])
                 .Where(c => filters["rating"] == null || (int)c["minRating"] <= (int)filters["rating"])
                 .Select(c => c.DeepClone()).ToArray());
@@ -549,7 +562,14 @@ namespace GameServer
             }
             var command = JsonNode.Parse(Field(f, "command") ?? "{}");
             player.Commands.Add((string)command["name"]);
-            return Reply(player, new JsonObject { ["command"] = (string)command["name"] });
+            var reply = new JsonObject { ["command"] = (string)command["name"] };
+            var error = _clanService.Execute(player, (string)command["name"], command["params"] as JsonArray ?? new JsonArray(), reply);
+            if (error != null)
+            {
+                return Error(error, error);
+            }
+            AddServices(player, reply);
+            return Reply(player, reply);
         }
 
         private JsonNode PlayerInfo(Dictionary<string, string> f)
@@ -683,9 +703,10 @@ namespace GameServer
             return answer(player);
         }
 
-        /// <summary>Adds the player's next waiting dialog to a reply.</summary>
-        private static JsonNode Reply(ServerPlayer player, JsonObject reply)
+        /// <summary>Adds the player's clan changes and next waiting dialog to a reply.</summary>
+        private JsonNode Reply(ServerPlayer player, JsonObject reply)
         {
+            _clanService.AddClanChanges(player, reply);
             if (player.Dialogs.Count > 0)
             {
                 reply["dialog"] = player.Dialogs.Dequeue();

@@ -54,6 +54,9 @@ namespace GameServer
         /// <summary>Results of the services the player's commands asked for, waiting for the next batch reply.</summary>
         public List<JsonObject> Services { get; } = new List<JsonObject>();
 
+        /// <summary>Changes of the player's clan, waiting for the next reply to the player's session.</summary>
+        public List<JsonObject> ClanChanges { get; } = new List<JsonObject>();
+
         /// <summary>Dialogs to show the player with the next reply to the player's session.</summary>
         public Queue<JsonObject> Dialogs { get; } = new Queue<JsonObject>();
     }

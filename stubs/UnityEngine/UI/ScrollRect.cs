@@ -20,7 +20,11 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public RectTransform content { get; set; }
+		// Serialized as in Unity, so a blank scroll view gets its content.
+		[SerializeField]
+		private RectTransform m_Content;
+
+		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
 		public bool horizontal { get; set; } = true;
 		public bool vertical { get; set; } = true;
 		public MovementType movementType { get; set; } = MovementType.Elastic;

@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				targetGraphic = GetComponent<Graphic>();
+				// A blank control gets the Image a control made in the editor has as its target.
+				targetGraphic = gameObject._blank ? (GetComponent<Image>() ?? gameObject.AddComponent<Image>()) : GetComponent<Graphic>();
 			}
 		}
 

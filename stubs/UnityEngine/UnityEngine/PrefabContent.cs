@@ -1,6 +1,6 @@
 // Part of the Unity stand-in: the few wired children of the game's prefabs that its code looks up by name.
 // The game's prefabs are not in this tree; Assets/Prefabs/children.json names, by component type and serialized
-// array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}}.
+// array field, the children (or, for an array of assets such as sprites, the assets) a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}}.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

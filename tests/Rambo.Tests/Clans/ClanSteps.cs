@@ -1,6 +1,9 @@
 using System;
 using System.Reflection;
 using haxe.root;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Models;
+using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 
 namespace Rambo.Tests.Clans
@@ -35,7 +38,8 @@ namespace Rambo.Tests.Clans
         public static void GiveDock(StartedGame game)
         {
             var dock = new Array<object>(new object[] { "self", "levels", "dock" });
-            Field<rambo.Context>(game.Logic, "_context").storage._set(dock, 0);
+            // As a server reply's changes reach the client: the logic's state and the client's data.
+            game.Logic.ApplyChanges(new[] { new System.Collections.Generic.Dictionary<string, object> { { "path", new[] { "self", "levels", "dock" } }, { "value", 0 } } });
             game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Logic.storage._set(dock, 0);
         }
 
@@ -43,7 +47,7 @@ namespace Rambo.Tests.Clans
         /// Creates a clan from the clan dialog's create tab, as the player does, under a name
         /// of its own (the server keeps clans across tests).
         /// </summary>
-        public static string CreateClan(StartedGame game)
+        public static string CreateClan(StartedGame game, bool open = true)
         {
             var name = "Clan " + Guid.NewGuid().ToString("N").Substring(0, 8);
             GiveDock(game);
@@ -52,10 +56,36 @@ namespace Rambo.Tests.Clans
             dialog.OnAllianceClicked();
             var create = Field<object>(dialog, "_editClan");
             Field<Rambo.Gui.Controllers.Elements.CustomInputField>(create, "_nameField").Text = name;
+            // The type dropdown lists the open type, then the closed one.
+            Call(create, "OnTypeSelected", open ? 0 : 1);
             Call(create, "OnUpdateClicked");
-            game.Sync();
             game.RunUntil(() => game.Logic.Clan != null);
             return name;
+        }
+
+        /// <summary>
+        /// Opens the clan's info dialog on its members tab, as the search opens a clan clicked there.
+        /// </summary>
+        public static ClanInfoDialog ShowClan(StartedGame game, string clanId)
+        {
+            ClanInfoManager.ClanInfo info = null;
+            game.DataCenter.ClanManager.GetClanInfo(clanId, false, i => info = i, true);
+            game.RunUntil(() => info != null);
+            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.Fullscreen);
+            dialog.Init(info.clanData);
+            dialog.OnMembersClicked();
+            return dialog;
+        }
+
+        /// <summary>The clan as the server answers a clan info request.</summary>
+        public static lanvetor.rambo.clanData.ClanDataBase ServerClan(string clanId)
+        {
+            var request = new Rambo.Clans.ClanInfoRequest(clanId);
+            bool done = false;
+            request.Complete += r => done = true;
+            request.Start();
+            ServerFixture.RunUntil(() => done);
+            return request.Info;
         }
     }
 }

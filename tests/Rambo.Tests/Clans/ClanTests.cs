@@ -1,4 +1,9 @@
+using System.Linq;
+using Elravan.Gui;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
+using Rambo.Tests.Start;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -16,12 +21,67 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void CreatesAClanFromTheClanDialog()
         {
-            using (var game = new Start.StartedGame(_server))
+            using (var game = new StartedGame(_server))
             {
                 var name = ClanSteps.CreateClan(game);
 
                 Assert.Equal(name, game.Logic.Clan.name);
                 Assert.Contains("createClan", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                Assert.Equal("leader", ClanSteps.ServerClan(game.Logic.Clan.id).members[game.Logic.Data.self.userId].role);
+            }
+        }
+
+        [Fact]
+        public void SearchFindsAClanByNameAndOpensItsInfo()
+        {
+            string name, clanId;
+            using (var founder = new StartedGame(_server))
+            {
+                name = ClanSteps.CreateClan(founder);
+                clanId = founder.Logic.Clan.id;
+            }
+            using (var game = new StartedGame(_server))
+            {
+                var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
+                dialog.Init(0, false, false);
+                dialog.OnSearchClicked();
+                var search = ClanSteps.Field<object>(dialog, "_searchContent");
+                ClanSteps.Field<CustomInputField>(search, "_allianceField").Text = name;
+                ClanSteps.Call(search, "OnSearchClicked");
+                game.RunUntil(() => ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
+                var found = ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+                Assert.Equal(new[] { clanId }, found.Select(item => item.Data.id));
+
+                ((ClanElement)found[0]).OnClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
+                Assert.Equal(clanId, ClanSteps.Field<lanvetor.rambo.clanData.ClanDataBase>(game.GuiManager.TryGet<ClanInfoDialog>(), "_clan").id);
+            }
+        }
+
+        [Fact]
+        public void ARequestToAClosedClanIsSentAndWithdrawn()
+        {
+            string clanId;
+            using (var founder = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(founder, open: false);
+                clanId = founder.Logic.Clan.id;
+            }
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.GiveDock(game);
+                var members = ClanSteps.Field<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
+                var form = ClanSteps.Field<ClanRequestFormElement>(members, "_requestForm");
+                var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
+
+                form.OnButtonClicked();
+                game.RunUntil(() => game.Logic.Data.self.clanRequestId == clanId);
+                Assert.Equal(clanId, (string)server.State["self"]["clanRequestId"]);
+
+                form.OnButtonClicked();
+                game.RunUntil(() => game.Logic.Data.self.clanRequestId == null);
+                Assert.Null(server.State["self"]["clanRequestId"]);
+                Assert.Equal(new[] { "joinClan", "withdrawClanRequest" }, server.Commands.Where(c => c.Contains("Clan")));
             }
         }
     }

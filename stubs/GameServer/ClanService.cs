@@ -1,0 +1,202 @@
+// Part of the stand-in for the game's server: the clan server commands (join requests, members, roles,
+// leaving), run on the clans the server keeps. The acting player's own state changes come back as
+// "changes"; a clan's changes reach every member as versioned "clanChanges" with their next reply; a
+// player who joins is sent the joinClanSuccess service, answered by getClan with the clan.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public class ClanService
+    {
+        private readonly Dictionary<string, JsonObject> _clans;
+        private readonly Func<string, ServerPlayer> _player;
+        private readonly Func<string> _nextServiceId;
+
+        public ClanService(Dictionary<string, JsonObject> clans, Func<string, ServerPlayer> player, Func<string> nextServiceId)
+        {
+            _clans = clans;
+            _player = player;
+            _nextServiceId = nextServiceId;
+        }
+
+        /// <summary>
+        /// Runs a clan command for the player; the player's own changes go into the reply. Returns
+        /// the error code when the command is refused, null when it is carried out or is not a clan command.
+        /// </summary>
+        public string Execute(ServerPlayer player, string name, JsonArray args, JsonObject reply)
+        {
+            var changes = new JsonArray();
+            var self = player.State["self"].AsObject();
+            var clan = Clan((string)self["clanId"]);
+            switch (name)
+            {
+                case "joinClan":
+                {
+                    var target = Clan((string)args[0]);
+                    if (target == null) return "UnknownError";
+                    if (target["members"].AsObject().Count >= MaxMembers(player)) return "MaxMembers";
+                    if ((bool?)target["open"] == true)
+                    {
+                        Join(target, player);
+                        break;
+                    }
+                    Change(target, new JsonArray("requests", player.UserId), new JsonObject { ["userName"] = player.Name, ["message"] = (string)args[1] ?? "" });
+                    Set(player, changes, new JsonArray("self", "clanRequestId"), (string)target["id"]);
+                    break;
+                }
+                case "withdrawClanRequest":
+                {
+                    var target = Clan((string)self["clanRequestId"]);
+                    if (target != null && target["requests"]?[player.UserId] != null)
+                    {
+                        Change(target, new JsonArray("requests", player.UserId), null);
+                    }
+                    if (self["clanRequestId"] != null)
+                    {
+                        Set(player, changes, new JsonArray("self", "clanRequestId"), null);
+                    }
+                    break;
+                }
+                case "acceptClanRequest":
+                case "rejectClanRequest":
+                {
+                    var userId = (string)args[0];
+                    if (clan == null || clan["requests"]?[userId] == null) return "UnknownError";
+                    Change(clan, new JsonArray("requests", userId), null);
+                    var requester = _player(userId);
+                    if (name == "acceptClanRequest" && requester != null)
+                    {
+                        Join(clan, requester);
+                    }
+                    else if (requester != null)
+                    {
+                        Leave(requester, (string)clan["id"]);
+                    }
+                    break;
+                }
+                case "changeClanMemberRole":
+                    if (clan == null || clan["members"][(string)args[0]] == null) return "UnknownError";
+                    Change(clan, new JsonArray("members", (string)args[0], "role"), (string)args[1]);
+                    break;
+                case "changeClanLeader":
+                    if (clan == null || clan["members"][(string)args[0]] == null) return "UnknownError";
+                    Change(clan, new JsonArray("members", (string)args[0], "role"), "leader");
+                    Change(clan, new JsonArray("members", player.UserId, "role"), "officer");
+                    break;
+                case "removeClanMember":
+                case "leaveClan":
+                {
+                    var userId = name == "leaveClan" ? player.UserId : (string)args[0];
+                    if (clan == null || clan["members"][userId] == null) return "UnknownError";
+                    Change(clan, new JsonArray("members", userId), null);
+                    var member = _player(userId);
+                    if (member != null)
+                    {
+                        Leave(member, (string)clan["id"]);
+                    }
+                    break;
+                }
+                case "removeClan":
+                    if (clan == null) return "UnknownError";
+                    _clans.Remove((string)clan["id"]);
+                    Leave(player, (string)clan["id"]);
+                    break;
+                default:
+                    return null;
+            }
+            if (changes.Count > 0)
+            {
+                reply["changes"] = changes;
+            }
+            return null;
+        }
+
+        /// <summary>The clan changes waiting for the player, for the player's next reply.</summary>
+        public void AddClanChanges(ServerPlayer player, JsonObject reply)
+        {
+            if (player.ClanChanges.Count > 0)
+            {
+                reply["clanChanges"] = new JsonArray(player.ClanChanges.ToArray());
+                player.ClanChanges.Clear();
+            }
+        }
+
+        /// <summary>The getClan service's answer: the clan, for the purpose the client named.</summary>
+        public JsonObject GetClan(JsonObject args)
+        {
+            var clan = Clan((string)args["clanId"]);
+            return new JsonObject { ["purpose"] = args["purpose"]?.DeepClone(), ["data"] = clan?.DeepClone() ?? new JsonObject { ["removed"] = true } };
+        }
+
+        private JsonObject Clan(string clanId)
+        {
+            JsonObject clan;
+            return clanId != null && _clans.TryGetValue(clanId, out clan) ? clan : null;
+        }
+
+        private static int MaxMembers(ServerPlayer player)
+        {
+            return haxe.lang.Runtime.toInt(player.Logic.defs._get(new haxe.root.Array<object>(new object[] { "clan", "maxMembers" })));
+        }
+
+        private void Join(JsonObject clan, ServerPlayer player)
+        {
+            Change(clan, new JsonArray("members", player.UserId), new JsonObject { ["userId"] = player.UserId, ["role"] = "soldier", ["rating"] = player.Rating });
+            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(), ["type"] = "joinClanSuccess", ["data"] = new JsonObject { ["clanId"] = (string)clan["id"] } });
+        }
+
+        /// <summary>
+        /// The player is out of the clan, or the player's request to it is dropped: the leaveClan
+        /// service tells the player's client.
+        /// </summary>
+        private void Leave(ServerPlayer player, string clanId)
+        {
+            player.ClanChanges.Clear();
+            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(), ["type"] = "leaveClan",
+                ["data"] = new JsonObject { ["clanId"] = clanId, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } });
+        }
+
+        /// <summary>
+        /// Sets (or, with a null value, deletes) a path of the clan, as one versioned change that
+        /// every member gets.
+        /// </summary>
+        private void Change(JsonObject clan, JsonArray path, JsonNode value)
+        {
+            var version = (int?)clan["version"] ?? 0;
+            JsonObject node = clan;
+            for (int i = 0; i < path.Count - 1; i++)
+            {
+                var key = (string)path[i];
+                node[key] = node[key] as JsonObject ?? new JsonObject();
+                node = node[key].AsObject();
+            }
+            if (value == null) node.Remove((string)path[path.Count - 1]);
+            else node[(string)path[path.Count - 1]] = value.DeepClone();
+            clan["version"] = version + 1;
+            var group = new JsonObject
+            {
+                ["version"] = version,
+                ["changes"] = new JsonArray(
+                    new JsonObject { ["path"] = path.DeepClone(), ["value"] = value?.DeepClone() },
+                    new JsonObject { ["path"] = new JsonArray("version"), ["value"] = version + 1 })
+            };
+            foreach (var memberId in clan["members"].AsObject().Select(m => m.Key))
+            {
+                _player(memberId)?.ClanChanges.Add(group.DeepClone().AsObject());
+            }
+        }
+
+        /// <summary>A change of the player's own state, made on the server's logic and sent to the client.</summary>
+        private static void Set(ServerPlayer player, JsonArray changes, JsonArray path, JsonNode value)
+        {
+            var hxPath = (haxe.root.Array)haxe.Json.parse(path.ToJsonString());
+            if (value == null) player.Logic.storage._delete(hxPath);
+            else player.Logic.storage._set(hxPath, haxe.Json.parse(value.ToJsonString()));
+            player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
+            changes.Add(new JsonObject { ["path"] = path.DeepClone(), ["value"] = value?.DeepClone() });
+        }
+    }
+}
