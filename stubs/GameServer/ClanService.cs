@@ -167,14 +167,26 @@ namespace GameServer
         {
             var version = (int?)clan["version"] ?? 0;
             JsonObject node = clan;
+            // A map the clan does not have yet is sent whole, as the client has nothing to set a key in.
+            JsonArray sentPath = null;
             for (int i = 0; i < path.Count - 1; i++)
             {
                 var key = (string)path[i];
+                if (node[key] == null && value != null && sentPath == null)
+                {
+                    sentPath = new JsonArray(path.Take(i + 1).Select(k => (JsonNode)(string)k).ToArray());
+                }
                 node[key] = node[key] as JsonObject ?? new JsonObject();
                 node = node[key].AsObject();
             }
             if (value == null) node.Remove((string)path[path.Count - 1]);
             else node[(string)path[path.Count - 1]] = value.DeepClone();
+            if (sentPath != null)
+            {
+                value = clan[(string)path[0]];
+                for (int i = 1; i < sentPath.Count; i++) value = value[(string)sentPath[i]];
+                path = sentPath;
+            }
             clan["version"] = version + 1;
             var group = new JsonObject
             {

@@ -77,6 +77,36 @@ namespace Rambo.Tests.Clans
             return dialog;
         }
 
+        /// <summary>
+        /// Another player, on a session of its own, asks to join the clan; returns the player's id.
+        /// </summary>
+        public static string RequestToJoin(ServerFixture server, string clanId)
+        {
+            string userId;
+            var queue = server.OpenSession(out userId);
+            var task = queue.SendServerCommand((out int id, out long time) => { id = 1; time = 0; }, "joinClan", "[\"" + clanId + "\",\"let me in\"]");
+            bool done = false;
+            task.Complete += t => done = true;
+            ServerFixture.RunUntil(() => done);
+            return userId;
+        }
+
+        /// <summary>The player's own clan in its info dialog, on the members tab, as the clan button opens it.</summary>
+        public static ClanMembersContent ShowOwnClan(StartedGame game)
+        {
+            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.AddAbove);
+            dialog.Init(game.Logic.Clan);
+            dialog.OnMembersClicked();
+            return Field<ClanMembersContent>(dialog, "_membersContent");
+        }
+
+        /// <summary>Sends a batch, whose reply brings the changes of the player's clan.</summary>
+        public static void ClanUpdates(StartedGame game, Func<bool> condition)
+        {
+            var batch = GameStateManager.SendBatch(true);
+            game.RunUntil(() => batch.Response != null && condition());
+        }
+
         /// <summary>The clan as the server answers a clan info request.</summary>
         public static lanvetor.rambo.clanData.ClanDataBase ServerClan(string clanId)
         {

@@ -84,5 +84,32 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(new[] { "joinClan", "withdrawClanRequest" }, server.Commands.Where(c => c.Contains("Clan")));
             }
         }
+
+        [Fact]
+        public void TheLeaderAcceptsOneRequestAndRejectsAnother()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game, open: false);
+                var clanId = game.Logic.Clan.id;
+                var acceptedId = ClanSteps.RequestToJoin(_server, clanId);
+                var rejectedId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests.Count == 2);
+
+                var members = ClanSteps.ShowOwnClan(game);
+                System.Func<ClanRequestElement[]> rows = () => members.GetComponentsInChildren<ClanRequestElement>(true).Where(r => r.Data != null).ToArray();
+                game.RunUntil(() => rows().Length == 2);
+                rows().Single(r => r.Data.PlayerData.UserId == acceptedId).OnAcceptClicked();
+                rows().Single(r => r.Data.PlayerData.UserId == rejectedId).OnDeclineClicked();
+                game.RunUntil(() => game.Logic.Clan.requests.Count == 0);
+
+                Assert.True(game.Logic.Clan.members.ContainsKey(acceptedId));
+                Assert.False(game.Logic.Clan.members.ContainsKey(rejectedId));
+                Assert.True(ClanSteps.ServerClan(clanId).members.ContainsKey(acceptedId));
+                // Each requester learns the answer from a service with its next reply.
+                Assert.Equal("joinClanSuccess", (string)_server.Host.GetPlayer(acceptedId).Services.Single()["type"]);
+                Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(rejectedId).Services.Single()["type"]);
+            }
+        }
     }
 }
