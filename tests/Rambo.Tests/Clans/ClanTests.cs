@@ -1,5 +1,6 @@
 using System.Linq;
 using Elravan.Gui;
+using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -109,6 +110,33 @@ namespace Rambo.Tests.Clans
                 // Each requester learns the answer from a service with its next reply.
                 Assert.Equal("joinClanSuccess", (string)_server.Host.GetPlayer(acceptedId).Services.Single()["type"]);
                 Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(rejectedId).Services.Single()["type"]);
+            }
+        }
+
+        [Fact]
+        public void TheLeaderPromotesOneMemberAndRemovesAnother()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var clanId = game.Logic.Clan.id;
+                var promotedId = ClanSteps.RequestToJoin(_server, clanId);
+                var removedId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.members.Count == 3);
+
+                var members = ClanSteps.ShowOwnClan(game);
+                System.Func<string, ClanMemberElement> row = userId => members.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == userId);
+                game.RunUntil(() => row(promotedId) != null && row(removedId) != null);
+                var roles = ClanSteps.Field<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
+                ClanSteps.Call(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
+                ClanSteps.Call(row(removedId), "OnRemove");
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan.members[promotedId].role == "officer" && !game.Logic.Clan.members.ContainsKey(removedId));
+
+                var serverClan = ClanSteps.ServerClan(clanId);
+                Assert.Equal("officer", serverClan.members[promotedId].role);
+                Assert.False(serverClan.members.ContainsKey(removedId));
+                Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(removedId).Services.Last()["type"]);
             }
         }
     }
