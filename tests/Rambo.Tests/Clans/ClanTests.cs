@@ -139,5 +139,39 @@ namespace Rambo.Tests.Clans
                 Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(removedId).Services.Last()["type"]);
             }
         }
+
+        [Fact]
+        public void TheLeaderHandsTheClanOverAndLeavesIt()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var clanId = game.Logic.Clan.id;
+                var successorId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.members.Count == 2);
+                var userId = game.Logic.Data.self.userId;
+
+                var dialog = game.GuiManager.Show<ClanInfoDialog>(DisplayMode.AddAbove);
+                dialog.Init(game.Logic.Clan);
+                dialog.OnSettingsClicked();
+                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                var window = game.GuiManager.TryGet<SelectClanMemberWindow>();
+                System.Func<ClanMemberElement> successor = () => window.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == successorId);
+                game.RunUntil(() => successor() != null);
+                successor().OnButton();
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan.members[successorId].role == "leader");
+                Assert.Equal("officer", game.Logic.Clan.members[userId].role);
+
+                dialog = game.GuiManager.TryGet<ClanInfoDialog>();
+                dialog.OnSettingsClicked();
+                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan == null);
+
+                Assert.Null(game.Logic.Data.self.clanId);
+                Assert.Equal(new[] { successorId }, ClanSteps.ServerClan(clanId).members.Keys);
+            }
+        }
     }
 }
