@@ -19,7 +19,14 @@ namespace UnityEngine.UI
 
 		public Transition transition { get; set; } = Transition.ColorTint;
 		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-		public Graphic targetGraphic { get; set; }
+		private Graphic _targetGraphic;
+
+		/// <summary>A blank control's target is its Image even before its Awake (Unity serializes the target).</summary>
+		public Graphic targetGraphic
+		{
+			get { return _targetGraphic ?? (gameObject._blank ? (_targetGraphic = GetComponent<Image>()) : null); }
+			set { _targetGraphic = value; }
+		}
 
 		public bool interactable
 		{
@@ -54,8 +61,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				// A blank control gets the Image a control made in the editor has as its target.
-				targetGraphic = gameObject._blank ? (GetComponent<Image>() ?? gameObject.AddComponent<Image>()) : GetComponent<Graphic>();
+				// A blank prefab's button is drawn by its Image, as Unity's default button is.
+				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? GetComponent<Image>() : null);
 			}
 		}
 

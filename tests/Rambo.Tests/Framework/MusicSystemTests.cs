@@ -21,7 +21,13 @@ namespace Rambo.Tests.Framework
         [Fact]
         public void JingleReplacesTheLocationMusicWhichThenComesBack()
         {
+            // A music system of its own: a game run by another test may have left a jingle unfinished.
+            typeof(MusicSystem).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, System.Activator.CreateInstance(typeof(MusicSystem), true));
             var audio = AudioSystem.Instance;
+            // A game started by another test may have left its start jingle unfinished: let one play out.
+            MusicSystem.Instance.PlayJingle(AudioLibrary.Jingle_start);
+            RunFrames(Mathf.CeilToInt(0.5f / EngineLoop.FrameLength) + 3);
             MusicSystem.Instance.PlayMusic(AudioLibrary.Music_base);
             Assert.True(audio.IsSoundPlaying("Audio/music_base"));
 
