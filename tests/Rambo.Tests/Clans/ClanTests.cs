@@ -1,4 +1,10 @@
+using System.Linq;
+using Elravan.Gui;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
+using Rambo.Tests.Start;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -16,12 +22,155 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void CreatesAClanFromTheClanDialog()
         {
-            using (var game = new Start.StartedGame(_server))
+            using (var game = new StartedGame(_server))
             {
                 var name = ClanSteps.CreateClan(game);
 
                 Assert.Equal(name, game.Logic.Clan.name);
                 Assert.Contains("createClan", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                Assert.Equal("leader", ClanSteps.ServerClan(game.Logic.Clan.id).members[game.Logic.Data.self.userId].role);
+            }
+        }
+
+        [Fact]
+        public void SearchFindsAClanByNameAndOpensItsInfo()
+        {
+            string name, clanId;
+            using (var founder = new StartedGame(_server))
+            {
+                name = ClanSteps.CreateClan(founder);
+                clanId = founder.Logic.Clan.id;
+            }
+            using (var game = new StartedGame(_server))
+            {
+                var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
+                dialog.Init(0, false, false);
+                dialog.OnSearchClicked();
+                var search = ClanSteps.Field<object>(dialog, "_searchContent");
+                ClanSteps.Field<CustomInputField>(search, "_allianceField").Text = name;
+                ClanSteps.Call(search, "OnSearchClicked");
+                game.RunUntil(() => ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
+                var found = ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+                Assert.Equal(new[] { clanId }, found.Select(item => item.Data.id));
+
+                ((ClanElement)found[0]).OnClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
+                Assert.Equal(clanId, ClanSteps.Field<lanvetor.rambo.clanData.ClanDataBase>(game.GuiManager.TryGet<ClanInfoDialog>(), "_clan").id);
+            }
+        }
+
+        [Fact]
+        public void ARequestToAClosedClanIsSentAndWithdrawn()
+        {
+            string clanId;
+            using (var founder = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(founder, open: false);
+                clanId = founder.Logic.Clan.id;
+            }
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.GiveDock(game);
+                var members = ClanSteps.Field<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
+                var form = ClanSteps.Field<ClanRequestFormElement>(members, "_requestForm");
+                var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
+
+                form.OnButtonClicked();
+                game.RunUntil(() => game.Logic.Data.self.clanRequestId == clanId);
+                Assert.Equal(clanId, (string)server.State["self"]["clanRequestId"]);
+
+                form.OnButtonClicked();
+                game.RunUntil(() => game.Logic.Data.self.clanRequestId == null);
+                Assert.Null(server.State["self"]["clanRequestId"]);
+                Assert.Equal(new[] { "joinClan", "withdrawClanRequest" }, server.Commands.Where(c => c.Contains("Clan")));
+            }
+        }
+
+        [Fact]
+        public void TheLeaderAcceptsOneRequestAndRejectsAnother()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game, open: false);
+                var clanId = game.Logic.Clan.id;
+                var acceptedId = ClanSteps.RequestToJoin(_server, clanId);
+                var rejectedId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests.Count == 2);
+
+                var members = ClanSteps.ShowOwnClan(game);
+                System.Func<ClanRequestElement[]> rows = () => members.GetComponentsInChildren<ClanRequestElement>(true).Where(r => r.Data != null).ToArray();
+                game.RunUntil(() => rows().Length == 2);
+                rows().Single(r => r.Data.PlayerData.UserId == acceptedId).OnAcceptClicked();
+                rows().Single(r => r.Data.PlayerData.UserId == rejectedId).OnDeclineClicked();
+                game.RunUntil(() => game.Logic.Clan.requests.Count == 0);
+
+                Assert.True(game.Logic.Clan.members.ContainsKey(acceptedId));
+                Assert.False(game.Logic.Clan.members.ContainsKey(rejectedId));
+                Assert.True(ClanSteps.ServerClan(clanId).members.ContainsKey(acceptedId));
+                // Each requester learns the answer from a service with its next reply.
+                Assert.Equal("joinClanSuccess", (string)_server.Host.GetPlayer(acceptedId).Services.Single()["type"]);
+                Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(rejectedId).Services.Single()["type"]);
+            }
+        }
+
+        [Fact]
+        public void TheLeaderPromotesOneMemberAndRemovesAnother()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var clanId = game.Logic.Clan.id;
+                var promotedId = ClanSteps.RequestToJoin(_server, clanId);
+                var removedId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.members.Count == 3);
+
+                var members = ClanSteps.ShowOwnClan(game);
+                System.Func<string, ClanMemberElement> row = userId => members.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == userId);
+                game.RunUntil(() => row(promotedId) != null && row(removedId) != null);
+                var roles = ClanSteps.Field<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
+                ClanSteps.Call(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
+                ClanSteps.Call(row(removedId), "OnRemove");
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan.members[promotedId].role == "officer" && !game.Logic.Clan.members.ContainsKey(removedId));
+
+                var serverClan = ClanSteps.ServerClan(clanId);
+                Assert.Equal("officer", serverClan.members[promotedId].role);
+                Assert.False(serverClan.members.ContainsKey(removedId));
+                Assert.Equal("leaveClan", (string)_server.Host.GetPlayer(removedId).Services.Last()["type"]);
+            }
+        }
+
+        [Fact]
+        public void TheLeaderHandsTheClanOverAndLeavesIt()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var clanId = game.Logic.Clan.id;
+                var successorId = ClanSteps.RequestToJoin(_server, clanId);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.members.Count == 2);
+                var userId = game.Logic.Data.self.userId;
+
+                var dialog = game.GuiManager.Show<ClanInfoDialog>(DisplayMode.AddAbove);
+                dialog.Init(game.Logic.Clan);
+                dialog.OnSettingsClicked();
+                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                var window = game.GuiManager.TryGet<SelectClanMemberWindow>();
+                System.Func<ClanMemberElement> successor = () => window.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == successorId);
+                game.RunUntil(() => successor() != null);
+                successor().OnButton();
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan.members[successorId].role == "leader");
+                Assert.Equal("officer", game.Logic.Clan.members[userId].role);
+
+                dialog = game.GuiManager.TryGet<ClanInfoDialog>();
+                dialog.OnSettingsClicked();
+                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.Logic.Clan == null);
+
+                Assert.Null(game.Logic.Data.self.clanId);
+                Assert.Equal(new[] { successorId }, ClanSteps.ServerClan(clanId).members.Keys);
             }
         }
     }
