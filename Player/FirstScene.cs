@@ -63,6 +63,9 @@ namespace Player
             }
             cameras.SetActive(true);
 
+            // The clan world map's container; its level is made into it when the player's clan appears.
+            new GameObject("ClanGlobalMap");
+
             var eventSystem = new GameObject("EventSystem");
             eventSystem.AddComponent<UnityEngine.EventSystems.EventSystem>();
             Add(eventSystem, "Rambo.Input.EventSystemManager");

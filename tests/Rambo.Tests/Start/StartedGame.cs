@@ -27,6 +27,8 @@ namespace Rambo.Tests.Start
             EngineLoop.LoadLevel = level => FirstScene.Create();
             File.WriteAllText(_overrideConfig, "{\"serverUrl\": \"" + server.Host.BaseUrl + "\", \"maxRetries\": 0}");
             new Elravan.Auth.AuthManager(null, null, null, null).Clear();
+            // A new process: no reload dialog is pending from a game an earlier test left.
+            typeof(GameStateManager).GetField("_sendBatchDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             FirstScene.Create();
             var report = Program.Play(TimeSpan.FromSeconds(60));
             Assert.StartsWith(Program.BaseShown, report);
