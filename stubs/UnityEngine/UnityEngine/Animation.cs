@@ -14,7 +14,14 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
-		public AnimationClip clip { get; set; }
+		private AnimationClip _clip;
+
+		/// <summary>The default clip; a blank prefab's animation shows a blank one, which does not play.</summary>
+		public AnimationClip clip
+		{
+			get { return _clip ?? (gameObject._blank ? new AnimationClip { name = gameObject.name } : null); }
+			set { _clip = value; }
+		}
 
 		public AnimationState this[string name]
 		{
@@ -67,7 +74,7 @@ namespace UnityEngine
 
 		public bool Play()
 		{
-			return clip != null && Play(clip.name);
+			return _clip != null && Play(_clip.name);
 		}
 
 		public bool Play(string animation)

@@ -1,6 +1,7 @@
 // Part of the Unity stand-in: the few wired children of the game's prefabs that its code looks up by name.
 // The game's prefabs are not in this tree; Assets/Prefabs/children.json names, by component type and serialized
-// array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}}.
+// array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}},
+// and the entries of a serialized array of plain classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -9,20 +10,35 @@ namespace UnityEngine
 {
 	internal static class PrefabContent
 	{
-		private static Dictionary<string, Dictionary<string, string[]>> _children;
+		private static Dictionary<string, Dictionary<string, JsonElement>> _children;
 
 		public static string[] Children(string componentType, string field)
+		{
+			JsonElement entries;
+			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.String
+				? entries.Deserialize<string[]>() : null;
+		}
+
+		/// <summary>The entries of a serialized array of plain classes, or null.</summary>
+		public static System.Array Entries(string componentType, string field, System.Type arrayType)
+		{
+			JsonElement entries;
+			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object
+				? (System.Array)entries.Deserialize(arrayType, new JsonSerializerOptions { IncludeFields = true }) : null;
+		}
+
+		private static bool Find(string componentType, string field, out JsonElement entries)
 		{
 			if (_children == null)
 			{
 				string file = Path.Combine(Application.dataPath, "Prefabs", "children.json");
 				_children = File.Exists(file)
-					? JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string[]>>>(File.ReadAllText(file))
-					: new Dictionary<string, Dictionary<string, string[]>>();
+					? JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, JsonElement>>>(File.ReadAllText(file))
+					: new Dictionary<string, Dictionary<string, JsonElement>>();
 			}
-			Dictionary<string, string[]> fields;
-			string[] names;
-			return _children.TryGetValue(componentType, out fields) && fields.TryGetValue(field, out names) ? names : null;
+			Dictionary<string, JsonElement> fields;
+			entries = default(JsonElement);
+			return _children.TryGetValue(componentType, out fields) && fields.TryGetValue(field, out entries) && entries.GetArrayLength() > 0;
 		}
 	}
 }

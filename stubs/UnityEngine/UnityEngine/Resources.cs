@@ -64,7 +64,7 @@ namespace UnityEngine
 			}
 			else if (type != typeof(TextAsset) && (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type) || !type.IsAbstract))
 			{
-				asset = Placeholder(Path.GetFileName(path), type);
+				asset = Placeholder(path, type);
 			}
 			if (asset != null)
 			{
@@ -90,7 +90,10 @@ namespace UnityEngine
 			return Directory.GetFiles(dir, name + ".*").Where(f => !f.EndsWith(".meta")).OrderBy(f => f).FirstOrDefault();
 		}
 
-		/// <summary>A blank prefab (a GameObject outside the scene whose clones add any component asked for) or a blank object.</summary>
+		/// <summary>
+		/// A blank prefab (a GameObject outside the scene whose clones add any component asked for, holding those
+		/// named in Assets/Prefabs/children.json under "Resources/&lt;path&gt;") or a blank object.
+		/// </summary>
 		private static Object Placeholder(string name, Type type)
 		{
 			if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
@@ -99,13 +102,18 @@ namespace UnityEngine
 				GameObject prefab;
 				try
 				{
-					prefab = new GameObject(name, typeof(RectTransform));
+					prefab = new GameObject(Path.GetFileName(name), typeof(RectTransform));
 				}
 				finally
 				{
 					EngineLoop.CreatingAsset = false;
 				}
 				prefab._blank = true;
+				// The game's components the prefab holds where its code asks for a base class of them.
+				foreach (string component in PrefabContent.Children("Resources/" + name, "components") ?? new string[0])
+				{
+					prefab.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component)).First(t => t != null));
+				}
 				return type.IsAssignableFrom(typeof(GameObject)) ? (Object)prefab : prefab.GetComponent(type);
 			}
 			return (Object)Activator.CreateInstance(type, true);
