@@ -54,5 +54,26 @@ namespace Rambo.Tests.Models
                 Assert.False(game.ServerTook("buyMapItem"));
             }
         }
+
+        [Fact]
+        public void SpeedingUpABuildingFinishesItThenItUpgrades()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+                var generator = (ResGeneratorModel)game.Item("woodGenerator");
+                int real = game.DataCenter.PlayerModel.GetResource("real");
+
+                generator.SpeedUp();
+                Assert.True(generator.State.IsIdle());
+                Assert.True(game.DataCenter.PlayerModel.GetResource("real") < real);
+
+                generator.Upgrade(false, false);
+                Assert.True(generator.State.IsUpgrading());
+                Assert.True(game.ServerTook("speedUpMapItemBuilding"));
+                Assert.True(game.ServerTook("startMapItemUpgrade"));
+            }
+        }
     }
 }
