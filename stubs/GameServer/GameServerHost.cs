@@ -476,19 +476,29 @@ namespace GameServer
 
         /// <summary>
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
-        /// results for the player's batch reply, as {id, type, data}. Only createClan is served:
-        /// the clan gets its id and is kept, or, when its name is taken, the result is an error.
+        /// results for the player's batch reply, as {id, type, data}: matchmaking finds the cell a new
+        /// opponent; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
         {
             for (int i = 0; changes != null && i < changes.length; i++)
             {
                 var change = (elravan.core.Change)changes.__get(i);
-                if (change.getTag() != "CreateService" || (string)change.@params.__get(0) != "createClan")
+                if (change.getTag() != "CreateService")
                 {
                     continue;
                 }
                 var args = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(3), null, null)).AsObject();
+                if ((string)change.@params.__get(0) == "matchmaking")
+                {
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) != "createClan")
+                {
+                    continue;
+                }
                 var clan = args["clan"].AsObject();
                 JsonObject data;
                 if (_clans.Values.Any(c => string.Equals((string)c["name"], (string)clan["name"], StringComparison.OrdinalIgnoreCase)))
@@ -503,6 +513,34 @@ namespace GameServer
                 }
                 player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "createClan", ["data"] = data });
             }
+        }
+
+        /// <summary>
+        /// A new opponent for a world map cell: the first other player, by user id, that the
+        /// request does not exclude and whose experience lies in its bounds; with none, "-1" (the
+        /// cell gets an NPC base).
+        /// </summary>
+        private JsonObject Matchmaking(ServerPlayer player, JsonObject request)
+        {
+            var excludes = (request["excludes"] as JsonArray ?? new JsonArray()).Select(id => (string)id).ToList();
+            var minExp = request["minExp"] != null ? (int)request["minExp"] : int.MinValue;
+            var maxExp = request["maxExp"] != null ? (int)request["maxExp"] : int.MaxValue;
+            var opponent = _players.Values.OrderBy(p => int.Parse(p.UserId)).FirstOrDefault(p => p != player
+                && !excludes.Contains(p.UserId) && !excludes.Contains(MapId(p.UserId)) && MapId(p.UserId) != (string)request["prevMapId"]
+                && p.Experience >= minExp && p.Experience <= maxExp);
+            var answer = new JsonObject
+            {
+                ["sectorId"] = request["sectorId"]?.DeepClone(),
+                ["newRequest"] = request["newRequest"]?.DeepClone(),
+                ["opponentId"] = opponent != null ? opponent.UserId : "-1"
+            };
+            if (opponent != null)
+            {
+                answer["mapId"] = MapId(opponent.UserId);
+                answer["name"] = opponent.Name;
+                answer["xp"] = opponent.Experience;
+            }
+            return answer;
         }
 
         /// <summary>

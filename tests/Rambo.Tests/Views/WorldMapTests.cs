@@ -1,4 +1,6 @@
+using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine;
@@ -35,6 +37,49 @@ namespace Rambo.Tests.Views
                 Assert.True(game.DataCenter.GlobalMapModel.IsCellOpen("c2"));
                 Assert.Equal(bucks - 100, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
                 Assert.Contains("openGlobalMapCell", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+            }
+        }
+    
+        /// <summary>
+        /// Cell c3 held by player 0 (no such player): its popup's change-enemy button asks the
+        /// server's matchmaking, whose answer puts another player's base on the cell.
+        /// </summary>
+        [Fact]
+        public void ChangeEnemyPutsAnotherPlayerOnTheCell()
+        {
+            // A player the matchmaking can find.
+            _server.Reset();
+            string rival;
+            _server.OpenSession(out rival);
+            _server.Host.ShapeNewPlayer = state =>
+            {
+                state["self"]["globalMap"]["openCells"]["c3"] = JsonNode.Parse(
+                    "{\"cellId\": \"c3\", \"playerId\": \"0\", \"playerMapId\": \"base_0\", \"name\": \"rival\", \"level\": 0, \"time\": 0}");
+                // Real players on the world map are no news to this player (no tutorial stage).
+                state["self"]["tutorialStagesDone"]["realBase0"] = true;
+            };
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    GameStateManager.OpenGlobalMap();
+                    game.RunFrames(3);
+                    ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+                    game.RunFrames(2);
+                    Object.FindObjectOfType<GlobalItemPopup>().OnChangeEnemyClicked();
+                    game.RunUntil(() => game.DataCenter.GlobalMapModel.GetOpenCell("c3").PlayerId != "0");
+                    var cell = game.DataCenter.GlobalMapModel.GetOpenCell("c3");
+
+                    Assert.NotEqual(game.Logic.Data.self.userId, cell.PlayerId);
+                    Assert.Equal("base_" + cell.PlayerId, cell.PlayerMapId);
+                    game.Sync();
+                    Assert.Contains("useServiceResult", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
             }
         }
     }
