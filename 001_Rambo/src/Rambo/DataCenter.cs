@@ -113,10 +113,12 @@ namespace Rambo
 
         /// <summary>
         /// Runs last, once the base is shown and every handler of GameStateManager is attached:
-        /// deferred war-end reports, clan checks and the tutorial start now.
+        /// deferred war-end reports, clan checks and the tutorial start now, and the base's tribute
+        /// transports set out.
         /// </summary>
         public void OnInitializerDone(string sessionId, ProcessingQueue processingQueue)
         {
+            MapView.UpdateTribute();
             BattleReportsManager.OnInitializerDone();
             ClanManager.OnInitializationComplete();
             Chat.Init(sessionId);

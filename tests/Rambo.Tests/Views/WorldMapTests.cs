@@ -1,4 +1,6 @@
+using DateTimeOffset = System.DateTimeOffset;
 using System.Text.Json.Nodes;
+using Rambo.Views;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
 using Rambo.Tests.Server;
@@ -75,6 +77,39 @@ namespace Rambo.Tests.Views
                     Assert.Equal("base_" + cell.PlayerId, cell.PlayerMapId);
                     game.Sync();
                     Assert.Contains("useServiceResult", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+    
+        /// <summary>
+        /// The player has held cell c3 for two hours (100 bucks an hour): at the base a pickup
+        /// brings the tribute, and a tap on it collects the 200 bucks.
+        /// </summary>
+        [Fact]
+        public void AHeldCellsTributeIsCollectedFromItsPickup()
+        {
+            _server.Host.ShapeNewPlayer = state => state["self"]["globalMap"]["openCells"]["c3"] = new JsonObject
+            {
+                ["cellId"] = "c3", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = (string)state["self"]["primaryMap"],
+                ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 2 * 3600000
+            };
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    game.RunUntil(() => Object.FindObjectOfType<PickupView>() != null);
+                    var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
+
+                    Object.FindObjectOfType<PickupView>().OnClicked();
+
+                    Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
+                    game.Sync();
+                    Assert.Contains("collectTribute", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
                 }
             }
             finally
