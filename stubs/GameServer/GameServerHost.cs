@@ -28,6 +28,7 @@ namespace GameServer
         private int _nextClanId = 1;
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
+        private readonly ClanService _clanService;
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
         private readonly Dictionary<string, string> _distinctIds = new Dictionary<string, string>();
@@ -38,6 +39,7 @@ namespace GameServer
             _root = root;
             BaseUrl = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(BaseUrl + "/");
+            _clanService = new ClanService(_clans, userId => { ServerPlayer p; return _players.TryGetValue(userId, out p) ? p : null; }, () => "service" + _nextServiceId++);
         }
 
         public int Port { get; }
@@ -462,6 +464,12 @@ namespace GameServer
                 player.Name = (string)player.State["self"]?["player"]?["name"] ?? player.Name;
             }
             var reply = new JsonObject { ["commands"] = taken };
+            AddServices(player, reply);
+            return Reply(player, reply);
+        }
+
+        private static void AddServices(ServerPlayer player, JsonObject reply)
+        {
             if (player.Services.Count > 0)
             {
                 var services = new JsonArray(player.Services.ToArray());
@@ -471,13 +479,12 @@ namespace GameServer
                 player.Logic.addServices((haxe.root.Array)haxe.Json.parse(services.ToJsonString()));
                 reply["services"] = services;
             }
-            return Reply(player, reply);
         }
 
         /// <summary>
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
         /// results for the player's batch reply, as {id, type, data}: matchmaking finds the cell a new
-        /// opponent; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// opponent; getClan answers a clan's data; createClan gives the clan its id and keeps it, or, when its name is taken, the
         /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
@@ -493,6 +500,11 @@ namespace GameServer
                 if ((string)change.@params.__get(0) == "matchmaking")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) == "getClan")
+                {
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
                     continue;
                 }
                 if ((string)change.@params.__get(0) != "createClan")
@@ -544,7 +556,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The clans that pass the client's filters: a part of the name, open, and the player's
+        /// The clans that pass the client's filters: a part of the name, open only (the client always
+        /// sends the open toggle; off means any clan), and the player's
         /// level and rating reaching the clan's minimums.
         /// </summary>
         private JsonNode Clans(Dictionary<string, string> f)
@@ -553,7 +566,7 @@ namespace GameServer
             var name = (string)filters["name"];
             return new JsonArray(_clans.Values
                 .Where(c => name == null || ((string)c["name"]).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                .Where(c => filters["open"] == null || (bool)c["open"] == (bool)filters["open"])
+                .Where(c => filters["open"] == null || !(bool)filters["open"] || (bool)c["open"])
                 .Where(c => filters["level"] == null || (int)c["minLevel"] <= (int)filters["level"])
                 .Where(c => filters["rating"] == null || (int)c["minRating"] <= (int)filters["rating"])
                 .Select(c => c.DeepClone()).ToArray());
@@ -616,7 +629,14 @@ namespace GameServer
             }
             var command = JsonNode.Parse(Field(f, "command") ?? "{}");
             player.Commands.Add((string)command["name"]);
-            return Reply(player, new JsonObject { ["command"] = (string)command["name"] });
+            var reply = new JsonObject { ["command"] = (string)command["name"] };
+            var error = _clanService.Execute(player, (string)command["name"], command["params"] as JsonArray ?? new JsonArray(), reply);
+            if (error != null)
+            {
+                return Error(error, error);
+            }
+            AddServices(player, reply);
+            return Reply(player, reply);
         }
 
         private JsonNode PlayerInfo(Dictionary<string, string> f)
@@ -750,9 +770,10 @@ namespace GameServer
             return answer(player);
         }
 
-        /// <summary>Adds the player's next waiting dialog to a reply.</summary>
-        private static JsonNode Reply(ServerPlayer player, JsonObject reply)
+        /// <summary>Adds the player's clan changes and next waiting dialog to a reply.</summary>
+        private JsonNode Reply(ServerPlayer player, JsonObject reply)
         {
+            _clanService.AddClanChanges(player, reply);
             if (player.Dialogs.Count > 0)
             {
                 reply["dialog"] = player.Dialogs.Dequeue();

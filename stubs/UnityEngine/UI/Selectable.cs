@@ -19,7 +19,14 @@ namespace UnityEngine.UI
 
 		public Transition transition { get; set; } = Transition.ColorTint;
 		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-		public Graphic targetGraphic { get; set; }
+		private Graphic _targetGraphic;
+
+		/// <summary>A blank control's target is its Image even before its Awake (Unity serializes the target).</summary>
+		public Graphic targetGraphic
+		{
+			get { return _targetGraphic ?? (gameObject._blank ? (_targetGraphic = GetComponent<Image>()) : null); }
+			set { _targetGraphic = value; }
+		}
 
 		public bool interactable
 		{
