@@ -28,6 +28,8 @@ namespace GameServer
         private int _nextClanId = 1;
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
+        /// <summary>The mines' maps by map id, as their owners left them.</summary>
+        private readonly Dictionary<string, JsonNode> _mineMaps = new Dictionary<string, JsonNode>();
         private readonly ClanService _clanService;
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
@@ -574,6 +576,12 @@ namespace GameServer
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)
         {
+            // A mine the player leaves keeps what the player did there.
+            var leaving = (string)player.State["map"]?["id"];
+            if (leaving != null && _mineMaps.ContainsKey(leaving))
+            {
+                _mineMaps[leaving] = player.State["map"].DeepClone();
+            }
             JsonNode map;
             var npcId = Field(f, "npcId");
             if (npcId != null)
@@ -584,11 +592,24 @@ namespace GameServer
             {
                 var mapId = Field(f, "mapId");
                 var owner = _players.Values.FirstOrDefault(p => MapId(p.UserId) == mapId);
-                if (owner == null)
+                if (owner != null)
                 {
-                    return Error("commonError", "no map " + mapId);
+                    map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
                 }
-                map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
+                else if (!_mineMaps.TryGetValue(mapId ?? "", out map))
+                {
+                    // A mine's map, first reached by the player whose world map cell holds it.
+                    var cells = player.State["self"]?["globalMap"]?["openCells"] as JsonObject;
+                    var cell = cells?.Select(c => c.Value).FirstOrDefault(c => (string)c?["playerMapId"] == mapId && (string)c["playerId"] == player.UserId);
+                    if (cell == null)
+                    {
+                        return Error("commonError", "no map " + mapId);
+                    }
+                    map = NpcMap(mapId);
+                    map["owner"] = player.UserId;
+                    map["cellId"] = (string)cell["cellId"];
+                    _mineMaps[mapId] = map;
+                }
             }
             // The player's commands run on the map switched to from now on, as on the client; the
             // base is kept until the player comes back to it.
@@ -609,7 +630,7 @@ namespace GameServer
             });
         }
 
-        /// <summary>An NPC's base from the server's npcMaps file (by NPC map id), or an empty map.</summary>
+        /// <summary>An NPC's base or a mine from the server's npcMaps file (by map id), or an empty map.</summary>
         private JsonNode NpcMap(string npcId)
         {
             var path = Path.Combine(_root, "stubs", "GameServer", "Data", "npcMaps.json");

@@ -117,5 +117,44 @@ namespace Rambo.Tests.Views
                 _server.Host.ShapeNewPlayer = null;
             }
         }
+    
+        /// <summary>
+        /// The player holds the mine m1 (its map mine_1): its popup's button on the world map opens
+        /// the mine's location, which the server switches the player to by its map id.
+        /// </summary>
+        [Fact]
+        public void AHeldMineOpensItsLocation()
+        {
+            _server.Host.ShapeNewPlayer = state => state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
+            {
+                ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
+                ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+            };
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    GameStateManager.OpenGlobalMap();
+                    game.RunFrames(3);
+                    ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
+                    game.RunFrames(2);
+                    var opened = false;
+                    GameStateManager.SwitchComplete += _ => opened = true;
+                    Object.FindObjectOfType<MineGlobalItemPopup>().OnBaseClicked();
+                    game.RunUntil(() => opened);
+
+                    Assert.True(GameStateManager.GameState.IsOurMine);
+
+                    Assert.Equal("mine_1", game.Logic.Data.map.id);
+                    Assert.Equal("m1", game.Logic.Data.map.cellId);
+                    Assert.True(game.DataCenter.LocationView.Loaded);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Rambo.Gui.Canvases;
 using Rambo.Views.Behaviours;
 using lanvetor.rambo.defData;
 using UnityEngine.Events;
@@ -7,7 +8,8 @@ namespace Rambo.GlobalMap
 {
 	/// <summary>
 	/// World map view of a cell the player holds and keeps seeing: the player's base, or a mine
-	/// the player took. Its one action takes the player there; it has no enemy popup.
+	/// the player took. Its one action takes the player there; a mine shows it in the mine's
+	/// popup, the base has no popup.
 	/// </summary>
 	public class HomeView : GlobalMapItemView
 	{
@@ -18,7 +20,7 @@ namespace Rambo.GlobalMap
 
 		protected override IPopupInitializer CreatePopupInitializer()
 		{
-			return null;
+			return _model.Def is GlobalMapCellMineDef ? new MineMapItemPopupInitializer(_model, _dataCenter, DynamicCanvas.CanvasRect.size) : null;
 		}
 
 		private void GoThere()
