@@ -583,6 +583,7 @@ namespace GameServer
                 _mineMaps[leaving] = player.State["map"].DeepClone();
             }
             JsonNode map;
+            JsonNode ownerData = null;
             var npcId = Field(f, "npcId");
             if (npcId != null)
             {
@@ -595,6 +596,8 @@ namespace GameServer
                 if (owner != null)
                 {
                     map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
+                    // Another player's base comes with its owner's data (the defending heroes, the name).
+                    ownerData = owner != player ? owner.State["self"].DeepClone() : null;
                 }
                 else if (!_mineMaps.TryGetValue(mapId ?? "", out map))
                 {
@@ -619,15 +622,16 @@ namespace GameServer
                 player.BaseMap = player.State["map"].AsObject();
             }
             player.State = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map.DeepClone() };
+            if (ownerData != null)
+            {
+                player.State["owner"] = ownerData.DeepClone();
+            }
             if (home)
             {
                 player.BaseMap = null;
             }
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
-            return Reply(player, new JsonObject
-            {
-                ["state"] = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map }
-            });
+            return Reply(player, new JsonObject { ["state"] = player.State.DeepClone() });
         }
 
         /// <summary>An NPC's base or a mine from the server's npcMaps file (by map id), or an empty map.</summary>

@@ -358,12 +358,13 @@ namespace rambo
 		private global::haxe.root.Array switchMap(object state, object owner)
 		{
 			this.storage.changes = new global::haxe.root.Array<object>();
-			this.storage._set(new global::haxe.root.Array<object>(new object[]{"map"}), global::haxe.root.Reflect.field(state, "map"));
+			// Another's owner goes in ahead of the map: the map's listeners read its owner's data (the heroes).
 			if (owner != null)
 			{
 				this.storage._set(new global::haxe.root.Array<object>(new object[]{"owner"}), owner);
 			}
-			else if (this.storage._get(new global::haxe.root.Array<object>(new object[]{"owner"})) != null)
+			this.storage._set(new global::haxe.root.Array<object>(new object[]{"map"}), global::haxe.root.Reflect.field(state, "map"));
+			if (owner == null && this.storage._get(new global::haxe.root.Array<object>(new object[]{"owner"})) != null)
 			{
 				this.storage._delete(new global::haxe.root.Array<object>(new object[]{"owner"}));
 			}

@@ -15,12 +15,13 @@ namespace Rambo.Tests.Views
     {
         /// <summary>
         /// Starts a game whose new player holds a training ground (map item 2) with squad 2 of eight
-        /// riflemen.
+        /// riflemen, shaped further as given.
         /// </summary>
-        public static StartedGame StartWithSquad(ServerFixture server)
+        public static StartedGame StartWithSquad(ServerFixture server, System.Action<JsonObject> shape = null)
         {
             server.Host.ShapeNewPlayer = state =>
             {
+                shape?.Invoke(state);
                 state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
                 state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}}}");
                 state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "

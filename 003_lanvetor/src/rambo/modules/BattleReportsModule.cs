@@ -4,8 +4,9 @@ using haxe.root;
 namespace rambo.modules
 {
 	/// <summary>
-	/// The player's battle reports (self.battleReports, an array of reports with an id, a type
-	/// and a viewed flag), newest last and at most commonVariables.maxBattleReportsCount of them.
+	/// The player's battle reports (self.battleReports, an object of reports by their id, each with
+	/// a type and a viewed flag), at most commonVariables.maxBattleReportsCount of them, the oldest
+	/// dropped first.
 	/// </summary>
 	public class BattleReportsModule : HxObject
 	{
@@ -20,53 +21,69 @@ namespace rambo.modules
 			this.context = context;
 		}
 
+		/// <summary>
+		/// The reports, oldest (lowest id) first.
+		/// </summary>
 		public virtual Array getReports()
 		{
-			Array reports = (Array)context.storage._get(new Array(new object[] { "self", "battleReports" }));
-			return reports ?? new Array<object>();
+			Array<object> reports = new Array<object>();
+			foreach (int id in getIds())
+				reports.push(Reflect.field(storedReports(), Std.@string(id)));
+			return reports;
 		}
 
 		public virtual object getBattleReport(int id)
 		{
-			Array reports = getReports();
-			for (int i = 0; i < reports.length; i++)
-			{
-				if (Runtime.toInt(Reflect.field(reports.__get(i), "id")) == id)
-					return reports.__get(i);
-			}
-			return null;
+			return Reflect.field(storedReports(), Std.@string(id));
 		}
 
+		/// <summary>
+		/// Stores the report under the id after the highest one held.
+		/// </summary>
 		public virtual void addReport(object report)
 		{
-			Array reports = (Array)elravan.core.CopyObject.copyObjectDynamic(getReports());
-			reports.push(report);
+			var ids = getIds();
+			int id = ids.Count == 0 ? 1 : ids[ids.Count - 1] + 1;
+			Reflect.setField(report, "id", id);
+			context.storage._set(new Array(new object[] { "self", "battleReports", Std.@string(id) }), report);
 			object max = context.defs._get(new Array(new object[] { "commonVariables", "maxBattleReportsCount" }));
-			while (max != null && reports.length > Runtime.toInt(max))
-				reports.shift();
-			context.storage._set(new Array(new object[] { "self", "battleReports" }), reports);
+			ids.Add(id);
+			for (int i = 0; max != null && ids.Count - i > Runtime.toInt(max); i++)
+				context.storage._delete(new Array(new object[] { "self", "battleReports", Std.@string(ids[i]) }));
 		}
 
 		public virtual void markReportsAsViewed(Array types)
 		{
-			Array reports = getReports();
-			for (int i = 0; i < reports.length; i++)
+			foreach (int id in getIds())
 			{
-				if (types.indexOf(Reflect.field(reports.__get(i), "type"), null) >= 0 && !Runtime.toBool(Reflect.field(reports.__get(i), "viewed")))
-					context.storage._set(new Array(new object[] { "self", "battleReports", Std.@string(i), "viewed" }), true);
+				object report = getBattleReport(id);
+				if (types.indexOf(Reflect.field(report, "type"), null) >= 0 && !Runtime.toBool(Reflect.field(report, "viewed")))
+					context.storage._set(new Array(new object[] { "self", "battleReports", Std.@string(id), "viewed" }), true);
 			}
 		}
 
 		public virtual void removeReports(Array types)
 		{
-			Array reports = getReports();
-			Array<object> kept = new Array<object>();
-			for (int i = 0; i < reports.length; i++)
+			foreach (int id in getIds())
 			{
-				if (types.indexOf(Reflect.field(reports.__get(i), "type"), null) < 0)
-					kept.push(reports.__get(i));
+				if (types.indexOf(Reflect.field(getBattleReport(id), "type"), null) >= 0)
+					context.storage._delete(new Array(new object[] { "self", "battleReports", Std.@string(id) }));
 			}
-			context.storage._set(new Array(new object[] { "self", "battleReports" }), kept);
+		}
+
+		private object storedReports()
+		{
+			return context.storage._get(new Array(new object[] { "self", "battleReports" })) ?? new DynamicObject();
+		}
+
+		private System.Collections.Generic.List<int> getIds()
+		{
+			var ids = new System.Collections.Generic.List<int>();
+			Array fields = Reflect.fields(storedReports());
+			for (int i = 0; i < fields.length; i++)
+				ids.Add(Runtime.toInt(Std.parseInt(Runtime.toString(fields.__get(i)))));
+			ids.Sort();
+			return ids;
 		}
 	}
 }
