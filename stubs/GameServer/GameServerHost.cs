@@ -28,6 +28,8 @@ namespace GameServer
         private int _nextClanId = 1;
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
+        /// <summary>The mines' maps by map id, as their owners left them.</summary>
+        private readonly Dictionary<string, JsonNode> _mineMaps = new Dictionary<string, JsonNode>();
         private readonly ClanService _clanService;
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
@@ -483,22 +485,32 @@ namespace GameServer
 
         /// <summary>
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
-        /// results for the player's batch reply, as {id, type, data}. Only createClan is served:
-        /// the clan gets its id and is kept, or, when its name is taken, the result is an error.
+        /// results for the player's batch reply, as {id, type, data}: matchmaking finds the cell a new
+        /// opponent; getClan answers a clan's data; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
         {
             for (int i = 0; changes != null && i < changes.length; i++)
             {
                 var change = (elravan.core.Change)changes.__get(i);
-                if (change.getTag() != "CreateService" || ((string)change.@params.__get(0) != "createClan" && (string)change.@params.__get(0) != "getClan"))
+                if (change.getTag() != "CreateService")
                 {
                     continue;
                 }
                 var args = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(3), null, null)).AsObject();
+                if ((string)change.@params.__get(0) == "matchmaking")
+                {
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
+                    continue;
+                }
                 if ((string)change.@params.__get(0) == "getClan")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) != "createClan")
+                {
                     continue;
                 }
                 var clan = args["clan"].AsObject();
@@ -515,6 +527,34 @@ namespace GameServer
                 }
                 player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "createClan", ["data"] = data });
             }
+        }
+
+        /// <summary>
+        /// A new opponent for a world map cell: the first other player, by user id, that the
+        /// request does not exclude and whose experience lies in its bounds; with none, "-1" (the
+        /// cell gets an NPC base).
+        /// </summary>
+        private JsonObject Matchmaking(ServerPlayer player, JsonObject request)
+        {
+            var excludes = (request["excludes"] as JsonArray ?? new JsonArray()).Select(id => (string)id).ToList();
+            var minExp = request["minExp"] != null ? (int)request["minExp"] : int.MinValue;
+            var maxExp = request["maxExp"] != null ? (int)request["maxExp"] : int.MaxValue;
+            var opponent = _players.Values.OrderBy(p => int.Parse(p.UserId)).FirstOrDefault(p => p != player
+                && !excludes.Contains(p.UserId) && !excludes.Contains(MapId(p.UserId)) && MapId(p.UserId) != (string)request["prevMapId"]
+                && p.Experience >= minExp && p.Experience <= maxExp);
+            var answer = new JsonObject
+            {
+                ["sectorId"] = request["sectorId"]?.DeepClone(),
+                ["newRequest"] = request["newRequest"]?.DeepClone(),
+                ["opponentId"] = opponent != null ? opponent.UserId : "-1"
+            };
+            if (opponent != null)
+            {
+                answer["mapId"] = MapId(opponent.UserId);
+                answer["name"] = opponent.Name;
+                answer["xp"] = opponent.Experience;
+            }
+            return answer;
         }
 
         /// <summary>
@@ -536,7 +576,14 @@ namespace GameServer
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)
         {
+            // A mine the player leaves keeps what the player did there.
+            var leaving = (string)player.State["map"]?["id"];
+            if (leaving != null && _mineMaps.ContainsKey(leaving))
+            {
+                _mineMaps[leaving] = player.State["map"].DeepClone();
+            }
             JsonNode map;
+            JsonNode ownerData = null;
             var npcId = Field(f, "npcId");
             if (npcId != null)
             {
@@ -546,11 +593,26 @@ namespace GameServer
             {
                 var mapId = Field(f, "mapId");
                 var owner = _players.Values.FirstOrDefault(p => MapId(p.UserId) == mapId);
-                if (owner == null)
+                if (owner != null)
                 {
-                    return Error("commonError", "no map " + mapId);
+                    map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
+                    // Another player's base comes with its owner's data (the defending heroes, the name).
+                    ownerData = owner != player ? owner.State["self"].DeepClone() : null;
                 }
-                map = (owner.BaseMap ?? owner.State["map"]).DeepClone();
+                else if (!_mineMaps.TryGetValue(mapId ?? "", out map))
+                {
+                    // A mine's map, first reached by the player whose world map cell holds it.
+                    var cells = player.State["self"]?["globalMap"]?["openCells"] as JsonObject;
+                    var cell = cells?.Select(c => c.Value).FirstOrDefault(c => (string)c?["playerMapId"] == mapId && (string)c["playerId"] == player.UserId);
+                    if (cell == null)
+                    {
+                        return Error("commonError", "no map " + mapId);
+                    }
+                    map = NpcMap(mapId);
+                    map["owner"] = player.UserId;
+                    map["cellId"] = (string)cell["cellId"];
+                    _mineMaps[mapId] = map;
+                }
             }
             // The player's commands run on the map switched to from now on, as on the client; the
             // base is kept until the player comes back to it.
@@ -560,18 +622,19 @@ namespace GameServer
                 player.BaseMap = player.State["map"].AsObject();
             }
             player.State = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map.DeepClone() };
+            if (ownerData != null)
+            {
+                player.State["owner"] = ownerData.DeepClone();
+            }
             if (home)
             {
                 player.BaseMap = null;
             }
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
-            return Reply(player, new JsonObject
-            {
-                ["state"] = new JsonObject { ["self"] = player.State["self"].DeepClone(), ["map"] = map }
-            });
+            return Reply(player, new JsonObject { ["state"] = player.State.DeepClone() });
         }
 
-        /// <summary>An NPC's base from the server's npcMaps file (by NPC map id), or an empty map.</summary>
+        /// <summary>An NPC's base or a mine from the server's npcMaps file (by map id), or an empty map.</summary>
         private JsonNode NpcMap(string npcId)
         {
             var path = Path.Combine(_root, "stubs", "GameServer", "Data", "npcMaps.json");
