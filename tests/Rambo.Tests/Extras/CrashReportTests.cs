@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using Ionic.Zip;
-using Rambo.Configuration;
-using Rambo.Statistic;
 using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using UnityEngine;
 using Xunit;
 
 namespace Rambo.Tests.Extras
@@ -20,24 +20,26 @@ namespace Rambo.Tests.Extras
         }
 
         /// <summary>
-        /// A crash of the last session goes to the crash report url from the server's status: zipped, Base64, posted.
+        /// The crash log an uncaught exception left is reported as the game starts again: zipped,
+        /// Base64, posted to the crash report url.
         /// </summary>
         [Fact]
-        public void ACrashIsZippedAndPosted()
+        public void ACrashOfTheLastSessionIsZippedAndPostedAtTheNextStart()
         {
-            Config.Create().AppendConfig("{\"crashReportUrl\": \"" + _server.Host.BaseUrl + "/crashReport\"}");
             var before = _server.Host.Reports("crashReport").Count;
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "crash.log"), "NullReferenceException at Foo()");
 
-            StatisticSystem.ReportCrash("NullReferenceException at Foo()");
-            ServerFixture.RunUntil(() => _server.Host.Reports("crashReport").Count > before);
-
-            var report = _server.Host.Reports("crashReport").Last().Split('\n');
-            Assert.Contains("ext=zip", report[0]);
-            Assert.Contains("error_id=NullReferenceException", report[0]);
-            using (var zip = ZipFile.Read(new MemoryStream(Convert.FromBase64String(report[1]))))
-            using (var reader = new StreamReader(zip["log2.txt"].OpenReader()))
+            using (new StartedGame(_server))
             {
-                Assert.Equal("NullReferenceException at Foo()", reader.ReadToEnd());
+                // Errors logged during the start are reported to the same url after it.
+                var report = _server.Host.Reports("crashReport").Skip(before).First().Split('\n');
+                Assert.Contains("ext=zip", report[0]);
+                Assert.Contains("error_id=NullReferenceException", report[0]);
+                using (var zip = ZipFile.Read(new MemoryStream(Convert.FromBase64String(report[1]))))
+                using (var reader = new StreamReader(zip["log2.txt"].OpenReader()))
+                {
+                    Assert.Equal("NullReferenceException at Foo()", reader.ReadToEnd());
+                }
             }
         }
     }

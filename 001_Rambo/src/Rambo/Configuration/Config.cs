@@ -86,7 +86,7 @@ namespace Rambo.Configuration
         public string LocaleUrl { get { return GetString("localeUrl"); } }
         public string ProxyUrl { get { return GetString("proxyUrl"); } }
         public string MellanoUrl { get { return GetString("mellanoUrl"); } }
-        public string CrashReportUrl { get { return GetString("crashReportUrl"); } }
+        public string CrashReportUrl { get { return GetString("crashReportUrl") ?? ServerUrl + "/crashReport"; } }
         public string ApplicationId { get { return GetString("applicationId"); } }
         public string ChatHost { get { return GetString("chatHost"); } }
         public int ChatPort { get { return GetInt("chatPort", 0); } }

@@ -8,6 +8,7 @@ using Rambo.Gui;
 using Rambo.Gui.Canvases;
 using Rambo.Gui.Controllers;
 using Rambo.Initialization.Tasks;
+using Rambo.Mellano;
 using Rambo.SharedLogic;
 using Rambo.Utils;
 using UnityEngine;
@@ -30,6 +31,7 @@ namespace Rambo.Initialization
         private InitSharedLogicTask _sharedLogicTask;
         private InitDataCenterTask _dataCenterTask;
         private GetWorldTask _getWorldTask;
+        private InitWorldTask _worldTask;
 
         public event Action Done;
         public event Action<ILoadingTask> Error;
@@ -74,9 +76,10 @@ namespace Rambo.Initialization
             _queue.Add(new TestNetworkTask(pluginsTask));
             _queue.Add(new InitLocalesTask());
             _queue.Add(new InitPermissionsTask());
-            _queue.Add(new InitMellanoTask(pluginsTask));
             _queue.Add(new InitDebugChartsTask(pluginsTask, fpsMeter));
             _queue.Add(new GetStatusTask());
+            // Statistics go to the mellanoUrl the status routes give.
+            _queue.Add(new InitMellanoTask(pluginsTask));
             var manifestTask = new LoadManifestTask();
             _queue.Add(manifestTask);
             var assetsManifestTask = new LoadAssetsManifestTask();
@@ -96,7 +99,8 @@ namespace Rambo.Initialization
             _queue.Add(paymentsTask);
             _dataCenterTask = new InitDataCenterTask(_sharedLogicTask, GuiManager);
             _queue.Add(_dataCenterTask);
-            _queue.Add(new InitWorldTask(_sharedLogicTask, _dataCenterTask, _getWorldTask, paymentsTask));
+            _worldTask = new InitWorldTask(_sharedLogicTask, _dataCenterTask, _getWorldTask, paymentsTask);
+            _queue.Add(_worldTask);
             _queue.Add(new InitAdvertisingIds(_sharedLogicTask));
             var playerInfoTask = new InitPlayerInfoTask(_sharedLogicTask);
             _queue.Add(playerInfoTask);
@@ -147,6 +151,12 @@ namespace Rambo.Initialization
             if (task == _localeTask)
             {
                 new InitSocialTask().Start();
+            }
+
+            // Statistics get the player's data and ask for the player's own distinct id.
+            if (task == _worldTask)
+            {
+                MellanoStats.InitWithData(SharedLogic, DataCenter, _getWorldTask.AbGroup);
             }
 
             if (task == _sharedLogicTask && ProcessingQueueInited != null)
