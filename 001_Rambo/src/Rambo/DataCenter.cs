@@ -1,4 +1,5 @@
 using Elravan.Server;
+using Elravan.Social;
 using Rambo.Chat;
 using Rambo.Clans;
 using Rambo.Configuration;
@@ -6,6 +7,7 @@ using Rambo.GlobalMap;
 using Rambo.Gui;
 using Rambo.Models;
 using Rambo.SharedLogic;
+using Rambo.Social;
 using Rambo.Tutorial;
 using Rambo.Views.Common;
 using lanvetor.rambo.defData;
@@ -79,6 +81,7 @@ namespace Rambo
         public TournamentModel Tournament { get; private set; }
         public TutorialModel Tutorial { get; private set; }
         public ChatModel Chat { get; private set; }
+        public FacebookReward FacebookReward { get; private set; }
 
         public LocationView LocationView { get; private set; }
         public MapView MapView { get; private set; }
@@ -119,6 +122,8 @@ namespace Rambo
             ClanManager.OnInitializationComplete();
             Chat.Init(sessionId);
             Tutorial.Init();
+            // The reward for the first Facebook login; SocialManager drops its handler on reload.
+            FacebookReward = new FacebookReward(_logic, SocialManager.Instance);
         }
     }
 }

@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				targetGraphic = GetComponent<Graphic>();
+				// On a blank prefab the selectable has its Image, as Unity's default controls are made.
+				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? gameObject.AddComponent<Image>() : null);
 			}
 		}
 

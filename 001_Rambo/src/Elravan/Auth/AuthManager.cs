@@ -114,13 +114,10 @@ namespace Elravan.Auth
 		private void Link(SocialPlatform platform, string code, string socialId, bool autoAuth)
 		{
 			_linking = true;
-			var loading = _uiFactory.CreateLoadingUi();
-			loading.Show();
 
 			var check = new LinkRequest(UrlType.CheckLink, "Check link", new Dictionary<string, string> { { "code", code }, { "socialId", socialId } });
 			check.Complete += r =>
 			{
-				loading.Close();
 				var reply = r.JsonBody;
 				if (reply == null || reply.ContainsKey("error"))
 				{
@@ -154,13 +151,14 @@ namespace Elravan.Auth
 					{
 						_linking = false;
 						Save(selected);
+						// The loading UI stays until the game has started again as the chosen player.
+						_uiFactory.CreateLoadingUi().Show();
 						_reloader.ReloadApp();
 					}
 				}, () => _linking = false);
 			};
 			check.Error += r =>
 			{
-				loading.Close();
 				_linking = false;
 			};
 			check.Start();
