@@ -54,8 +54,8 @@ namespace UnityEngine.UI
 		{
 			if (targetGraphic == null)
 			{
-				// On a blank prefab the selectable has its Image, as Unity's default controls are made.
-				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? gameObject.AddComponent<Image>() : null);
+				// A blank prefab's button is drawn by its Image, as Unity's default button is.
+				targetGraphic = GetComponent<Graphic>() ?? (gameObject._blank ? GetComponent<Image>() : null);
 			}
 		}
 
