@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
-using Rambo.Configuration;
 using Rambo.Mellano;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -27,24 +26,19 @@ namespace Rambo.Tests.Sdk
         {
             using (var game = new StartedGame(_server))
             {
-                // The shipped config keeps statistics off; a build with them on gets a distinct id first.
-                Config.Instance.AppendConfig(new Dictionary<string, object> { { "mellanoDisabled", false } });
-                var userId = game.Logic.Data.self.userId;
-                bool inited = false;
-                MellanoStats.InitDone += () => inited = true;
-                MellanoStats.InitWithUserId(userId);
-                game.RunUntil(() => inited);
+                // The game asks for the player's distinct id itself once the world is in.
+                var self = game.Logic.Data.self;
+                var userId = self.userId;
+                game.RunUntil(() => self.mellanoDistinctId != null);
 
                 GameStateManager.OpenGlobalMap();
-                game.RunUntil(() => _server.Host.Reports("mellano").Any(r => r.Contains("\"track_event\"")));
 
-                var text = _server.Host.Reports("mellano").First(r => r.Contains("\"track_event\""));
-                var request = JsonReader.Deserialize<Dictionary<string, object>>(text.Substring(text.IndexOf('\n') + 1));
-                var body = (Dictionary<string, object>)request["track_event"];
-                Assert.Equal((int)MellanoEventType.LocationChange, body["event_id"]);
+                var body = Assert.Single(_server.Host.Reports("mellano")
+                    .Select(r => JsonReader.Deserialize<Dictionary<string, object>>(r.Substring(r.IndexOf('\n') + 1)))
+                    .Where(r => r.ContainsKey("track_event")).Select(r => (Dictionary<string, object>)r["track_event"]),
+                    e => (int)e["event_id"] == (int)MellanoEventType.LocationChange && (string)e["app_user_id"] == userId);
                 Assert.Equal("base", body["previous_location"]);
-                Assert.Equal(userId, body["app_user_id"]);
-                Assert.False(string.IsNullOrEmpty((string)body["distinct_id"]));
+                Assert.Equal(self.mellanoDistinctId, body["distinct_id"]);
                 Assert.Equal(game.Logic.Data.self.player.resources["wood"], body["wood"]);
                 Assert.Equal(1, body["hq_level"]);
             }

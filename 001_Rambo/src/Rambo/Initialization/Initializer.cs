@@ -76,9 +76,10 @@ namespace Rambo.Initialization
             _queue.Add(new TestNetworkTask(pluginsTask));
             _queue.Add(new InitLocalesTask());
             _queue.Add(new InitPermissionsTask());
-            _queue.Add(new InitMellanoTask(pluginsTask));
             _queue.Add(new InitDebugChartsTask(pluginsTask, fpsMeter));
             _queue.Add(new GetStatusTask());
+            // Statistics go to the mellanoUrl the status routes give.
+            _queue.Add(new InitMellanoTask(pluginsTask));
             var manifestTask = new LoadManifestTask();
             _queue.Add(manifestTask);
             var assetsManifestTask = new LoadAssetsManifestTask();
