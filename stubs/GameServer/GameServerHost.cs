@@ -283,6 +283,11 @@ namespace GameServer
                     Path.Combine(_root, "001_Rambo", "Assets", "Locales", lang + ".json")
                 }.FirstOrDefault(File.Exists);
             }
+            else if (path.StartsWith("inbox/"))
+            {
+                // The CDN's inbox files: a message's locale (by language) and icon.
+                source = Path.Combine(_root, "stubs", "GameServer", "Data", path);
+            }
             else if (path == "manifest" || path == "assetsManifest")
             {
                 source = Path.Combine(_root, "stubs", "GameServer", "Data", path + ".json");
