@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using GameServer;
+using Rambo.Chat;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Chat;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    [Collection("Server")]
+    public class ChatTests
+    {
+        private readonly ServerFixture _server;
+
+        public ChatTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void TheChatPanelShowsSentLinesAndHidesABlockedUserUntilUnblockedAndAComplaintBansHim()
+        {
+            // The chat server of the game's config (main.json: 127.0.0.1:8086).
+            using (var chatServer = new ChatServerHost(_server.Host, 8086) { ComplaintsToBan = 1 })
+            using (var game = new StartedGame(_server))
+            {
+                chatServer.Start();
+                var chat = game.DataCenter.Chat;
+                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
+                var panel = ClanSteps.Field<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel");
+                game.RunUntil(() => chat.IsAuthorized);
+
+                string bobId;
+                _server.OpenSession(out bobId);
+                var bob = new ChatRoom();
+                string bobError = null;
+                bob.OnError += (code, text) => bobError = code;
+                bob.Connect("127.0.0.1", 8086, "Bob", _server.Host.GetPlayer(bobId).SessionId, game.Logic.Data.self.player.region, bobId, null, null);
+                game.RunUntil(() => { bob.Update(); return bob.IsAuthorized; });
+
+                var got = new List<ChatMessage>();
+                chat.OnMessageRecieved += (channel, message) => got.Add(message);
+                chat.Send("hello", ChatChannel.Country);
+                game.RunUntil(() => got.Count == 1);
+                bob.Send("spam", ChatChannel.Country);
+                game.RunUntil(() => { bob.Update(); return got.Count == 2; });
+                var text = ClanSteps.Field<Text>(panel, "_messagesText");
+                var name = game.Logic.Data.self.player.name;
+                Assert.Equal("<b>" + name + "</b>: hello\nBob: spam", text.text);
+
+                var spam = got.Find(message => message.UserId == bobId);
+                chat.BlockUser(spam);
+                Assert.Equal(new[] { "hello" }, chat.GetFilteredMessages(ChatChannel.Country, 3).ConvertAll(m => m.Text));
+                chat.UnblockUser(chat.GetBlockedUsers()[0]);
+                Assert.Equal(new[] { "hello", "spam" }, chat.GetFilteredMessages(ChatChannel.Country, 3).ConvertAll(m => m.Text));
+
+                chat.Complain(bobId, ChatChannel.Country);
+                game.RunUntil(() => { bob.Update(); return bobError != null; });
+                Assert.Equal("banned", bobError);
+                bob.Disconnect();
+                chat.Disconnect();
+            }
+        }
+    }
+}
