@@ -1,0 +1,39 @@
+using System.Linq;
+using Rambo.Gui.Controllers;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    [Collection("Server")]
+    public class TopTests
+    {
+        private readonly ServerFixture _server;
+
+        public TopTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void TheWorldTopListsThePlayer()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                TopDialog.Show(game.DataCenter, game.GuiManager);
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                var dialog = game.GuiManager.TryGet<TopDialog>();
+                // The dialog's tabs manager opens the top tab (index 1) with its callback.
+                ClanSteps.Field<Rambo.Gui.DialogTabsManager>(dialog, "_tabsManager").Init(1);
+                ClanSteps.Call(dialog, "OnTopClicked");
+                var list = ClanSteps.Field<RatingList>(dialog, "_ratingBlock");
+                game.RunUntil(() => ClanSteps.Field<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel") != null);
+
+                var top = ClanSteps.Field<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel").Items.Select(item => item.Data).ToList();
+                Assert.Contains(top, entry => entry.PlayerData.UserId == game.Logic.Data.self.userId);
+                Assert.Equal(Enumerable.Range(1, top.Count), top.Select(entry => entry.Place));
+            }
+        }
+    }
+}
