@@ -1,7 +1,13 @@
+using System.Linq;
 using Elravan.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -33,6 +39,28 @@ namespace Rambo.Tests.Gui
                 Assert.Null(game.GuiManager.TryGet<UpgradeDialog>());
                 Assert.Equal("upgrade", headquarters.State.stateId);
                 Assert.Contains("startMapItemUpgrade", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        [Fact]
+        public void AnUpgradeIsSpedUpFromTheBuildingsMenuForRealCurrency()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var headquarters = game.DataCenter.MapModel.HeadquartersModel;
+                headquarters.Upgrade(false, false);
+                var view = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
+                ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                game.RunFrames(2);
+
+                var speedUp = GameObject.Find("Button_SpeedUp").GetComponent<MapItemMenuButton>();
+                GuiSteps.Get<SpecialButton>(speedUp, "_button").onClick.Invoke();
+                var dialog = game.GuiManager.TryGet<SimpleDialog>();
+                dialog.OnOk();
+                game.Sync();
+                Assert.Equal(1, headquarters.Level);
+                Assert.True(game.DataCenter.PlayerModel.Resources.GetResource("real") < 50);
+                Assert.Contains("speedUpMapItemUpgrade", GuiSteps.ServerCommands(game));
             }
         }
     }
