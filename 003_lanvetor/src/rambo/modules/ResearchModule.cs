@@ -85,6 +85,23 @@ namespace rambo.modules
 			}
 			context.modules.player.spendResources(cost, ResourceChangeReason.ResearchStart(defId), spendReal);
 			setState(kind, defId, "upgrade", time, time + duration);
+			setCampState("research", time, time + duration);
+		}
+
+		/// <summary>
+		/// The training camp (academy) is in the "research" state while an item researches; a camp in
+		/// any other state is left as it is when a research ends.
+		/// </summary>
+		private void setCampState(string stateId, double startTime, double endTime)
+		{
+			object camp = context.modules.map.getTrainingCamp();
+			if (camp == null || (stateId == "idle" && Runtime.toString(Runtime.getField(Runtime.getField(camp, "state", 67859985, true), "stateId", 912399436, true)) != "research"))
+				return;
+			DynamicObject state = new DynamicObject();
+			Reflect.setField(state, "stateId", stateId);
+			Reflect.setField(state, "startTime", startTime);
+			Reflect.setField(state, "endTime", endTime);
+			context.mapStorage.setMapItemState(camp, state);
 		}
 
 		public virtual void finishUpgrade(string kind, double time, string defId)
@@ -119,6 +136,7 @@ namespace rambo.modules
 			object upgrade = getUpgradeDef(kind, defId);
 			context.modules.player.addResources(ResourceTools.mul(Runtime.getField(upgrade, "cost", 1103412813, true), 0.5), ResourceChangeReason.ResearchAbort(defId));
 			setState(kind, defId, "idle", time, 0);
+			setCampState("idle", time, 0);
 		}
 
 		private void complete(string kind, double time, string defId)
@@ -131,6 +149,7 @@ namespace rambo.modules
 			Reflect.setField(item, "startTime", time);
 			Reflect.setField(item, "endTime", 0);
 			context.storage._set(new Array(new object[] { "self", kind, defId }), item);
+			setCampState("idle", time, 0);
 			context.modules.player.addExp(Runtime.toInt(Runtime.getField(upgrade, "exp", 5049501, false)), ResourceChangeReason.ResearchComplete(defId));
 			context.commandEvents.events.push(Event.ResearchComplete);
 		}
