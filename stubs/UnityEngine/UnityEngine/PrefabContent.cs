@@ -3,7 +3,8 @@
 // array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}},
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
-// names) a prefab carries: {"GlobalItemBase": {"components": [...]}}.
+// names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
+// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}.
 // A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +29,14 @@ namespace UnityEngine
 			JsonElement entries;
 			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object
 				? (System.Array)entries.Deserialize(arrayType, new JsonSerializerOptions { IncludeFields = true }) : null;
+		}
+
+		/// <summary>The named children of a serialized array of components, with their serialized string fields: [{"name": "Tab0", "_id": "0"}], or null.</summary>
+		public static Dictionary<string, string>[] NamedChildren(string componentType, string field)
+		{
+			JsonElement entries;
+			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object && entries[0].TryGetProperty("name", out _)
+				? entries.Deserialize<Dictionary<string, string>[]>() : null;
 		}
 
 		private static bool Find(string componentType, string field, out JsonElement entries)
