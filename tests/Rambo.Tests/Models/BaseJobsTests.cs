@@ -75,5 +75,27 @@ namespace Rambo.Tests.Models
                 Assert.True(game.ServerTook("startMapItemUpgrade"));
             }
         }
+
+        [Fact]
+        public void AMapItemMovesToAFreePlaceAndNotOntoAnother()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var headquarters = game.Item("headquarters");
+                var start = headquarters.Coords;
+                Vector2 free;
+                Assert.True(game.DataCenter.MapModel.TryGetNearestFreeRect(Vector2.zero, 4, out free));
+
+                headquarters.Move(30, 12);
+                Assert.Equal(new Vector2(30, 12), headquarters.Coords);
+                Assert.True(game.ServerTook("moveMapItem"));
+
+                BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+                var generator = game.Item("woodGenerator");
+                generator.Move(30, 12);
+                Assert.NotEqual(new Vector2(30, 12), generator.Coords);
+            }
+        }
     }
 }
