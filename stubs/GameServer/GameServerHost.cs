@@ -34,6 +34,9 @@ namespace GameServer
         private object _defs;
         private readonly List<KeyValuePair<string, string>> _reports = new List<KeyValuePair<string, string>>();
         private readonly Dictionary<string, string> _distinctIds = new Dictionary<string, string>();
+        /// <summary>The battles' replays by battle id.</summary>
+        private readonly Dictionary<string, string> _replays = new Dictionary<string, string>();
+        private int _nextBattleId = 1;
 
         public GameServerHost(int port, string root)
         {
@@ -190,6 +193,11 @@ namespace GameServer
                 {
                     body = Encoding.UTF8.GetBytes(answer.ToJsonString());
                 }
+                else if (path == "getReplay" && TryGetReplay(Field(fields, "battleId"), out file))
+                {
+                    // The reply body is the replay itself.
+                    body = file;
+                }
                 else if (TryServeFile(path, out file))
                 {
                     body = file;
@@ -301,6 +309,16 @@ namespace GameServer
             return true;
         }
 
+        private bool TryGetReplay(string battleId, out byte[] replay)
+        {
+            lock (_sync)
+            {
+                string text;
+                replay = battleId != null && _replays.TryGetValue(battleId, out text) ? Encoding.UTF8.GetBytes(text) : null;
+                return replay != null;
+            }
+        }
+
         private string DefsPath
         {
             get { return Path.Combine(_root, "001_Rambo", "Assets", "Defs", "defs.json"); }
@@ -404,12 +422,21 @@ namespace GameServer
                 }
                 player.SessionId = Guid.NewGuid().ToString("N");
                 _sessions[player.SessionId] = player;
-                return Reply(player, new JsonObject
+                var reply = new JsonObject
                 {
                     ["sessionId"] = player.SessionId,
                     ["state"] = player.State.DeepClone(),
                     ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
-                });
+                };
+                // The results of battles fought on the player's base meanwhile come with the sign-in.
+                if (player.BattleResults.Count > 0)
+                {
+                    var services = new JsonArray(player.BattleResults.ToArray());
+                    player.BattleResults.Clear();
+                    player.Logic.addServices((haxe.root.Array)haxe.Json.parse(services.ToJsonString()));
+                    reply["services"] = services;
+                }
+                return Reply(player, reply);
             });
         }
 
@@ -490,8 +517,8 @@ namespace GameServer
 
         /// <summary>
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
-        /// results for the player's batch reply, as {id, type, data}: matchmaking finds the cell a new
-        /// opponent; getClan answers a clan's data; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// results for the player's batch reply, as {id, type, data}: a battle's result keeps its replay
+        /// and waits for the player whose base it was; matchmaking finds the cell a new opponent; getClan answers a clan's data; createClan gives the clan its id and keeps it, or, when its name is taken, the
         /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
@@ -507,6 +534,22 @@ namespace GameServer
                 if ((string)change.@params.__get(0) == "matchmaking")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) == "battleResult")
+                {
+                    // The replay is kept under a battle id, which the report carries instead; the
+                    // result waits for its player's next sign-in.
+                    var report = args["battleReport"].AsObject();
+                    var battleId = "battle" + _nextBattleId++;
+                    _replays[battleId] = (string)report["replay"];
+                    report.Remove("replay");
+                    report["battleId"] = battleId;
+                    ServerPlayer target;
+                    if (_players.TryGetValue(haxe.lang.Runtime.toString(change.@params.__get(2)), out target))
+                    {
+                        target.BattleResults.Add(new JsonObject { ["id"] = "user_" + target.UserId + "_" + _nextServiceId++, ["type"] = "battleResult", ["data"] = args });
+                    }
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "getClan")

@@ -57,6 +57,9 @@ namespace GameServer
         /// <summary>Results of the services the player's commands asked for, waiting for the next batch reply.</summary>
         public List<JsonObject> Services { get; } = new List<JsonObject>();
 
+        /// <summary>Results of battles fought on the player's base, waiting for the player's next sign-in.</summary>
+        public List<JsonObject> BattleResults { get; } = new List<JsonObject>();
+
         /// <summary>Changes of the player's clan, waiting for the next reply to the player's session.</summary>
         public List<JsonObject> ClanChanges { get; } = new List<JsonObject>();
 

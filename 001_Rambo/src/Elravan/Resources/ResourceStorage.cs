@@ -38,8 +38,15 @@ namespace Elravan.Resources
         /// </summary>
         public event Action<Bundle> BundleLoadError;
 
+        /// <summary>
+        /// The resource of that name; null when no name is given (an icon a def leaves out).
+        /// </summary>
         public IResource<T> Get<T>(string name) where T : UnityEngine.Object
         {
+            if (name == null)
+            {
+                return null;
+            }
             int count;
             _counters.TryGetValue(name ?? string.Empty, out count);
             _counters[name ?? string.Empty] = count + 1;

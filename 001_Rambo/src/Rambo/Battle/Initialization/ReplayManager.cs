@@ -26,6 +26,7 @@ namespace Rambo.Battle.Initialization
 
 		private IReplayDataProvider _replayData;
 		private string _aggressorName;
+		private string _backButtonCaption;
 		private LoadingQueue _queue;
 		private ScreenLoading _screenLoading;
 		private LoadLocationTask _loadLocationTask;
@@ -56,11 +57,10 @@ namespace Rambo.Battle.Initialization
 		{
 			_replayData = replayData;
 			_aggressorName = aggressorName;
-
-			_screenReplay = _guiManager.Show<ScreenReplay>(DisplayMode.MainMenu);
-			_screenReplay.Setup(backButtonCaption);
-			_screenReplay.ReplayAgain += OnReplayAgain;
-			_screenReplay.ExitReplay += OnExitReplay;
+			_backButtonCaption = backButtonCaption;
+			// The replay's location takes the place of the base's: the base's item views go, and
+			// GameStateManager builds them again from the map model when the replay ends.
+			_dataCenter.MapView.Dispose();
 
 			if (BattleStarted != null)
 				BattleStarted();
@@ -95,6 +95,11 @@ namespace Rambo.Battle.Initialization
 		private void OnQueueComplete(LoadingQueue queue)
 		{
 			_queue = null;
+			// The replay screen comes after the loading screen, which closes the others.
+			_screenReplay = _guiManager.Show<ScreenReplay>(DisplayMode.MainMenu);
+			_screenReplay.Setup(_backButtonCaption);
+			_screenReplay.ReplayAgain += OnReplayAgain;
+			_screenReplay.ExitReplay += OnExitReplay;
 			CloseLoadingScreen();
 
 			_battleVisualizer = _initBattleTask.BattleVisualizer;
@@ -159,6 +164,7 @@ namespace Rambo.Battle.Initialization
 		private void OnReplayAgain()
 		{
 			ReleaseBattle();
+			CloseReplayScreen();
 			Load();
 		}
 
@@ -213,6 +219,11 @@ namespace Rambo.Battle.Initialization
 		public void Uninit()
 		{
 			ReleaseBattle();
+			CloseReplayScreen();
+		}
+
+		private void CloseReplayScreen()
+		{
 			if (_screenReplay != null)
 			{
 				_screenReplay.ReplayAgain -= OnReplayAgain;

@@ -1,0 +1,51 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.BattleReports;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using UnityEngine;
+using Xunit;
+
+namespace Rambo.Tests.Reports
+{
+    /// <summary>The player's steps in the battle reports list of the base's HUD.</summary>
+    internal static class ReportSteps
+    {
+        /// <summary>
+        /// A new player (the rival) whose base a started game's player attacks from the world map
+        /// cell c3 and wins; returns the report of that battle as the server keeps it for the rival.
+        /// </summary>
+        public static JsonNode RecordAttackOnRival(ServerFixture server)
+        {
+            server.Reset();
+            string rival;
+            server.OpenSession(out rival);
+            using (var game = ViewSteps.StartWithSquad(server, state =>
+            {
+                // A player who has lost a shield before (no tutorial stage).
+                state["self"]["tutorialStagesDone"]["shieldOff0"] = true;
+                var cell = state["self"]["globalMap"]["openCells"]["c3"].AsObject();
+                cell.Remove("npcMapId");
+                cell["playerMapId"] = "base_" + rival;
+                cell["playerId"] = rival;
+            }))
+            {
+                ViewSteps.AttackCellAndDeploy(game);
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                ViewSteps.CloseEndDialog(game);
+                game.Sync();
+            }
+            return server.Host.GetPlayer(rival).BattleResults.Single()["data"]["battleReport"].DeepClone();
+        }
+
+        /// <summary>Presses the HUD's battle reports button; returns the list's cells, newest first.</summary>
+        public static BattleReportCell[] OpenReports(StartedGame game)
+        {
+            game.GuiManager.TryGet<ScreenMain>().OnBattleReportsButton();
+            game.RunFrames(2);
+            return Object.FindObjectsOfType<BattleReportCell>();
+        }
+    }
+}
