@@ -2,6 +2,9 @@ using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.BattleReports;
 using Rambo.Tests.Server;
+using Rambo.Gui.Controllers.PreviewScreens;
+using Elravan.Social;
+using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Start;
 using UnityEngine;
@@ -29,17 +32,7 @@ namespace Rambo.Tests.Reports
         public void AReportsReplayRunsToItsEnd()
         {
             var report = ReportSteps.RecordAttackOnRival(_server);
-            _server.Host.ShapeNewPlayer = state => state["self"]["battleReports"]["1"] = report;
-            StartedGame started;
-            try
-            {
-                started = new StartedGame(_server);
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
-            }
-            using (var game = started)
+            using (var game = ReportSteps.StartWithReports(_server, report))
             {
                 var cell = ReportSteps.OpenReports(game).Single();
                 cell.OnTap();
@@ -56,6 +49,51 @@ namespace Rambo.Tests.Reports
                 Assert.Equal((bool)report["success"], rambo.battle.State.instance.getResult().victory);
                 replay.OnBackButtonClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+            }
+        }
+
+        /// <summary>
+        /// The list shows the newest report first. A failed attack on the base offers its share
+        /// button (which connects to Facebook first); a successful one offers revenge, whose
+        /// preview shows the aggressor's base.
+        /// </summary>
+        [Fact]
+        public void TheListOffersShareForAFailedAttackAndRevengeForASuccessfulOne()
+        {
+            _server.Reset();
+            string rival;
+            _server.OpenSession(out rival);
+            SocialManager.Instance.Uninit();
+            using (var game = ReportSteps.StartWithReports(_server, ReportSteps.Attack(rival, true, 1000), ReportSteps.Attack(rival, false, 2000)))
+            {
+                var cells = ReportSteps.OpenReports(game);
+                Assert.Equal(new[] { 2, 1 }, cells.Select(c => c.Data.id.Value));
+
+                cells[0].OnTap();
+                var failed = Object.FindObjectOfType<BattleReportInfo>();
+                var share = GuiSteps.Get<FacebookButton>(failed, "_shareButton");
+                Assert.True(share.gameObject.activeSelf);
+                Assert.False(GuiSteps.Get<GameObject>(failed, "_revengeBlock").activeSelf);
+                try
+                {
+                    share.onClick.Invoke();
+                    Assert.True(SocialManager.Instance.IsLoggedIn(SocialPlatform.Facebook));
+                    // Connected, the report is not shared from here: the button is turned off.
+                    Assert.False(share.interactable);
+                }
+                finally
+                {
+                    SocialManager.Instance.Logout(SocialPlatform.Facebook);
+                    SocialManager.Instance.Uninit();
+                }
+
+                cells[1].OnTap();
+                game.RunFrames(1);
+                var won = Object.FindObjectOfType<BattleReportInfo>();
+                Assert.True(GuiSteps.Get<GameObject>(won, "_revengeBlock").activeSelf);
+                won.OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenRevengePreview>() != null);
+                Assert.Equal("base_" + rival, game.Logic.Data.map.id);
             }
         }
     }

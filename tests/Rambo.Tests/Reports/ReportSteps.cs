@@ -40,6 +40,38 @@ namespace Rambo.Tests.Reports
             return server.Host.GetPlayer(rival).BattleResults.Single()["data"]["battleReport"].DeepClone();
         }
 
+        /// <summary>
+        /// Starts a game whose new player holds the given reports, with the ids 1, 2 ... in their order.
+        /// </summary>
+        public static StartedGame StartWithReports(ServerFixture server, params JsonNode[] reports)
+        {
+            server.Host.ShapeNewPlayer = state =>
+            {
+                for (int i = 0; i < reports.Length; i++)
+                {
+                    reports[i]["id"] = i + 1;
+                    state["self"]["battleReports"][(i + 1).ToString()] = reports[i];
+                }
+            };
+            try
+            {
+                return new StartedGame(server);
+            }
+            finally
+            {
+                server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        /// <summary>Another player's attack on the player's base, as the player's report of it.</summary>
+        public static JsonNode Attack(string aggressorId, bool success, long time)
+        {
+            return JsonNode.Parse("{\"type\": \"player\", \"aggressorId\": \"" + aggressorId + "\", \"aggressorMapId\": \"base_" + aggressorId + "\", "
+                + "\"aggressorName\": \"rival\", \"aggressorLevel\": 0, \"aggressorRating\": 0, \"targetType\": \"playerBase\", "
+                + "\"targetLevel\": 0, \"targetMapId\": \"\", \"canRevenge\": " + (success ? "true" : "false") + ", \"success\": " + (success ? "true" : "false") + ", "
+                + "\"viewed\": false, \"lostRating\": 0, \"lostResources\": {}, \"squads\": [], \"time\": " + time + "}");
+        }
+
         /// <summary>Presses the HUD's battle reports button; returns the list's cells, newest first.</summary>
         public static BattleReportCell[] OpenReports(StartedGame game)
         {
