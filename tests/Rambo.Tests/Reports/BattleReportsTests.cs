@@ -96,5 +96,32 @@ namespace Rambo.Tests.Reports
                 Assert.Equal("base_" + rival, game.Logic.Data.map.id);
             }
         }
+
+        /// <summary>
+        /// The base's reports are marked viewed, the clan war's stay new; the clan war's reports
+        /// alone are removed (as on leaving a clan). Both reach the server.
+        /// </summary>
+        [Fact]
+        public void ReportsAreMarkedViewedAndClanWarReportsRemoved()
+        {
+            var clanWar = ReportSteps.Attack("1", true, 2000);
+            clanWar["type"] = "clanWarBegin";
+            using (var game = ReportSteps.StartWithReports(_server, ReportSteps.Attack("1", false, 1000), clanWar))
+            {
+                var reports = game.DataCenter.BattleReportsManager;
+                Assert.Equal(1, reports.NewBattleReportsCount());
+
+                reports.MarkReportsAsViewed();
+                Assert.Equal(0, reports.NewBattleReportsCount());
+                Assert.False(game.Logic.Data.self.battleReports[2].viewed);
+                reports.RemoveAllClanBattleReports();
+                game.Sync();
+
+                Assert.Equal(new[] { 1 }, game.Logic.Data.self.battleReports.Keys);
+                var stored = _server.Host.GetPlayer(game.Logic.Data.self.userId).State["self"]["battleReports"].AsObject();
+                Assert.Equal(new[] { "1" }, stored.Select(r => r.Key));
+                Assert.True((bool)stored["1"]["viewed"]);
+            }
+        }
     }
 }
