@@ -5,16 +5,34 @@
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
 // names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}.
+// A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):
+// {"TrainingDialog._tabsManager": {"_tabs": [{"name": "Tab0", "type": "...TrainingDialogTab"}], "_callbacks": [{"_method": "..."}]}};
+// a plain entry's [SerializeField] strings are read too, and its unset object references point at the owner.
 // A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
 	internal static class PrefabContent
 	{
 		private static Dictionary<string, Dictionary<string, JsonElement>> _children;
+
+		private static readonly JsonSerializerOptions _entryOptions = new JsonSerializerOptions
+		{
+			IncludeFields = true,
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SerializedStrings } }
+		};
+
+		/// <summary>Whether children.json holds content for the field under the key.</summary>
+		public static bool Holds(string componentType, string field)
+		{
+			JsonElement entries;
+			return Find(componentType, field, out entries);
+		}
 
 		public static string[] Children(string componentType, string field)
 		{
@@ -28,7 +46,7 @@ namespace UnityEngine
 		{
 			JsonElement entries;
 			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object
-				? (System.Array)entries.Deserialize(arrayType, new JsonSerializerOptions { IncludeFields = true }) : null;
+				? (System.Array)entries.Deserialize(arrayType, _entryOptions) : null;
 		}
 
 		/// <summary>The named children of a serialized array of components, with their serialized string fields: [{"name": "Tab0", "_id": "0"}], or null.</summary>
@@ -37,6 +55,24 @@ namespace UnityEngine
 			JsonElement entries;
 			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object && entries[0].TryGetProperty("name", out _)
 				? entries.Deserialize<Dictionary<string, string>[]>() : null;
+		}
+
+		private static void SerializedStrings(JsonTypeInfo info)
+		{
+			if (info.Kind != JsonTypeInfoKind.Object)
+			{
+				return;
+			}
+			foreach (FieldInfo field in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (field.FieldType == typeof(string) && field.IsDefined(typeof(SerializeField), false))
+				{
+					JsonPropertyInfo property = info.CreateJsonPropertyInfo(typeof(string), field.Name);
+					property.Get = field.GetValue;
+					property.Set = field.SetValue;
+					info.Properties.Add(property);
+				}
+			}
 		}
 
 		private static bool Find(string componentType, string field, out JsonElement entries)

@@ -1,12 +1,17 @@
+using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Views;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
 using Xunit;
 
 namespace Rambo.Tests.Gui
 {
-    /// <summary>Training: squads strengthened from the HUD's units menu.</summary>
+    /// <summary>Training: squads strengthened from the HUD's units menu, or from the training ground's own dialog.</summary>
     [Collection("Server")]
     public class TrainingTests
     {
@@ -32,6 +37,31 @@ namespace Rambo.Tests.Gui
                 Assert.Equal("training", ground.State.stateId);
                 Assert.Equal(980, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
                 Assert.Contains("recruitUnitsToAllSquads", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        [Fact]
+        public void TheTrainingDialogRecruitsUnitsIntoItsGroundsSquad()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single());
+                game.RunFrames(2);
+                var menuButton = GameObject.Find("Button_BuyUnits").GetComponent<MapItemMenuButton>();
+                GuiSteps.Get<SpecialButton>(menuButton, "_button").onClick.Invoke();
+                var dialog = game.GuiManager.TryGet<TrainingDialog>();
+                dialog.OnSquadStrengthenClicked();
+                game.Sync();
+
+                var ground = game.DataCenter.MapModel.GetMapItems<TrainingGroundModel>()[0];
+                Assert.Equal("training", ground.State.stateId);
+                Assert.Contains("recruitUnits", GuiSteps.ServerCommands(game));
+
+                dialog.OnSpeedUpClicked();
+                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                game.Sync();
+                Assert.Equal("idle", ground.State.stateId);
+                Assert.Equal(ground.CalculateUnitCapacity(), ground.CalculateUnitCount());
             }
         }
     }
