@@ -1,4 +1,5 @@
-// Stands in for the Helpshift Unity SDK (Helpshift.HelpshiftSdk): a support-desk service; nothing is shown.
+// Stands in for the Helpshift Unity SDK (Helpshift.HelpshiftSdk): a support-desk service; nothing is shown,
+// the desk records who signed in and what it was last asked to show.
 namespace Helpshift
 {
     public class HelpshiftSdk
@@ -8,6 +9,12 @@ namespace Helpshift
         private HelpshiftSdk()
         {
         }
+
+        /// <summary>The identifier the game signed in with.</summary>
+        public string User { get; private set; }
+
+        /// <summary>What was last asked to be shown: "conversation" or "faq:" and the section's publish id.</summary>
+        public string Shown { get; private set; }
 
         public static HelpshiftSdk getInstance()
         {
@@ -20,6 +27,7 @@ namespace Helpshift
 
         public void login(string identifier, string name, string email)
         {
+            User = identifier;
         }
 
         public void setNameAndEmail(string userName, string email)
@@ -28,10 +36,12 @@ namespace Helpshift
 
         public void showConversation()
         {
+            Shown = "conversation";
         }
 
         public void showFAQSection(string sectionPublishId)
         {
+            Shown = "faq:" + sectionPublishId;
         }
     }
 }

@@ -75,6 +75,21 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
+        public void TheHelpButtonsShowTheirSectionsOfTheSupportDeskToThePlayer()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var desk = Helpshift.HelpshiftSdk.getInstance();
+                var options = OpenOptions(game);
+                options.OnFaqButton();
+                Assert.Equal("faq:" + Locale.TryGet("faq_section_id"), desk.Shown);
+                options.OnSupportButton();
+                Assert.Equal("faq:" + Locale.TryGet("support_section_id"), desk.Shown);
+                Assert.Equal(game.Logic.Data.self.userId, desk.User);
+            }
+        }
+
+        [Fact]
         public void TheNameDialogSetsTheNameOnTheServer()
         {
             using (var game = new StartedGame(_server))
