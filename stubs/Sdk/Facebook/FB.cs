@@ -95,14 +95,19 @@ namespace Facebook.Unity
             }
         }
 
+        /// <summary>The logged-in user's friends, as a test gives them; none by default.</summary>
+        public static readonly List<string> Friends = new List<string>();
+
         /// <summary>
-        /// No friend can be picked here: the request ends as cancelled.
+        /// The user picks every friend and the request is sent to them (a new request id, the ids comma-joined as in
+        /// the editor); with no friend to pick the request ends as cancelled.
         /// </summary>
         public static void AppRequest(string message, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
             if (callback != null)
             {
-                callback(new FacebookResult("{\"cancelled\":true}", null));
+                callback(new FacebookResult(Friends.Count == 0 ? "{\"cancelled\":true}"
+                    : JsonWriter.Serialize(new Dictionary<string, object> { { "request", Guid.NewGuid().ToString("N") }, { "to", string.Join(",", Friends) } }), null));
             }
         }
 

@@ -1,0 +1,86 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Elravan.Social;
+using Facebook.Unity;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Gui
+{
+    /// <summary>Invites: the rewards for registered friends and their levels, taken from the HUD's task list, and friends invited.</summary>
+    [Collection("Server")]
+    public class InviteTests
+    {
+        private readonly ServerFixture _server;
+
+        public InviteTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void TheTaskListTakesTheRegisterRewardAndThenAFriendsLevelReward()
+        {
+            _server.Host.ShapeNewPlayer = state => state["self"]["invites"]["users"] = JsonNode.Parse("{\"friend\": 1}");
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    var main = game.GuiManager.TryGet<ScreenMain>();
+                    main.OnTasksButtonClick();
+                    var rewards = GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards");
+                    var real = game.DataCenter.PlayerModel.GetResource("real");
+                    Assert.Equal(2, rewards.GetCount());
+
+                    rewards.ClaimReward();
+                    Assert.Equal(new[] { 0 }, game.Logic.Data.self.invites.claimedRewards);
+                    rewards.ClaimReward();
+                    game.Sync();
+
+                    Assert.Equal(2, game.Logic.Data.self.invites.users["friend"]);
+                    Assert.Equal(real + 10 + 20, game.DataCenter.PlayerModel.GetResource("real"));
+                    Assert.Equal(0, rewards.GetCount());
+                    Assert.Contains("claimLevelReward", GuiSteps.ServerCommands(game));
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
+        public void FriendsPickedFromTheInviteScreenAreInvited()
+        {
+            SocialManager.Instance.Uninit();
+            FB.Friends.AddRange(new[] { "fb1", "fb2" });
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    var main = game.GuiManager.TryGet<ScreenMain>();
+                    main.OnTasksButtonClick();
+                    GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards").ShowRewardsInfo();
+                    var invite = GuiSteps.Get<FacebookButton>(game.GuiManager.TryGet<InviteInfoDialog>(), "_button");
+                    invite.onClick.Invoke();
+                    Assert.True(SocialManager.Instance.IsLoggedIn(SocialPlatform.Facebook));
+                    invite.onClick.Invoke();
+                    game.Sync();
+
+                    var sent = (JsonObject)_server.Host.GetPlayer(game.Logic.Data.self.userId).State["self"]["invites"]["sent"];
+                    Assert.Equal(new[] { "fb1", "fb2" }, sent.Select(friend => friend.Key));
+                }
+            }
+            finally
+            {
+                FB.Friends.Clear();
+                UnityEngine.PlayerPrefs.DeleteKey("invitedFriends");
+                SocialManager.Instance.Logout(SocialPlatform.Facebook);
+                SocialManager.Instance.Uninit();
+            }
+        }
+    }
+}
