@@ -41,14 +41,47 @@ namespace Rambo.Tests.Gui
                     game.Sync();
 
                     Assert.Equal(2, game.Logic.Data.self.invites.users["friend"]);
-                    Assert.Equal(real + 10 + 20, game.DataCenter.PlayerModel.GetResource("real"));
+                    Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
                     Assert.Equal(0, rewards.GetCount());
-                    Assert.Contains("claimLevelReward", GuiSteps.ServerCommands(game));
+                    var commands = GuiSteps.ServerCommands(game);
+                    Assert.Equal(new[] { "claimRegisterReward", "claimLevelReward", "openChest" }, commands.Where(c => c.StartsWith("claim") || c == "openChest"));
                 }
             }
             finally
             {
                 _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
+        public void TheFriendListTakesAFriendsLevelRewardChest()
+        {
+            SocialManager.Instance.Uninit();
+            _server.Host.ShapeNewPlayer = state => state["self"]["invites"]["users"] = JsonNode.Parse("{\"friend\": 1}");
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    var main = game.GuiManager.TryGet<ScreenMain>();
+                    main.OnTasksButtonClick();
+                    GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards").ShowRewardsInfo();
+                    var info = game.GuiManager.TryGet<InviteInfoDialog>();
+                    GuiSteps.Get<FacebookButton>(info, "_button").onClick.Invoke();
+                    info.FriendsClicked();
+                    var list = game.GuiManager.TryGet<InviteListDialog>();
+                    var friend = GuiSteps.Get<UnityEngine.Transform>(list, "_scrollContentRoot").GetComponentInChildren<InvitedFriendItem>();
+                    friend.ButtonClicked();
+                    game.Sync();
+
+                    Assert.Equal(2, game.Logic.Data.self.invites.users["friend"]);
+                    Assert.Contains("openChest", GuiSteps.ServerCommands(game));
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+                SocialManager.Instance.Logout(SocialPlatform.Facebook);
+                SocialManager.Instance.Uninit();
             }
         }
 

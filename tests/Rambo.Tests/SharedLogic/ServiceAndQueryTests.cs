@@ -34,7 +34,8 @@ namespace Rambo.Tests.SharedLogic
             LogicFixture.Execute(context, 1000, "claimRegisterReward", 0);
             LogicFixture.Execute(context, 2000, "claimLevelReward", "a");
 
-            Assert.Equal(80, LogicFixture.Resource(context, "real"));
+            Assert.Equal(60, LogicFixture.Resource(context, "real"));
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "self", "chests", "wooden")));
             Assert.Equal(2, Runtime.toInt(LogicFixture.Get(context, "self", "invites", "users", "a")));
             Assert.Equal(0, queries.getRegisterRewardCount() + queries.getLevelRewardCount());
             Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 3000, "claimRegisterReward", 0));
