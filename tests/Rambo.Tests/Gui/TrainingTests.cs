@@ -64,5 +64,22 @@ namespace Rambo.Tests.Gui
                 Assert.Equal(ground.CalculateUnitCapacity(), ground.CalculateUnitCount());
             }
         }
+
+        [Fact]
+        public void ALockedTabOfTheTrainingDialogKeepsItOnItsGround()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                game.GuiManager.Show<TrainingDialog>().Init(game.DataCenter.MapModel.GetTrainingGrounds(), 2);
+                var tabs = GuiSteps.Get<Rambo.Gui.DialogTabsManager>(game.GuiManager.TryGet<TrainingDialog>(), "_tabsManager");
+                var locked = (Rambo.Gui.Controllers.Elements.TrainingDialogTab)tabs.Tabs[1];
+                Assert.True(locked.Locked);
+
+                locked.Button.onClick.Invoke();
+                Assert.Equal(0, tabs.SelectedTab);
+                Assert.True(tabs.Tabs[0].Selected);
+                Assert.False(locked.Selected);
+            }
+        }
     }
 }
