@@ -25,8 +25,8 @@ namespace Rambo.Tests.Reports
 
         /// <summary>
         /// The report of an attack the server recorded (another player's, on a rival's base) is
-        /// replayed from the list: the replay's battle runs to its end and the replay screen
-        /// offers to leave or watch again.
+        /// replayed from the list: the replay's battle runs to its end, again when watched again,
+        /// and leaving it leads home.
         /// </summary>
         [Fact]
         public void AReportsReplayRunsToItsEnd()
@@ -41,12 +41,25 @@ namespace Rambo.Tests.Reports
                 Object.FindObjectOfType<BattleReportInfo>().OnReplayClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsFight && game.GuiManager.TryGet<ScreenReplay>() != null);
                 var replay = game.GuiManager.TryGet<ScreenReplay>();
-                // The finished replay's menu takes the place of the squads.
+                // The finished replay's menu takes the place of the squads; its start (the deploy,
+                // 100 ms in) runs at the game's pace.
                 var squads = GuiSteps.Get<RectTransform>(replay, "_squadsContainer").gameObject;
+                game.RunFrames(10);
                 Views.ViewSteps.RunBattleUntil(game, () => !squads.activeSelf);
 
                 // The recorded battle is fought again to the same end.
                 Assert.Equal((bool)report["success"], rambo.battle.State.instance.getResult().victory);
+
+                // Watched again, it runs once more from its start to its end (its screen shown anew
+                // over the loading screen); a frame at the game's pace first.
+                game.RunFrames(1);
+                replay.OnPlayAgainClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenReplay>() != null && game.GuiManager.TryGet<ScreenReplay>() != replay);
+                replay = game.GuiManager.TryGet<ScreenReplay>();
+                squads = GuiSteps.Get<RectTransform>(replay, "_squadsContainer").gameObject;
+                Assert.True(squads.activeSelf);
+                game.RunFrames(10);
+                Views.ViewSteps.RunBattleUntil(game, () => !squads.activeSelf);
                 replay.OnBackButtonClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
             }
