@@ -1,5 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Elravan.Gui;
+using Rambo.Gui;
+using Rambo.Gui.Data;
+using Rambo.Models;
+using Rambo.Tests.Models;
+using Rambo.Tools;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -40,6 +46,27 @@ namespace Rambo.Tests.Gui
                 Assert.Null(game.GuiManager.TryGet<SellConsumableDialog>());
                 Assert.Equal(910, game.DataCenter.PlayerModel.GetResource("bucks"));
                 Assert.Equal(0, game.Logic.Data.self.heroBoostConsumables.ContainsKey("smallBoost") ? game.Logic.Data.self.heroBoostConsumables["smallBoost"] : 0);
+            }
+        }
+
+        [Fact]
+        public void AHeroPickedOnTheHeroScreenIsPlacedOnTheBase()
+        {
+            using (var game = HeroesGame.StartWithHero(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                var screen = game.GuiManager.TryGet<ScreenHeroSelect>();
+                // The heroes tab is the default toggle that Init turns on; its toggle runs TabChanged.
+                var tab = GuiSteps.Get<HeroSelectTab[]>(screen, "_tabs")[0];
+                tab.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                GuiSteps.Click(screen, "TabChanged", tab);
+                var heroes = GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(screen, "_carousel").Items;
+                ((HeroSelectItem)heroes.Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
+                UnityEngine.Object.FindObjectOfType<HeroTool>().OnAccepted();
+                game.Sync();
+
+                Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);
+                Assert.Contains("placeHero", GuiSteps.ServerCommands(game));
             }
         }
     }
