@@ -176,10 +176,12 @@ namespace JsonFx.Json
             if (genericDictionary != null)
             {
                 var dictionary = (IDictionary)Activator.CreateInstance(type);
+                var keyType = genericDictionary.GetGenericArguments()[0];
                 var valueType = genericDictionary.GetGenericArguments()[1];
                 foreach (var pair in values)
                 {
-                    dictionary[pair.Key] = CoerceType(valueType, pair.Value);
+                    // Object keys are text in JSON: a dictionary keyed by numbers gets them back as numbers.
+                    dictionary[CoerceType(keyType, pair.Key)] = CoerceType(valueType, pair.Value);
                 }
                 return dictionary;
             }

@@ -536,7 +536,7 @@ public class Queries
 		}
 		
 		object hero = ((object) (obj) );
-		global::haxe.root.Array<int> heroBoostLevels = ((global::haxe.root.Array<int>) (this.context.defs._get(new global::haxe.root.Array<string>(new string[]{"heroBoostLevels"}))) );
+		global::haxe.root.Array<object> heroBoostLevels = ((global::haxe.root.Array<object>) (this.context.defs._get(new global::haxe.root.Array<string>(new string[]{"heroBoostLevels"}))) );
 		// A hero whose level equals the last index of heroBoostLevels gets a true flag and its
 		// current level. Any other hero gets a false flag and the max level for its fusionCounter.
 		if (((int) (haxe.lang.Runtime.getField_f(hero, "level", 1919096196, true)) ) == heroBoostLevels.length - 1)

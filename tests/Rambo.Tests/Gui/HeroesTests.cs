@@ -6,6 +6,11 @@ using Rambo.Gui.Data;
 using Rambo.Models;
 using Rambo.Tests.Models;
 using Rambo.Tools;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -62,12 +67,47 @@ namespace Rambo.Tests.Gui
                 GuiSteps.Click(screen, "TabChanged", tab);
                 var heroes = GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(screen, "_carousel").Items;
                 ((HeroSelectItem)heroes.Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
-                UnityEngine.Object.FindObjectOfType<HeroTool>().OnAccepted();
+                Object.FindObjectOfType<HeroTool>().OnAccepted();
                 game.Sync();
 
                 Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);
                 Assert.Contains("placeHero", GuiSteps.ServerCommands(game));
             }
+        }
+
+        [Fact]
+        public void AHeroIsBoostedWithAConsumableInTheMercenaryLab()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state => HeroesGame.MercenaryCenter(state, "{\"smallBoost\": 1}")))
+            {
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                var dialog = OpenLab(game);
+                dialog.OnBoostTabClicked();
+                GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
+                dialog.Boost();
+                game.Sync();
+
+                Assert.Equal(1, game.Logic.Data.self.heroes[HeroesGame.HeroId].level);
+                Assert.Equal(bucks - 10, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.False(game.Logic.Data.self.heroBoostConsumables.ContainsKey("smallBoost"));
+                Assert.Contains("boostHero", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        /// <summary>
+        /// The lab as the mercenary center's boost button opens it, with the player's first hero
+        /// picked by its next-hero button.
+        /// </summary>
+        private static BoostHeroDialog OpenLab(StartedGame game)
+        {
+            var center = game.DataCenter.MapView.GetMapItemViews().OfType<MercenaryCenterView>().Single();
+            ExecuteEvents.Execute(center.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            game.RunFrames(2);
+            var button = GameObject.Find("Button_BoostHero").GetComponent<MapItemMenuButton>();
+            GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
+            var dialog = game.GuiManager.TryGet<BoostHeroDialog>();
+            dialog.NextHeroClicked();
+            return dialog;
         }
     }
 }

@@ -28,5 +28,15 @@ namespace Rambo.Tests.Models
                 server.Host.ShapeNewPlayer = null;
             }
         }
+
+        /// <summary>Gives the player's base a mercenary center (map item 9), where heroes are boosted and fused, and the given consumables.</summary>
+        public static void MercenaryCenter(JsonObject state, string consumables)
+        {
+            state["self"]["heroBoostConsumables"] = JsonNode.Parse(consumables);
+            state["map"]["items"]["9"] = JsonNode.Parse("{\"itemId\": 9, \"defId\": \"mercenaryCenter\", \"level\": 0, "
+                + "\"coords\": {\"x\": 12, \"y\": 12}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
+            state["map"]["lastItemId"] = 9;
+            state["self"]["levels"]["mercenaryCenter"] = 0;
+        }
     }
 }
