@@ -94,6 +94,29 @@ namespace Rambo.Tests.Gui
             }
         }
 
+        [Fact]
+        public void AHeroIsFusedWithItsMaterialInTheMercenaryLab()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                state["self"]["heroes"]["1"]["level"] = 1;
+                state["self"]["heroes"]["1"]["exp"] = 100;
+                HeroesGame.MercenaryCenter(state, "{\"material\": 1}");
+            }))
+            {
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                var dialog = OpenLab(game);
+                dialog.OnFuseTabClicked();
+                GuiSteps.Get<HeroFuseController>(dialog, "_FuseContent").FuseHero();
+                game.Sync();
+
+                Assert.Equal(1, game.Logic.Data.self.heroes[HeroesGame.HeroId].fusionCounter);
+                Assert.Equal(bucks - 100, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.False(game.Logic.Data.self.heroBoostConsumables.ContainsKey("material"));
+                Assert.Contains("fuseHero", GuiSteps.ServerCommands(game));
+            }
+        }
+
         /// <summary>
         /// The lab as the mercenary center's boost button opens it, with the player's first hero
         /// picked by its next-hero button.
