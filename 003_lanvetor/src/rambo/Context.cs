@@ -183,9 +183,11 @@ namespace rambo
 			object result;
 			try
 			{
+				// Set first: its change reaches the client first, so a command the client runs while
+				// the others are dispatched takes the next id.
+				this.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "options", "lastCommandId"}), id);
 				result = this.commands.execute(name, args);
 				this.updateResourceLimits();
-				this.storage._set(new global::haxe.root.Array<object>(new object[]{"self", "options", "lastCommandId"}), id);
 			}
 			catch (Exception)
 			{

@@ -27,8 +27,25 @@ namespace UnityEngine
 		public static System.Array Entries(string componentType, string field, System.Type arrayType)
 		{
 			JsonElement entries;
-			return Find(componentType, field, out entries) && entries[0].ValueKind == JsonValueKind.Object
-				? (System.Array)entries.Deserialize(arrayType, new JsonSerializerOptions { IncludeFields = true }) : null;
+			if (!Find(componentType, field, out entries) || entries[0].ValueKind != JsonValueKind.Object)
+			{
+				return null;
+			}
+			// Each entry's fields by name, private serialized ones too, as Unity fills them.
+			var options = new JsonSerializerOptions { IncludeFields = true };
+			var type = arrayType.GetElementType();
+			var array = System.Array.CreateInstance(type, entries.GetArrayLength());
+			for (int i = 0; i < array.Length; i++)
+			{
+				object entry = System.Activator.CreateInstance(type, true);
+				foreach (JsonProperty value in entries[i].EnumerateObject())
+				{
+					var f = type.GetField(value.Name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+					f?.SetValue(entry, value.Value.Deserialize(f.FieldType, options));
+				}
+				array.SetValue(entry, i);
+			}
+			return array;
 		}
 
 		/// <summary>The named children of a serialized array of components, with their serialized string fields: [{"name": "Tab0", "_id": "0"}], or null.</summary>

@@ -129,7 +129,8 @@ namespace rambo.modules
 				Reflect.setField(mission, "finished", false);
 				Reflect.setField(mission, "isCompleted", false);
 				Reflect.setField(mission, "rewardReceived", false);
-				Reflect.setField(mission, "endTime", time + Runtime.toDouble(Reflect.field(def, "duration")));
+				if (Reflect.field(def, "duration") != null)
+					Reflect.setField(mission, "endTime", time + Runtime.toDouble(Reflect.field(def, "duration")));
 				context.storage._set(path(type), mission);
 			}
 		}
@@ -238,6 +239,7 @@ namespace rambo.modules
 			{
 				context.storage._set(path(missionType, "isCompleted"), true);
 				context.storage._set(path(missionType, "rewardReceived"), true);
+				context.storage._set(path(missionType, "finished"), true);
 			}
 			context.commandEvents.events.push(Event.CompleteMission(missionType));
 			return result;

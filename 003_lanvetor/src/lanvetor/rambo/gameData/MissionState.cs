@@ -121,11 +121,11 @@ namespace lanvetor.rambo.gameData {
 		}
 		
 		
-		protected double _endTime;
+		protected double? _endTime;
 		
-		public event global::System.Action<double> endTimeChanged;
+		public event global::System.Action<double?> endTimeChanged;
 		
-		public double endTime {
+		public double? endTime {
 			get {
 				return this._endTime;
 			}
@@ -243,7 +243,7 @@ namespace lanvetor.rambo.gameData {
 				
 				case "endTime": {
 					if (final) {
-						this._endTime = ( value == null ? default(double) : global::haxe.lang.Runtime.toDouble(value) );
+						this._endTime = ( value == null ? default(double?) : global::haxe.lang.Runtime.toDouble(value) );
 						if (this.endTimeChanged != null) {
 							this.endTimeChanged(this._endTime);
 						}

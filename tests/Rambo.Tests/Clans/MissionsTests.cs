@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Models;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    /// <summary>The missions in the main screen's task list, as the player works them.</summary>
+    [Collection("Server")]
+    public class MissionsTests
+    {
+        private readonly ServerFixture _server;
+
+        public MissionsTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        private static MissionElement Mission(StartedGame game, string type)
+        {
+            var mediator = ClanSteps.Field<MissionsMediator>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_missions");
+            var elements = ClanSteps.Field<Dictionary<string, MissionElement>>(mediator, "_elements");
+            game.RunUntil(() => elements.ContainsKey(type));
+            return elements[type];
+        }
+
+        [Fact]
+        public void AMissionIsStartedFromTheTaskListAndItsRewardCollected()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var element = Mission(game, "regular");
+                Assert.Equal(MissionElement.ElementState.NewMission, element.State);
+                element.ToggleHandler(true);
+                Assert.Equal(MissionElement.ElementState.InProgress, element.State);
+                game.Logic.Commands.ClaimFreeChest(game.Logic, game.GuiManager, game.DataCenter, "wooden");
+                Assert.Equal(MissionElement.ElementState.HasReward, element.State);
+                int wood = game.DataCenter.PlayerModel.GetResource("wood");
+
+                element.TakeReward();
+
+                Assert.Equal(wood + 200, game.DataCenter.PlayerModel.GetResource("wood"));
+                Assert.True(game.ServerTook("collectMissionQuestReward"));
+            }
+        }
+
+        [Fact]
+        public void AMissionIsFinishedWhenItsTimeIsOut()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var element = Mission(game, "regular");
+                var mission = game.Logic.Data.self.missions.currentMissions["regular"];
+                game.Logic.TimeProvider.Sync((long)mission.endTime + 1000);
+                game.RunUntil(() => mission.finished);
+
+                Assert.Equal(MissionElement.ElementState.TimeElapsed, element.State);
+                Assert.True(game.ServerTook("finishMissionByTime"));
+            }
+        }
+
+        [Fact]
+        public void AStoryMissionIsRemovedOnceItsLastRewardIsCollected()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var element = Mission(game, "story");
+                element.ToggleHandler(true);
+                game.Logic.Commands.ClaimFreeChest(game.Logic, game.GuiManager, game.DataCenter, "wooden");
+
+                element.TakeReward();
+
+                Assert.True(game.ServerTook("removeFinishedMission"));
+                Assert.False(game.Logic.Data.self.missions.currentMissions.ContainsKey("story"));
+            }
+        }
+    }
+}
