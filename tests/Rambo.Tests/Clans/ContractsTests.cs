@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Models;
+using Rambo.Tests.Models;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    /// <summary>The airport's contract table, opened as the missions' airport link opens it.</summary>
+    [Collection("Server")]
+    public class ContractsTests
+    {
+        private readonly ServerFixture _server;
+
+        public ContractsTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        /// <summary>The player's base gets an airport whose first slot holds a contract ready to start.</summary>
+        private static void GiveAirport(JsonObject state)
+        {
+            state["map"]["items"]["2"] = new JsonObject
+            {
+                ["itemId"] = 2, ["defId"] = "airport", ["level"] = 0,
+                ["coords"] = new JsonObject { ["x"] = 10, ["y"] = 10 },
+                ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = 0, ["endTime"] = 0 }
+            };
+            state["map"]["lastItemId"] = 2;
+            state["self"]["airport"] = JsonNode.Parse(@"{""completedContractsCount"": 0, ""nextContractsAddTime"": 0, ""overheadResources"": {},
+                ""contractSlots"": {""0"": {""state"": {""stateId"": ""Ready"", ""startTime"": 0, ""endTime"": 0},
+                    ""data"": {""contractType"": ""fastest"", ""icon"": ""contract_fastest"", ""levelInfo"": {""cost"": {""product"": 10}, ""duration"": 600000,
+                        ""baseReward"": {""resource"": {""type"": ""wood"", ""amount"": 100}}, ""optionalRewards"": [{""resource"": {""type"": ""stone"", ""amount"": 50}}]}}}}}");
+        }
+
+        private static List<ContractItem> ShowContracts(StartedGame game)
+        {
+            var screen = game.GuiManager.Show<ScreenContracts>();
+            screen.Init(game.DataCenter.MapModel.AirportModel as AirportModel);
+            return ClanSteps.Field<List<ContractItem>>(screen, "_items");
+        }
+
+        [Fact]
+        public void AContractIsStartedAndSpedUpFromTheContractTable()
+        {
+            _server.Host.ShapeNewPlayer = GiveAirport;
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    var item = ShowContracts(game)[0];
+                    int product = game.DataCenter.PlayerModel.GetResource("product");
+
+                    item.OnStartClicked();
+                    Assert.Equal(ContractModel.CONTRACT_PROCESSING, item.Contract.State);
+                    Assert.Equal(product - 10, game.DataCenter.PlayerModel.GetResource("product"));
+
+                    item.OnSpeedUpClicked();
+                    game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                    Assert.Equal(ContractModel.CONTRACT_FINISHED, item.Contract.State);
+                    Assert.True(game.DataCenter.PlayerModel.GetResource("real") < 50);
+                    Assert.True(game.ServerTook("finishContract"));
+                    Assert.Contains("startContract", game.ServerPlayer().Commands);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
+        public void AContractIsReplacedByANewOne()
+        {
+            _server.Host.ShapeNewPlayer = GiveAirport;
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    var item = ShowContracts(game)[0];
+                    var slot = game.Logic.Data.self.airport.contractSlots[0];
+
+                    item.OnReplaceClicked();
+                    // The replacing delay over, the slot asks for a new contract.
+                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_READY);
+
+                    Assert.NotNull(slot.data);
+                    Assert.True(game.ServerTook("updateContract"));
+                    Assert.Contains("replaceContract", game.ServerPlayer().Commands);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+    }
+}
