@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Models;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    [Collection("Server")]
+    public class AchievementsTests
+    {
+        private readonly ServerFixture _server;
+
+        public AchievementsTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void AnAchievementsRewardIsCollectedInTheAchievementsDialog()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                // The first chest opened completes the chest opener's first level.
+                game.Logic.Commands.ClaimFreeChest(game.Logic, game.GuiManager, game.DataCenter, "wooden");
+                UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenAchievementsButton();
+                var dialog = game.GuiManager.TryGet<AchievementsDialog>();
+                // The dialog selects the tab with a reward ready; its toggle calls TabChange.
+                var tab = ClanSteps.Field<AchievementTab[]>(dialog, "_tabs")[0];
+                Assert.Equal("1", ClanSteps.Field<UnityEngine.UI.Text>(tab, "_newText").text);
+                dialog.TabChange(tab);
+                var item = ClanSteps.Field<List<AchievementItem>>(dialog, "_items")[0];
+                int real = game.DataCenter.PlayerModel.GetResource("real");
+
+                item.Click();
+
+                Assert.Equal(real + 5, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.False(game.DataCenter.Achievements.Achievements["chestOpener"].RewardReady);
+                Assert.True(game.ServerTook("collectAchievementReward"));
+            }
+        }
+    }
+}
