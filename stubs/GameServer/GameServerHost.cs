@@ -491,7 +491,7 @@ namespace GameServer
         /// <summary>
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
         /// results for the player's batch reply, as {id, type, data}: matchmaking finds the cell a new
-        /// opponent; getClan answers a clan's data; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// opponent; getClan answers a clan's data; tournamentEnd places the player (from 0) among all players by rating; createClan gives the clan its id and keeps it, or, when its name is taken, the
         /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
@@ -512,6 +512,13 @@ namespace GameServer
                 if ((string)change.@params.__get(0) == "getClan")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) == "tournamentEnd")
+                {
+                    var order = RatingOrder().ToList();
+                    var end = new JsonObject { ["tournamentId"] = args["tournamentId"]?.DeepClone(), ["position"] = order.IndexOf(player), ["total"] = order.Count };
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "tournamentEnd", ["data"] = end });
                     continue;
                 }
                 if ((string)change.@params.__get(0) != "createClan")
