@@ -75,6 +75,69 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
+        public void AContractFinishesWhenItsTimeIsOutAndItsRewardIsCollected()
+        {
+            _server.Host.ShapeNewPlayer = GiveAirport;
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    var item = ShowContracts(game)[0];
+                    item.OnStartClicked();
+                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
+                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
+                    int wood = game.DataCenter.PlayerModel.GetResource("wood");
+                    int stone = game.DataCenter.PlayerModel.GetResource("stone");
+
+                    item.OnCollecRewardClicked();
+
+                    // The base reward and the optional one, as the contract holds them.
+                    Assert.Equal(wood + 100, game.DataCenter.PlayerModel.GetResource("wood"));
+                    Assert.Equal(stone + 50, game.DataCenter.PlayerModel.GetResource("stone"));
+                    Assert.True(game.ServerTook("collectContractReward"));
+                    Assert.Contains("finishContract", game.ServerPlayer().Commands);
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
+        public void ARewardTheStorageCannotHoldIsKeptAsTheAirportsOverhead()
+        {
+            _server.Host.ShapeNewPlayer = state =>
+            {
+                GiveAirport(state);
+                // The headquarters hold 5000 wood.
+                state["self"]["player"]["resources"]["wood"] = 4960;
+            };
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    _server.Host.ShapeNewPlayer = null;
+                    var item = ShowContracts(game)[0];
+                    item.OnStartClicked();
+                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
+                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
+
+                    item.OnCollecRewardClicked();
+
+                    Assert.Equal(5000, game.DataCenter.PlayerModel.GetResource("wood"));
+                    Assert.Equal(60, ((AirportModel)game.DataCenter.MapModel.AirportModel).GetOverheadResources()["wood"]);
+                    Assert.True(game.ServerTook("collectContractReward"));
+                }
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
         public void AContractIsReplacedByANewOne()
         {
             _server.Host.ShapeNewPlayer = GiveAirport;

@@ -56,6 +56,10 @@ namespace elravan.core
 		public virtual void _set(global::haxe.root.Array path, object @value)
 		{
 			object cur = this.data;
+			// The first object the path lacked: the change sets it, whole, so that a reader of the
+			// changes gets the objects the path goes through.
+			int created = path.length - 1;
+			object createdValue = @value;
 			for (int i = 0; i < path.length - 1; i++)
 			{
 				string key = global::haxe.lang.Runtime.toString(path.__get(i));
@@ -64,6 +68,11 @@ namespace elravan.core
 				{
 					next = new global::haxe.lang.DynamicObject();
 					global::haxe.root.Reflect.setField(cur, key, next);
+					if (created == path.length - 1)
+					{
+						created = i;
+						createdValue = next;
+					}
 				}
 				
 				cur = next;
@@ -71,7 +80,12 @@ namespace elravan.core
 			
 			global::haxe.root.Reflect.setField(cur, global::haxe.lang.Runtime.toString(path.__get(path.length - 1)), @value);
 			global::haxe.root.Array<object> p = this.copyPath(path);
-			this.changes.push(global::elravan.core.Change.Set(p, @value));
+			while (p.length > created + 1)
+			{
+				p.pop();
+			}
+			
+			this.changes.push(global::elravan.core.Change.Set(p, createdValue));
 			this.onChange.__hx_invoke1_o(0.0, p);
 		}
 		

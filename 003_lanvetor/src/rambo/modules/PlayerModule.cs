@@ -92,21 +92,23 @@ namespace rambo.modules
 			}
 		}
 
+		/// <summary>
+		/// Adds what the storage holds of the amount; the part that did not fit comes back.
+		/// </summary>
 		public virtual int addOneResource(string res, int amount, ResourceChangeReason reason)
 		{
 			if (res == "exp")
 			{
 				addExp(amount, reason);
-				return amount;
+				return 0;
 			}
 			if (amount <= 0)
 				return 0;
 			int remain = getRemainStorageCapacity(res);
-			if (amount > remain)
-				amount = remain < 0 ? 0 : remain;
-			context.storage._set(new Array(new object[] { "self", "player", "resources", res }), getResource(res) + amount);
-			context.commandEvents.events.push(Event.GainResource(res, amount, reason));
-			return amount;
+			int added = amount > remain ? (remain < 0 ? 0 : remain) : amount;
+			context.storage._set(new Array(new object[] { "self", "player", "resources", res }), getResource(res) + added);
+			context.commandEvents.events.push(Event.GainResource(res, added, reason));
+			return amount - added;
 		}
 
 		/// <summary>
