@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Rambo.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
@@ -96,6 +97,65 @@ namespace Rambo.Tests.Models
                 generator.Move(30, 12);
                 Assert.NotEqual(new Vector2(30, 12), generator.Coords);
             }
+        }
+
+        [Fact]
+        public void TwoMapItemsSwapPlaces()
+        {
+            using (var game = ModelsGame.Start(_server, state =>
+            {
+                ModelsGame.AddItem(state, 2, Idle("woodGenerator", 10, 10));
+                ModelsGame.AddItem(state, 3, Idle("woodGenerator", 30, 30));
+            }))
+            {
+                game.DataCenter.MapModel.SwapMapItems(2, 30, 30, 3, 10, 10);
+
+                Assert.Equal(new Vector2(30, 30), game.DataCenter.MapModel.GetMapItem(2).Coords);
+                Assert.Equal(new Vector2(10, 10), game.DataCenter.MapModel.GetMapItem(3).Coords);
+                Assert.True(game.ServerTook("swapMapItems"));
+            }
+        }
+
+        [Fact]
+        public void ClearingAnObstaclePaysItsCostGivesItsRewardAndRemovesIt()
+        {
+            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddItem(state, 2, Idle("rock", 10, 10))))
+            {
+                var player = game.DataCenter.PlayerModel;
+                int bucks = player.GetResource("bucks");
+                int wood = player.GetResource("wood");
+
+                ((ObstacleModel)game.Item("rock")).Clear(false);
+
+                Assert.DoesNotContain(game.DataCenter.MapModel.GetMapItems(), i => i.DefId == "rock");
+                Assert.Equal(bucks - 100, player.GetResource("bucks"));
+                Assert.Equal(wood + 50, player.GetResource("wood"));
+                Assert.True(game.ServerTook("clearObstacle"));
+            }
+        }
+
+        [Fact]
+        public void ADamagedBuildingIsRepairedWhenItsRepairTimeEnds()
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            using (var game = ModelsGame.Start(_server, state => state["map"]["items"]["1"]["damageState"] =
+                new JsonObject { ["startTime"] = now - 1000, ["endTime"] = now + 60000, ["startPercent"] = 0.5 }))
+            {
+                var headquarters = game.Item("headquarters");
+                Assert.NotNull(headquarters.DamageState);
+
+                game.Logic.TimeProvider.Sync(now + 60001);
+                game.RunFrames(3);
+
+                Assert.Null(headquarters.DamageState);
+                Assert.True(game.ServerTook("clearMapItemDamage"));
+            }
+        }
+
+        private static string Idle(string defId, int x, int y)
+        {
+            return "{\"defId\": \"" + defId + "\", \"level\": 0, \"coords\": {\"x\": " + x + ", \"y\": " + y + "}, "
+                + "\"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}";
         }
     }
 }

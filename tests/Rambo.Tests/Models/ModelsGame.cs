@@ -1,6 +1,9 @@
+using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using GameServer;
 using Rambo.Models;
+using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 
 namespace Rambo.Tests.Models
@@ -19,6 +22,29 @@ namespace Rambo.Tests.Models
         {
             game.Sync();
             return game.ServerPlayer().Commands.Contains(command);
+        }
+
+        /// <summary>Starts a game for a new player whose server state the shape has changed first.</summary>
+        public static StartedGame Start(ServerFixture server, Action<JsonObject> shape)
+        {
+            server.Host.ShapeNewPlayer = shape;
+            try
+            {
+                return new StartedGame(server);
+            }
+            finally
+            {
+                server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        /// <summary>Adds an item to the new player's base map.</summary>
+        public static void AddItem(JsonObject state, int itemId, string json)
+        {
+            var item = JsonNode.Parse(json);
+            item["itemId"] = itemId;
+            state["map"]["items"][itemId.ToString()] = item;
+            state["map"]["lastItemId"] = itemId;
         }
 
         public static IMapItemModel Item(this StartedGame game, string defId)

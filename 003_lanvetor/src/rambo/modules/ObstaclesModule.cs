@@ -28,9 +28,11 @@ namespace rambo.modules
 			string defId = Runtime.toString(Runtime.getField(item, "defId", 1461859584, true));
 			object def = CastTools.to_ObstacleDef(context.defs._get(new Array(new object[] { "mapItems", defId })));
 			object levelDef = ((Array)Runtime.getField(def, "levels", 609205871, true)).__get(Runtime.toInt(Runtime.getField(item, "level", 1919096196, false)));
-			context.modules.restrictions.ensureRestrictionsMet(Runtime.getField(levelDef, "restriction", 996864012, false));
-			context.modules.player.spendResources(Runtime.getField(levelDef, "cost", 1103412813, true), ResourceChangeReason.ObstacleClear(defId), spendReal);
-			context.modules.player.addResources(Runtime.getField(levelDef, "reward", 186260335, false), ResourceChangeReason.ObstacleClear(defId));
+			// A level's clearing terms stand under "clear", as ObstacleLevelDef reads them.
+			object clear = Runtime.getField(levelDef, "clear", 1213952397, true);
+			context.modules.restrictions.ensureRestrictionsMet(Runtime.getField(clear, "restriction", 996864012, false));
+			context.modules.player.spendResources(Runtime.getField(clear, "cost", 1103412813, true), ResourceChangeReason.ObstacleClear(defId), spendReal);
+			context.modules.player.addResources(Runtime.getField(clear, "reward", 186260335, false), ResourceChangeReason.ObstacleClear(defId));
 			context.mapStorage.deleteItem(itemId);
 			context.commandEvents.events.push(Event.ClearObstacle(defId));
 		}
