@@ -53,7 +53,7 @@ namespace Rambo.Tests.Models
                 game.RunFrames(3);
 
                 Assert.NotNull(Object.FindObjectOfType<ChestController>());
-                Assert.False(game.Logic.Data.self.chests.ContainsKey("wooden") && game.Logic.Data.self.chests["wooden"] > 0);
+                Assert.False(game.Logic.Data.self.chests.ContainsKey("wooden"));
                 Assert.Equal(1, game.Logic.Data.self.heroBoostConsumables["smallBoost"]);
                 Assert.True(game.ServerTook("openChest"));
             }
