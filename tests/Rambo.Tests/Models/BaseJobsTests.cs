@@ -135,6 +135,29 @@ namespace Rambo.Tests.Models
         }
 
         [Fact]
+        public void ClearingWithTooFewBucksBuysTheShortfallWithRealAtThePriceTheClientQuotes()
+        {
+            using (var game = ModelsGame.Start(_server, state =>
+            {
+                ModelsGame.AddItem(state, 2, Idle("rock", 10, 10));
+                state["self"]["player"]["resources"]["bucks"] = 40;
+            }))
+            {
+                var player = game.DataCenter.PlayerModel;
+                int real = player.GetResource("real");
+                var shortfall = PlayerResources.Create(new System.Collections.Generic.Dictionary<string, int> { { "bucks", 60 } });
+                int price = player.GetResourcesCost(shortfall).GetResource("real");
+
+                ((ObstacleModel)game.Item("rock")).Clear(true);
+
+                Assert.True(price > 0);
+                Assert.Equal(0, player.GetResource("bucks"));
+                Assert.Equal(real - price, player.GetResource("real"));
+                Assert.True(game.ServerTook("clearObstacle"));
+            }
+        }
+
+        [Fact]
         public void ADamagedBuildingIsRepairedWhenItsRepairTimeEnds()
         {
             long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
