@@ -37,6 +37,7 @@ namespace Rambo.Tests.Models
 
                 Assert.False(buffs.IsBuffOfTypeActive("shield"));
                 Assert.Equal(0, buffs.GetTimerTimeLeftOfBuffType("shield"));
+                Assert.False(game.Logic.Data.self.buffs.ContainsKey("shield_day"));
                 Assert.True(game.ServerTook("deactivateBuff"));
             }
         }
