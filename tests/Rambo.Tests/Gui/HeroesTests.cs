@@ -82,7 +82,6 @@ namespace Rambo.Tests.Gui
             {
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 var dialog = OpenLab(game);
-                dialog.OnBoostTabClicked();
                 GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
                 dialog.Boost();
                 game.Sync();
@@ -106,7 +105,7 @@ namespace Rambo.Tests.Gui
             {
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 var dialog = OpenLab(game);
-                dialog.OnFuseTabClicked();
+                GuiSteps.Get<DialogTabsManager>(dialog, "_tabsManager").Tabs[1].Button.onClick.Invoke();
                 GuiSteps.Get<HeroFuseController>(dialog, "_FuseContent").FuseHero();
                 game.Sync();
 
@@ -118,8 +117,8 @@ namespace Rambo.Tests.Gui
         }
 
         /// <summary>
-        /// The lab as the mercenary center's boost button opens it, with the player's first hero
-        /// picked by its next-hero button.
+        /// The lab as the mercenary center's boost button opens it (on its boost tab), with the
+        /// player's first hero picked by its next-hero button.
         /// </summary>
         private static BoostHeroDialog OpenLab(StartedGame game)
         {
