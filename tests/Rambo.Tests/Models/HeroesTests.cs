@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
@@ -37,6 +38,22 @@ namespace Rambo.Tests.Models
                 Assert.DoesNotContain(game.DataCenter.MapModel.GetMapItems(), i => i.DefId == "heroPlace");
                 Assert.Equal(HeroActionType.Free, heroes.GetHeroAction(HeroesGame.HeroId).Type);
                 Assert.True(game.ServerTook("moveHeroToStorage"));
+            }
+        }
+
+        [Fact]
+        public void ADeadHeroIsNotPlacedAndTheAlertSaysWhy()
+        {
+            long deathEnd = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000;
+            using (var game = HeroesGame.StartWithHero(_server, state => state["self"]["heroes"]["1"]["deathEndTime"] = deathEnd))
+            {
+                PlacingHeroController.PlaceHero(game.Logic, game.DataCenter, game.GuiManager, HeroesGame.HeroId, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId),
+                    new HeroActionData { Type = HeroActionType.Base, MapId = game.Logic.Data.map.id }, null, () => { });
+
+                Assert.Null(UnityEngine.Object.FindObjectOfType<HeroTool>());
+                var alert = (UnityEngine.UI.Text)typeof(ScreenMessage).GetField("_alertText", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(game.GuiManager.TryGet<ScreenMessage>());
+                Assert.Equal(Elravan.Locale.Locale.TryGet("hero_dead"), alert.text);
             }
         }
 
