@@ -1,5 +1,16 @@
 using System.Collections.Generic;
+using System.Linq;
 using Elravan.Gui;
+using Rambo.Gui;
+using Rambo.Gui.Data;
+using Rambo.Models;
+using Rambo.Tests.Models;
+using Rambo.Tools;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -41,6 +52,84 @@ namespace Rambo.Tests.Gui
                 Assert.Equal(910, game.DataCenter.PlayerModel.GetResource("bucks"));
                 Assert.Equal(0, game.Logic.Data.self.heroBoostConsumables.ContainsKey("smallBoost") ? game.Logic.Data.self.heroBoostConsumables["smallBoost"] : 0);
             }
+        }
+
+        [Fact]
+        public void AHeroPickedOnTheHeroScreenIsPlacedOnTheBase()
+        {
+            using (var game = HeroesGame.StartWithHero(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                var screen = game.GuiManager.TryGet<ScreenHeroSelect>();
+                // The heroes tab is the default toggle that Init turns on; its toggle runs TabChanged.
+                var tab = GuiSteps.Get<HeroSelectTab[]>(screen, "_tabs")[0];
+                tab.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                GuiSteps.Click(screen, "TabChanged", tab);
+                var heroes = GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(screen, "_carousel").Items;
+                ((HeroSelectItem)heroes.Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
+                Object.FindObjectOfType<HeroTool>().OnAccepted();
+                game.Sync();
+
+                Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);
+                Assert.Contains("placeHero", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        [Fact]
+        public void AHeroIsBoostedWithAConsumableInTheMercenaryLab()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state => HeroesGame.MercenaryCenter(state, "{\"smallBoost\": 1}")))
+            {
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                var dialog = OpenLab(game);
+                GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
+                dialog.Boost();
+                game.Sync();
+
+                Assert.Equal(1, game.Logic.Data.self.heroes[HeroesGame.HeroId].level);
+                Assert.Equal(bucks - 10, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.False(game.Logic.Data.self.heroBoostConsumables.ContainsKey("smallBoost"));
+                Assert.Contains("boostHero", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        [Fact]
+        public void AHeroIsFusedWithItsMaterialInTheMercenaryLab()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                state["self"]["heroes"]["1"]["level"] = 1;
+                state["self"]["heroes"]["1"]["exp"] = 100;
+                HeroesGame.MercenaryCenter(state, "{\"material\": 1}");
+            }))
+            {
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                var dialog = OpenLab(game);
+                GuiSteps.Get<DialogTabsManager>(dialog, "_tabsManager").Tabs[1].Button.onClick.Invoke();
+                GuiSteps.Get<HeroFuseController>(dialog, "_FuseContent").FuseHero();
+                game.Sync();
+
+                Assert.Equal(1, game.Logic.Data.self.heroes[HeroesGame.HeroId].fusionCounter);
+                Assert.Equal(bucks - 100, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.False(game.Logic.Data.self.heroBoostConsumables.ContainsKey("material"));
+                Assert.Contains("fuseHero", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        /// <summary>
+        /// The lab as the mercenary center's boost button opens it (on its boost tab), with the
+        /// player's first hero picked by its next-hero button.
+        /// </summary>
+        private static BoostHeroDialog OpenLab(StartedGame game)
+        {
+            var center = game.DataCenter.MapView.GetMapItemViews().OfType<MercenaryCenterView>().Single();
+            ExecuteEvents.Execute(center.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            game.RunFrames(2);
+            var button = GameObject.Find("Button_BoostHero").GetComponent<MapItemMenuButton>();
+            GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
+            var dialog = game.GuiManager.TryGet<BoostHeroDialog>();
+            dialog.NextHeroClicked();
+            return dialog;
         }
     }
 }
