@@ -38,6 +38,8 @@ namespace Rambo.Tests.Clans
         public static void GiveDock(StartedGame game)
         {
             var dock = new Array<object>(new object[] { "self", "levels", "dock" });
+            // The commands the client ran so far reach the server first, on the state they ran on.
+            game.Sync();
             // As a server reply's changes reach the client: the logic's state and the client's data.
             game.Logic.ApplyChanges(new[] { new System.Collections.Generic.Dictionary<string, object> { { "path", new[] { "self", "levels", "dock" } }, { "value", 0 } } });
             game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Logic.storage._set(dock, 0);

@@ -24,6 +24,15 @@ namespace Rambo.Tests.Clans
         /// <summary>The player's base gets an airport whose first slot holds a contract ready to start.</summary>
         private static void GiveAirport(JsonObject state)
         {
+            GiveEmptyAirport(state);
+            state["self"]["airport"]["contractSlots"] = JsonNode.Parse(@"{""0"": {""state"": {""stateId"": ""Ready"", ""startTime"": 0, ""endTime"": 0},
+                ""data"": {""contractType"": ""fastest"", ""icon"": ""contract_fastest"", ""levelInfo"": {""cost"": {""product"": 10}, ""duration"": 600000,
+                    ""baseReward"": {""resource"": {""type"": ""wood"", ""amount"": 100}}, ""optionalRewards"": [{""resource"": {""type"": ""stone"", ""amount"": 50}}]}}}}");
+        }
+
+        /// <summary>The player's base gets an airport with no contracts yet: the session's start fills its slots.</summary>
+        private static void GiveEmptyAirport(JsonObject state)
+        {
             state["map"]["items"]["2"] = new JsonObject
             {
                 ["itemId"] = 2, ["defId"] = "airport", ["level"] = 0,
@@ -31,10 +40,7 @@ namespace Rambo.Tests.Clans
                 ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = 0, ["endTime"] = 0 }
             };
             state["map"]["lastItemId"] = 2;
-            state["self"]["airport"] = JsonNode.Parse(@"{""completedContractsCount"": 0, ""nextContractsAddTime"": 0, ""overheadResources"": {},
-                ""contractSlots"": {""0"": {""state"": {""stateId"": ""Ready"", ""startTime"": 0, ""endTime"": 0},
-                    ""data"": {""contractType"": ""fastest"", ""icon"": ""contract_fastest"", ""levelInfo"": {""cost"": {""product"": 10}, ""duration"": 600000,
-                        ""baseReward"": {""resource"": {""type"": ""wood"", ""amount"": 100}}, ""optionalRewards"": [{""resource"": {""type"": ""stone"", ""amount"": 50}}]}}}}}");
+            state["self"]["airport"] = JsonNode.Parse(@"{""completedContractsCount"": 0, ""nextContractsAddTime"": 0, ""overheadResources"": {}, ""contractSlots"": {}}");
         }
 
         private static List<ContractItem> ShowContracts(StartedGame game)
@@ -47,7 +53,7 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void AContractIsStartedAndSpedUpFromTheContractTable()
         {
-            _server.Host.ShapeNewPlayer = GiveAirport;
+            _server.Host.ShapeNewPlayer = GiveEmptyAirport;
             try
             {
                 using (var game = new StartedGame(_server))
@@ -66,6 +72,7 @@ namespace Rambo.Tests.Clans
                     Assert.True(game.DataCenter.PlayerModel.GetResource("real") < 50);
                     Assert.True(game.ServerTook("finishContract"));
                     Assert.Contains("startContract", game.ServerPlayer().Commands);
+                    Assert.Contains("updateContracts", game.ServerPlayer().Commands);
                 }
             }
             finally
@@ -151,6 +158,7 @@ namespace Rambo.Tests.Clans
 
                     item.OnReplaceClicked();
                     // The replacing delay over, the slot asks for a new contract.
+                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 300000);
                     game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_READY);
 
                     Assert.NotNull(slot.data);

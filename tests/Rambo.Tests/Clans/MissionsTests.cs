@@ -48,17 +48,23 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void AMissionIsFinishedWhenItsTimeIsOut()
+        public void AMissionWhoseTimeIsOutMakesWayForANewOne()
         {
             using (var game = new StartedGame(_server))
             {
-                var element = Mission(game, "regular");
-                var mission = game.Logic.Data.self.missions.currentMissions["regular"];
+                Mission(game, "regular");
+                var missions = game.Logic.Data.self.missions;
+                var mission = missions.currentMissions["regular"];
                 game.Logic.TimeProvider.Sync((long)mission.endTime + 1000);
-                game.RunUntil(() => mission.finished);
+                game.RunUntil(() => missions.currentMissions["regular"] != mission);
+                game.Sync();
 
-                Assert.Equal(MissionElement.ElementState.TimeElapsed, element.State);
-                Assert.True(game.ServerTook("finishMissionByTime"));
+                // The old one is kept among the missions done with; the new one runs until the next regular time.
+                Assert.False(missions.processedMissions["firstSteps"].isCompleted);
+                Assert.False(missions.currentMissions["regular"].finished);
+                Assert.Equal(missions.currentMissions["regular"].endTime, missions.nextRegularMissionTime);
+                Assert.Equal(MissionElement.ElementState.NewMission, Mission(game, "regular").State);
+                Assert.True(game.ServerTook("updateMissions"));
             }
         }
 
@@ -74,6 +80,10 @@ namespace Rambo.Tests.Clans
                 element.TakeReward();
 
                 Assert.True(game.ServerTook("removeFinishedMission"));
+                Assert.False(game.Logic.Data.self.missions.currentMissions.ContainsKey("story"));
+                Assert.True(game.Logic.Data.self.missions.processedMissions["firstStory"].isCompleted);
+                // A story mission done with is not offered again.
+                game.Logic.Commands.UpdateMissions();
                 Assert.False(game.Logic.Data.self.missions.currentMissions.ContainsKey("story"));
             }
         }

@@ -91,7 +91,19 @@ namespace rambo.modules
 		}
 
 		/// <summary>
-		/// Starts a mission of each type the player has none of, when its restriction is met.
+		/// Whether the mission is over: finished, or past its end time.
+		/// </summary>
+		private bool isOver(object mission, double time)
+		{
+			object endTime = Reflect.field(mission, "endTime");
+			return Runtime.toBool(Reflect.field(mission, "finished")) || (endTime != null && Runtime.toDouble(endTime) <= time);
+		}
+
+		/// <summary>
+		/// Starts a mission of each type the player has none of, when its restriction is met. A
+		/// regular mission that is over is replaced once nextRegularMissionTime comes, and a new
+		/// regular mission sets that time to its own end. A mission done with (processedMissions)
+		/// comes again only if it is regular or temporary.
 		/// </summary>
 		public virtual void updateMissions(double time)
 		{
@@ -105,7 +117,15 @@ namespace rambo.modules
 				string id = Runtime.toString(ids.__get(i));
 				object def = Reflect.field(defs, id);
 				string type = Runtime.toString(Reflect.field(def, "type")) ?? id;
-				if (context.storage._get(path(type)) != null || !context.modules.restrictions.areRestrictionsMet(Reflect.field(def, "restriction")))
+				object current = context.storage._get(path(type));
+				if (current != null && type == "regular" && isOver(current, time)
+					&& Runtime.toDouble(context.storage._get(new Array(new object[] { "self", "missions", "nextRegularMissionTime" }))) <= time)
+				{
+					removeFinishedMission(type, time);
+					current = null;
+				}
+				bool processed = context.storage._get(new Array(new object[] { "self", "missions", "processedMissions", id })) != null;
+				if (current != null || (processed && type != "regular" && type != "temporary") || !context.modules.restrictions.areRestrictionsMet(Reflect.field(def, "restriction")))
 					continue;
 				Array<object> states = new Array<object>();
 				Array queue = (Array)Reflect.field(def, "queue");
@@ -130,7 +150,11 @@ namespace rambo.modules
 				Reflect.setField(mission, "isCompleted", false);
 				Reflect.setField(mission, "rewardReceived", false);
 				if (Reflect.field(def, "duration") != null)
+				{
 					Reflect.setField(mission, "endTime", time + Runtime.toDouble(Reflect.field(def, "duration")));
+					if (type == "regular")
+						context.storage._set(new Array(new object[] { "self", "missions", "nextRegularMissionTime" }), time + Runtime.toDouble(Reflect.field(def, "duration")));
+				}
 				context.storage._set(path(type), mission);
 			}
 		}
@@ -180,11 +204,17 @@ namespace rambo.modules
 			}
 		}
 
+		/// <summary>
+		/// Marks the mission finished once its end time is past. A mission still running (one that
+		/// replaced the timed-out mission whose tick asks this) is left as it is.
+		/// </summary>
 		public virtual void finishMissionByTime(string missionType)
 		{
 			object mission = context.storage._get(path(missionType));
 			if (mission == null)
 				throw HaxeException.wrap("No mission " + missionType);
+			if (!isOver(mission, context.commands.commandTime))
+				return;
 			context.storage._set(path(missionType, "finished"), true);
 			context.commandEvents.events.push(Event.FinishMission);
 		}
@@ -245,12 +275,24 @@ namespace rambo.modules
 			return result;
 		}
 
+		/// <summary>
+		/// Drops a mission that is over and keeps it under processedMissions.&lt;defId&gt; (its
+		/// stage, chosen reputation type and whether it was completed), where story cells read it.
+		/// </summary>
 		public virtual object removeFinishedMission(string missionType, double time)
 		{
 			object mission = context.storage._get(path(missionType));
-			if (mission == null || !(Runtime.toBool(Reflect.field(mission, "finished")) || Runtime.toDouble(Reflect.field(mission, "endTime")) <= time))
+			if (mission == null || !isOver(mission, time))
 				throw HaxeException.wrap("Mission " + missionType + " is not finished");
 			context.storage._delete(path(missionType));
+			string defId = Runtime.toString(Reflect.field(mission, "defId"));
+			DynamicObject processed = new DynamicObject();
+			Reflect.setField(processed, "defId", defId);
+			Reflect.setField(processed, "currentStageIndex", Reflect.field(mission, "currentStageIndex"));
+			if (Reflect.field(mission, "currentStageReputationType") != null)
+				Reflect.setField(processed, "currentStageReputationType", Reflect.field(mission, "currentStageReputationType"));
+			Reflect.setField(processed, "isCompleted", Runtime.toBool(Reflect.field(mission, "isCompleted")));
+			context.storage._set(new Array(new object[] { "self", "missions", "processedMissions", defId }), processed);
 			return mission;
 		}
 	}

@@ -212,6 +212,7 @@ namespace Rambo.Initialization.Tasks
             
             
             logic.Commands.SessionStart(timezoneShift);
+            logic.Commands.UpdateContracts();
             
             // A migration is requested once if any hero points at a HeroPlace map item that has no
             // owner.
