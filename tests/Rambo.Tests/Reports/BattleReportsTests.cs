@@ -50,7 +50,7 @@ namespace Rambo.Tests.Reports
                 // The recorded battle is fought again to the same end.
                 Assert.Equal((bool)report["success"], rambo.battle.State.instance.getResult().victory);
 
-                // Watched again, it runs once more from its start to its end (its screen shown anew
+                // Watched again, it runs once more from its start to the same end (its screen shown anew
                 // over the loading screen); a frame at the game's pace first.
                 game.RunFrames(1);
                 replay.OnPlayAgainClicked();
@@ -60,6 +60,7 @@ namespace Rambo.Tests.Reports
                 Assert.True(squads.activeSelf);
                 game.RunFrames(10);
                 Views.ViewSteps.RunBattleUntil(game, () => !squads.activeSelf);
+                Assert.Equal((bool)report["success"], rambo.battle.State.instance.getResult().victory);
                 replay.OnBackButtonClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
             }

@@ -36,6 +36,8 @@ namespace rambo.battle {
 		
 		public global::haxe.ds.StringMap objects;
 		
+		private bool inited;
+		
 		/// <summary>
 		/// Longest battle, in ms from its start; State ends the battle as a defeat then.
 		/// </summary>
@@ -48,10 +50,12 @@ namespace rambo.battle {
 		
 		/// <summary>
 		/// Prepares every definition for the simulation: scales them to simulation units and binds
-		/// the constructors. Run once per Defs object, before State.init; a second run would scale
-		/// them again.
+		/// the constructors, before State.init. Each battle started on this object runs it (a replay
+		/// watched again starts on the same Defs): only the first run scales them.
 		/// </summary>
 		public virtual void init() {
+			if (this.inited) return;
+			this.inited = true;
 			{
 				object it = new global::haxe.ds._StringMap.StringMapKeyIterator(this.maps);
 				while (global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.callField(it, "hasNext", 407283053, null))) {
