@@ -127,7 +127,10 @@ namespace Rambo.Battle.Initialization
 			var actions = new List<ActionEntry>(_replayData.ReplayActions);
 			actions.Sort((a, b) => a.time - b.time);
 			int next = 0;
-			float clock = 0;
+			// The clock counts the frame the battle was loaded in, as the visualizer's does; the
+			// actions begin in the next frame, once the effect manager made in this one has started.
+			float clock = Time.deltaTime * 1000f;
+			yield return null;
 			while (next < actions.Count && State.instance != null && !_battleVisualizer.IsBattleEnded)
 			{
 				float frame = Time.deltaTime * 1000f;
