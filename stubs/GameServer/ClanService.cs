@@ -104,6 +104,51 @@ namespace GameServer
                     _clans.Remove((string)clan["id"]);
                     Leave(player, (string)clan["id"]);
                     break;
+                case "donateResources":
+                {
+                    // The player's resources go to the clan, within the player's donation allowance (the
+                    // level's limitResources) and the clan's storage; the player gains donation experience.
+                    if (clan == null) return "NotAMember";
+                    var resources = args[0].AsObject();
+                    var level = player.Logic.modules.player.clanDonateExpToLevelDef((int?)self["player"]["clanDonateExp"] ?? 0);
+                    foreach (var res in resources)
+                    {
+                        var donated = (int?)self["clanDonateResources"]?[res.Key] ?? 0;
+                        var limit = haxe.lang.Runtime.toInt(haxe.root.Reflect.field(haxe.root.Reflect.field(level, "limitResources"), res.Key) ?? 0);
+                        if (donated + (int)res.Value > limit) return "DonateLimitReached";
+                        if (((int?)clan["resources"]?[res.Key] ?? 0) + (int)res.Value > ((int?)clan["resourceLimits"]?[res.Key] ?? 0)) return "ResourcesLimitReached";
+                    }
+                    try
+                    {
+                        Run(player, changes, logic =>
+                        {
+                            var donation = haxe.Json.parse(resources.ToJsonString());
+                            var exp = logic.modules.player.clanDonateResourcesToExp(donation);
+                            logic.modules.player.spendResources(donation, rambo.ResourceChangeReason.ClanDonate, (bool?)args[1] == true);
+                            foreach (var res in resources)
+                            {
+                                Add(logic, new object[] { "self", "clanDonateResources", res.Key }, (int)res.Value);
+                            }
+                            Add(logic, new object[] { "self", "player", "clanDonateExp" }, exp);
+                            if (self["clanDonateTime"] == null)
+                            {
+                                logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "clanDonateTime" }), (double)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                            }
+                        });
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "NotEnoughResources";
+                    }
+                    foreach (var res in resources)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), ((int?)clan["resources"]?[res.Key] ?? 0) + (int)res.Value);
+                    }
+                    var logs = clan["donateLogs"] as JsonArray ?? new JsonArray();
+                    logs.Add(new JsonObject { ["userId"] = player.UserId, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["resources"] = resources.DeepClone() });
+                    Change(clan, new JsonArray("donateLogs"), logs.DeepClone());
+                    break;
+                }
                 default:
                     return null;
             }
@@ -199,6 +244,53 @@ namespace GameServer
             {
                 _player(memberId)?.ClanChanges.Add(group.DeepClone().AsObject());
             }
+        }
+
+        /// <summary>
+        /// Runs a part of a command on the server's logic of the player; the changes it makes to the
+        /// player's state are sent to the client.
+        /// </summary>
+        private static void Run(ServerPlayer player, JsonArray changes, Action<rambo.Context> action)
+        {
+            var storage = player.Logic.storage;
+            var from = storage.changes.length;
+            try
+            {
+                action(player.Logic);
+            }
+            finally
+            {
+                for (int i = from; i < storage.changes.length; i++)
+                {
+                    var change = (elravan.core.Change)storage.changes.__get(i);
+                    if (change.getTag() == "Set" || change.getTag() == "Delete")
+                    {
+                        changes.Add(new JsonObject
+                        {
+                            ["path"] = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(0), null, null)),
+                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(change.@params.__get(1), null, null)) : null
+                        });
+                    }
+                }
+                player.State = JsonNode.Parse(haxe.Json.stringify(storage.data, null, null)).AsObject();
+            }
+        }
+
+        /// <summary>
+        /// Adds an amount to a number of the player's state (missing counts as 0); a map the state
+        /// does not have yet is set whole, as the client has nothing to set a key in.
+        /// </summary>
+        private static void Add(rambo.Context logic, object[] path, int amount)
+        {
+            var parent = new haxe.root.Array<object>(path.Take(path.Length - 1).ToArray());
+            if (logic.storage._get(parent) == null)
+            {
+                logic.storage._set(parent, haxe.root._DynamicObject.DynamicObject_Impl_.make((string)path[path.Length - 1], amount));
+                return;
+            }
+            var hxPath = new haxe.root.Array<object>(path);
+            var value = logic.storage._get(hxPath);
+            logic.storage._set(hxPath, (value == null ? 0 : haxe.lang.Runtime.toInt(value)) + amount);
         }
 
         /// <summary>A change of the player's own state, made on the server's logic and sent to the client.</summary>

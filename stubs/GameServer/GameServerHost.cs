@@ -663,7 +663,7 @@ namespace GameServer
             var error = _clanService.Execute(player, (string)command["name"], command["params"] as JsonArray ?? new JsonArray(), reply);
             if (error != null)
             {
-                return Error(error, error);
+                return Error("clanCommandError", error);
             }
             AddServices(player, reply);
             return Reply(player, reply);

@@ -17,8 +17,12 @@ namespace UnityEngine.UI
 		private float _maxValue = 1f;
 
 		public SliderEvent onValueChanged = new SliderEvent();
-		public RectTransform fillRect { get; set; }
-		public RectTransform handleRect { get; set; }
+		[SerializeField]
+		private RectTransform m_FillRect;
+		[SerializeField]
+		private RectTransform m_HandleRect;
+		public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; } }
+		public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
 		public bool wholeNumbers { get; set; }
 
 		public float minValue

@@ -4,7 +4,8 @@
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
 // names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
-// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}.
+// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}; the children a component finds by
+// name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
 // A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
 using System.Collections.Generic;
 using System.IO;

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.ClanBankDialog;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    [Collection("Server")]
+    public class ClanBankTests
+    {
+        private readonly ServerFixture _server;
+
+        public ClanBankTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void AMemberDonatesWoodFromTheClanBank()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var wood = game.DataCenter.PlayerModel.GetResource("wood");
+                var dialog = game.GuiManager.Show<ClanBankDialog>();
+                dialog.Init();
+                ClanSteps.Call(dialog, "OnDonateTab");
+                var content = ClanSteps.Field<ClanBankDonateContent>(dialog, "_donateContent");
+                ClanSteps.Field<Dictionary<string, ResourceDonateElement>>(content, "_donateResources")["wood"].SetValue(300);
+                content.OnDonate();
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => game.DataCenter.ClanManager.GetResource("wood") == 300);
+
+                Assert.Equal(wood - 300, game.DataCenter.PlayerModel.GetResource("wood"));
+                Assert.Equal(300, game.Logic.Data.self.clanDonateResources["wood"]);
+                var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
+                Assert.Contains("donateResources", server.Commands);
+                Assert.Equal(300, (int)server.State["self"]["clanDonateResources"]["wood"]);
+            }
+        }
+    }
+}
