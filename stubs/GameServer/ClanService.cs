@@ -149,6 +149,36 @@ namespace GameServer
                     Change(clan, new JsonArray("donateLogs"), logs.DeepClone());
                     break;
                 }
+                case "createCarrier":
+                {
+                    // The clan pays clan.carrierCreationCost from its bank and gets its carrier: the
+                    // definitions' clanMap, as the clan's own map.
+                    if (clan == null) return "NotAMember";
+                    if (clan["map"] != null) return "UnknownError";
+                    var cost = Defs(player, "clan", "carrierCreationCost").AsObject();
+                    if (cost.Any(res => ((int?)clan["resources"]?[res.Key] ?? 0) < (int)res.Value)) return "NotEnoughResources";
+                    foreach (var res in cost)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), (int)clan["resources"][res.Key] - (int)res.Value);
+                    }
+                    var map = Defs(player, "clanMap").AsObject();
+                    map["id"] = (string)clan["id"];
+                    map["owner"] = (string)clan["id"];
+                    map["clanId"] = (string)clan["id"];
+                    Change(clan, new JsonArray("map"), map);
+                    break;
+                }
+                case "startClanMatchmaking":
+                    // The clan looks for an enemy for clan.war.findEnemyDuration.
+                    if (clan == null) return "NotAMember";
+                    if (clan["war"] != null || !CanManageWar(clan, player)) return "PermissionDenied";
+                    Change(clan, new JsonArray("findingEnemy"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + (long)Defs(player, "clan", "war", "findEnemyDuration"));
+                    break;
+                case "stopClanMatchmaking":
+                    if (clan == null) return "NotAMember";
+                    if (!CanManageWar(clan, player)) return "PermissionDenied";
+                    if (clan["findingEnemy"] != null) Change(clan, new JsonArray("findingEnemy"), null);
+                    break;
                 default:
                     return null;
             }
@@ -174,6 +204,19 @@ namespace GameServer
         {
             var clan = Clan((string)args["clanId"]);
             return new JsonObject { ["purpose"] = args["purpose"]?.DeepClone(), ["data"] = clan?.DeepClone() ?? new JsonObject { ["removed"] = true } };
+        }
+
+        /// <summary>The clan's war is declared and called off by its leader and officers.</summary>
+        private static bool CanManageWar(JsonObject clan, ServerPlayer player)
+        {
+            var role = (string)clan["members"][player.UserId]?["role"];
+            return role == "leader" || role == "officer";
+        }
+
+        /// <summary>A part of the definitions the player's logic runs on.</summary>
+        private static JsonNode Defs(ServerPlayer player, params string[] path)
+        {
+            return JsonNode.Parse(haxe.Json.stringify(player.Logic.defs._get(new haxe.root.Array<object>(path)), null, null));
         }
 
         private JsonObject Clan(string clanId)

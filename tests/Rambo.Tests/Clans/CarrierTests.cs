@@ -1,0 +1,52 @@
+using Elravan.Gui;
+using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Server;
+using Rambo.Tests.Start;
+using Xunit;
+
+namespace Rambo.Tests.Clans
+{
+    [Collection("Server")]
+    public class CarrierTests
+    {
+        private readonly ServerFixture _server;
+
+        public CarrierTests(ServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void TheClanPaysForItsCarrierAndIsTakenThere()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                var dialog = game.GuiManager.Show<RestoreCarrierDialog>(DisplayMode.Dialog);
+                dialog.Init();
+                ClanSteps.Field<CustomInputField>(dialog, "_inputField").Text = "300";
+                dialog.OnContributeClicked();
+                game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
+
+                dialog.OnBuyCarrierClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenCarrierMain>() != null);
+
+                Assert.True(GameStateManager.GameState.IsOurCarrier);
+                Assert.Equal(game.Logic.Clan.id, game.DataCenter.MapModel.ClanMapId);
+                Assert.Equal(0, game.DataCenter.ClanManager.GetResource("bucks"));
+
+                // The carrier's matchmaking panel starts the search for an enemy clan and cancels it.
+                var matchmaking = ClanSteps.Field<ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_matchmakingPanel");
+                matchmaking.YesButtonClick();
+                game.RunUntil(() => game.Logic.Clan.findingEnemy != null);
+                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_matchmaking_hint"), ClanSteps.Field<UnityEngine.UI.Text>(matchmaking, "_label").text);
+                matchmaking.NoButtonClick();
+                game.RunUntil(() => game.Logic.Clan.findingEnemy == null);
+                Assert.Equal(new[] { "startClanMatchmaking", "stopClanMatchmaking" },
+                    _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands.FindAll(c => c.Contains("Matchmaking")));
+            }
+        }
+    }
+}
