@@ -172,12 +172,57 @@ namespace GameServer
                     // The clan looks for an enemy for clan.war.findEnemyDuration.
                     if (clan == null) return "NotAMember";
                     if (clan["war"] != null || !CanManageWar(clan, player)) return "PermissionDenied";
-                    Change(clan, new JsonArray("findingEnemy"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + (long)Defs(player, "clan", "war", "findEnemyDuration"));
+                    Change(clan, new JsonArray("findingEnemy"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "findEnemyDuration")));
                     break;
                 case "stopClanMatchmaking":
                     if (clan == null) return "NotAMember";
                     if (!CanManageWar(clan, player)) return "PermissionDenied";
                     if (clan["findingEnemy"] != null) Change(clan, new JsonArray("findingEnemy"), null);
+                    break;
+                case "researchPerkPackNextGrade":
+                {
+                    // The clan's laboratory researches the pack's next grade, paid from the clan's bank;
+                    // it is done after the grade's researchTime.
+                    if (clan == null) return "NotAMember";
+                    if (!CanManageWar(clan, player)) return "PermissionDenied";
+                    if (clan["perkGradeResearch"] != null) return "UnknownError";
+                    string treeId = (string)args[0], packId = (string)args[1];
+                    var gradeIndex = ((int?)clan["perksTrees"]?[treeId]?[packId] ?? -1) + 1;
+                    var grade = Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")?[gradeIndex];
+                    if (grade == null || !player.Logic.modules.clanPerks.isPackAvailable(treeId, packId, haxe.Json.parse((clan["perksTrees"] ?? new JsonObject()).ToJsonString()))) return "UnknownError";
+                    var cost = grade["cost"].AsObject();
+                    if (cost.Any(res => ((int?)clan["resources"]?[res.Key] ?? 0) < (int)res.Value)) return "NotEnoughResources";
+                    foreach (var res in cost)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), (int)clan["resources"][res.Key] - (int)res.Value);
+                    }
+                    Change(clan, new JsonArray("perkGradeResearch"), new JsonObject { ["treeId"] = treeId, ["packId"] = packId, ["gradeIndex"] = gradeIndex,
+                        ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(grade["researchTime"]) });
+                    break;
+                }
+                case "speedupPerkResearch":
+                {
+                    // The player pays "real" to bring the research's end nearer; at its end it is done.
+                    var research = clan?["perkGradeResearch"];
+                    if (research == null) return "UnknownError";
+                    var speedup = Number(args[0]);
+                    var grade = Defs(player, "clanPerksTrees", (string)research["treeId"], "packs", (string)research["packId"], "grades")[(int)research["gradeIndex"]];
+                    try
+                    {
+                        Run(player, changes, logic => logic.modules.player.spendResources(
+                            new rambo.Queries(logic).getSpeedUpCost(speedup, Number(grade["researchTime"])), rambo.ResourceChangeReason.ClanPerkResearchSpeedup, false));
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "NotEnoughResources";
+                    }
+                    Change(clan, new JsonArray("perkGradeResearch", "endTime"), Number(research["endTime"]) - speedup);
+                    FinalizeResearch(clan, player, changes);
+                    break;
+                }
+                case "finalizeResearchPerkGrade":
+                    if (clan == null) return "NotAMember";
+                    FinalizeResearch(clan, player, changes);
                     break;
                 default:
                     return null;
@@ -206,11 +251,41 @@ namespace GameServer
             return new JsonObject { ["purpose"] = args["purpose"]?.DeepClone(), ["data"] = clan?.DeepClone() ?? new JsonObject { ["removed"] = true } };
         }
 
+        /// <summary>
+        /// A research whose end has come gives the clan its grade (and the grade's experience); the
+        /// player's own copy of the clan's trees follows, and the player holds the grade's perk.
+        /// </summary>
+        private void FinalizeResearch(JsonObject clan, ServerPlayer player, JsonArray changes)
+        {
+            var research = clan["perkGradeResearch"];
+            if (research == null || Number(research["endTime"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())
+            {
+                return;
+            }
+            string treeId = (string)research["treeId"], packId = (string)research["packId"];
+            var gradeIndex = (int)research["gradeIndex"];
+            Change(clan, new JsonArray("perksTrees", treeId, packId), gradeIndex);
+            Change(clan, new JsonArray("exp"), ((int?)clan["exp"] ?? 0) + (int)Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")[gradeIndex]["exp"]);
+            Change(clan, new JsonArray("perkGradeResearch"), null);
+            var perkId = (string)Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")[gradeIndex]["perkId"];
+            Run(player, changes, logic =>
+            {
+                logic.modules.clanPerks.addGrade(treeId, packId, gradeIndex);
+                Add(logic, new object[] { "self", "perks", perkId }, 1);
+            });
+        }
+
         /// <summary>The clan's war is declared and called off by its leader and officers.</summary>
         private static bool CanManageWar(JsonObject clan, ServerPlayer player)
         {
             var role = (string)clan["members"][player.UserId]?["role"];
             return role == "leader" || role == "officer";
+        }
+
+        /// <summary>A number of the JSON, whether written as an integer or not.</summary>
+        private static double Number(JsonNode node)
+        {
+            return double.Parse(node.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>A part of the definitions the player's logic runs on.</summary>
@@ -297,6 +372,7 @@ namespace GameServer
         {
             var storage = player.Logic.storage;
             var from = storage.changes.length;
+            var before = player.State;
             try
             {
                 action(player.Logic);
@@ -308,10 +384,19 @@ namespace GameServer
                     var change = (elravan.core.Change)storage.changes.__get(i);
                     if (change.getTag() == "Set" || change.getTag() == "Delete")
                     {
+                        var path = (haxe.root.Array)change.@params.__get(0);
+                        // A map the client does not have yet is sent whole, as it has nothing to set a key in.
+                        var length = 1;
+                        for (JsonNode node = before[(string)path.__get(0)]; node != null && length < path.length; length++)
+                        {
+                            node = node[(string)path.__get(length)];
+                        }
+                        var sent = new haxe.root.Array<object>();
+                        for (int k = 0; k < length; k++) sent.push(path.__get(k));
                         changes.Add(new JsonObject
                         {
-                            ["path"] = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(0), null, null)),
-                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(change.@params.__get(1), null, null)) : null
+                            ["path"] = JsonNode.Parse(haxe.Json.stringify(sent, null, null)),
+                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(storage._get(sent), null, null)) : null
                         });
                     }
                 }
@@ -319,18 +404,9 @@ namespace GameServer
             }
         }
 
-        /// <summary>
-        /// Adds an amount to a number of the player's state (missing counts as 0); a map the state
-        /// does not have yet is set whole, as the client has nothing to set a key in.
-        /// </summary>
+        /// <summary>Adds an amount to a number of the player's state (missing counts as 0).</summary>
         private static void Add(rambo.Context logic, object[] path, int amount)
         {
-            var parent = new haxe.root.Array<object>(path.Take(path.Length - 1).ToArray());
-            if (logic.storage._get(parent) == null)
-            {
-                logic.storage._set(parent, haxe.root._DynamicObject.DynamicObject_Impl_.make((string)path[path.Length - 1], amount));
-                return;
-            }
             var hxPath = new haxe.root.Array<object>(path);
             var value = logic.storage._get(hxPath);
             logic.storage._set(hxPath, (value == null ? 0 : haxe.lang.Runtime.toInt(value)) + amount);

@@ -24,14 +24,7 @@ namespace Rambo.Tests.Clans
             using (var game = new StartedGame(_server))
             {
                 ClanSteps.CreateClan(game);
-                var dialog = game.GuiManager.Show<RestoreCarrierDialog>(DisplayMode.Dialog);
-                dialog.Init();
-                ClanSteps.Field<CustomInputField>(dialog, "_inputField").Text = "300";
-                dialog.OnContributeClicked();
-                game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
-
-                dialog.OnBuyCarrierClicked();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenCarrierMain>() != null);
+                ClanSteps.RestoreCarrier(game);
 
                 Assert.True(GameStateManager.GameState.IsOurCarrier);
                 Assert.Equal(game.Logic.Clan.id, game.DataCenter.MapModel.ClanMapId);

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Rambo.Gui.Controllers;
-using Rambo.Gui.Controllers.ClanBankDialog;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -24,14 +21,7 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.CreateClan(game);
                 var wood = game.DataCenter.PlayerModel.GetResource("wood");
-                var dialog = game.GuiManager.Show<ClanBankDialog>();
-                dialog.Init();
-                ClanSteps.Call(dialog, "OnDonateTab");
-                var content = ClanSteps.Field<ClanBankDonateContent>(dialog, "_donateContent");
-                ClanSteps.Field<Dictionary<string, ResourceDonateElement>>(content, "_donateResources")["wood"].SetValue(300);
-                content.OnDonate();
-                game.GuiManager.TryGet<SimpleDialog>().OnYes();
-                game.RunUntil(() => game.DataCenter.ClanManager.GetResource("wood") == 300);
+                ClanSteps.Donate(game, "wood", 300);
 
                 Assert.Equal(wood - 300, game.DataCenter.PlayerModel.GetResource("wood"));
                 Assert.Equal(300, game.Logic.Data.self.clanDonateResources["wood"]);

@@ -63,6 +63,36 @@ namespace Rambo.Tests.Clans
             return name;
         }
 
+        /// <summary>Donates an amount of a resource from the clan bank's donate tab, as the player does.</summary>
+        public static void Donate(StartedGame game, string resource, int amount)
+        {
+            var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
+            dialog.Init();
+            Call(dialog, "OnDonateTab");
+            var content = Field<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
+            var clanAmount = game.DataCenter.ClanManager.GetResource(resource);
+            Field<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
+            content.OnDonate();
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.SimpleDialog>().OnYes();
+            game.RunUntil(() => game.DataCenter.ClanManager.GetResource(resource) == clanAmount + amount);
+            dialog.Close();
+        }
+
+        /// <summary>
+        /// The clan's members pay for its carrier from the restore dialog and buy it; the player is
+        /// taken to the carrier.
+        /// </summary>
+        public static void RestoreCarrier(StartedGame game)
+        {
+            var dialog = game.GuiManager.Show<RestoreCarrierDialog>(Elravan.Gui.DisplayMode.Dialog);
+            dialog.Init();
+            Field<Rambo.Gui.Controllers.Elements.CustomInputField>(dialog, "_inputField").Text = "300";
+            dialog.OnContributeClicked();
+            game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
+            dialog.OnBuyCarrierClicked();
+            game.RunUntil(() => game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>() != null);
+        }
+
         /// <summary>
         /// Opens the clan's info dialog on its members tab, as the search opens a clan clicked there.
         /// </summary>
