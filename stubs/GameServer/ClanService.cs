@@ -172,6 +172,16 @@ namespace GameServer
                     // The clan looks for an enemy for clan.war.findEnemyDuration.
                     if (clan == null) return "NotAMember";
                     if (clan["war"] != null || !CanManageWar(clan, player)) return "PermissionDenied";
+                    // A clan already looking for an enemy is found, and the war between the two begins.
+                    var enemy = _clans.Values.FirstOrDefault(c => c != clan && c["findingEnemy"] != null
+                        && Number(c["findingEnemy"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                    if (enemy != null)
+                    {
+                        var warId = _clans.Values.Max(c => (int?)c["lastWarResultInfo"]?["warId"] ?? (int?)c["war"]?["warId"] ?? 0) + 1;
+                        StartWar(player, enemy, clan, warId);
+                        StartWar(player, clan, enemy, warId);
+                        break;
+                    }
                     Change(clan, new JsonArray("findingEnemy"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "findEnemyDuration")));
                     break;
                 case "stopClanMatchmaking":
@@ -224,6 +234,53 @@ namespace GameServer
                     if (clan == null) return "NotAMember";
                     FinalizeResearch(clan, player, changes);
                     break;
+                case "tickClanWar":
+                {
+                    // A war stage whose end has come gives way to the next; after the last, the war ends
+                    // for both clans, won by the clan with more points.
+                    var war = clan?["war"];
+                    if (war == null || Number(war["stageEndTime"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) break;
+                    var enemyClan = Clan((string)war["enemyClanId"]);
+                    var next = WarStages.IndexOf((string)war["stage"]) + 1;
+                    foreach (var side in new[] { clan, enemyClan }.Where(c => c?["war"] != null))
+                    {
+                        if (next < WarStages.Count)
+                        {
+                            Change(side, new JsonArray("war", "stage"), WarStages[next]);
+                            Change(side, new JsonArray("war", "stageEndTime"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[next], "duration")));
+                            continue;
+                        }
+                        var other = side == clan ? enemyClan : clan;
+                        var points = (int)side["war"]["points"];
+                        var otherPoints = (int?)other?["war"]?["points"] ?? 0;
+                        var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
+                            ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
+                        Change(side, new JsonArray("war"), null);
+                        Change(side, new JsonArray("lastWarResultInfo"), result);
+                    }
+                    break;
+                }
+                case "applyLastWarResult":
+                {
+                    // The player learns the end of the clan's last war: its report comes among the player's battle reports.
+                    var result = clan?["lastWarResultInfo"];
+                    if (result == null || (int?)self["lastClanWarId"] == (int)result["warId"]) break;
+                    var reports = self["battleReports"] as JsonObject;
+                    var id = reports == null || reports.Count == 0 ? 1 : reports.Max(r => int.Parse(r.Key)) + 1;
+                    Run(player, changes, logic =>
+                    {
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "lastClanWarId" }), (int)result["warId"]);
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "battleReports", id.ToString() }), haxe.Json.parse(new JsonObject
+                        {
+                            ["id"] = id, ["type"] = "clanWarEnd", ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["success"] = (bool)result["win"],
+                            ["viewed"] = false, ["canRevenge"] = false, ["aggressorId"] = player.UserId, ["aggressorName"] = player.Name, ["aggressorLevel"] = 0,
+                            ["aggressorRating"] = 0, ["aggressorMapId"] = "", ["targetLevel"] = 0, ["targetMapId"] = "", ["targetType"] = "clan",
+                            ["clanWarInfo1"] = result["clanWarInfo1"].DeepClone(), ["clanWarInfo2"] = result["clanWarInfo2"].DeepClone(),
+                            ["achieveResources"] = result["reward"].DeepClone(), ["clanAchieveResources"] = new JsonObject(), ["squads"] = new JsonArray()
+                        }.ToJsonString()));
+                    });
+                    break;
+                }
                 default:
                     return null;
             }
@@ -273,6 +330,49 @@ namespace GameServer
                 logic.modules.clanPerks.addGrade(treeId, packId, gradeIndex);
                 Add(logic, new object[] { "self", "perks", perkId }, 1);
             });
+        }
+
+        private static readonly List<string> WarStages = new List<string> { "scout", "firstPeriod", "secondPeriod" };
+
+        /// <summary>The clan's war against the enemy: each member has the attacks of each stage (clan.war.stages).</summary>
+        private void StartWar(ServerPlayer player, JsonObject clan, JsonObject enemy, int warId)
+        {
+            var attacks = new JsonObject();
+            foreach (var stage in WarStages)
+            {
+                attacks[stage] = (int)Defs(player, "clan", "war", "stages", stage, "attacks");
+            }
+            var members = new JsonObject();
+            foreach (var member in clan["members"].AsObject())
+            {
+                members[member.Key] = new JsonObject { ["userId"] = member.Key, ["attacksLeft"] = attacks.DeepClone(), ["winsCount"] = 0, ["successfullDefenceCount"] = 0 };
+            }
+            if (clan["findingEnemy"] != null) Change(clan, new JsonArray("findingEnemy"), null);
+            Change(clan, new JsonArray("war"), new JsonObject
+            {
+                ["warId"] = warId, ["uniqueId"] = "war" + warId + "-" + (string)clan["id"], ["enemyClanId"] = (string)enemy["id"], ["stage"] = WarStages[0],
+                ["stageEndTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[0], "duration")),
+                ["points"] = 0, ["multiplier"] = 1, ["enemyCarrierHealth"] = 10000, ["ownCarrierDestroyed"] = false, ["members"] = members
+            });
+        }
+
+        private static JsonObject WarInfo(JsonObject clan)
+        {
+            return new JsonObject { ["name"] = (string)clan?["name"], ["logo"] = (int?)clan?["logo"] ?? 0, ["warPoint"] = (int?)clan?["war"]?["points"] ?? 0,
+                ["attackUsed"] = 0, ["winRate"] = 0, ["carrierDamage"] = 0 };
+        }
+
+        /// <summary>
+        /// Brings the end of the current stage of the clan's war to now (a test's own call); the clan's
+        /// members learn it with their next reply.
+        /// </summary>
+        public void EndWarStage(string clanId)
+        {
+            var clan = Clan(clanId);
+            if (clan?["war"] != null)
+            {
+                Change(clan, new JsonArray("war", "stageEndTime"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            }
         }
 
         /// <summary>The clan's war is declared and called off by its leader and officers.</summary>

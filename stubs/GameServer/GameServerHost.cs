@@ -106,6 +106,12 @@ namespace GameServer
             }
         }
 
+        /// <summary>Ends the current stage of the clan's war now (a test's own call).</summary>
+        public void EndClanWarStage(string clanId)
+        {
+            _clanService.EndWarStage(clanId);
+        }
+
         /// <summary>
         /// The bodies posted so far to a reporting endpoint ("mellano" statistics events, "crashReport" logs),
         /// oldest first, each with its query string before a newline.

@@ -176,10 +176,12 @@ namespace JsonFx.Json
             if (genericDictionary != null)
             {
                 var dictionary = (IDictionary)Activator.CreateInstance(type);
+                var keyType = genericDictionary.GetGenericArguments()[0];
                 var valueType = genericDictionary.GetGenericArguments()[1];
                 foreach (var pair in values)
                 {
-                    dictionary[pair.Key] = CoerceType(valueType, pair.Value);
+                    // JSON keys are strings; a dictionary keyed by numbers or enums takes them converted.
+                    dictionary[CoerceType(keyType, pair.Key)] = CoerceType(valueType, pair.Value);
                 }
                 return dictionary;
             }

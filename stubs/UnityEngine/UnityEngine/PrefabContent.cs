@@ -6,7 +6,8 @@
 // names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}; the children a component finds by
 // name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
-// A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
+// A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child,
+// its components blank children).
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

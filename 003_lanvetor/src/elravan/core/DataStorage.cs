@@ -51,11 +51,13 @@ namespace elravan.core
 		
 		
 		/// <summary>
-		/// Writes the value, creating the missing objects along the path.
+		/// Writes the value, creating the missing objects along the path. The change names the first
+		/// object created, whole, as those that apply changes have nothing to set a key in below it.
 		/// </summary>
 		public virtual void _set(global::haxe.root.Array path, object @value)
 		{
 			object cur = this.data;
+			int created = -1;
 			for (int i = 0; i < path.length - 1; i++)
 			{
 				string key = global::haxe.lang.Runtime.toString(path.__get(i));
@@ -64,6 +66,10 @@ namespace elravan.core
 				{
 					next = new global::haxe.lang.DynamicObject();
 					global::haxe.root.Reflect.setField(cur, key, next);
+					if (created < 0)
+					{
+						created = i;
+					}
 				}
 				
 				cur = next;
@@ -71,6 +77,11 @@ namespace elravan.core
 			
 			global::haxe.root.Reflect.setField(cur, global::haxe.lang.Runtime.toString(path.__get(path.length - 1)), @value);
 			global::haxe.root.Array<object> p = this.copyPath(path);
+			if (created >= 0)
+			{
+				p = p.slice(0, created + 1);
+				@value = this._get(p);
+			}
 			this.changes.push(global::elravan.core.Change.Set(p, @value));
 			this.onChange.__hx_invoke1_o(0.0, p);
 		}
