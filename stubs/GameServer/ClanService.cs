@@ -472,7 +472,6 @@ namespace GameServer
         {
             var storage = player.Logic.storage;
             var from = storage.changes.length;
-            var before = player.State;
             try
             {
                 action(player.Logic);
@@ -484,19 +483,10 @@ namespace GameServer
                     var change = (elravan.core.Change)storage.changes.__get(i);
                     if (change.getTag() == "Set" || change.getTag() == "Delete")
                     {
-                        var path = (haxe.root.Array)change.@params.__get(0);
-                        // A map the client does not have yet is sent whole, as it has nothing to set a key in.
-                        var length = 1;
-                        for (JsonNode node = before[(string)path.__get(0)]; node != null && length < path.length; length++)
-                        {
-                            node = node[(string)path.__get(length)];
-                        }
-                        var sent = new haxe.root.Array<object>();
-                        for (int k = 0; k < length; k++) sent.push(path.__get(k));
                         changes.Add(new JsonObject
                         {
-                            ["path"] = JsonNode.Parse(haxe.Json.stringify(sent, null, null)),
-                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(storage._get(sent), null, null)) : null
+                            ["path"] = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(0), null, null)),
+                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(change.@params.__get(1), null, null)) : null
                         });
                     }
                 }
