@@ -180,7 +180,7 @@ namespace JsonFx.Json
                 var valueType = genericDictionary.GetGenericArguments()[1];
                 foreach (var pair in values)
                 {
-                    // JSON keys are strings; a dictionary keyed by numbers or enums takes them converted.
+                    // Object keys are text in JSON: a dictionary keyed by numbers gets them back as numbers.
                     dictionary[CoerceType(keyType, pair.Key)] = CoerceType(valueType, pair.Value);
                 }
                 return dictionary;

@@ -51,13 +51,15 @@ namespace elravan.core
 		
 		
 		/// <summary>
-		/// Writes the value, creating the missing objects along the path. The change names the first
-		/// object created, whole, as those that apply changes have nothing to set a key in below it.
+		/// Writes the value, creating the missing objects along the path.
 		/// </summary>
 		public virtual void _set(global::haxe.root.Array path, object @value)
 		{
 			object cur = this.data;
-			int created = -1;
+			// The first object the path lacked: the change sets it, whole, so that a reader of the
+			// changes gets the objects the path goes through.
+			int created = path.length - 1;
+			object createdValue = @value;
 			for (int i = 0; i < path.length - 1; i++)
 			{
 				string key = global::haxe.lang.Runtime.toString(path.__get(i));
@@ -66,9 +68,10 @@ namespace elravan.core
 				{
 					next = new global::haxe.lang.DynamicObject();
 					global::haxe.root.Reflect.setField(cur, key, next);
-					if (created < 0)
+					if (created == path.length - 1)
 					{
 						created = i;
+						createdValue = next;
 					}
 				}
 				
@@ -77,12 +80,12 @@ namespace elravan.core
 			
 			global::haxe.root.Reflect.setField(cur, global::haxe.lang.Runtime.toString(path.__get(path.length - 1)), @value);
 			global::haxe.root.Array<object> p = this.copyPath(path);
-			if (created >= 0)
+			while (p.length > created + 1)
 			{
-				p = p.slice(0, created + 1);
-				@value = this._get(p);
+				p.pop();
 			}
-			this.changes.push(global::elravan.core.Change.Set(p, @value));
+			
+			this.changes.push(global::elravan.core.Change.Set(p, createdValue));
 			this.onChange.__hx_invoke1_o(0.0, p);
 		}
 		
