@@ -50,6 +50,8 @@ namespace Rambo
             Tournament = new TournamentModel(this, _logic);
             Tutorial = new TutorialModel(_logic, _guiManager, this);
             ClanManager = new ClanManager(_logic, this, _guiManager, _logic.GlobalTicks, BattleReportsManager);
+            // Blocks the screen while a clan command runs on the server and says its refusal.
+            ServerCommandsManager = new ServerCommandsManager(_logic, this, _guiManager);
             Chat = new ChatModel(_logic, Config.Instance.ChatHost, Config.Instance.ChatPort);
 
             LocationView = new LocationView(MapModel);
@@ -71,6 +73,7 @@ namespace Rambo
         public MapModel MapModel { get; private set; }
         public PlayerModel PlayerModel { get; private set; }
         public ClanManager ClanManager { get; private set; }
+        public ServerCommandsManager ServerCommandsManager { get; private set; }
         public HeroesModel HeroesModel { get; private set; }
         public SquadsModel SquadsModel { get; private set; }
         public ResearchModel ResearchModel { get; private set; }

@@ -41,5 +41,21 @@ namespace Rambo.Tests.Clans
                     _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands.FindAll(c => c.Contains("Matchmaking")));
             }
         }
+
+        [Fact]
+        public void ASecondCarrierIsRefusedByTheServerAndTheRefusalSaid()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                ClanSteps.RestoreCarrier(game);
+
+                game.DataCenter.ClanManager.CreateCarrier();
+                game.RunUntil(() => game.GuiManager.TryGet<SimpleDialog>() != null);
+
+                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_unknown_logic_error"), ClanSteps.Field<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
+                Assert.True(GameStateManager.GameState.IsOurCarrier);
+            }
+        }
     }
 }

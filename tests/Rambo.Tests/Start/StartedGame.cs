@@ -29,6 +29,8 @@ namespace Rambo.Tests.Start
             new Elravan.Auth.AuthManager(null, null, null, null).Clear();
             // A new process: no reload dialog is pending from a game an earlier test left.
             typeof(GameStateManager).GetField("_sendBatchDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            // ... and no blocking overlay is retained by a server command an earlier game left unanswered.
+            typeof(BlockingOverlay).GetField("_retainCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
             FirstScene.Create();
             var report = Program.Play(TimeSpan.FromSeconds(60));
             Assert.StartsWith(Program.BaseShown, report);
