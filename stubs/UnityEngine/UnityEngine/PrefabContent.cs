@@ -4,11 +4,13 @@
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
 // names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
-// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}.
+// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}; the children a component finds by
+// name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
 // A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):
 // {"TrainingDialog._tabsManager": {"_tabs": [{"name": "Tab0", "type": "...TrainingDialogTab"}], "_callbacks": [{"_method": "..."}]}};
 // a plain entry's [SerializeField] strings are read too, and its unset object references point at the owner.
-// A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
+// A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child,
+// its components blank children).
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
