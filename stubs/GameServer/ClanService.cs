@@ -104,6 +104,183 @@ namespace GameServer
                     _clans.Remove((string)clan["id"]);
                     Leave(player, (string)clan["id"]);
                     break;
+                case "donateResources":
+                {
+                    // The player's resources go to the clan, within the player's donation allowance (the
+                    // level's limitResources) and the clan's storage; the player gains donation experience.
+                    if (clan == null) return "NotAMember";
+                    var resources = args[0].AsObject();
+                    var level = player.Logic.modules.player.clanDonateExpToLevelDef((int?)self["player"]["clanDonateExp"] ?? 0);
+                    foreach (var res in resources)
+                    {
+                        var donated = (int?)self["clanDonateResources"]?[res.Key] ?? 0;
+                        var limit = haxe.lang.Runtime.toInt(haxe.root.Reflect.field(haxe.root.Reflect.field(level, "limitResources"), res.Key) ?? 0);
+                        if (donated + (int)res.Value > limit) return "DonateLimitReached";
+                        if (((int?)clan["resources"]?[res.Key] ?? 0) + (int)res.Value > ((int?)clan["resourceLimits"]?[res.Key] ?? 0)) return "ResourcesLimitReached";
+                    }
+                    try
+                    {
+                        Run(player, changes, logic =>
+                        {
+                            var donation = haxe.Json.parse(resources.ToJsonString());
+                            var exp = logic.modules.player.clanDonateResourcesToExp(donation);
+                            logic.modules.player.spendResources(donation, rambo.ResourceChangeReason.ClanDonate, (bool?)args[1] == true);
+                            foreach (var res in resources)
+                            {
+                                Add(logic, new object[] { "self", "clanDonateResources", res.Key }, (int)res.Value);
+                            }
+                            Add(logic, new object[] { "self", "player", "clanDonateExp" }, exp);
+                            if (self["clanDonateTime"] == null)
+                            {
+                                logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "clanDonateTime" }), (double)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                            }
+                        });
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "NotEnoughResources";
+                    }
+                    foreach (var res in resources)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), ((int?)clan["resources"]?[res.Key] ?? 0) + (int)res.Value);
+                    }
+                    var logs = clan["donateLogs"] as JsonArray ?? new JsonArray();
+                    logs.Add(new JsonObject { ["userId"] = player.UserId, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["resources"] = resources.DeepClone() });
+                    Change(clan, new JsonArray("donateLogs"), logs.DeepClone());
+                    break;
+                }
+                case "createCarrier":
+                {
+                    // The clan pays clan.carrierCreationCost from its bank and gets its carrier: the
+                    // definitions' clanMap, as the clan's own map.
+                    if (clan == null) return "NotAMember";
+                    if (clan["map"] != null) return "UnknownError";
+                    var cost = Defs(player, "clan", "carrierCreationCost").AsObject();
+                    if (cost.Any(res => ((int?)clan["resources"]?[res.Key] ?? 0) < (int)res.Value)) return "NotEnoughResources";
+                    foreach (var res in cost)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), (int)clan["resources"][res.Key] - (int)res.Value);
+                    }
+                    var map = Defs(player, "clanMap").AsObject();
+                    map["id"] = (string)clan["id"];
+                    map["owner"] = (string)clan["id"];
+                    map["clanId"] = (string)clan["id"];
+                    Change(clan, new JsonArray("map"), map);
+                    break;
+                }
+                case "startClanMatchmaking":
+                    // The clan looks for an enemy for clan.war.findEnemyDuration.
+                    if (clan == null) return "NotAMember";
+                    if (clan["war"] != null || !CanManageWar(clan, player)) return "PermissionDenied";
+                    // A clan already looking for an enemy is found, and the war between the two begins.
+                    var enemy = _clans.Values.FirstOrDefault(c => c != clan && c["findingEnemy"] != null
+                        && Number(c["findingEnemy"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                    if (enemy != null)
+                    {
+                        var warId = _clans.Values.Max(c => (int?)c["lastWarResultInfo"]?["warId"] ?? (int?)c["war"]?["warId"] ?? 0) + 1;
+                        StartWar(player, enemy, clan, warId);
+                        StartWar(player, clan, enemy, warId);
+                        break;
+                    }
+                    Change(clan, new JsonArray("findingEnemy"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "findEnemyDuration")));
+                    break;
+                case "stopClanMatchmaking":
+                    if (clan == null) return "NotAMember";
+                    if (!CanManageWar(clan, player)) return "PermissionDenied";
+                    if (clan["findingEnemy"] != null) Change(clan, new JsonArray("findingEnemy"), null);
+                    break;
+                case "researchPerkPackNextGrade":
+                {
+                    // The clan's laboratory researches the pack's next grade, paid from the clan's bank;
+                    // it is done after the grade's researchTime.
+                    if (clan == null) return "NotAMember";
+                    if (!CanManageWar(clan, player)) return "PermissionDenied";
+                    if (clan["perkGradeResearch"] != null) return "UnknownError";
+                    string treeId = (string)args[0], packId = (string)args[1];
+                    var gradeIndex = ((int?)clan["perksTrees"]?[treeId]?[packId] ?? -1) + 1;
+                    var grade = Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")?[gradeIndex];
+                    if (grade == null || !player.Logic.modules.clanPerks.isPackAvailable(treeId, packId, haxe.Json.parse((clan["perksTrees"] ?? new JsonObject()).ToJsonString()))) return "UnknownError";
+                    var cost = grade["cost"].AsObject();
+                    if (cost.Any(res => ((int?)clan["resources"]?[res.Key] ?? 0) < (int)res.Value)) return "NotEnoughResources";
+                    foreach (var res in cost)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), (int)clan["resources"][res.Key] - (int)res.Value);
+                    }
+                    Change(clan, new JsonArray("perkGradeResearch"), new JsonObject { ["treeId"] = treeId, ["packId"] = packId, ["gradeIndex"] = gradeIndex,
+                        ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(grade["researchTime"]) });
+                    break;
+                }
+                case "speedupPerkResearch":
+                {
+                    // The player pays "real" to bring the research's end nearer; at its end it is done.
+                    var research = clan?["perkGradeResearch"];
+                    if (research == null) return "UnknownError";
+                    var speedup = Number(args[0]);
+                    var grade = Defs(player, "clanPerksTrees", (string)research["treeId"], "packs", (string)research["packId"], "grades")[(int)research["gradeIndex"]];
+                    try
+                    {
+                        Run(player, changes, logic => logic.modules.player.spendResources(
+                            new rambo.Queries(logic).getSpeedUpCost(speedup, Number(grade["researchTime"])), rambo.ResourceChangeReason.ClanPerkResearchSpeedup, false));
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "NotEnoughResources";
+                    }
+                    Change(clan, new JsonArray("perkGradeResearch", "endTime"), Number(research["endTime"]) - speedup);
+                    FinalizeResearch(clan, player, changes);
+                    break;
+                }
+                case "finalizeResearchPerkGrade":
+                    if (clan == null) return "NotAMember";
+                    FinalizeResearch(clan, player, changes);
+                    break;
+                case "tickClanWar":
+                {
+                    // A war stage whose end has come gives way to the next; after the last, the war ends
+                    // for both clans, won by the clan with more points.
+                    var war = clan?["war"];
+                    if (war == null || Number(war["stageEndTime"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) break;
+                    var enemyClan = Clan((string)war["enemyClanId"]);
+                    var next = WarStages.IndexOf((string)war["stage"]) + 1;
+                    foreach (var side in new[] { clan, enemyClan }.Where(c => c?["war"] != null))
+                    {
+                        if (next < WarStages.Count)
+                        {
+                            Change(side, new JsonArray("war", "stage"), WarStages[next]);
+                            Change(side, new JsonArray("war", "stageEndTime"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[next], "duration")));
+                            continue;
+                        }
+                        var other = side == clan ? enemyClan : clan;
+                        var points = (int)side["war"]["points"];
+                        var otherPoints = (int?)other?["war"]?["points"] ?? 0;
+                        var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
+                            ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
+                        Change(side, new JsonArray("war"), null);
+                        Change(side, new JsonArray("lastWarResultInfo"), result);
+                    }
+                    break;
+                }
+                case "applyLastWarResult":
+                {
+                    // The player learns the end of the clan's last war: its report comes among the player's battle reports.
+                    var result = clan?["lastWarResultInfo"];
+                    if (result == null || (int?)self["lastClanWarId"] == (int)result["warId"]) break;
+                    var reports = self["battleReports"] as JsonObject;
+                    var id = reports == null || reports.Count == 0 ? 1 : reports.Max(r => int.Parse(r.Key)) + 1;
+                    Run(player, changes, logic =>
+                    {
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "lastClanWarId" }), (int)result["warId"]);
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "battleReports", id.ToString() }), haxe.Json.parse(new JsonObject
+                        {
+                            ["id"] = id, ["type"] = "clanWarEnd", ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["success"] = (bool)result["win"],
+                            ["viewed"] = false, ["canRevenge"] = false, ["aggressorId"] = player.UserId, ["aggressorName"] = player.Name, ["aggressorLevel"] = 0,
+                            ["aggressorRating"] = 0, ["aggressorMapId"] = "", ["targetLevel"] = 0, ["targetMapId"] = "", ["targetType"] = "clan",
+                            ["clanWarInfo1"] = result["clanWarInfo1"].DeepClone(), ["clanWarInfo2"] = result["clanWarInfo2"].DeepClone(),
+                            ["achieveResources"] = result["reward"].DeepClone(), ["clanAchieveResources"] = new JsonObject(), ["squads"] = new JsonArray()
+                        }.ToJsonString()));
+                    });
+                    break;
+                }
                 default:
                     return null;
             }
@@ -129,6 +306,92 @@ namespace GameServer
         {
             var clan = Clan((string)args["clanId"]);
             return new JsonObject { ["purpose"] = args["purpose"]?.DeepClone(), ["data"] = clan?.DeepClone() ?? new JsonObject { ["removed"] = true } };
+        }
+
+        /// <summary>
+        /// A research whose end has come gives the clan its grade (and the grade's experience); the
+        /// player's own copy of the clan's trees follows, and the player holds the grade's perk.
+        /// </summary>
+        private void FinalizeResearch(JsonObject clan, ServerPlayer player, JsonArray changes)
+        {
+            var research = clan["perkGradeResearch"];
+            if (research == null || Number(research["endTime"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())
+            {
+                return;
+            }
+            string treeId = (string)research["treeId"], packId = (string)research["packId"];
+            var gradeIndex = (int)research["gradeIndex"];
+            Change(clan, new JsonArray("perksTrees", treeId, packId), gradeIndex);
+            Change(clan, new JsonArray("exp"), ((int?)clan["exp"] ?? 0) + (int)Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")[gradeIndex]["exp"]);
+            Change(clan, new JsonArray("perkGradeResearch"), null);
+            var perkId = (string)Defs(player, "clanPerksTrees", treeId, "packs", packId, "grades")[gradeIndex]["perkId"];
+            Run(player, changes, logic =>
+            {
+                logic.modules.clanPerks.addGrade(treeId, packId, gradeIndex);
+                Add(logic, new object[] { "self", "perks", perkId }, 1);
+            });
+        }
+
+        private static readonly List<string> WarStages = new List<string> { "scout", "firstPeriod", "secondPeriod" };
+
+        /// <summary>The clan's war against the enemy: each member has the attacks of each stage (clan.war.stages).</summary>
+        private void StartWar(ServerPlayer player, JsonObject clan, JsonObject enemy, int warId)
+        {
+            var attacks = new JsonObject();
+            foreach (var stage in WarStages)
+            {
+                attacks[stage] = (int)Defs(player, "clan", "war", "stages", stage, "attacks");
+            }
+            var members = new JsonObject();
+            foreach (var member in clan["members"].AsObject())
+            {
+                members[member.Key] = new JsonObject { ["userId"] = member.Key, ["attacksLeft"] = attacks.DeepClone(), ["winsCount"] = 0, ["successfullDefenceCount"] = 0 };
+            }
+            if (clan["findingEnemy"] != null) Change(clan, new JsonArray("findingEnemy"), null);
+            Change(clan, new JsonArray("war"), new JsonObject
+            {
+                ["warId"] = warId, ["uniqueId"] = "war" + warId + "-" + (string)clan["id"], ["enemyClanId"] = (string)enemy["id"], ["stage"] = WarStages[0],
+                ["stageEndTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[0], "duration")),
+                ["points"] = 0, ["multiplier"] = 1, ["enemyCarrierHealth"] = 10000, ["ownCarrierDestroyed"] = false, ["members"] = members
+            });
+        }
+
+        private static JsonObject WarInfo(JsonObject clan)
+        {
+            return new JsonObject { ["name"] = (string)clan?["name"], ["logo"] = (int?)clan?["logo"] ?? 0, ["warPoint"] = (int?)clan?["war"]?["points"] ?? 0,
+                ["attackUsed"] = 0, ["winRate"] = 0, ["carrierDamage"] = 0 };
+        }
+
+        /// <summary>
+        /// Brings the end of the current stage of the clan's war to now (a test's own call); the clan's
+        /// members learn it with their next reply.
+        /// </summary>
+        public void EndWarStage(string clanId)
+        {
+            var clan = Clan(clanId);
+            if (clan?["war"] != null)
+            {
+                Change(clan, new JsonArray("war", "stageEndTime"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            }
+        }
+
+        /// <summary>The clan's war is declared and called off by its leader and officers.</summary>
+        private static bool CanManageWar(JsonObject clan, ServerPlayer player)
+        {
+            var role = (string)clan["members"][player.UserId]?["role"];
+            return role == "leader" || role == "officer";
+        }
+
+        /// <summary>A number of the JSON, whether written as an integer or not.</summary>
+        private static double Number(JsonNode node)
+        {
+            return double.Parse(node.ToJsonString(), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A part of the definitions the player's logic runs on.</summary>
+        private static JsonNode Defs(ServerPlayer player, params string[] path)
+        {
+            return JsonNode.Parse(haxe.Json.stringify(player.Logic.defs._get(new haxe.root.Array<object>(path)), null, null));
         }
 
         private JsonObject Clan(string clanId)
@@ -199,6 +462,44 @@ namespace GameServer
             {
                 _player(memberId)?.ClanChanges.Add(group.DeepClone().AsObject());
             }
+        }
+
+        /// <summary>
+        /// Runs a part of a command on the server's logic of the player; the changes it makes to the
+        /// player's state are sent to the client.
+        /// </summary>
+        private static void Run(ServerPlayer player, JsonArray changes, Action<rambo.Context> action)
+        {
+            var storage = player.Logic.storage;
+            var from = storage.changes.length;
+            try
+            {
+                action(player.Logic);
+            }
+            finally
+            {
+                for (int i = from; i < storage.changes.length; i++)
+                {
+                    var change = (elravan.core.Change)storage.changes.__get(i);
+                    if (change.getTag() == "Set" || change.getTag() == "Delete")
+                    {
+                        changes.Add(new JsonObject
+                        {
+                            ["path"] = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(0), null, null)),
+                            ["value"] = change.getTag() == "Set" ? JsonNode.Parse(haxe.Json.stringify(change.@params.__get(1), null, null)) : null
+                        });
+                    }
+                }
+                player.State = JsonNode.Parse(haxe.Json.stringify(storage.data, null, null)).AsObject();
+            }
+        }
+
+        /// <summary>Adds an amount to a number of the player's state (missing counts as 0).</summary>
+        private static void Add(rambo.Context logic, object[] path, int amount)
+        {
+            var hxPath = new haxe.root.Array<object>(path);
+            var value = logic.storage._get(hxPath);
+            logic.storage._set(hxPath, (value == null ? 0 : haxe.lang.Runtime.toInt(value)) + amount);
         }
 
         /// <summary>A change of the player's own state, made on the server's logic and sent to the client.</summary>
