@@ -96,6 +96,33 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
+        /// Another player's clan searches for an enemy, so that the next clan to search meets it in a war;
+        /// returns its id.
+        /// </summary>
+        public static string EnemyClanSearching(ServerFixture server)
+        {
+            using (var enemy = new StartedGame(server))
+            {
+                CreateClan(enemy);
+                enemy.Logic.ServerCommands.StartClanMatchmaking();
+                enemy.RunUntil(() => enemy.Logic.Clan.findingEnemy != null);
+                return enemy.Logic.Clan.id;
+            }
+        }
+
+        /// <summary>
+        /// The player's clan restores its carrier and starts matchmaking from it; the war against the
+        /// searching enemy begins.
+        /// </summary>
+        public static void StartWar(StartedGame game)
+        {
+            CreateClan(game);
+            RestoreCarrier(game);
+            Field<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
+            game.RunUntil(() => game.Logic.Clan.war != null);
+        }
+
+        /// <summary>
         /// Opens the clan's info dialog on its members tab, as the search opens a clan clicked there.
         /// </summary>
         public static ClanInfoDialog ShowClan(StartedGame game, string clanId)

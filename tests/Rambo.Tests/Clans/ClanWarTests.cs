@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
+using System.Linq;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Tests.Views;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
@@ -21,14 +27,7 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void AMemberSetsTheWarSquadsHeroAndUnitsAndSeesTheWarEnd()
         {
-            string enemyId;
-            using (var enemy = new StartedGame(_server))
-            {
-                ClanSteps.CreateClan(enemy);
-                enemyId = enemy.Logic.Clan.id;
-                enemy.Logic.ServerCommands.StartClanMatchmaking();
-                enemy.RunUntil(() => enemy.Logic.Clan.findingEnemy != null);
-            }
+            var enemyId = ClanSteps.EnemyClanSearching(_server);
             _server.Host.ShapeNewPlayer = state =>
             {
                 state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
@@ -40,10 +39,7 @@ namespace Rambo.Tests.Clans
                 using (var game = new StartedGame(_server))
                 {
                     _server.Host.ShapeNewPlayer = null;
-                    ClanSteps.CreateClan(game);
-                    ClanSteps.RestoreCarrier(game);
-                    ClanSteps.Field<ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
-                    game.RunUntil(() => game.Logic.Clan.war != null);
+                    ClanSteps.StartWar(game);
                     Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
 
                     // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
@@ -80,6 +76,25 @@ namespace Rambo.Tests.Clans
             finally
             {
                 _server.Host.ShapeNewPlayer = null;
+            }
+        }
+
+        [Fact]
+        public void TheCarriersDeployTransportShowsTheTransportsLeftInItsDialog()
+        {
+            ClanSteps.EnemyClanSearching(_server);
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.StartWar(game);
+
+                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<DeployTransportView>().Single());
+                game.RunFrames(2);
+                ClanSteps.Field<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_Info").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+
+                var dialog = game.GuiManager.TryGet<DeployTransportDialog>();
+                Assert.NotNull(dialog);
+                // The war's scout stage leaves each member one transport (clan.war.stages in defs.json).
+                Assert.Equal("1", ClanSteps.Field<Text>(dialog, "_availableValue").text);
             }
         }
     }

@@ -1,12 +1,17 @@
+using System.Collections.Generic;
 using Elravan.Common;
+using Rambo.Gui.Controllers.Clans;
 using Rambo.Models;
+using Rambo.Views.Behaviours;
 using Rambo.Views.Common;
+using UnityEngine.Events;
 
 namespace Rambo.Views
 {
     /// <summary>
     /// Deploy transport of a clan war: its menu shows how many transports the player has left in the
-    /// current war stage, and is rebuilt when the war or that count changes.
+    /// current war stage, and is rebuilt when the war or that count changes. Its Info button opens the
+    /// deploy transport dialog.
     /// </summary>
     public class DeployTransportView : MapItemView<DeployTransportModel>
     {
@@ -15,6 +20,16 @@ namespace Rambo.Views
             base.Init(model, tickScheduler, dataCenter, guiManager, swappable, damageProxy);
             _model.WarChanged += OnWarChanged;
             _model.TransportsCountChanged += OnTransportsCountChanged;
+        }
+
+        protected override void AddMenuButtons(Dictionary<CanvasButtonType, UnityAction> buttons)
+        {
+            buttons.Add(CanvasButtonType.Info, OnInfoClicked);
+        }
+
+        private void OnInfoClicked()
+        {
+            _guiManager.Show<DeployTransportDialog>().Init(_model);
         }
 
         /// <summary>
