@@ -81,7 +81,14 @@ namespace Rambo.Tests.Gui
             using (var game = HeroesGame.StartWithHero(_server, state => HeroesGame.MercenaryCenter(state, "{\"smallBoost\": 1}")))
             {
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
-                var dialog = OpenLab(game);
+                // The hero screen's boost-and-fuse button opens the lab, and the screen closes.
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                game.GuiManager.TryGet<ScreenHeroSelect>().OnBoostAndFuseClicked();
+                game.RunFrames(1);
+                var dialog = game.GuiManager.TryGet<BoostHeroDialog>();
+                Assert.Null(game.GuiManager.TryGet<ScreenHeroSelect>());
+                Assert.NotNull(game.GuiManager.TryGet<ScreenLocal>());
+                dialog.NextHeroClicked();
                 GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
                 dialog.Boost();
                 game.Sync();

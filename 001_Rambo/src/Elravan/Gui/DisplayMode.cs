@@ -43,9 +43,15 @@ namespace Elravan.Gui
         /// </summary>
         Hiding,
 
-        AllWindow = VisibleWithClosedOthers,
+        /// <summary>
+        /// The main screen of a game state (the base, the world map, a preview...): it closes the
+        /// other screens but not the windows shown above them, and goes under those. It leaves the
+        /// back button to the manager.
+        /// </summary>
+        MainMenu,
+
+        AllWindow = MainMenu,
         Screen = VisibleWithClosedOthers,
-        MainMenu = VisibleWithClosedOthers,
         FullScreen = VisibleWithClosedOthers,
         Fullscreen = VisibleWithClosedOthers,
         ReplaceAll = VisibleWithClosedOthers,

@@ -65,6 +65,13 @@ namespace Elravan.Gui
                     Remove(entry);
                 }
             }
+            else if (mode == DisplayMode.MainMenu)
+            {
+                foreach (var entry in _guiStack.Where(e => e.Mode == DisplayMode.VisibleWithClosedOthers || e.Mode == DisplayMode.MainMenu).ToList())
+                {
+                    Remove(entry);
+                }
+            }
 
             var controller = _factory.Create(type, _root);
             var newEntry = new GuiStackEntry(controller, mode);
@@ -87,6 +94,16 @@ namespace Elravan.Gui
             if (mode == DisplayMode.HiddenWithClosedOthers)
             {
                 _guiStack.Insert(0, newEntry);
+            }
+            else if (mode == DisplayMode.MainMenu)
+            {
+                // Under the windows that stayed open, above the hidden ones.
+                var index = _guiStack.Count(e => e.Mode == DisplayMode.HiddenWithClosedOthers);
+                if (index < _guiStack.Count)
+                {
+                    controller.transform.SetSiblingIndex(_guiStack[index].Controller.transform.GetSiblingIndex());
+                }
+                _guiStack.Insert(index, newEntry);
             }
             else
             {
@@ -162,6 +179,7 @@ namespace Elravan.Gui
         {
             CloseWhere(e => e.Mode != DisplayMode.HiddenWithClosedOthers
                 && e.Mode != DisplayMode.VisibleWithClosedOthers
+                && e.Mode != DisplayMode.MainMenu
                 && e.Mode != DisplayMode.FullscreenModal);
         }
 
