@@ -4,6 +4,7 @@ using Elravan.Locale;
 using Player;
 using Rambo.Auth;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Tutorial;
@@ -70,6 +71,24 @@ namespace Rambo.Tests.Extras
 
                 Assert.Equal("stage3", game.Logic.Data.self.tutorialStage);
                 Assert.Equal("tutorial_stage3_talk".TryGet(), MessageShown());
+            }
+        }
+
+        [Fact]
+        public void AHeadquartersLevelWithAHeroPlaceStartsTheDefendersHint()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var headquarters = game.Item("headquarters");
+                headquarters.Upgrade(false, false);
+                headquarters.SpeedUp();
+
+                Assert.Equal("defenders0", game.Logic.Data.self.tutorialStage);
+                Assert.Equal("tutorial_defenders0_hint".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Null(game.Logic.Data.self.tutorialStage);
+                game.Sync();
+                Assert.Contains("skipTutorStage", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
 

@@ -110,7 +110,8 @@ namespace Rambo.Utils
 
         /// <summary>
         /// The buildings of the given markets whose allowed count grows at the next headquarters
-        /// level: new when none were allowed before, else available with the new count.
+        /// level: new when none were allowed before, else available with the new count. Items
+        /// sold in no market (no marketType, as a hero place) are left out.
         /// </summary>
         public static List<NextLevelItemEntry> GetNewLevelItems(MapItemDef headquartersDef, MarketType[] marketTypes, int level, DefData defs)
         {
@@ -125,7 +126,7 @@ namespace Rambo.Utils
             foreach (var kvp in next)
             {
                 MapItemDef def;
-                if (!defs.mapItems.TryGetValue(kvp.Key, out def) || !marketTypes.Contains(MarketManager.GetType(def.marketType)))
+                if (!defs.mapItems.TryGetValue(kvp.Key, out def) || def.marketType == null || !marketTypes.Contains(MarketManager.GetType(def.marketType)))
                 {
                     continue;
                 }
