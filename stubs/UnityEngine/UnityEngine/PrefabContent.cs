@@ -9,6 +9,8 @@
 // {"TrainingDialog._tabsManager": {"_tabs": [{"name": "Tab0", "type": "...TrainingDialogTab"}], "_callbacks": [{"_method": "..."}]}};
 // a plain entry's [SerializeField] strings are read too, and its unset object references point at the owner.
 // A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child).
+// Under a component type, "inactive" names the fields whose wired child the prefab saves inactive, and "assets" those
+// that refer to a prefab asset (made out of the scene, to be instantiated): {"ButtonHelpTooltip": {"assets": ["_tooltipPrefab"]}}.
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
