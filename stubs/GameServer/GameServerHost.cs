@@ -109,6 +109,12 @@ namespace GameServer
             }
         }
 
+        /// <summary>Ends the current stage of the clan's war now (a test's own call).</summary>
+        public void EndClanWarStage(string clanId)
+        {
+            _clanService.EndWarStage(clanId);
+        }
+
         /// <summary>
         /// The bodies posted so far to a reporting endpoint ("mellano" statistics events, "crashReport" logs),
         /// oldest first, each with its query string before a newline.
@@ -714,7 +720,7 @@ namespace GameServer
             var error = _clanService.Execute(player, (string)command["name"], command["params"] as JsonArray ?? new JsonArray(), reply);
             if (error != null)
             {
-                return Error(error, error);
+                return Error("clanCommandError", error);
             }
             AddServices(player, reply);
             return Reply(player, reply);
