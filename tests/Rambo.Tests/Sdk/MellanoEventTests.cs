@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using JsonFx.Json;
@@ -33,10 +34,13 @@ namespace Rambo.Tests.Sdk
 
                 GameStateManager.OpenGlobalMap();
 
-                var body = Assert.Single(_server.Host.Reports("mellano")
+                // The event is posted in the background: wait until the server has it.
+                Func<List<Dictionary<string, object>>> posted = () => _server.Host.Reports("mellano")
                     .Select(r => JsonReader.Deserialize<Dictionary<string, object>>(r.Substring(r.IndexOf('\n') + 1)))
-                    .Where(r => r.ContainsKey("track_event")).Select(r => (Dictionary<string, object>)r["track_event"]),
-                    e => (int)e["event_id"] == (int)MellanoEventType.LocationChange && (string)e["app_user_id"] == userId);
+                    .Where(r => r.ContainsKey("track_event")).Select(r => (Dictionary<string, object>)r["track_event"])
+                    .Where(e => (int)e["event_id"] == (int)MellanoEventType.LocationChange && (string)e["app_user_id"] == userId).ToList();
+                game.RunUntil(() => posted().Count > 0);
+                var body = Assert.Single(posted());
                 Assert.Equal("base", body["previous_location"]);
                 Assert.Equal(self.mellanoDistinctId, body["distinct_id"]);
                 Assert.Equal(game.Logic.Data.self.player.resources["wood"], body["wood"]);
