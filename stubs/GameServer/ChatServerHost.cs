@@ -75,6 +75,10 @@ namespace GameServer
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stopped before the next accept began.
+            }
         }
 
         private void Serve(TcpClient client)
