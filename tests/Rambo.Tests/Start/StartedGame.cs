@@ -69,6 +69,9 @@ namespace Rambo.Tests.Start
             File.Delete(_overrideConfig);
             EngineLoop.LoadLevel = null;
             EngineLoop.Clear();
+            // A battle the test left running ends with its game, at normal speed, as in a new process.
+            rambo.battle.State.instance = null;
+            Time.timeScale = 1f;
         }
 
         private static object Field(string name)
