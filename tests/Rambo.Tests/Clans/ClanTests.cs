@@ -95,7 +95,7 @@ namespace Rambo.Tests.Clans
                 var clanId = game.Logic.Clan.id;
                 var acceptedId = ClanSteps.RequestToJoin(_server, clanId);
                 var rejectedId = ClanSteps.RequestToJoin(_server, clanId);
-                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests.Count == 2);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests?.Count == 2);
 
                 var members = ClanSteps.ShowOwnClan(game);
                 System.Func<ClanRequestElement[]> rows = () => members.GetComponentsInChildren<ClanRequestElement>(true).Where(r => r.Data != null).ToArray();
