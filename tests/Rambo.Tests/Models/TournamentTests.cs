@@ -18,7 +18,7 @@ namespace Rambo.Tests.Models
         }
 
         /// <summary>The player is in a season that ends a minute after the game starts.</summary>
-        public static void InSeason(JsonObject state)
+        internal static void InSeason(JsonObject state)
         {
             state["self"]["tournament"] = new JsonObject
             {
