@@ -8,6 +8,7 @@ using Rambo.Views;
 using Rambo.Views.Behaviours;
 using UnityEngine;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
 using Xunit;
@@ -28,54 +29,45 @@ namespace Rambo.Tests.Clans
         public void AMemberSetsTheWarSquadsHeroAndUnitsAndSeesTheWarEnd()
         {
             var enemyId = ClanSteps.EnemyClanSearching(_server);
-            _server.Host.ShapeNewPlayer = state =>
+            using (var game = ModelsGame.Start(_server, state =>
             {
                 state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
                 state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
                 state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
+                ClanSteps.StartWar(game);
+                Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
+
+                // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
+                var dialog = game.GuiManager.Show<ClanWarUnitsDialog>();
+                dialog.Init();
+                var tabs = ClanSteps.Field<Toggle[]>(dialog, "_tabs");
+                dialog.TabChange(tabs[0]);
+                ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
+                ClanSteps.Call(game.GuiManager.TryGet<ScreenHeroSelect>(), "OnHero", 7, null);
+                Assert.Equal(7, game.Logic.Data.self.clanWarSquads[0][2].heroId);
+
+                // The squad's units are picked in the unit select dialog.
+                dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
+                dialog.TabChange(ClanSteps.Field<Toggle[]>(dialog, "_tabs")[0]);
+                var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
+                var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
+                System.Array.Find(units, u => ClanSteps.Field<string>(u, "_unitDefId") == "rifleman").Train();
+                Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[0][2].units.defId);
+                Assert.True(game.DataCenter.PlayerModel.GetResource("bucks") < bucks);
+                game.Sync();
+
+                // The war's stages end one after the other: the clan's result comes, and its report opens the war's end window.
+                foreach (var stage in new[] { "scout", "firstPeriod", "secondPeriod" })
                 {
-                    _server.Host.ShapeNewPlayer = null;
-                    ClanSteps.StartWar(game);
-                    Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
-
-                    // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
-                    var dialog = game.GuiManager.Show<ClanWarUnitsDialog>();
-                    dialog.Init();
-                    var tabs = ClanSteps.Field<Toggle[]>(dialog, "_tabs");
-                    dialog.TabChange(tabs[0]);
-                    ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
-                    ClanSteps.Call(game.GuiManager.TryGet<ScreenHeroSelect>(), "OnHero", 7, null);
-                    Assert.Equal(7, game.Logic.Data.self.clanWarSquads[0][2].heroId);
-
-                    // The squad's units are picked in the unit select dialog.
-                    dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
-                    dialog.TabChange(ClanSteps.Field<Toggle[]>(dialog, "_tabs")[0]);
-                    var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
-                    ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
-                    var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
-                    System.Array.Find(units, u => ClanSteps.Field<string>(u, "_unitDefId") == "rifleman").Train();
-                    Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[0][2].units.defId);
-                    Assert.True(game.DataCenter.PlayerModel.GetResource("bucks") < bucks);
-                    game.Sync();
-
-                    // The war's stages end one after the other: the clan's result comes, and its report opens the war's end window.
-                    foreach (var stage in new[] { "scout", "firstPeriod", "secondPeriod" })
-                    {
-                        _server.Host.EndClanWarStage(game.Logic.Clan.id);
-                        ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null || game.Logic.Clan.war.stage != stage);
-                    }
-                    game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
-                    Assert.Equal(game.Logic.Clan.name, ClanSteps.Field<Text>(game.GuiManager.TryGet<ClanWarEndWindow>(), "_clanName1").text);
-                    Assert.Null(game.Logic.Clan.war);
+                    _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                    ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null || game.Logic.Clan.war.stage != stage);
                 }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
+                Assert.Equal(game.Logic.Clan.name, ClanSteps.Field<Text>(game.GuiManager.TryGet<ClanWarEndWindow>(), "_clanName1").text);
+                Assert.Null(game.Logic.Clan.war);
             }
         }
 

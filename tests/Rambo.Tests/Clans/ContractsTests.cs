@@ -53,122 +53,86 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void AContractIsStartedAndSpedUpFromTheContractTable()
         {
-            _server.Host.ShapeNewPlayer = GiveEmptyAirport;
-            try
+            using (var game = ModelsGame.Start(_server, GiveEmptyAirport))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    var item = ShowContracts(game)[0];
-                    int product = game.DataCenter.PlayerModel.GetResource("product");
+                var item = ShowContracts(game)[0];
+                int product = game.DataCenter.PlayerModel.GetResource("product");
 
-                    item.OnStartClicked();
-                    Assert.Equal(ContractModel.CONTRACT_PROCESSING, item.Contract.State);
-                    Assert.Equal(product - 10, game.DataCenter.PlayerModel.GetResource("product"));
+                item.OnStartClicked();
+                Assert.Equal(ContractModel.CONTRACT_PROCESSING, item.Contract.State);
+                Assert.Equal(product - 10, game.DataCenter.PlayerModel.GetResource("product"));
 
-                    item.OnSpeedUpClicked();
-                    game.GuiManager.TryGet<SimpleDialog>().OnOk();
-                    Assert.Equal(ContractModel.CONTRACT_FINISHED, item.Contract.State);
-                    Assert.True(game.DataCenter.PlayerModel.GetResource("real") < 50);
-                    Assert.True(game.ServerTook("finishContract"));
-                    Assert.Contains("startContract", game.ServerPlayer().Commands);
-                    Assert.Contains("updateContracts", game.ServerPlayer().Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                item.OnSpeedUpClicked();
+                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                Assert.Equal(ContractModel.CONTRACT_FINISHED, item.Contract.State);
+                Assert.True(game.DataCenter.PlayerModel.GetResource("real") < 50);
+                Assert.True(game.ServerTook("finishContract"));
+                Assert.Contains("startContract", game.ServerPlayer().Commands);
+                Assert.Contains("updateContracts", game.ServerPlayer().Commands);
             }
         }
 
         [Fact]
         public void AContractFinishesWhenItsTimeIsOutAndItsRewardIsCollected()
         {
-            _server.Host.ShapeNewPlayer = GiveAirport;
-            try
+            using (var game = ModelsGame.Start(_server, GiveAirport))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    var item = ShowContracts(game)[0];
-                    item.OnStartClicked();
-                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
-                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
-                    int wood = game.DataCenter.PlayerModel.GetResource("wood");
-                    int stone = game.DataCenter.PlayerModel.GetResource("stone");
+                var item = ShowContracts(game)[0];
+                item.OnStartClicked();
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
+                game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
+                int wood = game.DataCenter.PlayerModel.GetResource("wood");
+                int stone = game.DataCenter.PlayerModel.GetResource("stone");
 
-                    item.OnCollecRewardClicked();
+                item.OnCollecRewardClicked();
 
-                    // The base reward and the optional one, as the contract holds them.
-                    Assert.Equal(wood + 100, game.DataCenter.PlayerModel.GetResource("wood"));
-                    Assert.Equal(stone + 50, game.DataCenter.PlayerModel.GetResource("stone"));
-                    Assert.True(game.ServerTook("collectContractReward"));
-                    Assert.Contains("finishContract", game.ServerPlayer().Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                // The base reward and the optional one, as the contract holds them.
+                Assert.Equal(wood + 100, game.DataCenter.PlayerModel.GetResource("wood"));
+                Assert.Equal(stone + 50, game.DataCenter.PlayerModel.GetResource("stone"));
+                Assert.True(game.ServerTook("collectContractReward"));
+                Assert.Contains("finishContract", game.ServerPlayer().Commands);
             }
         }
 
         [Fact]
         public void ARewardTheStorageCannotHoldIsKeptAsTheAirportsOverhead()
         {
-            _server.Host.ShapeNewPlayer = state =>
+            using (var game = ModelsGame.Start(_server, state =>
             {
                 GiveAirport(state);
                 // The headquarters hold 5000 wood.
                 state["self"]["player"]["resources"]["wood"] = 4960;
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    var item = ShowContracts(game)[0];
-                    item.OnStartClicked();
-                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
-                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
+                var item = ShowContracts(game)[0];
+                item.OnStartClicked();
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 600000);
+                game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_FINISHED);
 
-                    item.OnCollecRewardClicked();
+                item.OnCollecRewardClicked();
 
-                    Assert.Equal(5000, game.DataCenter.PlayerModel.GetResource("wood"));
-                    Assert.Equal(60, ((AirportModel)game.DataCenter.MapModel.AirportModel).GetOverheadResources()["wood"]);
-                    Assert.True(game.ServerTook("collectContractReward"));
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal(5000, game.DataCenter.PlayerModel.GetResource("wood"));
+                Assert.Equal(60, ((AirportModel)game.DataCenter.MapModel.AirportModel).GetOverheadResources()["wood"]);
+                Assert.True(game.ServerTook("collectContractReward"));
             }
         }
 
         [Fact]
         public void AContractIsReplacedByANewOne()
         {
-            _server.Host.ShapeNewPlayer = GiveAirport;
-            try
+            using (var game = ModelsGame.Start(_server, GiveAirport))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    var item = ShowContracts(game)[0];
-                    var slot = game.Logic.Data.self.airport.contractSlots[0];
+                var item = ShowContracts(game)[0];
+                var slot = game.Logic.Data.self.airport.contractSlots[0];
 
-                    item.OnReplaceClicked();
-                    // The replacing delay over, the slot asks for a new contract.
-                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 300000);
-                    game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_READY);
+                item.OnReplaceClicked();
+                // The replacing delay over, the slot asks for a new contract.
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 300000);
+                game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_READY);
 
-                    Assert.NotNull(slot.data);
-                    Assert.True(game.ServerTook("updateContract"));
-                    Assert.Contains("replaceContract", game.ServerPlayer().Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.NotNull(slot.data);
+                Assert.True(game.ServerTook("updateContract"));
+                Assert.Contains("replaceContract", game.ServerPlayer().Commands);
             }
         }
     }

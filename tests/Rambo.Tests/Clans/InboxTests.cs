@@ -1,6 +1,7 @@
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
 using Xunit;
@@ -20,7 +21,7 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void AnInboxMessageIsViewedAndDeletedInTheInboxWindow()
         {
-            _server.Host.ShapeNewPlayer = state => state["self"]["inboxMessages"] = new JsonObject
+            using (var game = ModelsGame.Start(_server, state => state["self"]["inboxMessages"] = new JsonObject
             {
                 ["welcome"] = new JsonObject
                 {
@@ -28,32 +29,23 @@ namespace Rambo.Tests.Clans
                     ["title"] = "inbox_welcome_title", ["description"] = "inbox_welcome_text",
                     ["localeUrl"] = _server.Host.BaseUrl + "/inbox/welcome.json"
                 }
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    game.RunUntil(() => game.DataCenter.InboxModel.HasMessages());
-                    var window = game.GuiManager.Show<InboxWindow>(Elravan.Gui.DisplayMode.Single);
-                    window.Init();
-                    var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
+                game.RunUntil(() => game.DataCenter.InboxModel.HasMessages());
+                var window = game.GuiManager.Show<InboxWindow>(Elravan.Gui.DisplayMode.Single);
+                window.Init();
+                var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
 
-                    Assert.Equal("Welcome, commander", ClanSteps.Field<Text>(window, "_title").text);
-                    Assert.True(game.Logic.Data.self.inboxMessages["welcome"].viewed);
-                    game.Sync();
-                    Assert.Contains("markInboxMessageAsViewed", server.Commands);
+                Assert.Equal("Welcome, commander", ClanSteps.Field<Text>(window, "_title").text);
+                Assert.True(game.Logic.Data.self.inboxMessages["welcome"].viewed);
+                game.Sync();
+                Assert.Contains("markInboxMessageAsViewed", server.Commands);
 
-                    window.OnDeleteClicked();
-                    game.Sync();
-                    Assert.False(game.DataCenter.InboxModel.HasMessages());
-                    Assert.Equal(string.Empty, ClanSteps.Field<Text>(window, "_title").text);
-                    Assert.Null(server.State["self"]["inboxMessages"]["welcome"]);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                window.OnDeleteClicked();
+                game.Sync();
+                Assert.False(game.DataCenter.InboxModel.HasMessages());
+                Assert.Equal(string.Empty, ClanSteps.Field<Text>(window, "_title").text);
+                Assert.Null(server.State["self"]["inboxMessages"]["welcome"]);
             }
         }
     }

@@ -22,33 +22,24 @@ namespace Rambo.Tests.Clans
         public void TheEndedSeasonsRewardIsReceivedInTheTopDialog()
         {
             // The season still runs at start (an ended one opens the top dialog over the base).
-            _server.Host.ShapeNewPlayer = TournamentTests.InSeason;
-            try
+            using (var game = ModelsGame.Start(_server, TournamentTests.InSeason))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60000);
-                    UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
-                    game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
-                    var dialog = game.GuiManager.TryGet<TopDialog>();
-                    // The dialog's tabs manager opens the tournament tab (index 0) with its callback.
-                    ClanSteps.Call(dialog, "OnTournamentClicked");
-                    var tournament = ClanSteps.Field<TopDialogTournament>(dialog, "_tournament");
-                    var finished = ClanSteps.Field<TopDialogTournamentFinished>(tournament, "_finished");
-                    Assert.Equal("10", ClanSteps.Field<UnityEngine.UI.Text>(finished, "_realAmountText").text);
-                    int real = game.DataCenter.PlayerModel.GetResource("real");
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60000);
+                UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                var dialog = game.GuiManager.TryGet<TopDialog>();
+                // The dialog's tabs manager opens the tournament tab (index 0) with its callback.
+                ClanSteps.Call(dialog, "OnTournamentClicked");
+                var tournament = ClanSteps.Field<TopDialogTournament>(dialog, "_tournament");
+                var finished = ClanSteps.Field<TopDialogTournamentFinished>(tournament, "_finished");
+                Assert.Equal("10", ClanSteps.Field<UnityEngine.UI.Text>(finished, "_realAmountText").text);
+                int real = game.DataCenter.PlayerModel.GetResource("real");
 
-                    finished.ReceiveRewardClick();
+                finished.ReceiveRewardClick();
 
-                    Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
-                    Assert.Equal(TournamentModel.TournamentState.NotStarted, game.DataCenter.Tournament.State);
-                    Assert.True(game.ServerTook("receiveTournamentReward"));
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.Equal(TournamentModel.TournamentState.NotStarted, game.DataCenter.Tournament.State);
+                Assert.True(game.ServerTook("receiveTournamentReward"));
             }
         }
     }

@@ -5,6 +5,7 @@ using Facebook.Unity;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using Xunit;
 
@@ -24,32 +25,24 @@ namespace Rambo.Tests.Gui
         [Fact]
         public void TheTaskListTakesTheRegisterRewardAndThenAFriendsLevelReward()
         {
-            _server.Host.ShapeNewPlayer = state => state["self"]["invites"]["users"] = JsonNode.Parse("{\"friend\": 1}");
-            try
+            using (var game = ModelsGame.Start(_server, state => state["self"]["invites"]["users"] = JsonNode.Parse("{\"friend\": 1}")))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    var main = game.GuiManager.TryGet<ScreenMain>();
-                    main.OnTasksButtonClick();
-                    var rewards = GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards");
-                    var real = game.DataCenter.PlayerModel.GetResource("real");
-                    Assert.Equal(2, rewards.GetCount());
+                var main = game.GuiManager.TryGet<ScreenMain>();
+                main.OnTasksButtonClick();
+                var rewards = GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards");
+                var real = game.DataCenter.PlayerModel.GetResource("real");
+                Assert.Equal(2, rewards.GetCount());
 
-                    rewards.ClaimReward();
-                    Assert.Equal(new[] { 0 }, game.Logic.Data.self.invites.claimedRewards);
-                    rewards.ClaimReward();
-                    game.Sync();
+                rewards.ClaimReward();
+                Assert.Equal(new[] { 0 }, game.Logic.Data.self.invites.claimedRewards);
+                rewards.ClaimReward();
+                game.Sync();
 
-                    Assert.Equal(2, game.Logic.Data.self.invites.users["friend"]);
-                    Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
-                    Assert.Equal(0, rewards.GetCount());
-                    var commands = GuiSteps.ServerCommands(game);
-                    Assert.Equal(new[] { "claimRegisterReward", "claimLevelReward", "openChest" }, commands.Where(c => c.StartsWith("claim") || c == "openChest"));
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal(2, game.Logic.Data.self.invites.users["friend"]);
+                Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.Equal(0, rewards.GetCount());
+                var commands = GuiSteps.ServerCommands(game);
+                Assert.Equal(new[] { "claimRegisterReward", "claimLevelReward", "openChest" }, commands.Where(c => c.StartsWith("claim") || c == "openChest"));
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
 using Xunit;
@@ -21,28 +22,20 @@ namespace Rambo.Tests.Gui
         [Fact]
         public void AnOfferIsRefusedByTheUnpaidStore()
         {
-            _server.Host.ShapeNewPlayer = state => state["self"]["offers"]["local"] =
-                JsonNode.Parse("{\"packs\": [\"starter_1\"], \"startSession\": 0, \"endTime\": 4000000000000, \"algorithms\": []}");
-            try
+            using (var game = ModelsGame.Start(_server, state => state["self"]["offers"]["local"] =
+                JsonNode.Parse("{\"packs\": [\"starter_1\"], \"startSession\": 0, \"endTime\": 4000000000000, \"algorithms\": []}")))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    game.GuiManager.TryGet<ScreenMain>().LocalOfferPressed();
-                    var offer = game.GuiManager.TryGet<OfferDialog>();
-                    offer.OnBuy();
-                    game.Sync();
-                    Assert.Equal("100", GuiSteps.Get<Text>(offer, "_realRewardText").text);
+                game.GuiManager.TryGet<ScreenMain>().LocalOfferPressed();
+                var offer = game.GuiManager.TryGet<OfferDialog>();
+                offer.OnBuy();
+                game.Sync();
+                Assert.Equal("100", GuiSteps.Get<Text>(offer, "_realRewardText").text);
 
-                    // The store's refusal closed the purchase overlay; nothing was credited and the offer stays open.
-                    Assert.Null(GuiSteps.Get<BlockingOverlay>(offer, "_overlay"));
-                    Assert.Null(game.GuiManager.TryGet<BlockingOverlay>());
-                    Assert.Equal(50, game.DataCenter.PlayerModel.GetResource("real"));
-                    Assert.NotNull(game.GuiManager.TryGet<OfferDialog>());
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                // The store's refusal closed the purchase overlay; nothing was credited and the offer stays open.
+                Assert.Null(GuiSteps.Get<BlockingOverlay>(offer, "_overlay"));
+                Assert.Null(game.GuiManager.TryGet<BlockingOverlay>());
+                Assert.Equal(50, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.NotNull(game.GuiManager.TryGet<OfferDialog>());
             }
         }
     }

@@ -13,20 +13,12 @@ namespace Rambo.Tests.Models
         /// <summary>Starts a game whose new player holds hero 1, a commando at level 0, shaped further as given.</summary>
         public static StartedGame StartWithHero(ServerFixture server, Action<JsonObject> shape = null)
         {
-            server.Host.ShapeNewPlayer = state =>
+            return ModelsGame.Start(server, state =>
             {
                 state["self"]["heroes"] = JsonNode.Parse("{\"1\": {\"heroId\": 1, \"defId\": \"commando\", \"level\": 0, \"exp\": 0, \"fusionCounter\": 0}}");
                 state["self"]["lastHeroId"] = HeroId;
                 shape?.Invoke(state);
-            };
-            try
-            {
-                return new StartedGame(server);
-            }
-            finally
-            {
-                server.Host.ShapeNewPlayer = null;
-            }
+            });
         }
 
         /// <summary>Gives the player's base a mercenary center (map item 9), where heroes are boosted and fused, and the given consumables.</summary>

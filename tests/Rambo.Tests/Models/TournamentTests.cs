@@ -30,29 +30,20 @@ namespace Rambo.Tests.Models
         [Fact]
         public void TheSeasonsEndTickBringsThePlayersPlace()
         {
-            _server.Host.ShapeNewPlayer = InSeason;
-            try
+            using (var game = ModelsGame.Start(_server, InSeason))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    var tournament = game.DataCenter.Tournament;
-                    Assert.Equal(TournamentModel.TournamentState.InProgress, tournament.State);
-                    game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60000);
-                    bool checkedEnd = false;
+                var tournament = game.DataCenter.Tournament;
+                Assert.Equal(TournamentModel.TournamentState.InProgress, tournament.State);
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60000);
+                bool checkedEnd = false;
 
-                    tournament.CheckTournamentEnd(() => checkedEnd = true);
-                    game.RunUntil(() => checkedEnd);
+                tournament.CheckTournamentEnd(() => checkedEnd = true);
+                game.RunUntil(() => checkedEnd);
 
-                    Assert.Equal(TournamentModel.TournamentState.Ended, tournament.State);
-                    var result = game.Logic.Data.self.tournament.current.result;
-                    Assert.InRange(result.position, 0, result.total - 1);
-                    Assert.Contains("tickTournamentEnd", game.ServerPlayer().Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal(TournamentModel.TournamentState.Ended, tournament.State);
+                var result = game.Logic.Data.self.tournament.current.result;
+                Assert.InRange(result.position, 0, result.total - 1);
+                Assert.Contains("tickTournamentEnd", game.ServerPlayer().Commands);
             }
         }
     }

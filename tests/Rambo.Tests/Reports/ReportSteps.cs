@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.BattleReports;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using Rambo.Tests.Views;
 using UnityEngine;
@@ -45,22 +46,14 @@ namespace Rambo.Tests.Reports
         /// </summary>
         public static StartedGame StartWithReports(ServerFixture server, params JsonNode[] reports)
         {
-            server.Host.ShapeNewPlayer = state =>
+            return ModelsGame.Start(server, state =>
             {
                 for (int i = 0; i < reports.Length; i++)
                 {
                     reports[i]["id"] = i + 1;
                     state["self"]["battleReports"][(i + 1).ToString()] = reports[i];
                 }
-            };
-            try
-            {
-                return new StartedGame(server);
-            }
-            finally
-            {
-                server.Host.ShapeNewPlayer = null;
-            }
+            });
         }
 
         /// <summary>Another player's attack on the player's base, as the player's report of it.</summary>

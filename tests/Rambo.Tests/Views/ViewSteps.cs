@@ -3,6 +3,7 @@ using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,7 +20,7 @@ namespace Rambo.Tests.Views
         /// </summary>
         public static StartedGame StartWithSquad(ServerFixture server, System.Action<JsonObject> shape = null)
         {
-            server.Host.ShapeNewPlayer = state =>
+            return ModelsGame.Start(server, state =>
             {
                 shape?.Invoke(state);
                 state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
@@ -27,15 +28,7 @@ namespace Rambo.Tests.Views
                 state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "
                     + "\"coords\": {\"x\": 12, \"y\": 26}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
                 state["map"]["lastItemId"] = 2;
-            };
-            try
-            {
-                return new StartedGame(server);
-            }
-            finally
-            {
-                server.Host.ShapeNewPlayer = null;
-            }
+            });
         }
 
         public static void Tap(Component view)

@@ -4,6 +4,7 @@ using Rambo.Views;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
 using Rambo.Tests.Server;
+using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine;
 using Xunit;
@@ -53,35 +54,26 @@ namespace Rambo.Tests.Views
             _server.Reset();
             string rival;
             _server.OpenSession(out rival);
-            _server.Host.ShapeNewPlayer = state =>
+            using (var game = ModelsGame.Start(_server, state =>
             {
                 state["self"]["globalMap"]["openCells"]["c3"] = JsonNode.Parse(
                     "{\"cellId\": \"c3\", \"playerId\": \"0\", \"playerMapId\": \"base_0\", \"name\": \"rival\", \"level\": 0, \"time\": 0}");
                 // Real players on the world map are no news to this player (no tutorial stage).
                 state["self"]["tutorialStagesDone"]["realBase0"] = true;
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    GameStateManager.OpenGlobalMap();
-                    game.RunFrames(3);
-                    ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
-                    game.RunFrames(2);
-                    Object.FindObjectOfType<GlobalItemPopup>().OnChangeEnemyClicked();
-                    game.RunUntil(() => game.DataCenter.GlobalMapModel.GetOpenCell("c3").PlayerId != "0");
-                    var cell = game.DataCenter.GlobalMapModel.GetOpenCell("c3");
+                GameStateManager.OpenGlobalMap();
+                game.RunFrames(3);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+                game.RunFrames(2);
+                Object.FindObjectOfType<GlobalItemPopup>().OnChangeEnemyClicked();
+                game.RunUntil(() => game.DataCenter.GlobalMapModel.GetOpenCell("c3").PlayerId != "0");
+                var cell = game.DataCenter.GlobalMapModel.GetOpenCell("c3");
 
-                    Assert.NotEqual(game.Logic.Data.self.userId, cell.PlayerId);
-                    Assert.Equal("base_" + cell.PlayerId, cell.PlayerMapId);
-                    game.Sync();
-                    Assert.Contains("useServiceResult", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.NotEqual(game.Logic.Data.self.userId, cell.PlayerId);
+                Assert.Equal("base_" + cell.PlayerId, cell.PlayerMapId);
+                game.Sync();
+                Assert.Contains("useServiceResult", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
     
@@ -92,29 +84,20 @@ namespace Rambo.Tests.Views
         [Fact]
         public void AHeldCellsTributeIsCollectedFromItsPickup()
         {
-            _server.Host.ShapeNewPlayer = state => state["self"]["globalMap"]["openCells"]["c3"] = new JsonObject
+            using (var game = ModelsGame.Start(_server, state => state["self"]["globalMap"]["openCells"]["c3"] = new JsonObject
             {
                 ["cellId"] = "c3", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = (string)state["self"]["primaryMap"],
                 ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 2 * 3600000
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    game.RunUntil(() => Object.FindObjectOfType<PickupView>() != null);
-                    var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
+                game.RunUntil(() => Object.FindObjectOfType<PickupView>() != null);
+                var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
 
-                    Object.FindObjectOfType<PickupView>().OnClicked();
+                Object.FindObjectOfType<PickupView>().OnClicked();
 
-                    Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
-                    game.Sync();
-                    Assert.Contains("collectTribute", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
+                game.Sync();
+                Assert.Contains("collectTribute", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
     
@@ -125,35 +108,26 @@ namespace Rambo.Tests.Views
         [Fact]
         public void AHeldMineOpensItsLocation()
         {
-            _server.Host.ShapeNewPlayer = state => state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
+            using (var game = ModelsGame.Start(_server, state => state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
             {
                 ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
                 ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
-            };
-            try
+            }))
             {
-                using (var game = new StartedGame(_server))
-                {
-                    _server.Host.ShapeNewPlayer = null;
-                    GameStateManager.OpenGlobalMap();
-                    game.RunFrames(3);
-                    ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
-                    game.RunFrames(2);
-                    var opened = false;
-                    GameStateManager.SwitchComplete += _ => opened = true;
-                    Object.FindObjectOfType<MineGlobalItemPopup>().OnBaseClicked();
-                    game.RunUntil(() => opened);
+                GameStateManager.OpenGlobalMap();
+                game.RunFrames(3);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
+                game.RunFrames(2);
+                var opened = false;
+                GameStateManager.SwitchComplete += _ => opened = true;
+                Object.FindObjectOfType<MineGlobalItemPopup>().OnBaseClicked();
+                game.RunUntil(() => opened);
 
-                    Assert.True(GameStateManager.GameState.IsOurMine);
+                Assert.True(GameStateManager.GameState.IsOurMine);
 
-                    Assert.Equal("mine_1", game.Logic.Data.map.id);
-                    Assert.Equal("m1", game.Logic.Data.map.cellId);
-                    Assert.True(game.DataCenter.LocationView.Loaded);
-                }
-            }
-            finally
-            {
-                _server.Host.ShapeNewPlayer = null;
+                Assert.Equal("mine_1", game.Logic.Data.map.id);
+                Assert.Equal("m1", game.Logic.Data.map.cellId);
+                Assert.True(game.DataCenter.LocationView.Loaded);
             }
         }
     }
