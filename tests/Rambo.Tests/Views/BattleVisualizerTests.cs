@@ -61,6 +61,8 @@ namespace Rambo.Tests.Views
                 if (!_made.TryGetValue(name, out prefab))
                 {
                     prefab = new GameObject(name);
+                    // Wired while inactive, as a prefab is loaded: an enabled view plays its idle on the animator.
+                    prefab.SetActive(false);
                     var view = prefab.AddComponent<UnitView>();
                     var animator = prefab.AddComponent<MeshAnimator>();
                     Set(animator, "_animations", new List<AnimationItem>());
@@ -72,6 +74,7 @@ namespace Rambo.Tests.Views
                     var sounds = new AudioMap();
                     Set(sounds, "_audios", new AudioDataEntry[0]);
                     Set(prefab.AddComponent<AudioData>(), "_audioMap", sounds);
+                    prefab.SetActive(true);
                     _made[name] = prefab;
                 }
                 return prefab as T;

@@ -29,6 +29,8 @@ namespace Rambo.Tests.Views
             using (var game = ViewSteps.StartWithSquad(_server))
             {
                 ViewSteps.AttackCellAndDeploy(game);
+                // The player's actions are deploy and retreat, which the screen's squad and retreat buttons give: no skill button.
+                Assert.Empty(Object.FindObjectsOfType<BattleActionButton>());
                 var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
 
                 ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
