@@ -127,6 +127,7 @@ namespace Rambo.Tests.Clans
                 var members = ClanSteps.ShowOwnClan(game);
                 System.Func<string, ClanMemberElement> row = userId => members.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == userId);
                 game.RunUntil(() => row(promotedId) != null && row(removedId) != null);
+                Assert.Equal("league_1", ClanSteps.Field<UnityEngine.UI.Image>(row(promotedId), "_league").sprite.name);
                 var roles = ClanSteps.Field<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
                 ClanSteps.Call(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
                 ClanSteps.Call(row(removedId), "OnRemove");

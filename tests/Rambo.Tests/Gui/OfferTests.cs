@@ -25,6 +25,7 @@ namespace Rambo.Tests.Gui
             using (var game = ModelsGame.Start(_server, state => state["self"]["offers"]["local"] =
                 JsonNode.Parse("{\"packs\": [\"starter_1\"], \"startSession\": 0, \"endTime\": 4000000000000, \"algorithms\": []}")))
             {
+                Assert.NotNull(game.GuiManager.TryGet<OfferDialog>()); // forced at the start of the offer's session
                 game.GuiManager.TryGet<ScreenMain>().LocalOfferPressed();
                 var offer = game.GuiManager.TryGet<OfferDialog>();
                 offer.OnBuy();

@@ -108,6 +108,7 @@ namespace Rambo.Tests.Reports
                 won.OnPreviewClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenRevengePreview>() != null);
                 Assert.Equal("base_" + rival, game.Logic.Data.map.id);
+                Assert.Equal("Go home", GuiSteps.Get<Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens.LocalScreenBackButton>(game.GuiManager.TryGet<ScreenRevengePreview>(), "_homeButton").label.text);
             }
         }
 
