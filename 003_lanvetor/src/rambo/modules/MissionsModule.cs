@@ -100,10 +100,28 @@ namespace rambo.modules
 		}
 
 		/// <summary>
-		/// Starts a mission of each type the player has none of, when its restriction is met. A
-		/// regular mission that is over is replaced once nextRegularMissionTime comes, and a new
-		/// regular mission sets that time to its own end. A mission done with (processedMissions)
-		/// comes again only if it is regular or temporary.
+		/// Whether each start condition is met: its cell captured (as a restriction's captureCell)
+		/// and the mission it names (completeMission) completed.
+		/// </summary>
+		private bool areStartConditionsMet(object conditions)
+		{
+			for (int i = 0; conditions != null && i < ((Array)conditions).length; i++)
+			{
+				object condition = ((Array)conditions).__get(i);
+				object completeMission = Reflect.field(condition, "completeMission");
+				if (!context.modules.restrictions.areRestrictionsMet(condition) || (completeMission != null
+					&& !Runtime.toBool(context.storage._get(new Array(new object[] { "self", "missions", "processedMissions", Runtime.toString(completeMission), "isCompleted" })))))
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Starts a mission of each type the player has none of, chosen by weight among the missions
+		/// of that type whose restriction and start conditions are met. A regular mission that is
+		/// over is replaced once nextRegularMissionTime comes (a new regular mission sets that time to
+		/// its own end), a finished temporary one once nextTemporaryMissionTime comes. A mission done
+		/// with (processedMissions) comes again only if it is regular or temporary.
 		/// </summary>
 		public virtual void updateMissions(double time)
 		{
@@ -111,6 +129,7 @@ namespace rambo.modules
 			if (defs == null)
 				return;
 			int level = context.modules.player.getLevel(Runtime.toInt(context.storage._get(new Array(new object[] { "self", "player", "exp" }))));
+			DynamicObject weights = new DynamicObject();
 			Array ids = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(defs);
 			for (int i = 0; i < ids.length; i++)
 			{
@@ -118,15 +137,27 @@ namespace rambo.modules
 				object def = Reflect.field(defs, id);
 				string type = Runtime.toString(Reflect.field(def, "type")) ?? id;
 				object current = context.storage._get(path(type));
-				if (current != null && type == "regular" && isOver(current, time)
-					&& Runtime.toDouble(context.storage._get(new Array(new object[] { "self", "missions", "nextRegularMissionTime" }))) <= time)
+				if (current != null && (type == "regular" ? isOver(current, time) : type == "temporary" && Runtime.toBool(Reflect.field(current, "finished")))
+					&& Runtime.toDouble(context.storage._get(new Array(new object[] { "self", "missions", type == "regular" ? "nextRegularMissionTime" : "nextTemporaryMissionTime" }))) <= time)
 				{
 					removeFinishedMission(type, time);
 					current = null;
 				}
 				bool processed = context.storage._get(new Array(new object[] { "self", "missions", "processedMissions", id })) != null;
-				if (current != null || (processed && type != "regular" && type != "temporary") || !context.modules.restrictions.areRestrictionsMet(Reflect.field(def, "restriction")))
+				if (current != null || (processed && type != "regular" && type != "temporary") || !context.modules.restrictions.areRestrictionsMet(Reflect.field(def, "restriction"))
+					|| !areStartConditionsMet(Reflect.field(def, "startConditions")))
 					continue;
+				if (Reflect.field(weights, type) == null)
+					Reflect.setField(weights, type, new DynamicObject());
+				Reflect.setField(Reflect.field(weights, type), id, Reflect.field(def, "weight"));
+			}
+			Array types = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(weights);
+			for (int i = 0; i < types.length; i++)
+			{
+				string type = Runtime.toString(types.__get(i));
+				object typeWeights = Reflect.field(weights, type);
+				string id = Runtime.toString(context.modules.random.weightedRandom(haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(typeWeights), new ContractsModule_getRandomContractType_296__Fun(typeWeights)));
+				object def = Reflect.field(defs, id);
 				Array<object> states = new Array<object>();
 				Array queue = (Array)Reflect.field(def, "queue");
 				for (int j = 0; queue != null && j < queue.length; j++)
@@ -205,6 +236,18 @@ namespace rambo.modules
 		}
 
 		/// <summary>
+		/// Marks the mission finished; a temporary mission is replaced replaceTemporaryMissionDelay
+		/// after that (nextTemporaryMissionTime).
+		/// </summary>
+		private void finish(string missionType, double time)
+		{
+			context.storage._set(path(missionType, "finished"), true);
+			if (missionType == "temporary")
+				context.storage._set(new Array(new object[] { "self", "missions", "nextTemporaryMissionTime" }),
+					time + Runtime.toDouble(context.defs._get(new Array(new object[] { "commonVariables", "replaceTemporaryMissionDelay" }))));
+		}
+
+		/// <summary>
 		/// Marks the mission finished once its end time is past. A mission still running (one that
 		/// replaced the timed-out mission whose tick asks this) is left as it is.
 		/// </summary>
@@ -215,7 +258,7 @@ namespace rambo.modules
 				throw HaxeException.wrap("No mission " + missionType);
 			if (!isOver(mission, context.commands.commandTime))
 				return;
-			context.storage._set(path(missionType, "finished"), true);
+			finish(missionType, context.commands.commandTime);
 			context.commandEvents.events.push(Event.FinishMission);
 		}
 
@@ -269,7 +312,7 @@ namespace rambo.modules
 			{
 				context.storage._set(path(missionType, "isCompleted"), true);
 				context.storage._set(path(missionType, "rewardReceived"), true);
-				context.storage._set(path(missionType, "finished"), true);
+				finish(missionType, time);
 			}
 			context.commandEvents.events.push(Event.CompleteMission(missionType));
 			return result;

@@ -64,7 +64,7 @@ namespace rambo.modules
 			if (Reflect.hasField(restriction, "captureCell"))
 			{
 				object cell = context.storage._get(new Array(new object[] { "self", "globalMap", "openCells", Runtime.toString(Reflect.field(Reflect.field(restriction, "captureCell"), "id")) }));
-				if (cell == null || !Runtime.toBool(Reflect.field(cell, "captured")))
+				if (cell == null || Reflect.field(cell, "takeoverTime") == null)
 					return "captureCell";
 			}
 			return null;
