@@ -345,6 +345,9 @@ namespace Rambo.Battle.Initialization
 			}
 			CloseLoadingScreen();
 
+			// The battle screen reads the State each frame until its close takes effect (at the frame's end): it stops before the State is released.
+			if (_screenBattle != null)
+				_screenBattle.enabled = false;
 			if (_battleVisualizer != null)
 			{
 				_battleVisualizer.BattleEnded -= OnBattleEnded;
