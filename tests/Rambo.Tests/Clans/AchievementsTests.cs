@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -28,10 +29,10 @@ namespace Rambo.Tests.Clans
                 UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenAchievementsButton();
                 var dialog = game.GuiManager.TryGet<AchievementsDialog>();
                 // The dialog selects the tab with a reward ready; its toggle calls TabChange.
-                var tab = ClanSteps.Field<AchievementTab[]>(dialog, "_tabs")[0];
-                Assert.Equal("1", ClanSteps.Field<UnityEngine.UI.Text>(tab, "_newText").text);
+                var tab = GuiSteps.Get<AchievementTab[]>(dialog, "_tabs")[0];
+                Assert.Equal("1", GuiSteps.Get<UnityEngine.UI.Text>(tab, "_newText").text);
                 dialog.TabChange(tab);
-                var item = ClanSteps.Field<List<AchievementItem>>(dialog, "_items")[0];
+                var item = GuiSteps.Get<List<AchievementItem>>(dialog, "_items")[0];
                 int real = game.DataCenter.PlayerModel.GetResource("real");
 
                 item.Click();

@@ -2,6 +2,7 @@ using Elravan.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -31,10 +32,10 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(0, game.DataCenter.ClanManager.GetResource("bucks"));
 
                 // The carrier's matchmaking panel starts the search for an enemy clan and cancels it.
-                var matchmaking = ClanSteps.Field<ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_matchmakingPanel");
+                var matchmaking = GuiSteps.Get<ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_matchmakingPanel");
                 matchmaking.YesButtonClick();
                 game.RunUntil(() => game.Logic.Clan.findingEnemy != null);
-                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_matchmaking_hint"), ClanSteps.Field<UnityEngine.UI.Text>(matchmaking, "_label").text);
+                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_matchmaking_hint"), GuiSteps.Get<UnityEngine.UI.Text>(matchmaking, "_label").text);
                 matchmaking.NoButtonClick();
                 game.RunUntil(() => game.Logic.Clan.findingEnemy == null);
                 Assert.Equal(new[] { "startClanMatchmaking", "stopClanMatchmaking" },
@@ -53,7 +54,7 @@ namespace Rambo.Tests.Clans
                 game.DataCenter.ClanManager.CreateCarrier();
                 game.RunUntil(() => game.GuiManager.TryGet<SimpleDialog>() != null);
 
-                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_unknown_logic_error"), ClanSteps.Field<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
+                Assert.Equal(Elravan.Locale.Locale.TryGet("clan_unknown_logic_error"), GuiSteps.Get<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
                 Assert.True(GameStateManager.GameState.IsOurCarrier);
             }
         }

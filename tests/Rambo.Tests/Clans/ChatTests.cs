@@ -3,6 +3,7 @@ using GameServer;
 using Rambo.Chat;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Chat;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
@@ -30,7 +31,7 @@ namespace Rambo.Tests.Clans
                 chatServer.Start();
                 var chat = game.DataCenter.Chat;
                 game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
-                var panel = ClanSteps.Field<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel");
+                var panel = GuiSteps.Get<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel");
                 game.RunUntil(() => chat.IsAuthorized);
 
                 string bobId;
@@ -47,7 +48,7 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => got.Count == 1);
                 bob.Send("spam", ChatChannel.Country);
                 game.RunUntil(() => { bob.Update(); return got.Count == 2; });
-                var text = ClanSteps.Field<Text>(panel, "_messagesText");
+                var text = GuiSteps.Get<Text>(panel, "_messagesText");
                 var name = game.Logic.Data.self.player.name;
                 Assert.Equal("<b>" + name + "</b>: hello\nBob: spam", text.text);
 

@@ -1,4 +1,5 @@
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -27,7 +28,7 @@ namespace Rambo.Tests.Clans
                 var laboratory = game.GuiManager.Show<LaboratoryWindow>(Elravan.Gui.DisplayMode.Hiding, true);
                 laboratory.Init();
                 laboratory.OnEconomyTab();
-                ClanSteps.Call(laboratory, "OnPackTap", "storage");
+                GuiSteps.Click(laboratory, "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
 
                 window.OnUpgrade();

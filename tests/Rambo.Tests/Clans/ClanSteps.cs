@@ -1,8 +1,8 @@
 using System;
-using System.Reflection;
 using haxe.root;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Models;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 
@@ -14,24 +14,6 @@ namespace Rambo.Tests.Clans
     /// </summary>
     internal static class ClanSteps
     {
-        public static T Field<T>(object owner, string name)
-        {
-            for (var type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return (T)field.GetValue(owner);
-                }
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        public static object Call(object owner, string method, params object[] args)
-        {
-            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
-        }
-
         /// <summary>
         /// The new player's base has no dock; both sides are given a restored one.
         /// </summary>
@@ -56,11 +38,11 @@ namespace Rambo.Tests.Clans
             var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.Clans.ClanDialog>(Elravan.Gui.DisplayMode.AddAbove);
             dialog.Init();
             dialog.OnAllianceClicked();
-            var create = Field<object>(dialog, "_editClan");
-            Field<Rambo.Gui.Controllers.Elements.CustomInputField>(create, "_nameField").Text = name;
+            var create = GuiSteps.Get<object>(dialog, "_editClan");
+            GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(create, "_nameField").Text = name;
             // The type dropdown lists the open type, then the closed one.
-            Call(create, "OnTypeSelected", open ? 0 : 1);
-            Call(create, "OnUpdateClicked");
+            GuiSteps.Click(create, "OnTypeSelected", open ? 0 : 1);
+            GuiSteps.Click(create, "OnUpdateClicked");
             game.RunUntil(() => game.Logic.Clan != null);
             return name;
         }
@@ -70,10 +52,10 @@ namespace Rambo.Tests.Clans
         {
             var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
             dialog.Init();
-            Call(dialog, "OnDonateTab");
-            var content = Field<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
+            GuiSteps.Click(dialog, "OnDonateTab");
+            var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
             var clanAmount = game.DataCenter.ClanManager.GetResource(resource);
-            Field<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
+            GuiSteps.Get<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
             content.OnDonate();
             game.GuiManager.TryGet<Rambo.Gui.Controllers.SimpleDialog>().OnYes();
             game.RunUntil(() => game.DataCenter.ClanManager.GetResource(resource) == clanAmount + amount);
@@ -88,7 +70,7 @@ namespace Rambo.Tests.Clans
         {
             var dialog = game.GuiManager.Show<RestoreCarrierDialog>(Elravan.Gui.DisplayMode.Dialog);
             dialog.Init();
-            Field<Rambo.Gui.Controllers.Elements.CustomInputField>(dialog, "_inputField").Text = "300";
+            GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(dialog, "_inputField").Text = "300";
             dialog.OnContributeClicked();
             game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
             dialog.OnBuyCarrierClicked();
@@ -118,7 +100,7 @@ namespace Rambo.Tests.Clans
         {
             CreateClan(game);
             RestoreCarrier(game);
-            Field<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
+            GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
             game.RunUntil(() => game.Logic.Clan.war != null);
         }
 
@@ -156,7 +138,7 @@ namespace Rambo.Tests.Clans
             var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.AddAbove);
             dialog.Init(game.Logic.Clan);
             dialog.OnMembersClicked();
-            return Field<ClanMembersContent>(dialog, "_membersContent");
+            return GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent");
         }
 
         /// <summary>Sends a batch, whose reply brings the changes of the player's clan.</summary>

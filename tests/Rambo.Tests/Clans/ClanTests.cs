@@ -3,6 +3,7 @@ using Elravan.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -46,16 +47,16 @@ namespace Rambo.Tests.Clans
                 var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
                 dialog.Init(0, false, false);
                 dialog.OnSearchClicked();
-                var search = ClanSteps.Field<object>(dialog, "_searchContent");
-                ClanSteps.Field<CustomInputField>(search, "_allianceField").Text = name;
-                ClanSteps.Call(search, "OnSearchClicked");
-                game.RunUntil(() => ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
-                var found = ClanSteps.Field<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+                var search = GuiSteps.Get<object>(dialog, "_searchContent");
+                GuiSteps.Get<CustomInputField>(search, "_allianceField").Text = name;
+                GuiSteps.Click(search, "OnSearchClicked");
+                game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
+                var found = GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
                 Assert.Equal(new[] { clanId }, found.Select(item => item.Data.id));
 
                 ((ClanElement)found[0]).OnClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
-                Assert.Equal(clanId, ClanSteps.Field<lanvetor.rambo.clanData.ClanDataBase>(game.GuiManager.TryGet<ClanInfoDialog>(), "_clan").id);
+                Assert.Equal(clanId, GuiSteps.Get<lanvetor.rambo.clanData.ClanDataBase>(game.GuiManager.TryGet<ClanInfoDialog>(), "_clan").id);
             }
         }
 
@@ -71,8 +72,8 @@ namespace Rambo.Tests.Clans
             using (var game = new StartedGame(_server))
             {
                 ClanSteps.GiveDock(game);
-                var members = ClanSteps.Field<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
-                var form = ClanSteps.Field<ClanRequestFormElement>(members, "_requestForm");
+                var members = GuiSteps.Get<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
+                var form = GuiSteps.Get<ClanRequestFormElement>(members, "_requestForm");
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
 
                 form.OnButtonClicked();
@@ -127,10 +128,10 @@ namespace Rambo.Tests.Clans
                 var members = ClanSteps.ShowOwnClan(game);
                 System.Func<string, ClanMemberElement> row = userId => members.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == userId);
                 game.RunUntil(() => row(promotedId) != null && row(removedId) != null);
-                Assert.Equal("league_1", ClanSteps.Field<UnityEngine.UI.Image>(row(promotedId), "_league").sprite.name);
-                var roles = ClanSteps.Field<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
-                ClanSteps.Call(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
-                ClanSteps.Call(row(removedId), "OnRemove");
+                Assert.Equal("league_1", GuiSteps.Get<UnityEngine.UI.Image>(row(promotedId), "_league").sprite.name);
+                var roles = GuiSteps.Get<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
+                GuiSteps.Click(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
+                GuiSteps.Click(row(removedId), "OnRemove");
                 game.GuiManager.TryGet<SimpleDialog>().OnYes();
                 game.RunUntil(() => game.Logic.Clan.members[promotedId].role == "officer" && !game.Logic.Clan.members.ContainsKey(removedId));
 
@@ -155,7 +156,7 @@ namespace Rambo.Tests.Clans
                 var dialog = game.GuiManager.Show<ClanInfoDialog>(DisplayMode.AddAbove);
                 dialog.Init(game.Logic.Clan);
                 dialog.OnSettingsClicked();
-                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 var window = game.GuiManager.TryGet<SelectClanMemberWindow>();
                 System.Func<ClanMemberElement> successor = () => window.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == successorId);
                 game.RunUntil(() => successor() != null);
@@ -166,7 +167,7 @@ namespace Rambo.Tests.Clans
 
                 dialog = game.GuiManager.TryGet<ClanInfoDialog>();
                 dialog.OnSettingsClicked();
-                ClanSteps.Call(ClanSteps.Field<object>(dialog, "_editClan"), "OnLeave");
+                GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 game.GuiManager.TryGet<SimpleDialog>().OnYes();
                 game.RunUntil(() => game.Logic.Clan == null);
 

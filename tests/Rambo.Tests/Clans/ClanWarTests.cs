@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Views;
 using Rambo.Views;
 using Rambo.Views.Behaviours;
@@ -42,19 +43,19 @@ namespace Rambo.Tests.Clans
                 // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
                 var dialog = game.GuiManager.Show<ClanWarUnitsDialog>();
                 dialog.Init();
-                var tabs = ClanSteps.Field<Toggle[]>(dialog, "_tabs");
+                var tabs = GuiSteps.Get<Toggle[]>(dialog, "_tabs");
                 dialog.TabChange(tabs[0]);
-                ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
-                ClanSteps.Call(game.GuiManager.TryGet<ScreenHeroSelect>(), "OnHero", 7, null);
+                GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
+                GuiSteps.Click(game.GuiManager.TryGet<ScreenHeroSelect>(), "OnHero", 7, null);
                 Assert.Equal(7, game.Logic.Data.self.clanWarSquads[0][2].heroId);
 
                 // The squad's units are picked in the unit select dialog.
                 dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
-                dialog.TabChange(ClanSteps.Field<Toggle[]>(dialog, "_tabs")[0]);
+                dialog.TabChange(GuiSteps.Get<Toggle[]>(dialog, "_tabs")[0]);
                 var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
-                ClanSteps.Field<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
+                GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
                 var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
-                System.Array.Find(units, u => ClanSteps.Field<string>(u, "_unitDefId") == "rifleman").Train();
+                System.Array.Find(units, u => GuiSteps.Get<string>(u, "_unitDefId") == "rifleman").Train();
                 Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[0][2].units.defId);
                 Assert.True(game.DataCenter.PlayerModel.GetResource("bucks") < bucks);
                 game.Sync();
@@ -66,7 +67,7 @@ namespace Rambo.Tests.Clans
                     ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null || game.Logic.Clan.war.stage != stage);
                 }
                 game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
-                Assert.Equal(game.Logic.Clan.name, ClanSteps.Field<Text>(game.GuiManager.TryGet<ClanWarEndWindow>(), "_clanName1").text);
+                Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(game.GuiManager.TryGet<ClanWarEndWindow>(), "_clanName1").text);
                 Assert.Null(game.Logic.Clan.war);
             }
         }
@@ -81,12 +82,12 @@ namespace Rambo.Tests.Clans
 
                 ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<DeployTransportView>().Single());
                 game.RunFrames(2);
-                ClanSteps.Field<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_Info").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                GuiSteps.Get<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_Info").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
 
                 var dialog = game.GuiManager.TryGet<DeployTransportDialog>();
                 Assert.NotNull(dialog);
                 // The war's scout stage leaves each member one transport (clan.war.stages in defs.json).
-                Assert.Equal("1", ClanSteps.Field<Text>(dialog, "_availableValue").text);
+                Assert.Equal("1", GuiSteps.Get<Text>(dialog, "_availableValue").text);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Models;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -47,7 +48,7 @@ namespace Rambo.Tests.Clans
         {
             var screen = game.GuiManager.Show<ScreenContracts>();
             screen.Init(game.DataCenter.MapModel.AirportModel as AirportModel);
-            return ClanSteps.Field<List<ContractItem>>(screen, "_items");
+            return GuiSteps.Get<List<ContractItem>>(screen, "_items");
         }
 
         [Fact]

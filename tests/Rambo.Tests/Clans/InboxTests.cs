@@ -1,5 +1,6 @@
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Models;
 using Rambo.Tests.Start;
@@ -36,7 +37,7 @@ namespace Rambo.Tests.Clans
                 window.Init();
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
 
-                Assert.Equal("Welcome, commander", ClanSteps.Field<Text>(window, "_title").text);
+                Assert.Equal("Welcome, commander", GuiSteps.Get<Text>(window, "_title").text);
                 Assert.True(game.Logic.Data.self.inboxMessages["welcome"].viewed);
                 game.Sync();
                 Assert.Contains("markInboxMessageAsViewed", server.Commands);
@@ -44,7 +45,7 @@ namespace Rambo.Tests.Clans
                 window.OnDeleteClicked();
                 game.Sync();
                 Assert.False(game.DataCenter.InboxModel.HasMessages());
-                Assert.Equal(string.Empty, ClanSteps.Field<Text>(window, "_title").text);
+                Assert.Equal(string.Empty, GuiSteps.Get<Text>(window, "_title").text);
                 Assert.Null(server.State["self"]["inboxMessages"]["welcome"]);
             }
         }

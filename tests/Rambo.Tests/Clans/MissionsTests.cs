@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -21,8 +22,8 @@ namespace Rambo.Tests.Clans
 
         private static MissionElement Mission(StartedGame game, string type)
         {
-            var mediator = ClanSteps.Field<MissionsMediator>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_missions");
-            var elements = ClanSteps.Field<Dictionary<string, MissionElement>>(mediator, "_elements");
+            var mediator = GuiSteps.Get<MissionsMediator>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_missions");
+            var elements = GuiSteps.Get<Dictionary<string, MissionElement>>(mediator, "_elements");
             game.RunUntil(() => elements.ContainsKey(type));
             return elements[type];
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -25,12 +26,12 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
                 // The dialog's tabs manager opens the top tab (index 1) with its callback.
-                ClanSteps.Field<Rambo.Gui.DialogTabsManager>(dialog, "_tabsManager").Init(1);
-                ClanSteps.Call(dialog, "OnTopClicked");
-                var list = ClanSteps.Field<RatingList>(dialog, "_ratingBlock");
-                game.RunUntil(() => ClanSteps.Field<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel") != null);
+                GuiSteps.Get<Rambo.Gui.DialogTabsManager>(dialog, "_tabsManager").Init(1);
+                GuiSteps.Click(dialog, "OnTopClicked");
+                var list = GuiSteps.Get<RatingList>(dialog, "_ratingBlock");
+                game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel") != null);
 
-                var top = ClanSteps.Field<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel").Items.Select(item => item.Data).ToList();
+                var top = GuiSteps.Get<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel").Items.Select(item => item.Data).ToList();
                 Assert.Contains(top, entry => entry.PlayerData.UserId == game.Logic.Data.self.userId);
                 Assert.Equal(Enumerable.Range(1, top.Count), top.Select(entry => entry.Place));
             }

@@ -1,6 +1,7 @@
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.TopDialogElements;
 using Rambo.Models;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -29,10 +30,10 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
                 // The dialog's tabs manager opens the tournament tab (index 0) with its callback.
-                ClanSteps.Call(dialog, "OnTournamentClicked");
-                var tournament = ClanSteps.Field<TopDialogTournament>(dialog, "_tournament");
-                var finished = ClanSteps.Field<TopDialogTournamentFinished>(tournament, "_finished");
-                Assert.Equal("10", ClanSteps.Field<UnityEngine.UI.Text>(finished, "_realAmountText").text);
+                GuiSteps.Click(dialog, "OnTournamentClicked");
+                var tournament = GuiSteps.Get<TopDialogTournament>(dialog, "_tournament");
+                var finished = GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished");
+                Assert.Equal("10", GuiSteps.Get<UnityEngine.UI.Text>(finished, "_realAmountText").text);
                 int real = game.DataCenter.PlayerModel.GetResource("real");
 
                 finished.ReceiveRewardClick();

@@ -1,6 +1,7 @@
 using System;
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
@@ -25,7 +26,7 @@ namespace Rambo.Tests.Models
             using (var game = new StartedGame(_server))
             {
                 var inbox = game.DataCenter.InboxModel;
-                var button = Rambo.Tests.Clans.ClanSteps.Field<Button>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_inboxButton");
+                var button = GuiSteps.Get<Button>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_inboxButton");
                 Assert.False(button.interactable);
                 long now = game.Logic.TimeProvider.GetTime();
                 // The server's inbox service brings a message with the next batch's reply.
