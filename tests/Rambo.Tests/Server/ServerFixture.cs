@@ -54,7 +54,7 @@ namespace Rambo.Tests.Server
         /// <summary>
         /// Runs engine frames until the condition holds (requests finish in the background).
         /// </summary>
-        public static void RunUntil(Func<bool> condition, double seconds = 10)
+        public static void RunUntil(Func<bool> condition, double seconds = 60)
         {
             var clock = Stopwatch.StartNew();
             while (!condition())

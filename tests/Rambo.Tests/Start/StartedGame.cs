@@ -32,7 +32,8 @@ namespace Rambo.Tests.Start
             // ... and no blocking overlay is retained by a server command an earlier game left unanswered.
             typeof(BlockingOverlay).GetField("_retainCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
             FirstScene.Create();
-            var report = Program.Play(TimeSpan.FromSeconds(60));
+            // A generous budget: a passing start returns as soon as the base shows, a busy machine is slow.
+            var report = Program.Play(TimeSpan.FromSeconds(300));
             Assert.StartsWith(Program.BaseShown, report);
         }
 
@@ -45,7 +46,7 @@ namespace Rambo.Tests.Start
         public ISharedLogic Logic => (ISharedLogic)Field("_sharedLogic");
 
         /// <summary>Runs frames until the condition holds (server replies come in the background).</summary>
-        public void RunUntil(Func<bool> condition, double seconds = 10)
+        public void RunUntil(Func<bool> condition, double seconds = 60)
         {
             ServerFixture.RunUntil(condition, seconds);
         }

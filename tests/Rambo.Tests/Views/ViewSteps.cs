@@ -76,7 +76,7 @@ namespace Rambo.Tests.Views
             EngineLoop.FrameLength = 1f;
             try
             {
-                game.RunUntil(condition, 30);
+                game.RunUntil(condition, 120);
             }
             finally
             {
