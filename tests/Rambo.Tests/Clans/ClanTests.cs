@@ -46,7 +46,6 @@ namespace Rambo.Tests.Clans
             {
                 var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
                 dialog.Init(0, false, false);
-                dialog.OnSearchClicked();
                 var search = GuiSteps.Get<object>(dialog, "_searchContent");
                 GuiSteps.Get<CustomInputField>(search, "_allianceField").Text = name;
                 GuiSteps.Click(search, "OnSearchClicked");
@@ -56,7 +55,11 @@ namespace Rambo.Tests.Clans
 
                 ((ClanElement)found[0]).OnClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
-                Assert.Equal(clanId, GuiSteps.Get<lanvetor.rambo.clanData.ClanDataBase>(game.GuiManager.TryGet<ClanInfoDialog>(), "_clan").id);
+                var info = game.GuiManager.TryGet<ClanInfoDialog>();
+                Assert.Equal(clanId, GuiSteps.Get<lanvetor.rambo.clanData.ClanDataBase>(info, "_clan").id);
+                // Not his clan: its settings tab stays shut.
+                GuiSteps.Tab(info, 2);
+                Assert.Equal(0, GuiSteps.Get<Rambo.Gui.DialogTabsManager>(info, "_tabsManager").SelectedTab);
             }
         }
 
@@ -155,6 +158,8 @@ namespace Rambo.Tests.Clans
 
                 var dialog = game.GuiManager.Show<ClanInfoDialog>(DisplayMode.AddAbove);
                 dialog.Init(game.Logic.Clan);
+                // The dialog opens on its members tab; the player sees both members before turning to the settings.
+                game.RunUntil(() => GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent").GetComponentsInChildren<ClanMemberElement>(true).Count(r => r.Data != null) == 2);
                 dialog.OnSettingsClicked();
                 GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 var window = game.GuiManager.TryGet<SelectClanMemberWindow>();

@@ -262,6 +262,12 @@ namespace Rambo.Gui.Controllers.Clans
         /// </summary>
         private void LoadMembers(bool forceUpdate)
         {
+            // A load still running is stopped first: its late result would rebuild the list over
+            // this one, or run after CleanUp on a closed dialog.
+            if (_taskQueue != null)
+            {
+                _taskQueue.StopImmediately();
+            }
             _taskQueue = _playerInfoManager.GetClanMemberTop<ClanMember, ClanMemberData>(_clan.id, _clan.members, forceUpdate, delegate (PlayerGameData data, ClanMember clanMember)
             {
                 return new ClanMemberData(data, ClanMemberRole.Create(clanMember));
