@@ -15,7 +15,21 @@ namespace UnityEngine.UI
 			set { _color = value; }
 		}
 
-		public virtual Material material { get; set; }
+		private static Material _defaultGraphicMaterial;
+		private Material _material;
+
+		/// <summary>Unset (or set to null), the shared default UI material, as in Unity.</summary>
+		public virtual Material material
+		{
+			get { return _material ?? defaultMaterial; }
+			set { _material = value; }
+		}
+
+		public virtual Material defaultMaterial
+		{
+			get { return _defaultGraphicMaterial ?? (_defaultGraphicMaterial = new Material((Shader)null) { name = "Default UI Material" }); }
+		}
+
 		public bool raycastTarget { get; set; } = true;
 
 		public RectTransform rectTransform

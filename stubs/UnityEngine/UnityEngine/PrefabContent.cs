@@ -4,8 +4,10 @@
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
 // names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
-// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}; the children a component finds by
-// name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
+// serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}} (an enum field by its member's
+// name: {"name": "ConsumableTab", "_kind": "Consumable"}); the children a component finds by
+// name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}; a field wired to a child the prefab holds under
+// another field, by its name: {"ClanInfoDialog": {"_settingsTab": ["SettingsTab"]}}.
 // A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):
 // {"TrainingDialog._tabsManager": {"_tabs": [{"name": "Tab0", "type": "...TrainingDialogTab"}], "_callbacks": [{"_method": "..."}]}};
 // a plain entry's [SerializeField] strings are read too, and its unset object references point at the owner.

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using Elravan.Gui;
 using GameServer;
 using Rambo.Chat;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Chat;
+using Rambo.Gui.Controllers.Clans;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -22,17 +24,22 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void TheChatPanelShowsSentLinesAndHidesABlockedUserUntilUnblockedAndAComplaintBansHim()
+        public void TheChatWindowSendsAndShowsLinesOnTheClanAndCountryChannelsAndHidesABlockedUserUntilUnblockedAndAComplaintBansHim()
         {
             // The chat server of the game's config (main.json: 127.0.0.1:8086).
             using (var chatServer = new ChatServerHost(_server.Host, 8086) { ComplaintsToBan = 1 })
             using (var game = new StartedGame(_server))
             {
+                ClanSteps.CreateClan(game);
                 chatServer.Start();
                 var chat = game.DataCenter.Chat;
-                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
-                var panel = GuiSteps.Get<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel");
+                // As the HUD chat panel's open button opens the window: on the clan channel for a clan's member.
+                var window = game.GuiManager.Show<ChatWindow>(DisplayMode.AddAbove);
+                window.Init();
                 game.RunUntil(() => chat.IsAuthorized);
+                Say(window, "hi clan");
+                game.RunUntil(() => Lines(window).Count == 1);
+                Assert.Equal(new[] { "hi clan" }, Lines(window));
 
                 string bobId;
                 _server.OpenSession(out bobId);
@@ -44,13 +51,12 @@ namespace Rambo.Tests.Clans
 
                 var got = new List<ChatMessage>();
                 chat.OnMessageRecieved += (channel, message) => got.Add(message);
-                chat.Send("hello", ChatChannel.Country);
+                GuiSteps.Tab(window, 0);
+                Say(window, "hello");
                 game.RunUntil(() => got.Count == 1);
                 bob.Send("spam", ChatChannel.Country);
                 game.RunUntil(() => { bob.Update(); return got.Count == 2; });
-                var text = GuiSteps.Get<Text>(panel, "_messagesText");
-                var name = game.Logic.Data.self.player.name;
-                Assert.Equal("<b>" + name + "</b>: hello\nBob: spam", text.text);
+                Assert.Equal(new[] { "hello", "spam" }, Lines(window));
 
                 var spam = got.Find(message => message.UserId == bobId);
                 chat.BlockUser(spam);
@@ -64,6 +70,19 @@ namespace Rambo.Tests.Clans
                 bob.Disconnect();
                 chat.Disconnect();
             }
+        }
+
+        /// <summary>Types the line in the window's input and taps Send.</summary>
+        private static void Say(ChatWindow window, string line)
+        {
+            GuiSteps.Get<InputField>(window, "_sendMessageText").text = line;
+            window.OnSend();
+        }
+
+        /// <summary>The lines the window shows.</summary>
+        private static List<string> Lines(ChatWindow window)
+        {
+            return GuiSteps.Get<List<ChatWindowMessage>>(window, "_messages").ConvertAll(m => GuiSteps.Get<Text>(m, "_text").text);
         }
     }
 }

@@ -27,7 +27,6 @@ namespace Rambo.Tests.Clans
                 // The club's laboratory button opens the perk trees; a pack tapped there opens its window.
                 var laboratory = game.GuiManager.Show<LaboratoryWindow>(Elravan.Gui.DisplayMode.Hiding, true);
                 laboratory.Init();
-                laboratory.OnEconomyTab();
                 GuiSteps.Click(laboratory, "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
 

@@ -37,7 +37,7 @@ namespace Rambo.Tests.Clans
             GiveDock(game);
             var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.Clans.ClanDialog>(Elravan.Gui.DisplayMode.AddAbove);
             dialog.Init();
-            dialog.OnAllianceClicked();
+            GuiSteps.Tab(dialog, 1);
             var create = GuiSteps.Get<object>(dialog, "_editClan");
             GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(create, "_nameField").Text = name;
             // The type dropdown lists the open type, then the closed one.
@@ -52,7 +52,6 @@ namespace Rambo.Tests.Clans
         {
             var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
             dialog.Init();
-            GuiSteps.Click(dialog, "OnDonateTab");
             var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
             var clanAmount = game.DataCenter.ClanManager.GetResource(resource);
             GuiSteps.Get<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
@@ -114,7 +113,6 @@ namespace Rambo.Tests.Clans
             game.RunUntil(() => info != null);
             var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.Fullscreen);
             dialog.Init(info.clanData);
-            dialog.OnMembersClicked();
             return dialog;
         }
 
@@ -137,7 +135,6 @@ namespace Rambo.Tests.Clans
         {
             var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.AddAbove);
             dialog.Init(game.Logic.Clan);
-            dialog.OnMembersClicked();
             return GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent");
         }
 

@@ -1,5 +1,9 @@
 using System.Linq;
+using Assets.Scripts.Rambo.Social;
+using Rambo.Gui;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Clans;
+using Rambo.Gui.Controllers.TopDialogElements;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -18,22 +22,39 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void TheWorldTopListsThePlayer()
+        public void TheTopDialogsFourTabsShowTheirListsAndItClosesCleanly()
         {
             using (var game = new StartedGame(_server))
             {
+                var clan = ClanSteps.CreateClan(game);
+                // As the HUD's top button opens it.
                 TopDialog.Show(game.DataCenter, game.GuiManager);
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
-                // The dialog's tabs manager opens the top tab (index 1) with its callback.
-                GuiSteps.Get<Rambo.Gui.DialogTabsManager>(dialog, "_tabsManager").Init(1);
-                GuiSteps.Click(dialog, "OnTopClicked");
-                var list = GuiSteps.Get<RatingList>(dialog, "_ratingBlock");
-                game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel") != null);
+                // It opens on the tournament tab.
+                Assert.True(GuiSteps.Get<TopDialogTournament>(dialog, "_tournament").gameObject.activeSelf);
 
-                var top = GuiSteps.Get<Rambo.Gui.Carousel<Assets.Scripts.Rambo.Social.TopPlayerGameData>>(list, "_carousel").Items.Select(item => item.Data).ToList();
-                Assert.Contains(top, entry => entry.PlayerData.UserId == game.Logic.Data.self.userId);
-                Assert.Equal(Enumerable.Range(1, top.Count), top.Select(entry => entry.Place));
+                GuiSteps.Tab(dialog, 1);
+                var list = GuiSteps.Get<RatingList>(dialog, "_ratingBlock");
+                System.Func<System.Collections.Generic.List<TopPlayerGameData>> players = () => GuiSteps.Get<Carousel<TopPlayerGameData>>(list, "_carousel")?.Items.Select(item => item.Data).ToList();
+                game.RunUntil(() => players() != null);
+                Assert.Contains(players(), entry => entry.PlayerData.UserId == game.Logic.Data.self.userId);
+                Assert.Equal(Enumerable.Range(1, players().Count), players().Select(entry => entry.Place));
+
+                // A player signed in nowhere is asked to sign in for his friends' list.
+                GuiSteps.Tab(dialog, 2);
+                Assert.True(list._disconnectedBlock.gameObject.activeSelf);
+
+                GuiSteps.Tab(dialog, 3);
+                var clans = GuiSteps.Get<ClansRatingList>(dialog, "_clansRatingBlock");
+                game.RunUntil(() => GuiSteps.Get<Carousel<TopClanData>>(clans, "_carousel") != null);
+                Assert.Contains(GuiSteps.Get<Carousel<TopClanData>>(clans, "_carousel").Items, item => item.Data.ClanData.name == clan);
+                Assert.False(list.gameObject.activeSelf);
+
+                GuiSteps.Tab(dialog, 0);
+                dialog.Close();
+                game.RunFrames(2);
+                Assert.Null(game.GuiManager.TryGet<TopDialog>());
             }
         }
     }

@@ -29,8 +29,7 @@ namespace Rambo.Tests.Clans
                 UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
-                // The dialog's tabs manager opens the tournament tab (index 0) with its callback.
-                GuiSteps.Click(dialog, "OnTournamentClicked");
+                // It opens on the tournament tab.
                 var tournament = GuiSteps.Get<TopDialogTournament>(dialog, "_tournament");
                 var finished = GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished");
                 Assert.Equal("10", GuiSteps.Get<UnityEngine.UI.Text>(finished, "_realAmountText").text);

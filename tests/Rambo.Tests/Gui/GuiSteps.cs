@@ -28,6 +28,12 @@ namespace Rambo.Tests.Gui
             return game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Commands;
         }
 
+        /// <summary>Taps the screen's tab at index: its button selects it and runs the handler its prefab wires to it.</summary>
+        public static void Tab(object screen, int index)
+        {
+            Get<Rambo.Gui.DialogTabsManager>(screen, "_tabsManager").Tabs[index].Button.onClick.Invoke();
+        }
+
         /// <summary>Runs a screen's [EventHandler] method, as the button or tab wired to it in the prefab does.</summary>
         public static void Click(object screen, string handler, params object[] args)
         {

@@ -31,26 +31,28 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void ABoostConsumableIsSoldForItsPrice()
+        public void ABoostConsumableIsSoldFromTheHeroScreensConsumableTab()
         {
-            using (var game = new StartedGame(_server))
+            // One small boost, as the black market sells it.
+            using (var game = ModelsGame.Start(_server, state => state["self"]["heroBoostConsumables"] = System.Text.Json.Nodes.JsonNode.Parse("{\"smallBoost\": 1}")))
             {
-                // One small boost, bought on the black market for 100 bucks.
-                var market = game.GuiManager.Show<BlackMarketDialog>();
-                market.Init();
-                Assert.Single(GuiSteps.Get<List<BlackMarketElement>>(market, "_items")).OnClicked();
-                game.GuiManager.TryGet<SimpleDialog>().OnYes();
-                game.Sync();
-
-                // As the hero screen's consumable tab opens it.
-                var dialog = game.GuiManager.Show<SellConsumableDialog>(DisplayMode.Popup);
-                dialog.Init("smallBoost");
-                dialog.OnSellClicked();
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                var screen = game.GuiManager.TryGet<ScreenHeroSelect>();
+                var tab = GuiSteps.Get<HeroSelectTab[]>(screen, "_tabs").Single(t => t.Kind == HeroSelectTabKind.Consumable);
+                tab.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+                GuiSteps.Click(screen, "TabChanged", tab);
+                var boost = GuiSteps.Get<List<MarketElementBase>>(screen, "_elements").OfType<HeroBoostConsumableElement>().Single(e => e.name == "smallBoost");
+                boost.OnClicked();
+                // Its dialog offers the mercenary lab or the sale.
+                game.GuiManager.TryGet<SimpleDialog>().OnNo();
+                game.GuiManager.TryGet<SellConsumableDialog>().OnSellClicked();
                 game.Sync();
 
                 Assert.Null(game.GuiManager.TryGet<SellConsumableDialog>());
-                Assert.Equal(910, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.Equal(bucks + 10, game.DataCenter.PlayerModel.GetResource("bucks"));
                 Assert.Equal(0, game.Logic.Data.self.heroBoostConsumables.ContainsKey("smallBoost") ? game.Logic.Data.self.heroBoostConsumables["smallBoost"] : 0);
+                Assert.True(GuiSteps.Get<GameObject>(screen, "_noItemsContent").activeSelf);
             }
         }
 

@@ -23,7 +23,6 @@ namespace Rambo.Tests.Gui
         {
             game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
             var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
-            GuiSteps.Click(market, "OnPremiumClicked");
             var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
             return items.OfType<PremiumElement>().Single(e => e.name == name);
         }

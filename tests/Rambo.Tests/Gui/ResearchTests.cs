@@ -46,7 +46,6 @@ namespace Rambo.Tests.Gui
                     game.RunFrames(2);
                     Press("Button_Research");
                     var research = game.GuiManager.TryGet<ResearchDialog>();
-                    GuiSteps.Click(research, "OnUnitsSelected");
                     GuiSteps.Get<List<ResearchElement>>(research, "_upgradeItems")
                         .Single(e => GuiSteps.Get<ResearchItemHandler>(e, "_handler").DefId == "rifleman").OnUpgradeClick();
                     var item = game.GuiManager.TryGet<ResearchItemUpgradeDialog>();

@@ -22,15 +22,19 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void TheEconomyTabListsTheSawmillAndBuyingItStartsItsPlacement()
+        public void TheShopsTabsListTheirItemsAndTheSawmillIsBoughtFromTheEconomyTab()
         {
             using (var game = new StartedGame(_server))
             {
+                // The shop opens on its premium tab; the player turns to the defense and economy tabs.
                 game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
                 var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
-                GuiSteps.Click(market, "OnEconomyClicked");
-
                 var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
+                Assert.Contains(items, e => e is PremiumElement && e.name == "free_chest");
+                GuiSteps.Tab(market, 1);
+                Assert.Equal("trainingGround", Assert.Single(items.OfType<MarketItemElement>()).DefId);
+                GuiSteps.Tab(market, 0);
+
                 var sawmill = Assert.Single(items.OfType<MarketItemElement>());
                 Assert.Equal("woodGenerator", sawmill.DefId);
 

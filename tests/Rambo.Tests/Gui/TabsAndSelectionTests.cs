@@ -2,32 +2,19 @@ using System.Collections.Generic;
 using System.Reflection;
 using Rambo.Gui;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Data;
 using UnityEngine;
 using Xunit;
 
 namespace Rambo.Tests.Gui
 {
     /// <summary>
-    /// The pieces the dialogs are built from, set up as their prefabs would set them: the tabs
-    /// manager calling the dialog's [EventHandler] methods, selection groups, and the clips that
-    /// open and close windows.
+    /// The pieces the dialogs are built from, set up as their prefabs would set them: selection
+    /// groups and the clips that open and close windows (the tabs are played on the screens that
+    /// carry them).
     /// </summary>
     [Collection("Engine")]
     public class TabsAndSelectionTests
     {
-        private class TabsDialog : MonoBehaviour
-        {
-            public DialogTabsManager Tabs;
-            public readonly List<string> Calls = new List<string>();
-
-            [EventHandler]
-            private void OnFirstTab() { Calls.Add("first:" + Tabs.SelectedTab); }
-
-            [EventHandler]
-            private void OnSecondTab() { Calls.Add("second:" + Tabs.SelectedTab); }
-        }
-
         public TabsAndSelectionTests()
         {
             EngineLoop.Clear();
@@ -41,42 +28,6 @@ namespace Rambo.Tests.Gui
         private static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
-        private static ActionEntry Handler(Object target, string method)
-        {
-            var entry = new ActionEntry();
-            Set(entry, "_target", target);
-            Set(entry, "_method", method);
-            return entry;
-        }
-
-        [Fact]
-        public void TabsRunTheSelectedTabsHandlerAndIgnoreDisabledTabs()
-        {
-            var root = Blank("TabsDialog");
-            root.SetActive(false);
-            var dialog = root.AddComponent<TabsDialog>();
-            var first = Blank("FirstTab").AddComponent<DialogTab>();
-            var second = Blank("SecondTab").AddComponent<DialogTab>();
-            dialog.Tabs = root.AddComponent<DialogTabsManager>();
-            Set(dialog.Tabs, "_tabs", new[] { first, second });
-            Set(dialog.Tabs, "_callbacks", new[] { Handler(dialog, "OnFirstTab"), Handler(dialog, "OnSecondTab") });
-            root.SetActive(true);
-
-            dialog.Tabs.Init(1);
-            Assert.Equal(new[] { "second:1" }, dialog.Calls);
-            Assert.True(second.Selected);
-            Assert.False(first.Selected);
-
-            first.Button.onClick.Invoke();
-            Assert.Equal(new[] { "second:1", "first:0" }, dialog.Calls);
-            Assert.False(second.Selected);
-
-            second.Enabled = false;
-            dialog.Tabs.OnTabSelected(second.gameObject);
-            Assert.Equal(0, dialog.Tabs.SelectedTab);
-            Assert.Equal(2, dialog.Calls.Count);
         }
 
         [Fact]
