@@ -133,7 +133,6 @@ namespace GameServer
                 connection.Name = Text(message, "name") ?? player.Name;
                 connection.Country = Text(message, "country");
                 connection.MapId = Text(message, "mapId");
-                connection.ClanId = Text(message, "clanId");
                 lock (_sync)
                 {
                     _connections.Add(connection);
@@ -168,12 +167,14 @@ namespace GameServer
                     from.Send(Error("banned", ((long)(until - DateTime.UtcNow).TotalMilliseconds).ToString()));
                     return;
                 }
-                if (channel == "Clan" && from.ClanId == null)
+                // The clan is the poster's as the game server knows it now (one joined since sign-in too).
+                var clanId = _game.ClanOf(from.UserId);
+                if (channel == "Clan" && clanId == null)
                 {
                     from.Send(Error("noClan", "not in a clan"));
                     return;
                 }
-                receivers = _connections.Where(c => channel == "Clan" ? c.ClanId == from.ClanId : c.Country == from.Country).ToList();
+                receivers = _connections.Where(c => channel == "Clan" ? _game.ClanOf(c.UserId) == clanId : c.Country == from.Country).ToList();
                 var sent = new JsonObject
                 {
                     ["type"] = "message",
@@ -184,7 +185,7 @@ namespace GameServer
                         ["userId"] = from.UserId,
                         ["name"] = from.Name,
                         ["mapId"] = from.MapId,
-                        ["clanId"] = from.ClanId,
+                        ["clanId"] = clanId,
                         ["text"] = text,
                         ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
                     }
@@ -242,7 +243,6 @@ namespace GameServer
             public string Name;
             public string Country;
             public string MapId;
-            public string ClanId;
 
             public void Send(JsonObject message)
             {

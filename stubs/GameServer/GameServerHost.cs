@@ -97,6 +97,15 @@ namespace GameServer
             }
         }
 
+        /// <summary>The id of the clan whose members hold the player, or null.</summary>
+        public string ClanOf(string userId)
+        {
+            lock (_sync)
+            {
+                return _clans.Values.Where(c => c["members"]?[userId] != null).Select(c => (string)c["id"]).FirstOrDefault();
+            }
+        }
+
         /// <summary>
         /// Another member's operation holds the player's clan: the player's next server commands
         /// (as many as given) find it locked.

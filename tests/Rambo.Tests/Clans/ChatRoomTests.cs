@@ -30,12 +30,12 @@ namespace Rambo.Tests.Clans
             _chat.Dispose();
         }
 
-        private ChatRoom SignIn(string name, out string userId, string clanId = null)
+        private ChatRoom SignIn(string name, out string userId)
         {
             _server.OpenSession(out userId);
             var room = new ChatRoom();
             _rooms.Add(room);
-            room.Connect("127.0.0.1", _chat.Port, name, _server.Host.GetPlayer(userId).SessionId, "RU", userId, "map-" + userId, clanId);
+            room.Connect("127.0.0.1", _chat.Port, name, _server.Host.GetPlayer(userId).SessionId, "RU", userId, "map-" + userId, null);
             ServerFixture.RunUntil(() => { room.Update(); return room.IsAuthorized; });
             return room;
         }
@@ -44,14 +44,13 @@ namespace Rambo.Tests.Clans
         public void AMessageReachesTheCountryButNotTheClanOfAnother()
         {
             string aliceId, bobId;
-            var alice = SignIn("Alice", out aliceId, "clan1");
+            var alice = SignIn("Alice", out aliceId);
             var bob = SignIn("Bob", out bobId);
             var bobGot = new List<ChatMessage>();
             bob.OnMessage += (channel, message) => bobGot.Add(message);
             string aliceError = null;
             alice.OnError += (code, text) => aliceError = code;
 
-            alice.Send("to clan", ChatChannel.Clan);
             alice.Send("hello", ChatChannel.Country);
             bob.Send("no clan", ChatChannel.Clan);
             string bobError = null;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GameServer;
 using Rambo.Chat;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Chat;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
@@ -62,6 +63,42 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => { bob.Update(); return bobError != null; });
                 Assert.Equal("banned", bobError);
                 bob.Disconnect();
+                chat.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void APlayerWhoJoinsAClanPostsOnItsChannelAtOnce()
+        {
+            string clanId;
+            using (var founder = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(founder);
+                clanId = founder.Logic.Clan.id;
+            }
+            using (var chatServer = new ChatServerHost(_server.Host, 8086))
+            using (var game = new StartedGame(_server))
+            {
+                chatServer.Start();
+                var chat = game.DataCenter.Chat;
+                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
+                game.RunUntil(() => chat.IsAuthorized);
+                ClanSteps.GiveDock(game);
+                var info = ClanSteps.ShowClan(game, clanId);
+                GuiSteps.Get<ClanRequestFormElement>(GuiSteps.Get<ClanMembersContent>(info, "_membersContent"), "_requestForm").OnButtonClicked();
+                game.RunUntil(() => game.Logic.Clan != null);
+                // Back on the base as the game returns to it; its chat panel keeps the chat going.
+                info.Close();
+                Rambo.Gui.GuiManagerTools.ShowGui(game.GuiManager, game.DataCenter);
+                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
+
+                var got = new List<ChatMessage>();
+                chat.OnMessageRecieved += (channel, message) => got.Add(message);
+                chat.Send("hi clan", ChatChannel.Clan);
+                game.RunUntil(() => got.Count == 1);
+
+                Assert.Equal("hi clan", got[0].Text);
+                Assert.Equal(clanId, got[0].ClanId);
                 chat.Disconnect();
             }
         }

@@ -201,6 +201,8 @@ namespace Rambo.Initialization.Tasks
             // A null isAdmin flag counts as not admin.
             StatisticSystem.IsAdmin = logic.Data.self.player.isAdmin ?? false;
             StatisticSystem.UserId = logic.Data.self.userId;
+            UncaughtExceptionManager.CurrentSessionInfo.UserId = logic.Data.self.userId;
+            UncaughtExceptionManager.SaveSessionInfo();
 
             GameStateManager.StoreServices(_getWorldTask.ServicesTask);
 
