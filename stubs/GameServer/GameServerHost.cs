@@ -414,13 +414,7 @@ namespace GameServer
             }
             var userId = (_nextUserId++).ToString();
             var player = new ServerPlayer(userId, Guid.NewGuid().ToString("N"), key, NewState(userId));
-            var profile = player.State["self"]["player"] as JsonObject;
-            if (profile != null)
-            {
-                player.Name = (string)profile["name"] ?? player.Name;
-                player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
-                player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
-            }
+            TakeProfile(player);
             player.Logic = new rambo.Context(message => { });
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
             _players[userId] = player;
@@ -509,12 +503,24 @@ namespace GameServer
             finally
             {
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
-                // The name others see (profile, tops) follows the player's own setPlayerName.
-                player.Name = (string)player.State["self"]?["player"]?["name"] ?? player.Name;
+                // The name, rating and experience others see (profile, tops) follow the player's own state.
+                TakeProfile(player);
             }
             var reply = new JsonObject { ["commands"] = taken };
             AddServices(player, reply);
             return Reply(player, reply);
+        }
+
+        /// <summary>Takes the player's name, rating and experience from the player's state.</summary>
+        private static void TakeProfile(ServerPlayer player)
+        {
+            var profile = player.State["self"]?["player"] as JsonObject;
+            if (profile != null)
+            {
+                player.Name = (string)profile["name"] ?? player.Name;
+                player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
+                player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
+            }
         }
 
         private static void AddServices(ServerPlayer player, JsonObject reply)
@@ -534,7 +540,7 @@ namespace GameServer
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
         /// results for the player's batch reply, as {id, type, data}: a battle's result keeps its replay
         /// and waits for the player whose base it was; matchmaking finds the cell a new
-        /// opponent; getClan answers a clan's data; tournamentEnd places the player (from 0) among all players by rating; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// opponent; getClan answers a clan's data; tournamentStart starts the season of the player's league; tournamentEnd places the player (from 0) among all players by rating; createClan gives the clan its id and keeps it, or, when its name is taken, the
         /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
@@ -571,6 +577,13 @@ namespace GameServer
                 if ((string)change.@params.__get(0) == "getClan")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) == "tournamentStart")
+                {
+                    // The season of the player's league that ends when the request says (the week's end), one for all its players.
+                    var start = new JsonObject { ["tournamentId"] = "league" + args["league"] + "_" + args["endTime"], ["endTime"] = args["endTime"]?.DeepClone() };
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "tournamentStart", ["data"] = start });
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "tournamentEnd")
@@ -834,8 +847,8 @@ namespace GameServer
                 ["xp"] = player.Experience,
                 ["mapId"] = MapId(player.UserId),
                 ["links"] = links,
-                ["league"] = 0,
-                ["clanDonateExp"] = 0
+                ["league"] = player.State["self"]?["tournament"]?["league"]?.DeepClone() ?? 0,
+                ["clanDonateExp"] = player.State["self"]?["player"]?["clanDonateExp"]?.DeepClone() ?? 0
             };
         }
 

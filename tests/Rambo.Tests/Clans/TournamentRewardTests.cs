@@ -5,6 +5,7 @@ using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -20,16 +21,27 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void TheEndedSeasonsRewardIsReceivedInTheTopDialog()
+        public void ASeasonStartsWithABattleAndItsRewardIsReceivedInTheTopDialogAfterItsEnd()
         {
-            // The season still runs at start (an ended one opens the top dialog over the base).
-            using (var game = ModelsGame.Start(_server, TournamentTests.InSeason))
+            using (var game = ViewSteps.StartWithSquad(_server))
             {
-                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60000);
+                // A battle asks the server for the season of the player's league.
+                ViewSteps.AttackCellAndDeploy(game);
+                ViewSteps.RunBattleUntil(game, () => UnityEngine.Object.FindObjectOfType<BattleEndDialog>() != null);
+                ViewSteps.CloseEndDialog(game);
+                game.RunUntil(() => { game.Sync(); return game.DataCenter.Tournament.State == TournamentModel.TournamentState.InProgress; });
+
+                // Home again when the week is over.
+                game.Logic.TimeProvider.Sync((long)game.Logic.Data.self.tournament.current.endTime + 1000);
+                GameStateManager.ReturnHome();
+                game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ScreenLocal>() != null);
                 UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
                 // The dialog's tabs manager opens the tournament tab (index 0) with its callback.
+                GuiSteps.Click(dialog, "OnTournamentClicked");
+                // The tab's timer asks for the player's place; the tab shows the ended season when opened again.
+                game.RunUntil(() => { game.Sync(); return game.DataCenter.Tournament.State == TournamentModel.TournamentState.Ended; });
                 GuiSteps.Click(dialog, "OnTournamentClicked");
                 var tournament = GuiSteps.Get<TopDialogTournament>(dialog, "_tournament");
                 var finished = GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished");
