@@ -464,7 +464,7 @@ namespace Rambo.Social
 
 			if ((topInstance.Top != null) && (!forceUpdate))
 			{
-				UpdateTop(TopType.Clan);
+				UpdateTop(TopType.Clan, false);
 
 				if (callback != null)
 				{
@@ -505,7 +505,7 @@ namespace Rambo.Social
 
 				PlayerPrefs.SetString(ClanIdPrefsKey, clanId);
 
-				UpdateTop(TopType.Clan);
+				UpdateTop(TopType.Clan, false);
 
 				if (callback != null)
 				{
