@@ -437,6 +437,12 @@ namespace GameServer
                     ["state"] = player.State.DeepClone(),
                     ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
                 };
+                // The player's clan comes with the sign-in; its changes from then on come with the replies.
+                JsonObject clan;
+                if (_clans.TryGetValue((string)player.State["self"]?["clanId"] ?? "", out clan))
+                {
+                    reply["clan"] = clan.DeepClone();
+                }
                 // The results of battles fought on the player's base meanwhile come with the sign-in.
                 if (player.BattleResults.Count > 0)
                 {

@@ -94,6 +94,10 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.CreateClan(game, open: false);
                 var clanId = game.Logic.Clan.id;
+                // The leader signs in again: the clan comes with the sign-in.
+                game.Sync();
+                GameStateManager.ReloadApp("test");
+                Assert.StartsWith(Player.Program.BaseShown, Player.Program.Play(System.TimeSpan.FromSeconds(300)));
                 var acceptedId = ClanSteps.RequestToJoin(_server, clanId);
                 var rejectedId = ClanSteps.RequestToJoin(_server, clanId);
                 ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests?.Count == 2);
