@@ -37,6 +37,8 @@ namespace GameServer
         /// <summary>The battles' replays by battle id.</summary>
         private readonly Dictionary<string, string> _replays = new Dictionary<string, string>();
         private int _nextBattleId = 1;
+        /// <summary>The invite rewards given, as "type inviterId friendId".</summary>
+        private readonly HashSet<string> _inviteRewards = new HashSet<string>();
 
         public GameServerHost(int port, string root)
         {
@@ -511,6 +513,10 @@ namespace GameServer
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
                 // The name, rating and experience others see (profile, tops) follow the player's own state.
                 TakeProfile(player);
+                if (player.Logic.modules.player.getLevel(player.Experience) >= haxe.lang.Runtime.toInt(player.Logic.defs._get(new haxe.root.Array<object>(new object[] { "invites", "rewardLevel" }))))
+                {
+                    RewardInviters(player, "inviteLevelReward");
+                }
             }
             var reply = new JsonObject { ["commands"] = taken };
             AddServices(player, reply);
@@ -816,6 +822,7 @@ namespace GameServer
                 linked.Links.Remove(code);
             }
             player.Links[code] = socialId;
+            RewardInviters(player, "inviteRegisterReward");
             return Links(player);
         }
 
@@ -827,6 +834,26 @@ namespace GameServer
                 links[kvp.Key] = kvp.Value;
             }
             return new JsonObject { ["links"] = links };
+        }
+
+        /// <summary>
+        /// Tells each player who invited the player's Facebook id (self.invites.sent), once: with
+        /// inviteRegisterReward when the player links it, with inviteLevelReward when the player reaches invites.rewardLevel.
+        /// </summary>
+        private void RewardInviters(ServerPlayer friend, string type)
+        {
+            string socialId;
+            if (!friend.Links.TryGetValue("FB", out socialId))
+            {
+                return;
+            }
+            foreach (var inviter in _players.Values.Where(p => p != friend && p.State["self"]?["invites"]?["sent"]?[socialId] != null))
+            {
+                if (_inviteRewards.Add(type + " " + inviter.UserId + " " + friend.UserId))
+                {
+                    inviter.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = type, ["data"] = new JsonObject { ["userId"] = friend.UserId } });
+                }
+            }
         }
 
         private ServerPlayer LinkedPlayer(string code, string socialId)

@@ -47,6 +47,35 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
+        public void AnInvitedFriendsSignUpGivesTheRewardInTheTopDialogsFriendsTab()
+        {
+            using (var game = ModelsGame.Start(_server, state => state["self"]["invites"]["sent"] = JsonNode.Parse("{\"fbFriend\": \"request1\"}")))
+            {
+                // The friend signs up on another device and links the Facebook id the invite went to.
+                string friendId;
+                _server.OpenSession(out friendId);
+                var link = new System.Collections.Generic.Dictionary<string, string> { { "userId", friendId }, { "authKey", _server.Host.GetPlayer(friendId).AuthKey }, { "code", "FB" }, { "socialId", "fbFriend" } };
+                using (var http = new System.Net.Http.HttpClient())
+                {
+                    http.PostAsync(_server.Host.BaseUrl + "/createLink", new System.Net.Http.FormUrlEncodedContent(link)).Result.EnsureSuccessStatusCode();
+                }
+                game.RunUntil(() => { game.Sync(); return game.Logic.Data.self.invites.users.ContainsKey(friendId); });
+
+                TopDialog.Show(game.DataCenter, game.GuiManager);
+                var top = game.GuiManager.TryGet<TopDialog>();
+                GuiSteps.Click(top, "OnFriendsClicked");
+                top.GoToInvites();
+                var rewards = game.GuiManager.TryGet<InviteRewardsDialog>();
+                Assert.Equal("1/10", GuiSteps.Get<UnityEngine.UI.Text>(rewards, "_counter").text);
+                var real = game.DataCenter.PlayerModel.GetResource("real");
+                GuiSteps.Get<UnityEngine.Transform>(rewards, "_scrollRoot").GetComponentsInChildren<InviteRewardItem>()[0].ClaimClicked();
+
+                Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.True(game.ServerTook("claimRegisterReward"));
+            }
+        }
+
+        [Fact]
         public void TheFriendListTakesAFriendsLevelRewardChest()
         {
             SocialManager.Instance.Uninit();
