@@ -69,8 +69,18 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>
+        /// When set, the server keeps its players and clans in this file across runs, as the game's
+        /// server keeps them: read at the start, written after each request.
+        /// </summary>
+        public string SavePath { get; set; }
+
         public void Start()
         {
+            if (SavePath != null && File.Exists(SavePath))
+            {
+                Load();
+            }
             _listener.Start();
             _thread = new Thread(Listen) { IsBackground = true, Name = "GameServer" };
             _thread.Start();
@@ -230,6 +240,7 @@ namespace GameServer
                     lock (_sync)
                     {
                         reply = Answer(path, fields);
+                        Save();
                     }
                     if (reply == null)
                     {
@@ -324,6 +335,59 @@ namespace GameServer
             }
             file = source != null && File.Exists(source) ? File.ReadAllBytes(source) : null;
             return true;
+        }
+
+        private void Save()
+        {
+            if (SavePath == null)
+            {
+                return;
+            }
+            var players = new JsonObject();
+            foreach (var player in _players.Values)
+            {
+                players[player.UserId] = new JsonObject
+                {
+                    ["authKey"] = player.AuthKey,
+                    ["key"] = player.Key,
+                    ["state"] = player.State.DeepClone(),
+                    ["baseMap"] = player.BaseMap?.DeepClone(),
+                    ["links"] = Links(player)["links"].DeepClone(),
+                    ["lastCommandId"] = player.LastCommandId
+                };
+            }
+            var clans = new JsonObject();
+            foreach (var clan in _clans)
+            {
+                clans[clan.Key] = clan.Value.DeepClone();
+            }
+            var saved = new JsonObject { ["nextUserId"] = _nextUserId, ["nextClanId"] = _nextClanId, ["players"] = players, ["clans"] = clans };
+            File.WriteAllText(SavePath, saved.ToJsonString());
+        }
+
+        private void Load()
+        {
+            var saved = JsonNode.Parse(File.ReadAllText(SavePath)).AsObject();
+            _nextUserId = (int)saved["nextUserId"];
+            _nextClanId = (int)saved["nextClanId"];
+            foreach (var kvp in saved["players"].AsObject())
+            {
+                var player = new ServerPlayer(kvp.Key, (string)kvp.Value["authKey"], (string)kvp.Value["key"], kvp.Value["state"].DeepClone().AsObject());
+                player.BaseMap = kvp.Value["baseMap"]?.DeepClone().AsObject();
+                foreach (var link in kvp.Value["links"].AsObject())
+                {
+                    player.Links[link.Key] = (string)link.Value;
+                }
+                player.LastCommandId = (int)kvp.Value["lastCommandId"];
+                TakeProfile(player);
+                player.Logic = new rambo.Context(message => { });
+                player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
+                _players[player.UserId] = player;
+            }
+            foreach (var clan in saved["clans"].AsObject())
+            {
+                _clans[clan.Key] = clan.Value.DeepClone().AsObject();
+            }
         }
 
         private bool TryGetReplay(string battleId, out byte[] replay)

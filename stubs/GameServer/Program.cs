@@ -10,7 +10,8 @@ namespace GameServer
     {
         /// <summary>
         /// Usage: GameServer [port]. Without a port it takes the one the client's config names
-        /// (the first http://127.0.0.1:PORT under 001_Rambo/Assets/Resources).
+        /// (the first http://127.0.0.1:PORT under 001_Rambo/Assets/Resources). The players and clans
+        /// are kept in players.json beside the program, so a client's saved player is known at the next run.
         /// </summary>
         public static int Main(string[] args)
         {
@@ -32,7 +33,7 @@ namespace GameServer
                 return 1;
             }
 
-            using (var host = new GameServerHost(port, root))
+            using (var host = new GameServerHost(port, root) { SavePath = Path.Combine(AppContext.BaseDirectory, "players.json") })
             using (var chat = new ChatServerHost(host, port + 1))
             {
                 host.Start();
