@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): plain HTTP on 127.0.0.1 only. It answers the
-// client's requests from its own in-memory players, runs their commands on the shared logic as
+// client's requests from its own in-memory players (kept in a file when SavePath is set), runs their commands on the shared logic as
 // the client does, and serves the client's data files (the definitions
 // 001_Rambo/Assets/Defs/defs.json, the locales, the manifests). Errors come back as
 // {"error": name, "message": text}.
@@ -361,7 +361,7 @@ namespace GameServer
             {
                 clans[clan.Key] = clan.Value.DeepClone();
             }
-            var saved = new JsonObject { ["nextUserId"] = _nextUserId, ["nextClanId"] = _nextClanId, ["players"] = players, ["clans"] = clans };
+            var saved = new JsonObject { ["nextUserId"] = _nextUserId, ["nextClanId"] = _nextClanId, ["nextServiceId"] = _nextServiceId, ["players"] = players, ["clans"] = clans };
             File.WriteAllText(SavePath, saved.ToJsonString());
         }
 
@@ -370,6 +370,7 @@ namespace GameServer
             var saved = JsonNode.Parse(File.ReadAllText(SavePath)).AsObject();
             _nextUserId = (int)saved["nextUserId"];
             _nextClanId = (int)saved["nextClanId"];
+            _nextServiceId = (int)saved["nextServiceId"];
             foreach (var kvp in saved["players"].AsObject())
             {
                 var player = new ServerPlayer(kvp.Key, (string)kvp.Value["authKey"], (string)kvp.Value["key"], kvp.Value["state"].DeepClone().AsObject());
