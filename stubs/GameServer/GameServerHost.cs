@@ -1,5 +1,5 @@
 // Stand-in for the game's server (not rebuilt): plain HTTP on 127.0.0.1 only. It answers the
-// client's requests from its own in-memory players, runs their commands on the shared logic as
+// client's requests from its own in-memory players (kept in a file when SavePath is set), runs their commands on the shared logic as
 // the client does, and serves the client's data files (the definitions
 // 001_Rambo/Assets/Defs/defs.json, the locales, the manifests). Errors come back as
 // {"error": name, "message": text}.
@@ -37,6 +37,8 @@ namespace GameServer
         /// <summary>The battles' replays by battle id.</summary>
         private readonly Dictionary<string, string> _replays = new Dictionary<string, string>();
         private int _nextBattleId = 1;
+        /// <summary>The invite rewards given, as "type inviterId friendId".</summary>
+        private readonly HashSet<string> _inviteRewards = new HashSet<string>();
 
         public GameServerHost(int port, string root)
         {
@@ -67,8 +69,18 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>
+        /// When set, the server keeps its players and clans in this file across runs, as the game's
+        /// server keeps them: read at the start, written after each request.
+        /// </summary>
+        public string SavePath { get; set; }
+
         public void Start()
         {
+            if (SavePath != null && File.Exists(SavePath))
+            {
+                Load();
+            }
             _listener.Start();
             _thread = new Thread(Listen) { IsBackground = true, Name = "GameServer" };
             _thread.Start();
@@ -94,6 +106,15 @@ namespace GameServer
             {
                 ServerPlayer player;
                 return _players.TryGetValue(userId, out player) ? player : null;
+            }
+        }
+
+        /// <summary>The id of the clan whose members hold the player, or null.</summary>
+        public string ClanOf(string userId)
+        {
+            lock (_sync)
+            {
+                return _clans.Values.Where(c => c["members"]?[userId] != null).Select(c => (string)c["id"]).FirstOrDefault();
             }
         }
 
@@ -219,6 +240,7 @@ namespace GameServer
                     lock (_sync)
                     {
                         reply = Answer(path, fields);
+                        Save();
                     }
                     if (reply == null)
                     {
@@ -315,6 +337,60 @@ namespace GameServer
             return true;
         }
 
+        private void Save()
+        {
+            if (SavePath == null)
+            {
+                return;
+            }
+            var players = new JsonObject();
+            foreach (var player in _players.Values)
+            {
+                players[player.UserId] = new JsonObject
+                {
+                    ["authKey"] = player.AuthKey,
+                    ["key"] = player.Key,
+                    ["state"] = player.State.DeepClone(),
+                    ["baseMap"] = player.BaseMap?.DeepClone(),
+                    ["links"] = Links(player)["links"].DeepClone(),
+                    ["lastCommandId"] = player.LastCommandId
+                };
+            }
+            var clans = new JsonObject();
+            foreach (var clan in _clans)
+            {
+                clans[clan.Key] = clan.Value.DeepClone();
+            }
+            var saved = new JsonObject { ["nextUserId"] = _nextUserId, ["nextClanId"] = _nextClanId, ["nextServiceId"] = _nextServiceId, ["players"] = players, ["clans"] = clans };
+            File.WriteAllText(SavePath, saved.ToJsonString());
+        }
+
+        private void Load()
+        {
+            var saved = JsonNode.Parse(File.ReadAllText(SavePath)).AsObject();
+            _nextUserId = (int)saved["nextUserId"];
+            _nextClanId = (int)saved["nextClanId"];
+            _nextServiceId = (int)saved["nextServiceId"];
+            foreach (var kvp in saved["players"].AsObject())
+            {
+                var player = new ServerPlayer(kvp.Key, (string)kvp.Value["authKey"], (string)kvp.Value["key"], kvp.Value["state"].DeepClone().AsObject());
+                player.BaseMap = kvp.Value["baseMap"]?.DeepClone().AsObject();
+                foreach (var link in kvp.Value["links"].AsObject())
+                {
+                    player.Links[link.Key] = (string)link.Value;
+                }
+                player.LastCommandId = (int)kvp.Value["lastCommandId"];
+                TakeProfile(player);
+                player.Logic = new rambo.Context(message => { });
+                player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
+                _players[player.UserId] = player;
+            }
+            foreach (var clan in saved["clans"].AsObject())
+            {
+                _clans[clan.Key] = clan.Value.DeepClone().AsObject();
+            }
+        }
+
         private bool TryGetReplay(string battleId, out byte[] replay)
         {
             lock (_sync)
@@ -405,13 +481,7 @@ namespace GameServer
             }
             var userId = (_nextUserId++).ToString();
             var player = new ServerPlayer(userId, Guid.NewGuid().ToString("N"), key, NewState(userId));
-            var profile = player.State["self"]["player"] as JsonObject;
-            if (profile != null)
-            {
-                player.Name = (string)profile["name"] ?? player.Name;
-                player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
-                player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
-            }
+            TakeProfile(player);
             player.Logic = new rambo.Context(message => { });
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
             _players[userId] = player;
@@ -434,6 +504,12 @@ namespace GameServer
                     ["state"] = player.State.DeepClone(),
                     ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
                 };
+                // The player's clan comes with the sign-in; its changes from then on come with the replies.
+                JsonObject clan;
+                if (_clans.TryGetValue((string)player.State["self"]?["clanId"] ?? "", out clan))
+                {
+                    reply["clan"] = clan.DeepClone();
+                }
                 // The results of battles fought on the player's base meanwhile come with the sign-in.
                 if (player.BattleResults.Count > 0)
                 {
@@ -500,12 +576,28 @@ namespace GameServer
             finally
             {
                 player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
-                // The name others see (profile, tops) follows the player's own setPlayerName.
-                player.Name = (string)player.State["self"]?["player"]?["name"] ?? player.Name;
+                // The name, rating and experience others see (profile, tops) follow the player's own state.
+                TakeProfile(player);
+                if (player.Logic.modules.player.getLevel(player.Experience) >= haxe.lang.Runtime.toInt(player.Logic.defs._get(new haxe.root.Array<object>(new object[] { "invites", "rewardLevel" }))))
+                {
+                    RewardInviters(player, "inviteLevelReward");
+                }
             }
             var reply = new JsonObject { ["commands"] = taken };
             AddServices(player, reply);
             return Reply(player, reply);
+        }
+
+        /// <summary>Takes the player's name, rating and experience from the player's state.</summary>
+        private static void TakeProfile(ServerPlayer player)
+        {
+            var profile = player.State["self"]?["player"] as JsonObject;
+            if (profile != null)
+            {
+                player.Name = (string)profile["name"] ?? player.Name;
+                player.Rating = profile["rating"] != null ? (int)profile["rating"] : 0;
+                player.Experience = profile["exp"] != null ? (int)profile["exp"] : 0;
+            }
         }
 
         private static void AddServices(ServerPlayer player, JsonObject reply)
@@ -525,7 +617,7 @@ namespace GameServer
         /// Carries out the services a command asked for (its CreateService changes) and keeps their
         /// results for the player's batch reply, as {id, type, data}: a battle's result keeps its replay
         /// and waits for the player whose base it was; matchmaking finds the cell a new
-        /// opponent; getClan answers a clan's data; tournamentEnd places the player (from 0) among all players by rating; createClan gives the clan its id and keeps it, or, when its name is taken, the
+        /// opponent; getClan answers a clan's data; tournamentStart starts the season of the player's league; tournamentEnd places the player (from 0) among all players by rating; createClan gives the clan its id and keeps it, or, when its name is taken, the
         /// result is an error.
         /// </summary>
         private void CarryOutServices(ServerPlayer player, haxe.root.Array changes)
@@ -562,6 +654,13 @@ namespace GameServer
                 if ((string)change.@params.__get(0) == "getClan")
                 {
                     player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    continue;
+                }
+                if ((string)change.@params.__get(0) == "tournamentStart")
+                {
+                    // The season of the player's league that ends when the request says (the week's end), one for all its players.
+                    var start = new JsonObject { ["tournamentId"] = "league" + args["league"] + "_" + args["endTime"], ["endTime"] = args["endTime"]?.DeepClone() };
+                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "tournamentStart", ["data"] = start });
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "tournamentEnd")
@@ -788,6 +887,7 @@ namespace GameServer
                 linked.Links.Remove(code);
             }
             player.Links[code] = socialId;
+            RewardInviters(player, "inviteRegisterReward");
             return Links(player);
         }
 
@@ -799,6 +899,26 @@ namespace GameServer
                 links[kvp.Key] = kvp.Value;
             }
             return new JsonObject { ["links"] = links };
+        }
+
+        /// <summary>
+        /// Tells each player who invited the player's Facebook id (self.invites.sent), once: with
+        /// inviteRegisterReward when the player links it, with inviteLevelReward when the player reaches invites.rewardLevel.
+        /// </summary>
+        private void RewardInviters(ServerPlayer friend, string type)
+        {
+            string socialId;
+            if (!friend.Links.TryGetValue("FB", out socialId))
+            {
+                return;
+            }
+            foreach (var inviter in _players.Values.Where(p => p != friend && p.State["self"]?["invites"]?["sent"]?[socialId] != null))
+            {
+                if (_inviteRewards.Add(type + " " + inviter.UserId + " " + friend.UserId))
+                {
+                    inviter.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = type, ["data"] = new JsonObject { ["userId"] = friend.UserId } });
+                }
+            }
         }
 
         private ServerPlayer LinkedPlayer(string code, string socialId)
@@ -825,8 +945,8 @@ namespace GameServer
                 ["xp"] = player.Experience,
                 ["mapId"] = MapId(player.UserId),
                 ["links"] = links,
-                ["league"] = 0,
-                ["clanDonateExp"] = 0
+                ["league"] = player.State["self"]?["tournament"]?["league"]?.DeepClone() ?? 0,
+                ["clanDonateExp"] = player.State["self"]?["player"]?["clanDonateExp"]?.DeepClone() ?? 0
             };
         }
 

@@ -7,6 +7,7 @@ using Rambo.Gui.Controllers.TopDialogElements;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -22,8 +23,19 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void TheTopDialogsFourTabsShowTheirListsAndItClosesCleanly()
+        public void TheTopDialogsFourTabsShowTheirListsWithAWinnersRatingAndItClosesCleanly()
         {
+            string mapId;
+            int rating;
+            using (var winner = ViewSteps.StartWithSquad(_server))
+            {
+                ViewSteps.AttackCellAndDeploy(winner);
+                ViewSteps.RunBattleUntil(winner, () => UnityEngine.Object.FindObjectOfType<BattleEndDialog>() != null);
+                ViewSteps.CloseEndDialog(winner);
+                winner.Sync();
+                mapId = winner.Logic.Data.self.primaryMap;
+                rating = winner.Logic.Data.self.player.rating ?? 0;
+            }
             using (var game = new StartedGame(_server))
             {
                 var clan = ClanSteps.CreateClan(game);
@@ -40,6 +52,9 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => players() != null);
                 Assert.Contains(players(), entry => entry.PlayerData.UserId == game.Logic.Data.self.userId);
                 Assert.Equal(Enumerable.Range(1, players().Count), players().Select(entry => entry.Place));
+                // The winner's rating follows his battle (the rows carry no user id: found by map).
+                Assert.True(rating > 0);
+                Assert.Equal(rating, players().Single(entry => entry.PlayerData.MapId == mapId).PlayerData.Rating);
 
                 // A player signed in nowhere is asked to sign in for his friends' list.
                 GuiSteps.Tab(dialog, 2);
