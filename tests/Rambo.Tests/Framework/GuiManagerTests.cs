@@ -76,7 +76,7 @@ namespace Rambo.Tests.Framework
         }
 
         [Fact]
-        public void ScreenClosesOthersButNotHiddenOnesAndDialogsCloseAlone()
+        public void ScreenClosesOthersButNotHiddenOnesHidesTheMainMenuUntilItClosesAndDialogsCloseAlone()
         {
             var manager = CreateManager();
             var hidden = manager.Show<Dialog>(DisplayMode.HiddenWithClosedOthers);
@@ -85,13 +85,17 @@ namespace Rambo.Tests.Framework
 
             var second = manager.Show<Screen>(DisplayMode.Screen);
 
-            Assert.Equal(new GuiControllerBase[] { hidden, second }, manager.Stack.ConvertAll(e => e.Controller));
+            Assert.Equal(new GuiControllerBase[] { hidden, first, second }, manager.Stack.ConvertAll(e => e.Controller));
             Assert.Same(second, manager.Top);
+            Assert.False(first.gameObject.activeSelf);
 
             var dialog = manager.Show<Dialog>(DisplayMode.Dialog);
             manager.CloseAllDialogs();
-            Assert.Equal(new GuiControllerBase[] { hidden, second }, manager.Stack.ConvertAll(e => e.Controller));
+            Assert.Equal(new GuiControllerBase[] { hidden, first, second }, manager.Stack.ConvertAll(e => e.Controller));
             Assert.True(dialog.Disposed);
+
+            manager.Close(second);
+            Assert.True(first.gameObject.activeSelf);
         }
 
         [Fact]

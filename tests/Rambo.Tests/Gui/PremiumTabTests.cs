@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Rambo.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -19,26 +20,47 @@ namespace Rambo.Tests.Gui
             _server = server;
         }
 
-        private static PremiumElement OpenPremiumItem(StartedGame game, string name)
+        private static ScreenPlayerMarket OpenPremiumTab(StartedGame game)
         {
             game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
             var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
             GuiSteps.Click(market, "OnPremiumClicked");
+            return market;
+        }
+
+        private static PremiumElement PremiumItem(ScreenPlayerMarket market, string name)
+        {
             var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
             return items.OfType<PremiumElement>().Single(e => e.name == name);
         }
 
+        private static PremiumElement OpenPremiumItem(StartedGame game, string name)
+        {
+            return PremiumItem(OpenPremiumTab(game), name);
+        }
+
         [Fact]
-        public void AChestIsBoughtForRealAfterTheConfirmation()
+        public void AChestIsBoughtForRealAndRevealedOverTheShop()
         {
             using (var game = new StartedGame(_server))
             {
-                OpenPremiumItem(game, "iron").OnClick();
+                var market = OpenPremiumTab(game);
+                PremiumItem(market, "iron").OnClick();
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 game.Sync();
 
                 Assert.Equal(30, game.DataCenter.PlayerModel.GetResource("real"));
                 Assert.Contains(GuiSteps.ServerCommands(game), c => c.Contains("buyChest"));
+
+                // The player's taps skip the reveal and close it; the shop under it takes the next tap.
+                var reveal = game.GuiManager.TryGet<UiEffectModal>();
+                reveal.OnModalClick();
+                reveal.OnModalClick();
+                game.RunFrames(1);
+                Assert.Null(game.GuiManager.TryGet<UiEffectModal>());
+                Assert.Same(market, game.GuiManager.Top);
+                PremiumItem(market, "iron").OnClick();
+                Assert.NotNull(game.GuiManager.TryGet<SimpleDialog>());
             }
         }
 

@@ -7,7 +7,8 @@ namespace Elravan.Gui
     public enum DisplayMode
     {
         /// <summary>
-        /// A screen: every other window is closed first (windows shown hidden stay).
+        /// A screen: every other window is closed first (windows shown hidden stay); the main
+        /// screen of the game state is hidden under it and comes back when it closes.
         /// </summary>
         VisibleWithClosedOthers,
 
@@ -57,7 +58,6 @@ namespace Elravan.Gui
         ReplaceAll = VisibleWithClosedOthers,
         Single = VisibleWithClosedOthers,
         Unique = VisibleWithClosedOthers,
-        Default = VisibleWithClosedOthers,
         Normal = VisibleWithClosedOthers,
         Window = VisibleWithClosedOthers,
         Fixed = VisibleWithClosedOthers,
@@ -75,6 +75,7 @@ namespace Elravan.Gui
         SemiPortalLayer = VisibleWithOthers,
         INSTANT = VisibleWithOthers,
         DelayPreviousDestroy = VisibleWithOthers,
+        Default = VisibleWithOthers,
 
         Popup = Modal,
         PopUp = Modal,

@@ -60,7 +60,8 @@ namespace Elravan.Gui
 
             if (mode == DisplayMode.VisibleWithClosedOthers || mode == DisplayMode.FullscreenModal)
             {
-                foreach (var entry in _guiStack.Where(e => e.Mode != DisplayMode.HiddenWithClosedOthers).ToList())
+                foreach (var entry in _guiStack.Where(e => e.Mode != DisplayMode.HiddenWithClosedOthers
+                    && (e.Mode != DisplayMode.MainMenu || mode == DisplayMode.FullscreenModal)).ToList())
                 {
                     Remove(entry);
                 }
@@ -76,7 +77,9 @@ namespace Elravan.Gui
             var controller = _factory.Create(type, _root);
             var newEntry = new GuiStackEntry(controller, mode);
 
-            if (mode == DisplayMode.Hiding)
+            // A screen hides the main screen it leaves open, which comes back when the screen
+            // closes.
+            if (mode == DisplayMode.Hiding || mode == DisplayMode.VisibleWithClosedOthers)
             {
                 newEntry.Hidden = _guiStack.Where(e => e.Mode != DisplayMode.HiddenWithClosedOthers && e.Controller.gameObject.activeSelf).ToArray();
                 foreach (var entry in newEntry.Hidden)
