@@ -67,7 +67,11 @@ namespace Rambo.Tests.Gui
                 GuiSteps.Click(screen, "TabChanged", tab);
                 var heroes = GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(screen, "_carousel").Items;
                 ((HeroSelectItem)heroes.Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
-                Object.FindObjectOfType<HeroTool>().OnAccepted();
+                // The hero screen closes and its ghost waits on the base for the player's Accept.
+                game.RunFrames(2);
+                Assert.Null(game.GuiManager.TryGet<ScreenHeroSelect>());
+                var accept = GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>();
+                GuiSteps.Get<SpecialButton>(accept, "_button").onClick.Invoke();
                 game.Sync();
 
                 Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);

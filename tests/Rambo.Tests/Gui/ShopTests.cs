@@ -2,9 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Tools;
+using Rambo.Tutorial;
+using Rambo.Views.Behaviours;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -22,12 +26,13 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void TheEconomyTabListsTheSawmillAndBuyingItStartsItsPlacement()
+        public void TheSawmillBoughtInTheShopIsPlacedWithItsGhostsAcceptAndTheHudIsBack()
         {
             using (var game = new StartedGame(_server))
             {
                 game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
                 var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+                Assert.False(game.GuiManager.TryGet<ScreenLocal>().gameObject.activeSelf);
                 GuiSteps.Click(market, "OnEconomyClicked");
 
                 var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
@@ -35,8 +40,14 @@ namespace Rambo.Tests.Gui
                 Assert.Equal("woodGenerator", sawmill.DefId);
 
                 GuiSteps.Get<Button>(sawmill, "_button").onClick.Invoke();
+                game.RunFrames(2);
                 Assert.Null(game.GuiManager.TryGet<ScreenPlayerMarket>());
-                Assert.NotNull(UnityEngine.Object.FindObjectOfType<BuyTool>());
+                var accept = GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>();
+                GuiSteps.Get<SpecialButton>(accept, "_button").onClick.Invoke();
+
+                Assert.True(game.ServerTook("buyMapItem"));
+                Assert.Null(Object.FindObjectOfType<BuyTool>());
+                Assert.True(game.GuiManager.TryGet<ScreenLocal>().gameObject.activeSelf);
             }
         }
     }

@@ -33,6 +33,7 @@ namespace Rambo.Tests.Models
                 int wood = game.DataCenter.PlayerModel.GetResource("wood");
 
                 BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
 
                 Assert.True(game.Item("woodGenerator").State.IsBuilding());
@@ -62,6 +63,7 @@ namespace Rambo.Tests.Models
             using (var game = new StartedGame(_server))
             {
                 BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
                 var generator = (ResGeneratorModel)game.Item("woodGenerator");
                 int real = game.DataCenter.PlayerModel.GetResource("real");
@@ -92,6 +94,7 @@ namespace Rambo.Tests.Models
                 Assert.True(game.ServerTook("moveMapItem"));
 
                 BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
                 var generator = game.Item("woodGenerator");
                 generator.Move(30, 12);

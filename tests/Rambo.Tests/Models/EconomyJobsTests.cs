@@ -27,6 +27,7 @@ namespace Rambo.Tests.Models
             using (var game = new StartedGame(_server))
             {
                 BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
                 var generator = (ResGeneratorModel)game.Item("woodGenerator");
                 generator.SpeedUp();

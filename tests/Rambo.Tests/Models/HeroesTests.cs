@@ -28,6 +28,7 @@ namespace Rambo.Tests.Models
                 var heroes = game.DataCenter.HeroesModel;
                 PlacingHeroController.PlaceHero(game.Logic, game.DataCenter, game.GuiManager, HeroesGame.HeroId, heroes.GetHeroAction(HeroesGame.HeroId),
                     new HeroActionData { Type = HeroActionType.Base, MapId = game.Logic.Data.map.id }, null, () => { });
+                game.RunFrames(1);
                 UnityEngine.Object.FindObjectOfType<HeroTool>().OnAccepted();
 
                 var place = (HeroPlaceModel)game.Item("heroPlace");

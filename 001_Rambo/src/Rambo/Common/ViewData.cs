@@ -86,13 +86,14 @@ namespace Rambo.Common
 
 		/// <summary>
 		/// Loads the terrain piece named by the prefab and the terrain type ("name_type"), places it
-		/// under this object and then calls back; without a terrain prefab it calls back at once.
+		/// under this object and then calls back; without a terrain prefab it calls back on the next
+		/// frame, as after a load: the tools select themselves after creating their model.
 		/// </summary>
 		public void LoadTerrain(Action onLoaded)
 		{
 			if (string.IsNullOrEmpty(_terrainPrefab))
 			{
-				onLoaded();
+				Elravan.Common.Timer.Create(0f, onLoaded);
 				return;
 			}
 			var name = string.IsNullOrEmpty(_terrainType) ? _terrainPrefab : _terrainPrefab + "_" + _terrainType;

@@ -16,7 +16,8 @@ namespace Rambo.Gui
         /// <summary>
         /// Opens the main menu of the current game state, under the common top panel (ScreenMain,
         /// made once and kept). Map previews open their own screen when their loading ends, so
-        /// they get only the top panel here.
+        /// they get only the top panel here. The base and the mine keep the map's selection (a hero's
+        /// placement ghost made on the hero screen).
         /// </summary>
         public static void ShowGui(GuiManager guiManager, DataCenter dataCenter, ClanDataBase clanData = null)
         {
@@ -44,11 +45,11 @@ namespace Rambo.Gui
             }
             else if (state.IsOurMine)
             {
-                guiManager.Show<ScreenMine>(DisplayMode.MainMenu).Init();
+                guiManager.Show<ScreenMine>(DisplayMode.MainMenu, false).Init();
             }
             else if (state.IsLocation)
             {
-                guiManager.Show<ScreenLocal>(DisplayMode.MainMenu).Init();
+                guiManager.Show<ScreenLocal>(DisplayMode.MainMenu, false).Init();
             }
         }
 
