@@ -5,7 +5,6 @@ using Rambo.Gui;
 using Rambo.Gui.Data;
 using Rambo.Models;
 using Rambo.Tests.Models;
-using Rambo.Tools;
 using Rambo.Tutorial;
 using Rambo.Views;
 using Rambo.Views.Behaviours;

@@ -5,6 +5,9 @@ using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using SponsorPay;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
@@ -61,6 +64,38 @@ namespace Rambo.Tests.Gui
                 Assert.Same(market, game.GuiManager.Top);
                 PremiumItem(market, "iron").OnClick();
                 Assert.NotNull(game.GuiManager.TryGet<SimpleDialog>());
+            }
+        }
+
+        [Fact]
+        public void TheVideoOfferButtonOpensTheOfferWhichShowsItsPrizeAndPaysIt()
+        {
+            SponsorPayPlugin.OffersAvailable = true;
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                    var market = OpenPremiumTab(game);
+                    Assert.True(GuiSteps.Get<GameObject>(market, "_videoOfferButton").activeSelf);
+                    GuiSteps.Click(market, "OnVideoOfferClicked");
+                    game.RunFrames(1);
+
+                    var offer = game.GuiManager.TryGet<VideoOfferDialog>();
+                    var prize = GuiSteps.Get<Transform>(offer, "_rewardsContainer").GetComponentInChildren<VideoOfferReward>();
+                    Assert.Equal("200", GuiSteps.Get<Text>(prize, "_countText").text);
+                    Assert.Null(game.Logic.Data.self.videoOfferRewards);
+                    offer.OnPlay();
+                    offer.OnTake();
+                    game.Sync();
+
+                    Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.GetResource("bucks"));
+                    Assert.Contains("receiveVideoOfferReward", GuiSteps.ServerCommands(game));
+                }
+            }
+            finally
+            {
+                SponsorPayPlugin.OffersAvailable = false;
             }
         }
 

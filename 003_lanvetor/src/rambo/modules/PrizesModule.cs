@@ -5,7 +5,8 @@ namespace rambo.modules
 {
 	/// <summary>
 	/// Prize packs (prizePacks.&lt;name&gt;.prizes): the guaranteed prizes are always won, and one
-	/// of the others by its randomWeight. A prize's reward gives resources and/or chests.
+	/// of the others by its randomWeight. A prize's reward is a choice of a resource or chests
+	/// ({"choice": {"resource": {"id", "count"}}}), as the client's PrizeReward reads it.
 	/// </summary>
 	public class PrizesModule : HxObject
 	{
@@ -64,20 +65,23 @@ namespace rambo.modules
 		{
 			for (int i = 0; i < rewards.length; i++)
 			{
-				object reward = rewards.__get(i);
-				if (Reflect.hasField(reward, "resources"))
-					context.modules.player.addResources(Reflect.field(reward, "resources"), ResourceChangeReason.VideoOfferReward);
-				if (Reflect.hasField(reward, "chest"))
-					context.modules.chests.addChests(Runtime.toString(Reflect.field(reward, "chest")), Reflect.hasField(reward, "count") ? Runtime.toInt(Reflect.field(reward, "count")) : 1, ChestAddReason.VideoOffer);
+				object choice = Reflect.field(rewards.__get(i), "choice");
+				object resource = Reflect.field(choice, "resource");
+				if (resource != null)
+					context.modules.player.addOneResource(Runtime.toString(Reflect.field(resource, "id")), Runtime.toInt(Reflect.field(resource, "count")), ResourceChangeReason.VideoOfferReward);
+				object chest = Reflect.field(choice, "chest");
+				if (chest != null)
+					context.modules.chests.addChests(Runtime.toString(Reflect.field(chest, "id")), Runtime.toInt(Reflect.field(chest, "count")), ChestAddReason.VideoOffer);
 			}
 		}
 
 		/// <summary>
-		/// Draws the prizes of the pack ahead of time, for the next video offer reward.
+		/// Draws the prizes of the pack ahead of time (self.preprocessedPrizes.&lt;name&gt;, where the
+		/// client looks); the rewards of a watched video are set by the video offer module.
 		/// </summary>
 		public virtual void preprocessPrizePack(string name)
 		{
-			context.storage._set(new Array(new object[] { "self", "videoOfferRewards" }), PrizePackRewards(name));
+			context.storage._set(new Array(new object[] { "self", "preprocessedPrizes", name }), PrizePackRewards(name));
 		}
 	}
 }

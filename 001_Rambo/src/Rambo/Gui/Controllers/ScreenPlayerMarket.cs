@@ -142,6 +142,15 @@ namespace Rambo.Gui.Controllers
             _videoOfferButton.SetActive(enabled);
         }
 
+        /// <summary>
+        /// The video offer button opens the Boat placement's video offer above the shop.
+        /// </summary>
+        [EventHandler]
+        protected void OnVideoOfferClicked()
+        {
+            _guiManager.Show<VideoOfferDialog>(DisplayMode.Popup);
+        }
+
         private void InitWithPremiumItems()
         {
             // This is called again after each claim, so old elements are disposed and the list
