@@ -482,8 +482,8 @@ namespace Rambo.Gui.Controllers
             buyDialog.InitCostCheck(resources);
             buyDialog.OnOkCallback += () =>
             {
-                // The cost is checked through the dialog, and the buff is activated with payForIt
-                // set to false.
+                // The cost is checked through the dialog, and the buff is activated as bought (free
+                // set to false), its cost taken.
                 _logic.Commands.ActivateBuff(buff.Key, free: false);
 
                 _guiManager.TryGet<ScreenMain>(screen => screen.InitShieldStatus());
