@@ -16,7 +16,8 @@ namespace Elravan.Gui
         public DisplayMode Mode { get; private set; }
 
         /// <summary>
-        /// The windows this one hid (DisplayMode.Hiding); they come back when it closes.
+        /// The windows this one hid (DisplayMode.Hiding, or the main screen under a screen); they
+        /// come back when it closes.
         /// </summary>
         public GuiStackEntry[] Hidden { get; set; }
 
