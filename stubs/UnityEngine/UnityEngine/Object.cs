@@ -157,7 +157,10 @@ namespace UnityEngine
 			return clone;
 		}
 
-		/// <summary>Points the references a cloned component holds into its own hierarchy at the clones.</summary>
+		/// <summary>
+		/// Points the references a cloned component holds into its own hierarchy at the clones. A clone's
+		/// events (a button's onClick) are its own and start without the listeners code added to the original.
+		/// </summary>
 		private static void RemapFields(Component c, Dictionary<Object, Object> map)
 		{
 			for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
@@ -171,6 +174,10 @@ namespace UnityEngine
 						{
 							f.SetValue(c, mapped);
 						}
+					}
+					else if (f.GetValue(c) is UnityEngine.Events.UnityEventBase unityEvent)
+					{
+						f.SetValue(c, Activator.CreateInstance(unityEvent.GetType(), true));
 					}
 					else if (f.FieldType.IsArray && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
 					{

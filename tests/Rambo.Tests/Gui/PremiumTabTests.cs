@@ -1,9 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
+using Rambo.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using SponsorPay;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
@@ -19,25 +23,78 @@ namespace Rambo.Tests.Gui
             _server = server;
         }
 
-        private static PremiumElement OpenPremiumItem(StartedGame game, string name)
+        /// <summary>Taps the HUD's shop button: the shop opens on its premium tab.</summary>
+        private static ScreenPlayerMarket OpenPremiumTab(StartedGame game)
         {
             game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
-            var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+            return game.GuiManager.TryGet<ScreenPlayerMarket>();
+        }
+
+        private static PremiumElement PremiumItem(ScreenPlayerMarket market, string name)
+        {
             var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
             return items.OfType<PremiumElement>().Single(e => e.name == name);
         }
 
+        private static PremiumElement OpenPremiumItem(StartedGame game, string name)
+        {
+            return PremiumItem(OpenPremiumTab(game), name);
+        }
+
         [Fact]
-        public void AChestIsBoughtForRealAfterTheConfirmation()
+        public void AChestIsBoughtForRealAndRevealedOverTheShop()
         {
             using (var game = new StartedGame(_server))
             {
-                OpenPremiumItem(game, "iron").OnClick();
+                var market = OpenPremiumTab(game);
+                PremiumItem(market, "iron").OnClick();
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 game.Sync();
 
                 Assert.Equal(30, game.DataCenter.PlayerModel.GetResource("real"));
                 Assert.Contains(GuiSteps.ServerCommands(game), c => c.Contains("buyChest"));
+
+                // The player's taps skip the reveal and close it; the shop under it takes the next tap.
+                var reveal = game.GuiManager.TryGet<UiEffectModal>();
+                reveal.OnModalClick();
+                reveal.OnModalClick();
+                game.RunFrames(1);
+                Assert.Null(game.GuiManager.TryGet<UiEffectModal>());
+                Assert.Same(market, game.GuiManager.Top);
+                PremiumItem(market, "iron").OnClick();
+                Assert.NotNull(game.GuiManager.TryGet<SimpleDialog>());
+            }
+        }
+
+        [Fact]
+        public void TheVideoOfferButtonOpensTheOfferWhichShowsItsPrizeAndPaysIt()
+        {
+            SponsorPayPlugin.OffersAvailable = true;
+            try
+            {
+                using (var game = new StartedGame(_server))
+                {
+                    int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                    var market = OpenPremiumTab(game);
+                    Assert.True(GuiSteps.Get<GameObject>(market, "_videoOfferButton").activeSelf);
+                    GuiSteps.Click(market, "OnVideoOfferClicked");
+                    game.RunFrames(1);
+
+                    var offer = game.GuiManager.TryGet<VideoOfferDialog>();
+                    var prize = GuiSteps.Get<Transform>(offer, "_rewardsContainer").GetComponentInChildren<VideoOfferReward>();
+                    Assert.Equal("200", GuiSteps.Get<Text>(prize, "_countText").text);
+                    Assert.Null(game.Logic.Data.self.videoOfferRewards);
+                    offer.OnPlay();
+                    offer.OnTake();
+                    game.Sync();
+
+                    Assert.Equal(bucks + 200, game.DataCenter.PlayerModel.GetResource("bucks"));
+                    Assert.Contains("receiveVideoOfferReward", GuiSteps.ServerCommands(game));
+                }
+            }
+            finally
+            {
+                SponsorPayPlugin.OffersAvailable = false;
             }
         }
 

@@ -142,6 +142,15 @@ namespace Rambo.Gui.Controllers
             _videoOfferButton.SetActive(enabled);
         }
 
+        /// <summary>
+        /// The video offer button opens the Boat placement's video offer above the shop.
+        /// </summary>
+        [EventHandler]
+        protected void OnVideoOfferClicked()
+        {
+            _guiManager.Show<VideoOfferDialog>(DisplayMode.Popup);
+        }
+
         private void InitWithPremiumItems()
         {
             // This is called again after each claim, so old elements are disposed and the list
@@ -473,8 +482,8 @@ namespace Rambo.Gui.Controllers
             buyDialog.InitCostCheck(resources);
             buyDialog.OnOkCallback += () =>
             {
-                // The cost is checked through the dialog, and the buff is activated with payForIt
-                // set to false.
+                // The cost is checked through the dialog, and the buff is activated as bought (free
+                // set to false), its cost taken.
                 _logic.Commands.ActivateBuff(buff.Key, free: false);
 
                 _guiManager.TryGet<ScreenMain>(screen => screen.InitShieldStatus());
