@@ -8,7 +8,8 @@
 // name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
 // A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):
 // {"TrainingDialog._tabsManager": {"_tabs": [{"name": "Tab0", "type": "...TrainingDialogTab"}], "_callbacks": [{"_method": "..."}]}};
-// a plain entry's [SerializeField] strings are read too, and its unset object references point at the owner.
+// a plain entry's [SerializeField] strings and enums (by name) are read too, and its unset object references point at the owner;
+// a serializable plain class in a component's field takes its arrays' entries the same way: {"AudioData._audioMap": {"_audios": [...]}}.
 // A serialized list of plain entries takes one entry a name (its enum field set to the name, its object list a child,
 // its components blank children).
 // Under a component type, "inactive" names the fields whose wired child the prefab saves inactive, and "assets" those
@@ -17,6 +18,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
@@ -28,6 +30,7 @@ namespace UnityEngine
 		private static readonly JsonSerializerOptions _entryOptions = new JsonSerializerOptions
 		{
 			IncludeFields = true,
+			Converters = { new JsonStringEnumConverter() },
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SerializedStrings } }
 		};
 
@@ -69,9 +72,9 @@ namespace UnityEngine
 			}
 			foreach (FieldInfo field in info.Type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
 			{
-				if (field.FieldType == typeof(string) && field.IsDefined(typeof(SerializeField), false))
+				if ((field.FieldType == typeof(string) || field.FieldType.IsEnum) && field.IsDefined(typeof(SerializeField), false))
 				{
-					JsonPropertyInfo property = info.CreateJsonPropertyInfo(typeof(string), field.Name);
+					JsonPropertyInfo property = info.CreateJsonPropertyInfo(field.FieldType, field.Name);
 					property.Get = field.GetValue;
 					property.Set = field.SetValue;
 					info.Properties.Add(property);

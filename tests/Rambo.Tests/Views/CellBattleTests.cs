@@ -43,6 +43,7 @@ namespace Rambo.Tests.Views
                 // Closing the end dialog leads back to the world map.
                 ViewSteps.CloseEndDialog(game);
                 Assert.True(GameStateManager.GameState.IsGlobalMap);
+                AssertEffectsAndSoundsFound();
             }
         }
 
@@ -61,9 +62,18 @@ namespace Rambo.Tests.Views
                 Assert.False(rambo.battle.State.instance.getResult().victory);
                 Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
                 ViewSteps.CloseEndDialog(game);
+                AssertEffectsAndSoundsFound();
             }
         }
     
+        /// <summary>The battle's effects (deploy, its mark, retreat) and sounds (spawn, destruction, selection) are in the game's setup: none is logged missing.</summary>
+        private static void AssertEffectsAndSoundsFound()
+        {
+            var log = Elravan.Log.Logger.Instance.GetCurSessionLog();
+            Assert.DoesNotContain("no effect in setup", log);
+            Assert.DoesNotContain("No audios with type", log);
+        }
+
         /// <summary>
         /// A report of another player's attack (report 1, from the rival's base): the revenge
         /// battle is fought on the aggressor's base.
