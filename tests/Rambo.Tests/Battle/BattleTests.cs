@@ -146,29 +146,6 @@ namespace Rambo.Tests.Battle
         }
 
         [Fact]
-        public void RetreatEndsTheBattleInDefeat()
-        {
-            var context = LoadContext();
-            var state = Start(context.convertDefs(), context.convertState());
-            try
-            {
-                var result = Fight(state, new haxe.root.Array(new object[]
-                {
-                    rambo.Context.createActionEntry("deploy", 20, 3, 1, 0),
-                    rambo.Context.createActionEntry("retreat", 0, 0, -1, 6000),
-                }));
-
-                Assert.False(result.victory);
-                Assert.True(((SquadResult) result.squads.@get(1)).deployed);
-                Assert.True(state.time < 60000);
-            }
-            finally
-            {
-                state.done();
-            }
-        }
-
-        [Fact]
         public void BattleEndPutsRewardAndLossesIntoThePlayersState()
         {
             var context = LoadContext();

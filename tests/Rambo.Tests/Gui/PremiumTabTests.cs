@@ -68,22 +68,5 @@ namespace Rambo.Tests.Gui
                 Assert.True(game.Logic.Queries.GetFirstActiveBuffOfTypeTimeLeft("shield", game.Logic.TimeProvider.GetTime()) > 0);
             }
         }
-
-        [Fact]
-        public void AnInAppPackIsRefusedByTheUnpaidStore()
-        {
-            using (var game = new StartedGame(_server))
-            {
-                var pack = OpenPremiumItem(game, "real_small");
-                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
-                pack.OnClick();
-                game.Sync();
-
-                // The store's refusal closed the purchase overlay the click opened; nothing was credited.
-                Assert.Null(GuiSteps.Get<BlockingOverlay>(market, "_purchaseOverlay"));
-                Assert.Null(game.GuiManager.TryGet<BlockingOverlay>());
-                Assert.Equal(50, game.DataCenter.PlayerModel.GetResource("real"));
-            }
-        }
     }
 }

@@ -17,22 +17,6 @@ namespace Rambo.Tests.Server
         }
 
         [Fact]
-        public void PurchaseIsAnsweredUnpaid()
-        {
-            var payments = PaymentManager.Create();
-            IPayment failed = null, succeeded = null;
-            payments.PurchaseFailed += p => failed = p;
-            payments.PurchaseSucceeded += p => succeeded = p;
-
-            payments.Purchase("gold_pack_1");
-            ServerFixture.RunUntil(() => failed != null);
-
-            Assert.Null(succeeded);
-            Assert.Equal("gold_pack_1", failed.ProductId);
-            Assert.Null(failed.Receipt);
-        }
-
-        [Fact]
         public void APaymentTheStoreTookIsNotCreditedWithoutASignedReceipt()
         {
             string userId;

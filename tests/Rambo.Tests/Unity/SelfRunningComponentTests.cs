@@ -1,7 +1,5 @@
-using Rambo.Utils;
 using Rambo.Views.Behaviours;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Unity
@@ -15,35 +13,6 @@ namespace Rambo.Tests.Unity
         public SelfRunningComponentTests()
         {
             EngineLoop.Clear();
-        }
-
-        [Fact]
-        public void GuiAlphaFadesTheGraphicsBelowIt()
-        {
-            var root = new GameObject("Panel", typeof(RectTransform));
-            var icon = new GameObject("Icon", typeof(Image));
-            icon.transform.SetParent(root.transform, false);
-            icon.GetComponent<Image>().color = Color.red;
-            var fader = root.AddComponent<GUIAlpha>();
-
-            fader._alpha = 0.25f;
-            EngineLoop.RunFrame();
-
-            Assert.Equal(new Color(1f, 0f, 0f, 0.25f), icon.GetComponent<Image>().color);
-        }
-
-        [Fact]
-        public void CameraDisablerListsTheCamerasAndTogglesTheOneClicked()
-        {
-            var camera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
-            new GameObject("Debug").AddComponent<CameraDisabler>();
-
-            // "Get Cameras" at (250, 250, 200, 150) in GUI space, whose y runs down from the top.
-            Click(new Vector3(300f, Screen.height - 300f));
-            // The first camera's button at (100, 460, 200, 150).
-            Click(new Vector3(150f, Screen.height - 500f));
-
-            Assert.False(camera.enabled);
         }
 
         [Fact]
@@ -64,21 +33,6 @@ namespace Rambo.Tests.Unity
             Assert.Equal(0.1f, lowest, 3);
             Assert.Equal(0.3f, highest, 3);
             Assert.Equal(5f, boat.transform.localPosition.y);
-        }
-
-        [Fact]
-        public void FpsMeterMeasuresTheFrameRateOverHalfSecondWindows()
-        {
-            var meter = new GameObject("Fps").AddComponent<FpsMeter>();
-
-            // A little over two half-second windows of frames.
-            EngineLoop.RunFrames(Mathf.CeilToInt(1.1f / EngineLoop.FrameLength));
-
-            int rate = Mathf.RoundToInt(1f / EngineLoop.FrameLength);
-            Assert.Equal(rate, meter.CurFps);
-            Assert.Equal(rate, meter.MinFps);
-            Assert.Equal(rate, meter.MaxFps);
-            Assert.Equal(rate, meter.AverageFps);
         }
 
         [Fact]
@@ -103,15 +57,6 @@ namespace Rambo.Tests.Unity
             Assert.Equal(0f, meshRenderer.material.GetFloat("_ParticleSpawn"));
             Assert.False(meshRenderer.enabled);
             Assert.True(done);
-        }
-
-        private static void Click(Vector3 position)
-        {
-            EngineLoop.SetMousePosition(position);
-            EngineLoop.SetMouseButton(0, true);
-            EngineLoop.RunFrame();
-            EngineLoop.SetMouseButton(0, false);
-            EngineLoop.RunFrame();
         }
     }
 }

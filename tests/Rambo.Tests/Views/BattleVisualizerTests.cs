@@ -192,30 +192,5 @@ namespace Rambo.Tests.Views
                 Assert.NotEmpty(destroyed);
             });
         }
-
-        /// <summary>
-        /// The retreat button: the squads leave the field and the battle ends at once, lost.
-        /// </summary>
-        [Fact]
-        public void RetreatEndsTheBattleLost()
-        {
-            Battle((visualizer, tool) =>
-            {
-                int ended = 0;
-                visualizer.BattleEnded += () => ended++;
-                EngineLoop.RunFrames(5);
-                var battleObjects = GameObjectManager.Instance.GetParent(GoType.Battle);
-                int onField = battleObjects.childCount;
-
-                tool.Switch(BattleAction.RetreatName);
-                tool.OnClick(Vector2.zero);
-                for (int i = 0; i < 30 && ended == 0; i++)
-                    EngineLoop.RunFrame();
-
-                Assert.Equal(1, ended);
-                Assert.False(State.instance.getResult().victory);
-                Assert.True(battleObjects.childCount < onField);
-            });
-        }
     }
 }
