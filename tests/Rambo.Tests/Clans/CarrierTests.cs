@@ -27,6 +27,8 @@ namespace Rambo.Tests.Clans
                 ClanSteps.CreateClan(game);
                 ClanSteps.RestoreCarrier(game);
 
+                // The restore dialog previewed the carrier of the global map's clan base.
+                Assert.DoesNotContain("Carrier preview prefab is not defined", Elravan.Log.Logger.Instance.GetCurSessionLog());
                 Assert.True(GameStateManager.GameState.IsOurCarrier);
                 Assert.Equal(game.Logic.Clan.id, game.DataCenter.MapModel.ClanMapId);
                 Assert.Equal(0, game.DataCenter.ClanManager.GetResource("bucks"));

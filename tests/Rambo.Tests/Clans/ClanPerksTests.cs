@@ -30,6 +30,7 @@ namespace Rambo.Tests.Clans
                 laboratory.OnEconomyTab();
                 GuiSteps.Click(laboratory, "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
+                Assert.DoesNotContain("unknown perkType", Elravan.Log.Logger.Instance.GetCurSessionLog()); // its details have their icon
 
                 window.OnUpgrade();
                 game.RunUntil(() => game.Logic.Clan.perkGradeResearch != null);

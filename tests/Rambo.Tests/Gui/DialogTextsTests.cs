@@ -4,6 +4,7 @@ using Elravan.Locale;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
+using Rambo.Tests.Start;
 using Rambo.Tutorial;
 using Rambo.Views;
 using Rambo.Views.Behaviours;
@@ -30,11 +31,11 @@ namespace Rambo.Tests.Gui
             return GuiSteps.Get<Text>(GuiSteps.Get<SimpleDialogControlsBlock>(dialog, "_commonBlock"), "_label").text;
         }
 
-        private static void Tap(Component view, string button)
+        /// <summary>A tap on a building, then on a button of the menu it opens.</summary>
+        private static void Tap(StartedGame game, Component view, string button)
         {
             ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-            EngineLoop.RunFrame();
-            EngineLoop.RunFrame();
+            game.RunFrames(2);
             GuiSteps.Get<SpecialButton>(GameObject.Find("Button_" + button).GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
         }
 
@@ -57,12 +58,12 @@ namespace Rambo.Tests.Gui
 
                 var headquarters = game.DataCenter.MapModel.HeadquartersModel;
                 headquarters.Upgrade(false, false);
-                Tap(game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "SpeedUp");
+                Tap(game, game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "SpeedUp");
                 var speedUp = game.GuiManager.TryGet<SimpleDialog>();
                 Assert.StartsWith("Finish upgrading ", Shown(speedUp));
                 speedUp.OnClose();
 
-                Tap(game.DataCenter.MapView.GetMapItemViews().OfType<ObstacleView>().Single(), "Clear");
+                Tap(game, game.DataCenter.MapView.GetMapItemViews().OfType<ObstacleView>().Single(), "Clear");
                 Assert.Equal("Clear this obstacle?", Shown(game.GuiManager.TryGet<SimpleDialog>()));
             }
         }
