@@ -1,5 +1,4 @@
 using System;
-using haxe.root;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Models;
 using Rambo.Tests.Gui;
@@ -10,23 +9,10 @@ namespace Rambo.Tests.Clans
 {
     /// <summary>
     /// The steps the clan tests share: the serialized fields a screen's prefab wires, read as the
-    /// screen's own buttons would reach them, and a restored dock, which clans need.
+    /// screen's own buttons would reach them.
     /// </summary>
     internal static class ClanSteps
     {
-        /// <summary>
-        /// The new player's base has no dock; both sides are given a restored one.
-        /// </summary>
-        public static void GiveDock(StartedGame game)
-        {
-            var dock = new Array<object>(new object[] { "self", "levels", "dock" });
-            // The commands the client ran so far reach the server first, on the state they ran on.
-            game.Sync();
-            // As a server reply's changes reach the client: the logic's state and the client's data.
-            game.Logic.ApplyChanges(new[] { new System.Collections.Generic.Dictionary<string, object> { { "path", new[] { "self", "levels", "dock" } }, { "value", 0 } } });
-            game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Logic.storage._set(dock, 0);
-        }
-
         /// <summary>
         /// Creates a clan from the clan dialog's create tab, as the player does, under a name
         /// of its own (the server keeps clans across tests).
@@ -34,9 +20,9 @@ namespace Rambo.Tests.Clans
         public static string CreateClan(StartedGame game, bool open = true)
         {
             var name = "Clan " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            GiveDock(game);
-            var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.Clans.ClanDialog>(Elravan.Gui.DisplayMode.AddAbove);
-            dialog.Init();
+            // The HUD's clan button opens the clan dialog (the new player's base has its dock).
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenLocal>().OpenClanButton();
+            var dialog = game.GuiManager.TryGet<ClanDialog>();
             dialog.OnAllianceClicked();
             var create = GuiSteps.Get<object>(dialog, "_editClan");
             GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(create, "_nameField").Text = name;

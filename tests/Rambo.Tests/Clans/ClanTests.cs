@@ -71,7 +71,6 @@ namespace Rambo.Tests.Clans
             }
             using (var game = new StartedGame(_server))
             {
-                ClanSteps.GiveDock(game);
                 var members = GuiSteps.Get<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
                 var form = GuiSteps.Get<ClanRequestFormElement>(members, "_requestForm");
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);

@@ -62,7 +62,7 @@ namespace Rambo.Tests.Server
 
             queue.AddBatchItem(Run(local, 1, 1000, "buyMapItem", "woodGenerator", 5, 5, false));
             ServerFixture.RunUntil(() => completed.Count == 1);
-            Assert.Equal("building", (string)player.State["map"]["items"]["2"]["state"]["stateId"]);
+            Assert.Equal("building", (string)player.State["map"]["items"]["3"]["state"]["stateId"]);
 
             // The client's state has drifted from the server's: it holds more wood.
             local.storage._set(new Array<object>(new object[] { "self", "player", "resources", "wood" }), 5000);
@@ -84,11 +84,6 @@ namespace Rambo.Tests.Server
             var queue = _server.OpenSession(out userId, out init);
             var local = LocalLogic(init);
             var player = _server.Host.GetPlayer(userId);
-            // Founding a clan needs the dock restored; the new player's base has none, so both
-            // sides are given one.
-            var dock = new Array<object>(new object[] { "self", "levels", "dock" });
-            local.storage._set(dock, 0);
-            player.Logic.storage._set(dock, 0);
             var completed = new List<IProcessingTask>();
             queue.BatchTaskComplete += completed.Add;
 
