@@ -5,6 +5,7 @@ using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Rambo.Tools;
 using UnityEngine;
 using Xunit;
@@ -78,16 +79,29 @@ namespace Rambo.Tests.Models
         }
 
         [Fact]
+        public void ASecondBuildingIsBuiltWhileTheFirstIsUnderConstruction()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                    Object.FindObjectOfType<BuyTool>().OnAccepted();
+                }
+
+                Assert.Equal(2, game.DataCenter.MapModel.GetMapItems().Count(i => i.DefId == "woodGenerator" && i.State.IsBuilding()));
+                game.Sync();
+                Assert.Equal(2, game.ServerPlayer().Commands.Count(c => c == "buyMapItem"));
+            }
+        }
+
+        [Fact]
         public void AMapItemMovesToAFreePlaceAndNotOntoAnother()
         {
             using (var game = new StartedGame(_server))
             {
                 var headquarters = game.Item("headquarters");
-                var start = headquarters.Coords;
-                Vector2 free;
-                Assert.True(game.DataCenter.MapModel.TryGetNearestFreeRect(Vector2.zero, 4, out free));
-
-                headquarters.Move(30, 12);
+                ViewSteps.Drag((Component)game.DataCenter.MapView.GetMapItemView(headquarters.ItemId), new Vector2(30, 12));
                 Assert.Equal(new Vector2(30, 12), headquarters.Coords);
                 Assert.True(game.ServerTook("moveMapItem"));
 
@@ -108,7 +122,7 @@ namespace Rambo.Tests.Models
                 ModelsGame.AddItem(state, 3, Idle("woodGenerator", 30, 30));
             }))
             {
-                game.DataCenter.MapModel.SwapMapItems(2, 30, 30, 3, 10, 10);
+                ViewSteps.Drag((Component)game.DataCenter.MapView.GetMapItemView(2), new Vector2(30, 30));
 
                 Assert.Equal(new Vector2(30, 30), game.DataCenter.MapModel.GetMapItem(2).Coords);
                 Assert.Equal(new Vector2(10, 10), game.DataCenter.MapModel.GetMapItem(3).Coords);

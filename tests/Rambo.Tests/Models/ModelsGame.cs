@@ -44,7 +44,7 @@ namespace Rambo.Tests.Models
             var item = JsonNode.Parse(json);
             item["itemId"] = itemId;
             state["map"]["items"][itemId.ToString()] = item;
-            state["map"]["lastItemId"] = itemId;
+            state["map"]["lastItemId"] = Math.Max(itemId, (int)state["map"]["lastItemId"]);
         }
 
         public static IMapItemModel Item(this StartedGame game, string defId)

@@ -27,7 +27,6 @@ namespace Rambo.Tests.Views
                 state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}}}");
                 state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "
                     + "\"coords\": {\"x\": 12, \"y\": 26}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
-                state["map"]["lastItemId"] = 2;
             });
         }
 
@@ -37,15 +36,32 @@ namespace Rambo.Tests.Views
         }
 
         /// <summary>
-        /// Opens the world map, taps the NPC cell c3 and presses its popup's attack button; returns
+        /// Selects a map item's view with a tap and drags it to the given cell, as a finger does: down
+        /// on the item, a drag there, on to the cell's point on the screen, and up.
+        /// </summary>
+        public static void Drag(Component view, Vector2 coords)
+        {
+            Tap(view);
+            var item = view.GetComponent<Rambo.Views.Behaviours.EventProvider>();
+            var camera = Rambo.Common.CameraManager.Instance.ActiveCamera;
+            var from = new PointerEventData(EventSystem.current) { position = camera.WorldToScreenPoint(view.transform.position) };
+            var to = new PointerEventData(EventSystem.current) { position = camera.WorldToScreenPoint(new Vector3(coords.x, 0, coords.y)) };
+            item.OnPointerDown(from);
+            item.OnDrag(from);
+            item.OnDrag(to);
+            item.OnPointerUp(to);
+        }
+
+        /// <summary>
+        /// Opens the world map, taps the NPC cell c3 (or the cell given) and presses its popup's attack button; returns
         /// the battle once its location has loaded, a few frames on, with squad 2 deployed at the
         /// top edge (the deploy strip) through the battle tool.
         /// </summary>
-        public static BattleVisualizer AttackCellAndDeploy(StartedGame game)
+        public static BattleVisualizer AttackCellAndDeploy(StartedGame game, string cellId = "c3")
         {
             GameStateManager.OpenGlobalMap();
             game.RunFrames(2);
-            Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+            Tap(game.DataCenter.GlobalMapView.GetItem(cellId));
             game.RunFrames(2);
             BattleVisualizer visualizer = null;
             GameStateManager.SwitchComplete += v => visualizer = v;
