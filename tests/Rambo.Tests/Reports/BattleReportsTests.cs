@@ -31,7 +31,7 @@ namespace Rambo.Tests.Reports
         [Fact]
         public void AReportsReplayRunsToItsEnd()
         {
-            var report = ReportSteps.RecordAttackOnRival(_server);
+            var report = ReportSteps.RecordAttackOnRival(_server, out _);
             using (var game = ReportSteps.StartWithReports(_server, report))
             {
                 var cell = ReportSteps.OpenReports(game).Single();
@@ -63,6 +63,24 @@ namespace Rambo.Tests.Reports
                 Assert.Equal((bool)report["success"], rambo.battle.State.instance.getResult().victory);
                 replay.OnBackButtonClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+            }
+        }
+
+        /// <summary>
+        /// A player whose base was attacked while away signs in: the battle's result comes with the
+        /// sign-in, and the report is in the list.
+        /// </summary>
+        [Fact]
+        public void APlayerAttackedWhileAwaySignsInAndSeesTheReport()
+        {
+            string rivalId;
+            var report = ReportSteps.RecordAttackOnRival(_server, out rivalId);
+            var rival = _server.Host.GetPlayer(rivalId);
+            using (var game = new StartedGame(_server, player: rival))
+            {
+                Assert.Equal(rival.UserId, game.Logic.Data.self.userId);
+                var cell = ReportSteps.OpenReports(game).Single();
+                Assert.Equal((string)report["aggressorId"], cell.Data.aggressorId);
             }
         }
 

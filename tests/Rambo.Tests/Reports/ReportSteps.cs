@@ -18,19 +18,19 @@ namespace Rambo.Tests.Reports
         /// A new player (the rival) whose base a started game's player attacks from the world map
         /// cell c3 and wins; returns the report of that battle as the server keeps it for the rival.
         /// </summary>
-        public static JsonNode RecordAttackOnRival(ServerFixture server)
+        public static JsonNode RecordAttackOnRival(ServerFixture server, out string rival)
         {
             server.Reset();
-            string rival;
             server.OpenSession(out rival);
+            var rivalId = rival;
             using (var game = ViewSteps.StartWithSquad(server, state =>
             {
                 // A player who has lost a shield before (no tutorial stage).
                 state["self"]["tutorialStagesDone"]["shieldOff0"] = true;
                 var cell = state["self"]["globalMap"]["openCells"]["c3"].AsObject();
                 cell.Remove("npcMapId");
-                cell["playerMapId"] = "base_" + rival;
-                cell["playerId"] = rival;
+                cell["playerMapId"] = "base_" + rivalId;
+                cell["playerId"] = rivalId;
             }))
             {
                 ViewSteps.AttackCellAndDeploy(game);

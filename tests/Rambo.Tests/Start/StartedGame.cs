@@ -19,7 +19,8 @@ namespace Rambo.Tests.Start
     {
         private readonly string _overrideConfig = Path.Combine(Application.persistentDataPath, "config.json");
 
-        public StartedGame(ServerFixture server, bool inTutorial = false)
+        /// <param name="player">A player the server has already, who signs in again on this device.</param>
+        public StartedGame(ServerFixture server, bool inTutorial = false, GameServer.ServerPlayer player = null)
         {
             Server = server;
             server.Host.NewPlayersInTutorial = inTutorial;
@@ -27,6 +28,12 @@ namespace Rambo.Tests.Start
             EngineLoop.LoadLevel = level => FirstScene.Create();
             File.WriteAllText(_overrideConfig, "{\"serverUrl\": \"" + server.Host.BaseUrl + "\", \"maxRetries\": 0}");
             new Elravan.Auth.AuthManager(null, null, null, null).Clear();
+            if (player != null)
+            {
+                // The keys the AuthManager keeps the player's sign-in under.
+                PlayerPrefs.SetString("auth_user_id", player.UserId);
+                PlayerPrefs.SetString("auth_key", player.AuthKey);
+            }
             // A new process: no reload dialog is pending from a game an earlier test left.
             typeof(GameStateManager).GetField("_sendBatchDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             // ... and no blocking overlay is retained by a server command an earlier game left unanswered.

@@ -46,6 +46,35 @@ namespace Rambo.Tests.Views
             }
         }
 
+        /// <summary>
+        /// The mine m1 (100 bucks, beside the cell c2 the player buys first) is bought from its
+        /// popup and fought for: its base (mine_1, a headquarters) falls and the mine is the player's.
+        /// </summary>
+        [Fact]
+        public void ABoughtMineIsFoughtForAndTaken()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                GameStateManager.OpenGlobalMap();
+                game.RunFrames(3);
+                foreach (var cellId in new[] { "c2", "m1" })
+                {
+                    game.DataCenter.GlobalMapView.SelectCell(cellId);
+                    Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.CellPopup>().OnBuyClicked();
+                    game.RunFrames(2);
+                }
+                Assert.True(game.DataCenter.GlobalMapModel.IsCellOpen("m1"));
+
+                ViewSteps.AttackCellAndDeploy(game, "m1");
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+
+                Assert.True(rambo.battle.State.instance.getResult().victory);
+                Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                ViewSteps.CloseEndDialog(game);
+                Assert.Equal(game.Logic.Data.self.userId, game.DataCenter.GlobalMapModel.GetOpenCell("m1").PlayerId);
+            }
+        }
+
         [Fact]
         public void ARetreatEndsTheBattleLost()
         {
