@@ -40,7 +40,6 @@ namespace Rambo.Tests.Clans
                 ["coords"] = new JsonObject { ["x"] = 10, ["y"] = 10 },
                 ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = 0, ["endTime"] = 0 }
             };
-            state["self"]["airport"] = JsonNode.Parse(@"{""completedContractsCount"": 0, ""nextContractsAddTime"": 0, ""overheadResources"": {}, ""contractSlots"": {}}");
         }
 
         private static List<ContractItem> ShowContracts(StartedGame game)

@@ -39,5 +39,27 @@ namespace Rambo.Tests.Gui
                 Assert.NotNull(UnityEngine.Object.FindObjectOfType<BuyTool>());
             }
         }
+
+        [Fact]
+        public void TheSupportTabListsTheAirportWhichIsBoughtAndPlaced()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
+                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+                GuiSteps.Click(market, "OnSupportClicked");
+
+                var airport = Assert.Single(GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements").OfType<MarketItemElement>());
+                Assert.Equal("airport", airport.DefId);
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                GuiSteps.Get<Button>(airport, "_button").onClick.Invoke();
+                UnityEngine.Object.FindObjectOfType<BuyTool>().OnAccepted();
+
+                Assert.NotNull(game.DataCenter.MapModel.AirportModel);
+                Assert.Equal(bucks - 300, game.DataCenter.PlayerModel.GetResource("bucks"));
+                game.Sync();
+                Assert.Contains("buyMapItem", GuiSteps.ServerCommands(game));
+            }
+        }
     }
 }
