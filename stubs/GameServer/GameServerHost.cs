@@ -905,6 +905,16 @@ namespace GameServer
                 self["options"] = new JsonObject();
             }
             self["options"]["lastCommandId"] = 0;
+            // The starter packs are the new player's local offer, from its first session on, for the first duration.
+            var offer = JsonNode.Parse(File.ReadAllText(DefsPath))["offerSettings"]["local"];
+            if (offer["starterPacks"].AsArray().Count > 0 && self["offers"] is JsonObject offers)
+            {
+                offers["local"] = new JsonObject
+                {
+                    ["packs"] = offer["starterPacks"].DeepClone(), ["startSession"] = self["sessionNumber"]?.DeepClone() ?? 0,
+                    ["endTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + (long)offer["durations"][0], ["algorithms"] = new JsonArray()
+                };
+            }
             map["id"] = mapId;
             map["owner"] = userId;
             var state = new JsonObject { ["self"] = self, ["map"] = map };

@@ -1,7 +1,5 @@
-using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
-using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine.UI;
 using Xunit;
@@ -22,10 +20,10 @@ namespace Rambo.Tests.Gui
         [Fact]
         public void AnOfferIsRefusedByTheUnpaidStore()
         {
-            using (var game = ModelsGame.Start(_server, state => state["self"]["offers"]["local"] =
-                JsonNode.Parse("{\"packs\": [\"starter_1\"], \"startSession\": 0, \"endTime\": 4000000000000, \"algorithms\": []}")))
+            using (var game = new StartedGame(_server))
             {
-                Assert.NotNull(game.GuiManager.TryGet<OfferDialog>()); // forced at the start of the offer's session
+                // The new player's local offer (the starter packs) is forced at the start of its session.
+                Assert.NotNull(game.GuiManager.TryGet<OfferDialog>());
                 game.GuiManager.TryGet<ScreenMain>().LocalOfferPressed();
                 var offer = game.GuiManager.TryGet<OfferDialog>();
                 offer.OnBuy();
