@@ -70,6 +70,21 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
+        public void TheBuildersBaseIsUpgradedForReal()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                OpenPremiumItem(game, "Builders' base").OnClick();
+                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                game.Sync();
+
+                Assert.Equal(1, game.DataCenter.MapModel.GetMapItems<Rambo.Models.BuildersBaseModel>().Single().Level);
+                Assert.Equal(30, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.Contains("startMapItemUpgrade", GuiSteps.ServerCommands(game));
+            }
+        }
+
+        [Fact]
         public void AnInAppPackIsRefusedByTheUnpaidStore()
         {
             using (var game = new StartedGame(_server))
