@@ -88,7 +88,6 @@ namespace Rambo.Tests.Clans
                 var chat = game.DataCenter.Chat;
                 game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
                 game.RunUntil(() => chat.IsAuthorized);
-                ClanSteps.GiveDock(game);
                 var info = ClanSteps.ShowClan(game, clanId);
                 GuiSteps.Get<ClanRequestFormElement>(GuiSteps.Get<ClanMembersContent>(info, "_membersContent"), "_requestForm").OnButtonClicked();
                 game.RunUntil(() => game.Logic.Clan != null);

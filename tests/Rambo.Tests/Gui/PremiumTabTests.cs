@@ -124,5 +124,21 @@ namespace Rambo.Tests.Gui
                 Assert.True(game.Logic.Queries.GetFirstActiveBuffOfTypeTimeLeft("shield", game.Logic.TimeProvider.GetTime()) > 0);
             }
         }
+
+        [Fact]
+        public void TheBuildersBaseIsUpgradedForReal()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                OpenPremiumItem(game, "Builders' base").OnClick();
+                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                game.Sync();
+
+                Assert.Equal(1, game.DataCenter.MapModel.GetMapItems<Rambo.Models.BuildersBaseModel>().Single().Level);
+                Assert.Equal(30, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.Contains("startMapItemUpgrade", GuiSteps.ServerCommands(game));
+            }
+        }
+
     }
 }
