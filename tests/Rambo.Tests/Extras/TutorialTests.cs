@@ -1,13 +1,19 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Elravan.Locale;
-using Player;
-using Rambo.Auth;
+using Rambo.Battle;
+using Rambo.Gui;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Tools;
 using Rambo.Tutorial;
+using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,49 +34,111 @@ namespace Rambo.Tests.Extras
         }
 
         [Fact]
-        public void ANewPlayersTutorialRunsStageByStageToItsEnd()
+        public void ANewPlayerPlaysTheMainTutorialToItsEnd()
         {
             using (var game = new StartedGame(_server, inTutorial: true))
             {
-                var tutorial = game.DataCenter.Tutorial;
-                for (int stage = 1; stage <= 10; stage++)
+                // stage1: the shop the stage opens, its training ground bought and placed.
+                Assert.Equal("tutorial_stage1_talk".TryGet(), MessageShown());
+                Assert.All(Object.FindObjectsOfType<SpecialButton>(), button => Assert.False(button.enabled));
+                Tap(game);
+                Assert.Equal("tutorial_stage1_shop".TryGet(), MessageShown());
+                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+                var items = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements");
+                GuiSteps.Get<Button>(items.OfType<MarketItemElement>().Single(i => i.DefId == "trainingGround"), "_button").onClick.Invoke();
+                game.RunFrames(2);
+                // The buy tool's accept button (the tool shows no menu buttons here).
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+                OkDialog(game);
+                Assert.Equal("stage2", Stage(game));
+
+                // stage2: the free speed-up of the building, selected with its menu once placed.
+                var ground = game.Item("trainingGround");
+                Assert.Equal("tutorial_stage2_speedUp".TryGet(), MessageShown());
+                PressMenuButton(game, "SpeedUp");
+                Assert.Equal("stage3", Stage(game));
+                Assert.Equal("idle", ground.State.stateId);
+
+                // stage3: riflemen hired in the training dialog the stage opens.
+                Tap(game);
+                game.GuiManager.TryGet<TrainingDialog>().OnSquadChangeClicked();
+                game.RunFrames(2);
+                var rifleman = Object.FindObjectsOfType<UnitSelectItem>().Single(i => GuiSteps.Get<string>(i, "_unitDefId") == "rifleman");
+                rifleman.Train();
+                OkDialog(game);
+                Assert.Equal("stage4", Stage(game));
+                Assert.Equal(10, game.Logic.Data.self.squads[ground.ItemId].units.count);
+
+                // stage4: the world map.
+                Tap(game);
+                Assert.Null(game.GuiManager.TryGet<TrainingDialog>());
+                GameStateManager.OpenGlobalMap();
+                game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
+                Assert.Equal("stage5", Stage(game));
+
+                // stage5: the NPC base's cell tapped.
+                Assert.Equal("tutorial_stage5_enemy".TryGet(), MessageShown());
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+                Assert.Equal("stage6", Stage(game));
+
+                // stage6: the attack the stage starts, the squad deployed, the battle won.
+                Tap(game);
+                game.RunUntil(() => GameStateManager.GameState.IsFight && MessageShown() == "tutorial_stage6_deploy".TryGet());
+                game.RunFrames(2);
+                var visualizer = (BattleVisualizer)rambo.battle.State.instance.eventHandler;
+                visualizer.BattleTool.Switch("deploy", ground.ItemId.ToString());
+                visualizer.BattleTool.OnClick(new Vector2(20, 3));
+                Assert.Equal("tutorial_stage6_fight".TryGet(), MessageShown());
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                Assert.True(rambo.battle.State.instance.getResult().victory);
+                Assert.Equal("stage7", Stage(game));
+
+                // stage7: the end dialog closed, back home from the world map.
+                Assert.Equal("tutorial_stage7_won".TryGet(), MessageShown());
+                ViewSteps.CloseEndDialog(game);
+                Assert.Equal("tutorial_stage7_home".TryGet(), MessageShown());
+                GameStateManager.ReturnHome();
+                game.RunUntil(() => Stage(game) == "stage8");
+
+                // stage8: the chest the stage opens; stage9: the chest closed.
+                Tap(game);
+                Assert.Equal("stage9", Stage(game));
+                Assert.Equal(1, game.Logic.Data.self.heroBoostConsumables["smallBoost"]);
+                for (int i = 0; i < 10 && game.GuiManager.TryGet<UiEffectModal>() != null; i++)
                 {
-                    Assert.Equal("stage" + stage, game.Logic.Data.self.tutorialStage);
-                    Assert.True(tutorial.IsTutorActive);
-                    // The lock-down message of the NPC, over buttons that do not take clicks.
-                    Assert.Equal(("tutorial_stage" + stage + "_talk").TryGet(), MessageShown());
-                    Assert.All(Object.FindObjectsOfType<SpecialButton>(), button => Assert.False(button.enabled));
-                    Assert.NotEmpty(Object.FindObjectsOfType<SpecialButton>());
-
-                    Tap(game);
-                    Assert.Equal(("tutorial_stage" + stage + "_hint").TryGet(), MessageShown());
-                    Tap(game);
+                    game.GuiManager.TryGet<UiEffectModal>().OnModalClick();
+                    game.RunFrames(2);
                 }
+                Assert.Equal("tutorial_stage9_talk".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Equal("stage10", Stage(game));
 
-                Assert.Null(game.Logic.Data.self.tutorialStage);
-                Assert.False(tutorial.IsTutorActive);
-                Assert.Null(MessageShown());
+                // stage10: the last words end the tutorial with the name dialog open.
+                Assert.Equal("tutorial_stage10_talk".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Null(Stage(game));
+                Assert.False(game.DataCenter.Tutorial.IsTutorActive);
+                var nameDialog = game.GuiManager.TryGet<NameDialog>();
+                GuiSteps.Get<InputField>(nameDialog, "_nameField").text = "Rambo";
+                nameDialog.OnChanged();
+                nameDialog.OnDoneClicked();
+                Assert.All(Object.FindObjectsOfType<SpecialButton>(), button => Assert.True(button.enabled));
                 game.Sync();
-                Assert.Equal(10, _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands.Count(c => c == "skipTutorStage"));
+                var self = game.ServerPlayer().State["self"];
+                Assert.Equal("Rambo", self["player"]["name"].ToString());
+                Assert.Null(self["tutorialStage"]);
+                Assert.True((bool)self["tutorialStagesDone"]["stage10"]);
             }
         }
 
         [Fact]
         public void AStageMarkedSkipOnReloadIsSkippedWhenTheGameStartsAgain()
         {
-            using (var game = new StartedGame(_server, inTutorial: true))
+            // A player who left at stage7 (back home from the battle) starts again at home: stage8 follows.
+            using (var game = ModelsGame.Start(_server, state => state["self"]["tutorialStage"] = "stage7"))
             {
-                Tap(game);
-                Tap(game);
-                Assert.Equal("stage2", game.Logic.Data.self.tutorialStage);
-                game.Sync();
-
-                new AuthChangedReloader().ReloadApp();
-                EngineLoop.RunFrame();
-                Assert.StartsWith(Program.BaseShown, Program.Play(System.TimeSpan.FromSeconds(60)));
-
-                Assert.Equal("stage3", game.Logic.Data.self.tutorialStage);
-                Assert.Equal("tutorial_stage3_talk".TryGet(), MessageShown());
+                Assert.Equal("stage8", Stage(game));
+                Assert.Equal("tutorial_stage8_talk".TryGet(), MessageShown());
             }
         }
 
@@ -89,6 +157,32 @@ namespace Rambo.Tests.Extras
                 Assert.Null(game.Logic.Data.self.tutorialStage);
                 game.Sync();
                 Assert.Contains("skipTutorStage", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+            }
+        }
+
+        private static string Stage(StartedGame game)
+        {
+            game.RunFrames(2);
+            return game.Logic.Data.self.tutorialStage;
+        }
+
+        /// <summary>Presses a button of the menu a base item or the buy tool shows.</summary>
+        private static void PressMenuButton(StartedGame game, string name)
+        {
+            var button = GameObject.Find("Button_" + name).GetComponent<MapItemMenuButton>();
+            GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
+            OkDialog(game);
+        }
+
+        /// <summary>Confirms the price dialog a purchase may ask.</summary>
+        private static void OkDialog(StartedGame game)
+        {
+            game.RunFrames(2);
+            var dialog = game.GuiManager.TryGet<SimpleDialog>();
+            if (dialog != null)
+            {
+                dialog.OnOk();
+                game.RunFrames(2);
             }
         }
 
