@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using Elravan.Locale;
 using Rambo.Battle;
 using Rambo.Gui;
@@ -139,6 +140,29 @@ namespace Rambo.Tests.Extras
             {
                 Assert.Equal("stage8", Stage(game));
                 Assert.Equal("tutorial_stage8_talk".TryGet(), MessageShown());
+            }
+        }
+
+        [Fact]
+        public void ABattleWithTwoSquadsTeachesTheSwipeThatPicksThemAll()
+        {
+            // A second training ground beside the first, with its own squad of riflemen.
+            using (var game = ViewSteps.StartWithSquad(_server, state =>
+            {
+                ModelsGame.AddItem(state, 3, "{\"defId\": \"trainingGround\", \"level\": 0, \"coords\": {\"x\": 16, \"y\": 26}, "
+                    + "\"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
+                state["self"]["squads"]["3"] = JsonNode.Parse("{\"units\": {\"defId\": \"rifleman\", \"count\": 8}}");
+            }))
+            {
+                ViewSteps.AttackCellAndDeploy(game);
+                Assert.Equal("swipe0", Stage(game));
+                Assert.Equal("tutorial_swipe0_swipe".TryGet(), MessageShown());
+
+                game.GuiManager.TryGet<ScreenBattle>().SelectAllGroups();
+                Assert.Null(Stage(game));
+                Assert.Null(MessageShown());
+                Assert.True(game.ServerTook("skipTutorStage"));
+                Assert.True((bool)game.ServerPlayer().State["self"]["tutorialStagesDone"]["swipe0"]);
             }
         }
 

@@ -22,12 +22,12 @@ namespace Rambo.Tests.Views
         {
             return ModelsGame.Start(server, state =>
             {
-                shape?.Invoke(state);
                 state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
                 state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}}}");
                 state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "
                     + "\"coords\": {\"x\": 12, \"y\": 26}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
                 state["map"]["lastItemId"] = 2;
+                shape?.Invoke(state);
             });
         }
 
