@@ -81,6 +81,7 @@ namespace Rambo.Tests.Extras
                 Assert.Equal("tutorial_stage5_enemy".TryGet(), MessageShown());
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
                 Assert.Equal("stage6", Stage(game));
+                Assert.Null(game.DataCenter.GlobalMapView.ClickableCell);
 
                 // stage6: the attack the stage starts, the squad deployed, the battle won.
                 Tap(game);
