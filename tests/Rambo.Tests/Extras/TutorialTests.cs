@@ -185,6 +185,7 @@ namespace Rambo.Tests.Extras
             }
         }
 
+        /// <summary>The player's tutorial stage once the frames a change takes have run.</summary>
         private static string Stage(StartedGame game)
         {
             game.RunFrames(2);
