@@ -3,7 +3,7 @@
 // array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}},
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
-// names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
+// names) a prefab carries, "Child/Type" on a child: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}}; the children a component finds by
 // name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}.
 // A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):

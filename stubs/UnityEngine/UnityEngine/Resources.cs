@@ -106,10 +106,21 @@ namespace UnityEngine
 					EngineLoop.CreatingAsset = false;
 				}
 				prefab._blank = true;
-				// The game's own components that the prefab carries under a base type its code asks for.
+				// The game's own components that the prefab carries under a base type its code asks for;
+				// "Child/Full.Type.Name" carries one on a child of that name.
 				foreach (string component in PrefabContent.Children(name, "components") ?? new string[0])
 				{
-					prefab.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component)).First(t => t != null));
+					GameObject holder = prefab;
+					int slash = component.IndexOf('/');
+					if (slash > 0)
+					{
+						EngineLoop.CreatingAsset = true;
+						holder = new GameObject(component.Substring(0, slash), typeof(RectTransform));
+						EngineLoop.CreatingAsset = false;
+						holder._blank = true;
+						holder.transform.SetParent(prefab.transform, false);
+					}
+					holder.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(component.Substring(slash + 1))).First(t => t != null));
 				}
 				return type.IsAssignableFrom(typeof(GameObject)) ? (Object)prefab : prefab.GetComponent(type);
 			}

@@ -11,7 +11,7 @@ namespace Rambo.Tests.Views
     /// <summary>
     /// An attack on the NPC cell c3 from the world map, as the player starts it: its popup's attack
     /// button, GameStateManager.StartCellBattle, the battle location (the server's NPC base npc_1, a
-    /// headquarters alone), a squad deployed with the battle tool, then frames.
+    /// headquarters alone), a squad deployed and its flare aimed by taps on the ground, then frames.
     /// </summary>
     [Collection("Server")]
     public class CellBattleTests
@@ -28,9 +28,16 @@ namespace Rambo.Tests.Views
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
-                ViewSteps.AttackCellAndDeploy(game);
-                // The player's actions are deploy and retreat, which the screen's squad and retreat buttons give: no skill button.
+                var visualizer = ViewSteps.AttackCellAndDeploy(game);
+                // The player's actions are deploy, flare and retreat, which the screen's squad and retreat buttons give: no skill button.
                 Assert.Empty(Object.FindObjectsOfType<BattleActionButton>());
+                // The deployed squad's button, tapped, aims the squad's flare at the next tap on the ground.
+                string aimed = null;
+                visualizer.BattleTool.ActionExecuted += (action, result, squad) => aimed = action.Name + " " + result;
+                game.RunFrames(Mathf.CeilToInt(2f / EngineLoop.FrameLength));
+                ViewSteps.Tap(Object.FindObjectOfType<ScreenBattleGroup>());
+                ViewSteps.TapGround(18, 16);
+                Assert.Equal("flare Success", aimed);
                 var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
 
                 ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);

@@ -1,5 +1,6 @@
 using System.Text.Json.Nodes;
 using Rambo.Battle;
+using Rambo.Views.Behaviours;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
@@ -36,10 +37,18 @@ namespace Rambo.Tests.Views
             ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }
 
+        /// <summary>Taps the battle location's ground at the map point (x, y), where the level's raycast hits it.</summary>
+        public static void TapGround(float x, float y)
+        {
+            var level = GameObjectManager.Instance.GetParent(GoType.Battle).GetComponentInChildren<LevelEventHandler>();
+            var tap = new PointerEventData(EventSystem.current) { pointerPressRaycast = new RaycastResult { worldPosition = new Vector3(x, 0, y) } };
+            ExecuteEvents.Execute(level.gameObject, tap, ExecuteEvents.pointerClickHandler);
+        }
+
         /// <summary>
         /// Opens the world map, taps the NPC cell c3 and presses its popup's attack button; returns
-        /// the battle once its location has loaded, a few frames on, with squad 2 deployed at the
-        /// top edge (the deploy strip) through the battle tool.
+        /// the battle once its location has loaded, a few frames on, with squad 2 (the battle
+        /// screen's first selected) deployed by a tap on the top edge (the deploy strip).
         /// </summary>
         public static BattleVisualizer AttackCellAndDeploy(StartedGame game)
         {
@@ -52,14 +61,18 @@ namespace Rambo.Tests.Views
             Object.FindObjectOfType<GlobalItemPopup>().OnAttackClicked();
             game.RunUntil(() => visualizer != null);
             Assert.True(GameStateManager.GameState.IsFight);
-            game.RunFrames(2);
-
-            BattleActionClickResult? deployed = null;
-            visualizer.BattleTool.ActionExecuted += (action, result, squad) => deployed = result;
-            visualizer.BattleTool.Switch("deploy", "2");
-            visualizer.BattleTool.OnClick(new Vector2(20, 3));
-            Assert.Equal(BattleActionClickResult.Success, deployed);
+            Deploy(game, visualizer);
             return visualizer;
+        }
+
+        /// <summary>A few frames into the battle, the battle screen's selected squad is deployed by a tap on the top edge.</summary>
+        public static void Deploy(StartedGame game, BattleVisualizer visualizer)
+        {
+            game.RunFrames(2);
+            string deployed = null;
+            visualizer.BattleTool.ActionExecuted += (action, result, squad) => deployed = action.Name + " " + result;
+            TapGround(20, 3);
+            Assert.Equal("deploy Success", deployed);
         }
 
         /// <summary>Presses the end dialog's close button; frames run until the battle's jingle is over.</summary>

@@ -147,6 +147,7 @@ namespace Rambo.Battle.Initialization
 			_queue = null;
 			_battleVisualizer = _initBattleTask.BattleVisualizer;
 			_battleVisualizer.BattleEnded += OnBattleEnded;
+			_loadLocationTask.LevelEventHandler.SetListener(_battleVisualizer.BattleTool);
 			_timeManager = new BattleTimeManager(BattleSpeeds);
 
 			_screenBattle = _guiManager.Show<ScreenBattle>(DisplayMode.MainMenu);
