@@ -113,6 +113,45 @@ namespace Rambo.Tests.Reports
         }
 
         /// <summary>
+        /// A successful attack's report: its revenge, from the preview's attack button, is fought on
+        /// the aggressor's base to its end window, the result sent, and leads home.
+        /// </summary>
+        [Fact]
+        public void ARevengeIsFoughtToItsEnd()
+        {
+            _server.Reset();
+            string rival;
+            _server.OpenSession(out rival);
+            using (var game = Views.ViewSteps.StartWithSquad(_server, state =>
+            {
+                // A player who has lost a shield before (no tutorial stage).
+                state["self"]["tutorialStagesDone"]["shieldOff0"] = true;
+                var report = ReportSteps.Attack(rival, true, 1000);
+                report["id"] = 1;
+                state["self"]["battleReports"]["1"] = report;
+            }))
+            {
+                ReportSteps.OpenReports(game).Single().OnTap();
+                game.RunFrames(1);
+                Object.FindObjectOfType<BattleReportInfo>().OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenRevengePreview>() != null);
+                Rambo.Battle.BattleVisualizer visualizer = null;
+                GameStateManager.SwitchComplete += v => visualizer = v;
+                GuiSteps.Get<UnityEngine.UI.Button>(game.GuiManager.TryGet<ScreenRevengePreview>(), "_attackButton").onClick.Invoke();
+                game.RunUntil(() => visualizer != null);
+                Assert.Equal("base_" + rival, game.Logic.Data.map.id);
+                Views.ViewSteps.Deploy(game, visualizer);
+
+                Views.ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                game.Sync();
+                Assert.Contains("battleEnd", GuiSteps.ServerCommands(game));
+                Views.ViewSteps.CloseEndDialog(game);
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+            }
+        }
+
+        /// <summary>
         /// The base's reports are marked viewed, the clan war's stay new; the clan war's reports
         /// alone are removed (as on leaving a clan). Both reach the server.
         /// </summary>

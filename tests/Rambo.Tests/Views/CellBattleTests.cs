@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
@@ -68,40 +67,6 @@ namespace Rambo.Tests.Views
                 Assert.False(rambo.battle.State.instance.getResult().victory);
                 Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
                 ViewSteps.CloseEndDialog(game);
-            }
-        }
-    
-        /// <summary>
-        /// A report of another player's attack (report 1, from the rival's base): the revenge
-        /// battle is fought on the aggressor's base.
-        /// </summary>
-        [Fact]
-        public void ARevengeIsFoughtOnTheAggressorsBase()
-        {
-            _server.Reset();
-            string rival;
-            _server.OpenSession(out rival);
-            using (var game = ViewSteps.StartWithSquad(_server, state =>
-            {
-                // A player who has lost a shield before (no tutorial stage).
-                state["self"]["tutorialStagesDone"]["shieldOff0"] = true;
-                state["self"]["battleReports"]["1"] = JsonNode.Parse(
-                "{\"id\": 1, \"type\": \"player\", \"aggressorId\": \"" + rival + "\", \"aggressorMapId\": \"base_" + rival + "\", "
-                + "\"aggressorName\": \"rival\", \"aggressorLevel\": 0, \"aggressorRating\": 0, \"targetType\": \"playerBase\", "
-                + "\"targetLevel\": 0, \"targetMapId\": \"\", \"targetCellId\": \"\", \"canRevenge\": true, \"success\": true, "
-                + "\"viewed\": false, \"lostRating\": 0, \"lostResources\": {}, \"squads\": [], \"time\": 0}");
-            }))
-            {
-                BattleVisualizer visualizer = null;
-                GameStateManager.SwitchComplete += v => visualizer = v;
-                // What the revenge preview's attack button does.
-                GameStateManager.StartBattleReportBattle(1, "base_" + rival);
-                game.RunUntil(() => visualizer != null);
-
-                Assert.True(GameStateManager.GameState.IsFight);
-                Assert.Equal("base_" + rival, game.Logic.Data.map.id);
-                game.Sync();
-                Assert.Contains("startBattleReportBattle", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
     }

@@ -43,7 +43,7 @@ namespace elravan.core
 			object cur = this.data;
 			for (int i = 0; i < path.length && cur != null; i++)
 			{
-				cur = global::haxe.root.Reflect.field(cur, global::haxe.lang.Runtime.toString(path.__get(i)));
+				cur = path.__get(i) == null ? null : global::haxe.root.Reflect.field(cur, global::haxe.lang.Runtime.toString(path.__get(i)));
 			}
 			
 			return cur;
