@@ -650,6 +650,8 @@ namespace GameServer
             if (npcId != null)
             {
                 map = NpcMap(npcId);
+                // An NPC's base comes with an owner too, one with no heroes.
+                ownerData = new JsonObject { ["heroes"] = new JsonObject() };
             }
             else
             {

@@ -1,5 +1,9 @@
 using DateTimeOffset = System.DateTimeOffset;
+using System.Linq;
 using System.Text.Json.Nodes;
+using Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens;
+using Rambo.Gui.Controllers.PreviewScreens;
+using Rambo.Tests.Gui;
 using Rambo.Views;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
@@ -40,6 +44,33 @@ namespace Rambo.Tests.Views
                 Assert.True(game.DataCenter.GlobalMapModel.IsCellOpen("c2"));
                 Assert.Equal(bucks - 100, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
                 Assert.Contains("openGlobalMapCell", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+            }
+        }
+    
+        /// <summary>
+        /// The NPC cell c3: its popup's preview button shows the NPC's base (the server's npc_1); the
+        /// preview's back button leads to the world map, and from there the player goes home.
+        /// </summary>
+        [Fact]
+        public void AnNpcCellIsPreviewedAndLeftForHome()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                GameStateManager.OpenGlobalMap();
+                game.RunFrames(3);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+                game.RunFrames(2);
+                Object.FindObjectOfType<GlobalItemPopup>().OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenCellPreview>() != null && game.DataCenter.LocationView.Loaded);
+
+                Assert.Equal("npc_1", game.Logic.Data.map.id);
+                Assert.Equal("headquarters", game.DataCenter.MapModel.GetMapItems().Single().DefId);
+                GuiSteps.Get<LocalScreenBackButton>(game.GuiManager.TryGet<ScreenCellPreview>(), "_homeButton").onClick.Invoke();
+                game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
+                // What the world map's back button does.
+                GameStateManager.ReturnHome();
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
             }
         }
     
