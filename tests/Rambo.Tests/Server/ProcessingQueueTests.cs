@@ -62,7 +62,7 @@ namespace Rambo.Tests.Server
 
             queue.AddBatchItem(Run(local, 1, 1000, "buyMapItem", "woodGenerator", 5, 5, false));
             ServerFixture.RunUntil(() => completed.Count == 1);
-            Assert.Equal("building", (string)player.State["map"]["items"]["2"]["state"]["stateId"]);
+            Assert.Equal("building", (string)player.State["map"]["items"]["3"]["state"]["stateId"]);
 
             // The client's state has drifted from the server's: it holds more wood.
             local.storage._set(new Array<object>(new object[] { "self", "player", "resources", "wood" }), 5000);

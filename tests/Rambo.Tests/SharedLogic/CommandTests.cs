@@ -13,16 +13,16 @@ namespace Rambo.Tests.SharedLogic
             object result = LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
 
             Assert.Equal(800, LogicFixture.Resource(context, "wood"));
-            Assert.Equal("building", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+            Assert.Equal("building", Runtime.toString(LogicFixture.Get(context, "map", "items", "3", "state", "stateId")));
             var changes = (Array)Reflect.field(result, "changes");
-            Assert.Contains("Set map.items.2", (string)Reflect.field(result, "changesDescription"));
+            Assert.Contains("Set map.items.3", (string)Reflect.field(result, "changesDescription"));
             Assert.True(changes.length > 0);
             Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "self", "options", "lastCommandId")));
 
-            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 2000, "finishMapItemBuilding", 2));
-            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+            Assert.Throws<HaxeException>(() => LogicFixture.Execute(context, 2000, "finishMapItemBuilding", 3));
+            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 3);
 
-            Assert.Equal("idle", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+            Assert.Equal("idle", Runtime.toString(LogicFixture.Get(context, "map", "items", "3", "state", "stateId")));
             Assert.Equal(20, Runtime.toInt(LogicFixture.Get(context, "self", "player", "exp")));
         }
     
@@ -32,14 +32,14 @@ namespace Rambo.Tests.SharedLogic
         {
             var context = LogicFixture.Create();
             LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
-            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+            LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 3);
 
-            LogicFixture.Execute(context, 130000, "startMapItemUpgrade", 2, false, false);
+            LogicFixture.Execute(context, 130000, "startMapItemUpgrade", 3, false, false);
             Assert.Equal(500, LogicFixture.Resource(context, "wood"));
-            Assert.Equal("upgrade", Runtime.toString(LogicFixture.Get(context, "map", "items", "2", "state", "stateId")));
+            Assert.Equal("upgrade", Runtime.toString(LogicFixture.Get(context, "map", "items", "3", "state", "stateId")));
 
-            LogicFixture.Execute(context, 430000, "finishMapItemUpgrade", 2);
-            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "map", "items", "2", "level")));
+            LogicFixture.Execute(context, 430000, "finishMapItemUpgrade", 3);
+            Assert.Equal(1, Runtime.toInt(LogicFixture.Get(context, "map", "items", "3", "level")));
             Assert.Equal(50, Runtime.toInt(LogicFixture.Get(context, "self", "player", "exp")));
         }
 
@@ -49,11 +49,11 @@ namespace Rambo.Tests.SharedLogic
             var context = LogicFixture.Create();
             LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
             Assert.Equal(0, LogicFixture.Resource(context, "iron"));
-            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 2);
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 3);
 
-            LogicFixture.Execute(context, 62000, "recruitUnits", 2, "rifleman", false, false);
+            LogicFixture.Execute(context, 62000, "recruitUnits", 3, "rifleman", false, false);
 
-            Assert.Equal("rifleman", Runtime.toString(LogicFixture.Get(context, "self", "squads", "2", "units", "defId")));
+            Assert.Equal("rifleman", Runtime.toString(LogicFixture.Get(context, "self", "squads", "3", "units", "defId")));
             Assert.True(LogicFixture.Resource(context, "bucks") < 1000);
         }
 
@@ -105,7 +105,7 @@ namespace Rambo.Tests.SharedLogic
             Assert.Null(LogicFixture.Get(context, "self", "resourceLimits", "real"));
 
             LogicFixture.Execute(context, 1000, "buyMapItem", "woodGenerator", 5, 5, false);
-            object result = LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 2);
+            object result = LogicFixture.Execute(context, 121000, "finishMapItemBuilding", 3);
 
             Assert.Equal(5500, Runtime.toInt(LogicFixture.Get(context, "self", "resourceLimits", "wood")));
             Assert.Contains("Set self.resourceLimits.wood", (string)Reflect.field(result, "changesDescription"));

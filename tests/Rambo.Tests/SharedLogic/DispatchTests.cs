@@ -27,7 +27,7 @@ namespace Rambo.Tests.SharedLogic
             }
 
             Assert.Equal(800, wood);
-            Assert.Equal("building", data.map.items[2].state.stateId);
+            Assert.Equal("building", data.map.items[3].state.stateId);
             Assert.Equal(1, data.self.options.lastCommandId);
         }
     }
