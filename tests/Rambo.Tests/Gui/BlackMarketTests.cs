@@ -1,13 +1,20 @@
 using System.Collections.Generic;
+using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
 {
-    /// <summary>The black market dialog, opened as the black market building's menu opens it.</summary>
+    /// <summary>The black market dialog, opened from the menu of the new base's black market.</summary>
     [Collection("Server")]
     public class BlackMarketTests
     {
@@ -19,27 +26,35 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void ALotIsBoughtAndTheMarketRefreshedForReal()
+        public void ALotIsBoughtOutAndTheMarketRefreshedForReal()
         {
             using (var game = new StartedGame(_server))
             {
-                var dialog = game.GuiManager.Show<BlackMarketDialog>();
-                dialog.Init();
+                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<BlackMarketView>().Single());
+                game.RunFrames(2);
+                GuiSteps.Get<SpecialButton>(GameObject.Find("Button_BlackMarket").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                var dialog = game.GuiManager.TryGet<BlackMarketDialog>();
                 var lot = Assert.Single(GuiSteps.Get<List<BlackMarketElement>>(dialog, "_items"));
 
-                lot.OnClicked();
-                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                // The lot of two, bought twice, shows sold out.
+                for (int i = 0; i < 2; i++)
+                {
+                    lot.OnClicked();
+                    game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                }
+                Assert.True(GuiSteps.Get<GameObject>(lot, "_soldBlock").activeSelf);
                 game.Sync();
-                Assert.Equal(900, game.DataCenter.PlayerModel.GetResource("bucks"));
-                Assert.Equal(1, game.Logic.Data.self.heroBoostConsumables["smallBoost"]);
-                Assert.Equal(1, game.Logic.Data.self.blackMarketState.items["smallBoostLot"]);
+                Assert.Equal(800, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.Equal(2, game.Logic.Data.self.heroBoostConsumables["smallBoost"]);
 
                 dialog.OnForceRefreshClicked();
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 game.Sync();
+                lot = Assert.Single(GuiSteps.Get<List<BlackMarketElement>>(dialog, "_items"));
+                Assert.Equal("2", GuiSteps.Get<Text>(lot, "_availableValue").text);
+                Assert.Equal("10", GuiSteps.Get<Text>(dialog, "_refreshCost").text);
                 Assert.Equal(45, game.DataCenter.PlayerModel.GetResource("real"));
-                Assert.Equal(2, game.Logic.Data.self.blackMarketState.items["smallBoostLot"]);
-                Assert.Contains(GuiSteps.ServerCommands(game), c => c.Contains("refreshBlackMarket"));
+                Assert.Contains("refreshBlackMarket", GuiSteps.ServerCommands(game));
             }
         }
     }

@@ -3,7 +3,8 @@ namespace elravan.core
 {
 	/// <summary>
 	/// A tree of plain objects reached by paths of field names. Every write and delete is recorded
-	/// in changes as a Set or Delete change, so the caller can hand them on.
+	/// in changes as a Set or Delete change, so the caller can hand them on; one inside an object
+	/// that an earlier Set of the list carries is in that Set's value.
 	/// </summary>
 	public class DataStorage : global::haxe.lang.HxObject
 	{
@@ -85,8 +86,45 @@ namespace elravan.core
 				p.pop();
 			}
 			
-			this.changes.push(global::elravan.core.Change.Set(p, createdValue));
+			// A write inside an object that an earlier Set of the list carries is in that Set's value
+			// already; a change of its own would make its reader replace the object it just took (a
+			// delete likewise).
+			if (!this.carried(p))
+			{
+				this.changes.push(global::elravan.core.Change.Set(p, createdValue));
+			}
+			
 			this.onChange.__hx_invoke1_o(0.0, p);
+		}
+		
+		
+		/// <summary>
+		/// Whether an earlier Set of the list is at a path that the given path lies under.
+		/// </summary>
+		private bool carried(global::haxe.root.Array<object> path)
+		{
+			for (int i = 0; i < this.changes.length; i++)
+			{
+				global::elravan.core.Change c = (global::elravan.core.Change) this.changes.__get(i);
+				if (c.index != 0)
+				{
+					continue;
+				}
+				
+				global::haxe.root.Array setPath = (global::haxe.root.Array) c.@params.__get(0);
+				int j = 0;
+				while (j < setPath.length && j < path.length && string.Equals(global::haxe.lang.Runtime.toString(setPath.__get(j)), global::haxe.lang.Runtime.toString(path.__get(j))))
+				{
+					j++;
+				}
+				
+				if (j == setPath.length && j < path.length)
+				{
+					return true;
+				}
+			}
+			
+			return false;
 		}
 		
 		
@@ -105,7 +143,11 @@ namespace elravan.core
 			
 			global::haxe.root.Reflect.deleteField(parent, global::haxe.lang.Runtime.toString(path.__get(path.length - 1)));
 			global::haxe.root.Array<object> p = this.copyPath(path);
-			this.changes.push(global::elravan.core.Change.Delete(p));
+			if (!this.carried(p))
+			{
+				this.changes.push(global::elravan.core.Change.Delete(p));
+			}
+			
 			this.onChange.__hx_invoke1_o(0.0, p);
 		}
 		

@@ -25,22 +25,21 @@ namespace rambo.modules
 		public virtual void refreshItems(double time, bool force)
 		{
 			object settings = context.defs._get(new Array(new object[] { "blackMarketSettings" }));
-			// A first refresh makes the whole state, which the views take as one object.
-			if (context.storage._get(new Array(new object[] { "self", "blackMarketState" })) == null)
-				context.storage._set(new Array(new object[] { "self", "blackMarketState" }), haxe.root._DynamicObject.DynamicObject_Impl_.make("refreshNumber", 0));
 			object next = context.storage._get(new Array(new object[] { "self", "blackMarketState", "autoRefreshTime" }));
 			bool due = next == null || time >= Runtime.toDouble(next);
 			if (!due && !force)
 				throw HaxeException.wrap("wrong time to refresh");
+			object count = context.storage._get(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }));
+			int n = count == null ? 0 : Runtime.toInt(count);
 			if (!due)
 			{
-				object count = context.storage._get(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }));
-				int n = count == null ? 0 : Runtime.toInt(count);
 				Array costs = (Array)Reflect.field(settings, "forceRefreshCosts");
 				object cost = costs.__get(n < costs.length ? n : costs.length - 1);
 				context.modules.player.spendResources(haxe.root._DynamicObject.DynamicObject_Impl_.make("real", cost), ResourceChangeReason.BlackMarketRefresh(Std.@string(n + 1)), null);
-				context.storage._set(new Array(new object[] { "self", "blackMarketState", "refreshNumber" }), n + 1);
+				n++;
 			}
+			// Every refresh makes the whole state anew, which the views take as one object.
+			context.storage._set(new Array(new object[] { "self", "blackMarketState" }), haxe.root._DynamicObject.DynamicObject_Impl_.make("refreshNumber", n));
 			object lots = context.defs._get(new Array(new object[] { "blackMarketLots" }));
 			DynamicObject items = new DynamicObject();
 			Array ids = haxe.root._DynamicObject.DynamicObject_Impl_.orderedKeys(lots);
