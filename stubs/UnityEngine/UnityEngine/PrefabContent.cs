@@ -3,7 +3,7 @@
 // array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}},
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
-// names) a prefab carries: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
+// names) a prefab carries, "Child/Type" on a child: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}} (an enum field by its member's
 // name: {"name": "ConsumableTab", "_kind": "Consumable"}); the children a component finds by
 // name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}; a field wired to a child the prefab holds under

@@ -155,7 +155,8 @@ namespace Rambo.Tests.Extras
                 state["self"]["squads"]["3"] = JsonNode.Parse("{\"units\": {\"defId\": \"rifleman\", \"count\": 8}}");
             }))
             {
-                ViewSteps.AttackCellAndDeploy(game);
+                var visualizer = ViewSteps.AttackCell(game);
+                game.RunFrames(2);
                 Assert.Equal("swipe0", Stage(game));
                 Assert.Equal("tutorial_swipe0_swipe".TryGet(), MessageShown());
 
@@ -164,6 +165,8 @@ namespace Rambo.Tests.Extras
                 Assert.Null(MessageShown());
                 Assert.True(game.ServerTook("skipTutorStage"));
                 Assert.True((bool)game.ServerPlayer().State["self"]["tutorialStagesDone"]["swipe0"]);
+                // The taps on the ground are the player's again.
+                ViewSteps.Deploy(game, visualizer);
             }
         }
 

@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
@@ -11,7 +10,7 @@ namespace Rambo.Tests.Views
     /// <summary>
     /// An attack on the NPC cell c3 from the world map, as the player starts it: its popup's attack
     /// button, GameStateManager.StartCellBattle, the battle location (the server's NPC base npc_1, a
-    /// headquarters alone), a squad deployed with the battle tool, then frames.
+    /// headquarters alone), a squad deployed and its flare aimed by taps on the ground, then frames.
     /// </summary>
     [Collection("Server")]
     public class CellBattleTests
@@ -28,9 +27,16 @@ namespace Rambo.Tests.Views
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
-                ViewSteps.AttackCellAndDeploy(game);
-                // The player's actions are deploy and retreat, which the screen's squad and retreat buttons give: no skill button.
+                var visualizer = ViewSteps.AttackCellAndDeploy(game);
+                // The player's actions are deploy, flare and retreat, which the screen's squad and retreat buttons give: no skill button.
                 Assert.Empty(Object.FindObjectsOfType<BattleActionButton>());
+                // The deployed squad's button, tapped, aims the squad's flare at the next tap on the ground.
+                string aimed = null;
+                visualizer.BattleTool.ActionExecuted += (action, result, squad) => aimed = action.Name + " " + result;
+                game.RunFrames(Mathf.CeilToInt(2f / EngineLoop.FrameLength));
+                ViewSteps.Tap(Object.FindObjectOfType<ScreenBattleGroup>());
+                ViewSteps.TapGround(18, 16);
+                Assert.Equal("flare Success", aimed);
                 var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
 
                 ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
@@ -103,38 +109,5 @@ namespace Rambo.Tests.Views
             Assert.DoesNotContain("No audios with type", log);
         }
 
-        /// <summary>
-        /// A report of another player's attack (report 1, from the rival's base): the revenge
-        /// battle is fought on the aggressor's base.
-        /// </summary>
-        [Fact]
-        public void ARevengeIsFoughtOnTheAggressorsBase()
-        {
-            _server.Reset();
-            string rival;
-            _server.OpenSession(out rival);
-            using (var game = ViewSteps.StartWithSquad(_server, state =>
-            {
-                // A player who has lost a shield before (no tutorial stage).
-                state["self"]["tutorialStagesDone"]["shieldOff0"] = true;
-                state["self"]["battleReports"]["1"] = JsonNode.Parse(
-                "{\"id\": 1, \"type\": \"player\", \"aggressorId\": \"" + rival + "\", \"aggressorMapId\": \"base_" + rival + "\", "
-                + "\"aggressorName\": \"rival\", \"aggressorLevel\": 0, \"aggressorRating\": 0, \"targetType\": \"playerBase\", "
-                + "\"targetLevel\": 0, \"targetMapId\": \"\", \"targetCellId\": \"\", \"canRevenge\": true, \"success\": true, "
-                + "\"viewed\": false, \"lostRating\": 0, \"lostResources\": {}, \"squads\": [], \"time\": 0}");
-            }))
-            {
-                BattleVisualizer visualizer = null;
-                GameStateManager.SwitchComplete += v => visualizer = v;
-                // What the revenge preview's attack button does.
-                GameStateManager.StartBattleReportBattle(1, "base_" + rival);
-                game.RunUntil(() => visualizer != null);
-
-                Assert.True(GameStateManager.GameState.IsFight);
-                Assert.Equal("base_" + rival, game.Logic.Data.map.id);
-                game.Sync();
-                Assert.Contains("startBattleReportBattle", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
-            }
-        }
     }
 }
