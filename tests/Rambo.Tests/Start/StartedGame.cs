@@ -38,6 +38,8 @@ namespace Rambo.Tests.Start
             typeof(GameStateManager).GetField("_sendBatchDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             // ... and no blocking overlay is retained by a server command an earlier game left unanswered.
             typeof(BlockingOverlay).GetField("_retainCount", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+            // ... and chest reveals skip again, as before a tutorial stage that an earlier game left turned it off.
+            Rambo.Fx.Chest.ChestController.DisableSkipAnimation = false;
             FirstScene.Create();
             // A generous budget: a passing start returns as soon as the base shows, a busy machine is slow.
             var report = Program.Play(TimeSpan.FromSeconds(300));
