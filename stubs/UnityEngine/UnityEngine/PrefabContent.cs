@@ -16,6 +16,8 @@
 // its components blank children).
 // Under a component type, "inactive" names the fields whose wired child the prefab saves inactive, and "assets" those
 // that refer to a prefab asset (made out of the scene, to be instantiated): {"ButtonHelpTooltip": {"assets": ["_tooltipPrefab"]}}.
+// Under a component type, "absent" names the engine components its prefab does not carry, which GetComponent then does
+// not add: {"ScreenMain": {"absent": ["Canvas"]}} (a screen drawn in the main canvas, not a window of its own).
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
