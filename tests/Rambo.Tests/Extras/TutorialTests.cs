@@ -188,6 +188,49 @@ namespace Rambo.Tests.Extras
             }
         }
 
+        [Fact]
+        public void AMercenaryCenterBuiltTeachesTheBoostAndRemindsOfItAtTheNextSession()
+        {
+            // The center is under construction for another hour.
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                HeroesGame.MercenaryCenter(state, "{}");
+                state["map"]["items"]["9"]["state"]["stateId"] = "building";
+                state["map"]["items"]["9"]["state"]["endTime"] = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000;
+            }))
+            {
+                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<Rambo.Views.MercenaryCenterView>().Single());
+                game.RunFrames(2);
+                PressMenuButton(game, "SpeedUp");
+                Assert.Equal("boost0", Stage(game));
+                Assert.Equal("tutorial_boost0_talk".TryGet(), MessageShown());
+                Tap(game);
+                Assert.NotNull(game.GuiManager.TryGet<ScreenHeroSelect>());
+                Assert.Equal("tutorial_boost0_heroes".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Null(game.GuiManager.TryGet<ScreenHeroSelect>());
+                Assert.Equal(HeroesGame.HeroId, game.GuiManager.TryGet<BoostHeroDialog>().HeroId);
+                Assert.Equal("tutorial_boost0_boost".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Equal("tutorial_boost0_close".TryGet(), MessageShown());
+                game.GuiManager.TryGet<BoostHeroDialog>().Close();
+                Assert.Null(Stage(game));
+                Assert.True(game.ServerTook("skipTutorStage"));
+
+                // The next session reminds the player of the boost.
+                GameStateManager.ReloadApp("test");
+                Assert.StartsWith(Player.Program.BaseShown, Player.Program.Play(System.TimeSpan.FromSeconds(300)));
+                Assert.Equal("boostReminder0", Stage(game));
+                Assert.Equal("tutorial_boostReminder0_talk".TryGet(), MessageShown());
+                Tap(game);
+                Assert.Null(Stage(game));
+                game.Sync();
+                var self = game.ServerPlayer().State["self"];
+                Assert.True((bool)self["tutorialStagesDone"]["boostReminder0"]);
+                Assert.Null(self["tutorialSessionListeners"]["boostReminder0"]);
+            }
+        }
+
         /// <summary>The player's tutorial stage once the frames a change takes have run.</summary>
         private static string Stage(StartedGame game)
         {
