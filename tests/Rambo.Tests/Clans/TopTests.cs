@@ -39,8 +39,7 @@ namespace Rambo.Tests.Clans
             using (var game = new StartedGame(_server))
             {
                 var clan = ClanSteps.CreateClan(game);
-                // As the HUD's top button opens it.
-                TopDialog.Show(game.DataCenter, game.GuiManager);
+                game.GuiManager.TryGet<ScreenLocal>().OpenTopButton();
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
                 // It opens on the tournament tab.

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Assets.Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.TopDialogElements;
 using Rambo.Models;
@@ -21,7 +23,7 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void ASeasonStartsWithABattleAndItsRewardIsReceivedInTheTopDialogAfterItsEnd()
+        public void DuringASeasonTheTournamentTabListsItsPlayersAndTheSeasonsRewardIsReceivedAtItsEnd()
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
@@ -30,20 +32,24 @@ namespace Rambo.Tests.Clans
                 ViewSteps.RunBattleUntil(game, () => UnityEngine.Object.FindObjectOfType<BattleEndDialog>() != null);
                 ViewSteps.CloseEndDialog(game);
                 game.RunUntil(() => { game.Sync(); return game.DataCenter.Tournament.State == TournamentModel.TournamentState.InProgress; });
-
-                // Home again when the week is over.
-                game.Logic.TimeProvider.Sync((long)game.Logic.Data.self.tournament.current.endTime + 1000);
                 GameStateManager.ReturnHome();
                 game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ScreenLocal>() != null);
                 UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();
-                // It opens on the tournament tab; the tab's timer asks for the player's place, and the tab
-                // shows the ended season when opened again.
-                game.RunUntil(() => { game.Sync(); return game.DataCenter.Tournament.State == TournamentModel.TournamentState.Ended; });
+                // The tournament tab lists the season's players with their reward tiers.
                 GuiSteps.Tab(dialog, 0);
                 var tournament = GuiSteps.Get<TopDialogTournament>(dialog, "_tournament");
+                var rating = GuiSteps.Get<TopDialogTournamentRating>(tournament, "_rating");
+                var rows = GuiSteps.Get<List<TopPlayerFrame>>(rating, "_ratingElements");
+                game.RunUntil(() => rows.Count > 0);
+                Assert.Contains(rows, row => row.Data.PlayerData.UserId == game.Logic.Data.self.userId);
+
+                // The week is over while the dialog is open: its timer ends the season.
+                game.Logic.TimeProvider.Sync((long)game.Logic.Data.self.tournament.current.endTime + 1000);
+                game.RunUntil(() => game.DataCenter.Tournament.State == TournamentModel.TournamentState.Ended);
                 var finished = GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished");
+                Assert.True(finished.gameObject.activeSelf);
                 Assert.Equal("10", GuiSteps.Get<UnityEngine.UI.Text>(finished, "_realAmountText").text);
                 int real = game.DataCenter.PlayerModel.GetResource("real");
 
