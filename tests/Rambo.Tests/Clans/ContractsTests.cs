@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
@@ -7,11 +8,17 @@ using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Tutorial;
+using Rambo.Views;
+using Rambo.Views.Behaviours;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Clans
 {
-    /// <summary>The airport's contract table, opened as the missions' airport link opens it.</summary>
+    /// <summary>The airport's contract table, opened from the airport's menu.</summary>
     [Collection("Server")]
     public class ContractsTests
     {
@@ -42,11 +49,43 @@ namespace Rambo.Tests.Clans
             };
         }
 
+        /// <summary>Taps the airport, then its menu's contracts button; returns the table's items.</summary>
         private static List<ContractItem> ShowContracts(StartedGame game)
         {
-            var screen = game.GuiManager.Show<ScreenContracts>();
-            screen.Init(game.DataCenter.MapModel.AirportModel as AirportModel);
-            return GuiSteps.Get<List<ContractItem>>(screen, "_items");
+            ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<AirportView>().Single());
+            game.RunFrames(2);
+            GuiSteps.Get<SpecialButton>(GameObject.Find("Button_Contracts").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+            return GuiSteps.Get<List<ContractItem>>(game.GuiManager.TryGet<ScreenContracts>(), "_items");
+        }
+
+        [Fact]
+        public void AnAirportBoughtInTheShopsSupportTabOpensItsContractTableFromATapAndAContractIsStarted()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
+                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+                GuiSteps.Tab(market, 2);
+                var airport = Assert.Single(GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements").OfType<MarketItemElement>());
+                Assert.Equal("airport", airport.DefId);
+                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
+                GuiSteps.Get<Button>(airport, "_button").onClick.Invoke();
+                game.RunFrames(2);
+                GuiSteps.Get<SpecialButton>(GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                Assert.Equal(bucks - 300, game.DataCenter.PlayerModel.GetResource("bucks"));
+                Assert.True(game.ServerTook("buyMapItem"));
+                // Built a minute later.
+                game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 60001);
+                game.RunUntil(() => game.DataCenter.MapModel.AirportModel.State.IsIdle());
+
+                var item = ShowContracts(game)[0];
+                int product = game.DataCenter.PlayerModel.GetResource("product");
+                item.OnStartClicked();
+
+                Assert.Equal(ContractModel.CONTRACT_PROCESSING, item.Contract.State);
+                Assert.Equal(product - 10, game.DataCenter.PlayerModel.GetResource("product"));
+                Assert.True(game.ServerTook("startContract"));
+            }
         }
 
         [Fact]

@@ -54,28 +54,5 @@ namespace Rambo.Tests.Gui
                 Assert.True(game.GuiManager.TryGet<ScreenLocal>().gameObject.activeSelf);
             }
         }
-
-        [Fact]
-        public void TheSupportTabListsTheAirportWhichIsBoughtAndPlaced()
-        {
-            using (var game = new StartedGame(_server))
-            {
-                game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
-                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
-                GuiSteps.Tab(market, 2);
-
-                var airport = Assert.Single(GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements").OfType<MarketItemElement>());
-                Assert.Equal("airport", airport.DefId);
-                int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
-                GuiSteps.Get<Button>(airport, "_button").onClick.Invoke();
-                game.RunFrames(1);
-                UnityEngine.Object.FindObjectOfType<BuyTool>().OnAccepted();
-
-                Assert.NotNull(game.DataCenter.MapModel.AirportModel);
-                Assert.Equal(bucks - 300, game.DataCenter.PlayerModel.GetResource("bucks"));
-                game.Sync();
-                Assert.Contains("buyMapItem", GuiSteps.ServerCommands(game));
-            }
-        }
     }
 }

@@ -30,6 +30,7 @@ namespace Rambo.Views.Behaviours
 		SpeedUpByTime1,
 		SpeedUpByTime2,
 		SpeedUpByTime3,
-		CollectProduct
+		CollectProduct,
+		Contracts
 	}
 }
