@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Elravan.Locale;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
@@ -40,7 +41,7 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void TheLanguageSpeedUpAndObstacleQuestionsShowTheirTexts()
+        public void TheLanguageSpeedUpAndObstacleQuestionsAndTheUpgradesExperienceShowTheirTexts()
         {
             using (var game = ModelsGame.Start(_server, state => ModelsGame.AddItem(state, 2,
                 "{\"defId\": \"rock\", \"level\": 0, \"coords\": {\"x\": 10, \"y\": 10}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}")))
@@ -56,9 +57,15 @@ namespace Rambo.Tests.Gui
                 language.OnNo();
                 options.OnClose();
 
+                var headquartersView = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
+                Tap(game, headquartersView, "Upgrade");
+                var upgrade = game.GuiManager.TryGet<UpgradeDialog>();
+                Assert.Single(Object.FindObjectsOfType<InfoDetailsElement>(), e => GuiSteps.Get<Text>(e, "_label").text == "Experience");
+                upgrade.OnCloseClicked();
+
                 var headquarters = game.DataCenter.MapModel.HeadquartersModel;
                 headquarters.Upgrade(false, false);
-                Tap(game, game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "SpeedUp");
+                Tap(game, headquartersView, "SpeedUp");
                 var speedUp = game.GuiManager.TryGet<SimpleDialog>();
                 Assert.StartsWith("Finish upgrading ", Shown(speedUp));
                 speedUp.OnClose();

@@ -3,6 +3,7 @@ using System.Linq;
 using Elravan.Locale;
 using Player;
 using Rambo.Gui.Controllers;
+using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Utils;
@@ -50,22 +51,32 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
-        public void ChoosingAnotherLanguageReloadsTheGameInIt()
+        public void ChoosingRussianReloadsTheGameAndTheOptionsAndNameDialogsSpeakIt()
         {
             using (var game = new StartedGame(_server))
             {
                 var options = OpenOptions(game);
                 options.OnLanguageButton();
-                var items = GuiSteps.Get<List<LanguageItem>>(options, "_languageItems");
                 var current = Locale.Current.Shortcut;
-                var other = items.Select(i => GuiSteps.Get<LocaleInfo>(i, "_info")).First(info => info.Shortcut != current);
                 try
                 {
-                    items.Single(i => GuiSteps.Get<LocaleInfo>(i, "_info") == other).OnLanguageButton();
+                    GuiSteps.Get<List<LanguageItem>>(options, "_languageItems")
+                        .Single(i => GuiSteps.Get<LocaleInfo>(i, "_info").Shortcut == "ru").OnLanguageButton();
                     game.GuiManager.TryGet<SimpleDialog>().OnYes();
 
                     Assert.StartsWith(Program.BaseShown, Program.Play(System.TimeSpan.FromSeconds(60)));
-                    Assert.Equal(other.Shortcut, Locale.Current.Shortcut);
+                    Assert.Equal("ru", Locale.Current.Shortcut);
+                    // The name dialog as the tutorial's OpenNameDialog action shows it (no button opens it).
+                    var name = game.GuiManager.Show<NameDialog>(Elravan.Gui.DisplayMode.FullScreen, true);
+                    name.Init();
+                    Assert.Equal("ВАШЕ ИМЯ", GuiSteps.Get<Text>(GuiSteps.Get<StretchedTitle>(name, "_title"), "_title").text);
+                    GuiSteps.Get<InputField>(name, "_nameField").text = "Рэмбо";
+                    name.OnChanged();
+                    name.OnDoneClicked();
+
+                    options = OpenOptions(game);
+                    Assert.Equal("Ваш прогресс не сохранён в аккаунте", GuiSteps.Get<Text>(options, "_facebookStatusText").text);
+                    Assert.Equal("Подключить", GuiSteps.Get<ColoredButton>(options, "_socialButton").GetComponentInChildren<Text>().text);
                 }
                 finally
                 {

@@ -3,10 +3,11 @@ namespace Elravan.Locale
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Elravan.Utils;
 
     /// <summary>
-    /// The client's strings in the current language. A key without a string is returned as it is,
-    /// so a missing string shows its key instead of failing.
+    /// The client's strings in the current language, over those of the default language: a key the
+    /// current language lacks shows the default language's string, a key neither has is returned as it is.
     /// </summary>
     public static class Locale
     {
@@ -41,11 +42,17 @@ namespace Elravan.Locale
 
         /// <summary>
         /// Picks the supported language with the given shortcut; when there is none, the one named
-        /// by defaultShortcut, then the first supported one.
+        /// by defaultShortcut, then the first supported one. The default language's strings
+        /// (Locales/&lt;defaultShortcut&gt;) go in first: the current language's, added later, take over.
         /// </summary>
         public static void SetCurrent(string shortcut, string defaultShortcut)
         {
             Current = Find(shortcut) ?? Find(defaultShortcut) ?? _supported.FirstOrDefault();
+            var defaults = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Locales/" + defaultShortcut);
+            if (defaults != null)
+            {
+                AddStrings(JsonLocaleParser.ParseStrings(defaults.text, new JsonSerializer()));
+            }
         }
 
         /// <summary>
