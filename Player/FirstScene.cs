@@ -81,8 +81,9 @@ namespace Player
         }
 
         /// <summary>
-        /// The world map's grid of cells as the level lays it out: a cell view a cell, in rows centred
-        /// on the map's middle cell (0, 0), ten units apart.
+        /// The world map's grid of cells as the level lays it out: a cell view a cell, ten units apart,
+        /// each in the middle of the square the placement reads as that cell (cell (0, 0) from the
+        /// map's origin on).
         /// </summary>
         private static void LayCells(GameObject globalMap, int width, int height)
         {
@@ -96,7 +97,7 @@ namespace Player
                     var cell = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GlobalMapCell"));
                     cell.name = "Cell_" + (x - width / 2) + "_" + (y - height / 2);
                     cell.transform.SetParent(globalMap.transform, false);
-                    cell.transform.localPosition = new Vector3(x * 10f, 0f, y * 10f);
+                    cell.transform.localPosition = new Vector3((x - width / 2 + 0.5f) * 10f, 0f, (y - height / 2 + 0.5f) * 10f);
                     cells.SetValue(cell.GetComponent(cellViewType), x, y);
                 }
             }

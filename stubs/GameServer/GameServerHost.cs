@@ -484,6 +484,9 @@ namespace GameServer
             TakeProfile(player);
             player.Logic = new rambo.Context(message => { });
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
+            // The new player's own cells (the base) name the player, as the logic fills them in.
+            player.Logic.modules.globalMap.initOwnCellsPlayerId();
+            player.State = JsonNode.Parse(haxe.Json.stringify(player.Logic.storage.data, null, null)).AsObject();
             _players[userId] = player;
             return new JsonObject { ["userId"] = userId, ["authKey"] = player.AuthKey };
         }

@@ -95,11 +95,13 @@ namespace Rambo.Tests.Extras
                 Assert.True(rambo.battle.State.instance.getResult().victory);
                 Assert.Equal("stage7", Stage(game));
 
-                // stage7: the end dialog closed, back home from the world map.
+                // stage7: the end dialog closed, back home by the base cell's GoHome on the world map.
                 Assert.Equal("tutorial_stage7_won".TryGet(), MessageShown());
                 ViewSteps.CloseEndDialog(game);
                 Assert.Equal("tutorial_stage7_home".TryGet(), MessageShown());
-                GameStateManager.ReturnHome();
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("home"));
+                game.RunFrames(2);
+                Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.GlobalItemPopups.GlobalItemPopup>().OnGoHomeClicked();
                 game.RunUntil(() => Stage(game) == "stage8");
 
                 // stage8: the chest the stage opens; stage9: the chest closed.

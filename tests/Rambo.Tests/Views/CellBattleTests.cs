@@ -66,7 +66,7 @@ namespace Rambo.Tests.Views
                 game.RunFrames(3);
                 foreach (var cellId in new[] { "c2", "m1" })
                 {
-                    game.DataCenter.GlobalMapView.SelectCell(cellId);
+                    ViewSteps.TapCellsGround(game, cellId);
                     Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.CellPopup>().OnBuyClicked();
                     game.RunFrames(2);
                 }

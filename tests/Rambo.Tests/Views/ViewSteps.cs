@@ -36,12 +36,20 @@ namespace Rambo.Tests.Views
             ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }
 
-        /// <summary>Taps the battle location's ground at the map point (x, y), where the level's raycast hits it.</summary>
-        public static void TapGround(float x, float y)
+        /// <summary>Taps the battle location's ground (or the world map's) at the map point (x, y), where the level's raycast hits it.</summary>
+        public static void TapGround(float x, float y, GoType ground = GoType.Battle)
         {
-            var level = GameObjectManager.Instance.GetParent(GoType.Battle).GetComponentInChildren<LevelEventHandler>();
+            var level = GameObjectManager.Instance.GetParent(ground).GetComponentInChildren<LevelEventHandler>();
             var tap = new PointerEventData(EventSystem.current) { pointerPressRaycast = new RaycastResult { worldPosition = new Vector3(x, 0, y) } };
             ExecuteEvents.Execute(level.gameObject, tap, ExecuteEvents.pointerClickHandler);
+        }
+
+        /// <summary>Taps the world map's ground in the middle of the cell's drawing.</summary>
+        public static void TapCellsGround(StartedGame game, string cellId)
+        {
+            var position = game.DataCenter.GlobalMapView.GetCellPosition(cellId);
+            TapGround(position.x, position.z, GoType.GlobalMap);
+            game.RunFrames(1);
         }
 
         /// <summary>

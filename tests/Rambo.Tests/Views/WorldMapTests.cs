@@ -1,23 +1,29 @@
 using DateTimeOffset = System.DateTimeOffset;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Assets.Scripts.Rambo.Gui.Controllers.PreviewScreens;
 using Rambo.Gui.Controllers.PreviewScreens;
 using Rambo.Tests.Gui;
 using Rambo.Views;
+using Rambo.Views.Behaviours;
+using Rambo.Gui.Controllers;
+using Elravan.Locale;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Gui.Controllers.Elements.GlobalItemPopups;
 using Rambo.Tests.Server;
 using Rambo.Tests.Models;
 using Rambo.Tests.Start;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Views
 {
     /// <summary>
     /// The world map as the player opens it from the base (the level's cell grid: home at 0,-1, the
-    /// NPC cell c1 at 0,0, the closed cell c2 at 1,-1 for 100 bucks).
+    /// NPC cell c1 at 0,0, the closed cell c2 at 1,-1 and the mine m1 at 1,0 for 100 bucks each).
     /// </summary>
     [Collection("Server")]
     public class WorldMapTests
@@ -28,23 +34,57 @@ namespace Rambo.Tests.Views
             _server = server;
         }
 
+        /// <summary>
+        /// Taps on the world map's ground where cells are drawn: m1 is next to no cell of the
+        /// player's ("Cell not nearest"); c2, beside the base, is bought from its popup, and then m1
+        /// beside it.
+        /// </summary>
         [Fact]
-        public void ASelectedCellOpensWithItsPopupButton()
+        public void AGroundTapSelectsTheCellDrawnThere()
         {
             using (var game = new StartedGame(_server))
             {
-                GameStateManager.OpenGlobalMap();
-                game.RunFrames(3);
+                OpenFromTheHud(game);
                 var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
-                game.DataCenter.GlobalMapView.SelectCell("c2");
-                var popup = Object.FindObjectOfType<CellPopup>();
-                Assert.NotNull(popup);
-                popup.OnBuyClicked();
-                game.Sync();
-                Assert.True(game.DataCenter.GlobalMapModel.IsCellOpen("c2"));
-                Assert.Equal(bucks - 100, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
-                Assert.Contains("openGlobalMapCell", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
+                ViewSteps.TapCellsGround(game, "m1");
+                Assert.Null(Object.FindObjectOfType<CellPopup>());
+                Assert.Equal("cell_not_nearest".TryGet(), GuiSteps.Get<Text>(game.GuiManager.TryGet<ScreenMessage>(), "_alertText").text);
+
+                foreach (var cellId in new[] { "c2", "m1" })
+                {
+                    ViewSteps.TapCellsGround(game, cellId);
+                    Object.FindObjectOfType<CellPopup>().OnBuyClicked();
+                    game.Sync();
+                    Assert.True(game.DataCenter.GlobalMapModel.IsCellOpen(cellId));
+                }
+                Assert.Equal(bucks - 200, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
+                Assert.Equal(2, GuiSteps.ServerCommands(game).Count(c => c == "openGlobalMapCell"));
             }
+        }
+
+        /// <summary>A tap on the base's cell shows its popup with GoHome alone, which takes the player home.</summary>
+        [Fact]
+        public void TheBaseCellsGoHomeTakesThePlayerHome()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                OpenFromTheHud(game);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("home"));
+                game.RunFrames(2);
+                var popup = Object.FindObjectOfType<GlobalItemPopup>();
+                Assert.Equal(new[] { CanvasButtonType.GoHome }, GuiSteps.Get<Dictionary<CanvasButtonType, UnityAction>>(popup, "_callbacks").Keys);
+
+                popup.OnGoHomeClicked();
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+            }
+        }
+
+        private static void OpenFromTheHud(StartedGame game)
+        {
+            game.GuiManager.TryGet<ScreenLocal>().GotoFight();
+            game.RunFrames(3);
+            Assert.True(GameStateManager.GameState.IsGlobalMap);
         }
     
         /// <summary>

@@ -9,7 +9,7 @@ namespace Rambo.GlobalMap
 	/// <summary>
 	/// World map view of a cell the player holds and keeps seeing: the player's base, or a mine
 	/// the player took. Its one action takes the player there; a mine shows it in the mine's
-	/// popup, the base has no popup.
+	/// popup, the base in the cell popup.
 	/// </summary>
 	public class HomeView : GlobalMapItemView
 	{
@@ -20,7 +20,7 @@ namespace Rambo.GlobalMap
 
 		protected override IPopupInitializer CreatePopupInitializer()
 		{
-			return _model.Def is GlobalMapCellMineDef ? new MineMapItemPopupInitializer(_model, _dataCenter, DynamicCanvas.CanvasRect.size) : null;
+			return _model.Def is GlobalMapCellMineDef ? new MineMapItemPopupInitializer(_model, _dataCenter, DynamicCanvas.CanvasRect.size) : base.CreatePopupInitializer();
 		}
 
 		private void GoThere()

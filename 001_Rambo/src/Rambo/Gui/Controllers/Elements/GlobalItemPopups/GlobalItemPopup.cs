@@ -11,7 +11,8 @@ namespace Rambo.Gui.Controllers.Elements.GlobalItemPopups
 {
 	/// <summary>
 	/// Popup of an enemy cell of the world map: its name and level, the reward at stake, the attack
-	/// price, and a button for each action given a callback.
+	/// price, and a button for each action given a callback (the player's base gives only its way
+	/// home).
 	/// </summary>
 	public class GlobalItemPopup : GlobalItemPopupBase
 	{
@@ -72,6 +73,11 @@ namespace Rambo.Gui.Controllers.Elements.GlobalItemPopups
 		public void OnChangeEnemyClicked()
 		{
 			InvokeCallback(CanvasButtonType.ChangeEnemy);
+		}
+
+		public void OnGoHomeClicked()
+		{
+			InvokeCallback(CanvasButtonType.GoHome);
 		}
 
 		private void OnNameChanged(string name)
