@@ -5,7 +5,8 @@
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
 // names) a prefab carries, "Child/Type" on a child: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}} (an enum field by its member's
-// name: {"name": "ConsumableTab", "_kind": "Consumable"}); the children a component finds by
+// name: {"name": "ConsumableTab", "_kind": "Consumable"}; a tab whose toggle calls the owner's method with the tab, the owner's
+// tabs in one toggle group: {"name": "HeroTab", "onValueChanged": "TabChanged"}); the children a component finds by
 // name with Transform.Find: {"DonateSlider": {"children": ["Back"]}}; a field wired to a child the prefab holds under
 // another field, by its name: {"ClanInfoDialog": {"_settingsTab": ["SettingsTab"]}}.
 // A shared part's wiring in one prefab goes under "Owner._field" (the owning component's type and its field):

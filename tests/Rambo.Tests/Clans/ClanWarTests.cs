@@ -32,7 +32,7 @@ namespace Rambo.Tests.Clans
             var enemyId = ClanSteps.EnemyClanSearching(_server);
             using (var game = ModelsGame.Start(_server, state =>
             {
-                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
+                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
                 state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
                 state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
             }))

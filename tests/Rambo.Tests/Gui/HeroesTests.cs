@@ -38,10 +38,13 @@ namespace Rambo.Tests.Gui
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
                 var screen = game.GuiManager.TryGet<ScreenHeroSelect>();
+                game.RunFrames(2);
+                // The player taps the consumable tab's toggle; its elements are shown once animated.
                 var tab = GuiSteps.Get<HeroSelectTab[]>(screen, "_tabs").Single(t => t.Kind == HeroSelectTabKind.Consumable);
-                tab.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-                GuiSteps.Click(screen, "TabChanged", tab);
+                ExecuteEvents.Execute(tab.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                game.RunFrames(1);
                 var boost = GuiSteps.Get<List<MarketElementBase>>(screen, "_elements").OfType<HeroBoostConsumableElement>().Single(e => e.name == "smallBoost");
+                Assert.Equal(1f, GuiSteps.Get<CanvasGroup>(boost, "_canvasGroup").alpha);
                 boost.OnClicked();
                 // Its dialog offers the mercenary lab or the sale.
                 game.GuiManager.TryGet<SimpleDialog>().OnNo();
@@ -60,12 +63,10 @@ namespace Rambo.Tests.Gui
         {
             using (var game = HeroesGame.StartWithHero(_server))
             {
+                // The hero screen opens on its hero tab with the heroes listed.
                 game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
                 var screen = game.GuiManager.TryGet<ScreenHeroSelect>();
-                // The heroes tab is the default toggle that Init turns on; its toggle runs TabChanged.
-                var tab = GuiSteps.Get<HeroSelectTab[]>(screen, "_tabs")[0];
-                tab.GetComponent<UnityEngine.UI.Toggle>().isOn = true;
-                GuiSteps.Click(screen, "TabChanged", tab);
+                game.RunFrames(2);
                 var heroes = GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(screen, "_carousel").Items;
                 ((HeroSelectItem)heroes.Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
                 // The hero screen closes and its ghost waits on the base for the player's Accept.

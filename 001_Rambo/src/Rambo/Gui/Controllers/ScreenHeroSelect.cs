@@ -865,12 +865,17 @@ namespace Rambo.Gui.Controllers
 
 		private void RunAnimationElement()
 		{
-			// Each element starts the next one from its completion callback, with 0.15 passed per
-			// element; the chain stops when the index reaches the element count.
+			// Each element is shown and starts the next one from its completion callback, with 0.15
+			// passed per element; the index is counted first, as the callback may come within the
+			// call. The chain stops when the index reaches the element count.
 			if (_currentElementAnimated < _elements.Count)
 			{
-				_elements[_currentElementAnimated].PlayShowAnimation(RunAnimationElement, 0.15f);
-				_currentElementAnimated++;
+				MarketElementBase element = _elements[_currentElementAnimated++];
+				element.PlayShowAnimation(delegate
+				{
+					element.ResetAnimationState();
+					RunAnimationElement();
+				}, 0.15f);
 			}
 		}
 
