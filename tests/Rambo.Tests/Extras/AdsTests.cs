@@ -1,6 +1,7 @@
 using System.Reflection;
 using Rambo.Ads;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine;
@@ -23,17 +24,21 @@ namespace Rambo.Tests.Extras
         }
 
         [Fact]
-        public void AVideoWatchedFromTheTestProviderGivesItsReward()
+        public void TheVideoOfferPlaysTheTestProvidersAdOverItselfAndPaysIt()
         {
             using (var game = new StartedGame(_server))
             {
                 var resources = game.Logic.Data.self.player.resources;
                 var bucks = resources["bucks"];
                 game.RunUntil(() => AdsManager.Instance.IsAdAvailable(AdsManager.AdPlacements.Boat));
+                var offer = OpenVideoOffer(game);
 
-                AdsManager.Instance.ShowVideoAd(AdsManager.AdPlacements.Boat);
+                offer.OnPlay();
                 game.RunFrames(1);
-                Object.FindObjectOfType<TestAdDialog>().onAdWached();
+                var ad = Object.FindObjectOfType<TestAdDialog>();
+                Assert.Same(ad, game.GuiManager.Top);
+                Assert.True(ad.SortingOrder > offer.SortingOrder);
+                ad.onAdWached();
 
                 Assert.Equal(bucks + 100, resources["bucks"]);
                 game.Sync();
@@ -66,6 +71,17 @@ namespace Rambo.Tests.Extras
                 Assert.False(Field<GameObject>(dialog, "_watchBlock").activeSelf);
                 Assert.True(Field<Text>(dialog, "_notAvailableText").gameObject.activeSelf);
             }
+        }
+
+        /// <summary>Taps the HUD's shop button (the shop opens on its premium tab), then the shop's video offer button.</summary>
+        private static VideoOfferDialog OpenVideoOffer(StartedGame game)
+        {
+            game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
+            var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+            Assert.True(Field<GameObject>(market, "_videoOfferButton").activeSelf);
+            GuiSteps.Click(market, "OnVideoOfferClicked");
+            game.RunFrames(1);
+            return game.GuiManager.TryGet<VideoOfferDialog>();
         }
 
         private static T Field<T>(object owner, string name)

@@ -143,12 +143,13 @@ namespace Rambo.Gui.Controllers
         }
 
         /// <summary>
-        /// The video offer button opens the Boat placement's video offer above the shop.
+        /// The video offer button opens the Boat placement's video offer above the shop, not modal:
+        /// the ad it plays waits for modal windows to close.
         /// </summary>
         [EventHandler]
         protected void OnVideoOfferClicked()
         {
-            _guiManager.Show<VideoOfferDialog>(DisplayMode.Popup);
+            _guiManager.Show<VideoOfferDialog>(DisplayMode.AddAbove);
         }
 
         private void InitWithPremiumItems()
