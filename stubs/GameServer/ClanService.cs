@@ -465,20 +465,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Runs a part of a command on the server's logic of the player; the changes it makes to the
-        /// player's state are sent to the client.
+        /// Runs a part of a command on the server's logic of the player, with a change list of its
+        /// own (a write inside an object that an earlier Set of the list carries is not recorded);
+        /// the changes it makes to the player's state are sent to the client.
         /// </summary>
         private static void Run(ServerPlayer player, JsonArray changes, Action<rambo.Context> action)
         {
             var storage = player.Logic.storage;
-            var from = storage.changes.length;
+            storage.changes = new haxe.root.Array<object>();
             try
             {
                 action(player.Logic);
             }
             finally
             {
-                for (int i = from; i < storage.changes.length; i++)
+                for (int i = 0; i < storage.changes.length; i++)
                 {
                     var change = (elravan.core.Change)storage.changes.__get(i);
                     if (change.getTag() == "Set" || change.getTag() == "Delete")

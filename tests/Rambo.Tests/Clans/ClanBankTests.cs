@@ -14,16 +14,18 @@ namespace Rambo.Tests.Clans
             _server = server;
         }
 
+        /// <summary>Bucks, then wood in the same opening of the bank: each donation's changes reach the client.</summary>
         [Fact]
-        public void AMemberDonatesWoodFromTheClanBank()
+        public void AMemberDonatesBucksAndWoodFromTheClanBank()
         {
             using (var game = new StartedGame(_server))
             {
                 ClanSteps.CreateClan(game);
                 var wood = game.DataCenter.PlayerModel.GetResource("wood");
-                ClanSteps.Donate(game, "wood", 300);
+                ClanSteps.Donate(game, ("bucks", 100), ("wood", 300));
 
                 Assert.Equal(wood - 300, game.DataCenter.PlayerModel.GetResource("wood"));
+                Assert.Equal(100, game.Logic.Data.self.clanDonateResources["bucks"]);
                 Assert.Equal(300, game.Logic.Data.self.clanDonateResources["wood"]);
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
                 Assert.Contains("donateResources", server.Commands);

@@ -23,7 +23,7 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.CreateClan(game);
                 ClanSteps.RestoreCarrier(game);
-                ClanSteps.Donate(game, "bucks", 200);
+                ClanSteps.Donate(game, ("bucks", 200));
                 // The club's laboratory button opens the perk trees; a pack tapped there opens its window.
                 var laboratory = game.GuiManager.Show<LaboratoryWindow>(Elravan.Gui.DisplayMode.Hiding, true);
                 laboratory.Init();

@@ -33,17 +33,31 @@ namespace Rambo.Tests.Clans
             return name;
         }
 
-        /// <summary>Donates an amount of a resource from the clan bank's donate tab, as the player does.</summary>
-        public static void Donate(StartedGame game, string resource, int amount)
+        /// <summary>
+        /// Donates amounts of resources, one after the other, from the donate tab of one opening of
+        /// the clan bank (by the carrier's bank button on the carrier), as the player does.
+        /// </summary>
+        public static void Donate(StartedGame game, params (string Resource, int Amount)[] donations)
         {
-            var dialog = game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
-            dialog.Init();
+            var carrier = game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>();
+            if (carrier != null)
+            {
+                carrier.OnAddToBankClicked();
+            }
+            else
+            {
+                game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>().Init();
+            }
+            var dialog = game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
             var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
-            var clanAmount = game.DataCenter.ClanManager.GetResource(resource);
-            GuiSteps.Get<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
-            content.OnDonate();
-            game.GuiManager.TryGet<Rambo.Gui.Controllers.SimpleDialog>().OnYes();
-            game.RunUntil(() => game.DataCenter.ClanManager.GetResource(resource) == clanAmount + amount);
+            foreach (var (resource, amount) in donations)
+            {
+                var clanAmount = game.DataCenter.ClanManager.GetResource(resource);
+                GuiSteps.Get<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceDonateElement>>(content, "_donateResources")[resource].SetValue(amount);
+                content.OnDonate();
+                game.GuiManager.TryGet<Rambo.Gui.Controllers.SimpleDialog>().OnYes();
+                game.RunUntil(() => game.DataCenter.ClanManager.GetResource(resource) == clanAmount + amount);
+            }
             dialog.Close();
         }
 

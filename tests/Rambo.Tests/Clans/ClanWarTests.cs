@@ -27,7 +27,7 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void AMemberSetsTheWarSquadsHeroAndUnitsAndSeesTheWarEnd()
+        public void AMemberDonatesTwiceThenSetsTheWarSquadsHeroAndUnitsAndSeesTheWarEnd()
         {
             var enemyId = ClanSteps.EnemyClanSearching(_server);
             using (var game = ModelsGame.Start(_server, state =>
@@ -39,6 +39,9 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.StartWar(game);
                 Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
+                // Two donations in one opening of the bank: the client gets the changes of both, so its next
+                // batched commands (the squad's) run on the server's state.
+                ClanSteps.Donate(game, ("bucks", 100), ("wood", 100));
 
                 // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
                 var dialog = game.GuiManager.Show<ClanWarUnitsDialog>();
