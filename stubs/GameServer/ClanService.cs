@@ -1,6 +1,7 @@
 // Part of the stand-in for the game's server: the clan server commands (join requests, members, roles,
 // leaving), run on the clans the server keeps. The acting player's own state changes come back as
-// "changes"; a clan's changes reach every member as versioned "clanChanges" with their next reply; a
+// "changes"; a clan's changes reach every member as versioned "clanChanges" with their next batch or
+// server-command reply, the answers the client reads them from (a sign-in brings the clan whole); a
 // player who joins is sent the joinClanSuccess service, answered by getClan with the clan.
 using System;
 using System.Collections.Generic;

@@ -794,7 +794,8 @@ namespace GameServer
                 player.BaseMap = null;
             }
             player.Logic.init(haxe.Json.parse(player.State.ToJsonString()), Defs, new haxe.root.Array<object>());
-            return Reply(player, new JsonObject { ["state"] = player.State.DeepClone() });
+            // The client reads no clan changes from a switch: they wait for the next batch or server command.
+            return Reply(player, new JsonObject { ["state"] = player.State.DeepClone() }, false);
         }
 
         /// <summary>An NPC's base or a mine from the server's npcMaps file (by map id), or an empty map.</summary>
@@ -979,10 +980,13 @@ namespace GameServer
             return answer(player);
         }
 
-        /// <summary>Adds the player's clan changes and next waiting dialog to a reply.</summary>
-        private JsonNode Reply(ServerPlayer player, JsonObject reply)
+        /// <summary>Adds the player's clan changes (unless told not to) and next waiting dialog to a reply.</summary>
+        private JsonNode Reply(ServerPlayer player, JsonObject reply, bool clanChanges = true)
         {
-            _clanService.AddClanChanges(player, reply);
+            if (clanChanges)
+            {
+                _clanService.AddClanChanges(player, reply);
+            }
             if (player.Dialogs.Count > 0)
             {
                 reply["dialog"] = player.Dialogs.Dequeue();

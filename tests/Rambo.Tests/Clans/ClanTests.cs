@@ -120,6 +120,33 @@ namespace Rambo.Tests.Clans
             }
         }
 
+        /// <summary>
+        /// A request sent while the leader is on the carrier comes with the clan changes of a reply
+        /// the client reads after the switch home.
+        /// </summary>
+        [Fact]
+        public void TheLeaderBackFromTheCarrierAcceptsARequestSentMeanwhile()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game, open: false);
+                var clanId = game.Logic.Clan.id;
+                ClanSteps.RestoreCarrier(game);
+                var requesterId = ClanSteps.RequestToJoin(_server, clanId);
+                // Home from the carrier: the switch home is the first answer after the request.
+                GameStateManager.ReturnHome();
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests?.Count == 1);
+
+                var members = ClanSteps.ShowOwnClan(game);
+                System.Func<ClanRequestElement> row = () => members.GetComponentsInChildren<ClanRequestElement>(true).FirstOrDefault(r => r.Data != null);
+                game.RunUntil(() => row() != null);
+                row().OnAcceptClicked();
+                game.RunUntil(() => game.Logic.Clan.members.ContainsKey(requesterId));
+                Assert.True(ClanSteps.ServerClan(clanId).members.ContainsKey(requesterId));
+            }
+        }
+
         [Fact]
         public void TheLeaderPromotesOneMemberAndRemovesAnother()
         {
