@@ -28,7 +28,7 @@ namespace GameServer
         private int _nextClanId = 1;
         private int _nextServiceId = 1;
         private readonly Dictionary<string, JsonObject> _clans = new Dictionary<string, JsonObject>();
-        /// <summary>The mines' maps by map id, as their owners left them.</summary>
+        /// <summary>The mines' maps by their owner's user id and map id ("userId mapId"), as their owners left them.</summary>
         private readonly Dictionary<string, JsonNode> _mineMaps = new Dictionary<string, JsonNode>();
         private readonly ClanService _clanService;
         private object _defs;
@@ -737,11 +737,14 @@ namespace GameServer
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)
         {
-            // A mine the player leaves keeps what the player did there.
+            // A mine the player leaves (a map of the player's other than the base) keeps what the player
+            // did there; one just taken in battle (the logic made its map the player's) is the mine of
+            // the cell the logic names the last captured mine (it holds no map id).
             var leaving = (string)player.State["map"]?["id"];
-            if (leaving != null && _mineMaps.ContainsKey(leaving))
+            if (leaving != null && leaving != MapId(player.UserId) && player.State["map"]["owner"]?.ToString() == player.UserId)
             {
-                _mineMaps[leaving] = player.State["map"].DeepClone();
+                player.State["map"]["cellId"] ??= player.Logic.modules.globalMap.getLastCapturedCell("mine");
+                _mineMaps[player.UserId + " " + leaving] = player.State["map"].DeepClone();
             }
             JsonNode map;
             JsonNode ownerData = null;
@@ -762,7 +765,7 @@ namespace GameServer
                     // Another player's base comes with its owner's data (the defending heroes, the name).
                     ownerData = owner != player ? owner.State["self"].DeepClone() : null;
                 }
-                else if (!_mineMaps.TryGetValue(mapId ?? "", out map))
+                else if (!_mineMaps.TryGetValue(player.UserId + " " + mapId, out map))
                 {
                     // A mine's map, first reached by the player whose world map cell holds it.
                     var cells = player.State["self"]?["globalMap"]?["openCells"] as JsonObject;
@@ -774,7 +777,7 @@ namespace GameServer
                     map = NpcMap(mapId);
                     map["owner"] = player.UserId;
                     map["cellId"] = (string)cell["cellId"];
-                    _mineMaps[mapId] = map;
+                    _mineMaps[player.UserId + " " + mapId] = map;
                 }
             }
             // The player's commands run on the map switched to from now on, as on the client; the

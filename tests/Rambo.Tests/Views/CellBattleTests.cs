@@ -55,7 +55,8 @@ namespace Rambo.Tests.Views
 
         /// <summary>
         /// The mine m1 (100 bucks, beside the cell c2 the player buys first) is bought from its
-        /// popup and fought for: its base (mine_1, a headquarters) falls and the mine is the player's.
+        /// popup and fought for: its base (mine_1, a headquarters) falls and the mine is the player's;
+        /// closing the win window leads on to the mine, and from there the player goes home.
         /// </summary>
         [Fact]
         public void ABoughtMineIsFoughtForAndTaken()
@@ -79,6 +80,17 @@ namespace Rambo.Tests.Views
                 Assert.Contains("battleEnd", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
                 ViewSteps.CloseEndDialog(game);
                 Assert.Equal(game.Logic.Data.self.userId, game.DataCenter.GlobalMapModel.GetOpenCell("m1").PlayerId);
+
+                game.RunUntil(() => GameStateManager.GameState.IsOurMine && !GameStateManager.GameState.IsLoading);
+                Assert.Equal("mine_1", game.Logic.Data.map.id);
+                Assert.Equal("m1", game.Logic.Data.map.cellId);
+                game.GuiManager.TryGet<ScreenMine>().OnMapButtonClicked();
+                game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
+                // What the world map's back button does.
+                GameStateManager.ReturnHome();
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+                game.Sync();
             }
         }
 
