@@ -1,6 +1,7 @@
 // Part of the stand-in for the game's server: the clan server commands (join requests, members, roles,
 // leaving), run on the clans the server keeps. The acting player's own state changes come back as
-// "changes"; a clan's changes reach every member as versioned "clanChanges" with their next reply; a
+// "changes"; a clan's changes reach every member as versioned "clanChanges" with their next batch or
+// server-command reply, the answers the client reads them from (a sign-in brings the clan whole); a
 // player who joins is sent the joinClanSuccess service, answered by getClan with the clan.
 using System;
 using System.Collections.Generic;
@@ -465,20 +466,21 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Runs a part of a command on the server's logic of the player; the changes it makes to the
-        /// player's state are sent to the client.
+        /// Runs a part of a command on the server's logic of the player, with a change list of its
+        /// own (a write inside an object that an earlier Set of the list carries is not recorded);
+        /// the changes it makes to the player's state are sent to the client.
         /// </summary>
         private static void Run(ServerPlayer player, JsonArray changes, Action<rambo.Context> action)
         {
             var storage = player.Logic.storage;
-            var from = storage.changes.length;
+            storage.changes = new haxe.root.Array<object>();
             try
             {
                 action(player.Logic);
             }
             finally
             {
-                for (int i = from; i < storage.changes.length; i++)
+                for (int i = 0; i < storage.changes.length; i++)
                 {
                     var change = (elravan.core.Change)storage.changes.__get(i);
                     if (change.getTag() == "Set" || change.getTag() == "Delete")
