@@ -68,10 +68,12 @@ namespace Rambo.Tests.Reports
 
         /// <summary>
         /// A player whose base was attacked while away signs in: the battle's result comes with the
-        /// sign-in, and the report is in the list.
+        /// sign-in, and the report is in the list. The attack destroyed the headquarters: signed in
+        /// again within their restore time, the player sees the base with the ruins, and again back
+        /// from the attack's replay.
         /// </summary>
         [Fact]
-        public void APlayerAttackedWhileAwaySignsInAndSeesTheReport()
+        public void APlayerAttackedWhileAwaySignsInAndSeesTheReportAndTheBase()
         {
             string rivalId;
             var report = ReportSteps.RecordAttackOnRival(_server, out rivalId);
@@ -82,6 +84,26 @@ namespace Rambo.Tests.Reports
                 var cell = ReportSteps.OpenReports(game).Single();
                 Assert.Equal((string)report["aggressorId"], cell.Data.aggressorId);
             }
+            using (var game = new StartedGame(_server, player: rival))
+            {
+                AssertTheBaseShowsItsRuins(game);
+                ReportSteps.OpenReports(game).Single().OnTap();
+                game.RunFrames(1);
+                Object.FindObjectOfType<BattleReportInfo>().OnReplayClicked();
+                game.RunUntil(() => GameStateManager.GameState.IsFight && game.GuiManager.TryGet<ScreenReplay>() != null);
+                game.RunFrames(10);
+                game.GuiManager.TryGet<ScreenReplay>().OnBackButtonClicked();
+                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                AssertTheBaseShowsItsRuins(game);
+            }
+        }
+
+        private static void AssertTheBaseShowsItsRuins(StartedGame game)
+        {
+            var views = game.DataCenter.MapView.GetMapItemViews().ToList();
+            Assert.Equal(game.DataCenter.MapModel.GetMapItems().Count(), views.Count);
+            Assert.All(views, view => Assert.NotNull(view.ViewData));
+            Assert.StartsWith("headquarters_destroyed", views.OfType<Rambo.Views.HeadquartersView>().Single().ViewData.name);
         }
 
         /// <summary>
