@@ -13,9 +13,9 @@ namespace GameServer
     {
         private readonly Dictionary<string, JsonObject> _clans;
         private readonly Func<string, ServerPlayer> _player;
-        private readonly Func<string> _nextServiceId;
+        private readonly Func<ServerPlayer, string> _nextServiceId;
 
-        public ClanService(Dictionary<string, JsonObject> clans, Func<string, ServerPlayer> player, Func<string> nextServiceId)
+        public ClanService(Dictionary<string, JsonObject> clans, Func<string, ServerPlayer> player, Func<ServerPlayer, string> nextServiceId)
         {
             _clans = clans;
             _player = player;
@@ -408,7 +408,7 @@ namespace GameServer
         private void Join(JsonObject clan, ServerPlayer player)
         {
             Change(clan, new JsonArray("members", player.UserId), new JsonObject { ["userId"] = player.UserId, ["role"] = "soldier", ["rating"] = player.Rating });
-            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(), ["type"] = "joinClanSuccess", ["data"] = new JsonObject { ["clanId"] = (string)clan["id"] } });
+            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(player), ["type"] = "joinClanSuccess", ["data"] = new JsonObject { ["clanId"] = (string)clan["id"] } });
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace GameServer
         private void Leave(ServerPlayer player, string clanId)
         {
             player.ClanChanges.Clear();
-            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(), ["type"] = "leaveClan",
+            player.Services.Add(new JsonObject { ["id"] = _nextServiceId(player), ["type"] = "leaveClan",
                 ["data"] = new JsonObject { ["clanId"] = clanId, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } });
         }
 

@@ -46,7 +46,7 @@ namespace GameServer
             _root = root;
             BaseUrl = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(BaseUrl + "/");
-            _clanService = new ClanService(_clans, userId => { ServerPlayer p; return _players.TryGetValue(userId, out p) ? p : null; }, () => "service" + _nextServiceId++);
+            _clanService = new ClanService(_clans, userId => { ServerPlayer p; return _players.TryGetValue(userId, out p) ? p : null; }, ServiceId);
         }
 
         public int Port { get; }
@@ -510,14 +510,11 @@ namespace GameServer
                 {
                     reply["clan"] = clan.DeepClone();
                 }
-                // The results of battles fought on the player's base meanwhile come with the sign-in.
-                if (player.BattleResults.Count > 0)
-                {
-                    var services = new JsonArray(player.BattleResults.ToArray());
-                    player.BattleResults.Clear();
-                    player.Logic.addServices((haxe.root.Array)haxe.Json.parse(services.ToJsonString()));
-                    reply["services"] = services;
-                }
+                // The results of battles fought on the player's base meanwhile, and the services that
+                // wait for the player (an invited friend's rewards), come with the sign-in.
+                player.Services.InsertRange(0, player.BattleResults);
+                player.BattleResults.Clear();
+                AddServices(player, reply);
                 return Reply(player, reply);
             });
         }
@@ -632,7 +629,7 @@ namespace GameServer
                 var args = JsonNode.Parse(haxe.Json.stringify(change.@params.__get(3), null, null)).AsObject();
                 if ((string)change.@params.__get(0) == "matchmaking")
                 {
-                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
+                    player.Services.Add(new JsonObject { ["id"] = ServiceId(player), ["type"] = "matchmaking", ["data"] = Matchmaking(player, args) });
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "battleResult")
@@ -647,27 +644,27 @@ namespace GameServer
                     ServerPlayer target;
                     if (_players.TryGetValue(haxe.lang.Runtime.toString(change.@params.__get(2)), out target))
                     {
-                        target.BattleResults.Add(new JsonObject { ["id"] = "user_" + target.UserId + "_" + _nextServiceId++, ["type"] = "battleResult", ["data"] = args });
+                        target.BattleResults.Add(new JsonObject { ["id"] = ServiceId(target), ["type"] = "battleResult", ["data"] = args });
                     }
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "getClan")
                 {
-                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
+                    player.Services.Add(new JsonObject { ["id"] = ServiceId(player), ["type"] = "getClan", ["data"] = _clanService.GetClan(args) });
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "tournamentStart")
                 {
                     // The season of the player's league that ends when the request says (the week's end), one for all its players.
                     var start = new JsonObject { ["tournamentId"] = "league" + args["league"] + "_" + args["endTime"], ["endTime"] = args["endTime"]?.DeepClone() };
-                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "tournamentStart", ["data"] = start });
+                    player.Services.Add(new JsonObject { ["id"] = ServiceId(player), ["type"] = "tournamentStart", ["data"] = start });
                     continue;
                 }
                 if ((string)change.@params.__get(0) == "tournamentEnd")
                 {
                     var order = RatingOrder().ToList();
                     var end = new JsonObject { ["tournamentId"] = args["tournamentId"]?.DeepClone(), ["position"] = order.IndexOf(player), ["total"] = order.Count };
-                    player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "tournamentEnd", ["data"] = end });
+                    player.Services.Add(new JsonObject { ["id"] = ServiceId(player), ["type"] = "tournamentEnd", ["data"] = end });
                     continue;
                 }
                 if ((string)change.@params.__get(0) != "createClan")
@@ -686,7 +683,7 @@ namespace GameServer
                     _clans[(string)clan["id"]] = clan;
                     data = new JsonObject { ["result"] = new JsonObject { ["clan"] = clan.DeepClone(), ["spendReal"] = args["spendReal"]?.DeepClone() } };
                 }
-                player.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = "createClan", ["data"] = data });
+                player.Services.Add(new JsonObject { ["id"] = ServiceId(player), ["type"] = "createClan", ["data"] = data });
             }
         }
 
@@ -904,6 +901,15 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A new id of a service for the player, in the form the logic reads the player's stored
+        /// services in at a session start (user_&lt;userId&gt;_&lt;number&gt;).
+        /// </summary>
+        private string ServiceId(ServerPlayer player)
+        {
+            return "user_" + player.UserId + "_" + _nextServiceId++;
+        }
+
+        /// <summary>
         /// Tells each player who invited the player's Facebook id (self.invites.sent), once: with
         /// inviteRegisterReward when the player links it, with inviteLevelReward when the player reaches invites.rewardLevel.
         /// </summary>
@@ -918,7 +924,7 @@ namespace GameServer
             {
                 if (_inviteRewards.Add(type + " " + inviter.UserId + " " + friend.UserId))
                 {
-                    inviter.Services.Add(new JsonObject { ["id"] = "service" + _nextServiceId++, ["type"] = type, ["data"] = new JsonObject { ["userId"] = friend.UserId } });
+                    inviter.Services.Add(new JsonObject { ["id"] = ServiceId(inviter), ["type"] = type, ["data"] = new JsonObject { ["userId"] = friend.UserId } });
                 }
             }
         }

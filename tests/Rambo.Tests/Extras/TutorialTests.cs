@@ -39,7 +39,8 @@ namespace Rambo.Tests.Extras
         {
             using (var game = new StartedGame(_server, inTutorial: true))
             {
-                // stage1: the shop the stage opens, its training ground bought and placed.
+                // stage1: the shop the stage opens, its training ground bought and placed with what a
+                // new player holds, no gold asked.
                 Assert.Equal("tutorial_stage1_talk".TryGet(), MessageShown());
                 Assert.All(Object.FindObjectsOfType<SpecialButton>(), button => Assert.False(button.enabled));
                 Tap(game);
@@ -50,13 +51,16 @@ namespace Rambo.Tests.Extras
                 game.RunFrames(2);
                 // The buy tool's accept button (the tool shows no menu buttons here).
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
-                OkDialog(game);
+                game.RunFrames(2);
+                Assert.Null(game.GuiManager.TryGet<SimpleDialog>());
                 Assert.Equal("stage2", Stage(game));
 
-                // stage2: the free speed-up of the building, selected with its menu once placed.
+                // stage2: the free speed-up of the building, selected with its menu once placed: no
+                // price asked.
                 var ground = game.Item("trainingGround");
                 Assert.Equal("tutorial_stage2_speedUp".TryGet(), MessageShown());
                 PressMenuButton(game, "SpeedUp");
+                Assert.Null(game.GuiManager.TryGet<SimpleDialog>());
                 Assert.Equal("stage3", Stage(game));
                 Assert.Equal("idle", ground.State.stateId);
 
@@ -202,6 +206,7 @@ namespace Rambo.Tests.Extras
                 ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<Rambo.Views.MercenaryCenterView>().Single());
                 game.RunFrames(2);
                 PressMenuButton(game, "SpeedUp");
+                OkDialog(game);
                 Assert.Equal("boost0", Stage(game));
                 Assert.Equal("tutorial_boost0_talk".TryGet(), MessageShown());
                 Tap(game);
@@ -231,6 +236,24 @@ namespace Rambo.Tests.Extras
             }
         }
 
+        /// <summary>
+        /// The experience of a sawmill's building takes the player to level 4 (600): the logic
+        /// starts enterName0, whose words open the name dialog.
+        /// </summary>
+        [Fact]
+        public void APlayerReachingLevelFourGetsTheNameDialog()
+        {
+            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddSawmillBuilding(state, 590)))
+            {
+                ViewSteps.PressMenuButton(game, (Component)game.DataCenter.MapView.GetMapItemView(5), "SpeedUp");
+                OkDialog(game);
+                Assert.Equal("enterName0", Stage(game));
+                Assert.Equal("tutorial_enterName0_talk".TryGet(), MessageShown());
+                Tap(game);
+                Assert.NotNull(game.GuiManager.TryGet<NameDialog>());
+            }
+        }
+
         /// <summary>The player's tutorial stage once the frames a change takes have run.</summary>
         private static string Stage(StartedGame game)
         {
@@ -243,7 +266,7 @@ namespace Rambo.Tests.Extras
         {
             var button = GameObject.Find("Button_" + name).GetComponent<MapItemMenuButton>();
             GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
-            OkDialog(game);
+            game.RunFrames(2);
         }
 
         /// <summary>Confirms the price dialog a purchase may ask.</summary>

@@ -54,11 +54,7 @@ namespace Rambo.Tests.Gui
                 // The friend signs up on another device and links the Facebook id the invite went to.
                 string friendId;
                 _server.OpenSession(out friendId);
-                var link = new System.Collections.Generic.Dictionary<string, string> { { "userId", friendId }, { "authKey", _server.Host.GetPlayer(friendId).AuthKey }, { "code", "FB" }, { "socialId", "fbFriend" } };
-                using (var http = new System.Net.Http.HttpClient())
-                {
-                    http.PostAsync(_server.Host.BaseUrl + "/createLink", new System.Net.Http.FormUrlEncodedContent(link)).Result.EnsureSuccessStatusCode();
-                }
+                LinkFacebook(friendId, "fbFriend");
                 game.RunUntil(() => { game.Sync(); return game.Logic.Data.self.invites.users.ContainsKey(friendId); });
 
                 TopDialog.Show(game.DataCenter, game.GuiManager);
@@ -72,6 +68,50 @@ namespace Rambo.Tests.Gui
 
                 Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
                 Assert.True(game.ServerTook("claimRegisterReward"));
+            }
+        }
+
+        /// <summary>
+        /// A friend who signed up through the player's invite reaches invites.rewardLevel (5, 1000
+        /// experience) with a sawmill's building on another device: at the player's next start the
+        /// task list takes the friend's register and level rewards.
+        /// </summary>
+        [Fact]
+        public void AFriendReachingTheRewardLevelBringsTheLevelRewardToTheTaskList()
+        {
+            string inviterId, friendId;
+            _server.Reset();
+            _server.Host.ShapeNewPlayer = state => state["self"]["invites"]["sent"] = JsonNode.Parse("{\"fbLevelFriend\": \"request1\"}");
+            try
+            {
+                _server.OpenSession(out inviterId);
+            }
+            finally
+            {
+                _server.Host.ShapeNewPlayer = null;
+            }
+            using (var friend = ModelsGame.Start(_server, state => ModelsGame.AddSawmillBuilding(state, 990)))
+            {
+                friendId = friend.Logic.Data.self.userId;
+                LinkFacebook(friendId, "fbLevelFriend");
+                Views.ViewSteps.PressMenuButton(friend, (UnityEngine.Component)friend.DataCenter.MapView.GetMapItemView(5), "SpeedUp");
+                friend.GuiManager.TryGet<SimpleDialog>().OnOk();
+                friend.Sync();
+            }
+
+            using (var game = new StartedGame(_server, player: _server.Host.GetPlayer(inviterId)))
+            {
+                Assert.Equal(1, game.Logic.Data.self.invites.users[friendId]);
+                var main = game.GuiManager.TryGet<ScreenMain>();
+                main.OnTasksButtonClick();
+                var rewards = GuiSteps.Get<InviteRewardsMediator>(main.TaskList, "_inviteRewards");
+                Assert.Equal(2, rewards.GetCount());
+                rewards.ClaimReward();
+                rewards.ClaimReward();
+                game.Sync();
+
+                Assert.Equal(2, game.Logic.Data.self.invites.users[friendId]);
+                Assert.Contains("claimLevelReward", GuiSteps.ServerCommands(game));
             }
         }
 
@@ -104,6 +144,16 @@ namespace Rambo.Tests.Gui
                 _server.Host.ShapeNewPlayer = null;
                 SocialManager.Instance.Logout(SocialPlatform.Facebook);
                 SocialManager.Instance.Uninit();
+            }
+        }
+
+        /// <summary>Links the player's account to the Facebook id, as the player's client on another device does.</summary>
+        private void LinkFacebook(string userId, string socialId)
+        {
+            var link = new System.Collections.Generic.Dictionary<string, string> { { "userId", userId }, { "authKey", _server.Host.GetPlayer(userId).AuthKey }, { "code", "FB" }, { "socialId", socialId } };
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                http.PostAsync(_server.Host.BaseUrl + "/createLink", new System.Net.Http.FormUrlEncodedContent(link)).Result.EnsureSuccessStatusCode();
             }
         }
 

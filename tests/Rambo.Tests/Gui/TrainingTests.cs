@@ -57,8 +57,9 @@ namespace Rambo.Tests.Gui
                 Assert.Equal("training", ground.State.stateId);
                 Assert.Contains("recruitUnits", GuiSteps.ServerCommands(game));
 
+                // Ten seconds of training left, within the free speed-up time: no price asked.
                 dialog.OnSpeedUpClicked();
-                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                Assert.Null(game.GuiManager.TryGet<SimpleDialog>());
                 game.Sync();
                 Assert.Equal("idle", ground.State.stateId);
                 Assert.Equal(ground.CalculateUnitCapacity(), ground.CalculateUnitCount());

@@ -46,9 +46,9 @@ namespace Rambo.Tests.Models
         [Fact]
         public void BuyingWithoutTheResourcesAsksForRealInsteadAndBuysNothing()
         {
-            using (var game = new StartedGame(_server))
+            using (var game = ModelsGame.Start(_server, state => state["self"]["player"]["resources"]["iron"] = 400))
             {
-                // 600 iron wanted, 500 held.
+                // 500 iron wanted, 400 held.
                 BuyTool.Create("trainingGround", game.DataCenter, game.Logic, game.GuiManager);
                 Object.FindObjectOfType<BuyTool>().OnAccepted();
 

@@ -47,6 +47,17 @@ namespace Rambo.Tests.Models
             state["map"]["lastItemId"] = Math.Max(itemId, (int)state["map"]["lastItemId"]);
         }
 
+        /// <summary>
+        /// Adds a sawmill (item 5) under construction for another hour to the new player's base, with
+        /// the player's experience the given amount; its building brings 20 more.
+        /// </summary>
+        public static void AddSawmillBuilding(JsonObject state, int exp)
+        {
+            AddItem(state, 5, "{\"defId\": \"woodGenerator\", \"level\": 0, \"coords\": {\"x\": 10, \"y\": 10}, \"state\": {\"stateId\": \"building\", "
+                + "\"startTime\": 0, \"endTime\": " + (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3600000) + "}}");
+            state["self"]["player"]["exp"] = exp;
+        }
+
         public static IMapItemModel Item(this StartedGame game, string defId)
         {
             return game.DataCenter.MapModel.GetMapItems().First(i => i.DefId == defId);

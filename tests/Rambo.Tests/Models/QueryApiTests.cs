@@ -16,7 +16,9 @@ namespace Rambo.Tests.Models
         {
             var context = LogicFixture.Create();
             var queries = new QueryAPI(new rambo.Queries(context));
-            int ironShort = 600 - LogicFixture.Resource(context, "iron");
+            // A player who holds less iron than the training ground's 500.
+            context.storage._set(new haxe.root.Array<object>(new object[] { "self", "player", "resources", "iron" }), 400);
+            int ironShort = 500 - LogicFixture.Resource(context, "iron");
             int realBefore = LogicFixture.Resource(context, "real");
 
             Dictionary<string, int> price = queries.GetResourcesCost(new Dictionary<string, int> { { "iron", ironShort } });

@@ -36,6 +36,15 @@ namespace Rambo.Tests.Views
             ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }
 
+        /// <summary>Taps a base item's view, then a button of the menu it shows.</summary>
+        public static void PressMenuButton(StartedGame game, Component view, string button)
+        {
+            Tap(view);
+            game.RunFrames(2);
+            Gui.GuiSteps.Get<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_" + button).GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+            game.RunFrames(2);
+        }
+
         /// <summary>Taps the battle location's ground at the map point (x, y), where the level's raycast hits it.</summary>
         public static void TapGround(float x, float y)
         {
