@@ -52,9 +52,7 @@ namespace Rambo.Tests.Clans
         /// <summary>Taps the airport, then its menu's contracts button; returns the table's items.</summary>
         private static List<ContractItem> ShowContracts(StartedGame game)
         {
-            ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<AirportView>().Single());
-            game.RunFrames(2);
-            GuiSteps.Get<SpecialButton>(GameObject.Find("Button_Contracts").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+            ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<AirportView>().Single(), "Contracts");
             return GuiSteps.Get<List<ContractItem>>(game.GuiManager.TryGet<ScreenContracts>(), "_items");
         }
 
