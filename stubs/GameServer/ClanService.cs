@@ -505,7 +505,7 @@ namespace GameServer
         }
 
         /// <summary>A change of the player's own state, made on the server's logic and sent to the client.</summary>
-        private static void Set(ServerPlayer player, JsonArray changes, JsonArray path, JsonNode value)
+        internal static void Set(ServerPlayer player, JsonArray changes, JsonArray path, JsonNode value)
         {
             var hxPath = (haxe.root.Array)haxe.Json.parse(path.ToJsonString());
             if (value == null) player.Logic.storage._delete(hxPath);

@@ -587,6 +587,16 @@ namespace GameServer
                 }
             }
             var reply = new JsonObject { ["commands"] = taken };
+            // A mine just taken from an NPC (the logic's capture leaves its cell no map id: the last
+            // captured mine) is the battle's map, now the player's: the cell gets its map id, the map its cell.
+            var captured = player.Logic.modules.globalMap.getLastCapturedCell("mine");
+            if (captured != null)
+            {
+                var changes = new JsonArray();
+                ClanService.Set(player, changes, new JsonArray("self", "globalMap", "openCells", captured, "playerMapId"), (string)player.State["map"]["id"]);
+                ClanService.Set(player, changes, new JsonArray("map", "cellId"), captured);
+                reply["changes"] = changes;
+            }
             AddServices(player, reply);
             return Reply(player, reply);
         }
@@ -740,13 +750,11 @@ namespace GameServer
 
         private JsonNode Switch(ServerPlayer player, Dictionary<string, string> f)
         {
-            // A mine the player leaves (a map of the player's other than the base) keeps what the player
-            // did there; one just taken in battle (the logic made its map the player's) is the mine of
-            // the cell the logic names the last captured mine (it holds no map id).
+            // A mine the player leaves (a map of the player's other than the base, one just taken in
+            // battle too) keeps what the player did there.
             var leaving = (string)player.State["map"]?["id"];
             if (leaving != null && leaving != MapId(player.UserId) && player.State["map"]["owner"]?.ToString() == player.UserId)
             {
-                player.State["map"]["cellId"] ??= player.Logic.modules.globalMap.getLastCapturedCell("mine");
                 _mineMaps[player.UserId + " " + leaving] = player.State["map"].DeepClone();
             }
             JsonNode map;

@@ -1,8 +1,11 @@
+using Elravan.Locale;
 using Rambo.Battle;
 using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Views
@@ -56,7 +59,8 @@ namespace Rambo.Tests.Views
         /// <summary>
         /// The mine m1 (100 bucks, beside the cell c2 the player buys first) is bought from its
         /// popup and fought for: its base (mine_1, a headquarters) falls and the mine is the player's;
-        /// closing the win window leads on to the mine, and from there the player goes home.
+        /// closing the win window leads on to the mine, and from there the player goes home; later the
+        /// player enters the mine again from its cell on the world map.
         /// </summary>
         [Fact]
         public void ABoughtMineIsFoughtForAndTaken()
@@ -81,15 +85,35 @@ namespace Rambo.Tests.Views
                 ViewSteps.CloseEndDialog(game);
                 Assert.Equal(game.Logic.Data.self.userId, game.DataCenter.GlobalMapModel.GetOpenCell("m1").PlayerId);
 
-                game.RunUntil(() => GameStateManager.GameState.IsOurMine && !GameStateManager.GameState.IsLoading);
-                Assert.Equal("mine_1", game.Logic.Data.map.id);
-                Assert.Equal("m1", game.Logic.Data.map.cellId);
-                game.GuiManager.TryGet<ScreenMine>().OnMapButtonClicked();
-                game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
-                // What the world map's back button does.
-                GameStateManager.ReturnHome();
-                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
-                Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+                // The server named the mine's map on its cell.
+                Assert.Equal("mine_1", game.DataCenter.GlobalMapModel.GetOpenCell("m1").PlayerMapId);
+
+                foreach (var later in new[] { false, true })
+                {
+                    if (later)
+                    {
+                        // From home: the HUD's world map button, a tap on the mine, its popup's button.
+                        game.GuiManager.TryGet<ScreenLocal>().GotoFight();
+                        game.RunFrames(3);
+                        ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
+                        game.RunFrames(2);
+                        Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.MineGlobalItemPopup>().OnBaseClicked();
+                    }
+                    game.RunUntil(() => GameStateManager.GameState.IsOurMine && !GameStateManager.GameState.IsLoading);
+                    Assert.Equal("mine_1", game.Logic.Data.map.id);
+                    Assert.Equal("m1", game.Logic.Data.map.cellId);
+                    if (later)
+                    {
+                        // The first mine's side stage (captureMine0) followed the tap and the entry to its hero step.
+                        Assert.Equal("tutorial_captureMine0_hero".TryGet(), GuiSteps.Get<Text>(Object.FindObjectOfType<TutorialDialog>(), "_shortMessageText").text);
+                    }
+                    game.GuiManager.TryGet<ScreenMine>().OnMapButtonClicked();
+                    game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
+                    // What the world map's back button does.
+                    GameStateManager.ReturnHome();
+                    game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                    Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+                }
                 game.Sync();
             }
         }
