@@ -77,14 +77,15 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
-        /// Another player's clan searches for an enemy, so that the next clan to search meets it in a war;
-        /// returns its id.
+        /// Another player's clan, its carrier restored (the war's clan map shows it), searches for an enemy,
+        /// so that the next clan to search meets it in a war; returns its id.
         /// </summary>
         public static string EnemyClanSearching(ServerFixture server)
         {
             using (var enemy = new StartedGame(server))
             {
                 CreateClan(enemy);
+                RestoreCarrier(enemy);
                 enemy.Logic.ServerCommands.StartClanMatchmaking();
                 enemy.RunUntil(() => enemy.Logic.Clan.findingEnemy != null);
                 return enemy.Logic.Clan.id;
@@ -92,12 +93,12 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
-        /// The player's clan restores its carrier and starts matchmaking from it; the war against the
-        /// searching enemy begins.
+        /// The player's clan (open unless asked) restores its carrier and starts matchmaking from it; the
+        /// war against the searching enemy begins.
         /// </summary>
-        public static void StartWar(StartedGame game)
+        public static void StartWar(StartedGame game, bool open = true)
         {
-            CreateClan(game);
+            CreateClan(game, open);
             RestoreCarrier(game);
             GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
             game.RunUntil(() => game.Logic.Clan.war != null);

@@ -6,6 +6,9 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Views.ClanGlobalMap;
+using UnityEngine;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -122,19 +125,24 @@ namespace Rambo.Tests.Clans
 
         /// <summary>
         /// A request sent while the leader is on the carrier comes with the clan changes of a reply
-        /// the client reads after the switch home.
+        /// the client reads after the switch home. The clan is at war: only then does the carrier's
+        /// clan war button lead on to the clan map, the carrier's way home.
         /// </summary>
         [Fact]
         public void TheLeaderBackFromTheCarrierAcceptsARequestSentMeanwhile()
         {
+            ClanSteps.EnemyClanSearching(_server);
             using (var game = new StartedGame(_server))
             {
-                ClanSteps.CreateClan(game, open: false);
+                ClanSteps.StartWar(game, open: false);
                 var clanId = game.Logic.Clan.id;
-                ClanSteps.RestoreCarrier(game);
                 var requesterId = ClanSteps.RequestToJoin(_server, clanId);
-                // Home from the carrier: the switch home is the first answer after the request.
-                GameStateManager.ReturnHome();
+                // Home from the carrier: its clan war button, then the player's own ship on the clan map and its popup's button.
+                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+                ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "isSelf")));
+                game.RunFrames(2);
+                Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
                 ClanSteps.ClanUpdates(game, () => game.Logic.Clan.requests?.Count == 1);
 
