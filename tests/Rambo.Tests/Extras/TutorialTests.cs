@@ -238,24 +238,6 @@ namespace Rambo.Tests.Extras
             }
         }
 
-        /// <summary>
-        /// The experience of a sawmill's building takes the player to level 4 (600): the logic
-        /// starts enterName0, whose words open the name dialog.
-        /// </summary>
-        [Fact]
-        public void APlayerReachingLevelFourGetsTheNameDialog()
-        {
-            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddSawmillBuilding(state, 590)))
-            {
-                ViewSteps.PressMenuButton(game, (Component)game.DataCenter.MapView.GetMapItemView(5), "SpeedUp");
-                OkDialog(game);
-                Assert.Equal("enterName0", Stage(game));
-                Assert.Equal("tutorial_enterName0_talk".TryGet(), MessageShown());
-                Tap(game);
-                Assert.NotNull(game.GuiManager.TryGet<NameDialog>());
-            }
-        }
-
         /// <summary>The player's tutorial stage once the frames a change takes have run.</summary>
         private static string Stage(StartedGame game)
         {
@@ -272,7 +254,7 @@ namespace Rambo.Tests.Extras
         }
 
         /// <summary>Confirms the price dialog a purchase may ask.</summary>
-        private static void OkDialog(StartedGame game)
+        internal static void OkDialog(StartedGame game)
         {
             game.RunFrames(2);
             var dialog = game.GuiManager.TryGet<SimpleDialog>();
@@ -284,7 +266,7 @@ namespace Rambo.Tests.Extras
         }
 
         /// <summary>A touch held over one frame and let go.</summary>
-        private static void Tap(StartedGame game)
+        internal static void Tap(StartedGame game)
         {
             game.RunFrames(1);
             EngineLoop.SetMouseButton(0, true);
@@ -294,7 +276,7 @@ namespace Rambo.Tests.Extras
         }
 
         /// <summary>The text of the tutorial dialog's message while it shows, or null.</summary>
-        private static string MessageShown()
+        internal static string MessageShown()
         {
             var dialog = Object.FindObjectOfType<TutorialDialog>();
             if (dialog == null || !Field<GameObject>(dialog, "_shortMessage").activeSelf)

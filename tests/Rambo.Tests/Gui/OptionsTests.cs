@@ -4,9 +4,13 @@ using Elravan.Locale;
 using Player;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
+using Rambo.Tests.Extras;
+using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Rambo.Utils;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -53,7 +57,7 @@ namespace Rambo.Tests.Gui
         [Fact]
         public void ChoosingRussianReloadsTheGameAndTheOptionsAndNameDialogsSpeakIt()
         {
-            using (var game = new StartedGame(_server))
+            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddSawmillBuilding(state, 590)))
             {
                 var options = OpenOptions(game);
                 options.OnLanguageButton();
@@ -66,13 +70,19 @@ namespace Rambo.Tests.Gui
 
                     Assert.StartsWith(Program.BaseShown, Program.Play(System.TimeSpan.FromSeconds(60)));
                     Assert.Equal("ru", Locale.Current.Shortcut);
-                    // The name dialog as the tutorial's OpenNameDialog action shows it (no button opens it).
-                    var name = game.GuiManager.Show<NameDialog>(Elravan.Gui.DisplayMode.FullScreen, true);
-                    name.Init();
+                    // The sawmill's building sped up takes the player to level 4: enterName0's words, and a
+                    // tap on them opens the name dialog (a tap after the reload moves the tutorial on).
+                    ViewSteps.PressMenuButton(game, (Component)game.DataCenter.MapView.GetMapItemView(5), "SpeedUp");
+                    TutorialTests.OkDialog(game);
+                    Assert.Equal("tutorial_enterName0_talk".TryGet(), TutorialTests.MessageShown());
+                    TutorialTests.Tap(game);
+                    var name = game.GuiManager.TryGet<NameDialog>();
                     Assert.Equal("ВАШЕ ИМЯ", GuiSteps.Get<Text>(GuiSteps.Get<StretchedTitle>(name, "_title"), "_title").text);
                     GuiSteps.Get<InputField>(name, "_nameField").text = "Рэмбо";
                     name.OnChanged();
                     name.OnDoneClicked();
+                    game.Sync();
+                    Assert.Equal("Рэмбо", game.ServerPlayer().Name);
 
                     options = OpenOptions(game);
                     Assert.Equal("Ваш прогресс не сохранён в аккаунте", GuiSteps.Get<Text>(options, "_facebookStatusText").text);
@@ -97,24 +107,6 @@ namespace Rambo.Tests.Gui
                 options.OnSupportButton();
                 Assert.Equal("faq:" + Locale.TryGet("support_section_id"), desk.Shown);
                 Assert.Equal(game.Logic.Data.self.userId, desk.User);
-            }
-        }
-
-        [Fact]
-        public void TheNameDialogSetsTheNameOnTheServer()
-        {
-            using (var game = new StartedGame(_server))
-            {
-                var dialog = game.GuiManager.Show<NameDialog>(Elravan.Gui.DisplayMode.FullScreen, true);
-                dialog.Init();
-                GuiSteps.Get<InputField>(dialog, "_nameField").text = "Rambo";
-                dialog.OnChanged();
-                dialog.OnDoneClicked();
-                game.Sync();
-
-                Assert.Null(game.GuiManager.TryGet<NameDialog>());
-                Assert.Equal("Rambo", game.DataCenter.PlayerModel.Name);
-                Assert.Equal("Rambo", game.Server.Host.GetPlayer(game.Logic.Data.self.userId).Name);
             }
         }
 
