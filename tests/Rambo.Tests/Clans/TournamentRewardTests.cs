@@ -32,8 +32,7 @@ namespace Rambo.Tests.Clans
                 ViewSteps.RunBattleUntil(game, () => UnityEngine.Object.FindObjectOfType<BattleEndDialog>() != null);
                 ViewSteps.CloseEndDialog(game);
                 game.RunUntil(() => { game.Sync(); return game.DataCenter.Tournament.State == TournamentModel.TournamentState.InProgress; });
-                GameStateManager.ReturnHome();
-                game.RunUntil(() => UnityEngine.Object.FindObjectOfType<ScreenLocal>() != null);
+                ViewSteps.GoHome(game);
                 UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
                 game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
                 var dialog = game.GuiManager.TryGet<TopDialog>();

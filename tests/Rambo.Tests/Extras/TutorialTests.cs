@@ -77,8 +77,7 @@ namespace Rambo.Tests.Extras
                 // stage4: the world map.
                 Tap(game);
                 Assert.Null(game.GuiManager.TryGet<TrainingDialog>());
-                GameStateManager.OpenGlobalMap();
-                game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
+                ViewSteps.OpenWorldMap(game);
                 Assert.Equal("stage5", Stage(game));
 
                 // stage5: the NPC base's cell tapped.
@@ -103,9 +102,7 @@ namespace Rambo.Tests.Extras
                 Assert.Equal("tutorial_stage7_won".TryGet(), MessageShown());
                 ViewSteps.CloseEndDialog(game);
                 Assert.Equal("tutorial_stage7_home".TryGet(), MessageShown());
-                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("home"));
-                game.RunFrames(2);
-                Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.GlobalItemPopups.GlobalItemPopup>().OnGoHomeClicked();
+                ViewSteps.GoHome(game);
                 game.RunUntil(() => Stage(game) == "stage8");
 
                 // stage8: the chest the stage opens; stage9: the chest closed.

@@ -3,10 +3,7 @@ using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Views;
-using Rambo.Tutorial;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
-using UnityEngine;
 using Xunit;
 
 namespace Rambo.Tests.Gui
@@ -45,10 +42,7 @@ namespace Rambo.Tests.Gui
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
-                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single());
-                game.RunFrames(2);
-                var menuButton = GameObject.Find("Button_BuyUnits").GetComponent<MapItemMenuButton>();
-                GuiSteps.Get<SpecialButton>(menuButton, "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single(), "BuyUnits");
                 var dialog = game.GuiManager.TryGet<TrainingDialog>();
                 dialog.OnSquadStrengthenClicked();
                 game.Sync();
@@ -71,7 +65,7 @@ namespace Rambo.Tests.Gui
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
-                game.GuiManager.Show<TrainingDialog>().Init(game.DataCenter.MapModel.GetTrainingGrounds(), 2);
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single(), "BuyUnits");
                 var tabs = GuiSteps.Get<Rambo.Gui.DialogTabsManager>(game.GuiManager.TryGet<TrainingDialog>(), "_tabsManager");
                 var locked = (Rambo.Gui.Controllers.Elements.TrainingDialogTab)tabs.Tabs[1];
                 Assert.True(locked.Locked);

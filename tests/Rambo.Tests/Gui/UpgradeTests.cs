@@ -1,19 +1,15 @@
 using System.Linq;
-using Elravan.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
-using Rambo.Tutorial;
+using Rambo.Tests.Views;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
 {
-    /// <summary>The upgrade dialog of a building on the base, opened as its map menu's upgrade button opens it.</summary>
+    /// <summary>The upgrade dialog of a building on the base, opened by its map menu's upgrade button.</summary>
     [Collection("Server")]
     public class UpgradeTests
     {
@@ -30,8 +26,8 @@ namespace Rambo.Tests.Gui
             using (var game = new StartedGame(_server))
             {
                 var headquarters = game.DataCenter.MapModel.HeadquartersModel;
-                var dialog = game.GuiManager.Show<UpgradeDialog>(DisplayMode.Hiding, true);
-                dialog.Init(headquarters);
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "Upgrade");
+                var dialog = game.GuiManager.TryGet<UpgradeDialog>();
                 Assert.True(GuiSteps.Get<Button>(dialog, "_upgradeButton").gameObject.activeSelf);
 
                 GuiSteps.Click(dialog, "OnUpgradeClicked");
@@ -49,12 +45,7 @@ namespace Rambo.Tests.Gui
             {
                 var headquarters = game.DataCenter.MapModel.HeadquartersModel;
                 headquarters.Upgrade(false, false);
-                var view = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
-                ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-                game.RunFrames(2);
-
-                var speedUp = GameObject.Find("Button_SpeedUp").GetComponent<MapItemMenuButton>();
-                GuiSteps.Get<SpecialButton>(speedUp, "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "SpeedUp");
                 var dialog = game.GuiManager.TryGet<SimpleDialog>();
                 dialog.OnOk();
                 game.Sync();

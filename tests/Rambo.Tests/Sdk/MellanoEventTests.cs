@@ -5,6 +5,7 @@ using JsonFx.Json;
 using Rambo.Mellano;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Xunit;
 
 namespace Rambo.Tests.Sdk
@@ -32,7 +33,7 @@ namespace Rambo.Tests.Sdk
                 var userId = self.userId;
                 game.RunUntil(() => self.mellanoDistinctId != null);
 
-                GameStateManager.OpenGlobalMap();
+                ViewSteps.OpenWorldMap(game);
 
                 // The event is posted in the background: wait until the server has it.
                 Func<List<Dictionary<string, object>>> posted = () => _server.Host.Reports("mellano")

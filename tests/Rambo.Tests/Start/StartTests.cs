@@ -67,21 +67,6 @@ namespace Rambo.Tests.Start
         }
 
         [Fact]
-        public void SwitchesFromTheBaseToTheWorldMapAndBack()
-        {
-            FirstScene.Create();
-            Assert.StartsWith(Program.BaseShown, Program.Play(Timeout));
-
-            GameStateManager.OpenGlobalMap();
-            Assert.True(GameStateManager.GameState.IsGlobalMap);
-            Assert.NotNull(UnityEngine.Object.FindObjectOfType<ScreenGlobal>());
-
-            GameStateManager.ReturnHome();
-            Assert.StartsWith(Program.BaseShown, Program.Play(Timeout));
-            Assert.Null(UnityEngine.Object.FindObjectOfType<ScreenGlobal>());
-        }
-
-        [Fact]
         public void AReloadAfterAnAuthChangeStartsAgainFromTheFirstTask()
         {
             FirstScene.Create();

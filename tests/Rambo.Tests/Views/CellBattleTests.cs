@@ -67,8 +67,7 @@ namespace Rambo.Tests.Views
         {
             using (var game = ViewSteps.StartWithSquad(_server))
             {
-                GameStateManager.OpenGlobalMap();
-                game.RunFrames(3);
+                ViewSteps.OpenWorldMap(game);
                 foreach (var cellId in new[] { "c2", "m1" })
                 {
                     ViewSteps.TapCellsGround(game, cellId);
@@ -93,8 +92,7 @@ namespace Rambo.Tests.Views
                     if (later)
                     {
                         // From home: the HUD's world map button, a tap on the mine, its popup's button.
-                        game.GuiManager.TryGet<ScreenLocal>().GotoFight();
-                        game.RunFrames(3);
+                        ViewSteps.OpenWorldMap(game);
                         ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
                         game.RunFrames(2);
                         Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.MineGlobalItemPopup>().OnBaseClicked();
@@ -109,9 +107,7 @@ namespace Rambo.Tests.Views
                     }
                     game.GuiManager.TryGet<ScreenMine>().OnMapButtonClicked();
                     game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
-                    // What the world map's back button does.
-                    GameStateManager.ReturnHome();
-                    game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                    ViewSteps.GoHome(game);
                     Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
                 }
                 game.Sync();

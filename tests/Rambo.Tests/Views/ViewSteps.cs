@@ -36,6 +36,23 @@ namespace Rambo.Tests.Views
             ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         }
 
+        /// <summary>Opens the world map from the base by the HUD's world map button.</summary>
+        public static void OpenWorldMap(StartedGame game)
+        {
+            game.GuiManager.TryGet<ScreenLocal>().GotoFight();
+            game.RunFrames(3);
+            Assert.True(GameStateManager.GameState.IsGlobalMap);
+        }
+
+        /// <summary>Goes home from the world map by a tap on the base's cell and its popup's GoHome; frames run until the base is in.</summary>
+        public static void GoHome(StartedGame game)
+        {
+            Tap(game.DataCenter.GlobalMapView.GetItem("home"));
+            game.RunFrames(2);
+            Object.FindObjectOfType<GlobalItemPopup>().OnGoHomeClicked();
+            game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+        }
+
         /// <summary>Taps a base item's view, then a button of the menu it shows.</summary>
         public static void PressMenuButton(StartedGame game, Component view, string button)
         {
@@ -79,9 +96,10 @@ namespace Rambo.Tests.Views
         }
 
         /// <summary>
-        /// Opens the world map, taps the NPC cell c3 (or the cell given) and presses its popup's attack button; returns
-        /// the battle once its location has loaded, a few frames on, with squad 2 (the battle
-        /// screen's first selected) deployed by a tap on the top edge (the deploy strip).
+        /// Opens the world map by the HUD's button (unless the player is there already), taps the NPC
+        /// cell c3 (or the cell given) and presses its popup's attack button; returns the battle once
+        /// its location has loaded, a few frames on, with squad 2 (the battle screen's first
+        /// selected) deployed by a tap on the top edge (the deploy strip).
         /// </summary>
         public static BattleVisualizer AttackCellAndDeploy(StartedGame game, string cellId = "c3")
         {
@@ -93,8 +111,10 @@ namespace Rambo.Tests.Views
         /// <summary>The attack of AttackCellAndDeploy, up to the loaded battle, with nothing deployed.</summary>
         public static BattleVisualizer AttackCell(StartedGame game, string cellId = "c3")
         {
-            GameStateManager.OpenGlobalMap();
-            game.RunFrames(2);
+            if (!GameStateManager.GameState.IsGlobalMap)
+            {
+                OpenWorldMap(game);
+            }
             Tap(game.DataCenter.GlobalMapView.GetItem(cellId));
             game.RunFrames(2);
             BattleVisualizer visualizer = null;

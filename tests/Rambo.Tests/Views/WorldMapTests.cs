@@ -44,7 +44,7 @@ namespace Rambo.Tests.Views
         {
             using (var game = new StartedGame(_server))
             {
-                OpenFromTheHud(game);
+                ViewSteps.OpenWorldMap(game);
                 var bucks = game.DataCenter.PlayerModel.Resources.GetResource("bucks");
                 ViewSteps.TapCellsGround(game, "m1");
                 Assert.Null(Object.FindObjectOfType<CellPopup>());
@@ -62,13 +62,17 @@ namespace Rambo.Tests.Views
             }
         }
 
-        /// <summary>A tap on the base's cell shows its popup with GoHome alone, which takes the player home.</summary>
+        /// <summary>
+        /// The world map's screen shows over it; a tap on the base's cell shows its popup with GoHome
+        /// alone, which takes the player home, the world map's screen gone.
+        /// </summary>
         [Fact]
         public void TheBaseCellsGoHomeTakesThePlayerHome()
         {
             using (var game = new StartedGame(_server))
             {
-                OpenFromTheHud(game);
+                ViewSteps.OpenWorldMap(game);
+                Assert.NotNull(game.GuiManager.TryGet<ScreenGlobal>());
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("home"));
                 game.RunFrames(2);
                 var popup = Object.FindObjectOfType<GlobalItemPopup>();
@@ -77,16 +81,10 @@ namespace Rambo.Tests.Views
                 popup.OnGoHomeClicked();
                 game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
                 Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
+                Assert.Null(game.GuiManager.TryGet<ScreenGlobal>());
             }
         }
 
-        private static void OpenFromTheHud(StartedGame game)
-        {
-            game.GuiManager.TryGet<ScreenLocal>().GotoFight();
-            game.RunFrames(3);
-            Assert.True(GameStateManager.GameState.IsGlobalMap);
-        }
-    
         /// <summary>
         /// The NPC cell c3: its popup's preview button shows the NPC's base (the server's npc_1); the
         /// preview's back button leads to the world map, and from there the player goes home.
@@ -96,8 +94,7 @@ namespace Rambo.Tests.Views
         {
             using (var game = new StartedGame(_server))
             {
-                GameStateManager.OpenGlobalMap();
-                game.RunFrames(3);
+                ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
                 game.RunFrames(2);
                 Object.FindObjectOfType<GlobalItemPopup>().OnPreviewClicked();
@@ -107,9 +104,7 @@ namespace Rambo.Tests.Views
                 Assert.Equal("headquarters", game.DataCenter.MapModel.GetMapItems().Single().DefId);
                 GuiSteps.Get<LocalScreenBackButton>(game.GuiManager.TryGet<ScreenCellPreview>(), "_homeButton").onClick.Invoke();
                 game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
-                // What the world map's back button does.
-                GameStateManager.ReturnHome();
-                game.RunUntil(() => GameStateManager.GameState.IsLocation && !GameStateManager.GameState.IsLoading);
+                ViewSteps.GoHome(game);
                 Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
             }
         }
@@ -133,8 +128,7 @@ namespace Rambo.Tests.Views
                 state["self"]["tutorialStagesDone"]["realBase0"] = true;
             }))
             {
-                GameStateManager.OpenGlobalMap();
-                game.RunFrames(3);
+                ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
                 game.RunFrames(2);
                 Object.FindObjectOfType<GlobalItemPopup>().OnChangeEnemyClicked();
@@ -185,8 +179,7 @@ namespace Rambo.Tests.Views
                 ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
             }))
             {
-                GameStateManager.OpenGlobalMap();
-                game.RunFrames(3);
+                ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
                 game.RunFrames(2);
                 var opened = false;
