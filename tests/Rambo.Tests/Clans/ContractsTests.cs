@@ -9,10 +9,7 @@ using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Tests.Views;
-using Rambo.Tutorial;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -69,7 +66,7 @@ namespace Rambo.Tests.Clans
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 GuiSteps.Get<Button>(airport, "_button").onClick.Invoke();
                 game.RunFrames(2);
-                GuiSteps.Get<SpecialButton>(GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, "Accept");
                 Assert.Equal(bucks - 300, game.DataCenter.PlayerModel.GetResource("bucks"));
                 Assert.True(game.ServerTook("buyMapItem"));
                 // Built a minute later.

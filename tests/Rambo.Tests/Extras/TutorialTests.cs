@@ -14,7 +14,6 @@ using Rambo.Tests.Start;
 using Rambo.Tests.Views;
 using Rambo.Tools;
 using Rambo.Tutorial;
-using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -59,7 +58,7 @@ namespace Rambo.Tests.Extras
                 // price asked.
                 var ground = game.Item("trainingGround");
                 Assert.Equal("tutorial_stage2_speedUp".TryGet(), MessageShown());
-                PressMenuButton(game, "SpeedUp");
+                ViewSteps.PressMenuButton(game, "SpeedUp");
                 Assert.Null(game.GuiManager.TryGet<SimpleDialog>());
                 Assert.Equal("stage3", Stage(game));
                 Assert.Equal("idle", ground.State.stateId);
@@ -204,7 +203,7 @@ namespace Rambo.Tests.Extras
             {
                 ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<Rambo.Views.MercenaryCenterView>().Single());
                 game.RunFrames(2);
-                PressMenuButton(game, "SpeedUp");
+                ViewSteps.PressMenuButton(game, "SpeedUp");
                 OkDialog(game);
                 Assert.Equal("boost0", Stage(game));
                 Assert.Equal("tutorial_boost0_talk".TryGet(), MessageShown());
@@ -240,14 +239,6 @@ namespace Rambo.Tests.Extras
         {
             game.RunFrames(2);
             return game.Logic.Data.self.tutorialStage;
-        }
-
-        /// <summary>Presses a button of the menu a base item or the buy tool shows.</summary>
-        private static void PressMenuButton(StartedGame game, string name)
-        {
-            var button = GameObject.Find("Button_" + name).GetComponent<MapItemMenuButton>();
-            GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
-            game.RunFrames(2);
         }
 
         /// <summary>Confirms the price dialog a purchase may ask.</summary>

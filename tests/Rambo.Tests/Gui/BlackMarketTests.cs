@@ -5,9 +5,7 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Tests.Views;
-using Rambo.Tutorial;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,9 +28,7 @@ namespace Rambo.Tests.Gui
         {
             using (var game = new StartedGame(_server))
             {
-                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<BlackMarketView>().Single());
-                game.RunFrames(2);
-                GuiSteps.Get<SpecialButton>(GameObject.Find("Button_BlackMarket").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<BlackMarketView>().Single(), "BlackMarket");
                 var dialog = game.GuiManager.TryGet<BlackMarketDialog>();
                 var lot = Assert.Single(GuiSteps.Get<List<BlackMarketElement>>(dialog, "_items"));
 

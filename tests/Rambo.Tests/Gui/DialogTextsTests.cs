@@ -6,11 +6,9 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
-using Rambo.Tutorial;
+using Rambo.Tests.Views;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -32,14 +30,6 @@ namespace Rambo.Tests.Gui
             return GuiSteps.Get<Text>(GuiSteps.Get<SimpleDialogControlsBlock>(dialog, "_commonBlock"), "_label").text;
         }
 
-        /// <summary>A tap on a building, then on a button of the menu it opens.</summary>
-        private static void Tap(StartedGame game, Component view, string button)
-        {
-            ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-            game.RunFrames(2);
-            GuiSteps.Get<SpecialButton>(GameObject.Find("Button_" + button).GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
-        }
-
         [Fact]
         public void TheLanguageSpeedUpAndObstacleQuestionsAndTheUpgradesExperienceShowTheirTexts()
         {
@@ -58,19 +48,19 @@ namespace Rambo.Tests.Gui
                 options.OnClose();
 
                 var headquartersView = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
-                Tap(game, headquartersView, "Upgrade");
+                ViewSteps.PressMenuButton(game, headquartersView, "Upgrade");
                 var upgrade = game.GuiManager.TryGet<UpgradeDialog>();
                 Assert.Single(Object.FindObjectsOfType<InfoDetailsElement>(), e => GuiSteps.Get<Text>(e, "_label").text == "Experience");
                 upgrade.OnCloseClicked();
 
                 var headquarters = game.DataCenter.MapModel.HeadquartersModel;
                 headquarters.Upgrade(false, false);
-                Tap(game, headquartersView, "SpeedUp");
+                ViewSteps.PressMenuButton(game, headquartersView, "SpeedUp");
                 var speedUp = game.GuiManager.TryGet<SimpleDialog>();
                 Assert.StartsWith("Finish upgrading ", Shown(speedUp));
                 speedUp.OnClose();
 
-                Tap(game, game.DataCenter.MapView.GetMapItemViews().OfType<ObstacleView>().Single(), "Clear");
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<ObstacleView>().Single(), "Clear");
                 Assert.Equal("Clear this obstacle?", Shown(game.GuiManager.TryGet<SimpleDialog>()));
             }
         }

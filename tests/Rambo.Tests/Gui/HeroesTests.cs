@@ -5,15 +5,14 @@ using Rambo.Gui;
 using Rambo.Gui.Data;
 using Rambo.Models;
 using Rambo.Tests.Models;
-using Rambo.Tutorial;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Xunit;
 
 namespace Rambo.Tests.Gui
@@ -72,8 +71,7 @@ namespace Rambo.Tests.Gui
                 // The hero screen closes and its ghost waits on the base for the player's Accept.
                 game.RunFrames(2);
                 Assert.Null(game.GuiManager.TryGet<ScreenHeroSelect>());
-                var accept = GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>();
-                GuiSteps.Get<SpecialButton>(accept, "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, "Accept");
                 game.Sync();
 
                 Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);
@@ -136,10 +134,7 @@ namespace Rambo.Tests.Gui
         private static BoostHeroDialog OpenLab(StartedGame game)
         {
             var center = game.DataCenter.MapView.GetMapItemViews().OfType<MercenaryCenterView>().Single();
-            ExecuteEvents.Execute(center.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-            game.RunFrames(2);
-            var button = GameObject.Find("Button_BoostHero").GetComponent<MapItemMenuButton>();
-            GuiSteps.Get<SpecialButton>(button, "_button").onClick.Invoke();
+            ViewSteps.PressMenuButton(game, center, "BoostHero");
             var dialog = game.GuiManager.TryGet<BoostHeroDialog>();
             dialog.NextHeroClicked();
             return dialog;

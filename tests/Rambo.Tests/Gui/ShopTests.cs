@@ -5,9 +5,8 @@ using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
 using Rambo.Tools;
-using Rambo.Tutorial;
-using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -46,8 +45,7 @@ namespace Rambo.Tests.Gui
                 GuiSteps.Get<Button>(sawmill, "_button").onClick.Invoke();
                 game.RunFrames(2);
                 Assert.Null(game.GuiManager.TryGet<ScreenPlayerMarket>());
-                var accept = GameObject.Find("Button_Accept").GetComponent<MapItemMenuButton>();
-                GuiSteps.Get<SpecialButton>(accept, "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, "Accept");
 
                 Assert.True(game.ServerTook("buyMapItem"));
                 Assert.Null(Object.FindObjectOfType<BuyTool>());

@@ -58,6 +58,12 @@ namespace Rambo.Tests.Views
         {
             Tap(view);
             game.RunFrames(2);
+            PressMenuButton(game, button);
+        }
+
+        /// <summary>Presses a button of the menu a base item, a ghost or the buy tool shows.</summary>
+        public static void PressMenuButton(StartedGame game, string button)
+        {
             Gui.GuiSteps.Get<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_" + button).GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
             game.RunFrames(2);
         }
