@@ -33,9 +33,10 @@ namespace Rambo.Tests.Clans
                 ClanSteps.CreateClan(game);
                 chatServer.Start();
                 var chat = game.DataCenter.Chat;
-                // As the HUD chat panel's open button opens the window: on the clan channel for a clan's member.
-                var window = game.GuiManager.Show<ChatWindow>(DisplayMode.AddAbove);
-                window.Init();
+                // The HUD's chat panel's open button opens the window: on the clan channel for a clan's member.
+                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
+                GuiSteps.Get<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel").OnOpenChatClicked();
+                var window = game.GuiManager.TryGet<ChatWindow>();
                 game.RunUntil(() => chat.IsAuthorized);
                 Say(window, "hi clan");
                 game.RunUntil(() => Lines(window).Count == 1);
@@ -75,10 +76,10 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void APlayerWhoJoinsAClanPostsOnItsChannelAtOnce()
         {
-            string clanId;
+            string name, clanId;
             using (var founder = new StartedGame(_server))
             {
-                ClanSteps.CreateClan(founder);
+                name = ClanSteps.CreateClan(founder);
                 clanId = founder.Logic.Clan.id;
             }
             using (var chatServer = new ChatServerHost(_server.Host, 8086))
@@ -88,7 +89,7 @@ namespace Rambo.Tests.Clans
                 var chat = game.DataCenter.Chat;
                 game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
                 game.RunUntil(() => chat.IsAuthorized);
-                var info = ClanSteps.ShowClan(game, clanId);
+                var info = ClanSteps.ShowClan(game, name);
                 GuiSteps.Get<ClanRequestFormElement>(GuiSteps.Get<ClanMembersContent>(info, "_membersContent"), "_requestForm").OnButtonClicked();
                 game.RunUntil(() => game.Logic.Clan != null);
                 // Back on the base as the game returns to it; its chat panel keeps the chat going.

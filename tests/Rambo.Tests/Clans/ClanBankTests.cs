@@ -21,6 +21,7 @@ namespace Rambo.Tests.Clans
             using (var game = new StartedGame(_server))
             {
                 ClanSteps.CreateClan(game);
+                ClanSteps.RestoreCarrier(game);
                 var wood = game.DataCenter.PlayerModel.GetResource("wood");
                 ClanSteps.Donate(game, ("bucks", 100), ("wood", 300));
 

@@ -1,7 +1,10 @@
+using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Views;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -25,9 +28,8 @@ namespace Rambo.Tests.Clans
                 ClanSteps.RestoreCarrier(game);
                 ClanSteps.Donate(game, ("bucks", 200));
                 // The club's laboratory button opens the perk trees; a pack tapped there opens its window.
-                var laboratory = game.GuiManager.Show<LaboratoryWindow>(Elravan.Gui.DisplayMode.Hiding, true);
-                laboratory.Init();
-                GuiSteps.Click(laboratory, "OnPackTap", "storage");
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<ClanClubView>().Single(), "Research");
+                GuiSteps.Click(game.GuiManager.TryGet<LaboratoryWindow>(), "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
                 Assert.DoesNotContain("unknown perkType", Elravan.Log.Logger.Instance.GetCurSessionLog()); // its details have their icon
 

@@ -35,19 +35,11 @@ namespace Rambo.Tests.Clans
 
         /// <summary>
         /// Donates amounts of resources, one after the other, from the donate tab of one opening of
-        /// the clan bank (by the carrier's bank button on the carrier), as the player does.
+        /// the clan bank by the carrier's bank button (the bank's only way in), as the player does.
         /// </summary>
         public static void Donate(StartedGame game, params (string Resource, int Amount)[] donations)
         {
-            var carrier = game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>();
-            if (carrier != null)
-            {
-                carrier.OnAddToBankClicked();
-            }
-            else
-            {
-                game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>().Init();
-            }
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>().OnAddToBankClicked();
             var dialog = game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
             var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
             foreach (var (resource, amount) in donations)
@@ -62,13 +54,13 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
-        /// The clan's members pay for its carrier from the restore dialog and buy it; the player is
-        /// taken to the carrier.
+        /// The clan's members pay for its carrier from the restore dialog (the own clan's goto button
+        /// while it has none) and buy it; the player is taken to the carrier.
         /// </summary>
         public static void RestoreCarrier(StartedGame game)
         {
-            var dialog = game.GuiManager.Show<RestoreCarrierDialog>(Elravan.Gui.DisplayMode.Dialog);
-            dialog.Init();
+            GuiSteps.Get<ClanInfoElement>(ShowOwnClan(game), "_clanInfo").OnGotoClicked();
+            var dialog = game.GuiManager.TryGet<RestoreCarrierDialog>();
             GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(dialog, "_inputField").Text = "300";
             dialog.OnContributeClicked();
             game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
@@ -105,16 +97,27 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
-        /// Opens the clan's info dialog on its members tab, as the search opens a clan clicked there.
+        /// Searches the clans by name from the search tab of the clan dialog (the HUD's clan button), its
+        /// open and available filters ticked off; returns the clans listed.
         /// </summary>
-        public static ClanInfoDialog ShowClan(StartedGame game, string clanId)
+        public static System.Collections.Generic.IList<Rambo.Gui.ICarouselItem<lanvetor.rambo.clanData.ClanDataBase>> Search(StartedGame game, string name)
         {
-            ClanInfoManager.ClanInfo info = null;
-            game.DataCenter.ClanManager.GetClanInfo(clanId, false, i => info = i, true);
-            game.RunUntil(() => info != null);
-            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.Fullscreen);
-            dialog.Init(info.clanData);
-            return dialog;
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenLocal>().OpenClanButton();
+            var search = GuiSteps.Get<object>(game.GuiManager.TryGet<ClanDialog>(), "_searchContent");
+            GuiSteps.Get<UnityEngine.UI.Toggle>(search, "_onlyOpenToggle").isOn = false;
+            GuiSteps.Get<UnityEngine.UI.Toggle>(search, "_onlyAvailableToggle").isOn = false;
+            GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(search, "_allianceField").Text = name;
+            GuiSteps.Click(search, "OnSearchClicked");
+            game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
+            return GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+        }
+
+        /// <summary>Opens the info dialog of the clan found by name, on its members tab, with a tap on its row.</summary>
+        public static ClanInfoDialog ShowClan(StartedGame game, string name)
+        {
+            ((ClanElement)Search(game, name)[0]).OnClicked();
+            game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
+            return game.GuiManager.TryGet<ClanInfoDialog>();
         }
 
         /// <summary>
@@ -131,12 +134,11 @@ namespace Rambo.Tests.Clans
             return userId;
         }
 
-        /// <summary>The player's own clan in its info dialog, on the members tab, as the clan button opens it.</summary>
+        /// <summary>The player's own clan in its info dialog, on the members tab, opened by the HUD's clan button.</summary>
         public static ClanMembersContent ShowOwnClan(StartedGame game)
         {
-            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.AddAbove);
-            dialog.Init(game.Logic.Clan);
-            return GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent");
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenLocal>().OpenClanButton();
+            return GuiSteps.Get<ClanMembersContent>(game.GuiManager.TryGet<ClanInfoDialog>(), "_membersContent");
         }
 
         /// <summary>Sends a batch, whose reply brings the changes of the player's clan.</summary>

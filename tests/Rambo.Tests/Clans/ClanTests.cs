@@ -47,13 +47,7 @@ namespace Rambo.Tests.Clans
             }
             using (var game = new StartedGame(_server))
             {
-                var dialog = game.GuiManager.Show<ClanDialog>(DisplayMode.AddAbove);
-                dialog.Init(0, false, false);
-                var search = GuiSteps.Get<object>(dialog, "_searchContent");
-                GuiSteps.Get<CustomInputField>(search, "_allianceField").Text = name;
-                GuiSteps.Click(search, "OnSearchClicked");
-                game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
-                var found = GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+                var found = ClanSteps.Search(game, name);
                 Assert.Equal(new[] { clanId }, found.Select(item => item.Data.id));
 
                 ((ClanElement)found[0]).OnClicked();
@@ -69,15 +63,15 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void ARequestToAClosedClanIsSentAndWithdrawn()
         {
-            string clanId;
+            string name, clanId;
             using (var founder = new StartedGame(_server))
             {
-                ClanSteps.CreateClan(founder, open: false);
+                name = ClanSteps.CreateClan(founder, open: false);
                 clanId = founder.Logic.Clan.id;
             }
             using (var game = new StartedGame(_server))
             {
-                var members = GuiSteps.Get<ClanMembersContent>(ClanSteps.ShowClan(game, clanId), "_membersContent");
+                var members = GuiSteps.Get<ClanMembersContent>(ClanSteps.ShowClan(game, name), "_membersContent");
                 var form = GuiSteps.Get<ClanRequestFormElement>(members, "_requestForm");
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
 
@@ -194,10 +188,10 @@ namespace Rambo.Tests.Clans
                 ClanSteps.ClanUpdates(game, () => game.Logic.Clan.members.Count == 2);
                 var userId = game.Logic.Data.self.userId;
 
-                var dialog = game.GuiManager.Show<ClanInfoDialog>(DisplayMode.AddAbove);
-                dialog.Init(game.Logic.Clan);
+                var members = ClanSteps.ShowOwnClan(game);
                 // The dialog opens on its members tab; the player sees both members before turning to the settings.
-                game.RunUntil(() => GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent").GetComponentsInChildren<ClanMemberElement>(true).Count(r => r.Data != null) == 2);
+                game.RunUntil(() => members.GetComponentsInChildren<ClanMemberElement>(true).Count(r => r.Data != null) == 2);
+                var dialog = game.GuiManager.TryGet<ClanInfoDialog>();
                 dialog.OnSettingsClicked();
                 GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 var window = game.GuiManager.TryGet<SelectClanMemberWindow>();

@@ -33,8 +33,8 @@ namespace Rambo.Tests.Clans
             }))
             {
                 game.RunUntil(() => game.DataCenter.InboxModel.HasMessages());
-                var window = game.GuiManager.Show<InboxWindow>(Elravan.Gui.DisplayMode.Single);
-                window.Init();
+                game.GuiManager.TryGet<ScreenMain>().TaskList.OnInbox();
+                var window = game.GuiManager.TryGet<InboxWindow>();
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
 
                 Assert.Equal("Welcome, commander", GuiSteps.Get<Text>(window, "_title").text);
