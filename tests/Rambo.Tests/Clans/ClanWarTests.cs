@@ -3,10 +3,13 @@ using System.Text.Json.Nodes;
 using System.Linq;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
+using Rambo.Gui.Controllers.Elements;
+using Rambo.Gui.Controllers.PreviewScreens;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Views;
 using Rambo.Views;
 using Rambo.Views.Behaviours;
+using Rambo.Views.ClanGlobalMap;
 using UnityEngine;
 using Rambo.Tests.Server;
 using Rambo.Tests.Models;
@@ -43,18 +46,26 @@ namespace Rambo.Tests.Clans
                 // batched commands (the squad's) run on the server's state.
                 ClanSteps.Donate(game, ("bucks", 100), ("wood", 100));
 
-                // The war's units dialog, on the current attack's tab: the squad's hero is picked on the hero screen.
-                var dialog = game.GuiManager.Show<ClanWarUnitsDialog>();
-                dialog.Init();
-                var tabs = GuiSteps.Get<Toggle[]>(dialog, "_tabs");
-                dialog.TabChange(tabs[0]);
+                // The war's units dialog, on the current attack's tab, from an enemy member's base preview (the enemy
+                // carrier's hides its units in the scout stage): the carrier's clan war button, the enemy member's ship on
+                // the clan map, its popup's button and the preview's add squad button.
+                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+                ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
+                game.RunFrames(2);
+                Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
+                GuiSteps.Get<Button>(game.GuiManager.TryGet<ScreenClanPreview>(), "_addSquadButton").onClick.Invoke();
+                // The squad's hero is picked from the hero screen's list.
+                var dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
                 GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
-                GuiSteps.Click(game.GuiManager.TryGet<ScreenHeroSelect>(), "OnHero", 7, null);
+                game.RunFrames(2);
+                var heroes = GuiSteps.Get<Rambo.Gui.Carousel<Rambo.Gui.Data.ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items;
+                ((HeroSelectItem)heroes.Single(i => i.Data is Rambo.Gui.Data.ScreenHeroSelectEntry.Hero)).OnClick();
                 Assert.Equal(7, game.Logic.Data.self.clanWarSquads[0][2].heroId);
 
                 // The squad's units are picked in the unit select dialog.
                 dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
-                dialog.TabChange(GuiSteps.Get<Toggle[]>(dialog, "_tabs")[0]);
                 var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
                 var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
