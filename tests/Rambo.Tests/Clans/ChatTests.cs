@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Elravan.Gui;
 using GameServer;
 using Rambo.Chat;
 using Rambo.Gui.Controllers;
@@ -33,10 +32,9 @@ namespace Rambo.Tests.Clans
                 ClanSteps.CreateClan(game);
                 chatServer.Start();
                 var chat = game.DataCenter.Chat;
-                // The HUD's chat panel's open button opens the window: on the clan channel for a clan's member.
+                // The window opens on the clan channel for a clan's member.
                 game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
-                GuiSteps.Get<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel").OnOpenChatClicked();
-                var window = game.GuiManager.TryGet<ChatWindow>();
+                var window = OpenWindow(game);
                 game.RunUntil(() => chat.IsAuthorized);
                 Say(window, "hi clan");
                 game.RunUntil(() => Lines(window).Count == 1);
@@ -59,13 +57,15 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => { bob.Update(); return got.Count == 2; });
                 Assert.Equal(new[] { "hello", "spam" }, Lines(window));
 
-                var spam = got.Find(message => message.UserId == bobId);
-                chat.BlockUser(spam);
+                // Bob is blocked by his line's tooltip, unblocked by his row on the blocked tab, and complained of by his line's tooltip.
+                GuiSteps.Click(Line(window, bobId), "OnBlock");
                 Assert.Equal(new[] { "hello" }, chat.GetFilteredMessages(ChatChannel.Country, 3).ConvertAll(m => m.Text));
-                chat.UnblockUser(chat.GetBlockedUsers()[0]);
+                GuiSteps.Tab(window, 2);
+                GuiSteps.Click(GuiSteps.Get<List<ChatWindowUser>>(window, "_users")[0], "OnUnblock");
                 Assert.Equal(new[] { "hello", "spam" }, chat.GetFilteredMessages(ChatChannel.Country, 3).ConvertAll(m => m.Text));
 
-                chat.Complain(bobId, ChatChannel.Country);
+                GuiSteps.Tab(window, 0);
+                GuiSteps.Click(Line(window, bobId), "OnComplain");
                 game.RunUntil(() => { bob.Update(); return bobError != null; });
                 Assert.Equal("banned", bobError);
                 bob.Disconnect();
@@ -92,20 +92,33 @@ namespace Rambo.Tests.Clans
                 var info = ClanSteps.ShowClan(game, name);
                 GuiSteps.Get<ClanRequestFormElement>(GuiSteps.Get<ClanMembersContent>(info, "_membersContent"), "_requestForm").OnButtonClicked();
                 game.RunUntil(() => game.Logic.Clan != null);
-                // Back on the base as the game returns to it; its chat panel keeps the chat going.
+                // Back on the base, the chat panel still open, its window's clan channel.
                 info.Close();
-                Rambo.Gui.GuiManagerTools.ShowGui(game.GuiManager, game.DataCenter);
-                game.GuiManager.TryGet<ScreenLocal>().OpenChatPanel();
+                var window = OpenWindow(game);
+                GuiSteps.Tab(window, 1);
 
                 var got = new List<ChatMessage>();
                 chat.OnMessageRecieved += (channel, message) => got.Add(message);
-                chat.Send("hi clan", ChatChannel.Clan);
+                Say(window, "hi clan");
                 game.RunUntil(() => got.Count == 1);
 
                 Assert.Equal("hi clan", got[0].Text);
                 Assert.Equal(clanId, got[0].ClanId);
                 chat.Disconnect();
             }
+        }
+
+        /// <summary>Opens the chat window by the open button of the HUD's chat panel.</summary>
+        private static ChatWindow OpenWindow(StartedGame game)
+        {
+            GuiSteps.Get<ChatPanel>(game.GuiManager.TryGet<ScreenLocal>(), "_chatPanel").OnOpenChatClicked();
+            return game.GuiManager.TryGet<ChatWindow>();
+        }
+
+        /// <summary>The window's line of the user's message.</summary>
+        private static ChatWindowMessage Line(ChatWindow window, string userId)
+        {
+            return GuiSteps.Get<List<ChatWindowMessage>>(window, "_messages").Find(m => GuiSteps.Get<ChatMessage>(m, "_chatMessage").UserId == userId);
         }
 
         /// <summary>Types the line in the window's input and taps Send.</summary>

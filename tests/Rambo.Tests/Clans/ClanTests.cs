@@ -1,5 +1,4 @@
 using System.Linq;
-using Elravan.Gui;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
