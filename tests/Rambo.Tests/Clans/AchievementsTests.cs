@@ -31,7 +31,6 @@ namespace Rambo.Tests.Clans
                 // The dialog selects the tab with a reward ready; its toggle calls TabChange.
                 var tab = GuiSteps.Get<AchievementTab[]>(dialog, "_tabs")[0];
                 Assert.Equal("1", GuiSteps.Get<UnityEngine.UI.Text>(tab, "_newText").text);
-                dialog.TabChange(tab);
                 var item = GuiSteps.Get<List<AchievementItem>>(dialog, "_items")[0];
                 int real = game.DataCenter.PlayerModel.GetResource("real");
 
