@@ -34,7 +34,7 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(0, game.DataCenter.ClanManager.GetResource("bucks"));
 
                 // The carrier's matchmaking panel starts the search for an enemy clan and cancels it.
-                var matchmaking = GuiSteps.Get<ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_matchmakingPanel");
+                var matchmaking = ClanSteps.Matchmaking(game);
                 matchmaking.YesButtonClick();
                 game.RunUntil(() => game.Logic.Clan.findingEnemy != null);
                 Assert.Equal(Elravan.Locale.Locale.TryGet("clan_matchmaking_hint"), GuiSteps.Get<UnityEngine.UI.Text>(matchmaking, "_label").text);

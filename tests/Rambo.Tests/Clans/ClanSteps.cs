@@ -78,7 +78,7 @@ namespace Rambo.Tests.Clans
             {
                 CreateClan(enemy);
                 RestoreCarrier(enemy);
-                enemy.Logic.ServerCommands.StartClanMatchmaking();
+                Matchmaking(enemy).YesButtonClick();
                 enemy.RunUntil(() => enemy.Logic.Clan.findingEnemy != null);
                 return enemy.Logic.Clan.id;
             }
@@ -92,8 +92,14 @@ namespace Rambo.Tests.Clans
         {
             CreateClan(game, open);
             RestoreCarrier(game);
-            GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
+            Matchmaking(game).YesButtonClick();
             game.RunUntil(() => game.Logic.Clan.war != null);
+        }
+
+        /// <summary>The carrier screen's matchmaking panel.</summary>
+        public static Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel Matchmaking(StartedGame game)
+        {
+            return GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel");
         }
 
         /// <summary>
