@@ -8,7 +8,6 @@ using Rambo.Gui.Controllers.PreviewScreens;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Views;
 using Rambo.Views;
-using Rambo.Views.Behaviours;
 using Rambo.Views.ClanGlobalMap;
 using UnityEngine;
 using Rambo.Tests.Server;
@@ -94,9 +93,7 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.StartWar(game);
 
-                ViewSteps.Tap(game.DataCenter.MapView.GetMapItemViews().OfType<DeployTransportView>().Single());
-                game.RunFrames(2);
-                GuiSteps.Get<Rambo.Tutorial.SpecialButton>(GameObject.Find("Button_Info").GetComponent<MapItemMenuButton>(), "_button").onClick.Invoke();
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<DeployTransportView>().Single(), "Info");
 
                 var dialog = game.GuiManager.TryGet<DeployTransportDialog>();
                 Assert.NotNull(dialog);
