@@ -191,7 +191,7 @@ namespace Rambo.Tests.Clans
                 // The dialog opens on its members tab; the player sees both members before turning to the settings.
                 game.RunUntil(() => members.GetComponentsInChildren<ClanMemberElement>(true).Count(r => r.Data != null) == 2);
                 var dialog = game.GuiManager.TryGet<ClanInfoDialog>();
-                dialog.OnSettingsClicked();
+                GuiSteps.Tab(dialog, 2);
                 GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 var window = game.GuiManager.TryGet<SelectClanMemberWindow>();
                 System.Func<ClanMemberElement> successor = () => window.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == successorId);
@@ -202,7 +202,7 @@ namespace Rambo.Tests.Clans
                 Assert.Equal("officer", game.Logic.Clan.members[userId].role);
 
                 dialog = game.GuiManager.TryGet<ClanInfoDialog>();
-                dialog.OnSettingsClicked();
+                GuiSteps.Tab(dialog, 2);
                 GuiSteps.Click(GuiSteps.Get<object>(dialog, "_editClan"), "OnLeave");
                 game.GuiManager.TryGet<SimpleDialog>().OnYes();
                 game.RunUntil(() => game.Logic.Clan == null);
