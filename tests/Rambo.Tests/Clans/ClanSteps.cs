@@ -35,19 +35,11 @@ namespace Rambo.Tests.Clans
 
         /// <summary>
         /// Donates amounts of resources, one after the other, from the donate tab of one opening of
-        /// the clan bank (by the carrier's bank button on the carrier), as the player does.
+        /// the clan bank by the carrier's bank button (the bank's only way in), as the player does.
         /// </summary>
         public static void Donate(StartedGame game, params (string Resource, int Amount)[] donations)
         {
-            var carrier = game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>();
-            if (carrier != null)
-            {
-                carrier.OnAddToBankClicked();
-            }
-            else
-            {
-                game.GuiManager.Show<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>().Init();
-            }
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>().OnAddToBankClicked();
             var dialog = game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>();
             var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(dialog, "_donateContent");
             foreach (var (resource, amount) in donations)
@@ -62,13 +54,13 @@ namespace Rambo.Tests.Clans
         }
 
         /// <summary>
-        /// The clan's members pay for its carrier from the restore dialog and buy it; the player is
-        /// taken to the carrier.
+        /// The clan's members pay for its carrier from the restore dialog (the own clan's goto button
+        /// while it has none) and buy it; the player is taken to the carrier.
         /// </summary>
         public static void RestoreCarrier(StartedGame game)
         {
-            var dialog = game.GuiManager.Show<RestoreCarrierDialog>(Elravan.Gui.DisplayMode.Dialog);
-            dialog.Init();
+            GuiSteps.Get<ClanInfoElement>(ShowOwnClan(game), "_clanInfo").OnGotoClicked();
+            var dialog = game.GuiManager.TryGet<RestoreCarrierDialog>();
             GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(dialog, "_inputField").Text = "300";
             dialog.OnContributeClicked();
             game.RunUntil(() => game.DataCenter.ClanManager.GetResource("bucks") == 300);
@@ -86,7 +78,7 @@ namespace Rambo.Tests.Clans
             {
                 CreateClan(enemy);
                 RestoreCarrier(enemy);
-                enemy.Logic.ServerCommands.StartClanMatchmaking();
+                Matchmaking(enemy).YesButtonClick();
                 enemy.RunUntil(() => enemy.Logic.Clan.findingEnemy != null);
                 return enemy.Logic.Clan.id;
             }
@@ -100,21 +92,38 @@ namespace Rambo.Tests.Clans
         {
             CreateClan(game, open);
             RestoreCarrier(game);
-            GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel").YesButtonClick();
+            Matchmaking(game).YesButtonClick();
             game.RunUntil(() => game.Logic.Clan.war != null);
         }
 
-        /// <summary>
-        /// Opens the clan's info dialog on its members tab, as the search opens a clan clicked there.
-        /// </summary>
-        public static ClanInfoDialog ShowClan(StartedGame game, string clanId)
+        /// <summary>The carrier screen's matchmaking panel.</summary>
+        public static Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel Matchmaking(StartedGame game)
         {
-            ClanInfoManager.ClanInfo info = null;
-            game.DataCenter.ClanManager.GetClanInfo(clanId, false, i => info = i, true);
-            game.RunUntil(() => info != null);
-            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.Fullscreen);
-            dialog.Init(info.clanData);
-            return dialog;
+            return GuiSteps.Get<Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>(), "_matchmakingPanel");
+        }
+
+        /// <summary>
+        /// Searches the clans by name from the search tab of the clan dialog (the HUD's clan button), its
+        /// open and available filters ticked off; returns the clans listed.
+        /// </summary>
+        public static System.Collections.Generic.IList<Rambo.Gui.ICarouselItem<lanvetor.rambo.clanData.ClanDataBase>> Search(StartedGame game, string name)
+        {
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenLocal>().OpenClanButton();
+            var search = GuiSteps.Get<object>(game.GuiManager.TryGet<ClanDialog>(), "_searchContent");
+            GuiSteps.Get<UnityEngine.UI.Toggle>(search, "_onlyOpenToggle").isOn = false;
+            GuiSteps.Get<UnityEngine.UI.Toggle>(search, "_onlyAvailableToggle").isOn = false;
+            GuiSteps.Get<Rambo.Gui.Controllers.Elements.CustomInputField>(search, "_allianceField").Text = name;
+            GuiSteps.Click(search, "OnSearchClicked");
+            game.RunUntil(() => GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel") != null);
+            return GuiSteps.Get<Rambo.Gui.Carousel<lanvetor.rambo.clanData.ClanDataBase>>(search, "_carousel").Items;
+        }
+
+        /// <summary>Opens the info dialog of the clan found by name, on its members tab, with a tap on its row.</summary>
+        public static ClanInfoDialog ShowClan(StartedGame game, string name)
+        {
+            ((ClanElement)Search(game, name)[0]).OnClicked();
+            game.RunUntil(() => game.GuiManager.TryGet<ClanInfoDialog>() != null);
+            return game.GuiManager.TryGet<ClanInfoDialog>();
         }
 
         /// <summary>
@@ -131,12 +140,11 @@ namespace Rambo.Tests.Clans
             return userId;
         }
 
-        /// <summary>The player's own clan in its info dialog, on the members tab, as the clan button opens it.</summary>
+        /// <summary>The player's own clan in its info dialog, on the members tab, opened by the HUD's clan button.</summary>
         public static ClanMembersContent ShowOwnClan(StartedGame game)
         {
-            var dialog = game.GuiManager.Show<ClanInfoDialog>(Elravan.Gui.DisplayMode.AddAbove);
-            dialog.Init(game.Logic.Clan);
-            return GuiSteps.Get<ClanMembersContent>(dialog, "_membersContent");
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenLocal>().OpenClanButton();
+            return GuiSteps.Get<ClanMembersContent>(game.GuiManager.TryGet<ClanInfoDialog>(), "_membersContent");
         }
 
         /// <summary>Sends a batch, whose reply brings the changes of the player's clan.</summary>
