@@ -261,6 +261,67 @@ namespace GameServer
                     }
                     break;
                 }
+                case "attackEnemyClanMember":
+                {
+                    // The player attacks an enemy member's base (the player's map, switched to for it) in a
+                    // stage with attacks left, with the war squads of the attack (the stages' attacks before,
+                    // then the stage's used ones, as the client's ClanManager.GetAttackNumber counts); the
+                    // attack is used, and the battle is the base as the logic converts it.
+                    var war = clan?["war"];
+                    var stage = (string)war?["stage"];
+                    var member = war?["members"]?[player.UserId];
+                    if (member == null || stage == WarStages[0] || (int)member["attacksLeft"][stage] <= 0) return "UnknownError";
+                    var left = (int)member["attacksLeft"][stage];
+                    var attackIdx = WarStages.TakeWhile(s => s != stage).Sum(s => (int)Defs(player, "clan", "war", "stages", s, "attacks"))
+                        + (int)Defs(player, "clan", "war", "stages", stage, "attacks") - left;
+                    Run(player, changes, logic =>
+                    {
+                        var mapItems = logic.storage._get(new haxe.root.Array<object>(new object[] { "map", "items" }));
+                        var squads = logic.storage._get(new haxe.root.Array<object>(new object[] { "self", "clanWarSquads", attackIdx.ToString() }));
+                        var location = rambo.BattleConverter.getCurrentLocation(logic);
+                        var defs = rambo.BattleConverter.doConvertDefs(logic, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun_0(mapItems, logic), location, squads);
+                        var state = rambo.BattleConverter.doConvertState(logic, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun(mapItems, logic), location, squads, true);
+                        var hxBattle = haxe.Json.parse(new JsonObject { ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                            ["clanId"] = (string)war["enemyClanId"], ["enemyId"] = (string)args[0], ["battleReward"] = new JsonObject() }.ToJsonString());
+                        haxe.root.Reflect.setField(hxBattle, "defs", haxe.Serializer.run(defs));
+                        haxe.root.Reflect.setField(hxBattle, "state", haxe.Serializer.run(state));
+                        haxe.root.Reflect.setField(hxBattle, "squads", elravan.core.CopyObject.copyObjectDynamic(squads));
+                        var currentBattle = haxe.Json.parse("{}");
+                        haxe.root.Reflect.setField(currentBattle, "clanMember", hxBattle);
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "currentBattle" }), currentBattle);
+                    });
+                    Change(clan, new JsonArray("war", "members", player.UserId, "attacksLeft", stage), left - 1);
+                    break;
+                }
+                case "endClanMemberBattle":
+                {
+                    // The end of the player's battle on an enemy member's base, the battleEnd command's own
+                    // server command (enemyId, battle, reward, victory, damage, damage dealt / 100, report, time):
+                    // a win is worth the member's next win points (clan.war.winPoints, by the wins taken against
+                    // the member, as the war panel counts what is left to win) to the attacker and the clan, a
+                    // loss is the member's successful defence; the attacker's war damage grows by the damage dealt.
+                    var war = clan?["war"];
+                    var enemyClan = Clan((string)war?["enemyClanId"]);
+                    var enemyId = (string)args[0];
+                    var defender = enemyClan?["war"]?["members"]?[enemyId];
+                    if (defender == null) return "UnknownError";
+                    var attacker = war["members"][player.UserId];
+                    if ((bool)args[3])
+                    {
+                        var wins = (int?)defender["winsCount"] ?? 0;
+                        var winPoints = Defs(player, "clan", "war", "winPoints").AsArray();
+                        var points = wins < winPoints.Count ? (int)winPoints[wins] : 0;
+                        Change(enemyClan, new JsonArray("war", "members", enemyId, "winsCount"), wins + 1);
+                        Change(clan, new JsonArray("war", "points"), (int)war["points"] + points);
+                        Change(clan, new JsonArray("war", "members", player.UserId, "points"), ((int?)attacker["points"] ?? 0) + points);
+                    }
+                    else
+                    {
+                        Change(enemyClan, new JsonArray("war", "members", enemyId, "successfullDefenceCount"), ((int?)defender["successfullDefenceCount"] ?? 0) + 1);
+                    }
+                    Change(clan, new JsonArray("war", "members", player.UserId, "warDamage"), ((int?)attacker["warDamage"] ?? 0) + (int)Number(args[5]));
+                    break;
+                }
                 case "applyLastWarResult":
                 {
                     // The player learns the end of the clan's last war: its report comes among the player's battle reports.

@@ -635,6 +635,12 @@ namespace GameServer
             for (int i = 0; changes != null && i < changes.length; i++)
             {
                 var change = (elravan.core.Change)changes.__get(i);
+                if (change.getTag() == "ExecuteServerCommand")
+                {
+                    // A command's own server command (a clan battle's end) runs as the clan commands do.
+                    _clanService.Execute(player, (string)change.@params.__get(0), JsonNode.Parse(haxe.Json.stringify(change.@params.__get(1), null, null)).AsArray(), new JsonObject());
+                    continue;
+                }
                 if (change.getTag() != "CreateService")
                 {
                     continue;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using System.Linq;
+using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
@@ -29,7 +30,7 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void AMemberDonatesTwiceThenSetsTheWarSquadsHeroAndUnitsAndSeesTheWarEnd()
+        public void AMemberDonatesTwiceSetsTheWarSquadsHeroAndUnitsAndFightsTheWarToItsEnd()
         {
             var enemyId = ClanSteps.EnemyClanSearching(_server);
             using (var game = ModelsGame.Start(_server, state =>
@@ -45,23 +46,31 @@ namespace Rambo.Tests.Clans
                 // batched commands (the squad's) run on the server's state.
                 ClanSteps.Donate(game, ("bucks", 100), ("wood", 100));
 
-                // The war's units dialog, on the current attack's tab, from an enemy member's base preview (the enemy
-                // carrier's hides its units in the scout stage): the carrier's clan war button, the enemy member's ship on
-                // the clan map, its popup's button and the preview's add squad button.
+                // The scout stage and the first period end: in the second period an enemy member's base is attacked.
+                foreach (var stage in new[] { "scout", "firstPeriod" })
+                {
+                    _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                    ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war.stage != stage);
+                }
+
+                // The war's units dialog, on the current attack's tab, from the enemy member's base preview: the
+                // carrier's clan war button, the enemy member's ship on the clan map, its popup's button and the
+                // preview's add squad button.
                 game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
                 game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
                 ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
                 game.RunFrames(2);
                 Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
-                GuiSteps.Get<Button>(game.GuiManager.TryGet<ScreenClanPreview>(), "_addSquadButton").onClick.Invoke();
+                var preview = game.GuiManager.TryGet<ScreenClanPreview>();
+                GuiSteps.Get<Button>(preview, "_addSquadButton").onClick.Invoke();
                 // The squad's hero is picked from the hero screen's list.
                 var dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
                 GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
                 game.RunFrames(2);
                 var heroes = GuiSteps.Get<Rambo.Gui.Carousel<Rambo.Gui.Data.ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items;
                 ((HeroSelectItem)heroes.Single(i => i.Data is Rambo.Gui.Data.ScreenHeroSelectEntry.Hero)).OnClick();
-                Assert.Equal(7, game.Logic.Data.self.clanWarSquads[0][2].heroId);
+                Assert.Equal(7, game.Logic.Data.self.clanWarSquads[2][2].heroId);
 
                 // The squad's units are picked in the unit select dialog.
                 dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
@@ -69,18 +78,27 @@ namespace Rambo.Tests.Clans
                 GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
                 var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
                 System.Array.Find(units, u => GuiSteps.Get<string>(u, "_unitDefId") == "rifleman").Train();
-                Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[0][2].units.defId);
+                Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[2][2].units.defId);
                 Assert.True(game.DataCenter.PlayerModel.GetResource("bucks") < bucks);
                 game.Sync();
 
-                // The war's stages end one after the other: the clan's result comes, and its report opens the war's end window.
-                foreach (var stage in new[] { "scout", "firstPeriod", "secondPeriod" })
-                {
-                    _server.Host.EndClanWarStage(game.Logic.Clan.id);
-                    ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null || game.Logic.Clan.war.stage != stage);
-                }
+                // The preview's attack button: the battle on the enemy member's base, the war squad deployed, fought to its end.
+                GuiSteps.Get<Button>(preview, "_attackButton").onClick.Invoke();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
+                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                Assert.True(rambo.battle.State.instance.getResult().victory);
+                ViewSteps.CloseEndDialog(game);
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+
+                // The war's last stage ends: the clan's result comes, and its report opens the war's end window, with
+                // the points of the win (the member's first win points, clan.war.winPoints in defs.json).
+                _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null);
                 game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
-                Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(game.GuiManager.TryGet<ClanWarEndWindow>(), "_clanName1").text);
+                var window = game.GuiManager.TryGet<ClanWarEndWindow>();
+                Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(window, "_clanName1").text);
+                Assert.Equal("100", GuiSteps.Get<Text>(window, "_clanScore1").text);
                 Assert.Null(game.Logic.Clan.war);
             }
         }

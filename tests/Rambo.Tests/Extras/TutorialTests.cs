@@ -168,7 +168,7 @@ namespace Rambo.Tests.Extras
                 Assert.True(game.ServerTook("skipTutorStage"));
                 Assert.True((bool)game.ServerPlayer().State["self"]["tutorialStagesDone"]["swipe0"]);
                 // The taps on the ground are the player's again.
-                ViewSteps.Deploy(game, visualizer);
+                ViewSteps.Deploy(game, visualizer.BattleTool);
             }
         }
 

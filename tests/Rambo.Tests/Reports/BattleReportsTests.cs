@@ -180,7 +180,7 @@ namespace Rambo.Tests.Reports
                 GuiSteps.Get<UnityEngine.UI.Button>(game.GuiManager.TryGet<ScreenRevengePreview>(), "_attackButton").onClick.Invoke();
                 game.RunUntil(() => visualizer != null);
                 Assert.Equal("base_" + rival, game.Logic.Data.map.id);
-                Views.ViewSteps.Deploy(game, visualizer);
+                Views.ViewSteps.Deploy(game, visualizer.BattleTool);
 
                 Views.ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
                 game.Sync();

@@ -110,7 +110,7 @@ namespace Rambo.Tests.Views
         public static BattleVisualizer AttackCellAndDeploy(StartedGame game, string cellId = "c3")
         {
             var visualizer = AttackCell(game, cellId);
-            Deploy(game, visualizer);
+            Deploy(game, visualizer.BattleTool);
             return visualizer;
         }
 
@@ -132,11 +132,11 @@ namespace Rambo.Tests.Views
         }
 
         /// <summary>A few frames into the battle, the battle screen's selected squad is deployed by a tap on the top edge.</summary>
-        public static void Deploy(StartedGame game, BattleVisualizer visualizer)
+        public static void Deploy(StartedGame game, BattleTool tool)
         {
             game.RunFrames(2);
             string deployed = null;
-            visualizer.BattleTool.ActionExecuted += (action, result, squad) => deployed = action.Name + " " + result;
+            tool.ActionExecuted += (action, result, squad) => deployed = action.Name + " " + result;
             TapGround(20, 3);
             Assert.Equal("deploy Success", deployed);
         }
