@@ -24,13 +24,14 @@ namespace Rambo.Tests.Models
             return game.ServerPlayer().Commands.Contains(command);
         }
 
-        /// <summary>Starts a game for a new player whose server state the shape has changed first.</summary>
-        public static StartedGame Start(ServerFixture server, Action<JsonObject> shape)
+        /// <summary>Starts a game for a new player whose server state the shape has changed first, in the
+        /// language given (null: the one saved).</summary>
+        public static StartedGame Start(ServerFixture server, Action<JsonObject> shape, string language = null)
         {
             server.Host.ShapeNewPlayer = shape;
             try
             {
-                return new StartedGame(server);
+                return new StartedGame(server, language: language);
             }
             finally
             {

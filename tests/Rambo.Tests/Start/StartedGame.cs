@@ -18,11 +18,21 @@ namespace Rambo.Tests.Start
     public sealed class StartedGame : IDisposable
     {
         private readonly string _overrideConfig = Path.Combine(Application.persistentDataPath, "config.json");
+        private readonly string _savedLanguage;
+        private readonly bool _languageSet;
 
         /// <param name="player">A player the server has already, who signs in again on this device.</param>
-        public StartedGame(ServerFixture server, bool inTutorial = false, GameServer.ServerPlayer player = null)
+        /// <param name="language">The language the options saved before this start (as after their reload); the
+        /// saved choice goes back when the game ends.</param>
+        public StartedGame(ServerFixture server, bool inTutorial = false, GameServer.ServerPlayer player = null, string language = null)
         {
             Server = server;
+            if (language != null)
+            {
+                _savedLanguage = Rambo.Utils.Preferences.Locale;
+                _languageSet = true;
+                Rambo.Utils.Preferences.Locale = language;
+            }
             server.Host.NewPlayersInTutorial = inTutorial;
             EngineLoop.Clear();
             EngineLoop.LoadLevel = level => FirstScene.Create();
@@ -78,6 +88,10 @@ namespace Rambo.Tests.Start
         public void Dispose()
         {
             Server.Host.NewPlayersInTutorial = true;
+            if (_languageSet)
+            {
+                Rambo.Utils.Preferences.Locale = _savedLanguage ?? "en";
+            }
             File.Delete(_overrideConfig);
             EngineLoop.LoadLevel = null;
             EngineLoop.Clear();
