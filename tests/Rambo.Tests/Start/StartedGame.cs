@@ -88,9 +88,14 @@ namespace Rambo.Tests.Start
         public void Dispose()
         {
             Server.Host.NewPlayersInTutorial = true;
-            if (_languageSet)
+            if (_languageSet && _savedLanguage == null)
             {
-                Rambo.Utils.Preferences.Locale = _savedLanguage ?? "en";
+                // The key Preferences keeps the language under: a device that had chosen none has none again.
+                PlayerPrefs.DeleteKey("locale");
+            }
+            else if (_languageSet)
+            {
+                Rambo.Utils.Preferences.Locale = _savedLanguage;
             }
             File.Delete(_overrideConfig);
             EngineLoop.LoadLevel = null;
