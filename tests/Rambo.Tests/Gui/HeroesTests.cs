@@ -6,8 +6,10 @@ using Rambo.Gui.Data;
 using Rambo.Models;
 using Rambo.Tests.Models;
 using Rambo.Views;
+using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Elements;
 using Rambo.Tests.Server;
@@ -76,13 +78,19 @@ namespace Rambo.Tests.Gui
 
                 Assert.Equal(HeroActionType.Base, game.DataCenter.HeroesModel.GetHeroAction(HeroesGame.HeroId).Type);
                 Assert.Contains("placeHero", GuiSteps.ServerCommands(game));
+                // The placed hero's menu names it.
+                Assert.Equal("Commando", PlacedHeroesName());
             }
         }
 
         [Fact]
-        public void AHeroIsBoostedWithAConsumableInTheMercenaryLab()
+        public void AHeroIsBoostedWithAConsumableAndAHeroInTheMercenaryLab()
         {
-            using (var game = HeroesGame.StartWithHero(_server, state => HeroesGame.MercenaryCenter(state, "{\"smallBoost\": 1}")))
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                HeroesGame.MercenaryCenter(state, "{\"smallBoost\": 1}");
+                HeroesGame.SecondHero(state);
+            }))
             {
                 int bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 // The hero screen's boost-and-fuse button opens the lab, and the screen closes.
@@ -93,8 +101,11 @@ namespace Rambo.Tests.Gui
                 Assert.Null(game.GuiManager.TryGet<ScreenHeroSelect>());
                 Assert.NotNull(game.GuiManager.TryGet<ScreenLocal>());
                 dialog.NextHeroClicked();
-                GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
+                GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").ForEach(e => e.OnSelectClick());
                 dialog.Boost();
+                var question = game.GuiManager.TryGet<SimpleDialog>();
+                Assert.Equal("The selected heroes are spent to boost the Commando. Go on?", GuiSteps.Get<string>(question, "_text"));
+                question.OnYes();
                 game.Sync();
 
                 Assert.Equal(1, game.Logic.Data.self.heroes[HeroesGame.HeroId].level);
@@ -125,6 +136,56 @@ namespace Rambo.Tests.Gui
                 Assert.False(game.Logic.Data.self.heroBoostConsumables.ContainsKey("material"));
                 Assert.Contains("fuseHero", GuiSteps.ServerCommands(game));
             }
+        }
+
+        [Fact]
+        public void InRussianTheShopsBuildingTheTrainingsUnitTheLabsHeroAndItsBoostQuestionReadRussian()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                HeroesGame.MercenaryCenter(state, "{}");
+                HeroesGame.SecondHero(state);
+                ModelsGame.AddItem(state, 2, "{\"defId\": \"trainingGround\", \"level\": 0, \"coords\": {\"x\": 12, \"y\": 26}, "
+                    + "\"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
+                state["self"]["squads"] = System.Text.Json.Nodes.JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}}}");
+            }, "ru"))
+            {
+                // The shop's economy tab offers the sawmill.
+                game.GuiManager.TryGet<ScreenLocal>().OpenShopButton();
+                var market = game.GuiManager.TryGet<ScreenPlayerMarket>();
+                GuiSteps.Tab(market, 0);
+                var sawmill = GuiSteps.Get<List<MarketElementBase>>(market, "_marketElements").OfType<MarketItemElement>().Single();
+                Assert.Equal("Лесопилка", GuiSteps.Get<Text>(sawmill, "_name").text);
+                market.Close();
+
+                // The training ground's dialog names its squad's unit.
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single(), "BuyUnits");
+                var training = game.GuiManager.TryGet<TrainingDialog>();
+                Assert.Equal("Стрелок", GuiSteps.Get<Text>(training, "_squadName").text);
+                training.Close();
+
+                // The hero picked on the hero screen and placed on the base is named over it.
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                game.RunFrames(2);
+                ((HeroSelectItem)GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items
+                    .First(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
+                game.RunFrames(2);
+                ViewSteps.PressMenuButton(game, "Accept");
+                Assert.Equal("Коммандос", PlacedHeroesName());
+
+                // The lab asks before the other hero is spent.
+                var dialog = OpenLab(game);
+                GuiSteps.Get<List<BoostHeroDialogSacrificeElement>>(dialog, "_sacrificeElements").Single().OnSelectClick();
+                dialog.Boost();
+                Assert.Equal("Выбранные герои будут потрачены на усиление коммандос. Продолжить?",
+                    GuiSteps.Get<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
+            }
+        }
+
+        /// <summary>The caption of the menu the hero placed on the base shows over it, as the placing leaves it selected.</summary>
+        private static string PlacedHeroesName()
+        {
+            return GuiSteps.Get<Text>(Object.FindObjectOfType<MapItemMenuLabels>(), "CaptionLabel").text;
         }
 
         /// <summary>

@@ -130,7 +130,7 @@ namespace Rambo.Tests.Gui
         {
             using (var game = new StartedGame(_server))
             {
-                OpenPremiumItem(game, "Builders' base").OnClick();
+                OpenPremiumItem(game, "builders_base_name").OnClick();
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 game.Sync();
 

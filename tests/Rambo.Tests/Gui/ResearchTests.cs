@@ -11,6 +11,7 @@ using Rambo.Views;
 using Rambo.Views.Behaviours;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
@@ -45,9 +46,13 @@ namespace Rambo.Tests.Gui
                     ExecuteEvents.Execute(view.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
                     game.RunFrames(2);
                     Press("Button_Research");
-                    var research = game.GuiManager.TryGet<ResearchDialog>();
-                    GuiSteps.Get<List<ResearchElement>>(research, "_upgradeItems")
-                        .Single(e => GuiSteps.Get<ResearchItemHandler>(e, "_handler").DefId == "rifleman").OnUpgradeClick();
+                    // The rifleman's info reads its name and description; its back button returns to the research.
+                    Rifleman(game.GuiManager.TryGet<ResearchDialog>()).OnInfoClick();
+                    var info = game.GuiManager.TryGet<ResearchItemInfoDialog>();
+                    Assert.Equal("RIFLEMAN", GuiSteps.Get<Text>(info, "_title").text);
+                    Assert.Equal("A sturdy soldier with a rifle, quick and cheap to train.", GuiSteps.Get<Text>(info, "_description").text);
+                    info.OnBackClicked();
+                    Rifleman(game.GuiManager.TryGet<ResearchDialog>()).OnUpgradeClick();
                     var item = game.GuiManager.TryGet<ResearchItemUpgradeDialog>();
                     item.OnUpgradeClicked(false);
                     game.Sync();
@@ -66,6 +71,12 @@ namespace Rambo.Tests.Gui
             {
                 _server.Host.ShapeNewPlayer = null;
             }
+        }
+
+        private static ResearchElement Rifleman(ResearchDialog research)
+        {
+            return GuiSteps.Get<List<ResearchElement>>(research, "_upgradeItems")
+                .Single(e => GuiSteps.Get<ResearchItemHandler>(e, "_handler").DefId == "rifleman");
         }
 
         private static void Press(string button)

@@ -41,6 +41,7 @@ namespace Rambo.Tests.Gui
 
                 var sawmill = Assert.Single(items.OfType<MarketItemElement>());
                 Assert.Equal("woodGenerator", sawmill.DefId);
+                Assert.Equal("Sawmill", GuiSteps.Get<Text>(sawmill, "_name").text);
 
                 GuiSteps.Get<Button>(sawmill, "_button").onClick.Invoke();
                 game.RunFrames(2);

@@ -44,6 +44,7 @@ namespace Rambo.Tests.Gui
             {
                 ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<TrainingGroundView>().Single(), "BuyUnits");
                 var dialog = game.GuiManager.TryGet<TrainingDialog>();
+                Assert.Equal("Rifleman", GuiSteps.Get<UnityEngine.UI.Text>(dialog, "_squadName").text);
                 dialog.OnSquadStrengthenClicked();
                 game.Sync();
 

@@ -10,15 +10,22 @@ namespace Rambo.Tests.Models
     {
         public const int HeroId = 1;
 
-        /// <summary>Starts a game whose new player holds hero 1, a commando at level 0, shaped further as given.</summary>
-        public static StartedGame StartWithHero(ServerFixture server, Action<JsonObject> shape = null)
+        /// <summary>Starts a game whose new player holds hero 1, a commando at level 0, shaped further as given, in the language given.</summary>
+        public static StartedGame StartWithHero(ServerFixture server, Action<JsonObject> shape = null, string language = null)
         {
             return ModelsGame.Start(server, state =>
             {
                 state["self"]["heroes"] = JsonNode.Parse("{\"1\": {\"heroId\": 1, \"defId\": \"commando\", \"level\": 0, \"exp\": 0, \"fusionCounter\": 0}}");
                 state["self"]["lastHeroId"] = HeroId;
                 shape?.Invoke(state);
-            });
+            }, language);
+        }
+
+        /// <summary>Gives the player a second commando, hero 2, to be spent on boosting the first.</summary>
+        public static void SecondHero(JsonObject state)
+        {
+            state["self"]["heroes"]["2"] = JsonNode.Parse("{\"heroId\": 2, \"defId\": \"commando\", \"level\": 0, \"exp\": 0, \"fusionCounter\": 0}");
+            state["self"]["lastHeroId"] = 2;
         }
 
         /// <summary>Gives the player's base a mercenary center (map item 9), where heroes are boosted and fused, and the given consumables.</summary>
