@@ -107,7 +107,7 @@ namespace Rambo.Tests.Reports
         }
 
         /// <summary>
-        /// The list shows the newest report first. A failed attack on the base offers its share
+        /// The list shows the newest report first, each titled by its outcome. A failed attack on the base offers its share
         /// button (which connects to Facebook first); a successful one offers revenge, whose
         /// preview shows the aggressor's base.
         /// </summary>
@@ -122,6 +122,7 @@ namespace Rambo.Tests.Reports
             {
                 var cells = ReportSteps.OpenReports(game);
                 Assert.Equal(new[] { 2, 1 }, cells.Select(c => c.Data.id.Value));
+                Assert.Equal(new[] { "Your base held off an attack", "Your base was raided" }, cells.Select(c => GuiSteps.Get<UnityEngine.UI.Text>(c, "_text").text));
 
                 cells[0].OnTap();
                 var failed = Object.FindObjectOfType<BattleReportInfo>();

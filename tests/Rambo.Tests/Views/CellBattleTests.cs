@@ -31,6 +31,7 @@ namespace Rambo.Tests.Views
             using (var game = ViewSteps.StartWithSquad(_server))
             {
                 var visualizer = ViewSteps.AttackCellAndDeploy(game);
+                Assert.Equal("Enemy outpost", GuiSteps.Get<Text>(game.GuiManager.TryGet<ScreenBattle>(), "_nameText").text);
                 // The player's actions are deploy, flare and retreat, which the screen's squad and retreat buttons give: no skill button.
                 Assert.Empty(Object.FindObjectsOfType<BattleActionButton>());
                 // The deployed squad's button, tapped, aims the squad's flare at the next tap on the ground.

@@ -17,9 +17,9 @@ namespace Rambo.Tests.Views
     {
         /// <summary>
         /// Starts a game whose new player holds a training ground (map item 2) with squad 2 of eight
-        /// riflemen, shaped further as given.
+        /// riflemen, shaped further as given, in the language given (null: the one saved).
         /// </summary>
-        public static StartedGame StartWithSquad(ServerFixture server, System.Action<JsonObject> shape = null)
+        public static StartedGame StartWithSquad(ServerFixture server, System.Action<JsonObject> shape = null, string language = null)
         {
             return ModelsGame.Start(server, state =>
             {
@@ -28,7 +28,7 @@ namespace Rambo.Tests.Views
                 state["map"]["items"]["2"] = JsonNode.Parse("{\"itemId\": 2, \"defId\": \"trainingGround\", \"level\": 0, "
                     + "\"coords\": {\"x\": 12, \"y\": 26}, \"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
                 shape?.Invoke(state);
-            });
+            }, language);
         }
 
         public static void Tap(Component view)

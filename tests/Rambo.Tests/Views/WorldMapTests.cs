@@ -86,7 +86,7 @@ namespace Rambo.Tests.Views
         }
 
         /// <summary>
-        /// The NPC cell c3: its popup's preview button shows the NPC's base (the server's npc_1); the
+        /// The NPC cell c3: its popup is named "Enemy outpost"; its preview button shows the NPC's base (the server's npc_1); the
         /// preview's back button leads to the world map, and from there the player goes home.
         /// </summary>
         [Fact]
@@ -97,6 +97,7 @@ namespace Rambo.Tests.Views
                 ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
                 game.RunFrames(2);
+                Assert.Equal("Enemy outpost", GuiSteps.Get<Text>(Object.FindObjectOfType<GlobalItemPopup>(), "_titleText").text);
                 Object.FindObjectOfType<GlobalItemPopup>().OnPreviewClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenCellPreview>() != null && game.DataCenter.LocationView.Loaded);
 
@@ -167,7 +168,7 @@ namespace Rambo.Tests.Views
         }
     
         /// <summary>
-        /// The player holds the mine m1 (its map mine_1): its popup's button on the world map opens
+        /// The player holds the mine m1 (its map mine_1): its popup reads "Gives 10 iron"; its button on the world map opens
         /// the mine's location, which the server switches the player to by its map id.
         /// </summary>
         [Fact]
@@ -182,6 +183,7 @@ namespace Rambo.Tests.Views
                 ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
                 game.RunFrames(2);
+                Assert.Equal("Gives 10 iron", GuiSteps.Get<Text>(Object.FindObjectOfType<MineGlobalItemPopup>(), "_ownedText").text);
                 var opened = false;
                 GameStateManager.SwitchComplete += _ => opened = true;
                 Object.FindObjectOfType<MineGlobalItemPopup>().OnBaseClicked();
@@ -192,6 +194,39 @@ namespace Rambo.Tests.Views
                 Assert.Equal("mine_1", game.Logic.Data.map.id);
                 Assert.Equal("m1", game.Logic.Data.map.cellId);
                 Assert.True(game.DataCenter.LocationView.Loaded);
+            }
+        }
+
+        /// <summary>
+        /// In Russian: the battle reports list (a rival's raid on the base), the held mine m1's
+        /// popup, the NPC cell c3's popup and the battle screen of its attack read in Russian.
+        /// </summary>
+        [Fact]
+        public void InRussianTheReportsTheCellsAndTheBattleReadInRussian()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server, state =>
+            {
+                state["self"]["battleReports"]["1"] = Reports.ReportSteps.Attack("1", true, 1000);
+                state["self"]["battleReports"]["1"]["id"] = 1;
+                state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
+                {
+                    ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
+                    ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+                };
+            }, "ru"))
+            {
+                Assert.Equal("Вашу базу разграбили", GuiSteps.Get<Text>(Reports.ReportSteps.OpenReports(game).Single(), "_text").text);
+
+                ViewSteps.OpenWorldMap(game);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
+                game.RunFrames(2);
+                Assert.Equal("Приносит 10 железа", GuiSteps.Get<Text>(Object.FindObjectOfType<MineGlobalItemPopup>(), "_ownedText").text);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("c3"));
+                game.RunFrames(2);
+                Assert.Equal("Вражеский аванпост", GuiSteps.Get<Text>(Object.FindObjectOfType<GlobalItemPopup>(), "_titleText").text);
+
+                ViewSteps.AttackCell(game);
+                Assert.Equal("Вражеский аванпост", GuiSteps.Get<Text>(game.GuiManager.TryGet<ScreenBattle>(), "_nameText").text);
             }
         }
     }
