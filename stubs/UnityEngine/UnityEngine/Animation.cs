@@ -10,7 +10,6 @@ namespace UnityEngine
 		private readonly Dictionary<string, AnimationClip> _clips = new Dictionary<string, AnimationClip>();
 
 		private AnimationState _playing;
-		private float _playStart;
 
 		public WrapMode wrapMode { get; set; }
 		public bool playAutomatically { get; set; } = true;
@@ -32,7 +31,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>True while a clip plays; a clip played Once stops after its length.</summary>
+		/// <summary>True while a clip plays; a clip played Once stops (rewound) when its time reaches its length, or 0 played backwards.</summary>
 		public bool isPlaying
 		{
 			get
@@ -42,9 +41,9 @@ namespace UnityEngine
 					return false;
 				}
 				WrapMode mode = _playing.wrapMode != WrapMode.Default ? _playing.wrapMode : wrapMode;
-				if ((mode == WrapMode.Once || mode == WrapMode.Default) && (Time.time - _playStart) * _playing.speed >= _playing.length)
+				if ((mode == WrapMode.Once || mode == WrapMode.Default) && (_playing.speed < 0f ? _playing.time <= 0f : _playing.time >= _playing.length))
 				{
-					_playing = null;
+					Stop();
 					return false;
 				}
 				return true;
@@ -73,11 +72,15 @@ namespace UnityEngine
 			return clip != null && Play(clip.name);
 		}
 
+		/// <summary>Plays on from the state's time, as Unity does; another clip playing is stopped.</summary>
 		public bool Play(string animation)
 		{
+			if (!isPlaying || _playing != this[animation])
+			{
+				Stop();
+			}
 			_playing = this[animation];
 			_playing.enabled = true;
-			_playStart = Time.time;
 			return true;
 		}
 
@@ -86,16 +89,22 @@ namespace UnityEngine
 			Play(animation);
 		}
 
+		/// <summary>Stops the clip playing and rewinds it, as Unity does.</summary>
 		public void Stop()
 		{
-			_playing = null;
+			if (_playing != null)
+			{
+				_playing.enabled = false;
+				_playing.time = 0f;
+				_playing = null;
+			}
 		}
 
 		public void Stop(string name)
 		{
 			if (_playing != null && _playing.name == name)
 			{
-				_playing = null;
+				Stop();
 			}
 		}
 

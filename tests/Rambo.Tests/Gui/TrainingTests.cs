@@ -1,14 +1,16 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Rambo.Gui.Controllers;
 using Rambo.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Views;
 using Rambo.Views;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Gui
 {
-    /// <summary>Training: squads strengthened from the HUD's units menu, or from the training ground's own dialog.</summary>
+    /// <summary>Training: squads strengthened (and their training sped up) from the HUD's units menu, or from the training ground's own dialog.</summary>
     [Collection("Server")]
     public class TrainingTests
     {
@@ -22,7 +24,12 @@ namespace Rambo.Tests.Gui
         [Fact]
         public void StrengtheningSquadsRecruitsUnitsIntoTheTrainingGround()
         {
-            using (var game = ViewSteps.StartWithSquad(_server))
+            // A squad of one sniper: four more take 80 seconds, longer than a free speed-up.
+            using (var game = ViewSteps.StartWithSquad(_server, state =>
+            {
+                state["self"]["units"] = JsonNode.Parse("{\"sniper\": {\"level\": 0}}");
+                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"sniper\", \"count\": 1}}}");
+            }))
             {
                 var menu = GuiSteps.Get<TrainSquadsMenu>(game.GuiManager.TryGet<ScreenLocal>(), "_trainSquadsMenu");
                 menu.OnStrengthenSquads();
@@ -32,8 +39,16 @@ namespace Rambo.Tests.Gui
 
                 var ground = game.DataCenter.MapModel.GetMapItems<TrainingGroundModel>()[0];
                 Assert.Equal("training", ground.State.stateId);
-                Assert.Equal(980, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
+                Assert.Equal(840, game.DataCenter.PlayerModel.Resources.GetResource("bucks"));
                 Assert.Contains("recruitUnitsToAllSquads", GuiSteps.ServerCommands(game));
+
+                // The HUD's speed-up button asks for its price in gold.
+                var price = GuiSteps.Get<Text>(menu, "_speedupTrainingPrice").text;
+                menu.OnSpeedupTraining();
+                var question = game.GuiManager.TryGet<SimpleDialog>();
+                Assert.Equal("SPEED UP", GuiSteps.Get<Text>(question, "_title").text);
+                Assert.Equal("Finish training 1 squad now for " + price + " gold?",
+                    GuiSteps.Get<Text>(GuiSteps.Get<SimpleDialogControlsBlock>(question, "_commonBlock"), "_label").text);
             }
         }
 

@@ -117,8 +117,8 @@ namespace Rambo.Gui.Controllers
 				}
 			}
 
-			var speedUpDialogLabel = Locale.TryGet("speed_up_dialog_label");
-			var speedUpDialogQuestion = Locale.TryGet("training_speed_up_dialog_question");
+			var speedUpDialogLabel = "speed_up_dialog_label";
+			var speedUpDialogQuestion = "training_speed_up_dialog_question";
 
 			string subject;
 			// The subject key changes when both dead heroes and training squads count. The plural
