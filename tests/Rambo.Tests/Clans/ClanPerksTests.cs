@@ -29,6 +29,7 @@ namespace Rambo.Tests.Clans
                 ClanSteps.Donate(game, ("bucks", 200));
                 // The club's laboratory button opens the perk trees; a pack tapped there opens its window.
                 ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<ClanClubView>().Single(), "Research");
+                Assert.Equal("Economy", GuiSteps.Get<UnityEngine.UI.Text>(game.GuiManager.TryGet<LaboratoryWindow>(), "_tabTitle").text);
                 GuiSteps.Click(game.GuiManager.TryGet<LaboratoryWindow>(), "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
                 Assert.DoesNotContain("unknown perkType", Elravan.Log.Logger.Instance.GetCurSessionLog()); // its details have their icon

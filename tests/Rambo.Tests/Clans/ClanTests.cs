@@ -25,13 +25,29 @@ namespace Rambo.Tests.Clans
         [Fact]
         public void CreatesAClanFromTheClanDialog()
         {
+            string name;
             using (var game = new StartedGame(_server))
             {
-                var name = ClanSteps.CreateClan(game);
+                name = ClanSteps.CreateClan(game);
 
                 Assert.Equal(name, game.Logic.Clan.name);
                 Assert.Contains("createClan", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
                 Assert.Equal("leader", ClanSteps.ServerClan(game.Logic.Clan.id).members[game.Logic.Data.self.userId].role);
+            }
+            // Another player asking for the same name is told it is taken.
+            using (var game = new StartedGame(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenClanButton();
+                var dialog = game.GuiManager.TryGet<ClanDialog>();
+                GuiSteps.Tab(dialog, 1);
+                var create = GuiSteps.Get<object>(dialog, "_editClan");
+                GuiSteps.Get<CustomInputField>(create, "_nameField").Text = name;
+                GuiSteps.Click(create, "OnUpdateClicked");
+                var warning = GuiSteps.Get<UnityEngine.UI.Text>(create, "_nameWarning");
+                game.RunUntil(() => !string.IsNullOrEmpty(warning.text));
+
+                Assert.Equal("This name is already taken", warning.text);
+                Assert.Null(game.Logic.Clan);
             }
         }
 

@@ -159,6 +159,10 @@ namespace Rambo.Tests.Clans
                 var slot = game.Logic.Data.self.airport.contractSlots[0];
 
                 item.OnReplaceClicked();
+                // The speed-up of the replacing names the slot.
+                item.OnSpeedUpClicked();
+                Assert.Equal("Finish replacing the contract in contract slot 1 now for 3 gold?", GuiSteps.Get<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
+                game.GuiManager.TryGet<SimpleDialog>().OnClose();
                 // The replacing delay over, the slot asks for a new contract.
                 game.Logic.TimeProvider.Sync(game.Logic.TimeProvider.GetTime() + 300000);
                 game.RunUntil(() => item.Contract.State == ContractModel.CONTRACT_READY);

@@ -5,6 +5,7 @@ using Rambo.Tests.Gui;
 using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Rambo.Tests.Clans
@@ -28,6 +29,11 @@ namespace Rambo.Tests.Clans
             return elements[type];
         }
 
+        private static MissionTooltip Tooltip(StartedGame game)
+        {
+            return GuiSteps.Get<MissionTooltip>(GuiSteps.Get<MissionsMediator>(game.GuiManager.TryGet<ScreenMain>().TaskList, "_missions"), "_tooltip");
+        }
+
         [Fact]
         public void AMissionIsStartedFromTheTaskListAndItsRewardCollected()
         {
@@ -35,8 +41,15 @@ namespace Rambo.Tests.Clans
             {
                 var element = Mission(game, "regular");
                 Assert.Equal(MissionElement.ElementState.NewMission, element.State);
+                Assert.Equal("First steps", GuiSteps.Get<Text>(element, "_stageNameCounterText").text);
                 element.ToggleHandler(true);
                 Assert.Equal(MissionElement.ElementState.InProgress, element.State);
+                Assert.Equal("First steps (1/1)", GuiSteps.Get<Text>(element, "_stageNameCounterText").text);
+                Assert.Equal("Open a chest: 0/1", GuiSteps.Get<Text>(element, "_descriptionText").text);
+                // Tapped off and on again, the mission in progress shows its tooltip.
+                element.ToggleHandler(false);
+                element.ToggleHandler(true);
+                Assert.Equal("First steps (1/1)", GuiSteps.Get<Text>(Tooltip(game), "_title").text);
                 game.Logic.Commands.ClaimFreeChest(game.Logic, game.GuiManager, game.DataCenter, "wooden");
                 Assert.Equal(MissionElement.ElementState.HasReward, element.State);
                 int wood = game.DataCenter.PlayerModel.GetResource("wood");
@@ -45,6 +58,23 @@ namespace Rambo.Tests.Clans
 
                 Assert.Equal(wood + 200, game.DataCenter.PlayerModel.GetResource("wood"));
                 Assert.True(game.ServerTook("collectMissionQuestReward"));
+            }
+        }
+
+        [Fact]
+        public void TheTaskListsMissionReadsInRussian()
+        {
+            using (var game = new StartedGame(_server, language: "ru"))
+            {
+                var element = Mission(game, "regular");
+                Assert.Equal("Первые шаги", GuiSteps.Get<Text>(element, "_stageNameCounterText").text);
+                element.ToggleHandler(true);
+
+                Assert.Equal("Первые шаги (1/1)", GuiSteps.Get<Text>(element, "_stageNameCounterText").text);
+                Assert.Equal("Откройте сундук: 0/1", GuiSteps.Get<Text>(element, "_descriptionText").text);
+                element.ToggleHandler(false);
+                element.ToggleHandler(true);
+                Assert.Equal("Первые шаги (1/1)", GuiSteps.Get<Text>(Tooltip(game), "_title").text);
             }
         }
 
@@ -75,6 +105,7 @@ namespace Rambo.Tests.Clans
             using (var game = new StartedGame(_server))
             {
                 var element = Mission(game, "story");
+                Assert.Equal("The first story", GuiSteps.Get<Text>(element, "_stageNameCounterText").text);
                 element.ToggleHandler(true);
                 game.Logic.Commands.ClaimFreeChest(game.Logic, game.GuiManager, game.DataCenter, "wooden");
 

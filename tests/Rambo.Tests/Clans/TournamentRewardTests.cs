@@ -43,6 +43,7 @@ namespace Rambo.Tests.Clans
                 var rows = GuiSteps.Get<List<TopPlayerFrame>>(rating, "_ratingElements");
                 game.RunUntil(() => rows.Count > 0);
                 Assert.Contains(rows, row => row.Data.PlayerData.UserId == game.Logic.Data.self.userId);
+                Assert.Equal("BRONZE LEAGUE", GuiSteps.Get<UnityEngine.UI.Text>(rating, "_leagueName").text);
 
                 // The week is over while the dialog is open: its timer ends the season.
                 game.Logic.TimeProvider.Sync((long)game.Logic.Data.self.tournament.current.endTime + 1000);
@@ -50,6 +51,7 @@ namespace Rambo.Tests.Clans
                 var finished = GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished");
                 Assert.True(finished.gameObject.activeSelf);
                 Assert.Equal("10", GuiSteps.Get<UnityEngine.UI.Text>(finished, "_realAmountText").text);
+                Assert.Equal("Bronze league", GuiSteps.Get<UnityEngine.UI.Text>(finished, "_leagueNameText").text);
                 int real = game.DataCenter.PlayerModel.GetResource("real");
 
                 finished.ReceiveRewardClick();
@@ -57,6 +59,22 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(real + 10, game.DataCenter.PlayerModel.GetResource("real"));
                 Assert.Equal(TournamentModel.TournamentState.NotStarted, game.DataCenter.Tournament.State);
                 Assert.True(game.ServerTook("receiveTournamentReward"));
+            }
+        }
+
+        [Fact]
+        public void TheTournamentTabReadsInRussianInTheSeasonAndAfterIt()
+        {
+            using (var game = ModelsGame.Start(_server, TournamentTests.InSeason, "ru"))
+            {
+                UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                var tournament = GuiSteps.Get<TopDialogTournament>(game.GuiManager.TryGet<TopDialog>(), "_tournament");
+                Assert.Equal("БРОНЗОВАЯ ЛИГА", GuiSteps.Get<UnityEngine.UI.Text>(GuiSteps.Get<TopDialogTournamentRating>(tournament, "_rating"), "_leagueName").text);
+
+                game.Logic.TimeProvider.Sync((long)game.Logic.Data.self.tournament.current.endTime + 1000);
+                game.RunUntil(() => game.DataCenter.Tournament.State == TournamentModel.TournamentState.Ended);
+                Assert.Equal("Бронзовая лига", GuiSteps.Get<UnityEngine.UI.Text>(GuiSteps.Get<TopDialogTournamentFinished>(tournament, "_finished"), "_leagueNameText").text);
             }
         }
     }

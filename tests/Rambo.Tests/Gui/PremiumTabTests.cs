@@ -47,6 +47,7 @@ namespace Rambo.Tests.Gui
             using (var game = new StartedGame(_server))
             {
                 var market = OpenPremiumTab(game);
+                Assert.Equal("Handful of gold", GuiSteps.Get<Text>(PremiumItem(market, "real_small"), "_bottomText").text);
                 PremiumItem(market, "iron").OnClick();
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 game.Sync();
@@ -63,6 +64,15 @@ namespace Rambo.Tests.Gui
                 Assert.Same(market, game.GuiManager.Top);
                 PremiumItem(market, "iron").OnClick();
                 Assert.NotNull(game.GuiManager.TryGet<SimpleDialog>());
+            }
+        }
+
+        [Fact]
+        public void TheInAppPackReadsInRussian()
+        {
+            using (var game = new StartedGame(_server, language: "ru"))
+            {
+                Assert.Equal("Горсть золота", GuiSteps.Get<Text>(OpenPremiumItem(game, "real_small"), "_bottomText").text);
             }
         }
 
