@@ -32,6 +32,7 @@ namespace Rambo.Tests.Clans
                 Assert.Equal("Economy", GuiSteps.Get<UnityEngine.UI.Text>(game.GuiManager.TryGet<LaboratoryWindow>(), "_tabTitle").text);
                 GuiSteps.Click(game.GuiManager.TryGet<LaboratoryWindow>(), "OnPackTap", "storage");
                 var window = game.GuiManager.TryGet<LaboratoryPerkWindow>();
+                Assert.Equal("The clan's storage holds more wood", GuiSteps.Get<UnityEngine.UI.Text>(window, "_descriptionText").text);
                 Assert.DoesNotContain("unknown perkType", Elravan.Log.Logger.Instance.GetCurSessionLog()); // its details have their icon
 
                 window.OnUpgrade();

@@ -1,3 +1,7 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using Elravan.Locale;
 using Rambo.Configuration;
 using Rambo.Initialization;
@@ -85,6 +89,35 @@ namespace Rambo.Tests.Framework
             Assert.Equal("11 отрядов", Locale.GetPluralForm("squad", "", 11));
             Assert.Equal("none", Locale.GetPluralForm("hero", "none", 2));
             Locale.RtlFixer = null;
+        }
+
+        /// <summary>
+        /// A key Russian lacks shows the English text and one both lack shows the key itself, so the two
+        /// languages hold the same keys, and every name and description the definitions give the screens (a perk's title too) is one.
+        /// </summary>
+        [Fact]
+        public void BothLanguagesHoldTheSameKeysAndTheDefinitionsNamesAreAmongThem()
+        {
+            var en = Strings("Resources/Locales/en.json");
+            var ru = Strings("Resources/Locales/ru.json");
+            Assert.Empty(en.Keys.Except(ru.Keys));
+            Assert.Empty(ru.Keys.Except(en.Keys));
+
+            var defs = JsonNode.Parse(File.ReadAllText(Rambo.Tests.SharedLogic.LogicFixture.AssetPath("Defs/defs.json")));
+            var shown = new[] { "mapItems", "units", "heroes", "chests", "heroBoostConsumables", "buffs", "missions", "achievements", "npcBases" }
+                .SelectMany(section => defs[section].AsObject().Select(def => def.Value))
+                .Concat(defs["tournament"]["leagues"].AsArray())
+                .SelectMany(def => new[] { def["name"], def["desc"] })
+                .Concat(defs["clanPerksTrees"].AsObject().SelectMany(tree => tree.Value["packs"].AsObject())
+                    .SelectMany(pack => new[] { pack.Value["title"], pack.Value["description"] }))
+                .Where(text => text != null).Select(text => (string)text);
+            Assert.Empty(shown.Where(key => !en.ContainsKey(key)));
+        }
+
+        private static System.Collections.Generic.Dictionary<string, string> Strings(string path)
+        {
+            return JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(
+                File.ReadAllText(Rambo.Tests.SharedLogic.LogicFixture.AssetPath(path)));
         }
     }
 }
