@@ -179,6 +179,7 @@ namespace Rambo.Tests.Clans
                 System.Func<string, ClanMemberElement> row = userId => members.GetComponentsInChildren<ClanMemberElement>(true).FirstOrDefault(r => r.Data != null && r.Data.PlayerData.UserId == userId);
                 game.RunUntil(() => row(promotedId) != null && row(removedId) != null);
                 Assert.Equal("league_1", GuiSteps.Get<UnityEngine.UI.Image>(row(promotedId), "_league").sprite.name);
+                Assert.Equal("Leader", GuiSteps.Get<UnityEngine.UI.Text>(row(game.Logic.Data.self.userId), "_role").text);
                 var roles = GuiSteps.Get<System.Collections.Generic.List<Rambo.Clan.ClanMemberRole>>(row(promotedId), "_clanRoles");
                 GuiSteps.Click(row(promotedId), "OnRoleChanged", roles.FindIndex(r => r.ToString() == "officer"));
                 GuiSteps.Click(row(removedId), "OnRemove");

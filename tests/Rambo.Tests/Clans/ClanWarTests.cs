@@ -42,6 +42,9 @@ namespace Rambo.Tests.Clans
             {
                 ClanSteps.StartWar(game);
                 Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
+                // The carrier's war panel names the stage once the enemy clan's info is in.
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenCarrierMain>() != null && GuiSteps.Get<ClanWarPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_warPanel") != null);
+                Assert.Equal("Clan war: Scouting", GuiSteps.Get<Text>(GuiSteps.Get<ClanWarPanel>(game.GuiManager.TryGet<ScreenCarrierMain>(), "_warPanel"), "_header").text);
                 // Two donations in one opening of the bank: the client gets the changes of both, so its next
                 // batched commands (the squad's) run on the server's state.
                 ClanSteps.Donate(game, ("bucks", 100), ("wood", 100));

@@ -96,6 +96,7 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(product - 10, game.DataCenter.PlayerModel.GetResource("product"));
 
                 item.OnSpeedUpClicked();
+                Assert.StartsWith("Finish the contract Express now for ", GuiSteps.Get<string>(game.GuiManager.TryGet<SimpleDialog>(), "_text"));
                 game.GuiManager.TryGet<SimpleDialog>().OnOk();
                 Assert.Equal(ContractModel.CONTRACT_FINISHED, item.Contract.State);
                 Assert.True(game.DataCenter.PlayerModel.GetResource("real") < 50);

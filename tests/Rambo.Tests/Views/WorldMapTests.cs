@@ -103,7 +103,9 @@ namespace Rambo.Tests.Views
 
                 Assert.Equal("npc_1", game.Logic.Data.map.id);
                 Assert.Equal("headquarters", game.DataCenter.MapModel.GetMapItems().Single().DefId);
-                GuiSteps.Get<LocalScreenBackButton>(game.GuiManager.TryGet<ScreenCellPreview>(), "_homeButton").onClick.Invoke();
+                var back = GuiSteps.Get<LocalScreenBackButton>(game.GuiManager.TryGet<ScreenCellPreview>(), "_homeButton");
+                Assert.Equal("World map", back.label.text);
+                back.onClick.Invoke();
                 game.RunUntil(() => GameStateManager.GameState.IsGlobalMap);
                 ViewSteps.GoHome(game);
                 Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
