@@ -111,7 +111,7 @@ namespace Rambo.Tests.Framework
                 .Concat(defs["clanPerksTrees"].AsObject().SelectMany(tree => tree.Value["packs"].AsObject())
                     .SelectMany(pack => new[] { pack.Value["title"], pack.Value["description"] }))
                 .Where(text => text != null).Select(text => (string)text);
-            Assert.Empty(shown.Where(key => !en.ContainsKey(key)));
+            Assert.Empty(shown.Except(en.Keys));
         }
 
         private static System.Collections.Generic.Dictionary<string, string> Strings(string path)
