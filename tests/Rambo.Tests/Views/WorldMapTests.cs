@@ -169,6 +169,16 @@ namespace Rambo.Tests.Views
             }
         }
     
+        /// <summary>The player holds the mine m1, taken just now, whose location is the server's map mine_1.</summary>
+        private static void HoldMine(JsonObject state)
+        {
+            state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
+            {
+                ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
+                ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+            };
+        }
+
         /// <summary>
         /// The player holds the mine m1 (its map mine_1): its popup reads "Gives 10 iron"; its button on the world map opens
         /// the mine's location, which the server switches the player to by its map id.
@@ -176,11 +186,7 @@ namespace Rambo.Tests.Views
         [Fact]
         public void AHeldMineOpensItsLocation()
         {
-            using (var game = ModelsGame.Start(_server, state => state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
-            {
-                ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
-                ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
-            }))
+            using (var game = ModelsGame.Start(_server, HoldMine))
             {
                 ViewSteps.OpenWorldMap(game);
                 ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
@@ -210,11 +216,7 @@ namespace Rambo.Tests.Views
             {
                 state["self"]["battleReports"]["1"] = Reports.ReportSteps.Attack("1", true, 1000);
                 state["self"]["battleReports"]["1"]["id"] = 1;
-                state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
-                {
-                    ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
-                    ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
-                };
+                HoldMine(state);
             }, "ru"))
             {
                 Assert.Equal("Вашу базу разграбили", GuiSteps.Get<Text>(Reports.ReportSteps.OpenReports(game).Single(), "_text").text);
