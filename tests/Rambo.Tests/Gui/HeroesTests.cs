@@ -139,6 +139,28 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
+        public void TheHerosInfoOpensFromItsCardOnTheHeroScreenWithItsStarsAndStats()
+        {
+            // A hero fused once, as the lab leaves it.
+            using (var game = HeroesGame.StartWithHero(_server, state => state["self"]["heroes"]["1"]["fusionCounter"] = 1))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                game.RunFrames(2);
+                ((HeroSelectItem)GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items
+                    .Single(i => i.Data is ScreenHeroSelectEntry.Hero)).ShowInfo();
+                var dialog = game.GuiManager.TryGet<InfoHeroDialog>();
+
+                Assert.Equal("COMMANDO", GuiSteps.Get<Text>(dialog, "_title").text);
+                var grid = GuiSteps.Get<GridLayoutGroup>(dialog, "_grid").transform;
+                var fusion = grid.GetComponentsInChildren<FusionDetailsElement>().Single();
+                Assert.Single(GuiSteps.Get<HeroStarsProgressBar>(fusion, "_stars").GetComponentsInChildren<Image>().Where(i => i.name == "Star"));
+                var stats = grid.GetComponentsInChildren<InfoDetailsElement>().ToDictionary(e => GuiSteps.Get<Text>(e, "_label").text, e => GuiSteps.Get<Text>(e, "_value").text);
+                Assert.Equal("1/" + game.Logic.Defs.heroBoostLevels.Length, stats["Level"]);
+                Assert.NotEqual("0", stats["Health"]);
+            }
+        }
+
+        [Fact]
         public void InRussianTheShopsBuildingTheTrainingsUnitTheLabsHeroAndItsBoostQuestionReadRussian()
         {
             using (var game = HeroesGame.StartWithHero(_server, state =>
