@@ -3,7 +3,8 @@
 // array field, the children a blank prefab gets there: {"TrainSquadsMenu": {"_buttons": ["StrengthenSquadsButton"]}},
 // (or, for an array of assets such as sprites, the assets), and the entries of a serialized array of plain
 // classes: {"SmartLayout": {"_columns": [{"Columns": 5}]}}; by prefab name, the game's components (full type
-// names) a prefab carries, "Child/Type" on a child: {"GlobalItemBase": {"components": [...]}}; named children of a component array with their
+// names) a prefab carries, "Child/Type" on a child: {"GlobalItemBase": {"components": [...]}} (a prefab wired to a field,
+// under "Owner._field": {"ChestInfoDialog._heroConsumableCardPrefab": {"components": [...]}}); named children of a component array with their
 // serialized string fields: {"OfferDialog": {"_tabs": [{"name": "Tab0", "_id": "0"}]}} (an enum field by its member's
 // name: {"name": "ConsumableTab", "_kind": "Consumable"}; a tab whose toggle calls the owner's method with the tab, the owner's
 // tabs in one toggle group: {"name": "HeroTab", "onValueChanged": "TabChanged"}); the children a component finds by

@@ -68,6 +68,46 @@ namespace Rambo.Tests.Gui
         }
 
         [Fact]
+        public void TheChestsInfoShowsItsPricesAndContentsAndAPackIsBoughtAndOpened()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var market = OpenPremiumTab(game);
+                PremiumItem(market, "iron").OnInfo();
+                var info = game.GuiManager.TryGet<ChestInfoDialog>();
+                Assert.Equal("IRON CHEST", GuiSteps.Get<Text>(info, "_title").text);
+                var one = GuiSteps.Get<PriceButton>(info, "_oneButton");
+                var pack = GuiSteps.Get<PriceButton>(info, "_multipleButton");
+                Assert.Equal(new[] { "× 1", "20" }, new[] { GuiSteps.Get<Text>(one, "_descText").text, GuiSteps.Get<Text>(one, "_priceText").text });
+                Assert.Equal(new[] { "× 3", "50" }, new[] { GuiSteps.Get<Text>(pack, "_descText").text, GuiSteps.Get<Text>(pack, "_priceText").text });
+                // Its contents: the small boost.
+                var content = GuiSteps.Get<GridLayoutGroup>(info, "_itemsRoot").GetComponentsInChildren<HeroBoostConsumableElement>().Single();
+                Assert.Equal("SMALL BOOST", GuiSteps.Get<Text>(content, "_name").text);
+
+                info.BuyPack();
+                var question = game.GuiManager.TryGet<SimpleDialog>();
+                Assert.Equal("Buy 3 × Iron chest for 50 gold?", GuiSteps.Get<string>(question, "_text"));
+                question.OnOk();
+                game.Sync();
+
+                Assert.Equal(0, game.DataCenter.PlayerModel.GetResource("real"));
+                Assert.Contains("buyChestPack", GuiSteps.ServerCommands(game));
+                // The three chests are revealed one after another, each closed by the player's taps.
+                for (int i = 0; i < 3; i++)
+                {
+                    var reveal = game.GuiManager.TryGet<UiEffectModal>();
+                    reveal.OnModalClick();
+                    reveal.OnModalClick();
+                    game.RunFrames(1);
+                }
+                game.Sync();
+                Assert.Null(game.GuiManager.TryGet<UiEffectModal>());
+                Assert.Equal(0, game.Logic.Data.self.chests.ContainsKey("iron") ? game.Logic.Data.self.chests["iron"] : 0);
+                Assert.Equal(6, game.Logic.Data.self.heroBoostConsumables["smallBoost"]);
+            }
+        }
+
+        [Fact]
         public void TheInAppPackReadsInRussian()
         {
             using (var game = new StartedGame(_server, language: "ru"))
