@@ -71,5 +71,29 @@ namespace Rambo.Tests.Clans
                 Assert.Null(game.GuiManager.TryGet<TopDialog>());
             }
         }
+
+        [Fact]
+        public void TheTournamentsLeaguesDialogMarksThePlayersLeagueAndLeadsBackToTheTop()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                game.GuiManager.TryGet<ScreenLocal>().OpenTopButton();
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                GuiSteps.Get<TopDialogTournamentRating>(GuiSteps.Get<TopDialogTournament>(game.GuiManager.TryGet<TopDialog>(), "_tournament"), "_rating").InfoClick();
+                var leaguesDialog = game.GuiManager.TryGet<TournamentLeaguesDialog>();
+                var leagues = GuiSteps.Get<UnityEngine.RectTransform>(leaguesDialog, "_leaguesContainer").GetComponentInChildren<TopDialogTournamentLeagues>();
+
+                // One element for each league of the definitions, the player's own marked.
+                var elements = GuiSteps.Get<TopDialogTournamentLeagueElement[]>(leagues, "_leagueElements");
+                Assert.Equal(game.Logic.Defs.tournament.leagues.Length, elements.Length);
+                Assert.Equal(Enumerable.Range(0, elements.Length).Select(i => i == game.DataCenter.Tournament.League),
+                    elements.Select(e => GuiSteps.Get<UnityEngine.GameObject>(e, "_currentLeagueMarker").activeSelf));
+                Assert.Contains(true, elements.Select(e => GuiSteps.Get<UnityEngine.GameObject>(e, "_currentLeagueMarker").activeSelf));
+
+                leaguesDialog.BackClick();
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                Assert.Null(game.GuiManager.TryGet<TournamentLeaguesDialog>());
+            }
+        }
     }
 }
