@@ -34,6 +34,18 @@ namespace GameServer
             var clan = Clan((string)self["clanId"]);
             switch (name)
             {
+                case "changeClan":
+                {
+                    // The leader's settings (description, open, minLevel, minRating, logo) for every member and the clan search.
+                    if (clan == null) return "NotAMember";
+                    if ((string)clan["members"][player.UserId]?["role"] != "leader") return "PermissionDenied";
+                    var keys = new[] { "description", "open", "minLevel", "minRating", "logo" };
+                    for (int i = 0; i < keys.Length; i++)
+                    {
+                        Change(clan, new JsonArray(keys[i]), args[i]);
+                    }
+                    break;
+                }
                 case "joinClan":
                 {
                     var target = Clan((string)args[0]);

@@ -228,5 +228,84 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(new[] { successorId }, ClanSteps.ServerClan(clanId).members.Keys);
             }
         }
+
+        /// <summary>
+        /// The leader's settings tab saves a new description, closes the clan, sets its limits and a logo picked
+        /// part by part in the logo dialog; the member signs in and sees them, and the clan search finds them.
+        /// </summary>
+        [Fact]
+        public void TheLeaderChangesTheSettingsAndLogoThatAMemberSees()
+        {
+            string name, leaderId, memberId;
+            var expected = default(Rambo.Clans.ClanLogo);
+            using (var founder = new StartedGame(_server))
+            {
+                name = ClanSteps.CreateClan(founder);
+                leaderId = founder.Logic.Data.self.userId;
+                founder.Sync();
+            }
+            // The member joins the open clan from the search.
+            using (var member = new StartedGame(_server))
+            {
+                GuiSteps.Get<ClanRequestFormElement>(GuiSteps.Get<ClanMembersContent>(ClanSteps.ShowClan(member, name), "_membersContent"), "_requestForm").OnButtonClicked();
+                member.RunUntil(() => member.Logic.Clan != null);
+                memberId = member.Logic.Data.self.userId;
+                member.Sync();
+            }
+            using (var game = new StartedGame(_server, player: _server.Host.GetPlayer(leaderId)))
+            {
+                ClanSteps.ShowOwnClan(game);
+                var dialog = game.GuiManager.TryGet<ClanInfoDialog>();
+                GuiSteps.Tab(dialog, 2);
+                var settings = GuiSteps.Get<object>(dialog, "_editClan");
+                GuiSteps.Get<CustomInputField>(settings, "_descField").Text = "Hold the line";
+                GuiSteps.Click(settings, "OnTypeSelected", 1);
+                GuiSteps.Get<CustomInputField>(settings, "_levelField").Text = "5";
+                GuiSteps.Get<CustomInputField>(settings, "_ratingField").Text = "100";
+
+                // Each of the logo dialog's four selectors lists its parts; the player taps the part the logo does not have.
+                GuiSteps.Click(settings, "OnLogoClicked");
+                var logoDialog = game.GuiManager.TryGet<ClanLogoDialog>();
+                var current = new Rambo.Clans.ClanLogo(game.Logic.Clan.logo);
+                var fronts = GuiSteps.Get<Rambo.Gui.Carousel<string>>(GuiSteps.Get<object>(logoDialog, "_frontSelector"), "_carousel").Items;
+                var frontColors = GuiSteps.Get<Rambo.Gui.Carousel<int>>(GuiSteps.Get<object>(logoDialog, "_frontColorSelector"), "_carousel").Items;
+                var backs = GuiSteps.Get<Rambo.Gui.Carousel<string>>(GuiSteps.Get<object>(logoDialog, "_backSelector"), "_carousel").Items;
+                var backColors = GuiSteps.Get<Rambo.Gui.Carousel<int>>(GuiSteps.Get<object>(logoDialog, "_backColorSelector"), "_carousel").Items;
+                Assert.Equal(game.Logic.Defs.clan.fronts, fronts.Select(item => item.Data));
+                Assert.Equal(game.Logic.Defs.clan.frontColors, frontColors.Select(item => item.Data));
+                Assert.Equal(game.Logic.Defs.clan.backs, backs.Select(item => item.Data));
+                Assert.Equal(game.Logic.Defs.clan.backColors, backColors.Select(item => item.Data));
+                expected = new Rambo.Clans.ClanLogo((byte)(1 - current.FrontIndex), (byte)(1 - current.FrontColorIndex), (byte)(1 - current.BackIndex), (byte)(1 - current.BackColorIndex));
+                ((LogoSpriteElement)fronts[expected.FrontIndex]).OnClicked();
+                ((LogoColorElement)frontColors[expected.FrontColorIndex]).OnClicked();
+                ((LogoSpriteElement)backs[expected.BackIndex]).OnClicked();
+                ((LogoColorElement)backColors[expected.BackColorIndex]).OnClicked();
+                Assert.True(GuiSteps.Get<UnityEngine.UI.Button>(logoDialog, "_button").interactable);
+                logoDialog.OnDoneClicked();
+
+                GuiSteps.Click(settings, "OnUpdateClicked");
+                game.RunUntil(() => GuiSteps.Get<UnityEngine.UI.Text>(settings, "_buttonLabel").text == "Saved");
+                Assert.Equal("Changes saved", GuiSteps.Get<UnityEngine.UI.Text>(game.GuiManager.TryGet<ScreenMessage>(), "_alertText").text);
+                Assert.Equal("Hold the line", game.Logic.Clan.description);
+                Assert.False(game.Logic.Clan.open);
+                Assert.Equal(expected.ToInt(), game.Logic.Clan.logo);
+            }
+            using (var member = new StartedGame(_server, player: _server.Host.GetPlayer(memberId)))
+            {
+                var info = GuiSteps.Get<ClanInfoElement>(ClanSteps.ShowOwnClan(member), "_clanInfo");
+                Assert.Equal("Hold the line", GuiSteps.Get<UnityEngine.UI.Text>(info, "_descriptionValue").text);
+                Assert.Equal("By request", GuiSteps.Get<UnityEngine.UI.Text>(info, "_typeValue").text);
+                Assert.Equal("5", GuiSteps.Get<UnityEngine.UI.Text>(info, "_levelRestrictionValue").text);
+                Assert.Equal("100", GuiSteps.Get<UnityEngine.UI.Text>(info, "_ratingRestrictionValue").text);
+                Assert.Equal(expected.ToInt(), member.Logic.Clan.logo);
+            }
+            // A new player's search finds the clan with its new limits, beyond the player's reach.
+            using (var game = new StartedGame(_server))
+            {
+                var found = (ClanElement)ClanSteps.Search(game, name).Single();
+                Assert.Equal(new object[] { false, 4, 100, expected.ToInt() }, new object[] { found.Data.open, found.Data.minLevel, found.Data.minRating, found.Data.logo });
+                Assert.Equal("Not for you yet", GuiSteps.Get<UnityEngine.UI.Text>(found, "_statusText").text);
+            }
+        }
     }
 }
