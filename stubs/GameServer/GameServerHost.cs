@@ -585,12 +585,13 @@ namespace GameServer
             }
             var reply = new JsonObject { ["commands"] = taken };
             // A mine just taken from an NPC (the logic's capture leaves its cell no map id: the last
-            // captured mine) is the battle's map, now the player's: the cell gets its map id, the map its cell.
+            // captured mine) is the battle's map, now the player's: the cell gets its map id and its holder's name, the map its cell.
             var captured = player.Logic.modules.globalMap.getLastCapturedCell("mine");
             if (captured != null)
             {
                 var changes = new JsonArray();
                 ClanService.Set(player, changes, new JsonArray("self", "globalMap", "openCells", captured, "playerMapId"), (string)player.State["map"]["id"]);
+                ClanService.Set(player, changes, new JsonArray("self", "globalMap", "openCells", captured, "name"), player.Name);
                 ClanService.Set(player, changes, new JsonArray("map", "cellId"), captured);
                 reply["changes"] = changes;
             }

@@ -61,7 +61,7 @@ namespace Rambo.Tests.Views
         /// The mine m1 (100 bucks, beside the cell c2 the player buys first) is bought from its
         /// popup and fought for: its base (mine_1, a headquarters) falls and the mine is the player's;
         /// closing the win window leads on to the mine, and from there the player goes home; later the
-        /// player enters the mine again from its cell on the world map.
+        /// player enters the mine again from its cell on the world map, whose popup bears the holder's name.
         /// </summary>
         [Fact]
         public void ABoughtMineIsFoughtForAndTaken()
@@ -96,6 +96,8 @@ namespace Rambo.Tests.Views
                         ViewSteps.OpenWorldMap(game);
                         ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
                         game.RunFrames(2);
+                        // The mine's popup is titled with its holder's name, which the server gave its cell.
+                        Assert.Equal(game.Logic.Data.self.player.name, GuiSteps.Get<Text>(Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.MineGlobalItemPopup>(), "_titleText").text);
                         Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.MineGlobalItemPopup>().OnBaseClicked();
                     }
                     game.RunUntil(() => GameStateManager.GameState.IsOurMine && !GameStateManager.GameState.IsLoading);
@@ -112,6 +114,29 @@ namespace Rambo.Tests.Views
                     Assert.Equal(game.Logic.Data.self.primaryMap, game.Logic.Data.map.id);
                 }
                 game.Sync();
+            }
+        }
+
+        /// <summary>
+        /// The NPC cell c4, whose battle reward is the reward pack npcChest (a wooden chest), is won:
+        /// the end window shows the chest and opens it, the reveal on top.
+        /// </summary>
+        [Fact]
+        public void AWonRewardPacksChestIsShownAndOpenedFromTheEndWindow()
+        {
+            using (var game = ViewSteps.StartWithSquad(_server))
+            {
+                ViewSteps.AttackCellAndDeploy(game, "c4");
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                game.RunFrames(3);
+
+                var reward = GuiSteps.Get<Rambo.Gui.Controllers.Elements.BattleEndRewardElement>(Object.FindObjectOfType<BattleEndDialog>(), "_rewardItem");
+                Assert.Equal("chest_wooden", GuiSteps.Get<GridLayoutGroup>(reward, "_rewardItemsContainer").transform.GetChild(0).GetComponent<Image>().sprite.name);
+                Assert.Equal("battle_end_reward_chest".TryGet(), GuiSteps.Get<Text>(reward, "_bottomHeader").text);
+                Assert.NotNull(Object.FindObjectOfType<Rambo.Fx.Chest.ChestController>());
+                Assert.False(game.Logic.Data.self.chests.ContainsKey("wooden"));
+                game.Sync();
+                Assert.Contains("openChest", _server.Host.GetPlayer(game.Logic.Data.self.userId).Commands);
             }
         }
 

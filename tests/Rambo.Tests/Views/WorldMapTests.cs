@@ -175,7 +175,7 @@ namespace Rambo.Tests.Views
             state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
             {
                 ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
-                ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+                ["name"] = (string)state["self"]["player"]["name"], ["takeoverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
             };
         }
 

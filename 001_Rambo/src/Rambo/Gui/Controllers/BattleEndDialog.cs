@@ -271,6 +271,7 @@ namespace Rambo.Gui.Controllers
 		    {
 			    var task = new OpenChestTask(this._logic, this._guiManager, this._dataCenter);
 			    task.InitOpenChest(battleReward.chest.id);
+			    task.Start();
             }
 
 			MusicSystem.Instance.PlayJingle(AudioLibrary.Jingle_win);
