@@ -1,3 +1,4 @@
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Xunit;
@@ -31,6 +32,27 @@ namespace Rambo.Tests.Clans
                 var server = _server.Host.GetPlayer(game.Logic.Data.self.userId);
                 Assert.Contains("donateResources", server.Commands);
                 Assert.Equal(300, (int)server.State["self"]["clanDonateResources"]["wood"]);
+            }
+        }
+
+        /// <summary>
+        /// After 1000 donated (the second donate level) the bank opens again from the carrier and
+        /// previews the third level's reward, an iron chest.
+        /// </summary>
+        [Fact]
+        public void TheBankOpensAfter1000DonatedAndShowsTheNextLevelsReward()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                ClanSteps.RestoreCarrier(game);
+                ClanSteps.Donate(game, ("wood", 500), ("stone", 500));
+
+                game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>().OnAddToBankClicked();
+                var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>(), "_donateContent");
+                game.RunFrames(2);
+                Assert.Equal("2", GuiSteps.Get<UnityEngine.UI.Text>(content, "_levelText").text);
+                Assert.Equal("chest_iron", GuiSteps.Get<UnityEngine.UI.Image>(content, "_rewardImage").sprite.name);
             }
         }
     }
