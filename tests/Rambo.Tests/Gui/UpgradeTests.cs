@@ -38,6 +38,19 @@ namespace Rambo.Tests.Gui
             }
         }
 
+        /// <summary>In Russian, the headquarters' menu's Info opens its info dialog with its description.</summary>
+        [Fact]
+        public void InRussianTheBuildingsInfoShowsItsDescription()
+        {
+            using (var game = new StartedGame(_server, language: "ru"))
+            {
+                ViewSteps.PressMenuButton(game, game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single(), "Info");
+
+                Assert.Equal("Сердце базы: от его уровня зависит, какие здания можно строить и улучшать.",
+                    GuiSteps.Get<Text>(game.GuiManager.TryGet<InfoDialog>(), "_description").text);
+            }
+        }
+
         [Fact]
         public void AnUpgradeIsSpedUpFromTheBuildingsMenuForRealCurrency()
         {
