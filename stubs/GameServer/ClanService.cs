@@ -235,6 +235,62 @@ namespace GameServer
                     if (clan == null) return "NotAMember";
                     FinalizeResearch(clan, player, changes);
                     break;
+                case "placeCarrierHero":
+                {
+                    // The member's hero, free as the logic checks it, stands on a hero place of the carrier that the
+                    // member owns (one a member): the clan holds the hero as the member has it, and the member's hero
+                    // is placed there (its mapItemId, with no map id, and its placeTime), as the client reads it.
+                    var heroId = (int)args[0];
+                    if (clan?["map"] == null || clan["heroes"]?[player.UserId] != null) return "UnknownError";
+                    var itemId = (int)clan["map"]["lastItemId"] + 1;
+                    var time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                    try
+                    {
+                        Run(player, changes, logic =>
+                        {
+                            logic.modules.heroes.checkHeroAvailability(heroId);
+                            logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "mapItemId" }), itemId);
+                            logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "placeTime" }), (double)time);
+                        });
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "UnknownError";
+                    }
+                    Change(clan, new JsonArray("heroes", player.UserId), player.State["self"]["heroes"][heroId.ToString()]);
+                    Change(clan, new JsonArray("map", "lastItemId"), itemId);
+                    Change(clan, new JsonArray("map", "items", itemId.ToString()), new JsonObject { ["itemId"] = itemId, ["defId"] = "heroPlace", ["level"] = 0,
+                        ["coords"] = new JsonObject { ["x"] = (int)args[1], ["y"] = (int)args[2] }, ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = time, ["endTime"] = 0 },
+                        ["heroId"] = heroId, ["ownerId"] = player.UserId });
+                    break;
+                }
+                case "removeCarrierHero":
+                {
+                    // A hero place leaves the carrier with its hero, taken off by its owner or the leader: the owner's
+                    // hero is free again, the player's own at once, another member's by the removeHeroFromCarrier service.
+                    var item = clan?["map"]?["items"]?[((int)args[0]).ToString()];
+                    if (item == null || (string)item["defId"] != "heroPlace") return "UnknownError";
+                    var ownerId = (string)item["ownerId"];
+                    var heroId = (int)item["heroId"];
+                    if (ownerId != player.UserId && (string)clan["members"][player.UserId]["role"] != "leader") return "PermissionDenied";
+                    Change(clan, new JsonArray("map", "items", ((int)args[0]).ToString()), null);
+                    Change(clan, new JsonArray("heroes", ownerId), null);
+                    var owner = _player(ownerId);
+                    if (owner != player && owner != null)
+                    {
+                        owner.Services.Add(new JsonObject { ["id"] = _nextServiceId(owner), ["type"] = "removeHeroFromCarrier", ["data"] = new JsonObject { ["heroId"] = heroId } });
+                    }
+                    else if (self["heroes"]?[heroId.ToString()]?["mapItemId"] != null)
+                    {
+                        // (A hero the logic's moveHeroToStorage took off, whose command this is, is free already.)
+                        Run(player, changes, logic =>
+                        {
+                            logic.storage._delete(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "mapItemId" }));
+                            logic.storage._delete(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "placeTime" }));
+                        });
+                    }
+                    break;
+                }
                 case "tickClanWar":
                 {
                     // A war stage whose end has come gives way to the next; after the last, the war ends

@@ -16,7 +16,7 @@ namespace Rambo.Gui
         /// <summary>
         /// Opens the main menu of the current game state, under the common top panel (ScreenMain,
         /// made once and kept). Map previews open their own screen when their loading ends, so
-        /// they get only the top panel here. The base and the mine keep the map's selection (a hero's
+        /// they get only the top panel here. The base, the mine and the own carrier keep the map's selection (a hero's
         /// placement ghost made on the hero screen).
         /// </summary>
         public static void ShowGui(GuiManager guiManager, DataCenter dataCenter, ClanDataBase clanData = null)
@@ -37,7 +37,7 @@ namespace Rambo.Gui
             }
             else if (state.IsOurCarrier)
             {
-                guiManager.Show<ScreenCarrierMain>(DisplayMode.MainMenu).Init(clanData);
+                guiManager.Show<ScreenCarrierMain>(DisplayMode.MainMenu, false).Init(clanData);
             }
             else if (state.IsClan)
             {

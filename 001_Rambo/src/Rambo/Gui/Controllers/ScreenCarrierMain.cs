@@ -399,6 +399,16 @@ namespace Rambo.Gui.Controllers
             _guiManager.Show<ClanBankDialog.ClanBankDialog>().Init();
         }
 
+        /// <summary>
+        /// The hero screen of the carrier: a hero picked there goes to the member's hero place on the
+        /// carrier (PlacingHeroController's carrier target, the clan screen's tabs).
+        /// </summary>
+        public void OpenHeroButton()
+        {
+            var data = new HeroActionData { Type = HeroActionType.Carrier };
+            _guiManager.Show<ScreenHeroSelect>(Elravan.Gui.DisplayMode.ReplaceAll).Init(data, null, false, true);
+        }
+
         private void OnStartMatchmakingClicked()
         {
             _logic.ServerCommands.StartClanMatchmaking();
