@@ -291,6 +291,20 @@ namespace GameServer
                     }
                     break;
                 }
+                case "useClanWarReward":
+                {
+                    // The war reward's resource goes into the clan's storage, as far as the storage takes it; the
+                    // rest stays unused on the carrier.
+                    var resType = (string)args[0];
+                    var unused = (int?)clan?["unusedReward"]?[resType] ?? 0;
+                    if (unused <= 0) return "UnknownError";
+                    var stored = (int?)clan["resources"]?[resType] ?? 0;
+                    var amount = Math.Min(unused, ((int?)clan["resourceLimits"]?[resType] ?? 0) - stored);
+                    if (amount <= 0) return "ResourcesLimitReached";
+                    Change(clan, new JsonArray("resources", resType), stored + amount);
+                    Change(clan, new JsonArray("unusedReward", resType), unused > amount ? (JsonNode)(unused - amount) : null);
+                    break;
+                }
                 case "tickClanWar":
                 {
                     // A war stage whose end has come gives way to the next; after the last, the war ends
@@ -312,6 +326,7 @@ namespace GameServer
                         var otherPoints = (int?)other?["war"]?["points"] ?? 0;
                         var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
                             ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
+                        if (points > otherPoints) AddWarReward(player, side);
                         Change(side, new JsonArray("war"), null);
                         Change(side, new JsonArray("lastWarResultInfo"), result);
                     }
@@ -472,6 +487,19 @@ namespace GameServer
                 ["stageEndTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[0], "duration")),
                 ["points"] = 0, ["multiplier"] = 1, ["enemyCarrierHealth"] = 10000, ["ownCarrierDestroyed"] = false, ["members"] = members
             });
+        }
+
+        /// <summary>
+        /// A won war's reward, the clan headquarters level's clanWarReward, waits on the clan's carrier (its
+        /// unusedReward, with what is left of earlier ones) for its trucks to be collected.
+        /// </summary>
+        private void AddWarReward(ServerPlayer player, JsonObject clan)
+        {
+            var headquarters = clan["map"]["items"].AsObject().Select(i => i.Value).First(i => (string)i["defId"] == "clanHeadquarters");
+            foreach (var res in Defs(player, "mapItems", "clanHeadquarters", "levels")[(int)headquarters["level"]]["clanWarReward"].AsObject())
+            {
+                Change(clan, new JsonArray("unusedReward", res.Key), ((int?)clan["unusedReward"]?[res.Key] ?? 0) + (int)res.Value);
+            }
         }
 
         private static JsonObject WarInfo(JsonObject clan)

@@ -107,6 +107,63 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
+        public void TheWonWarsRewardComesByTrucksToTheCarrierAndIsCollectedIntoTheClansStorage()
+        {
+            ClanSteps.EnemyClanSearching(_server);
+            // The member's war squad of the second period's attack (hero 7 and riflemen) is set already.
+            using (var game = ModelsGame.Start(_server, state =>
+            {
+                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
+                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
+                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
+                state["self"]["clanWarSquads"] = JsonNode.Parse("{\"2\": {\"2\": {\"heroId\": 7, \"units\": {\"defId\": \"rifleman\", \"count\": 5}}}}");
+            }))
+            {
+                ClanSteps.StartWar(game);
+                foreach (var stage in new[] { "scout", "firstPeriod" })
+                {
+                    _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                    ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war.stage != stage);
+                }
+
+                // The enemy member's base is attacked from its preview (the carrier's clan war button, the member's ship,
+                // its popup) and the battle won.
+                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+                ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
+                game.RunFrames(2);
+                Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
+                GuiSteps.Get<Button>(game.GuiManager.TryGet<ScreenClanPreview>(), "_attackButton").onClick.Invoke();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
+                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                Assert.True(rambo.battle.State.instance.getResult().victory);
+                ViewSteps.CloseEndDialog(game);
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+
+                // The won war ends; its end window closes to the carrier, where the reward's trucks (the clan headquarters'
+                // clanWarReward in defs.json: 1000 wood, 500 bucks) stand, one a resource.
+                _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null);
+                game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
+                game.GuiManager.TryGet<ClanWarEndWindow>().Close();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenCarrierMain>() != null && Object.FindObjectsOfType<PickupView>().Length == 2);
+                var wood = game.DataCenter.ClanManager.GetResource("wood");
+                var bucks = game.DataCenter.ClanManager.GetResource("bucks");
+
+                // A tap on each truck collects its resource into the clan's storage.
+                foreach (var truck in Object.FindObjectsOfType<PickupView>())
+                {
+                    truck.OnClicked();
+                }
+                game.RunUntil(() => game.Logic.Clan.unusedReward.Count == 0);
+                Assert.Equal(wood + 1000, game.DataCenter.ClanManager.GetResource("wood"));
+                Assert.Equal(bucks + 500, game.DataCenter.ClanManager.GetResource("bucks"));
+            }
+        }
+
+        [Fact]
         public void TheCarriersDeployTransportShowsTheTransportsLeftInItsDialog()
         {
             ClanSteps.EnemyClanSearching(_server);

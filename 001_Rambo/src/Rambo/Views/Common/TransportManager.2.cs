@@ -30,7 +30,8 @@ namespace Rambo.Views.Common
         public event Action<IEnumerable<string>> StorageFilled;
 
         /// <summary>
-        /// No tribute is fetched until the map has set this.
+        /// No tribute is fetched until the map has set this (once the game is started); it stays set
+        /// when the map's views are rebuilt for another map.
         /// </summary>
         public bool Ready { get; set; }
 
@@ -167,8 +168,6 @@ namespace Rambo.Views.Common
 
         public virtual void Dispose()
         {
-            Ready = false;
-
             foreach (var resource in _loading)
             {
                 resource.Dispose();
