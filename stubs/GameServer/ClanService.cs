@@ -247,6 +247,76 @@ namespace GameServer
                     if (clan == null) return "NotAMember";
                     FinalizeResearch(clan, player, changes);
                     break;
+                case "placeCarrierHero":
+                {
+                    // The member's hero, free as the logic checks it, stands on a hero place of the carrier that the
+                    // member owns (one a member): the clan holds the hero as the member has it, and the member's hero
+                    // is placed there (its mapItemId, with no map id, and its placeTime), as the client reads it.
+                    var heroId = (int)args[0];
+                    if (clan?["map"] == null || clan["heroes"]?[player.UserId] != null) return "UnknownError";
+                    var itemId = (int)clan["map"]["lastItemId"] + 1;
+                    var time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                    try
+                    {
+                        Run(player, changes, logic =>
+                        {
+                            logic.modules.heroes.checkHeroAvailability(heroId);
+                            logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "mapItemId" }), itemId);
+                            logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "placeTime" }), (double)time);
+                        });
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "UnknownError";
+                    }
+                    Change(clan, new JsonArray("heroes", player.UserId), player.State["self"]["heroes"][heroId.ToString()]);
+                    Change(clan, new JsonArray("map", "lastItemId"), itemId);
+                    Change(clan, new JsonArray("map", "items", itemId.ToString()), new JsonObject { ["itemId"] = itemId, ["defId"] = "heroPlace", ["level"] = 0,
+                        ["coords"] = new JsonObject { ["x"] = (int)args[1], ["y"] = (int)args[2] }, ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = time, ["endTime"] = 0 },
+                        ["heroId"] = heroId, ["ownerId"] = player.UserId });
+                    break;
+                }
+                case "removeCarrierHero":
+                {
+                    // A hero place leaves the carrier with its hero, taken off by its owner or the leader: the owner's
+                    // hero is free again, the player's own at once, another member's by the removeHeroFromCarrier service.
+                    var item = clan?["map"]?["items"]?[((int)args[0]).ToString()];
+                    if (item == null || (string)item["defId"] != "heroPlace") return "UnknownError";
+                    var ownerId = (string)item["ownerId"];
+                    var heroId = (int)item["heroId"];
+                    if (ownerId != player.UserId && (string)clan["members"][player.UserId]["role"] != "leader") return "PermissionDenied";
+                    Change(clan, new JsonArray("map", "items", ((int)args[0]).ToString()), null);
+                    Change(clan, new JsonArray("heroes", ownerId), null);
+                    var owner = _player(ownerId);
+                    if (owner != player && owner != null)
+                    {
+                        owner.Services.Add(new JsonObject { ["id"] = _nextServiceId(owner), ["type"] = "removeHeroFromCarrier", ["data"] = new JsonObject { ["heroId"] = heroId } });
+                    }
+                    else if (self["heroes"]?[heroId.ToString()]?["mapItemId"] != null)
+                    {
+                        // (A hero the logic's moveHeroToStorage took off, whose command this is, is free already.)
+                        Run(player, changes, logic =>
+                        {
+                            logic.storage._delete(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "mapItemId" }));
+                            logic.storage._delete(new haxe.root.Array<object>(new object[] { "self", "heroes", heroId.ToString(), "placeTime" }));
+                        });
+                    }
+                    break;
+                }
+                case "useClanWarReward":
+                {
+                    // The war reward's resource goes into the clan's storage, as far as the storage takes it; the
+                    // rest stays unused on the carrier.
+                    var resType = (string)args[0];
+                    var unused = (int?)clan?["unusedReward"]?[resType] ?? 0;
+                    if (unused <= 0) return "UnknownError";
+                    var stored = (int?)clan["resources"]?[resType] ?? 0;
+                    var amount = Math.Min(unused, ((int?)clan["resourceLimits"]?[resType] ?? 0) - stored);
+                    if (amount <= 0) return "ResourcesLimitReached";
+                    Change(clan, new JsonArray("resources", resType), stored + amount);
+                    Change(clan, new JsonArray("unusedReward", resType), unused > amount ? (JsonNode)(unused - amount) : null);
+                    break;
+                }
                 case "tickClanWar":
                 {
                     // A war stage whose end has come gives way to the next; after the last, the war ends
@@ -268,6 +338,7 @@ namespace GameServer
                         var otherPoints = (int?)other?["war"]?["points"] ?? 0;
                         var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
                             ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
+                        if (points > otherPoints) AddWarReward(player, side);
                         Change(side, new JsonArray("war"), null);
                         Change(side, new JsonArray("lastWarResultInfo"), result);
                     }
@@ -428,6 +499,19 @@ namespace GameServer
                 ["stageEndTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Number(Defs(player, "clan", "war", "stages", WarStages[0], "duration")),
                 ["points"] = 0, ["multiplier"] = 1, ["enemyCarrierHealth"] = 10000, ["ownCarrierDestroyed"] = false, ["members"] = members
             });
+        }
+
+        /// <summary>
+        /// A won war's reward, the clan headquarters level's clanWarReward, waits on the clan's carrier (its
+        /// unusedReward, with what is left of earlier ones) for its trucks to be collected.
+        /// </summary>
+        private void AddWarReward(ServerPlayer player, JsonObject clan)
+        {
+            var headquarters = clan["map"]["items"].AsObject().Select(i => i.Value).First(i => (string)i["defId"] == "clanHeadquarters");
+            foreach (var res in Defs(player, "mapItems", "clanHeadquarters", "levels")[(int)headquarters["level"]]["clanWarReward"].AsObject())
+            {
+                Change(clan, new JsonArray("unusedReward", res.Key), ((int?)clan["unusedReward"]?[res.Key] ?? 0) + (int)res.Value);
+            }
         }
 
         private static JsonObject WarInfo(JsonObject clan)
