@@ -999,7 +999,8 @@ namespace rambo
 				
 				case "HQ":
 				{
-					object hqDef = global::rambo.CastTools.as_HeadquartersDef(d);
+					// The gun of a headquarters of any def type (the player's, the clan carrier's).
+					object hqDef = d;
 					
 					mapObjectDef.rangeMin = ( (((int) (global::haxe.lang.Runtime.getField_f(hqDef, "minRange", 1532433099, true)) )));
 					
