@@ -322,6 +322,71 @@ namespace GameServer
                     Change(clan, new JsonArray("war", "members", player.UserId, "warDamage"), ((int?)attacker["warDamage"] ?? 0) + (int)Number(args[5]));
                     break;
                 }
+                case "attackEnemyCarrier":
+                {
+                    // The player attacks the enemy clan's carrier, as an enemy member's base is attacked (a stage
+                    // after the scout one, an attack left, the war squads of the attack; the attack is used): the
+                    // battle is the carrier's map in its location, with the heroes the enemy clan placed on it, as
+                    // the logic converts it, and the carrier's level is the enemy clan's.
+                    var war = clan?["war"];
+                    var stage = (string)war?["stage"];
+                    var member = war?["members"]?[player.UserId];
+                    var enemyClan = Clan((string)war?["enemyClanId"]);
+                    if (member == null || enemyClan?["map"] == null || stage == WarStages[0] || (int)member["attacksLeft"][stage] <= 0) return "UnknownError";
+                    var left = (int)member["attacksLeft"][stage];
+                    var attackIdx = WarStages.TakeWhile(s => s != stage).Sum(s => (int)Defs(player, "clan", "war", "stages", s, "attacks"))
+                        + (int)Defs(player, "clan", "war", "stages", stage, "attacks") - left;
+                    var carrier = new rambo.Context(message => { });
+                    carrier.init(haxe.Json.parse(new JsonObject { ["self"] = self.DeepClone(), ["map"] = enemyClan["map"].DeepClone(),
+                        ["owner"] = new JsonObject { ["heroes"] = enemyClan["heroes"]?.DeepClone() ?? new JsonObject() } }.ToJsonString()), player.Logic.defs.data, new haxe.root.Array<object>());
+                    Run(player, changes, logic =>
+                    {
+                        var mapItems = carrier.storage._get(new haxe.root.Array<object>(new object[] { "map", "items" }));
+                        var squads = logic.storage._get(new haxe.root.Array<object>(new object[] { "self", "clanWarSquads", attackIdx.ToString() }));
+                        var location = (string)enemyClan["clanBaseLocation"];
+                        var defs = rambo.BattleConverter.doConvertDefs(carrier, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun_0(mapItems, carrier), location, squads);
+                        var state = rambo.BattleConverter.doConvertState(carrier, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun(mapItems, carrier), location, squads, true);
+                        var hxBattle = haxe.Json.parse(new JsonObject { ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                            ["clanId"] = (string)enemyClan["id"], ["carrierId"] = (string)enemyClan["map"]["id"], ["level"] = logic.modules.clan.getLevel((int?)enemyClan["exp"] ?? 0),
+                            ["battleReward"] = new JsonObject() }.ToJsonString());
+                        haxe.root.Reflect.setField(hxBattle, "defs", haxe.Serializer.run(defs));
+                        haxe.root.Reflect.setField(hxBattle, "state", haxe.Serializer.run(state));
+                        haxe.root.Reflect.setField(hxBattle, "squads", elravan.core.CopyObject.copyObjectDynamic(squads));
+                        var currentBattle = haxe.Json.parse("{}");
+                        haxe.root.Reflect.setField(currentBattle, "carrier", hxBattle);
+                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "currentBattle" }), currentBattle);
+                    });
+                    Change(clan, new JsonArray("war", "members", player.UserId, "attacksLeft", stage), left - 1);
+                    break;
+                }
+                case "endClanCarrierBattle":
+                {
+                    // The end of the player's battle on the enemy carrier, the battleEnd command's own server command
+                    // (battle, reward, victory, damage, damage dealt / 100, defender hero losses, report, time): the
+                    // carrier's buildings keep the health the battle left them (the damage, by item id, in
+                    // ten-thousandths, the health a next battle starts from), and its own item's is the enemy
+                    // carrier's health in the war; the health lost is worth its war points (clan.war.carrierWarPoints,
+                    // by percent) to the attacker and the clan, as the war panel counts what is left to win, and the
+                    // attacker's war damage grows by the damage dealt. A carrier with no health left is destroyed.
+                    var war = clan?["war"];
+                    var enemyClan = Clan((string)war?["enemyClanId"]);
+                    if (enemyClan?["war"] == null) return "UnknownError";
+                    var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                    foreach (var item in args[3].AsObject())
+                    {
+                        Change(enemyClan, new JsonArray("map", "items", item.Key, "damageState"), new JsonObject { ["startTime"] = now, ["endTime"] = now, ["startPercent"] = (int)item.Value });
+                    }
+                    var health = (int)war["enemyCarrierHealth"];
+                    var left = (int?)args[3][CarrierItem] ?? health;
+                    var points = player.Logic.modules.battle.calcPointsForCarrierDamage(health / 100, left / 100);
+                    var attacker = war["members"][player.UserId];
+                    Change(clan, new JsonArray("war", "enemyCarrierHealth"), left);
+                    Change(clan, new JsonArray("war", "points"), (int)war["points"] + points);
+                    Change(clan, new JsonArray("war", "members", player.UserId, "points"), ((int?)attacker["points"] ?? 0) + points);
+                    Change(clan, new JsonArray("war", "members", player.UserId, "warDamage"), ((int?)attacker["warDamage"] ?? 0) + (int)Number(args[4]));
+                    if (left == 0) Change(enemyClan, new JsonArray("war", "ownCarrierDestroyed"), true);
+                    break;
+                }
                 case "applyLastWarResult":
                 {
                     // The player learns the end of the clan's last war: its report comes among the player's battle reports.
@@ -423,6 +488,9 @@ namespace GameServer
             return new JsonObject { ["name"] = (string)clan?["name"], ["logo"] = (int?)clan?["logo"] ?? 0, ["warPoint"] = (int?)clan?["war"]?["points"] ?? 0,
                 ["attackUsed"] = 0, ["winRate"] = 0, ["carrierDamage"] = 0 };
         }
+
+        /// <summary>The carrier's own item on its map, whose health is the carrier's (the client's MapPosition.ClanShip).</summary>
+        private const string CarrierItem = "1";
 
         /// <summary>
         /// Brings the end of the current stage of the clan's war to now (a test's own call); the clan's

@@ -96,6 +96,24 @@ namespace Rambo.Tests.Clans
             game.RunUntil(() => game.Logic.Clan.war != null);
         }
 
+        /// <summary>
+        /// The current attack's war squad from a war preview's add squad button: its hero picked from the hero
+        /// screen's list, its units (riflemen) trained in the unit select dialog.
+        /// </summary>
+        public static void SetWarSquad(StartedGame game, Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview preview)
+        {
+            GuiSteps.Get<UnityEngine.UI.Button>(preview, "_addSquadButton").onClick.Invoke();
+            var dialog = game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanWarUnitsDialog>();
+            GuiSteps.Get<System.Collections.Generic.List<Rambo.Gui.Controllers.ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
+            game.RunFrames(2);
+            var heroes = GuiSteps.Get<Rambo.Gui.Carousel<Rambo.Gui.Data.ScreenHeroSelectEntry>>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenHeroSelect>(), "_carousel").Items;
+            ((Rambo.Gui.Controllers.Elements.HeroSelectItem)System.Linq.Enumerable.Single(heroes, i => i.Data is Rambo.Gui.Data.ScreenHeroSelectEntry.Hero)).OnClick();
+            dialog = game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanWarUnitsDialog>();
+            GuiSteps.Get<System.Collections.Generic.List<Rambo.Gui.Controllers.ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
+            var units = game.GuiManager.TryGet<Rambo.Gui.Controllers.UnitSelectDialog>().GetComponentsInChildren<Rambo.Gui.Controllers.UnitSelectItem>(true);
+            System.Array.Find(units, u => GuiSteps.Get<string>(u, "_unitDefId") == "rifleman").Train();
+        }
+
         /// <summary>The carrier screen's matchmaking panel.</summary>
         public static Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel Matchmaking(StartedGame game)
         {

@@ -66,21 +66,10 @@ namespace Rambo.Tests.Clans
                 Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
                 var preview = game.GuiManager.TryGet<ScreenClanPreview>();
-                GuiSteps.Get<Button>(preview, "_addSquadButton").onClick.Invoke();
-                // The squad's hero is picked from the hero screen's list.
-                var dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
-                GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].HeroChangeClick();
-                game.RunFrames(2);
-                var heroes = GuiSteps.Get<Rambo.Gui.Carousel<Rambo.Gui.Data.ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items;
-                ((HeroSelectItem)heroes.Single(i => i.Data is Rambo.Gui.Data.ScreenHeroSelectEntry.Hero)).OnClick();
-                Assert.Equal(7, game.Logic.Data.self.clanWarSquads[2][2].heroId);
-
-                // The squad's units are picked in the unit select dialog.
-                dialog = game.GuiManager.TryGet<ClanWarUnitsDialog>();
+                // The squad's hero is picked from the hero screen's list, its units trained in the unit select dialog.
                 var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
-                GuiSteps.Get<List<ClanWarUnitsDialogSquadElement>>(dialog, "_squadElements")[0].UnitChangeClick();
-                var units = game.GuiManager.TryGet<UnitSelectDialog>().GetComponentsInChildren<UnitSelectItem>(true);
-                System.Array.Find(units, u => GuiSteps.Get<string>(u, "_unitDefId") == "rifleman").Train();
+                ClanSteps.SetWarSquad(game, preview);
+                Assert.Equal(7, game.Logic.Data.self.clanWarSquads[2][2].heroId);
                 Assert.Equal("rifleman", game.Logic.Data.self.clanWarSquads[2][2].units.defId);
                 Assert.True(game.DataCenter.PlayerModel.GetResource("bucks") < bucks);
                 game.Sync();
@@ -103,6 +92,50 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(window, "_clanName1").text);
                 Assert.Equal("100", GuiSteps.Get<Text>(window, "_clanScore1").text);
                 Assert.Null(game.Logic.Clan.war);
+            }
+        }
+
+        [Fact]
+        public void TheEnemyCarrierAttackedFromItsPreviewCountsItsDamageInTheWarsPoints()
+        {
+            ClanSteps.EnemyClanSearching(_server);
+            using (var game = ModelsGame.Start(_server, state =>
+            {
+                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
+                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
+                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
+            }))
+            {
+                ClanSteps.StartWar(game);
+                // The scout stage ends: in the first period the enemy carrier can be attacked.
+                _server.Host.EndClanWarStage(game.Logic.Clan.id);
+                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war.stage == "firstPeriod");
+
+                // The enemy carrier's preview: the carrier's clan war button, the enemy carrier on the clan map and
+                // its popup's button; the war squad is set from the preview's add squad button.
+                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+                ViewSteps.Tap(Object.FindObjectsOfType<ClanHeavyShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
+                game.RunFrames(2);
+                Object.FindObjectOfType<HeavyShipGlobalItemPopup>().OnPreviewClicked();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null && !GameStateManager.GameState.IsLoading);
+                var preview = game.GuiManager.TryGet<ScreenClanPreview>();
+                ClanSteps.SetWarSquad(game, preview);
+                game.Sync();
+
+                // The preview's attack button: the battle on the enemy carrier, the war squad deployed, fought to its end.
+                GuiSteps.Get<Button>(preview, "_attackButton").onClick.Invoke();
+                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
+                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
+                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                // The carrier's headquarters destroyed: its whole health is worth 10 points a percent (clan.war.carrierWarPoints
+                // in defs.json), shown in the end dialog and in the war panel of the clan map the player is back on.
+                Assert.Equal(0, rambo.battle.State.instance.getResult().damage.@get(1));
+                Assert.Equal("1 000", GuiSteps.Get<Text>(Object.FindObjectOfType<BattleEndDialog>(), "_clanWarPointsEarned").text);
+                ViewSteps.CloseEndDialog(game);
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap && game.GuiManager.TryGet<ScreenWar>() != null
+                    && GuiSteps.Get<ClanWarPanel>(game.GuiManager.TryGet<ScreenWar>(), "_warPanel") != null);
+                Assert.Equal("1000", GuiSteps.Get<Text>(GuiSteps.Get<ClanWarPanel>(game.GuiManager.TryGet<ScreenWar>(), "_warPanel"), "_ownWarPoints").text);
             }
         }
 
