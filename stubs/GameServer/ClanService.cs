@@ -325,7 +325,8 @@ namespace GameServer
                     if (war == null || Number(war["stageEndTime"]) > DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()) break;
                     var enemyClan = Clan((string)war["enemyClanId"]);
                     var next = WarStages.IndexOf((string)war["stage"]) + 1;
-                    foreach (var side in new[] { clan, enemyClan }.Where(c => c?["war"] != null))
+                    var sides = new[] { clan, enemyClan }.Where(c => c?["war"] != null).ToList();
+                    foreach (var side in sides)
                     {
                         if (next < WarStages.Count)
                         {
@@ -339,8 +340,12 @@ namespace GameServer
                         var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
                             ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
                         if (points > otherPoints) AddWarReward(player, side);
-                        Change(side, new JsonArray("war"), null);
                         Change(side, new JsonArray("lastWarResultInfo"), result);
+                    }
+                    // The wars end once both sides' results are made, each against the other's points.
+                    for (int i = 0; next == WarStages.Count && i < sides.Count; i++)
+                    {
+                        Change(sides[i], new JsonArray("war"), null);
                     }
                     break;
                 }
