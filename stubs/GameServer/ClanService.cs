@@ -339,7 +339,7 @@ namespace GameServer
                         var otherPoints = (int?)other?["war"]?["points"] ?? 0;
                         var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
                             ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
-                        if (points > otherPoints) AddWarReward(player, side);
+                        if (points > otherPoints) result["clanReward"] = AddWarReward(player, side);
                         Change(side, new JsonArray("lastWarResultInfo"), result);
                     }
                     // The wars end once both sides' results are made, each against the other's points.
@@ -491,7 +491,7 @@ namespace GameServer
                             ["viewed"] = false, ["canRevenge"] = false, ["aggressorId"] = player.UserId, ["aggressorName"] = player.Name, ["aggressorLevel"] = 0,
                             ["aggressorRating"] = 0, ["aggressorMapId"] = "", ["targetLevel"] = 0, ["targetMapId"] = "", ["targetType"] = "clan",
                             ["clanWarInfo1"] = result["clanWarInfo1"].DeepClone(), ["clanWarInfo2"] = result["clanWarInfo2"].DeepClone(),
-                            ["achieveResources"] = result["reward"].DeepClone(), ["clanAchieveResources"] = new JsonObject(), ["squads"] = new JsonArray()
+                            ["achieveResources"] = result["reward"].DeepClone(), ["clanAchieveResources"] = result["clanReward"]?.DeepClone() ?? new JsonObject(), ["squads"] = new JsonArray()
                         }.ToJsonString()));
                     });
                     break;
@@ -573,15 +573,17 @@ namespace GameServer
 
         /// <summary>
         /// A won war's reward, the clan headquarters level's clanWarReward, waits on the clan's carrier (its
-        /// unusedReward, with what is left of earlier ones) for its trucks to be collected.
+        /// unusedReward, with what is left of earlier ones) for its trucks to be collected; the war's report shows it.
         /// </summary>
-        private void AddWarReward(ServerPlayer player, JsonObject clan)
+        private JsonNode AddWarReward(ServerPlayer player, JsonObject clan)
         {
             var headquarters = clan["map"]["items"].AsObject().Select(i => i.Value).First(i => (string)i["defId"] == "clanHeadquarters");
-            foreach (var res in Defs(player, "mapItems", "clanHeadquarters", "levels")[(int)headquarters["level"]]["clanWarReward"].AsObject())
+            var reward = Defs(player, "mapItems", "clanHeadquarters", "levels")[(int)headquarters["level"]]["clanWarReward"];
+            foreach (var res in reward.AsObject())
             {
                 Change(clan, new JsonArray("unusedReward", res.Key), ((int?)clan["unusedReward"]?[res.Key] ?? 0) + (int)res.Value);
             }
+            return reward.DeepClone();
         }
 
         private static JsonObject WarInfo(JsonObject clan)

@@ -84,13 +84,14 @@ namespace Rambo.Tests.Clans
                 game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
 
                 // The war's last stage ends: the clan's result comes, and its report opens the war's end window, with
-                // the points of the win (the member's first win points, clan.war.winPoints in defs.json).
+                // the points of the win (the member's first win points, clan.war.winPoints in defs.json) and the clan's reward.
                 _server.Host.EndClanWarStage(game.Logic.Clan.id);
                 ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null);
                 game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
                 var window = game.GuiManager.TryGet<ClanWarEndWindow>();
                 Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(window, "_clanName1").text);
                 Assert.Equal("100", GuiSteps.Get<Text>(window, "_clanScore1").text);
+                Assert.False(GuiSteps.Get<Text>(window, "_clanNoRewards").gameObject.activeSelf);
                 Assert.Null(game.Logic.Clan.war);
             }
         }
