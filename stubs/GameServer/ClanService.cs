@@ -169,6 +169,142 @@ namespace GameServer
                     Change(clan, new JsonArray("map"), map);
                     break;
                 }
+                case "buyCarrierMapItem":
+                case "buyCarrierMapItemInSlot":
+                {
+                    // The clan's bank pays the item's buildCost; the item is building for its buildDuration.
+                    var defId = (string)args[0];
+                    var slotId = name == "buyCarrierMapItemInSlot" ? (string)args[1] : null;
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => map.createItem(now, defId, slotId == null ? (int)args[1] : 0, slotId == null ? (int)args[2] : 0,
+                        logic.defs._get(new haxe.root.Array(new object[] { "mapItems", defId, "buildCost" })), false, ClanSpend(clan, logic), Restrictions(logic), 0, slotId));
+                    if (error != null) return error;
+                    break;
+                }
+                case "upgradeCarrierMapItem":
+                {
+                    // The clan's bank pays the level's upgrade cost; the item is upgrading for its duration.
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => map.setUpgradeState(now, (int)args[0], (bool)args[1], false, ClanSpend(clan, logic),
+                        ClanMapStorage.Function(a => null), Restrictions(logic)));
+                    if (error != null) return error;
+                    break;
+                }
+                case "finishCarrierMapItemBuilding":
+                case "finishCarrierMapItemUpgrade":
+                {
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => FinishCarrierState(player, clan, map, (int)args[0],
+                        name == "finishCarrierMapItemBuilding" ? "building" : "upgrade", now));
+                    if (error != null) return error;
+                    break;
+                }
+                case "abortCarrierMapItemBuilding":
+                {
+                    // The item goes, and half of its buildCost is back in the clan's bank.
+                    var item = clan?["map"]?["items"]?[args[0].ToString()];
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => map.abortCreateItem(now, (int)args[0]));
+                    if (error != null) return error;
+                    var refund = JsonNode.Parse(haxe.Json.stringify(rambo.ResourceTools.mul(player.Logic.defs._get(new haxe.root.Array(new object[] { "mapItems", (string)item["defId"], "buildCost" })), 0.5), null, null)).AsObject();
+                    foreach (var res in refund)
+                    {
+                        Change(clan, new JsonArray("resources", res.Key), ((int?)clan["resources"]?[res.Key] ?? 0) + (int)Number(res.Value));
+                    }
+                    break;
+                }
+                case "speedupClanMapItemState":
+                {
+                    // The player pays "real" for the time taken off a building or an upgrade, priced on its whole
+                    // duration as the client shows it; at its end it is done. The clan's speed-up log keeps it.
+                    var item = clan?["map"]?["items"]?[args[0].ToString()];
+                    var stateId = (string)item?["state"]?["stateId"];
+                    if (stateId != "building" && stateId != "upgrade") return "UnknownError";
+                    var defId = (string)item["defId"];
+                    var speedup = Number(args[1]);
+                    var duration = stateId == "building" ? Number(Defs(player, "mapItems", defId)["buildDuration"])
+                        : Number(Defs(player, "mapItems", defId)["levels"][(int)item["level"]]["upgrade"]["duration"]);
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) =>
+                    {
+                        try
+                        {
+                            logic.modules.player.spendResources(new rambo.Queries(logic).getSpeedUpCost(speedup, duration),
+                                stateId == "building" ? rambo.ResourceChangeReason.MapItemBuildSpeedup(defId) : rambo.ResourceChangeReason.MapItemUpgradeSpeedup(defId), false);
+                        }
+                        catch (haxe.lang.HaxeException)
+                        {
+                            throw haxe.lang.HaxeException.wrap("NotEnoughResources");
+                        }
+                        map._set(new haxe.root.Array(new object[] { "items", args[0].ToString(), "state", "endTime" }), Number(item["state"]["endTime"]) - speedup);
+                        if (Number(item["state"]["endTime"]) <= now)
+                        {
+                            FinishCarrierState(player, clan, map, (int)args[0], stateId, now);
+                        }
+                    });
+                    if (error != null) return error;
+                    SpeedupLog(clan, player, stateId == "building" ? "MapItemBuilding" : "MapItemUpgrade", defId, speedup);
+                    break;
+                }
+                case "moveCarrierMapItem":
+                {
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => logic.modules.map.moveItem(map, (int)args[0], (int)args[1], (int)args[2]));
+                    if (error != null) return error;
+                    break;
+                }
+                case "swapCarrierMapItems":
+                {
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => logic.modules.map.swapItems(map, (int)args[0], (int)args[1], (int)args[2], (int)args[3], (int)args[4], (int)args[5]));
+                    if (error != null) return error;
+                    break;
+                }
+                case "collectFactoryResources":
+                {
+                    // The carrier's idle factories make their level's rate of ammo an hour, paid out for each whole
+                    // clan.factoryTickTimeout since the last collection (the first one starts the count).
+                    if (clan == null) return "NotAMember";
+                    var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                    if (clan["lastFactoryTime"] == null)
+                    {
+                        Change(clan, new JsonArray("lastFactoryTime"), now);
+                        break;
+                    }
+                    var tick = Number(Defs(player, "clan", "factoryTickTimeout"));
+                    var ticks = Math.Floor((now - Number(clan["lastFactoryTime"])) / tick);
+                    if (ticks < 1) break;
+                    var factories = (clan["map"]?["items"] as JsonObject ?? new JsonObject()).Select(i => i.Value)
+                        .Where(i => (string)Defs(player, "mapItems", (string)i["defId"])["type"] == "clanFactory" && (string)i["state"]["stateId"] == "idle");
+                    AddAmmo(clan, factories.Sum(i => (int)(FactoryRate(player, i) * ticks * tick / 3600000)));
+                    Change(clan, new JsonArray("lastFactoryTime"), Number(clan["lastFactoryTime"]) + ticks * tick);
+                    break;
+                }
+                case "speedUpFactory":
+                {
+                    // The player pays "real" for clan.factorySpeedUpCounts[idx] ticks of the factory's work (times its
+                    // level's speedUpCostMultiplier), and the clan has their ammo at once.
+                    var item = clan?["map"]?["items"]?[args[0].ToString()];
+                    if (item == null) return "UnknownError";
+                    var time = Number(Defs(player, "clan", "factorySpeedUpCounts")[(int)args[1]]) * Number(Defs(player, "clan", "factoryTickTimeout"));
+                    var multiplier = Number(Defs(player, "mapItems", (string)item["defId"])["levels"][(int)item["level"]]["speedUpCostMultiplier"]);
+                    try
+                    {
+                        Run(player, changes, logic => logic.modules.player.spendResources(haxe.root._DynamicObject.DynamicObject_Impl_.make("real",
+                            (int)(haxe.lang.Runtime.toInt(haxe.root.Reflect.field(new rambo.Queries(logic).getSpeedUpCost(time, time), "real")) * multiplier)), rambo.ResourceChangeReason.ClanFactorySpeedup, false));
+                    }
+                    catch (haxe.lang.HaxeException)
+                    {
+                        return "NotEnoughResources";
+                    }
+                    AddAmmo(clan, (int)(FactoryRate(player, item) * time / 3600000));
+                    SpeedupLog(clan, player, "Produce", (string)item["defId"], time);
+                    break;
+                }
+                case "tryToCleanDonateLogs":
+                case "tryToCleanSpeedupLogs":
+                {
+                    // The logs up to the time given (the week's start) are dropped.
+                    var key = name == "tryToCleanDonateLogs" ? "donateLogs" : "speedupLogs";
+                    var logs = clan?[key] as JsonArray;
+                    if (logs == null) break;
+                    var kept = new JsonArray(logs.Where(log => Number(log["time"]) > Number(args[0])).Select(log => log.DeepClone()).ToArray());
+                    if (kept.Count < logs.Count) Change(clan, new JsonArray(key), kept);
+                    break;
+                }
                 case "startClanMatchmaking":
                     // The clan looks for an enemy for clan.war.findEnemyDuration.
                     if (clan == null) return "NotAMember";
@@ -396,6 +532,108 @@ namespace GameServer
 
         private static readonly List<string> WarStages = new List<string> { "scout", "firstPeriod", "secondPeriod" };
 
+        /// <summary>
+        /// Runs a change of the clan's carrier on the shared logic's map rules (the carrier is the
+        /// clan's, not the player's map), the player's logic paying what the player pays; the carrier's
+        /// writes reach every member. Returns the error code when the rules refuse it.
+        /// </summary>
+        private string CarrierMap(ServerPlayer player, JsonObject clan, JsonArray changes, Action<rambo.Context, ClanMapStorage, double> action)
+        {
+            if (clan?["map"] == null) return "NotAMember";
+            try
+            {
+                Run(player, changes, logic =>
+                {
+                    logic.validateStorageModification = false;
+                    try
+                    {
+                        action(logic, new ClanMapStorage(logic, clan["map"], (path, value) => Change(clan, path, value)), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                    }
+                    finally
+                    {
+                        logic.validateStorageModification = true;
+                    }
+                });
+            }
+            catch (haxe.lang.HaxeException e)
+            {
+                return e.Message == "NotEnoughResources" ? e.Message : "UnknownError";
+            }
+            return null;
+        }
+
+        /// <summary>The map rules' payment on the carrier: the clan's bank pays; an instant one is the player's "real".</summary>
+        private haxe.lang.Function ClanSpend(JsonObject clan, rambo.Context logic)
+        {
+            return ClanMapStorage.Function(args =>
+            {
+                if (haxe.lang.Runtime.toBool(args.__get(3)))
+                {
+                    logic.modules.map.spendCost(args.__get(0), (rambo.ResourceChangeReason)args.__get(1), haxe.lang.Runtime.toInt(args.__get(2)), true, haxe.lang.Runtime.toBool(args.__get(4)));
+                    return null;
+                }
+                var cost = JsonNode.Parse(haxe.Json.stringify(args.__get(0), null, null)).AsObject();
+                if (cost.Any(res => ((int?)clan["resources"]?[res.Key] ?? 0) < Number(res.Value))) throw haxe.lang.HaxeException.wrap("NotEnoughResources");
+                foreach (var res in cost)
+                {
+                    Change(clan, new JsonArray("resources", res.Key), (int)clan["resources"][res.Key] - (int)Number(res.Value));
+                }
+                return null;
+            });
+        }
+
+        private static haxe.lang.Function Restrictions(rambo.Context logic)
+        {
+            return new haxe.lang.Closure(logic.modules.restrictions, "ensureRestrictionsMet", 607808855);
+        }
+
+        /// <summary>
+        /// A building or an upgrade of the carrier whose end has come is done: the item is idle, an
+        /// upgraded one a level higher; the clan headquarters' new level sets the bank's limits.
+        /// </summary>
+        private void FinishCarrierState(ServerPlayer player, JsonObject clan, ClanMapStorage map, int itemId, string stateId, double now)
+        {
+            var item = map._get(new haxe.root.Array(new object[] { "items", itemId.ToString() }));
+            var state = haxe.root.Reflect.field(item, "state");
+            if (haxe.lang.Runtime.toString(haxe.root.Reflect.field(state, "stateId")) != stateId) throw haxe.lang.HaxeException.wrap("not in " + stateId + " state");
+            var endTime = haxe.lang.Runtime.toDouble(haxe.root.Reflect.field(state, "endTime"));
+            if (endTime > now) throw haxe.lang.HaxeException.wrap("wrong time to finish");
+            if (stateId == "building")
+            {
+                map.setMapItemState(item, new haxe.lang.DynamicObject(new int[] { 912399436 }, new object[] { "idle" }, new int[] { 99632527, 790726024 }, new double[] { endTime, 0 }));
+                return;
+            }
+            map.completeUpgradeItem(endTime, item);
+            var def = Defs(player, "mapItems", haxe.lang.Runtime.toString(haxe.root.Reflect.field(item, "defId")));
+            if ((string)def["type"] == "clanHeadquarters")
+            {
+                Change(clan, new JsonArray("resourceLimits"), def["levels"][haxe.lang.Runtime.toInt(haxe.root.Reflect.field(item, "level"))]["capacity"]);
+            }
+        }
+
+        /// <summary>A factory's ammo an hour: its level's rate, and the player's perks' share on top (as the client shows it).</summary>
+        private static int FactoryRate(ServerPlayer player, JsonNode item)
+        {
+            var rate = (int)Defs(player, "mapItems", (string)item["defId"])["levels"][(int)item["level"]]["rate"]["ammo"];
+            return rate + (int)(rate * new rambo.Queries(player.Logic).getPerksValue("BuildingProduce", "ammo"));
+        }
+
+        /// <summary>Ammo for the clan's bank, up to its limit.</summary>
+        private void AddAmmo(JsonObject clan, int amount)
+        {
+            var ammo = (int?)clan["resources"]?["ammo"] ?? 0;
+            var total = Math.Min(ammo + amount, Math.Max(ammo, (int?)clan["resourceLimits"]?["ammo"] ?? 0));
+            if (total != ammo) Change(clan, new JsonArray("resources", "ammo"), total);
+        }
+
+        /// <summary>The clan's speed-up log keeps a member's speed-up: its type, what was sped up and by how long.</summary>
+        private void SpeedupLog(JsonObject clan, ServerPlayer player, string type, string target, double amount)
+        {
+            var logs = clan["speedupLogs"] as JsonArray ?? new JsonArray();
+            logs.Add(new JsonObject { ["userId"] = player.UserId, ["type"] = type, ["time"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), ["target"] = target, ["amount"] = amount });
+            Change(clan, new JsonArray("speedupLogs"), logs.DeepClone());
+        }
+
         /// <summary>The clan's war against the enemy: each member has the attacks of each stage (clan.war.stages).</summary>
         private void StartWar(ServerPlayer player, JsonObject clan, JsonObject enemy, int warId)
         {
@@ -435,6 +673,17 @@ namespace GameServer
             {
                 Change(clan, new JsonArray("war", "stageEndTime"), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
             }
+        }
+
+        /// <summary>
+        /// Brings the clan factory's last collection a tick (clan.factoryTickTimeout) earlier, as if the
+        /// tick had passed (a test's own call); the clan's members learn it with their next reply.
+        /// </summary>
+        public void PassFactoryTick(string clanId)
+        {
+            var clan = Clan(clanId);
+            var player = _player((string)clan["members"].AsObject().First().Key);
+            Change(clan, new JsonArray("lastFactoryTime"), Number(clan["lastFactoryTime"]) - Number(Defs(player, "clan", "factoryTickTimeout")));
         }
 
         /// <summary>The clan's war is declared and called off by its leader and officers.</summary>
