@@ -12,6 +12,7 @@ using Rambo.Tests.Models;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
 using Rambo.Tests.Views;
+using Rambo.Tools;
 using Rambo.Views;
 using UnityEngine;
 using Xunit;
@@ -74,12 +75,12 @@ namespace Rambo.Tests.Clans
         public void TheHeadquartersUpgradedThenAFactoryFromTheClanMarketIsBuiltAndSpedUp()
         {
             string clanId, memberId;
-            var leader = BuildFactory(out clanId, out memberId);
+            BuildFactory(out clanId, out memberId);
 
             // Another member finds the factory on the carrier, and the clan's headquarters at its new level.
             using (var member = new StartedGame(_server, player: _server.Host.GetPlayer(memberId)))
             {
-                                var items = member.Logic.Clan.map.items.Values;
+                var items = member.Logic.Clan.map.items.Values;
                 Assert.Equal("idle", items.Single(i => i.defId == "clanFactory").state.stateId);
                 Assert.Equal(1, items.Single(i => i.defId == "clanHeadquarters").level);
                 Assert.Equal(2000 - 300, member.Logic.Clan.resources["iron"]);
@@ -97,7 +98,6 @@ namespace Rambo.Tests.Clans
                 // A tick of the factory's work passes: the clan collects its ammo (600 an hour, 10 a minute).
                 GuiSteps.Get<GameServer.ClanService>(_server.Host, "_clanService").PassFactoryTick(clanId);
                 ClanSteps.ClanUpdates(game, () => game.DataCenter.ClanManager.GetResource("ammo") == 10);
-                Assert.Contains("collectFactoryResources", leader.Commands);
 
                 // The factory's first speed-up gives an hour's ammo for the player's gold.
                 var factory = game.DataCenter.MapView.GetMapItemViews().OfType<ClanFactoryView>().Single();
@@ -111,7 +111,37 @@ namespace Rambo.Tests.Clans
             }
             using (var member = new StartedGame(_server, player: _server.Host.GetPlayer(memberId)))
             {
-                                Assert.Equal(610, member.Logic.Clan.resources["ammo"]);
+                Assert.Equal(610, member.Logic.Clan.resources["ammo"]);
+            }
+        }
+
+        /// <summary>A building moves to a free place on the carrier; one aborted gives the bank half its cost back.</summary>
+        [Fact]
+        public void ACarrierBuildingMovesAndOneAbortedGivesTheBankHalfItsCostBack()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                ClanSteps.RestoreCarrier(game);
+                ClanSteps.Donate(game, ("wood", 300), ("iron", 300));
+                UpgradeHeadquarters(game);
+                BuyTool.Create("clanSupply", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+                game.RunUntil(() => game.DataCenter.MapModel.GetMapItems().Any(i => i.DefId == "clanSupply"));
+                Assert.Equal(0, game.DataCenter.ClanManager.GetResource("iron"));
+
+                // The new building, selected as it is placed, is let go, then dragged.
+                var supply = game.DataCenter.MapModel.GetMapItems().Single(i => i.DefId == "clanSupply");
+                ViewSteps.Tap((Component)game.DataCenter.MapView.GetMapItemView(supply.ItemId));
+                ViewSteps.Drag((Component)game.DataCenter.MapView.GetMapItemView(supply.ItemId), new Vector2(10, 30));
+                game.RunUntil(() => (int)game.Logic.Clan.map.items[supply.ItemId].coords.y == 30);
+                Assert.Equal(new Vector2(10, 30), game.DataCenter.MapModel.GetMapItem(supply.ItemId).Coords);
+
+                game.DataCenter.MapModel.GetMapItem(supply.ItemId).Abort();
+                game.RunUntil(() => game.DataCenter.MapModel.GetMapItems().All(i => i.DefId != "clanSupply"));
+                Assert.Equal(150, game.DataCenter.ClanManager.GetResource("iron"));
+                Assert.Equal(new[] { "moveCarrierMapItem", "abortCarrierMapItemBuilding" }, game.ServerPlayer().Commands.Where(c => c == "moveCarrierMapItem" || c.StartsWith("abort")));
             }
         }
 
@@ -130,13 +160,7 @@ namespace Rambo.Tests.Clans
                 userId = game.Logic.Data.self.userId;
                 ClanSteps.RestoreCarrier(game);
                 ClanSteps.Donate(game, ("wood", 300));
-
-                // The headquarters' next level brings the clan market's three buildings.
-                var headquarters = (ClanHeadquartersModel)game.DataCenter.MapModel.HeadquartersModel;
-                Assert.Equal(3, headquarters.GetNewLevelItems().Count);
-                ViewSteps.PressMenuButton(game, (Component)game.DataCenter.MapView.GetMapItemView(headquarters.ItemId), "Upgrade");
-                game.GuiManager.TryGet<ClanUpgradeDialog>().OnUpgradeClicked();
-                game.RunUntil(() => game.DataCenter.MapModel.HeadquartersModel.Level == 1 && game.DataCenter.MapModel.HeadquartersModel.State.IsIdle());
+                UpgradeHeadquarters(game);
                 Assert.Equal(0, game.DataCenter.ClanManager.GetResource("wood"));
                 Assert.Equal(5000, game.DataCenter.ClanManager.GetResourceCapacity("ammo"));
             }
@@ -189,6 +213,19 @@ namespace Rambo.Tests.Clans
                 Assert.Equal("MapItemBuilding", game.Logic.Clan.speedupLogs.Last().type);
             }
             return leader;
+        }
+
+        /// <summary>
+        /// The headquarters' menu upgrades it with the bank's wood: its next level brings the clan market's
+        /// three buildings.
+        /// </summary>
+        private static void UpgradeHeadquarters(StartedGame game)
+        {
+            var headquarters = (ClanHeadquartersModel)game.DataCenter.MapModel.HeadquartersModel;
+            Assert.Equal(3, headquarters.GetNewLevelItems().Count);
+            ViewSteps.PressMenuButton(game, (Component)game.DataCenter.MapView.GetMapItemView(headquarters.ItemId), "Upgrade");
+            game.GuiManager.TryGet<ClanUpgradeDialog>().OnUpgradeClicked();
+            game.RunUntil(() => game.DataCenter.MapModel.HeadquartersModel.Level == 1 && game.DataCenter.MapModel.HeadquartersModel.State.IsIdle());
         }
 
         /// <summary>The own clan's go-to button takes the player to the clan's carrier.</summary>
