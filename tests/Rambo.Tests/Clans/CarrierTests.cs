@@ -194,6 +194,7 @@ namespace Rambo.Tests.Clans
                 GuiSteps.Tab(market, 2);
                 Assert.Equal("clanSupply", Assert.Single(elements.OfType<MarketItemElement>()).DefId);
                 GuiSteps.Tab(market, 0);
+                Assert.DoesNotContain("market type not found", Elravan.Log.Logger.Instance.GetCurSessionLog());
                 var factory = Assert.Single(elements.OfType<MarketItemElement>());
                 Assert.Equal("Clan factory", GuiSteps.Get<UnityEngine.UI.Text>(factory, "_name").text);
                 GuiSteps.Get<UnityEngine.UI.Button>(factory, "_button").onClick.Invoke();
