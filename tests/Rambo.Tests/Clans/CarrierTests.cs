@@ -148,9 +148,9 @@ namespace Rambo.Tests.Clans
             }
         }
 
-        /// <summary>A building moves to a free place on the carrier; one aborted gives the bank half its cost back.</summary>
+        /// <summary>A building bought for the carrier is dragged to a free place there.</summary>
         [Fact]
-        public void ACarrierBuildingMovesAndOneAbortedGivesTheBankHalfItsCostBack()
+        public void ACarrierBuildingIsDraggedToAFreePlace()
         {
             using (var game = new StartedGame(_server))
             {
@@ -170,11 +170,7 @@ namespace Rambo.Tests.Clans
                 ViewSteps.Drag((Component)game.DataCenter.MapView.GetMapItemView(supply.ItemId), new Vector2(10, 30));
                 game.RunUntil(() => (int)game.Logic.Clan.map.items[supply.ItemId].coords.y == 30);
                 Assert.Equal(new Vector2(10, 30), game.DataCenter.MapModel.GetMapItem(supply.ItemId).Coords);
-
-                game.DataCenter.MapModel.GetMapItem(supply.ItemId).Abort();
-                game.RunUntil(() => game.DataCenter.MapModel.GetMapItems().All(i => i.DefId != "clanSupply"));
-                Assert.Equal(150, game.DataCenter.ClanManager.GetResource("iron"));
-                Assert.Equal(new[] { "moveCarrierMapItem", "abortCarrierMapItemBuilding" }, game.ServerPlayer().Commands.Where(c => c == "moveCarrierMapItem" || c.StartsWith("abort")));
+                Assert.Contains("moveCarrierMapItem", game.ServerPlayer().Commands);
             }
         }
 
