@@ -76,6 +76,7 @@ namespace Rambo.Tests.Gui
                 PremiumItem(market, "iron").OnInfo();
                 var info = game.GuiManager.TryGet<ChestInfoDialog>();
                 Assert.Equal("IRON CHEST", GuiSteps.Get<Text>(info, "_title").text);
+                Assert.Equal("A sturdy iron chest of consumables for your heroes.", GuiSteps.Get<Text>(info, "_description").text);
                 var one = GuiSteps.Get<PriceButton>(info, "_oneButton");
                 var pack = GuiSteps.Get<PriceButton>(info, "_multipleButton");
                 Assert.Equal(new[] { "× 1", "20" }, new[] { GuiSteps.Get<Text>(one, "_descText").text, GuiSteps.Get<Text>(one, "_priceText").text });
