@@ -277,7 +277,8 @@ namespace GameServer
                         break;
                     }
                     var tick = Number(Defs(player, "clan", "factoryTickTimeout"));
-                    var ticks = Math.Floor((now - Number(clan["lastFactoryTime"])) / tick);
+                    // The client asks at its own clock's tick, which may run a little ahead of the server's: a second's leeway.
+                    var ticks = Math.Floor((now + 1000 - Number(clan["lastFactoryTime"])) / tick);
                     if (ticks < 1) break;
                     var factories = (clan["map"]?["items"] as JsonObject ?? new JsonObject()).Select(i => i.Value)
                         .Where(i => (string)Defs(player, "mapItems", (string)i["defId"])["type"] == "clanFactory" && (string)i["state"]["stateId"] == "idle");
