@@ -499,22 +499,11 @@ namespace GameServer
                     var left = (int)member["attacksLeft"][stage];
                     var attackIdx = WarStages.TakeWhile(s => s != stage).Sum(s => (int)Defs(player, "clan", "war", "stages", s, "attacks"))
                         + (int)Defs(player, "clan", "war", "stages", stage, "attacks") - left;
-                    Run(player, changes, logic =>
+                    Run(player, changes, logic => SetWarBattle(logic, logic, rambo.BattleConverter.getCurrentLocation(logic), attackIdx, "clanMember", new JsonObject
                     {
-                        var mapItems = logic.storage._get(new haxe.root.Array<object>(new object[] { "map", "items" }));
-                        var squads = logic.storage._get(new haxe.root.Array<object>(new object[] { "self", "clanWarSquads", attackIdx.ToString() }));
-                        var location = rambo.BattleConverter.getCurrentLocation(logic);
-                        var defs = rambo.BattleConverter.doConvertDefs(logic, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun_0(mapItems, logic), location, squads);
-                        var state = rambo.BattleConverter.doConvertState(logic, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun(mapItems, logic), location, squads, true);
-                        var hxBattle = haxe.Json.parse(new JsonObject { ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-                            ["clanId"] = (string)war["enemyClanId"], ["enemyId"] = (string)args[0], ["battleReward"] = new JsonObject() }.ToJsonString());
-                        haxe.root.Reflect.setField(hxBattle, "defs", haxe.Serializer.run(defs));
-                        haxe.root.Reflect.setField(hxBattle, "state", haxe.Serializer.run(state));
-                        haxe.root.Reflect.setField(hxBattle, "squads", elravan.core.CopyObject.copyObjectDynamic(squads));
-                        var currentBattle = haxe.Json.parse("{}");
-                        haxe.root.Reflect.setField(currentBattle, "clanMember", hxBattle);
-                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "currentBattle" }), currentBattle);
-                    });
+                        ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                        ["clanId"] = (string)war["enemyClanId"], ["enemyId"] = (string)args[0], ["battleReward"] = new JsonObject()
+                    }));
                     Change(clan, new JsonArray("war", "members", player.UserId, "attacksLeft", stage), left - 1);
                     break;
                 }
@@ -564,23 +553,12 @@ namespace GameServer
                     var carrier = new rambo.Context(message => { });
                     carrier.init(haxe.Json.parse(new JsonObject { ["self"] = self.DeepClone(), ["map"] = enemyClan["map"].DeepClone(),
                         ["owner"] = new JsonObject { ["heroes"] = enemyClan["heroes"]?.DeepClone() ?? new JsonObject() } }.ToJsonString()), player.Logic.defs.data, new haxe.root.Array<object>());
-                    Run(player, changes, logic =>
+                    Run(player, changes, logic => SetWarBattle(logic, carrier, (string)enemyClan["clanBaseLocation"], attackIdx, "carrier", new JsonObject
                     {
-                        var mapItems = carrier.storage._get(new haxe.root.Array<object>(new object[] { "map", "items" }));
-                        var squads = logic.storage._get(new haxe.root.Array<object>(new object[] { "self", "clanWarSquads", attackIdx.ToString() }));
-                        var location = (string)enemyClan["clanBaseLocation"];
-                        var defs = rambo.BattleConverter.doConvertDefs(carrier, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun_0(mapItems, carrier), location, squads);
-                        var state = rambo.BattleConverter.doConvertState(carrier, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun(mapItems, carrier), location, squads, true);
-                        var hxBattle = haxe.Json.parse(new JsonObject { ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-                            ["clanId"] = (string)enemyClan["id"], ["carrierId"] = (string)enemyClan["map"]["id"], ["level"] = logic.modules.clan.getLevel((int?)enemyClan["exp"] ?? 0),
-                            ["battleReward"] = new JsonObject() }.ToJsonString());
-                        haxe.root.Reflect.setField(hxBattle, "defs", haxe.Serializer.run(defs));
-                        haxe.root.Reflect.setField(hxBattle, "state", haxe.Serializer.run(state));
-                        haxe.root.Reflect.setField(hxBattle, "squads", elravan.core.CopyObject.copyObjectDynamic(squads));
-                        var currentBattle = haxe.Json.parse("{}");
-                        haxe.root.Reflect.setField(currentBattle, "carrier", hxBattle);
-                        logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "currentBattle" }), currentBattle);
-                    });
+                        ["attackIdx"] = attackIdx, ["attackStage"] = stage, ["attackTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                        ["clanId"] = (string)enemyClan["id"], ["carrierId"] = (string)enemyClan["map"]["id"], ["level"] = logic.modules.clan.getLevel((int?)enemyClan["exp"] ?? 0),
+                        ["battleReward"] = new JsonObject()
+                    }));
                     Change(clan, new JsonArray("war", "members", player.UserId, "attacksLeft", stage), left - 1);
                     break;
                 }
@@ -829,6 +807,25 @@ namespace GameServer
         {
             return new JsonObject { ["name"] = (string)clan?["name"], ["logo"] = (int?)clan?["logo"] ?? 0, ["warPoint"] = (int?)clan?["war"]?["points"] ?? 0,
                 ["attackUsed"] = 0, ["winRate"] = 0, ["carrierDamage"] = 0 };
+        }
+
+        /// <summary>
+        /// The player's current war battle (kind "clanMember" or "carrier"): the map of <paramref name="map"/> in the
+        /// location, with the player's war squads of the attack, as the logic converts them, and the battle's info.
+        /// </summary>
+        private static void SetWarBattle(rambo.Context logic, rambo.Context map, string location, int attackIdx, string kind, JsonObject info)
+        {
+            var mapItems = map.storage._get(new haxe.root.Array<object>(new object[] { "map", "items" }));
+            var squads = logic.storage._get(new haxe.root.Array<object>(new object[] { "self", "clanWarSquads", attackIdx.ToString() }));
+            var defs = rambo.BattleConverter.doConvertDefs(map, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun_0(mapItems, map), location, squads);
+            var state = rambo.BattleConverter.doConvertState(map, mapItems, new rambo.BattleConverter_convertBattleReplay_112__Fun(mapItems, map), location, squads, true);
+            var hxBattle = haxe.Json.parse(info.ToJsonString());
+            haxe.root.Reflect.setField(hxBattle, "defs", haxe.Serializer.run(defs));
+            haxe.root.Reflect.setField(hxBattle, "state", haxe.Serializer.run(state));
+            haxe.root.Reflect.setField(hxBattle, "squads", elravan.core.CopyObject.copyObjectDynamic(squads));
+            var currentBattle = haxe.Json.parse("{}");
+            haxe.root.Reflect.setField(currentBattle, kind, hxBattle);
+            logic.storage._set(new haxe.root.Array<object>(new object[] { "self", "currentBattle" }), currentBattle);
         }
 
         /// <summary>The carrier's own item on its map, whose health is the carrier's (the client's MapPosition.ClanShip).</summary>

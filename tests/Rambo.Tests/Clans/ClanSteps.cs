@@ -114,6 +114,29 @@ namespace Rambo.Tests.Clans
             System.Array.Find(units, u => GuiSteps.Get<string>(u, "_unitDefId") == "rifleman").Train();
         }
 
+        /// <summary>
+        /// The preview of an enemy ship on the clan map (a member's light ship, or the carrier's heavy one): the
+        /// carrier's clan war button, the ship tapped and its popup's preview button.
+        /// </summary>
+        public static Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview EnemyPreview(StartedGame game, bool carrier)
+        {
+            game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>().OnClanWarPressed();
+            game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+            Rambo.Tests.Views.ViewSteps.Tap(System.Linq.Enumerable.Single(UnityEngine.Object.FindObjectsOfType<Rambo.Views.ClanGlobalMap.ClanShip>(),
+                ship => ship is Rambo.Views.ClanGlobalMap.ClanHeavyShip == carrier && GuiSteps.Get<bool>(ship, "_isEnemy")));
+            game.RunFrames(2);
+            if (carrier)
+            {
+                UnityEngine.Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.HeavyShipGlobalItemPopup>().OnPreviewClicked();
+            }
+            else
+            {
+                UnityEngine.Object.FindObjectOfType<Rambo.Gui.Controllers.Elements.LightShipGlobalItemPopup>().OnPreviewClicked();
+            }
+            game.RunUntil(() => game.GuiManager.TryGet<Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview>() != null && !GameStateManager.GameState.IsLoading);
+            return game.GuiManager.TryGet<Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview>();
+        }
+
         /// <summary>The carrier screen's matchmaking panel.</summary>
         public static Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel Matchmaking(StartedGame game)
         {

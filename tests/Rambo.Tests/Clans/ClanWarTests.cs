@@ -59,13 +59,7 @@ namespace Rambo.Tests.Clans
                 // The war's units dialog, on the current attack's tab, from the enemy member's base preview: the
                 // carrier's clan war button, the enemy member's ship on the clan map, its popup's button and the
                 // preview's add squad button.
-                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
-                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
-                ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
-                game.RunFrames(2);
-                Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
-                var preview = game.GuiManager.TryGet<ScreenClanPreview>();
+                var preview = ClanSteps.EnemyPreview(game, carrier: false);
                 // The squad's hero is picked from the hero screen's list, its units trained in the unit select dialog.
                 var bucks = game.DataCenter.PlayerModel.GetResource("bucks");
                 ClanSteps.SetWarSquad(game, preview);
@@ -118,13 +112,7 @@ namespace Rambo.Tests.Clans
 
                 // The enemy member's base is attacked from its preview (the carrier's clan war button, the member's ship,
                 // its popup) and the battle won.
-                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
-                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
-                ViewSteps.Tap(Object.FindObjectsOfType<ClanLightShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
-                game.RunFrames(2);
-                Object.FindObjectOfType<LightShipGlobalItemPopup>().OnPreviewClicked();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null);
-                GuiSteps.Get<Button>(game.GuiManager.TryGet<ScreenClanPreview>(), "_attackButton").onClick.Invoke();
+                GuiSteps.Get<Button>(ClanSteps.EnemyPreview(game, carrier: false), "_attackButton").onClick.Invoke();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
                 ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
                 ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
@@ -171,13 +159,7 @@ namespace Rambo.Tests.Clans
 
                 // The enemy carrier's preview: the carrier's clan war button, the enemy carrier on the clan map and
                 // its popup's button; the war squad is set from the preview's add squad button.
-                game.GuiManager.TryGet<ScreenCarrierMain>().OnClanWarPressed();
-                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
-                ViewSteps.Tap(Object.FindObjectsOfType<ClanHeavyShip>().Single(ship => GuiSteps.Get<bool>(ship, "_isEnemy")));
-                game.RunFrames(2);
-                Object.FindObjectOfType<HeavyShipGlobalItemPopup>().OnPreviewClicked();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenClanPreview>() != null && !GameStateManager.GameState.IsLoading);
-                var preview = game.GuiManager.TryGet<ScreenClanPreview>();
+                var preview = ClanSteps.EnemyPreview(game, carrier: true);
                 ClanSteps.SetWarSquad(game, preview);
                 game.Sync();
 
