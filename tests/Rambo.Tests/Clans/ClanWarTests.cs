@@ -1,15 +1,12 @@
-using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using System.Linq;
 using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
-using Rambo.Gui.Controllers.PreviewScreens;
 using Rambo.Tests.Gui;
 using Rambo.Tests.Views;
 using Rambo.Views;
-using Rambo.Views.ClanGlobalMap;
 using UnityEngine;
 using Rambo.Tests.Server;
 using Rambo.Tests.Models;
