@@ -475,7 +475,7 @@ namespace GameServer
                         var points = (int)side["war"]["points"];
                         var otherPoints = (int?)other?["war"]?["points"] ?? 0;
                         var result = new JsonObject { ["warId"] = (int)side["war"]["warId"], ["win"] = points > otherPoints, ["reward"] = new JsonObject(),
-                            ["clanWarInfo1"] = WarInfo(side), ["clanWarInfo2"] = WarInfo(other) };
+                            ["clanWarInfo1"] = WarInfo(player, side, other), ["clanWarInfo2"] = WarInfo(player, other, side) };
                         if (points > otherPoints) result["clanReward"] = AddWarReward(player, side);
                         Change(side, new JsonArray("lastWarResultInfo"), result);
                     }
@@ -803,10 +803,18 @@ namespace GameServer
             return reward.DeepClone();
         }
 
-        private static JsonObject WarInfo(JsonObject clan)
+        /// <summary>
+        /// A clan's side of a war's end: its points, the attacks its members used, their wins (the wins taken against
+        /// the other's members) and the damage its own carrier took (the other's enemyCarrierHealth lost).
+        /// </summary>
+        private static JsonObject WarInfo(ServerPlayer player, JsonObject clan, JsonObject other)
         {
+            var attacks = WarStages.Sum(stage => (int)Defs(player, "clan", "war", "stages", stage, "attacks"));
+            var members = (clan?["war"]?["members"] as JsonObject ?? new JsonObject()).Select(m => m.Value);
+            var enemies = (other?["war"]?["members"] as JsonObject ?? new JsonObject()).Select(m => m.Value);
             return new JsonObject { ["name"] = (string)clan?["name"], ["logo"] = (int?)clan?["logo"] ?? 0, ["warPoint"] = (int?)clan?["war"]?["points"] ?? 0,
-                ["attackUsed"] = 0, ["winRate"] = 0, ["carrierDamage"] = 0 };
+                ["attackUsed"] = members.Sum(m => attacks - m["attacksLeft"].AsObject().Sum(left => (int)left.Value)),
+                ["winRate"] = enemies.Sum(m => (int?)m["winsCount"] ?? 0), ["carrierDamage"] = 10000 - ((int?)other?["war"]?["enemyCarrierHealth"] ?? 10000) };
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using System.Linq;
 using Rambo.Battle;
@@ -83,6 +84,9 @@ namespace Rambo.Tests.Clans
                 Assert.Equal(game.Logic.Clan.name, GuiSteps.Get<Text>(window, "_clanName1").text);
                 Assert.Equal("100", GuiSteps.Get<Text>(window, "_clanScore1").text);
                 Assert.False(GuiSteps.Get<Text>(window, "_clanNoRewards").gameObject.activeSelf);
+                // Its stats: the member's one attack, its win, and the clan's own carrier untouched.
+                var stats = GuiSteps.Get<List<ClanWarEndWindow.Stats>>(window, "_stats");
+                Assert.Equal(new[] { "1", "1", "100 %" }, stats.Select(stat => stat.value1.text));
                 Assert.Null(game.Logic.Clan.war);
             }
         }
