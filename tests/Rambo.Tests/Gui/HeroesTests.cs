@@ -153,7 +153,7 @@ namespace Rambo.Tests.Gui
                 Assert.Equal("COMMANDO", GuiSteps.Get<Text>(dialog, "_title").text);
                 var grid = GuiSteps.Get<GridLayoutGroup>(dialog, "_grid").transform;
                 var fusion = grid.GetComponentsInChildren<FusionDetailsElement>().Single();
-                Assert.Single(GuiSteps.Get<HeroStarsProgressBar>(fusion, "_stars").GetComponentsInChildren<Image>().Where(i => i.name == "Star"));
+                Assert.Single(GuiSteps.Get<HeroStarsProgressBar>(fusion, "_stars").GetComponentsInChildren<Image>(), i => i.name == "Star");
                 var stats = grid.GetComponentsInChildren<InfoDetailsElement>().ToDictionary(e => GuiSteps.Get<Text>(e, "_label").text, e => GuiSteps.Get<Text>(e, "_value").text);
                 Assert.Equal("1/" + game.Logic.Defs.heroBoostLevels.Length, stats["Level"]);
                 Assert.NotEqual("0", stats["Health"]);
