@@ -137,6 +137,15 @@ namespace Rambo.Tests.Clans
             return game.GuiManager.TryGet<Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview>();
         }
 
+        /// <summary>A war preview's attack button: the battle, the war squad deployed, fought to its end dialog.</summary>
+        public static void Attack(StartedGame game, Rambo.Gui.Controllers.PreviewScreens.ScreenClanPreview preview)
+        {
+            GuiSteps.Get<UnityEngine.UI.Button>(preview, "_attackButton").onClick.Invoke();
+            game.RunUntil(() => game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenBattle>() != null);
+            Rambo.Tests.Views.ViewSteps.Deploy(game, GuiSteps.Get<Rambo.Battle.BattleTool>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenBattle>(), "_battleTool"));
+            Rambo.Tests.Views.ViewSteps.RunBattleUntil(game, () => UnityEngine.Object.FindObjectOfType<Rambo.Gui.Controllers.BattleEndDialog>() != null);
+        }
+
         /// <summary>The carrier screen's matchmaking panel.</summary>
         public static Rambo.Gui.Controllers.ScreenCarrierMainMatchmakingPanel Matchmaking(StartedGame game)
         {

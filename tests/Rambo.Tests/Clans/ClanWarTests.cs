@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using System.Linq;
-using Rambo.Battle;
 using Rambo.Gui.Controllers;
 using Rambo.Gui.Controllers.Clans;
 using Rambo.Gui.Controllers.Elements;
@@ -67,10 +66,7 @@ namespace Rambo.Tests.Clans
                 game.Sync();
 
                 // The preview's attack button: the battle on the enemy member's base, the war squad deployed, fought to its end.
-                GuiSteps.Get<Button>(preview, "_attackButton").onClick.Invoke();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
-                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
-                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                ClanSteps.Attack(game, preview);
                 Assert.True(rambo.battle.State.instance.getResult().victory);
                 ViewSteps.CloseEndDialog(game);
                 game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
@@ -113,10 +109,7 @@ namespace Rambo.Tests.Clans
 
                 // The enemy member's base is attacked from its preview (the carrier's clan war button, the member's ship,
                 // its popup) and the battle won.
-                GuiSteps.Get<Button>(ClanSteps.EnemyPreview(game, carrier: false), "_attackButton").onClick.Invoke();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
-                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
-                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                ClanSteps.Attack(game, ClanSteps.EnemyPreview(game, carrier: false));
                 Assert.True(rambo.battle.State.instance.getResult().victory);
                 ViewSteps.CloseEndDialog(game);
                 game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
@@ -165,10 +158,7 @@ namespace Rambo.Tests.Clans
                 game.Sync();
 
                 // The preview's attack button: the battle on the enemy carrier, the war squad deployed, fought to its end.
-                GuiSteps.Get<Button>(preview, "_attackButton").onClick.Invoke();
-                game.RunUntil(() => game.GuiManager.TryGet<ScreenBattle>() != null);
-                ViewSteps.Deploy(game, GuiSteps.Get<BattleTool>(game.GuiManager.TryGet<ScreenBattle>(), "_battleTool"));
-                ViewSteps.RunBattleUntil(game, () => Object.FindObjectOfType<BattleEndDialog>() != null);
+                ClanSteps.Attack(game, preview);
                 // The carrier's headquarters destroyed: its whole health is worth 10 points a percent (clan.war.carrierWarPoints
                 // in defs.json), shown in the end dialog and in the war panel of the clan map the player is back on.
                 Assert.Equal(0, rambo.battle.State.instance.getResult().damage.@get(1));
