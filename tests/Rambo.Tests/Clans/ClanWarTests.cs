@@ -27,15 +27,10 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
-        public void AMemberDonatesTwiceSetsTheWarSquadsHeroAndUnitsAndFightsTheWarToItsEnd()
+        public void AMemberDonatesTwiceSetsTheWarSquadsHeroAndUnitsFightsTheWarToItsEndAndCollectsItsRewardsTrucks()
         {
             var enemyId = ClanSteps.EnemyClanSearching(_server);
-            using (var game = ModelsGame.Start(_server, state =>
-            {
-                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
-                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
-                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
-            }))
+            using (var game = ModelsGame.Start(_server, WarMember))
             {
                 ClanSteps.StartWar(game);
                 Assert.Equal(enemyId, game.Logic.Clan.war.enemyClanId);
@@ -84,45 +79,13 @@ namespace Rambo.Tests.Clans
                 var stats = GuiSteps.Get<List<ClanWarEndWindow.Stats>>(window, "_stats");
                 Assert.Equal(new[] { "1", "1", "100 %" }, stats.Select(stat => stat.value1.text));
                 Assert.Null(game.Logic.Clan.war);
-            }
-        }
 
-        [Fact]
-        public void TheWonWarsRewardComesByTrucksToTheCarrierAndIsCollectedIntoTheClansStorage()
-        {
-            ClanSteps.EnemyClanSearching(_server);
-            // The member's war squad of the second period's attack (hero 7 and riflemen) is set already.
-            using (var game = ModelsGame.Start(_server, state =>
-            {
-                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
-                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
-                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
-                state["self"]["clanWarSquads"] = JsonNode.Parse("{\"2\": {\"2\": {\"heroId\": 7, \"units\": {\"defId\": \"rifleman\", \"count\": 5}}}}");
-            }))
-            {
-                ClanSteps.StartWar(game);
-                foreach (var stage in new[] { "scout", "firstPeriod" })
-                {
-                    _server.Host.EndClanWarStage(game.Logic.Clan.id);
-                    ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war.stage != stage);
-                }
-
-                // The enemy member's base is attacked from its preview (the carrier's clan war button, the member's ship,
-                // its popup) and the battle won.
-                ClanSteps.Attack(game, ClanSteps.EnemyPreview(game, carrier: false));
-                Assert.True(rambo.battle.State.instance.getResult().victory);
-                ViewSteps.CloseEndDialog(game);
-                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
-
-                // The won war ends; its end window closes to the carrier, where the reward's trucks (the clan headquarters'
-                // clanWarReward in defs.json: 1000 wood, 500 bucks) stand, one a resource.
-                _server.Host.EndClanWarStage(game.Logic.Clan.id);
-                ClanSteps.ClanUpdates(game, () => game.Logic.Clan.war == null);
-                game.RunUntil(() => game.GuiManager.TryGet<ClanWarEndWindow>() != null);
-                game.GuiManager.TryGet<ClanWarEndWindow>().Close();
+                // The end window closes to the carrier, where the reward's trucks (the clan headquarters' clanWarReward in
+                // defs.json: 1000 wood, 500 bucks) stand, one a resource.
+                window.Close();
                 game.RunUntil(() => game.GuiManager.TryGet<ScreenCarrierMain>() != null && Object.FindObjectsOfType<PickupView>().Length == 2);
-                var wood = game.DataCenter.ClanManager.GetResource("wood");
-                var bucks = game.DataCenter.ClanManager.GetResource("bucks");
+                var clanWood = game.DataCenter.ClanManager.GetResource("wood");
+                var clanBucks = game.DataCenter.ClanManager.GetResource("bucks");
 
                 // A tap on each truck collects its resource into the clan's storage.
                 foreach (var truck in Object.FindObjectsOfType<PickupView>())
@@ -130,8 +93,8 @@ namespace Rambo.Tests.Clans
                     truck.OnClicked();
                 }
                 game.RunUntil(() => game.Logic.Clan.unusedReward.Count == 0);
-                Assert.Equal(wood + 1000, game.DataCenter.ClanManager.GetResource("wood"));
-                Assert.Equal(bucks + 500, game.DataCenter.ClanManager.GetResource("bucks"));
+                Assert.Equal(clanWood + 1000, game.DataCenter.ClanManager.GetResource("wood"));
+                Assert.Equal(clanBucks + 500, game.DataCenter.ClanManager.GetResource("bucks"));
             }
         }
 
@@ -139,12 +102,7 @@ namespace Rambo.Tests.Clans
         public void TheEnemyCarrierAttackedFromItsPreviewCountsItsDamageInTheWarsPoints()
         {
             ClanSteps.EnemyClanSearching(_server);
-            using (var game = ModelsGame.Start(_server, state =>
-            {
-                state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
-                state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
-                state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
-            }))
+            using (var game = ModelsGame.Start(_server, WarMember))
             {
                 ClanSteps.StartWar(game);
                 // The scout stage ends: in the first period the enemy carrier can be attacked.
@@ -185,6 +143,14 @@ namespace Rambo.Tests.Clans
                 // The war's scout stage leaves each member one transport (clan.war.stages in defs.json).
                 Assert.Equal("1", GuiSteps.Get<Text>(dialog, "_availableValue").text);
             }
+        }
+
+        /// <summary>A member with a hero (7) and riflemen for the war squads, and the squad of their second training ground.</summary>
+        private static void WarMember(JsonObject state)
+        {
+            state["self"]["heroes"] = JsonNode.Parse("{\"7\": {\"heroId\": 7, \"defId\": \"commando\", \"level\": 0, \"fusionCounter\": 0}}");
+            state["self"]["squads"] = JsonNode.Parse("{\"2\": {\"trainingGroundLevel\": 0}}");
+            state["self"]["units"] = JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
         }
     }
 }
