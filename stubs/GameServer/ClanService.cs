@@ -406,11 +406,10 @@ namespace GameServer
                     {
                         return "UnknownError";
                     }
+                    // The clan's hero comes before its place, which the client's hero place reads it from.
                     Change(clan, new JsonArray("heroes", player.UserId), player.State["self"]["heroes"][heroId.ToString()]);
-                    Change(clan, new JsonArray("map", "lastItemId"), itemId);
-                    Change(clan, new JsonArray("map", "items", itemId.ToString()), new JsonObject { ["itemId"] = itemId, ["defId"] = "heroPlace", ["level"] = 0,
-                        ["coords"] = new JsonObject { ["x"] = (int)args[1], ["y"] = (int)args[2] }, ["state"] = new JsonObject { ["stateId"] = "idle", ["startTime"] = time, ["endTime"] = 0 },
-                        ["heroId"] = heroId, ["ownerId"] = player.UserId });
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => map.createHeroPlace(time, itemId, heroId, (int)args[1], (int)args[2], player.UserId));
+                    if (error != null) return error;
                     break;
                 }
                 case "removeCarrierHero":
@@ -422,7 +421,8 @@ namespace GameServer
                     var ownerId = (string)item["ownerId"];
                     var heroId = (int)item["heroId"];
                     if (ownerId != player.UserId && (string)clan["members"][player.UserId]["role"] != "leader") return "PermissionDenied";
-                    Change(clan, new JsonArray("map", "items", ((int)args[0]).ToString()), null);
+                    var error = CarrierMap(player, clan, changes, (logic, map, now) => map.deleteItem((int)args[0]));
+                    if (error != null) return error;
                     Change(clan, new JsonArray("heroes", ownerId), null);
                     var owner = _player(ownerId);
                     if (owner != player && owner != null)
