@@ -136,6 +136,12 @@ namespace GameServer
             _clanService.EndWarStage(clanId);
         }
 
+        /// <summary>Passes a tick of the clan factory's work (a test's own call).</summary>
+        public void PassClanFactoryTick(string clanId)
+        {
+            _clanService.PassFactoryTick(clanId);
+        }
+
         /// <summary>
         /// The bodies posted so far to a reporting endpoint ("mellano" statistics events, "crashReport" logs),
         /// oldest first, each with its query string before a newline.

@@ -129,7 +129,7 @@ namespace Rambo.Tests.Clans
             {
                 GoToCarrier(game);
                 // A tick of the factory's work passes: the clan collects its ammo (600 an hour, 10 a minute).
-                GuiSteps.Get<GameServer.ClanService>(_server.Host, "_clanService").PassFactoryTick(clanId);
+                _server.Host.PassClanFactoryTick(clanId);
                 ClanSteps.ClanUpdates(game, () => game.DataCenter.ClanManager.GetResource("ammo") == 10);
 
                 // The factory's first speed-up gives an hour's ammo for the player's gold.
