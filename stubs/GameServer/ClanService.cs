@@ -714,6 +714,7 @@ namespace GameServer
             });
         }
 
+        /// <summary>The map rules' check of an item's restriction: the player's, by the logic's restrictions module.</summary>
         private static haxe.lang.Function Restrictions(rambo.Context logic)
         {
             return new haxe.lang.Closure(logic.modules.restrictions, "ensureRestrictionsMet", 607808855);
