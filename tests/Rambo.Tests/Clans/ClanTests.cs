@@ -75,6 +75,46 @@ namespace Rambo.Tests.Clans
             }
         }
 
+        /// <summary>
+        /// A new clan reads level 1 in its info, on its carrier (whose exp bar's stages are 0 and each next level's
+        /// threshold) and on its own carrier on the clan map; with 1000 experience it reads level 2.
+        /// </summary>
+        [Fact]
+        public void ANewClanReadsLevel1AndLevel2At1000Experience()
+        {
+            ClanSteps.EnemyClanSearching(_server);
+            string userId, clanId;
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                userId = game.Logic.Data.self.userId;
+                clanId = game.Logic.Clan.id;
+                Assert.Equal("1", GuiSteps.Get<UnityEngine.UI.Text>(GuiSteps.Get<ClanInfoElement>(ClanSteps.ShowOwnClan(game), "_clanInfo"), "_levelValue").text);
+                game.GuiManager.TryGet<ClanInfoDialog>().Close();
+
+                ClanSteps.RestoreCarrier(game);
+                var carrier = game.GuiManager.TryGet<ScreenCarrierMain>();
+                game.RunFrames(2);
+                Assert.Equal("1", GuiSteps.Get<UnityEngine.UI.Text>(carrier, "_levelLabel").text);
+                Assert.Equal(new[] { 0, 1000, 3000, 3001 }, GuiSteps.Get<int[]>(GuiSteps.Get<StagedProgressBar>(carrier, "_exp"), "_capacityStages"));
+
+                ClanSteps.Matchmaking(game).YesButtonClick();
+                game.RunUntil(() => game.Logic.Clan.war != null);
+                carrier.OnClanWarPressed();
+                game.RunUntil(() => GameStateManager.GameState.IsClanGlobalMap);
+                var ship = Object.FindObjectsOfType<ClanHeavyShip>().Single(s => !GuiSteps.Get<bool>(s, "_isEnemy"));
+                var bubble = GuiSteps.Get<GlobalMap.GlobalItemBubble>(GuiSteps.Get<object>(ship, "_menuManager"), "_bubble");
+                Assert.Equal("1", GuiSteps.Get<UnityEngine.UI.Text>(bubble, "_levelText").text);
+                game.Sync();
+            }
+            // The members' research has brought the clan 1000 experience when the leader comes back.
+            GuiSteps.Get<System.Collections.Generic.Dictionary<string, System.Text.Json.Nodes.JsonObject>>(_server.Host, "_clans")[clanId]["exp"] = 1000;
+            using (var game = new StartedGame(_server, player: _server.Host.GetPlayer(userId)))
+            {
+                Assert.Equal("2", GuiSteps.Get<UnityEngine.UI.Text>(GuiSteps.Get<ClanInfoElement>(ClanSteps.ShowOwnClan(game), "_clanInfo"), "_levelValue").text);
+            }
+        }
+
         [Fact]
         public void ARequestToAClosedClanIsSentAndWithdrawn()
         {
