@@ -179,6 +179,7 @@ namespace Assets.Rambo.Gui.Controllers
             }
             else
             {
+                _buttonHelpTooltip.enabled = true;
                 // The button is built only when the tooltip is created, so it reads the data
                 // captured at Init.
                 _buttonHelpTooltip.OnTooltipCreated += tooltip =>
@@ -193,7 +194,7 @@ namespace Assets.Rambo.Gui.Controllers
                 };
             }
 
-            _clan.SetActive(false);             
+            _clan.SetActive(!string.IsNullOrEmpty(_data.PlayerData.PlayerClanName));             
         }
 
         public void Dispose()
