@@ -29,8 +29,8 @@ namespace Elravan.Audio
         public void PlayMusic(AudioLibrary name)
         {
             var assetName = "Audio/" + AudioSystem.Instance.GetAssetNameFromLibrary(name);
-            // Unknown entries are ignored, even though the asset name has already been looked up.
-            if(name != AudioLibrary.Unknown)
+            // None entries are ignored, even though the asset name has already been looked up.
+            if(name != AudioLibrary.None)
             {
                 PlayMusic(assetName);	
 	        }
@@ -70,7 +70,7 @@ namespace Elravan.Audio
         public void PlayJingle(AudioLibrary name)
         {
             var assetName = "Audio/" + AudioSystem.Instance.GetAssetNameFromLibrary(name);
-            if(name != AudioLibrary.Unknown)
+            if(name != AudioLibrary.None)
             {
                 PlayJingle(assetName);
             }
