@@ -9,7 +9,7 @@ namespace Elravan.Native.Dialogs
 		{
 			// The GameObject name is passed to the Java manager in Awake, which reaches the
 			// On*Clicked methods through that name.
-			var go = new GameObject("AndroidDialogManager");
+			var go = new GameObject("AndroidDialogManager_" + Guid.NewGuid().ToString("N"));
 			return go.AddComponent<AndroidDialogManager>();
 		}
 		
