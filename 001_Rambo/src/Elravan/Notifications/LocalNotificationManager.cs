@@ -113,7 +113,7 @@ namespace Elravan.Notifications
 
 		/// <summary>
 		/// Keyed by id, so re-planning replaces an entry rather than duplicating it. Entries are
-		/// never removed, so a stale one stays in the dictionary.
+		/// cleared at the start of each planning pass, so no stale one stays in the dictionary.
 		/// </summary>
 		private void AddNotification(string id, string title, string message, DateTime fireDate)
 		{
@@ -146,6 +146,7 @@ namespace Elravan.Notifications
 	    public void PlanNotifications()
 		{
 			if(!_inited) return;
+			_notifications.Clear();
 			for(int i = 0; i < _notificationCreaters.Count; ++i)
 			{
 				_notificationCreaters[i]();
