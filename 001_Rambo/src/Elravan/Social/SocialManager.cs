@@ -1333,8 +1333,8 @@ namespace Elravan.Social
 
             /// <summary>
             /// Friend ids are sent to the game server under this platform's link code, which turns
-            /// social ids into game ids for FriendsIdMap. It assumes the provider's FriendsData is
-            /// not null.
+            /// social ids into game ids for FriendsIdMap. A provider whose FriendsData is null is
+            /// treated as having no friends.
             /// </summary>
             private void OnFriendsLoaded(SocialPlatform platform)
             {
@@ -1344,6 +1344,7 @@ namespace Elravan.Social
                 // Only one link code is ever set up here, so the queue's IdMap has at most this
                 // single key.
                 var users = new Dictionary<string, List<string>>{{linkCode, new List<string>()}};
+                if (provider.FriendsData != null)
                 foreach (var friend in provider.FriendsData)
                 {
                     users[linkCode].Add(friend.Id);
