@@ -10,6 +10,7 @@ namespace Rambo.Battle
         public event System.Action<bool, int> Paused;
 
         private int _startPauseTick;
+        private bool _pauseStarted;
 
         private void OnApplicationPause(bool pause)
         {
@@ -19,12 +20,15 @@ namespace Rambo.Battle
                 // TickCount is in milliseconds and wraps about every 24.9 days; the subtraction
                 // still gives the right span across one wrap.
                 _startPauseTick = System.Environment.TickCount;
+                _pauseStarted = true;
             }
             else
             {
                 // Scaled by timeScale, so 2000 ms paused at timeScale 0.5 reports 1000; on pause
                 // the value sent is 0.
-                pausedTicks = (int)((System.Environment.TickCount - _startPauseTick) * Time.timeScale);
+                if (_pauseStarted)
+                    pausedTicks = (int)((System.Environment.TickCount - _startPauseTick) * Time.timeScale);
+                _pauseStarted = false;
             }
 
             if (Paused != null)
