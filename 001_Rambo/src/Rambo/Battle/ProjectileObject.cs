@@ -41,6 +41,7 @@ namespace Rambo.Battle
             base.Launch();
 
             _curDistance = 0;
+            _done = false;
             if (_parabolicHeight.Condition)
             {
                 // The arc peak sits above the midpoint, raised by the distance times the height
