@@ -56,7 +56,7 @@ namespace Rambo.Battle.View
     {
       // Unsubscribes from the camera before the view is dropped, so the event never holds a
       // destroyed animator.
-      if (_solderView != null && CameraManager.Instance != null)
+      if (_solderView != null && _solderView.Animator != null && CameraManager.Instance != null)
       {
         var cam = CameraManager.Instance.GetCamera(Rambo.Common.CameraType.LocalIsland);
         cam.SwithToLow -= _solderView.Animator.SwitchToLow;
