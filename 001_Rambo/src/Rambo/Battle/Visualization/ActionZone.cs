@@ -173,6 +173,8 @@ namespace Rambo.Battle.Visualization
             // never used.
             var steps = (int)Mathf.Ceil(angleToCover / _angleStep);
             var angle = angleToCover / steps;
+            if (Vector3.Cross(vecCurrent, vecNext).y < 0)
+                angle = -angle;
 
             Vector3 defa = new Vector3(prev[3].Position.X, 0, prev[3].Position.Y);
             Vector3 ends = new Vector3(prev[2].Position.X, 0, prev[2].Position.Y);
