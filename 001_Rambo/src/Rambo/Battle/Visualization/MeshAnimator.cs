@@ -194,7 +194,7 @@ namespace Rambo.Battle.Visualization
         private void PlayAnimation(AnimationItem animationItem, Action<AnimationType> onPlayed = null)
         {
             _curAnimation = animationItem;
-            _curMesh = 0;
+            _curMesh = -1;
             // The first switch is due immediately, and Update runs at once, so the mesh changes
             // this frame.
             _nextSwitch = Time.time;
