@@ -110,8 +110,8 @@ namespace Rambo.Clans
 
             if (_globalClanCamera != null)
             {
-                // This subscribes again on every call and is removed only once in OnDispose, so
-                // repeated calls stack handlers.
+                // Any earlier subscription is removed first, so repeated calls keep a single handler.
+                _globalClanCamera.ZoomChanged -= OnZoomChanged;
                 _globalClanCamera.ZoomChanged += OnZoomChanged;
             }
 
@@ -185,12 +185,15 @@ namespace Rambo.Clans
         }
 
         /// <summary>
-        /// A null ship from a failed load is still added to the list and still counts down, so the
+        /// A null ship from a failed load is not added to the list but still counts down, so the
         /// fleet always completes.
         /// </summary>
         private void ReleaseCreationFleetCounter(ClanShip clanShip)
         {
-            _clanShips.AddLast(clanShip);
+            if (clanShip != null)
+            {
+                _clanShips.AddLast(clanShip);
+            }
             ReleaseCreationFleetCounter();
         }
 
@@ -258,6 +261,7 @@ namespace Rambo.Clans
         {
             _globalMap.OwnClanPlacement.Clear();
             _globalMap.EnemyClanPlacement.Clear();
+            _clanShips.Clear();
         }
 
         public void SetEnabled(bool enabled)
