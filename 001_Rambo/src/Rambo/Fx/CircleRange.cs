@@ -98,7 +98,7 @@ namespace Rambo.Fx
             {
                 yield return null;
                 currentState = _animator.GetCurrentAnimatorStateInfo(0);
-            } while (currentState.normalizedTime > 1f && !_animator.IsInTransition(0));
+            } while (currentState.normalizedTime < 1f || _animator.IsInTransition(0));
 
             GameObject.Destroy(gameObject);
         }
