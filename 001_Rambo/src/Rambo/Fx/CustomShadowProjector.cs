@@ -44,6 +44,11 @@ namespace Rambo.Fx
             }
         }
 
+        private void OnDestroy()
+        {
+            OnDestory();
+        }
+
         public void OnDestory()
         {
             if (_shadowTexture != null)
@@ -73,7 +78,7 @@ namespace Rambo.Fx
         {
             // The inverse of the combined matrix maps world points into this camera's clip space
             // for the shader.
-            _mtx = (camera.cameraToWorldMatrix*camera.projectionMatrix).inverse;
+            _mtx = (camera.cameraToWorldMatrix*camera.projectionMatrix.inverse).inverse;
             _size = camera.orthographicSize;
 
             Shader.SetGlobalMatrix("_ProjectorMtx", _mtx);
