@@ -24,13 +24,16 @@ namespace Rambo.Fx
             }
 
             // Returns null when no color entry matches the resource type, and the color lines
-            // below then read through that null.
+            // below are then skipped.
             var resource = GetResourceColor(resourceType);
             _resourceIcon.sprite = _spritesData.GetSprite(resourceType);
             _resourceIcon.SetNativeSize();
             _text.text = value;
-            _text.color = resource.TextColor;
-            _outline.effectColor = resource.OutlineColor;
+            if (resource != null)
+            {
+                _text.color = resource.TextColor;
+                _outline.effectColor = resource.OutlineColor;
+            }
         }
 
         private ResourceColorEntry GetResourceColor(string resourceType)
