@@ -34,6 +34,7 @@ namespace Rambo.Fx
         private TController _controller;
 
         private Action _complete;
+        private bool _closed;
 
         protected abstract void OnControllerInited(TController controller);
 
@@ -107,7 +108,11 @@ namespace Rambo.Fx
         private void Close()
         {
             _guiManager.TopChanged -= OnGuiManagerTopChanged;
-            Object.Destroy(_controller.gameObject);
+            _closed = true;
+            if (_controller != null)
+            {
+                Object.Destroy(_controller.gameObject);
+            }
             _guiManager.Close(_modal);
             CameraManager.Instance.UiEffectCamera.gameObject.SetActive(false);
 
@@ -119,6 +124,12 @@ namespace Rambo.Fx
 
         private void OnLoaded(GameObject prefab)
         {
+            if (_closed)
+            {
+                _res.Dispose();
+                return;
+            }
+
             // Placed far along -Z, where the dedicated effect camera renders it.
             var goController = Object.Instantiate(prefab, new Vector3(0, 0f, -5000), Quaternion.identity) as GameObject;
             _controller = goController.GetComponent<TController>();
