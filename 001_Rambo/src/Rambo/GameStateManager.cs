@@ -963,7 +963,7 @@ namespace Rambo
         /// </summary>
         static void OnReplayFinished(Action cb)
         {
-            _battleManager.Uninit();
+            UninitBattleManager();
 
             if (_sharedLogic.Queries.IsPrimaryOwnedMap())
             {
