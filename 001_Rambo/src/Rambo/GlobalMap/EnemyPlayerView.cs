@@ -88,6 +88,7 @@ namespace Rambo.GlobalMap
 			presenter.ShowOverlay(task);
 			// The button is turned off right away; it comes back only after the new timer fires.
 			_canChangeEnemy = false;
+			InitMenuButtons();
 			// No timer is restarted when the model has no player id, so the button stays off.
 			InitChangeEnemyTimer(!string.IsNullOrEmpty(_model.PlayerId));
 		}
