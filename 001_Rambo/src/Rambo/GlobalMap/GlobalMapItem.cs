@@ -197,6 +197,8 @@ namespace Rambo.GlobalMap
         /// </summary>
         public virtual void Dispose()
         {
+            _cell.nameChanged -= OnCellNameChanged;
+            _cell.levelChanged -= OnLevelChanged;
             _cell.timeChanged -= OnCellTimeChanged;
             _cell.battleRewardChanged -= OnRewardChanged;
             _cell.playerIdChanged -= PlayerIdOnChanged;
