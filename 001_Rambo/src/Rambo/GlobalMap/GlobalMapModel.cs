@@ -126,7 +126,7 @@ namespace Rambo.GlobalMap
             if (_logic != null)
             {
                 _logic.DataInited -= OnInit;
-                if(_logic.Data!=null)
+                if(_logic.Data!=null && _logic.Data.self.globalMap!=null)
                     _logic.Data.self.globalMap.openCells.ItemChanged -= SetItem;
             }
             MapItemCreated = null;
