@@ -723,7 +723,7 @@ namespace Rambo.GlobalMap
 					var restrictions = cell.buyRestriction;
 					if (restrictions != null)
 					{
-						if (!string.IsNullOrEmpty(restrictions.openCell.id))
+						if (restrictions.openCell != null && !string.IsNullOrEmpty(restrictions.openCell.id))
 						{
 							_guiManager.ShowAlert(Locale.TryGet("cell_unavailable", restrictions.openCell.id));
 						}
