@@ -143,11 +143,12 @@ namespace Rambo.Gui.Controllers.BattleReports
             if (subIconKey != null)
             {
                 _subIcon.sprite = _spritesMap.GetSprite(subIconKey);
+                _subIcon.enabled = true;
             }
             else
             {
-                // The sub icon is only disabled here and never re-enabled, so a reused cell whose
-                // next report has a sub icon stays hidden.
+                // The sub icon is hidden here and shown again above when a reused cell's next
+                // report has one.
                 _subIcon.enabled = false;
             }
         }
