@@ -187,6 +187,12 @@ namespace Rambo.Gui.Controllers {
 			_itemsContainer.RemoveAllChildren (p => true);
 			_items.Clear ();
 
+			var stateItems = _logic.Data.self.blackMarketState.items;
+			if (stateItems != null) {
+				stateItems.ItemChanged -= OnItemChanged;
+				stateItems.ItemChanged += OnItemChanged;
+			}
+
 			foreach (var item in items) {
 				var itemPrefab = _itemPrefab.gameObject.InstantiateInParent<BlackMarketElement>(_itemsContainer, false);
 				itemPrefab.Init (_logic, item.Key, item.Value);
