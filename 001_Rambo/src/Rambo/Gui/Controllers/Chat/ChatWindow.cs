@@ -308,9 +308,9 @@ namespace Rambo.Gui.Controllers.Chat
             _inputBlock.gameObject.SetActive(true);
             _messagesBlock.sizeDelta = _originalMessagesBlockSize;
             AddMessages(_dataCenter.Chat.GetFilteredMessages(chatChannel, _maxMessageCount));
-            // Hidden and not forced: after a full refill the content is hidden until layout
-            // settles. It only jumps to the bottom if it is already near the end.
-            StartCoroutine(ScrollContentDown(true, false));
+            // Hidden and forced: after a full refill the content is hidden until layout
+            // settles. It then always jumps to the bottom.
+            StartCoroutine(ScrollContentDown(true, true));
         }
 
         private void AddMessages(List<ChatMessage> messages)
