@@ -79,7 +79,7 @@ namespace Rambo.Gui.Controllers
         {
             // On equal experience the second argument wins, since only a strict greater-than
             // favours first.
-            if (first.InfoData.Experience > second.InfoData.Experience)
+            if (first.InfoData != null && (second.InfoData == null || first.InfoData.Experience > second.InfoData.Experience))
             {
                 return first;
             }
