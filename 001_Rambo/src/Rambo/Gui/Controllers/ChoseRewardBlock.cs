@@ -46,6 +46,7 @@ namespace Rambo.Gui.Controllers
             }
 		}
 
+        [System.Serializable]
         class SpriteMap
         {
             public string name = string.Empty;
