@@ -37,9 +37,9 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
             // Sort a copy so the clan's own log list keeps its order.
             List<lanvetor.rambo.clanData.DonateLog> logs = _logic.Clan.donateLogs.ToList();
-            // Newest first: larger time sorts earlier. The difference is cast to int, so the gap
-            // between two entries has to fit in an int.
-            logs.Sort((a, b) => ( int )( b.time - a.time));
+            // Newest first: larger time sorts earlier. Times are compared directly, so any gap
+            // between two entries is ordered correctly.
+            logs.Sort((a, b) => b.time.CompareTo(a.time));
 
             foreach (lanvetor.rambo.clanData.DonateLog log in logs)
             {
