@@ -43,8 +43,8 @@ namespace Rambo.Gui.Controllers.ClanBankDialog
 
 			// Sort a copy so the clan's log list keeps its order.
 			List<lanvetor.rambo.clanData.SpeedupLog> logs = _logic.Clan.speedupLogs.ToList();
-			// Newest first; the time difference is cast to int, so gaps must fit in an int.
-			logs.Sort((a, b) => ( int )( b.time - a.time));
+			// Newest first.
+			logs.Sort((a, b) => b.time.CompareTo(a.time));
 			// Each item pairs the user's display name with the log, because the row cannot look
 			// the name up itself.
 			List<Pair<string, lanvetor.rambo.clanData.SpeedupLog>> userNames = new List<Pair<string, lanvetor.rambo.clanData.SpeedupLog>>();
