@@ -97,6 +97,8 @@ namespace Rambo.Gui.Controllers {
 
         private IEnumerator _donateTextUpdateTimer;
 
+        private bool _resettingDonateLimit;
+
         private List<Action> _openChestActions = new List<Action>();
 
         public void Init(ISharedLogic sharedLogic, DataCenter dataCenter, GuiManager guiManager, Action close) {
@@ -349,6 +351,7 @@ namespace Rambo.Gui.Controllers {
                 } else {
                     this._donateResources[resType].SetLimits(donateLevelDef.limitResources[resType]);
                     this._donateResources[resType].SetValue(donateLevelDef.limitResources[resType]);
+                    this._playerResources[resType].SetValue(playerValue, this._updateAnimated);
                 }
                 this._donateResources[resType].SetEnabled(isEnabled, Locale.TryGet("clan_donate_window_limit_reached"));
 
@@ -452,11 +455,21 @@ namespace Rambo.Gui.Controllers {
                 var formatted = Converter.MsToFormatedString(needWait, false);
                 this._donateButtonText.text = Locale.TryGet("clan_donate_window_timer", formatted);
             } else {
+                // A call made while the redraw below is running leaves the new countdown in place,
+                // so the reset is tried again on its next tick.
+                if (this._resettingDonateLimit) {
+                    return;
+                }
                 // The timer is stopped before UpdateView. UpdateView may start a new countdown,
                 // and stopping it afterwards would cancel that one.
                 this.StopBehaviourTimer(ref this._donateTextUpdateTimer);
-                this._logic.Commands.TryResetClanDonateResourcesLimit();
-                this.UpdateView(false);
+                this._resettingDonateLimit = true;
+                try {
+                    this._logic.Commands.TryResetClanDonateResourcesLimit();
+                    this.UpdateView(false);
+                } finally {
+                    this._resettingDonateLimit = false;
+                }
             }
         }
 
