@@ -49,7 +49,7 @@ namespace Rambo.Gui.Controllers
         /// </summary>
         public void Init()
         {
-            int attackIndex = _dataCenter.ClanManager.GetAttackNumber();
+            int attackIndex = Math.Min(_dataCenter.ClanManager.GetAttackNumber(), _tabs.Length - 1);
             Init(attackIndex);
         }
 
