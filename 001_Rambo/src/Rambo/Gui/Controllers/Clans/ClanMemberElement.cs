@@ -271,6 +271,8 @@ namespace Rambo.Gui.Controllers.Clans
 
             if (tooltipButtons.Count > 0)
             {
+                _tooltip.enabled = true;
+
                 // Adds a new handler on every Init and never removes one, so a reused row builds
                 // up handlers. Each handler reads Data when the tooltip opens, not when it was
                 // added.
