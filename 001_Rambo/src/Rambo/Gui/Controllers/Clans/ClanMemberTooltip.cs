@@ -36,18 +36,12 @@ namespace Rambo.Gui.Controllers.Clans
             }
             _buttons.Clear();
 
-            // Header and description are only ever switched on here. An empty value leaves the
-            // earlier text and visibility unchanged.
-            if (!string.IsNullOrEmpty(header))
-            {
-                _header.gameObject.SetActive(true);
-                _header.text = header;
-            }
-            if (!string.IsNullOrEmpty(description))
-            {
-                _description.gameObject.SetActive(true);
-                _description.text = description;
-            }
+            // Header and description are shown only when given. An empty value hides the field
+            // and clears the earlier text.
+            _header.gameObject.SetActive(!string.IsNullOrEmpty(header));
+            _header.text = header;
+            _description.gameObject.SetActive(!string.IsNullOrEmpty(description));
+            _description.text = description;
 
             foreach (var data in datas)
             {
