@@ -484,7 +484,7 @@ namespace Rambo.Gui.Controllers.Clans
             if(_targetScrollPosition != null)
             {
                 RectTransform scrollerContentTransform = _scroller.content.transform as RectTransform;
-                // Moves the content up by _forceScrollStep units per frame and snaps once within
+                // Moves the content toward the target by _forceScrollStep units per frame and snaps once within
                 // one step; e.g. a gap of 40 takes two steps of 15 then a snap of 10.
                 if(Mathf.Abs(scrollerContentTransform.anchoredPosition.y - _targetScrollPosition.Value) < _forceScrollStep)
                 {
@@ -494,7 +494,7 @@ namespace Rambo.Gui.Controllers.Clans
                 }
                 else
                 {
-                    scrollerContentTransform.anchoredPosition = new Vector2(scrollerContentTransform.anchoredPosition.x, scrollerContentTransform.anchoredPosition.y + _forceScrollStep);
+                    scrollerContentTransform.anchoredPosition = new Vector2(scrollerContentTransform.anchoredPosition.x, Mathf.MoveTowards(scrollerContentTransform.anchoredPosition.y, _targetScrollPosition.Value, _forceScrollStep));
                 }
             }
         }
@@ -523,6 +523,7 @@ namespace Rambo.Gui.Controllers.Clans
         private void OnRequestersError(HttpRequest task)
         {
             _infoRequest = null;
+            LoadMembers(!IsOwnClan || _forceUpdateMembers);
         }
 
         private void OnTopChanged(GuiControllerBase guiControllerBase)
