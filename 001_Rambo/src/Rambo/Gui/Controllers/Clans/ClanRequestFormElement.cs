@@ -62,6 +62,8 @@ namespace Rambo.Gui.Controllers.Clans
         _enable = false;
         return;
       }
+      _enable = true;
+      _arrow.gameObject.SetActive(true);
       _header.text = Elravan.Locale.Locale.TryGet(!isRequestSent? "clan_send_request_header" : "clan_cancel_request_header");
       _inputField.Text = string.Empty;
       // Only closed clans need a message, so the input appears only for them before a request is
@@ -73,7 +75,7 @@ namespace Rambo.Gui.Controllers.Clans
 
     public void OnRequestsFoldoutClicked()
     {
-      // Stays locked after an unavailable Init; nothing here sets it back to true.
+      // Stays locked after an unavailable Init until a normal Init sets it back to true.
       if (!_enable) return;
       
       _opened = !_opened;
