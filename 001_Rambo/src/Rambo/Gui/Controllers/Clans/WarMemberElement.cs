@@ -90,6 +90,7 @@ namespace Rambo.Gui.Controllers.Clans
                         tooltip.GetTooltipBehaviour<ClanMemberTooltip>().Init(Data.PlayerData.Name, null, tooltipButtons);
                     };
 
+                    _tooltip.enabled = true;
                     return;
                 }
             }
