@@ -195,6 +195,8 @@ namespace Rambo.Gui.Controllers.Elements
         private void LerpTextColor(LerpColorData lerpData, float time)
         {
             Text text = lerpData.Text;
+            if (text == null)
+                return;
             // Even phases fade toward the target colour, starting from the captured start colour
             // in the first phase; odd phases fade back to the initial colour.
             text.color = _blinkCnt % 2 == 0 && _blinkCnt != null ? Color.Lerp(_blinkCnt == 0 ? lerpData.StartColor : lerpData.InitialColor, lerpData.ResultingColor, time / _blinkTime) : Color.Lerp(lerpData.ResultingColor, lerpData.InitialColor, time / _blinkTime);
@@ -231,7 +233,8 @@ namespace Rambo.Gui.Controllers.Elements
                 {
                     _text = value;
                     // Captures the current colour as the start colour at assignment time.
-                    StartColor = _text.color;
+                    if (_text != null)
+                        StartColor = _text.color;
                 }
             }
             private Text _text;
