@@ -30,6 +30,7 @@ namespace Rambo.Gui.Controllers.Elements
 
         [SerializeField] Image _rewardImage;
         private IResource<Sprite> _rewardImageLoader;
+        private string _resourceRewardCountText;
 
         public void Init( lanvetor.rambo.defData.DefData defs, MissionQuestState questState )
         {
@@ -68,7 +69,7 @@ namespace Rambo.Gui.Controllers.Elements
 
             _heroPartCheck.SetActive(done);
 
-            _resourceRewardCount.text = "m1";
+            _resourceRewardCount.text = _resourceRewardCountText;
             _resourceRewardCount.gameObject.SetActive( ! done );
         }
 
@@ -103,7 +104,8 @@ namespace Rambo.Gui.Controllers.Elements
             _rewardImageContainer.SetActive(false);
             _resourceRewardImage.sprite = _spriteMap.GetSprite(resourceId);
             _resourceRewardImage.SetNativeSize();
-            _resourceRewardCount.text = Formatter.ClipThousands(amount);
+            _resourceRewardCountText = Formatter.ClipThousands(amount);
+            _resourceRewardCount.text = _resourceRewardCountText;
         }
 
         private void SetHeroPartReward(string icon, int amount)
