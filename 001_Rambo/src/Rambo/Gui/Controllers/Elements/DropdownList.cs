@@ -121,8 +121,10 @@ namespace Rambo.Gui.Controllers.Elements
 				};
 				_items.Add(dropdownListItem);
 			}
-			// Equal to the current index means no text refresh or Select event; a first Init with
-			// -1 leaves the label untouched.
+			// Equal to the current index means only a text refresh and no Select event; a first
+			// Init with -1 leaves the label untouched.
+			if (selectedIndex == _selectedIndex && selectedIndex >= 0)
+				_text.text = Selected;
 			SelectedIndex = selectedIndex;
 		}
 
