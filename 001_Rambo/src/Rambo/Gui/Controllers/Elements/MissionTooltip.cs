@@ -159,7 +159,7 @@ namespace Rambo.Gui.Controllers.Elements
             // The separator only appears when there is a description above it to separate.
             _separator.SetActive(_descriptionBack.activeSelf);
 
-            _gotoButton.SetActive(true);
+            _gotoButton.SetActive(_gotoAction != null);
 
             gameObject.SetActive(true);
 
