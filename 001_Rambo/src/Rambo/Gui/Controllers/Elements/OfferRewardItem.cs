@@ -69,7 +69,17 @@ namespace Rambo.Gui.Controllers.Elements
             int star = boost != null ? (boost.fusionCounter ?? 0) : 0;
             _heroStars.Init(star, TextAnchor.UpperRight, new Vector2(16, 16));
 
-            _heroIcon.sprite = ResourceStorage.Instance.Get<Sprite>( hero.smallIcon ).Asset;
+            DisposeIconResource();
+            _iconResource = ResourceStorage.Instance.Get<Sprite>( hero.smallIcon );
+
+            if (_iconResource.Asset != null)
+            {
+                _heroIcon.sprite = _iconResource.Asset;
+            }
+            else
+            {
+                _iconResource.GetAsset(sprite => _heroIcon.sprite = sprite);
+            }
         }
 
         public void InitBuilder(string titleId, string descId)
