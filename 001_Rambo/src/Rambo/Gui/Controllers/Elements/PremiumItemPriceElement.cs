@@ -34,8 +34,8 @@ namespace Rambo.Gui.Controllers.Elements
         float? _syncTime;
 
         /// <summary>
-        /// The old-price label is switched on here but never switched off by InitCommon or
-        /// InitTime, so reusing the element after a sale keeps the old price visible.
+        /// The old-price label is switched on here; InitCommon and InitTime switch it off again,
+        /// so reusing the element after a sale hides the old price.
         /// </summary>
         public void InitSale(string settingId, string text, string oldText, string bottomText = null)
         {
@@ -49,6 +49,9 @@ namespace Rambo.Gui.Controllers.Elements
         {
             ApplySettings(settingId);
 
+            if (_oldText != null)
+                _oldText.gameObject.SetActive(false);
+
             _text.text = text;
 
             // Clearing the sync time stops any running countdown, so a timer started earlier
@@ -61,6 +64,9 @@ namespace Rambo.Gui.Controllers.Elements
         public void InitTime(string settingId, long durationMs, string bottomText = null)
         {
             ApplySettings(settingId);
+
+            if (_oldText != null)
+                _oldText.gameObject.SetActive(false);
 
             // The countdown is measured from Time.time at this call, so durationMs counts from the
             // moment of Init.
