@@ -57,10 +57,8 @@ namespace Rambo.Gui.Controllers.Elements
             if (_heroCooldownObject != null)
                 _heroCooldownObject.SetActive(heroOnCooldown);
 
-            // Desaturation is only switched on here, never off, so reusing the element for a hero
-            // off cooldown keeps the grey look.
-            if (heroOnCooldown)
-                Rambo.Utils.GuiEffect.GuiEffect.Desaturate(_heroIcon.gameObject, true);
+            // Desaturation follows the cooldown state, so a reused element shows the current hero correctly.
+            Rambo.Utils.GuiEffect.GuiEffect.DesaturateEnable(_heroIcon.gameObject, heroOnCooldown);
         }
 
         private void OnSpriteLoaded(Sprite sprite, Image image)
