@@ -27,9 +27,9 @@ namespace Rambo.Gui.Controllers.Elements
             // mid-animation does not jump.
             _startProgress = _curProgress;
 
-            // With a capacity of zero or less and no immediate flag, progress is forced to 0. With
-            // the immediate flag and zero capacity, the division gives NaN or Infinity.
-            if (_capacity > float.Epsilon || immediate == true)
+            // With a capacity of zero or less, progress is forced to 0, with or without the
+            // immediate flag.
+            if (_capacity > float.Epsilon)
             {
                 _progress = (float)_currentValue / (float)_capacity;
             }
