@@ -96,6 +96,7 @@ namespace Rambo.Gui.Controllers.Elements
 			if (sprite != null)
 			{
 				_progressImage.SetNativeSize();
+				_startRect = _progressImage.rectTransform.rect;
 				_currentProgress = 1.0f;
 			}
 			else
