@@ -46,6 +46,7 @@ namespace Rambo.Gui.Controllers
             {
                 return;
             }
+            UnloadNpc();
             _resourceNpc = ResourceStorage.Instance.Get<GameObject>(name);
             _resourceNpc.GetAsset(LoadNpcFromPrefab);
         }
@@ -113,7 +114,10 @@ namespace Rambo.Gui.Controllers
         public void LoadNpcFromPrefab(GameObject prefab)
         {
             // Any earlier character is removed first so only one instance exists at a time.
+            var resource = _resourceNpc;
+            _resourceNpc = null;
             UnloadNpc();
+            _resourceNpc = resource;
 
             var instance = Instantiate(prefab) as GameObject;
             _npc = instance.GetComponent<TutorialNpc>();
