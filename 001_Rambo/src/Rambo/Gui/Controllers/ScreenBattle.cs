@@ -320,9 +320,9 @@ namespace Rambo.Gui.Controllers {
                 _squads.Add(group);
             }
 
-            // Indexes element 0 before the empty check below, so with no squads this throws before
-            // the error is logged.
-            _squads.Select(_activeGroups[0]);
+            // Selects the first group when any exist; with no squads the error below is logged.
+            if (_activeGroups.Count > 0)
+                _squads.Select(_activeGroups[0]);
 
             if (group == null)
                 UnityEngine.Debug.LogError("No groups in ScreenBattle");
