@@ -179,6 +179,7 @@ namespace Rambo.Gui.Controllers
             } else
             {
                 _matchmakingPanel.gameObject.SetActive(false);
+                DestroyWarPanel();
                 HideInfoPanelsButtons();
             }
         }
@@ -359,6 +360,7 @@ namespace Rambo.Gui.Controllers
             }
 
             _matchmakingPanel.Dispose();
+            DisposeClanInfoRequest();
         }
 
         #region LevelBar
