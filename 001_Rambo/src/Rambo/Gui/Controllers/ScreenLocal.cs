@@ -83,15 +83,23 @@ namespace Rambo.Gui.Controllers
 
             // Every handler added here must be removed in OnDestroy; the models outlive this
             // screen.
+            // Each handler is removed first so a repeated Init leaves a single copy.
+            _dataCenter.Tutorial.TutorEnded     -= OnHeroesChanged;
             _dataCenter.Tutorial.TutorEnded     += OnHeroesChanged;
+            _dataCenter.MapModel.MapItemModelCreated -= OnMapItemModelCreated;
             _dataCenter.MapModel.MapItemModelCreated += OnMapItemModelCreated;
+            _dataCenter.Achievements.RewardReadyCountChanged -= OnAchievementCountChanged;
             _dataCenter.Achievements.RewardReadyCountChanged += OnAchievementCountChanged;
+            _dataCenter.MapModel.HeadquartersLevelChanged -= OnHeadquartersLevelChanged;
             _dataCenter.MapModel.HeadquartersLevelChanged += OnHeadquartersLevelChanged;
+            _dataCenter.HeroesModel.OnHeroesChanged -= OnHeroesChanged;
             _dataCenter.HeroesModel.OnHeroesChanged += OnHeroesChanged;
             // Subscribes the button's method directly, so OnDestroy removes that same method
             // through _topButton.
+            _dataCenter.Tournament.SeasonCleared -= _topButton.SetNoPosition;
             _dataCenter.Tournament.SeasonCleared += _topButton.SetNoPosition;
 
+            _dataCenter.Chat.OnNewMessagesCountChanged -= OnNewChatMessage;
             _dataCenter.Chat.OnNewMessagesCountChanged += OnNewChatMessage;
             // Runs once now so the counter is right before the first change event.
             OnNewChatMessage();
