@@ -363,10 +363,10 @@ public class ScreenMain : GuiController
 	void checkOffersRowActivity()
 	{
 		_offersRow.SetActive(
-			_inboxGift.isActiveAndEnabled 
-			|| _localOffer.isActiveAndEnabled
-			|| _globalOffer.isActiveAndEnabled
-			|| _clanWar.isActiveAndEnabled);
+			_inboxGift.gameObject.activeSelf 
+			|| _localOffer.gameObject.activeSelf
+			|| _globalOffer.gameObject.activeSelf
+			|| _clanWar.gameObject.activeSelf);
 	}
 
     public void UpdateGift()
