@@ -190,10 +190,8 @@ namespace Rambo.Gui.Controllers
                 var sortedUniques = new List<KeyValuePair<int, UniqueFreeChestsDef>>(_logic.Defs.freeChestSettings.unique);
                 sortedUniques.Sort((kvp1, kvp2) => kvp1.Value.dailySession.CompareTo(kvp2.Value.dailySession));
 
-                // Maps a chest id to the index into sortedUniques, which is the key of the
-                // freeChestSettings.unique entry. Lookups below use that index on sortedUniques,
-                // so they match only when the keys run 0, 1, 2… in the same order as the session
-                // sort.
+                // Maps a chest id to the key of the freeChestSettings.unique entry. Lookups below
+                // use that key on freeChestSettings.unique.
                 var uniques = new Dictionary<string, int>();
                 for (var i = 0; i < sortedUniques.Count; i++)
                 {
@@ -229,9 +227,9 @@ namespace Rambo.Gui.Controllers
                     {
                         // A pending unique that names this chest in hidesChest takes this chest's
                         // slot, and the element then opens the unique chest.
-                        if (sortedUniques[item.Value].Value.hidesChest != chestId)
+                        if (_logic.Defs.freeChestSettings.unique[item.Value].hidesChest != chestId)
                             continue;
-                        hiddenBy = sortedUniques[item.Value].Value.chest;
+                        hiddenBy = _logic.Defs.freeChestSettings.unique[item.Value].chest;
                         break;
                     }
 
@@ -239,7 +237,7 @@ namespace Rambo.Gui.Controllers
                     {
                         // The loop variable is copied so the closure captures this iteration's id.
                         var chId = chestId;
-                        chestItem.InitUniqueFreeChestItem(_guiManager, _logic, _dataCenter, chestId);
+                        chestItem.InitUniqueFreeChestItem(_guiManager, _logic, _dataCenter, hiddenBy ?? chestId);
                         // A click on a hidden slot claims the unique that hides it; otherwise it
                         // claims the unique listed under this chest itself.
                         chestItem.ChestClicked += (pe, ch) => UniqueFreeChestItemClicked(pe, uniques[hiddenBy ?? chId], hiddenBy ?? ch);
