@@ -121,9 +121,9 @@ namespace Rambo.Gui.Controllers
             InitOkDialogWithArgs(label, text, okText);
             SetType(SimpleDialogType.Timer);
 
-            // The raw text key is kept as a format string. Update fills {0} with the remaining
+            // The localised text is kept as a format string. Update fills {0} with the remaining
             // time on every frame.
-            _timerText = text;
+            _timerText = Elravan.Locale.Locale.TryGet(text);
             _timeLeft = timeLeft;
             _onFinish = onFinish;
         }
