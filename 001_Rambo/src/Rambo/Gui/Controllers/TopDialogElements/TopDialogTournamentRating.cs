@@ -159,7 +159,7 @@ namespace Rambo.Gui.Controllers.TopDialogElements
                 _promoteHintText.text = Locale.TryGet("tournament_rating_last_league_hint");
             }
             
-            bool promoteHintSet = false;
+            bool promoteHintSet = !promote;
             
             Action<int,int> setPromoteHint = (int minPromotePos, int maxPromotePos) =>
             {
@@ -182,7 +182,7 @@ namespace Rambo.Gui.Controllers.TopDialogElements
                 if (promote && percent >= defs.leaguePromoteMaxPositionPercent)
                 {
                     promote = false;
-                    setPromoteHint(minPos, i - 1);
+                    setPromoteHint(0, i - 1);
                 }
 
                 // Only thresholds from the current tier on are checked, and at most one tier
@@ -207,10 +207,10 @@ namespace Rambo.Gui.Controllers.TopDialogElements
             CreateRewardElement(leagueIdx, minPos, listCount - 1, promote, rewardIdx);
             
             // If every listed player is inside the promotion range, the hint covers the whole
-            // remaining range.
+            // list.
             if (!promoteHintSet)
             {
-                setPromoteHint(minPos, listCount - 1);
+                setPromoteHint(0, listCount - 1);
             }
         }
 
