@@ -84,6 +84,8 @@ namespace Rambo.Gui.Controllers {
         private string _unitDefId;
         private string _trainingGroundDefId;
         private int _trainingGroundsLimit;
+        private Squad _pendingCountSquad;
+        private Action<int?> _pendingCountChanged;
 
         public void Init(List<TrainingGroundModel> trainingGrounds, int mapItemId) {
             _guiManager.TopChanged += OnTopChanged;
@@ -383,16 +385,29 @@ namespace Rambo.Gui.Controllers {
                     // The callback is declared before it is assigned so that it can unsubscribe
                     // itself. The tab is rebuilt once, on the first count change only, when the
                     // training count has arrived.
+                    ReleasePendingCountChanged();
                     Action<int?> cb = null;
                     cb = (int? count) => {
                         squad.units.trainingCountChanged -= cb;
+                        _pendingCountSquad = null;
+                        _pendingCountChanged = null;
                         OnTabSelected(_prevSelectedTab.GetComponent<TrainingDialogTab>());
                     };
                     squad.units.trainingCountChanged += cb;
+                    _pendingCountSquad = squad;
+                    _pendingCountChanged = cb;
                     return;
                 }
             }
             OnTabSelected(_prevSelectedTab.GetComponent<TrainingDialogTab>());
+        }
+
+        private void ReleasePendingCountChanged() {
+            if (_pendingCountSquad != null) {
+                _pendingCountSquad.units.trainingCountChanged -= _pendingCountChanged;
+            }
+            _pendingCountSquad = null;
+            _pendingCountChanged = null;
         }
 
         private void UpdateTimer() {
@@ -423,6 +438,7 @@ namespace Rambo.Gui.Controllers {
         private void OnDestroy() {
             _guiManager.TopChanged -= OnTopChanged;
 
+            ReleasePendingCountChanged();
             DisposeTrainingGroundModel();
             // The tab map is cleared so that this instance keeps no grounds after destruction.
             _trainingGrounds = null;
