@@ -75,7 +75,7 @@ namespace Rambo.Gui.Controllers
 		{
 			if( _speechBubbleObject != null )
 			{
-				Destroy( _speechBubbleObject );
+				Destroy( _speechBubbleObject.gameObject );
 			}
 
 			_tapToContinue.SetActive( false );
@@ -207,6 +207,7 @@ namespace Rambo.Gui.Controllers
 		public void StartFadeInBack(float time)
 		{
 			StopFadeInBack();
+			_background.enabled = true;
 			_fadeInBlackAnimation = FadeInBlackAnimation(time);
 			StartCoroutine(_fadeInBlackAnimation);
 		}	
