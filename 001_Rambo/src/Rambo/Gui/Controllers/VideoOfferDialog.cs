@@ -182,6 +182,9 @@ namespace Rambo.Gui.Controllers
         {
             if (_mode == Mode.WatchVideo)
             {
+                bool isReady = AdsManager.Instance.IsAdAvailable(AdsManager.AdPlacements.Boat);
+                _buttonPlay.interactable = isReady;
+                _playButtonThrobber.SetActive(!isReady);
                 return;
             }
 
