@@ -52,7 +52,7 @@ namespace Rambo.Gui.Data
 					break;
 				default:
 					Debug.LogError("unknown battle report type: " + battleReport);
-					break;
+					return null;
 			}
 			reportType._battleReport = battleReport;
 			reportType._logic = logic;
