@@ -247,7 +247,7 @@ namespace Rambo.Gui
             {
                 // Created hidden, so that message popups do not close other windows or change what
                 // is visible.
-                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers);
+                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers, false);
             }
             screenMessage.ShowAlert(message);
         }
@@ -257,7 +257,7 @@ namespace Rambo.Gui
             var screenMessage = TryGet<ScreenMessage>();
             if (screenMessage == null)
             {
-                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers);
+                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers, false);
             }
             screenMessage.ShowWarning(message);
         }
@@ -267,7 +267,7 @@ namespace Rambo.Gui
             var screenMessage = TryGet<ScreenMessage>();
             if (screenMessage == null)
             {
-                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers);
+                screenMessage = Show<ScreenMessage>(DisplayMode.HiddenWithClosedOthers, false);
             }
             screenMessage.ShowMessage(message);
         }
