@@ -217,6 +217,8 @@ namespace Rambo.Initialization.Tasks
 						key = new StringBuilder();
 					}
 				}
+				if (key != null && value != null)
+					result[key.ToString()] = value.ToString();
 				battleId = result.ContainsKey("battleId") ? result["battleId"] : null;
 				attacker = result.ContainsKey("attacker") 
 					? Encoding.UTF8.GetString(Convert.FromBase64String(result["attacker"].Replace("%3D", "="))) 
@@ -237,6 +239,7 @@ namespace Rambo.Initialization.Tasks
 			_replayManager = new ReplayManager(_guiManager, _dataCenterTask.DataCenter, _sharedLogicTask.Logic);
 			_replayManager.End += OnReplayComplete;
 			_replayManager.Error += UninitReplayManager;
+			_replayManager.Error += OnTaskError;
 			_replayManager.Init(dataProvider, Locale.TryGet("exit_dialog_title"), _attackerName);
 		}
 
@@ -253,6 +256,7 @@ namespace Rambo.Initialization.Tasks
 				// End is not unsubscribed here; the manager is dropped right after, so no further
 				// End is expected.
 				_replayManager.Error -= UninitReplayManager;
+				_replayManager.Error -= OnTaskError;
 				_replayManager.Uninit();
 				_replayManager = null;
 			}
