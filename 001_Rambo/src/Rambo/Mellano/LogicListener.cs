@@ -224,6 +224,9 @@ namespace Rambo.Mellano
             _logic.OfferConsumablesAdded -= OnMedalsAdded;
             _logic.OfferHeroAdded -= OnAddedHero; 
             _logic.ChestAdded -= OnChestAdded;
+            _logic.DataInited -= LogicOnDataInited;
+            _logic.OpponentChanged -= LogicOnOpponentChanged;
+            _dataCenter.GlobalMapModel.MapItemOwnerChanged -= GlobalMapOnMapItemOwnerChanged;
             if (_logic.Data != null)
             {
                 _logic.Data.self.globalMap.openCells.ItemChanged -= OpenCellsOnItemChanged;
