@@ -84,10 +84,10 @@ namespace Rambo.Mellano
         FacebookMerge                   = 30704,
         RequestTaken                    = 30705,
                     
-        AchievementUnlocked             = 3600,
-        TaskCompleted                   = 3601,
-        TaskSkipped                     = 3602,
-        ChestGained                     = 3603,
+        AchievementUnlocked             = 30600,
+        TaskCompleted                   = 30601,
+        TaskSkipped                     = 30602,
+        ChestGained                     = 30603,
         LeagueRewardGained              = 30604,
 
         ClanDonateLevelReached          = 30605,
