@@ -280,8 +280,13 @@ namespace Rambo.Mellano
                 _logic.Defs.products.FirstOrDefault(kvp => kvp.Key == productId)
                     .Value;
 
-            // Unlike the other getters this one does not check for loaded data, and it indexes
-            // productValues directly, so an unknown product id throws here.
+            // Unlike the other getters this one does not check for loaded data; an unknown product
+            // id gives an empty string.
+            if (productValueId == null || !_logic.Defs.productValues.ContainsKey(productValueId))
+            {
+                return string.Empty;
+            }
+
             return _logic.Defs.productValues[productValueId].usdPrice ?? string.Empty;
         }
 
