@@ -43,11 +43,17 @@ namespace Rambo.Models
         }
 
         /// <summary>
-        /// Every change notification appends a new model; a slot that changes again gets another
-        /// entry, and lookups by slot return the first one found.
+        /// Every change notification appends a new model; a slot that changes again has its old
+        /// model disposed and removed first, so lookups by slot find the current one.
         /// </summary>
         private void OnContractSlotItemChanged(int slotId, ContractSlotData slotData)
         {
+            var oldModel = getContractModel(slotId);
+            if (oldModel != null)
+            {
+                oldModel.Dispose();
+                _contractModels.Remove(oldModel);
+            }
             _contractModels.Add(new ContractModel(_sharedLogic, _tickScheduler, slotId));
         }
 
