@@ -153,6 +153,8 @@ namespace Rambo.Models
             {
                 _sharedLogic.Data.self.reputation.ItemChanged -= OnReputationItemChanged;
             }
+            _sharedLogic.Data.self.reputationChanged -= OnReputationChanged;
+            _sharedLogic.Data.self.blackMarketStateChanged -= OnBlackMarketStateChanged;
             base.Dispose();
         }
         
