@@ -170,13 +170,20 @@ namespace Rambo.Models
                         }
 
                         _clanInfoRequests.Remove(clanId);
+                        _cachedClanInfos.RemoveAll(x => x.id == clanId);
                         _cachedClanInfos.Add(clanInfo);
                         onDone.Invoke(clanInfo);
                     });
                 
-                // If the player-info request completes synchronously, its callback has already
-                // removed the clan's list, and this indexer throws KeyNotFoundException.
-                _clanInfoRequests[clanId].Add(playerInfos);
+                // The clan's list may already have been removed by a completed request, so it is
+                // created again when missing.
+                List<HttpRequest> requests;
+                if (!_clanInfoRequests.TryGetValue(clanId, out requests))
+                {
+                    requests = new List<HttpRequest>();
+                    _clanInfoRequests[clanId] = requests;
+                }
+                requests.Add(playerInfos);
             }
             else
             {
