@@ -87,6 +87,7 @@ namespace Rambo.Models
             {
                 InitDeployCooldownStrategy();
                 clan.war.stageChanged += OnClanWarStateChanged;
+                clan.warChanged += OnClanWarChanged;
             }
         }
 
@@ -125,10 +126,11 @@ namespace Rambo.Models
         {
             if (war != null)
             {
-                // A new war gets its stage handler here; the cooldown is set up only on the first
-                // stage change.
+                // A new war gets its stage handler here; the cooldown is set up for its current
+                // stage below.
                 war.stageChanged += OnClanWarStateChanged;
             }
+            InitDeployCooldownStrategy();
             if (WarChanged != null)
             {
                 WarChanged();

@@ -52,7 +52,7 @@ namespace Rambo.Models.MapItemTickStateStrategies {
 		}
 		
 		public PlayerResources GetSpeedUpCostByTime(long speedupTime) {
-			return null;
+			return PlayerResources.Create();
 		}
 
 		public long GetElapsedTime() {
