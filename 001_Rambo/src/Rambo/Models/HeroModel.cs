@@ -165,9 +165,10 @@ namespace Rambo.Models
 
 		public void Dispose()
 		{
+			Data.deathEndTimeChanged -= OnDeathEndTimeChanged;
 			DisposeDeathTick();
 			// Clears all listeners so a disposed model raises nothing more; the data event handler
-			// stays attached.
+			// is detached as well.
 			DeadChanged = null;
 		}
 
