@@ -51,8 +51,9 @@ namespace Rambo.Models
 				_dataCenter.HeroesModel.CurrentLocationHeroes.TryGetValue(HeroId, out Hero);
 			}
         
-			// Hero is dereferenced unguarded here, so construction throws if no hero was resolved
-			// above.
+			// Without a resolved hero there is no bonus text to build.
+			if (Hero == null)
+				return;
 			var hasBuildingBoostEffect = Hero.BattleSkillDef.effects.Any(effect => effect is BuildingBoost);
 			if (hasBuildingBoostEffect)
 			{
