@@ -188,7 +188,8 @@ namespace Rambo.Models
 			if (heroData != null)
 			{
 				var newHero = new HeroModel(heroData, _logic, _dataCenter);
-				_currentSessionNewHeroes[heroId] = true;
+				if (model == null)
+					_currentSessionNewHeroes[heroId] = true;
 				Heroes[heroId] = newHero;
 
 				// The closure keeps the new model, so the event reports the model current at
