@@ -346,7 +346,7 @@ namespace Rambo.Models
             bool updated = false;
             foreach (var message in messages.Values)
             {
-                if (message.time + message.duration < _logic.TimeProvider.GetTime())
+                if (message.time + message.duration <= _logic.TimeProvider.GetTime())
                 {
                     updated = true;
                     if (!string.IsNullOrEmpty(message.iconUrl))
