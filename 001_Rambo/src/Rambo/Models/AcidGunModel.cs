@@ -42,7 +42,7 @@ namespace Rambo.Models
             {
                 List<KeyValuePair<string, float>> affectingHeroDpsIncreaseList = affectingHeroStats
                     // remove perk effects
-                    .Where(stat => stat.Value.damage > 0)
+                    .Where(stat => stat.Value != null && stat.Value.damage > 0)
                     .Select(
                     stat => new KeyValuePair<string, float>(stat.Key, CalculateDPS(stat.Value) - damagePerSecond)
                 ).ToList();

@@ -488,7 +488,8 @@ namespace Rambo.Models
             {
                 foreach (var heroStat in heroStats)
                 {
-                    stats.merge(heroStat);
+                    if (heroStat != null)
+                        stats.merge(heroStat);
                 }
             }
             return stats;

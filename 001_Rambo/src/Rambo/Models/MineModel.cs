@@ -61,7 +61,7 @@ namespace Rambo.Models
 			{
 				// Each hero's share is worked out alone against base damage, so shares may not add
 				// up to the merged total after truncation.
-				List<KeyValuePair<string, float>> heroesIncreaseDamage = affectingHeroStats.Where(stat => stat.Value.damage > 0)
+				List<KeyValuePair<string, float>> heroesIncreaseDamage = affectingHeroStats.Where(stat => stat.Value != null && stat.Value.damage > 0)
 					.Select (stat => new KeyValuePair<string, float> (stat.Key, CalculateDPS(stat.Value) - damage)).ToList ();
 				
 				splitedDamage = new SkillIncreaseData (Formatter.SmartRound (damageIncrease), CalculateDPS (clanStats) - damage,

@@ -41,7 +41,7 @@ namespace Rambo.Models
             // error.
             if (dpsIncrease > 0.001f)
             {
-                var heroesDpsIncrease = affectingHeroStats.Where(s => s.Value.damage > 0).Select(
+                var heroesDpsIncrease = affectingHeroStats.Where(s => s.Value != null && s.Value.damage > 0).Select(
                         s => new KeyValuePair<string, float>(s.Key,
                             CalculateDPS(s.Value) - damagePerSecond)).ToList();
                 dpsIncreaseData = new SkillIncreaseData(Formatter.SmartRound(dpsIncrease), dieHeroDpsIncrease, heroesDpsIncrease, Formatter.SmartRound);

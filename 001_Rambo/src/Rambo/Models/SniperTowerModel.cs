@@ -43,7 +43,7 @@ namespace Rambo.Models
 				// Only heroes with a positive damage stat are listed, each with the DPS gained
 				// from their stats alone.
 				var heroesDPS =
-						affectingHeroStats.Where(s=>s.Value.damage > 0)
+						affectingHeroStats.Where(s=>s.Value != null && s.Value.damage > 0)
 							.Select(s => new KeyValuePair<string, float>(s.Key, CalculateDPS(s.Value) - damagePerSecond)).ToList();
 				skillIncreaseData = new SkillIncreaseData(skillIncrease.SmartRound(), perkIncrease, heroesDPS, Formatter.SmartRound);
 			}

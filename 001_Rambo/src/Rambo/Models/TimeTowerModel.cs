@@ -40,7 +40,7 @@ namespace Rambo.Models
 			if (skillIncrease > 0.001f)
 			{
 				var heroesDPS =
-						affectingHeroStats.Where(s => s.Value.damage > 0)
+						affectingHeroStats.Where(s => s.Value != null && s.Value.damage > 0)
 							.Select(s => new KeyValuePair<string, float>(s.Key, CalculateDPS(s.Value) - damagePerSec)).ToList();
 				skillIncreaseData = new SkillIncreaseData(skillIncrease.SmartRound(), perkIncrease, heroesDPS, Formatter.SmartRound);
 			}
