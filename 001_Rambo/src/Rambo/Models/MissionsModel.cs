@@ -41,8 +41,8 @@ namespace Rambo.Models
 
         public void Start()
         {
-            // With no missions data nothing is subscribed, and Dispose would then fail on the null
-            // missions object.
+            // With no missions data nothing is subscribed, and Dispose then skips the missions
+            // handlers.
             if (_logic.Data.self.missions != null)
             {
                 _logic.Data.self.missions.nextRegularMissionTimeChanged += OnNextRegularMissionTimeChanged;
@@ -348,10 +348,16 @@ namespace Rambo.Models
             DisposeTickEvent(ref _regularTickEvent);
             DisposeTickEvent(ref _temporaryTickEvent);
 
-            _logic.Data.self.missions.currentMissions.ItemChanged -= OnCurrentMissionsChanged;
-            _logic.Data.self.missions.processedMissions.ItemChanged -= OnProcessedMissionsChanged;
-            _logic.Data.self.missions.nextRegularMissionTimeChanged -= OnNextRegularMissionTimeChanged;
-            _logic.Data.self.missions.nextTemporaryMissionTimeChanged -= OnNextTemporaryMissionTimeChanged;
+            if (_logic.Data.self.missions != null)
+            {
+                if (_logic.Data.self.missions.currentMissions != null)
+                {
+                    _logic.Data.self.missions.currentMissions.ItemChanged -= OnCurrentMissionsChanged;
+                }
+                _logic.Data.self.missions.processedMissions.ItemChanged -= OnProcessedMissionsChanged;
+                _logic.Data.self.missions.nextRegularMissionTimeChanged -= OnNextRegularMissionTimeChanged;
+                _logic.Data.self.missions.nextTemporaryMissionTimeChanged -= OnNextTemporaryMissionTimeChanged;
+            }
             foreach (var model in _currentMissions.Values)
             {
                 model.Dispose();
@@ -393,11 +399,15 @@ namespace Rambo.Models
             }
 
             /// <summary>
-            /// Any change to the quest states re-checks completion; the count argument is unused.
+            /// Any change to the quest states re-checks completion once a stage and reputation type
+            /// are chosen; the count argument is unused.
             /// </summary>
             void OnQuestStatesChanged(DispatchingDictionary<string, MissionQuestState, MissionQuestState>[] _states)
             {
-                OnCountChanged(0);
+                if ((_missionState.currentStageIndex != -1) && !string.IsNullOrEmpty(_missionState.currentStageReputationType))
+                {
+                    OnCountChanged(0);
+                }
             }
 
             private void OnCurrentStageReputationTypeChanged(string currentReputationType)
@@ -452,7 +462,9 @@ namespace Rambo.Models
 
                 MissionComplete = null;
                 _missionState.currentStageReputationTypeChanged -= OnCurrentStageReputationTypeChanged;
+                _missionState.questStatesChanged -= OnQuestStatesChanged;
                 QuestComplete = null;
+                MissionProgress = null;
             }
         }
 
