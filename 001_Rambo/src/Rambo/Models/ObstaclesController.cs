@@ -174,6 +174,8 @@ namespace Rambo.Models
                                     return false;
                                 }
                             }
+                            else
+                                return false;
                         }
                     }
                     return true;
