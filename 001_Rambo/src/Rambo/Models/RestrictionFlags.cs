@@ -9,8 +9,8 @@ namespace Rambo.Models
         None = 0,
         HeadquartersLevel = 0x01,
         PlayerLevel = 0x02,
-        AcademyLevel = 0x03,
+        AcademyLevel = 0x08,
         OpenCell = 0x04,
-        CaptureCell = 0x05
+        CaptureCell = 0x10
     }
 }
