@@ -161,7 +161,7 @@ namespace Rambo.Models
 
         /// <summary>
         /// Next is saved before the entry is handled, because Dispose removes the node from the
-        /// list during the walk. The re-check uses the overload without cell checks.
+        /// list during the walk. The re-check uses the overload with cell checks.
         /// </summary>
         private void CheckEntries()
         {
@@ -170,7 +170,8 @@ namespace Rambo.Models
             {
                 var next = node.Next;
                 var entry = node.Value;
-                if (IsRestrictionSatisfied(entry.Def))
+                RestrictionFlags unsatisfied;
+                if (IsRestrictionSatisfied(entry.Def, out unsatisfied))
                 {
                     entry.DispatchSatisfied();
                     entry.Dispose();
