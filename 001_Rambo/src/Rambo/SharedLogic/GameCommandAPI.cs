@@ -69,12 +69,18 @@ namespace Rambo.SharedLogic
             }
 
             // Auto sending is paused so the command's output stays in one batch, then turned back
-            // on; if the command throws, it stays off.
+            // on, even if the command throws.
             _processing.SetAutoSending(false);
-            command();
-            var task = _processing.SendBatch();
-            _processing.SetAutoSending(true);
-            return task;
+            try
+            {
+                command();
+                var task = _processing.SendBatch();
+                return task;
+            }
+            finally
+            {
+                _processing.SetAutoSending(true);
+            }
         }
 
         private readonly ProcessingQueue _processing;
