@@ -217,8 +217,8 @@ namespace Rambo.Statistic
         }
 
         /// <summary>
-        /// The first parameter gets "?" and later ones get "&amp;". Values are appended as given,
-        /// so the base URL must not already carry a query string.
+        /// The first parameter gets "?" and later ones get "&amp;". Values are URL-encoded, and
+        /// the base URL must not already carry a query string.
         /// </summary>
         class CrashLogUrlBuilder
         {
@@ -241,7 +241,7 @@ namespace Rambo.Statistic
                 {
                     _sb.Append("&");
                 }
-                _sb.Append(name).Append("=").Append(value);
+                _sb.Append(name).Append("=").Append(Uri.EscapeDataString(value));
             }
 
             public override string ToString()
