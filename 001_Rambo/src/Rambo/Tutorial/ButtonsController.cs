@@ -284,8 +284,9 @@ namespace Rambo.Tutorial
             SpecialButton button = Helpers.GuiHelper.FindLastButtonWithName(setup.name, _namedButtons.Values.ToList());
             if (button != null)
             {
-                // Each apply adds one more listener. A non-consumable setup that matches several
-                // registrations hooks the handler once per match.
+                // The handler is removed before it is added, so a non-consumable setup that
+                // matches several registrations hooks it on the button only once.
+                button.onClick.RemoveListener(setup.onClick);
                 button.onClick.AddListener(setup.onClick);
                 allow = true;
             }
@@ -446,6 +447,7 @@ namespace Rambo.Tutorial
             // the button afterwards.
             Transform arrowParent = placeInButton ? button.transform : _arrowsContainer.transform;
 
+            RemoveButtonArrow(button.gameObject.GetInstanceID());
             GameObject arrow = _arrowPrefab.InstantiateInParent(arrowParent,false);
             RectTransform arrowRect = (RectTransform)arrow.transform;
 
@@ -548,7 +550,7 @@ namespace Rambo.Tutorial
             arrowRect.anchoredPosition = pos;  
 
             // Only one arrow is tracked per button. A second AddButtonArrow on the same button
-            // replaces the entry, and the earlier arrow object is no longer tracked.
+            // destroys the earlier arrow object before its entry is replaced.
             _arrows[button.gameObject.GetInstanceID()] = arrow;
         }
 
