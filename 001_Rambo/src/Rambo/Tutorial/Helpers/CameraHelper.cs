@@ -152,7 +152,7 @@ namespace Rambo.Tutorial.Helpers
                 {
                     // This branch is reached only when the lookup returned null, which can happen
                     // in either branch above.
-                    Debug.LogError("cant find LastCapturedObject with type " + additionalParams["lastCapturedSellType"]);
+                    Debug.LogError("cant find LastCapturedObject with type " + (additionalParams != null && additionalParams.ContainsKey("lastCapturedSellType") ? additionalParams["lastCapturedSellType"] : "none"));
                 }
             }
             else if(value != LastCapturedCell)
