@@ -508,9 +508,8 @@ namespace Rambo.Tutorial.Helpers
 
 		protected void OnLocationModeChanged(LocationMode mode, Vector3 a)
 		{
-			// The condition compares the current mode with the event's own argument, not with
-			// _awatingLocationMode.
-			if (_dataCenter.LocationView.LocationMode == mode)
+			// The condition compares the event's mode with _awatingLocationMode.
+			if (_awatingLocationMode == mode)
 			{
 				_awatingLocationMode = null;
 				_dataCenter.LocationView.LocationModeChanged -= OnLocationModeChanged;
