@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using JsonFx.Json;
@@ -71,7 +72,7 @@ namespace Rambo.Tutorial.Helpers
         {
             // float.Parse throws on a malformed value, and it runs before the pause check, so a
             // bad value changes nothing.
-            Time.timeScale = float.Parse(value);
+            Time.timeScale = float.Parse(value, CultureInfo.InvariantCulture);
             // A scale below float.Epsilon counts as paused; the battle tool is released then,
             // since with time stopped nothing else would end the current drag or selection.
             if (Time.timeScale < float.Epsilon && State.instance != null)
@@ -188,7 +189,7 @@ namespace Rambo.Tutorial.Helpers
                     visualizer.BattleTool.LockBattleActions = false;
                     // centerX and centerY are required here; a missing key throws
                     // KeyNotFoundException and a non-numeric value throws FormatException.
-                    visualizer.BattleTool.OnClick(new Vector2(float.Parse(additionalParams["centerX"]), float.Parse(additionalParams["centerY"])));
+                    visualizer.BattleTool.OnClick(new Vector2(float.Parse(additionalParams["centerX"], CultureInfo.InvariantCulture), float.Parse(additionalParams["centerY"], CultureInfo.InvariantCulture)));
                     visualizer.BattleTool.LockBattleActions = lockClick;
                 }
             }
@@ -218,10 +219,10 @@ namespace Rambo.Tutorial.Helpers
                         float z = 0;
                         if (additionalParams.ContainsKey("arrowZ"))
                         {
-                            z = float.Parse(additionalParams["arrowZ"]);
+                            z = float.Parse(additionalParams["arrowZ"], CultureInfo.InvariantCulture);
                         }
                         
-                        position = new Vector3(float.Parse(additionalParams["arrowX"]), z, float.Parse(additionalParams["arrowY"]));
+                        position = new Vector3(float.Parse(additionalParams["arrowX"], CultureInfo.InvariantCulture), z, float.Parse(additionalParams["arrowY"], CultureInfo.InvariantCulture));
                     }
                     // The arrow is shown rotated by -90.
                     visualizer.ShowArrow(position, -90);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using JsonFx.Json;
@@ -237,7 +238,7 @@ namespace Rambo.Tutorial.Helpers
         {
             if (additionalParams != null && additionalParams.ContainsKey(_cameraMoveDurationKey))
             {
-                if (float.TryParse(additionalParams[_cameraMoveDurationKey], out moveDuration))
+                if (float.TryParse(additionalParams[_cameraMoveDurationKey], NumberStyles.Float, CultureInfo.InvariantCulture, out moveDuration))
                 {
                     return true;
                 }
@@ -260,7 +261,7 @@ namespace Rambo.Tutorial.Helpers
             {
                 float x;
                 float y;
-                if (float.TryParse(additionalParams[_cameraXKey], out x) && float.TryParse(additionalParams[_cameraYKey], out y))
+                if (float.TryParse(additionalParams[_cameraXKey], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(additionalParams[_cameraYKey], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
                 {
                     coords = new Vector3(x, 0, y);
                     return true;
@@ -275,7 +276,7 @@ namespace Rambo.Tutorial.Helpers
         {
             if (additionalParams != null && additionalParams.ContainsKey(_cameraZoomKey))
             {
-                if (float.TryParse(additionalParams[_cameraZoomKey], out zoom))
+                if (float.TryParse(additionalParams[_cameraZoomKey], NumberStyles.Float, CultureInfo.InvariantCulture, out zoom))
                 {
                     return true;
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Rambo.Models;
 using Rambo.Views;
@@ -17,6 +18,7 @@ namespace Rambo.Tutorial.Helpers
         private bool _useTapHandler;
         private String _awatingObjectAvailable;
         private IMapItemModel _awatingMapItem;
+        private int _awaitingTapItemId;
 
         #endregion
 
@@ -41,7 +43,9 @@ namespace Rambo.Tutorial.Helpers
             if (!int.TryParse(value, out id) && !TryGetMapItemId(value, out id))
                 return;
 
-            _dataCenter.MapView.GetMapItemView(id).SetSelected();
+            var view = _dataCenter.MapView.GetMapItemView(id);
+            if (view != null)
+                view.SetSelected();
         }
 
         [ActionHandler(TutorStartActionType.HiglightObjectOn)]
@@ -91,9 +95,9 @@ namespace Rambo.Tutorial.Helpers
         protected void GroundTap(string value, System.Collections.Generic.Dictionary<string, string> additionalParams)
         {
             // Throws if any of "radius", "centerX", "centerY" or "centerZ" is missing. Parsing
-            // uses the current culture's number format.
-            var radius = float.Parse(additionalParams["radius"]);
-            var center = new Vector3(float.Parse(additionalParams["centerX"]), float.Parse(additionalParams["centerY"]), float.Parse(additionalParams["centerZ"]));
+            // uses the invariant number format.
+            var radius = float.Parse(additionalParams["radius"], CultureInfo.InvariantCulture);
+            var center = new Vector3(float.Parse(additionalParams["centerX"], CultureInfo.InvariantCulture), float.Parse(additionalParams["centerY"], CultureInfo.InvariantCulture), float.Parse(additionalParams["centerZ"], CultureInfo.InvariantCulture));
 
             _useTapHandler = true;
             _tapProvider.SetAction(TapHandler, center, radius);
@@ -125,8 +129,24 @@ namespace Rambo.Tutorial.Helpers
                 return;
 
             _view = _dataCenter.MapView.GetMapItemView(id);
+            if (_view == null)
+            {
+                _awaitingTapItemId = id;
+                _dataCenter.MapView.OnMapItemCreated += MapViewOnTapItemCreated;
+                return;
+            }
             // The skip fires on the first selection of this view only, because the handler
             // unsubscribes itself.
+            _view.ObjectSelected += ViewOnObjectSelected;
+        }
+
+        private void MapViewOnTapItemCreated(IMapItemView mapItemView)
+        {
+            if (mapItemView.Model.ItemId != _awaitingTapItemId)
+                return;
+
+            _dataCenter.MapView.OnMapItemCreated -= MapViewOnTapItemCreated;
+            _view = mapItemView;
             _view.ObjectSelected += ViewOnObjectSelected;
         }
 
@@ -238,6 +258,7 @@ namespace Rambo.Tutorial.Helpers
                 _view.ObjectSelected -= ViewOnObjectSelected;
                 _view = null;
             }
+            _dataCenter.MapView.OnMapItemCreated -= MapViewOnTapItemCreated;
             ObjectAvailableAwaitingReset();
         }
 
