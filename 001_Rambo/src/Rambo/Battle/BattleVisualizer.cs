@@ -170,7 +170,9 @@ namespace Rambo.Battle
             go.transform.position = ToWorld(pos);
             GameObjectManager.Instance.MoveToParent(GoType.Battle, go.transform);
 
-            var mapItem = go.GetComponent<MapItem>() ?? go.AddComponent<MapItem>();
+            var mapItem = go.GetComponent<MapItem>();
+            if (mapItem == null)
+                mapItem = go.AddComponent<MapItem>();
             mapItem.Init(_effectManager, null, objectDef, level, state, true);
             _mapItems[objId] = mapItem;
             _mapItemDefs[objId] = def;
@@ -264,7 +266,9 @@ namespace Rambo.Battle
             go.transform.position = ToWorld(pos);
             GameObjectManager.Instance.MoveToParent(GoType.Battle, go.transform);
 
-            var unit = go.GetComponent<UnitView>() ?? go.AddComponent<UnitView>();
+            var unit = go.GetComponent<UnitView>();
+            if (unit == null)
+                unit = go.AddComponent<UnitView>();
             unit.Init(_effectManager, def, squadId, unitId, true);
             _units[unitId] = unit;
         }

@@ -196,7 +196,9 @@ namespace Rambo.GlobalMap
 		{
 			if (_eventTrigger == null)
 			{
-				_eventTrigger = GetComponent<EventTrigger>() ?? gameObject.AddComponent<EventTrigger>();
+				_eventTrigger = GetComponent<EventTrigger>();
+				if (_eventTrigger == null)
+					_eventTrigger = gameObject.AddComponent<EventTrigger>();
 			}
 			_eventTrigger.delegates = new List<EventTrigger.Entry>();
 			if (callbacks == null)

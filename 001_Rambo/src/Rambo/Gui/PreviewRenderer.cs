@@ -94,7 +94,9 @@ namespace Rambo.Gui
 				_camera.targetTexture = new RenderTexture(Mathf.Max(1, (int)size.x), Mathf.Max(1, (int)size.y), 16);
 			}
 
-			var image = _imageRect.GetComponent<RawImage>() ?? _imageRect.gameObject.AddComponent<RawImage>();
+			var image = _imageRect.GetComponent<RawImage>();
+			if (image == null)
+				image = _imageRect.gameObject.AddComponent<RawImage>();
 			image.texture = _camera.targetTexture;
 		}
 

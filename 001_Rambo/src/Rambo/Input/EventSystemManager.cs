@@ -18,7 +18,8 @@ public class EventSystemManager : MonoBehaviour {
     private void Awake() {
         RamboTouchInputModule module = gameObject.GetComponent<RamboTouchInputModule>();
         // An existing touch module is reused so a second module is not added to the same object.
-        module = module ?? gameObject.AddComponent<RamboTouchInputModule>();
+        if (module == null)
+            module = gameObject.AddComponent<RamboTouchInputModule>();
         _inputModule = module;
 														    
         if (_eventSystem == null) {

@@ -58,7 +58,10 @@ namespace Rambo.Views.Behaviours
 			_eventTrigger = GetComponent<ExtendedEventTrigger>();
 			// Reuses an existing trigger so entries set in the inspector are kept; only a missing
 			// one is added.
-			_eventTrigger = _eventTrigger ?? gameObject.AddComponent<ExtendedEventTrigger>();
+			if (_eventTrigger == null)
+			{
+				_eventTrigger = gameObject.AddComponent<ExtendedEventTrigger>();
+			}
 			if (_eventTrigger.delegates == null)
 			{
 				_eventTrigger.delegates = new List<EventTrigger.Entry>();

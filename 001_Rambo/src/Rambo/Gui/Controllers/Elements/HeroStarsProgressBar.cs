@@ -25,8 +25,9 @@ namespace Rambo.Gui.Controllers.Elements
 
         public override void Init(int value, TextAnchor alignment, Vector2? starImageSize = null)
         {
-            var layout = gameObject.GetComponent<HorizontalLayoutGroup>() ??
-                gameObject.AddComponent<HorizontalLayoutGroup>();
+            var layout = gameObject.GetComponent<HorizontalLayoutGroup>();
+            if (layout == null)
+                layout = gameObject.AddComponent<HorizontalLayoutGroup>();
 
             layout.childForceExpandWidth = false;
 			layout.childForceExpandHeight = false;
