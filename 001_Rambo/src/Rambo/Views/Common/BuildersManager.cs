@@ -56,7 +56,8 @@ namespace Rambo.Views.Common
 
                 // Reached when no active builder ended work. The id is recorded so a builder still
                 // loading for it is skipped on spawn.
-                _buildersForRemove.Add(mapItemId);
+                if (_callback != null)
+                    _buildersForRemove.Add(mapItemId);
             }
         }
 
@@ -114,6 +115,7 @@ namespace Rambo.Views.Common
             // Cleared after invoking so a later load does not replay requests already spawned.
             _callback.Invoke(builderPrefab);
             _callback = null;
+            _buildersForRemove.Clear();
         }
 
         private void OnBuilderReleased(BuilderView builder)
