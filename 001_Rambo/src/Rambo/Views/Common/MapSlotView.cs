@@ -22,6 +22,7 @@ namespace Rambo.Views.Common
     {
         private MapSlotModel _model;
         private string _currentPrefabId;
+        private GameObject _currentInstance;
         IResource<GameObject> _loadingAsset;
         LocationView _locationView;
         private GuiManager _guiManager;
@@ -89,6 +90,12 @@ namespace Rambo.Views.Common
             if (string.IsNullOrEmpty(newPrefabId))
                 return;
 
+            if (_currentInstance != null)
+            {
+                Destroy(_currentInstance);
+                _currentInstance = null;
+            }
+
             _currentPrefabId = newPrefabId;
             _loadingAsset = ResourceStorage.Instance.Get<GameObject>(newPrefabId);
             _loadingAsset.GetAsset(OnAssetLoaded);
@@ -147,6 +154,7 @@ namespace Rambo.Views.Common
             // has finished loading.
             _loadingAsset = null;
             GameObject go = Instantiate(prefab);
+            _currentInstance = go;
             go.transform.parent = gameObject.transform;
             go.transform.localPosition = Vector3.zero;
 
