@@ -25,6 +25,7 @@ namespace Rambo.Views.Common
         public void Init()
         {
             // Must be balanced by Dispose, which unsubscribes this handler.
+            _dataCenter.PlayerModel.ClanWarRewardGot -= OnGotClanTribute;
             _dataCenter.PlayerModel.ClanWarRewardGot += OnGotClanTribute;
         }
 

@@ -49,8 +49,8 @@ namespace Rambo.Views.Common
         private readonly TrucksManager _trucksManager;
 
         /// <summary>
-        /// Keyed by slot id; a slot added again with the same id overwrites the entry without
-        /// destroying the old object.
+        /// Keyed by slot id; a slot added again with the same id replaces the entry and the old
+        /// object is destroyed.
         /// </summary>
         private readonly Dictionary<string, MapSlotView> _slots = new Dictionary<string, MapSlotView>();
 
@@ -159,8 +159,10 @@ namespace Rambo.Views.Common
                 return;
             }
 
-            // Subscribed on each location change without unsubscribing first, so repeated changes
-            // add repeat handlers.
+            // Unsubscribed first on each location change, so repeated changes do not add repeat
+            // handlers.
+            _mapModel.SlotAdded -= OnSlotAdded;
+            _mapModel.SlotRemoved -= OnSlotRemoved;
             _mapModel.SlotAdded += OnSlotAdded;
             _mapModel.SlotRemoved += OnSlotRemoved;
 
@@ -183,6 +185,7 @@ namespace Rambo.Views.Common
             else
             {
                 // Waits for the global map once; the handler unsubscribes itself.
+                _dataCenter.GlobalMapModel.GlobalMapInitialized -= OnGlobalMapInitialized;
                 _dataCenter.GlobalMapModel.GlobalMapInitialized += OnGlobalMapInitialized;
             }
         }
@@ -207,6 +210,10 @@ namespace Rambo.Views.Common
 
             MapSlotView view = go.AddComponent<MapSlotView>();
             view.Init(slot, _dataCenter.LocationView, _guiManager);
+
+            MapSlotView oldView;
+            if (_slots.TryGetValue(slot.Id, out oldView) && oldView != null)
+                GameObject.Destroy(oldView.gameObject);
 
             _slots[slot.Id] = view;
         }
