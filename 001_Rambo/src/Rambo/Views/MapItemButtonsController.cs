@@ -360,7 +360,7 @@ namespace Rambo.Views
                 ClanFactoryModel factory = _model as ClanFactoryModel;
 
                 // prepare promiss for info
-                for (int i = 0; i < _isoSpeedupValues.Length; i++)
+                for (int i = 0; i < _isoSpeedupValues.Length && i < _speedUpByTimeButtons.Length; i++)
                 {
                     _menuManager.SetButtonValue(_speedUpByTimeButtons[i], _isoSpeedupValues[i].MsToFormatedString(false, false));
                     PlayerResources isoCost = factory.GetIsoSpeedUpCost(i);
