@@ -347,6 +347,7 @@ namespace Rambo.Views
                             {
                                 _departing = true;
                                 Arriving = false;                                        
+                                StartCoroutine(OnMovedAway());
                             }
                             else
                             {
