@@ -251,6 +251,10 @@ namespace Rambo.Views.Preview
         public override void OnDestroy()
         {
             MapObjectInited = null;
+            if (_model != null)
+            {
+                _model.CoordsChanged -= OnCoordsChanged;
+            }
             DisposeResource(ref _loadingExtraObject);            
             base.OnDestroy();
         }
