@@ -19,8 +19,8 @@ namespace lanvetor.rambo.gameData{
 				this._heroId = global::haxe.lang.Runtime.toInt(global::haxe.lang.Runtime.getField(value, "heroId", 138734197, true));
 			}
 			
-			// result is required and wrapped in its own type. An update to it replaces the whole
-			// object instead of patching it.
+			// result is required and wrapped in its own type. A whole-object update replaces it,
+			// while a deeper path is forwarded to it.
 			this._result = new global::lanvetor.rambo.gameData.AddHeroPartsClientResult_result(global::haxe.lang.Runtime.getField(value, "result", 142895325, true));
 			this._wholeHero = global::haxe.lang.Runtime.toBool(global::haxe.lang.Runtime.getField(value, "wholeHero", 1483513041, true));
 		}
@@ -158,12 +158,17 @@ namespace lanvetor.rambo.gameData{
 					break;
 				}
 				
-				// Changes to fields inside result cannot be routed here, because a nested path
-				// throws. The server has to send the whole result object each time.
+				// Changes to fields inside result are forwarded to the nested dispatcher. A change
+				// with no deeper path replaces the whole result object.
 				case "result":
 				{
 					if (hasNestedPath) {
-						throw new global::System.Exception("Invalid change dispatch: result");
+						if (!((global::elravan.clientapi.IDispatcher) this._result).Dispatch(path, value)) {
+							path.Push(key);
+							return false;
+						}
+						
+						break;
 					}
 					
 					// A new instance is built on every update, so subscribers receive a fresh
