@@ -1334,9 +1334,9 @@ namespace rambo
 		{
 			object defs = context.defs._get(new global::haxe.root.Array(new object[]{"heroes"}));
 
-			// This reads attacker heroes again and throws if they are missing, while
-			// doConvertState passes an empty-object fallback as the heroes argument.
-			object _g = context.storage._get(new global::haxe.root.Array(new object[]{"self", "heroes"}));
+			// Attacker heroes come from the heroes argument, which doConvertState gives an
+			// empty-object fallback when storage has none.
+			object _g = heroes;
 			
 			object attackHeroes;
 
