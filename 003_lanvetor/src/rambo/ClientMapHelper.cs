@@ -71,10 +71,8 @@ namespace rambo {
 		
 		public virtual void removeItem(int id) {
 			#line 28 "rambo/ClientMapHelper.hx"
-			// Sized on the assumption that exactly one item carries the id. With no match the last
-			// copy runs past the end and throws; with duplicates the tail slots stay null. On an
-			// empty array the length is negative and allocation throws.
-			rambo._ClientMapHelper.MapItem[] newItems = new rambo._ClientMapHelper.MapItem[this.items.Length - 1];
+			// Sized for every item and trimmed to the number kept once the copy is done.
+			rambo._ClientMapHelper.MapItem[] newItems = new rambo._ClientMapHelper.MapItem[this.items.Length];
 			int index = 0;
 			{
 				#line 30 "rambo/ClientMapHelper.hx"
@@ -102,6 +100,7 @@ namespace rambo {
 			#line 35 "rambo/ClientMapHelper.hx"
 			// The tree is rebuilt after the swap because its callback indexes into items by
 			// position.
+			global::System.Array.Resize(ref newItems, index);
 			this.items = newItems;
 			#line 36 "rambo/ClientMapHelper.hx"
 			this.bvh.build(this.items);
