@@ -112,7 +112,7 @@ namespace rambo {
 				string id = global::haxe.lang.Runtime.toString(ids.__get(index));
 				 ++index;
 				object item = context.storage._get(new Array(new object[]{((string) ("map") ), ((string) ("items") ), id}));
-				if (( ( item != null ) && ( global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(global::haxe.lang.Runtime.getField(result, ((string) ("damage") ), 501518447, true), id)) == 0 ) )) {
+				if (( ( item != null ) && ( global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(global::haxe.lang.Runtime.getField(result, ((string) ("damage") ), 501518447, true), id)) < 10000 ) )) {
 					self.applyBuildingDamage(item, global::haxe.lang.Runtime.toInt(global::haxe.root.Reflect.field(global::haxe.lang.Runtime.getField(result, ((string) ("damage") ), 501518447, true), id)));
 				}
 			}
