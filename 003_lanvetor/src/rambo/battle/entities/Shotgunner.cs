@@ -37,6 +37,9 @@ namespace rambo.battle.entities {
 				// Truncated distance to the target. It must be non-zero, because a target on the
 				// same point makes the integer division throw.
 				int length = ((int) (global::System.Math.Sqrt(((double) (((unitDir.x * unitDir.x) + (unitDir.y * unitDir.y))) ))) );
+				if ((length == 0)) {
+					length = 1;
+				}
 				int damageDist = ((UnitDef) (this._def) ).damageDist;
 				unitDir.x *= damageDist;
 				unitDir.y *= damageDist;
