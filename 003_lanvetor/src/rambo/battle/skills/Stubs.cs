@@ -520,10 +520,12 @@ namespace rambo.modules {
                         int levelCount = levels.length;
                         // Checks each unfinished level in turn, passing that level's condition.
                         // Each level that is met moves lastCompleteLevel forward and restarts the
-                        // count at 0.
+                        // count at 0; the first level not met ends the loop.
                         for (int level = lastCompleteLevel[0] + 1; level < levelCount; level++) {
                             conditions.processCondition(haxe.lang.Runtime.getField(levels.__get(level), "condition", 2083776923, true),
                                 new AchievementsModule_processAchievements_91__Fun(levels, lastCompleteLevel, level, count));
+                            if (lastCompleteLevel[0] < level)
+                                break;
                         }
 
                         // Writes to storage only when a value actually changed.
