@@ -387,9 +387,14 @@ namespace rambo.modules {
 			
 			global::elravan.core.DataStorage __temp_expr25 = this.context.storage;
 			string __temp_key28 = global::haxe.root.Std.@string(((object) (attackId) ));
-			// An already-filled squad comes back with count 0, so it is rewritten with count 0
+			// An already-filled squad comes back with count 0, so it is left as it is
 			// here.
 			int count1 = ((int) (global::haxe.lang.Runtime.getField_f(squadRes, "count", 1248019663, true)) );
+			object existing = __temp_expr25._get(new global::haxe.root.Array(new object[]{"self", "clanWarSquads", __temp_key28, global::haxe.root.Std.@string(((object) (squadId) )), "units"}));
+			if (( ( count1 == 0 ) && ( existing != null ) && string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(existing, "defId", 1461859584, true)), unitId) )) {
+				return;
+			}
+			
 			object __temp_expr30 = new global::haxe.lang.DynamicObject(new int[]{1461859584}, new object[]{unitId}, new int[]{1248019663}, new double[]{count1});
 			__temp_expr25._set(new global::haxe.root.Array(new object[]{"self", "clanWarSquads", __temp_key28, global::haxe.root.Std.@string(((object) (squadId) )), "units"}), __temp_expr30);
 		}
