@@ -189,7 +189,7 @@ namespace rambo.modules {
 										flag = true;
 									}
 									else {
-										flag = true;
+										flag = ! global::haxe.root.Reflect.hasField(effectValue, "resourceId");
 									}
 									
 									if (( flag && global::haxe.root.Reflect.hasField(hero, "placeTime") )) {
@@ -356,6 +356,10 @@ namespace rambo.modules {
 								 ++ effectIndex;
 								if (string.Equals(global::haxe.lang.Runtime.toString(global::haxe.root.Reflect.fields(eff).__get(0)), "resGenIncrease")) {
 									object effectValue = global::haxe.lang.Runtime.getField(eff, "resGenIncrease", 664142578, true);
+									if (( global::haxe.root.Reflect.hasField(effectValue, "resourceId") && ! string.Equals(global::haxe.lang.Runtime.toString(global::haxe.lang.Runtime.getField(effectValue, "resourceId", 1091300425, true)), this.type) )) {
+										continue;
+									}
+									
 									int stage = ((int) (global::haxe.lang.Runtime.getField_f(hero, "fusionCounter", 245947224, true)) );
 									gMul += ( (( stage >= ((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(effectValue, "multiplier", 18409345, true)) ).length )) ? (global::haxe.lang.Runtime.toDouble(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(effectValue, "multiplier", 18409345, true)) ).__get((((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(effectValue, "multiplier", 18409345, true)) ).length - 1)))) : (global::haxe.lang.Runtime.toDouble(((global::haxe.root.Array) (global::haxe.lang.Runtime.getField(effectValue, "multiplier", 18409345, true)) ).__get(stage))) );
 								}
