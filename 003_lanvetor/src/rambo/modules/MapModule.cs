@@ -1005,8 +1005,13 @@ namespace rambo.modules
 					throw HaxeException.wrap("Field \"location\" is missing");
 				}
 				// The search for a free place starts at the origin of the cell's player location.
-				// The result is not null-checked before its x and y are read below.
+				// When no free place of this size exists, this defence type is skipped.
 				object freePlace = this.getNearestFreeRect(0, 0, needWidthHeight, Runtime.toString(Reflect.field(location, "player")));
+				if (freePlace == null)
+				{
+					defNames.remove(defToCreate);
+					continue;
+				}
 				//выбираем дефенс.
 				Array levels = (Array)Runtime.getField(itemDef, "levels", 609205871, true);
 				int level = 0;
