@@ -198,9 +198,8 @@ namespace rambo.modules
 							int j = _g2++;
 							int tmpX = ((int) (((int) ((i + currentX)) )) );
 							int tmpY = ((int) (((int) ((j + currentY)) )) );
-							// Cells before the grid are skipped, but cells past the far edge are
-							// not checked.
-							if (tmpX < 0 || tmpY < 0)
+							// Cells before the grid and cells past the far edge are skipped.
+							if (tmpX < 0 || tmpY < 0 || tmpX >= this._mapWidth || tmpY >= this._mapHeight)
 							{
 								continue;
 							}
@@ -224,9 +223,8 @@ namespace rambo.modules
 		/// </summary>
 		public virtual   object getNearestFreeRect(int x, int y, int size)
 		{
-			// The search range is the larger zero offset, so it depends on how far the origin sits
-			// from the grid's low corner rather than on the grid size.
-			int maxDistance = ((int) (((int) (global::System.Math.Max(((double) (this._zeroX) ), ((double) (this._zeroY)))) )) );
+			// The search range is the larger grid dimension, so the rings can reach every cell.
+			int maxDistance = ((int) (((int) (global::System.Math.Max(((double) (this._mapWidth) ), ((double) (this._mapHeight)))) )) );
 			int currentX = ((int) (((int) ((x + this._zeroX)) )) );
 			int currentY = ((int) (((int) ((y + this._zeroY)) )) );
 			int zeroTmpX = ((int) (currentX) );
