@@ -209,7 +209,7 @@ namespace rambo.modules {
 		public virtual bool checkMainTutorialDone() {
 			object stagesDone = this.context.storage._get(new global::haxe.root.Array(new object[]{"self", "tutorialStagesDone"}));
 			if (( stagesDone != null )) {
-				global::haxe.root.Reflect.hasField(stagesDone, "stage10");
+				return global::haxe.root.Reflect.hasField(stagesDone, "stage10");
 			}
 			return false;
 		}
