@@ -561,6 +561,7 @@ namespace rambo.modules
 			if (! (abortBool) && trainingCount > 0)
 			{
 				this.context.storage._set(new global::haxe.root.Array(new object[]{"self", "squads", global::haxe.root.Std.@string(((int) (global::haxe.lang.Runtime.getField_f(ground, "itemId", 151629774, true)))), "units", "trainingCount"}), ((int) (trainingCount)));
+				this.context.mapStorage.setMapItemState(ground, new global::haxe.lang.DynamicObject(new int[]{912399436}, new object[]{"training"}, new int[]{99632527, 790726024}, new double[]{time, global::haxe.lang.Runtime.toDouble(global::haxe.lang.Runtime.getField_f(global::haxe.lang.Runtime.getField(ground, "state", 67859985, true), "endTime", 790726024, true))}));
 			}
 			else
 			{
