@@ -139,6 +139,14 @@ namespace rambo.modules {
                 throw haxe.lang.HaxeException.wrap("user not meet ad condition");
             }
             
+            if (( ! (((bool) (this.isAvailable(adContentOptionId, ((double) (commandTime) ))) )) ))
+            {
+                throw haxe.lang.HaxeException.wrap("video offer !isAvailable");
+            }
+            
+            this.context.storage._delete(new haxe.root.Array(new object[]{"self", "currentAdContentId"}));
+            this.context.storage._delete(new haxe.root.Array(new object[]{"self", "currentAdStartTime"}));
+            
             switch (haxe.lang.Runtime.toString(haxe.lang.Runtime.getField(adContentOption, "rewardType", 320871881, true)))
             {
                 case "reinforce":
