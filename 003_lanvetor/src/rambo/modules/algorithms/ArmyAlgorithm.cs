@@ -32,7 +32,7 @@ namespace rambo.modules.algorithms
 		
 		public override string getAlgorithmId()
 		{
-			return "fusion";
+			return "army";
 		}
 		
 		
