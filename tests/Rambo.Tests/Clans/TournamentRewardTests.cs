@@ -63,6 +63,20 @@ namespace Rambo.Tests.Clans
         }
 
         [Fact]
+        public void InTheTopLeagueTheTournamentTabsHintSaysSo()
+        {
+            // The definitions hold one league, so the season's league is the top one.
+            using (var game = ModelsGame.Start(_server, TournamentTests.InSeason))
+            {
+                UnityEngine.Object.FindObjectOfType<ScreenLocal>().OpenTopButton();
+                game.RunUntil(() => game.GuiManager.TryGet<TopDialog>() != null);
+                var rating = GuiSteps.Get<TopDialogTournamentRating>(GuiSteps.Get<TopDialogTournament>(game.GuiManager.TryGet<TopDialog>(), "_tournament"), "_rating");
+                game.RunUntil(() => GuiSteps.Get<List<TopPlayerFrame>>(rating, "_ratingElements").Count > 0);
+                Assert.Equal("This is the top league", GuiSteps.Get<UnityEngine.UI.Text>(rating, "_promoteHintText").text);
+            }
+        }
+
+        [Fact]
         public void TheTournamentTabReadsInRussianInTheSeasonAndAfterIt()
         {
             using (var game = ModelsGame.Start(_server, TournamentTests.InSeason, "ru"))
