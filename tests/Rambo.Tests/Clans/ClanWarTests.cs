@@ -145,6 +145,21 @@ namespace Rambo.Tests.Clans
             }
         }
 
+        [Fact]
+        public void AWarStartedOnTheCarrierPutsItsDeployTransportOnTheScoutStagesCooldown()
+        {
+            ClanSteps.EnemyClanSearching(_server);
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.StartWar(game);
+
+                // The war began while the carrier was shown: its scout stage is the transport's cooldown.
+                var transport = game.DataCenter.MapModel.GetMapItems().OfType<Rambo.Models.DeployTransportModel>().Single();
+                Assert.NotNull(transport.TickingStateInfo);
+                Assert.True(transport.TickingStateInfo.GetRemainingTime() > 0);
+            }
+        }
+
         /// <summary>A member with a hero (7) and riflemen for the war squads, and the squad of their second training ground.</summary>
         private static void WarMember(JsonObject state)
         {
