@@ -193,6 +193,22 @@ namespace Rambo.Tests.Models
             }
         }
 
+        [Fact]
+        public void ACommandSentAtOnceThatFailsLeavesLaterCommandsGoingOutByThemselves()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                // A map cell that does not exist: the shared logic refuses to open it.
+                Assert.ThrowsAny<System.Exception>(() => game.Logic.Commands.OpenGlobalMapCell("noSuchCell", false));
+
+                BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+
+                game.RunUntil(() => game.ServerPlayer().Commands.Contains("buyMapItem"), 10);
+            }
+        }
+
         private static string Idle(string defId, int x, int y)
         {
             return "{\"defId\": \"" + defId + "\", \"level\": 0, \"coords\": {\"x\": " + x + ", \"y\": " + y + "}, "
