@@ -118,6 +118,20 @@ namespace Rambo.Tests.Models
         }
 
         [Fact]
+        public void AMapItemAtTheMapsEdgeDoesNotMoveOverIt()
+        {
+            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddItem(state, 2, Idle("woodGenerator", 38, 10))))
+            {
+                // One cell outward: the new square overlaps the old one and sticks out of the map.
+                var generator = game.DataCenter.MapModel.GetMapItem(2);
+                generator.Move(39, 10);
+
+                Assert.Equal(new Vector2(38, 10), generator.Coords);
+                Assert.False(game.ServerTook("moveMapItem"));
+            }
+        }
+
+        [Fact]
         public void TwoMapItemsSwapPlaces()
         {
             using (var game = ModelsGame.Start(_server, state =>
