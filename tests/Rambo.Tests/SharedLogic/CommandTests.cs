@@ -58,6 +58,23 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void ATrainingSquadUpdatedTwiceGetsOnlyTheUnitsOfTheTimeThatPassed()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 5);
+            // Past the tutorial (which trains recruits at once): ten riflemen of 5 s each train from 62 s to 112 s.
+            context.storage._delete(new Array<object>(new object[] { "self", "tutorialStage" }));
+            LogicFixture.Execute(context, 62000, "recruitUnits", 5, "rifleman", false, false);
+
+            LogicFixture.Execute(context, 87000, "updateUnits", 5);
+            Assert.Equal(5, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "count")));
+            LogicFixture.Execute(context, 99500, "updateUnits", 5);
+            Assert.Equal(7, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "count")));
+            Assert.Equal(3, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "trainingCount")));
+        }
+
+        [Fact]
         public void ResearchStartsForResourcesAndIsSpedUpForReal()
         {
             var context = LogicFixture.Create();
