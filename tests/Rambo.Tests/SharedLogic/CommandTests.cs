@@ -75,6 +75,21 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void AWarSquadGivenItsOwnUnitsAgainKeepsThem()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 5);
+            LogicFixture.Execute(context, 62000, "setClanWarUnits", 0, 5, "rifleman", false);
+            int bucks = LogicFixture.Resource(context, "bucks");
+
+            LogicFixture.Execute(context, 63000, "setClanWarUnits", 0, 5, "rifleman", false);
+
+            Assert.Equal(10, Runtime.toInt(LogicFixture.Get(context, "self", "clanWarSquads", "0", "5", "units", "count")));
+            Assert.Equal(bucks, LogicFixture.Resource(context, "bucks"));
+        }
+
+        [Fact]
         public void ResearchStartsForResourcesAndIsSpedUpForReal()
         {
             var context = LogicFixture.Create();
