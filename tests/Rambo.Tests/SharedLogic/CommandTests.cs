@@ -90,6 +90,23 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void ABuildingLeftAtHalfHealthByTheLastDefenceIsRepairedFromTheNextSession()
+        {
+            var context = LogicFixture.Create();
+            // The server's record of a lost defence: the headquarters (item 1) kept half its health (5000 of 10000).
+            var damage = new haxe.lang.DynamicObject();
+            Reflect.setField(damage, "1", 5000);
+            var battleResult = new haxe.lang.DynamicObject();
+            Reflect.setField(battleResult, "damage", damage);
+            context.storage._set(new Array<object>(new object[] { "self", "lastBattleResult" }), battleResult);
+
+            LogicFixture.Execute(context, 1000, "sessionStart", 0);
+
+            Assert.Equal(5000, Runtime.toInt(LogicFixture.Get(context, "map", "items", "1", "damageState", "startPercent")));
+            Assert.Null(LogicFixture.Get(context, "self", "lastBattleResult"));
+        }
+
+        [Fact]
         public void ResearchStartsForResourcesAndIsSpedUpForReal()
         {
             var context = LogicFixture.Create();
