@@ -1,5 +1,10 @@
+using System.Linq;
+using Rambo.Gui.Controllers;
+using Rambo.Tests.Gui;
 using Rambo.Tests.Server;
 using Rambo.Tests.Start;
+using Rambo.Tests.Views;
+using Rambo.Views;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +37,34 @@ namespace Rambo.Tests.Framework
 
                 EngineLoop.SetPaused(false);
                 Assert.Empty(alarms.GetActiveNotifications());
+            }
+        }
+
+        /// <summary>
+        /// An upgrade's reminder is planned on a pause; the upgrade is then sped up, and the next
+        /// pause plans no reminder for it.
+        /// </summary>
+        [Fact]
+        public void AnUpgradeFinishedAfterAPauseIsNotRemindedOnTheNextPause()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                var alarms = AndroidAlarmNotificationService.Instance;
+                var headquarters = game.DataCenter.MapView.GetMapItemViews().OfType<HeadquartersView>().Single();
+                ViewSteps.PressMenuButton(game, headquarters, "Upgrade");
+                GuiSteps.Click(game.GuiManager.TryGet<UpgradeDialog>(), "OnUpgradeClicked");
+                game.Sync();
+                EngineLoop.SetPaused(true);
+                Assert.Contains(alarms.GetActiveNotifications(), id => id.StartsWith("UpgradeBuildingComplete_"));
+                EngineLoop.SetPaused(false);
+
+                ViewSteps.PressMenuButton(game, headquarters, "SpeedUp");
+                game.GuiManager.TryGet<SimpleDialog>().OnOk();
+                game.Sync();
+                EngineLoop.SetPaused(true);
+
+                Assert.DoesNotContain(alarms.GetActiveNotifications(), id => id.StartsWith("UpgradeBuildingComplete_"));
+                EngineLoop.SetPaused(false);
             }
         }
     }
