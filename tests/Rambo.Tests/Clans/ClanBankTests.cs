@@ -55,5 +55,26 @@ namespace Rambo.Tests.Clans
                 Assert.Equal("chest_iron", GuiSteps.Get<UnityEngine.UI.Image>(content, "_rewardImage").sprite.name);
             }
         }
+
+        /// <summary>
+        /// Wood donated up to its limit (500 at the first donate level): opened again, the bank's
+        /// bar of the player's wood shows all the wood the player has, not that less the limit.
+        /// </summary>
+        [Fact]
+        public void AfterTheWoodLimitIsDonatedThePlayersWoodBarShowsAllHisWood()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                ClanSteps.CreateClan(game);
+                ClanSteps.RestoreCarrier(game);
+                ClanSteps.Donate(game, ("wood", 500));
+
+                game.GuiManager.TryGet<Rambo.Gui.Controllers.ScreenCarrierMain>().OnAddToBankClicked();
+                var content = GuiSteps.Get<Rambo.Gui.Controllers.ClanBankDonateContent>(game.GuiManager.TryGet<Rambo.Gui.Controllers.ClanBankDialog.ClanBankDialog>(), "_donateContent");
+                game.RunFrames(2);
+                var bar = GuiSteps.Get<System.Collections.Generic.Dictionary<string, Rambo.Gui.Controllers.ResourceProgressElement>>(content, "_playerResources")["wood"];
+                Assert.Equal(game.DataCenter.PlayerModel.GetResource("wood"), GuiSteps.Get<long>(GuiSteps.Get<Rambo.Gui.Controllers.Elements.ResourceProgresBar>(bar, "_progress"), "_currentValue"));
+            }
+        }
     }
 }
