@@ -118,6 +118,20 @@ namespace Rambo.Tests.Models
         }
 
         [Fact]
+        public void AMapItemAtTheMapsEdgeDoesNotMoveOverIt()
+        {
+            using (var game = ModelsGame.Start(_server, state => ModelsGame.AddItem(state, 2, Idle("woodGenerator", 38, 10))))
+            {
+                // One cell outward: the new square overlaps the old one and sticks out of the map.
+                var generator = game.DataCenter.MapModel.GetMapItem(2);
+                generator.Move(39, 10);
+
+                Assert.Equal(new Vector2(38, 10), generator.Coords);
+                Assert.False(game.ServerTook("moveMapItem"));
+            }
+        }
+
+        [Fact]
         public void TwoMapItemsSwapPlaces()
         {
             using (var game = ModelsGame.Start(_server, state =>
@@ -190,6 +204,22 @@ namespace Rambo.Tests.Models
 
                 Assert.Null(headquarters.DamageState);
                 Assert.True(game.ServerTook("clearMapItemDamage"));
+            }
+        }
+
+        [Fact]
+        public void ACommandSentAtOnceThatFailsLeavesLaterCommandsGoingOutByThemselves()
+        {
+            using (var game = new StartedGame(_server))
+            {
+                // A map cell that does not exist: the shared logic refuses to open it.
+                Assert.ThrowsAny<System.Exception>(() => game.Logic.Commands.OpenGlobalMapCell("noSuchCell", false));
+
+                BuyTool.Create("woodGenerator", game.DataCenter, game.Logic, game.GuiManager);
+                game.RunFrames(1);
+                Object.FindObjectOfType<BuyTool>().OnAccepted();
+
+                game.RunUntil(() => game.ServerPlayer().Commands.Contains("buyMapItem"), 10);
             }
         }
 

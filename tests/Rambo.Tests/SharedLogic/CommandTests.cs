@@ -58,6 +58,55 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void ATrainingSquadUpdatedTwiceGetsOnlyTheUnitsOfTheTimeThatPassed()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 5);
+            // Past the tutorial (which trains recruits at once): ten riflemen of 5 s each train from 62 s to 112 s.
+            context.storage._delete(new Array<object>(new object[] { "self", "tutorialStage" }));
+            LogicFixture.Execute(context, 62000, "recruitUnits", 5, "rifleman", false, false);
+
+            LogicFixture.Execute(context, 87000, "updateUnits", 5);
+            Assert.Equal(5, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "count")));
+            LogicFixture.Execute(context, 99500, "updateUnits", 5);
+            Assert.Equal(7, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "count")));
+            Assert.Equal(3, Runtime.toInt(LogicFixture.Get(context, "self", "squads", "5", "units", "trainingCount")));
+        }
+
+        [Fact]
+        public void AWarSquadGivenItsOwnUnitsAgainKeepsThem()
+        {
+            var context = LogicFixture.Create();
+            LogicFixture.Execute(context, 1000, "buyMapItem", "trainingGround", 10, 10, true);
+            LogicFixture.Execute(context, 61000, "finishMapItemBuilding", 5);
+            LogicFixture.Execute(context, 62000, "setClanWarUnits", 0, 5, "rifleman", false);
+            int bucks = LogicFixture.Resource(context, "bucks");
+
+            LogicFixture.Execute(context, 63000, "setClanWarUnits", 0, 5, "rifleman", false);
+
+            Assert.Equal(10, Runtime.toInt(LogicFixture.Get(context, "self", "clanWarSquads", "0", "5", "units", "count")));
+            Assert.Equal(bucks, LogicFixture.Resource(context, "bucks"));
+        }
+
+        [Fact]
+        public void ABuildingLeftAtHalfHealthByTheLastDefenceIsRepairedFromTheNextSession()
+        {
+            var context = LogicFixture.Create();
+            // The server's record of a lost defence: the headquarters (item 1) kept half its health (5000 of 10000).
+            var damage = new haxe.lang.DynamicObject();
+            Reflect.setField(damage, "1", 5000);
+            var battleResult = new haxe.lang.DynamicObject();
+            Reflect.setField(battleResult, "damage", damage);
+            context.storage._set(new Array<object>(new object[] { "self", "lastBattleResult" }), battleResult);
+
+            LogicFixture.Execute(context, 1000, "sessionStart", 0);
+
+            Assert.Equal(5000, Runtime.toInt(LogicFixture.Get(context, "map", "items", "1", "damageState", "startPercent")));
+            Assert.Null(LogicFixture.Get(context, "self", "lastBattleResult"));
+        }
+
+        [Fact]
         public void ResearchStartsForResourcesAndIsSpedUpForReal()
         {
             var context = LogicFixture.Create();
