@@ -34,7 +34,6 @@ namespace Elravan.Audio
 		Jingle_start,
 		Jingle_win,
 		Jingle_loose,
-		Sound_firework,
-		Unknown = None
+		Sound_firework
 	}
 }
