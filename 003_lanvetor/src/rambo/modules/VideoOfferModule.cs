@@ -238,7 +238,7 @@ namespace rambo.modules {
             int count = ((int) (((bool) (haxe.root.Reflect.hasField(adContentOption, "rewardCount")) ) ? (( ((int) (haxe.lang.Runtime.toInt(haxe.lang.Runtime.getField(adContentOption, "rewardCount", 1485948640, true))) ) )) : (((int) (-1) ))) );
             if (( count == -1 ))
             {
-                count = ((int) (haxe.lang.Runtime.toInt(haxe.lang.Runtime.getField(args, "rewardCount", 1485948640, false))) );
+                throw haxe.lang.HaxeException.wrap("Field \"rewardCount\" is missing");
             }
             
             PlayerModule playerModule = this.context.modules.player;
