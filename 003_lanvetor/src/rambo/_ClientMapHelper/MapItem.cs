@@ -10,6 +10,7 @@ namespace rambo._ClientMapHelper {
 			{
 				this.id = id;
 				this.size = size * 8;
+				this.x = int.MinValue;
 				this.move(x, y);
 			}
 		}
@@ -26,8 +27,8 @@ namespace rambo._ClientMapHelper {
 		public int y;
 		public int size;
 		public void move(int x, int y) {
-			// An item made at (0,0) keeps the default zero bounds, because this early return skips
-			// the bounds calculation when the first move is to (0,0).
+			// A move to the same cell changes nothing. The constructor starts x off every cell, so
+			// the first move always sets the bounds.
 			if (x == this.x && y == this.y) {
 				return;
 			}
