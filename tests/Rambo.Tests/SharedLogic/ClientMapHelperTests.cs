@@ -22,6 +22,18 @@ namespace Rambo.Tests.SharedLogic
             Assert.Equal(new[] { 1, 2 }, Sorted(helper.getItemsInRadius(0, 0, 0)));
         }
 
+        [Fact]
+        public void AnItemAtTheMapCornerIsFoundAsOneElsewhere()
+        {
+            var helper = new rambo.ClientMapHelper();
+            helper.addItem(1, 2, 0, 0);
+            helper.addItem(2, 2, 10, 10);
+
+            // Two cells to the right of each item, within two cells of its centre.
+            Assert.Equal(new[] { 2 }, helper.getItemsInRadius(12, 10, 200));
+            Assert.Equal(new[] { 1 }, helper.getItemsInRadius(2, 0, 200));
+        }
+
         private static int[] Sorted(int[] ids)
         {
             System.Array.Sort(ids);
