@@ -281,6 +281,13 @@ namespace rambo.battle {
                 rambo.battle.UnitDef[] squadUnitDef = new rambo.battle.UnitDef[]{this.unitsDef};
                 int[] squadUnitLevel = new int[]{this.unitsLevel};
                 rambo.battle.UnitLevelDef[] squadUnitLevelDef = new rambo.battle.UnitLevelDef[]{default(rambo.battle.UnitLevelDef)};
+                // The cost counts only the regular units; the hero is free. The energy check comes
+                // before the mark flare and the timer, so a refused deploy leaves nothing behind.
+                int cost = ( this.unitsDef.deployCost * this.unitsCount );
+                if (( ! ((bool) (rambo.battle.State.instance.isEnoughEnergy(cost)) ) )) {
+                    throw haxe.lang.HaxeException.wrap("not enough energy for deploy!");
+                }
+
                 // The mark flare is only started when the squad has none; start is called with no
                 // result, so this.flare stays null within this method.
                 if (( this.flare == default(rambo.battle.Flare) )) {
@@ -326,13 +333,6 @@ namespace rambo.battle {
                 state.timeoutCount = ( idx + 1 );
                 state.timeout[idx] = new rambo.battle.TimeoutEvent(time, fn, timerId);
                 this.deployTimer = timerId;
-                // The cost counts only the regular units; the hero is free. The energy check comes
-                // after the timer is queued, so a throw here still leaves that timer scheduled.
-                int cost = ( this.unitsDef.deployCost * this.unitsCount );
-                if (( ! ((bool) (rambo.battle.State.instance.isEnoughEnergy(cost)) ) )) {
-                    throw haxe.lang.HaxeException.wrap("not enough energy for deploy!");
-                }
-
                 rambo.battle.State.instance.addEnergy(-cost);
                 this.deployPos = borderPt;
                 this.startPos = startPoint[0];
