@@ -1038,9 +1038,8 @@ namespace rambo.battle
 		{
 			if ((((int[])((int[])(ids))).Length <= 0))
 			{
-				// An empty index always reports a hit. An empty query, by contrast, returns
-				// rangeSq unchanged.
-				return true;
+				// With no objects the callback is never called and nothing is hit.
+				return false;
 			}
 			else
 			{
