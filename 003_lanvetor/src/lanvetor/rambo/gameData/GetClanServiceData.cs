@@ -107,8 +107,8 @@ namespace lanvetor.rambo.gameData{
 				case "purpose":
 				{
 					if (isLast){
-						// purpose is replaced as a whole; unlike data, a nested path to it throws
-						// instead of being forwarded.
+						// purpose is replaced as a whole; like data, a nested path to it is
+						// forwarded to its own dispatcher.
 						this._purpose = new global::lanvetor.rambo.gameData.GetClanServiceData_purpose(value);
 						if (((global::System.Action<global::lanvetor.rambo.gameData.GetClanServiceData_purpose>) (this.purposeChanged) != null)){
 							((global::System.Action<global::lanvetor.rambo.gameData.GetClanServiceData_purpose>) (this.purposeChanged) )( this._purpose );
@@ -116,8 +116,7 @@ namespace lanvetor.rambo.gameData{
 						
 					}
 					else{
-						// purpose accepts only whole-object replacement through this dispatcher.
-						throw new global::System.Exception("Invalid change dispatch: purpose");
+						this.purpose.Dispatch(path, value);
 					}
 					
 					break;
