@@ -30,5 +30,23 @@ namespace Rambo.Tests.SharedLogic
             Assert.Equal("building", data.map.items[5].state.stateId);
             Assert.Equal(1, data.self.options.lastCommandId);
         }
+
+        [Fact]
+        public void AGetClanReplyTakesANestedChangeToItsPurpose()
+        {
+            var reply = new lanvetor.rambo.gameData.GetClanServiceData(haxe.Json.parse(
+                "{\"clanId\":\"clan1\",\"purpose\":{\"joinClanSuccess\":false},\"data\":{\"id\":\"clan1\",\"version\":1,\"creationTime\":0,\"matchmakingRating\":0,\"resources\":{},\"resourceLimits\":{}}}"));
+            bool? joined = null;
+            reply.purpose.joinClanSuccessChanged += value => joined = value;
+
+            var path = new Array<object>(new object[] { "purpose", "joinClanSuccess" });
+            var stack = new Stack<string>();
+            for (int j = path.length; j-- > 0;)
+                stack.Push((string)path.__get(j));
+            Assert.True(reply.Dispatch(stack, true));
+
+            Assert.True(joined);
+            Assert.True(reply.purpose.joinClanSuccess);
+        }
     }
 }
