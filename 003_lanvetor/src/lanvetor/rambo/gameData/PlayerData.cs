@@ -1993,7 +1993,7 @@ namespace lanvetor.rambo.gameData {
 						}
 					}
 					else {
-						throw new global::System.Exception("Invalid change dispatch: currentBattle");
+						((global::elravan.clientapi.IDispatcher) (this._currentBattle)).Dispatch(path, value);
 					}
 					return true;
 				}
