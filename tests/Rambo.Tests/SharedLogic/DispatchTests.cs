@@ -32,6 +32,20 @@ namespace Rambo.Tests.SharedLogic
         }
 
         [Fact]
+        public void ACurrentBattleTakesANestedChangeToItsCell()
+        {
+            var data = new lanvetor.rambo.gameData.GameData(LogicFixture.NewState());
+            data.Dispatch(new Stack<string>(new[] { "currentBattle", "self" }), haxe.Json.parse("{\"cellId\":\"3_4\"}"));
+            string cell = null;
+            data.self.currentBattle.cellIdChanged += value => cell = value;
+
+            Assert.True(data.Dispatch(new Stack<string>(new[] { "cellId", "currentBattle", "self" }), "5_6"));
+
+            Assert.Equal("5_6", cell);
+            Assert.Equal("5_6", data.self.currentBattle.cellId);
+        }
+
+        [Fact]
         public void AGetClanReplyTakesANestedChangeToItsPurpose()
         {
             var reply = new lanvetor.rambo.gameData.GetClanServiceData(haxe.Json.parse(
