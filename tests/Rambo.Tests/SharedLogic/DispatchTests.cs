@@ -30,5 +30,37 @@ namespace Rambo.Tests.SharedLogic
             Assert.Equal("building", data.map.items[5].state.stateId);
             Assert.Equal(1, data.self.options.lastCommandId);
         }
+
+        [Fact]
+        public void ACurrentBattleTakesANestedChangeToItsCell()
+        {
+            var data = new lanvetor.rambo.gameData.GameData(LogicFixture.NewState());
+            data.Dispatch(new Stack<string>(new[] { "currentBattle", "self" }), haxe.Json.parse("{\"cellId\":\"3_4\"}"));
+            string cell = null;
+            data.self.currentBattle.cellIdChanged += value => cell = value;
+
+            Assert.True(data.Dispatch(new Stack<string>(new[] { "cellId", "currentBattle", "self" }), "5_6"));
+
+            Assert.Equal("5_6", cell);
+            Assert.Equal("5_6", data.self.currentBattle.cellId);
+        }
+
+        [Fact]
+        public void AGetClanReplyTakesANestedChangeToItsPurpose()
+        {
+            var reply = new lanvetor.rambo.gameData.GetClanServiceData(haxe.Json.parse(
+                "{\"clanId\":\"clan1\",\"purpose\":{\"joinClanSuccess\":false},\"data\":{\"id\":\"clan1\",\"version\":1,\"creationTime\":0,\"matchmakingRating\":0,\"resources\":{},\"resourceLimits\":{}}}"));
+            bool? joined = null;
+            reply.purpose.joinClanSuccessChanged += value => joined = value;
+
+            var path = new Array<object>(new object[] { "purpose", "joinClanSuccess" });
+            var stack = new Stack<string>();
+            for (int j = path.length; j-- > 0;)
+                stack.Push((string)path.__get(j));
+            Assert.True(reply.Dispatch(stack, true));
+
+            Assert.True(joined);
+            Assert.True(reply.purpose.joinClanSuccess);
+        }
     }
 }
