@@ -286,16 +286,16 @@ namespace Rambo.Gui.Controllers
 		{
 			var heroModel = sharedLogic.Data.self.heroes[heroId];
 
-			// The displaced hero goes to storage before the new one is placed, so the slot count
-			// does not go over the limit.
-			if (replacingHeroId != null)
-			{
-				guiManager.ShowAlert(Locale.TryGet("change_hero_mine"));
-				sharedLogic.Commands.MoveHeroToStorage(replacingHeroId.Value);
-			}
-			
 			Action placeHeroOnMap = () =>
 			{
+				// The displaced hero goes to storage only when the new one is placed, just before
+				// it, so the slot count does not go over the limit.
+				if (replacingHeroId != null)
+				{
+					guiManager.ShowAlert(Locale.TryGet("change_hero_mine"));
+					sharedLogic.Commands.MoveHeroToStorage(replacingHeroId.Value);
+				}
+
 				// Where the hero goes: the clicked map position, a training ground view, or the
 				// squad in the target data, checked in that order.
 				if (guiManager != null)
