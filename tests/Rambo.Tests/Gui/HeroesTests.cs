@@ -83,6 +83,53 @@ namespace Rambo.Tests.Gui
             }
         }
 
+        /// <summary>
+        /// The mine m1 (one hero slot) holds hero 1; the player taps its slot and picks hero 2, busy
+        /// in the squad of training ground 2, to take its place, accepts the ghost and, asked,
+        /// goes to hero 2 instead: hero 1 stays on the mine.
+        /// </summary>
+        [Fact]
+        public void ABusyHeroPickedForAFullMinesSlotLeavesItsHeroThereWhenThePlayerGoesToIt()
+        {
+            using (var game = HeroesGame.StartWithHero(_server, state =>
+            {
+                HeroesGame.SecondHero(state);
+                ModelsGame.AddItem(state, 2, "{\"defId\": \"trainingGround\", \"level\": 0, \"coords\": {\"x\": 12, \"y\": 26}, "
+                    + "\"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
+                state["self"]["units"] = System.Text.Json.Nodes.JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
+                state["self"]["squads"] = System.Text.Json.Nodes.JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}, \"heroId\": 2}}");
+                state["self"]["globalMap"]["openCells"]["m1"] = new System.Text.Json.Nodes.JsonObject
+                {
+                    ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
+                    ["name"] = (string)state["self"]["player"]["name"], ["takeoverTime"] = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+                };
+            }))
+            {
+                ViewSteps.OpenWorldMap(game);
+                ViewSteps.Tap(game.DataCenter.GlobalMapView.GetItem("m1"));
+                game.RunFrames(2);
+                Object.FindObjectOfType<MineGlobalItemPopup>().OnBaseClicked();
+                game.RunUntil(() => GameStateManager.GameState.IsOurMine && !GameStateManager.GameState.IsLoading);
+                foreach (var heroId in new[] { 1, 2 })
+                {
+                    GuiSteps.Get<List<MineHeroElement>>(game.GuiManager.TryGet<ScreenMine>(), "_items")[0].OnButtonClick();
+                    game.RunFrames(2);
+                    ((HeroSelectItem)GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items
+                        .Single(i => (i.Data as ScreenHeroSelectEntry.Hero)?.HeroId == heroId)).OnClick();
+                    game.RunFrames(2);
+                    ViewSteps.PressMenuButton(game, "Accept");
+                }
+
+                // Hero 2 is busy: the dialog offers to go to it, which the player taps.
+                game.GuiManager.TryGet<SimpleDialog>().OnYes();
+                game.RunUntil(() => !GameStateManager.GameState.IsLoading);
+
+                Assert.Equal("mine_1", game.Logic.Data.self.heroes[1].mapId);
+                Assert.NotNull(game.Logic.Data.self.heroes[1].mapItemId);
+                Assert.Equal(HeroActionType.Squad, game.DataCenter.HeroesModel.GetHeroAction(2).Type);
+            }
+        }
+
         [Fact]
         public void AHeroIsBoostedWithAConsumableAndAHeroInTheMercenaryLab()
         {
