@@ -76,8 +76,8 @@ namespace Rambo.Views.Common
         public void SetLocationMode(LocationMode mode, Vector3 centerPoint)
         {
             LocationMode = mode;
-            // The grid is visible only in Normal and Moving modes.
-            bool showGreed = mode == LocationMode.Normal || mode == LocationMode.Moving;
+            // The grid is visible only while an item is placed or moved (Buying and Moving modes).
+            bool showGreed = mode == LocationMode.Buying || mode == LocationMode.Moving;
             if (_grid != null)
             {
                 // Bounds are refreshed on every mode change because the build area can change
