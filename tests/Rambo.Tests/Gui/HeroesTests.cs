@@ -83,6 +83,24 @@ namespace Rambo.Tests.Gui
             }
         }
 
+        [Fact]
+        public void ThePlacementGridShowsWhileAHerosGhostWaitsAndHidesOnceItIsPlaced()
+        {
+            using (var game = HeroesGame.StartWithHero(_server))
+            {
+                var grid = GameObjectManager.Instance.GetParent(Rambo.GoType.Location).GetComponentInChildren<Rambo.Views.Common.Grid>(true).gameObject;
+                game.GuiManager.TryGet<ScreenLocal>().OpenHeroButton();
+                game.RunFrames(2);
+                ((HeroSelectItem)GuiSteps.Get<Carousel<ScreenHeroSelectEntry>>(game.GuiManager.TryGet<ScreenHeroSelect>(), "_carousel").Items
+                    .Single(i => i.Data is ScreenHeroSelectEntry.Hero)).OnClick();
+                game.RunFrames(2);
+                Assert.True(grid.activeSelf);
+
+                ViewSteps.PressMenuButton(game, "Accept");
+                Assert.False(grid.activeSelf);
+            }
+        }
+
         /// <summary>
         /// The mine m1 (one hero slot) holds hero 1; the player taps its slot and picks hero 2, busy
         /// in the squad of training ground 2, to take its place, accepts the ghost and, asked,
