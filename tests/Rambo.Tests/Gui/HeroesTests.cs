@@ -116,11 +116,7 @@ namespace Rambo.Tests.Gui
                     + "\"state\": {\"stateId\": \"idle\", \"startTime\": 0, \"endTime\": 0}}");
                 state["self"]["units"] = System.Text.Json.Nodes.JsonNode.Parse("{\"rifleman\": {\"level\": 0}}");
                 state["self"]["squads"] = System.Text.Json.Nodes.JsonNode.Parse("{\"2\": {\"units\": {\"defId\": \"rifleman\", \"count\": 8}, \"heroId\": 2}}");
-                state["self"]["globalMap"]["openCells"]["m1"] = new System.Text.Json.Nodes.JsonObject
-                {
-                    ["cellId"] = "m1", ["playerId"] = (string)state["self"]["userId"], ["playerMapId"] = "mine_1",
-                    ["name"] = (string)state["self"]["player"]["name"], ["takeoverTime"] = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
-                };
+                WorldMapTests.HoldMine(state);
             }))
             {
                 ViewSteps.OpenWorldMap(game);

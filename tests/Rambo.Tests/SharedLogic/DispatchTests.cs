@@ -53,11 +53,7 @@ namespace Rambo.Tests.SharedLogic
             bool? joined = null;
             reply.purpose.joinClanSuccessChanged += value => joined = value;
 
-            var path = new Array<object>(new object[] { "purpose", "joinClanSuccess" });
-            var stack = new Stack<string>();
-            for (int j = path.length; j-- > 0;)
-                stack.Push((string)path.__get(j));
-            Assert.True(reply.Dispatch(stack, true));
+            Assert.True(reply.Dispatch(new Stack<string>(new[] { "joinClanSuccess", "purpose" }), true));
 
             Assert.True(joined);
             Assert.True(reply.purpose.joinClanSuccess);

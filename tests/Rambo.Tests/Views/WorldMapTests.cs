@@ -170,7 +170,7 @@ namespace Rambo.Tests.Views
         }
     
         /// <summary>The player holds the mine m1, taken just now, whose location is the server's map mine_1.</summary>
-        private static void HoldMine(JsonObject state)
+        internal static void HoldMine(JsonObject state)
         {
             state["self"]["globalMap"]["openCells"]["m1"] = new JsonObject
             {
